@@ -1,0 +1,9 @@
+using Protocol;
+using ServerFramework;
+
+/// <summary>
+/// Stage type with no behaviour of its own.
+/// </summary>
+public class AsyncPvpNextRoundSetupState : AsyncPvpState
+{
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// None is 0.
+/// </summary>
+public enum CameraModeType
+{
+	None,
+	FollowObject,
+	Controll
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Connection states are numbered by position.
+/// </summary>
+public enum ConnectState
+{
+	NotConnet,
+	Connect,
+	Inspect
+}

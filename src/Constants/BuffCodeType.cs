@@ -1,0 +1,13 @@
+namespace Constants
+{
+    public enum BuffCodeType : int
+    {
+        /// <summary>
+        /// Attack is 0.
+        /// </summary>
+        Attack,
+        Skill,
+        KnockBackAttack,
+        EffectProjectile,
+    }
+}

@@ -1,0 +1,7 @@
+public class EquipAlchemyController
+{
+    public EquipAlchemyController()
+    {
+    }
+
+}

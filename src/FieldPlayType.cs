@@ -1,0 +1,9 @@
+/// <summary>
+/// Local is 0.
+/// </summary>
+public enum FieldPlayType
+{
+	Local,
+	Party,
+	PVP
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// MoveController is 0.
+/// </summary>
+public enum GameControlType
+{
+	MoveController,
+	ScreenTouch
+}

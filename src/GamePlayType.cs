@@ -1,0 +1,8 @@
+/// <summary>
+/// Service is 0.
+/// </summary>
+public enum GamePlayType
+{
+	Service,
+	Test
+}

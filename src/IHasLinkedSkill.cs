@@ -1,0 +1,7 @@
+/// <summary>
+/// This triggers a linked skill.
+/// </summary>
+public interface IHasLinkedSkill
+{
+	void ActiveLinkedSkill();
+}

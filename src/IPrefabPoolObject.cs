@@ -1,0 +1,9 @@
+/// <summary>
+/// These are hooks for objects kept in a prefab pool.
+/// </summary>
+public interface IPrefabPoolObject
+{
+	void InitializeResoucre();
+
+	void UpdateInPrefabPool();
+}

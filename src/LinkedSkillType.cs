@@ -1,0 +1,9 @@
+/// <summary>
+/// Values are set by position.
+/// </summary>
+public enum LinkedSkillType
+{
+	ArcherExplosion,
+	ArcherArrowRush,
+	HammerlinNemesisExecution
+}

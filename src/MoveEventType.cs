@@ -1,0 +1,8 @@
+/// <summary>
+/// Cancel is 0.
+/// </summary>
+public enum MoveEventType
+{
+	Cancel,
+	Complete
+}

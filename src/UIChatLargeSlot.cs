@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Prefab root for a large chat slot.
+/// </summary>
+public class UIChatLargeSlot : UIContainerRoot
+{
+	#region UIContainerRoot Override Function
+	public static int GetPrefabPathKey()
+	{
+		return 351217;
+	}
+
+	//Resource Initialize
+	public override void InitializeResoucre()
+	{
+		// Resets the scale so a pooled instance does not keep a scale set elsewhere.
+		this.transform.localScale = Vector3.one;
+	}
+    #endregion
+}
