@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// The archer hero class: carries an arrow model on its right hand besides the bow.
+/// </summary>
+public class ArcherBase : Player
+{
+	/// <summary>
+	/// Path key of the arrow model the parts controller attaches.
+	/// </summary>
+	public static int _ArrowPathKey = 567110;
+
+	public GameObject _AttachedArrow;
+}

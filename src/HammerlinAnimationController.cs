@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// The hammerlin's animation: besides the body clips, the hair has clips of its own that are
+/// loaded when needed (fishing) and registered under their asset names.
+/// </summary>
+public class HammerlinAnimationController : AnimationControllerBase
+{
+	public void LoadHairAnimation(string clipName, int pathKey)
+	{
+		if (IsHaveClip(clipName))
+		{
+			return;
+		}
+		LoadFishingAnimation(clipName, pathKey);
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// The hammerlin hero class: its hammer glows during fever.
+/// </summary>
+public class HammerlinBase : Player
+{
+	private SimpleEffect _feverAttackEffect;
+
+	/// <summary>
+	/// Shows the hammer's fever effect while fever lasts and removes it afterwards.
+	/// </summary>
+	public void CheckFeverAttackEffect()
+	{
+		if (_Isfever)
+		{
+			if (_feverAttackEffect == null)
+			{
+				_feverAttackEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(GetEffectPathKey("fever_attack"), "AssetBundleCacheAutoDelete", transform);
+			}
+		}
+		else if (_feverAttackEffect != null)
+		{
+			_feverAttackEffect.SelfDestroy();
+			_feverAttackEffect = null;
+		}
+	}
+}

@@ -1,0 +1,101 @@
+using UnityEngine;
+
+/// <summary>
+/// The knight hero class. Registers the knight's states: direct control for the hero, the
+/// auto-battle states for auto play and for AI heroes and puppets. Keeps the sword-trail effect
+/// that the attack states play.
+/// </summary>
+public class KnightBase : Player
+{
+	private const string _idleEffectClip = "knight_idle_effect";
+
+	private const string _feverIdleEffectClip = "knight_fever_idle_effect";
+
+	public SimpleEffect _AttackEffect { get; protected set; }
+
+	public void SetAttackEffect(SimpleEffect attackEffect)
+	{
+		_AttackEffect = attackEffect;
+	}
+
+	/// <summary>
+	/// Stops the attack effect's clip and rewinds it, ready for the next swing.
+	/// </summary>
+	public void ResetAttackEffect()
+	{
+		if (_AttackEffect == null || _AttackEffect.animation == null)
+		{
+			return;
+		}
+		_AttackEffect.animation.Stop();
+	}
+
+	/// <summary>
+	/// Plays the effect's fever idle clip during fever, the plain idle clip otherwise.
+	/// </summary>
+	public void CheckFeverAttackEffect()
+	{
+		if (_AttackEffect == null || _AttackEffect.animation == null)
+		{
+			return;
+		}
+		string clipName = (_Isfever && _AttackEffect.animation.GetClip(_feverIdleEffectClip) != null) ? _feverIdleEffectClip : _idleEffectClip;
+		_AttackEffect.animation.Play(clipName);
+	}
+
+	public override void InitStateMachine()
+	{
+		base.InitStateMachine();
+		bool isHero = IsHero();
+		if (isHero)
+		{
+			_StateMachine.SetGlobalState(new UserPlayerGlobalState(this));
+			_StateMachine.AddState(Constants.ObjectState.ActorIdle, new UserPlayerIdleState(this));
+			_StateMachine.AddState(Constants.ObjectState.ActorAttack, new UserKnightAttackState(this));
+			_StateMachine.AddState(Constants.ObjectState.ActorDie, new UserPlayerDieState(this));
+			_StateMachine.AddState(Constants.ObjectState.ActorFish, new UserPlayerFishingState(this));
+			_StateMachine.AddState(Constants.ObjectState.AutoPlayerMoveToPosition, new UserPlayerMoveToPositionState(this));
+		}
+		else
+		{
+			_StateMachine.SetGlobalState(new AutoBattleKnightGlobalState(this));
+		}
+		_StateMachine.AddState(Constants.ObjectState.AutoPlayerIdle, new AutoBattleKnightIdleState(this));
+		_StateMachine.AddState(Constants.ObjectState.AutoPlayerAttack, new UserKnightAttackState(this));
+		_StateMachine.AddState(Constants.ObjectState.AutoPlayerAttackDelay, new AutoBattleKnightAttackDelayState(this));
+		_StateMachine.AddState(Constants.ObjectState.AutoPlayerAttackAfterIdle, new AutoBattleKnightAttackAfterIdleState(this));
+		_StateMachine.AddState(Constants.ObjectState.AutoPlayerSkillAction, new AutoBattleKnightSkillActionState(this));
+		_StateMachine.AddState(Constants.ObjectState.AutoPlayerDamaged, new AutoBattleKnightDamagedState(this));
+		_StateMachine.AddState(Constants.ObjectState.AutoPlayerMoveToTarget, new AutoBattleKnightMoveToTargetState(this));
+		_StateMachine.AddState(Constants.ObjectState.AutoPlayerMoveToAttack, new AutoBattleKnightMoveToAttackState(this));
+		_StateMachine.AddState(Constants.ObjectState.AutoPlayerKnockback, new AutoBattleKnightKnockBackState(this));
+		_StateMachine.AddState(Constants.ObjectState.AutoPlayerEndGame, new AutoBattleKnightEndGameState(this));
+		_StateMachine.AddState(Constants.ObjectState.AutoPlayerStun, new AutoBattlePlayerStopState(this));
+		_StateMachine.AddState(Constants.ObjectState.AutoPlayerSleep, new AutoBattlePlayerStopState(this));
+		_StateMachine.AddState(Constants.ObjectState.AutoPlayerFear, new AutoBattlePlayerStopState(this));
+		_StateMachine.AddState(Constants.ObjectState.AutoPlayerMagnet, new AutoBattlePlayerStopState(this));
+		_StateMachine.AddState(Constants.ObjectState.AutoPlayerStone, new AutoBattlePlayerStoneState(this));
+		_StateMachine.AddState(Constants.ObjectState.AutoPlayerFrozen, new AutoBattlePlayerFrozenState(this));
+		_StateMachine.AddState(Constants.ObjectState.ActorWinpose, new AutoBattlePlayerWinposeState(this));
+		if (IsAIHero())
+		{
+			_StateMachine.AddState(Constants.ObjectState.AutoPlayerDie, new FakePartyHeroDieState(this));
+		}
+		else if (!isHero && SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.AsyncPvp)
+		{
+			_StateMachine.AddState(Constants.ObjectState.AutoPlayerDie, new AsyncPvpHeroDieState(this));
+		}
+		else
+		{
+			_StateMachine.AddState(Constants.ObjectState.AutoPlayerDie, new AutoBattleKnightDieState(this));
+		}
+		if (isHero && SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.Keyboard && SingletonBase<GameInfo>.Instance._autoPlayType != AutoPlayType.Auto)
+		{
+			ChangeState(Constants.ObjectState.ActorIdle);
+		}
+		else
+		{
+			ChangeState(Constants.ObjectState.AutoPlayerIdle);
+		}
+	}
+}

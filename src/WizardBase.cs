@@ -1,0 +1,6 @@
+/// <summary>
+/// The wizard hero class.
+/// </summary>
+public class WizardBase : Player
+{
+}
