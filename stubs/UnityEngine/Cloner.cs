@@ -115,7 +115,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    bool serialised = (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), true);
+                    bool serialised = (f.IsPublic && (f.Attributes & FieldAttributes.NotSerialized) == 0) || f.IsDefined(typeof(SerializeField), true);
                     if (!engineType && (!serialised || typeof(Delegate).IsAssignableFrom(f.FieldType)))
                     {
                         continue;
