@@ -695,7 +695,7 @@ public class Actor : ObjectBase
 		{
 			base.collider.enabled = true;
 		}
-		base.InitStateMachine();
+		this.InitStateMachine();
 		this.InitObjectRootComponent();
 		this._PartsController.SetMeshObject();
 		this._Spawn();

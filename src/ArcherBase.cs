@@ -6,6 +6,23 @@ using UnityEngine;
 public class ArcherBase : Player
 {
 	/// <summary>
+	/// A class actor is the user's hero unless the character that loads it marks it otherwise.
+	/// </summary>
+	protected override void SetTypes()
+	{
+		base.SetTypes();
+		_ExistType = Constants.ActorExistType.Player;
+	}
+
+	/// <summary>
+	/// Marks the actor as an AI hero or a puppet (AI | Player, Puppet | Player ...).
+	/// </summary>
+	public void SetExistType(Constants.ActorExistType existType)
+	{
+		_ExistType = existType;
+	}
+
+	/// <summary>
 	/// Path key of the arrow model the parts controller attaches.
 	/// </summary>
 	public static int _ArrowPathKey = 567110;

@@ -39,6 +39,23 @@ public class MonsterRootBase : NpcRootBase
 		}
 	}
 	
+	/// <summary>
+	/// A monster appears (start), idles or patrols until it has a target, then prepares, thinks
+	/// and acts on its tactics; the global state handles hits and death.
+	/// </summary>
+	public override void InitStateMachine()
+	{
+		_StateMachine.SetGlobalState(new MonsterGlobalState(this));
+		_StateMachine.AddState(Constants.ObjectState.ActorStart, new MonsterStartState(this));
+		_StateMachine.AddState(Constants.ObjectState.ActorIdle, new MonsterIdleState(this));
+		_StateMachine.AddState(Constants.ObjectState.ActorPatrol, new MonsterPatrolState(this));
+		_StateMachine.AddState(Constants.ObjectState.ActorPrepareCombat, new MonsterPrepareCombatState(this));
+		_StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, new MonsterNextActionThinkState(this));
+		_StateMachine.AddState(Constants.ObjectState.ActorChase, new MonsterChaseState(this));
+		_StateMachine.AddState(Constants.ObjectState.ActorMoveToPosition, new MonsterMoveToPositionState(this));
+		ChangeState(Constants.ObjectState.ActorStart);
+	}
+
 	public override void DieProcess()
 	{
 		base.DieProcess();
