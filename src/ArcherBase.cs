@@ -14,13 +14,6 @@ public class ArcherBase : Player
 		_ExistType = Constants.ActorExistType.Player;
 	}
 
-	/// <summary>
-	/// Marks the actor as an AI hero or a puppet (AI | Player, Puppet | Player ...).
-	/// </summary>
-	public void SetExistType(Constants.ActorExistType existType)
-	{
-		_ExistType = existType;
-	}
 
 	/// <summary>
 	/// Path key of the arrow model the parts controller attaches.

@@ -16,19 +16,17 @@ public class KnightBase : Player
 		_ExistType = Constants.ActorExistType.Player;
 	}
 
-	/// <summary>
-	/// Marks the actor as an AI hero or a puppet (AI | Player, Puppet | Player ...).
-	/// </summary>
-	public void SetExistType(Constants.ActorExistType existType)
-	{
-		_ExistType = existType;
-	}
 
 	private const string _idleEffectClip = "knight_idle_effect";
 
 	private const string _feverIdleEffectClip = "knight_fever_idle_effect";
 
 	public SimpleEffect _AttackEffect { get; protected set; }
+
+	/// <summary>
+	/// Set for a P2P puppet: its states follow the acts the other device sends.
+	/// </summary>
+	public P2PPuppetStateHandler _P2PStateHandler { get; set; }
 
 	public void SetAttackEffect(SimpleEffect attackEffect)
 	{
@@ -63,6 +61,11 @@ public class KnightBase : Player
 	public override void InitStateMachine()
 	{
 		base.InitStateMachine();
+		if (_P2PStateHandler != null)
+		{
+			InitP2PPuppetStateMachine();
+			return;
+		}
 		bool isHero = IsHero();
 		if (isHero)
 		{
@@ -114,5 +117,19 @@ public class KnightBase : Player
 		{
 			ChangeState(Constants.ObjectState.AutoPlayerIdle);
 		}
+	}
+
+	/// <summary>
+	/// A P2P puppet does not think for itself: it stands until an act arrives, attacks and is
+	/// knocked back as the other device says.
+	/// </summary>
+	private void InitP2PPuppetStateMachine()
+	{
+		_StateMachine.SetGlobalState(new AutoBattleKnightGlobalState(this));
+		_StateMachine.AddState(Constants.ObjectState.ActorIdle, new AutoBattleKnightEndGameState(this));
+		_StateMachine.AddState(Constants.ObjectState.ActorAttack, new UserKnightAttackState(this));
+		_StateMachine.AddState(Constants.ObjectState.ActorKnockBack, new P2PPuppetKnightKnockBackState(_P2PStateHandler));
+		_StateMachine.AddState(Constants.ObjectState.ActorDie, new AutoBattleKnightDieState(this));
+		ChangeState(Constants.ObjectState.ActorIdle);
 	}
 }

@@ -2779,6 +2779,15 @@ public class Player : Actor
 		_MyPassives.Add( Passive.MakeStatPassive( this, (BuffCodes)buffCode, valueType, buffValue, id ) );
 	}
 
+	/// <summary>
+	/// Marks a loaded class actor as an AI hero or a puppet instead of the user's hero (AI | Player,
+	/// Puppet | Player ...). The characters that load other players' actors call it before Setup.
+	/// </summary>
+	public void SetExistType( ActorExistType existType )
+	{
+		_ExistType = existType;
+	}
+
 	public virtual PuppetStateHandler GetStateHandler()
 	{
 		return null;
