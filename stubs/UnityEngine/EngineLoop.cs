@@ -374,7 +374,11 @@ namespace UnityEngine
                 Application._loadedLevelName = name;
             }
             Type main = _levels[name];
-            new GameObject(main.Name).AddComponent(main);
+            if (main != null)
+            {
+                new GameObject(main.Name).AddComponent(main);
+            }
+            Time.LevelLoaded();
             if (op != null)
             {
                 op._isDone = true;
