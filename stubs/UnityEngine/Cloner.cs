@@ -115,7 +115,9 @@ namespace UnityEngine
                     {
                         continue;
                     }
+#pragma warning disable SYSLIB0050
                     bool serialised = (f.IsPublic && (f.Attributes & FieldAttributes.NotSerialized) == 0) || f.IsDefined(typeof(SerializeField), true);
+#pragma warning restore SYSLIB0050
                     if (!engineType && (!serialised || typeof(Delegate).IsAssignableFrom(f.FieldType)))
                     {
                         continue;
