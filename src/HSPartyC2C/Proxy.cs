@@ -1,0 +1,698 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Nettention.Proud;
+
+namespace HSPartyC2C
+{ 
+	/// <summary>
+	/// Call this to execute a RPC on the remote host
+	/// </summary>
+	internal class Proxy : RmiProxy
+	{
+		private const string RmiName_SystemInfo = "SystemInfo";
+		private const string RmiName_SystemReady = "SystemReady";
+		private const string RmiName_SystemLoadComplete = "SystemLoadComplete";
+		private const string RmiName_HeroCompleteRegisterInfo = "HeroCompleteRegisterInfo";
+		private const string RmiName_StageCommand = "StageCommand";
+		private const string RmiName_StageReadyWakeUp = "StageReadyWakeUp";
+		private const string RmiName_ObjectState = "ObjectState";
+		private const string RmiName_ObjectAddHp = "ObjectAddHp";
+		private const string RmiName_ObjectPosition = "ObjectPosition";
+		private const string RmiName_ObjectDirection = "ObjectDirection";
+		private const string RmiName_ObjectTakeDamage = "ObjectTakeDamage";
+		private const string RmiName_PlayerAttack = "PlayerAttack";
+		private const string RmiName_PlayerSkill = "PlayerSkill";
+		private const string RmiName_PlayerLinkedSkill = "PlayerLinkedSkill";
+		private const string RmiName_PlayerAddMp = "PlayerAddMp";
+		private const string RmiName_PlayerLevelUp = "PlayerLevelUp";
+		private const string RmiName_PlayerBless = "PlayerBless";
+		private const string RmiName_PlayerSmoothMove = "PlayerSmoothMove";
+		private const string RmiName_PlayerRunDash = "PlayerRunDash";
+		private const string RmiName_PlayerFever = "PlayerFever";
+		private const string RmiName_PlayerInvokePassive = "PlayerInvokePassive";
+		private const string RmiName_PlayerSpawnPet = "PlayerSpawnPet";
+		private const string RmiName_ProjectileCreate = "ProjectileCreate";
+		private const string RmiName_ProjectileTarget = "ProjectileTarget";
+		private const string RmiName_MonsterSpawn = "MonsterSpawn";
+		private const string RmiName_MonsterTarget = "MonsterTarget";
+		private const string RmiName_MonsterTakeBuff = "MonsterTakeBuff";
+
+		private const string RmiName_First = RmiName_SystemInfo;
+
+		public Proxy() 
+		{
+		}
+
+		public bool SystemInfo(HostID remote, RmiContext rmiContext, P2PUserInfo info, bool response) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8001));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, info);
+			P2PMarshaler.Write(msg, response);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemInfo, ((RmiID)(8001)));
+		}
+		
+		public bool SystemInfo(HostID[] remotes, RmiContext rmiContext, P2PUserInfo info, bool response) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8001));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, info);
+			P2PMarshaler.Write(msg, response);
+			return RmiSend(remotes, rmiContext, msg, RmiName_SystemInfo, ((RmiID)(8001)));
+		}
+		
+
+		public bool SystemReady(HostID remote, RmiContext rmiContext, int charSeq, bool ready) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8002));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, ready);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemReady, ((RmiID)(8002)));
+		}
+		
+		public bool SystemReady(HostID[] remotes, RmiContext rmiContext, int charSeq, bool ready) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8002));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, ready);
+			return RmiSend(remotes, rmiContext, msg, RmiName_SystemReady, ((RmiID)(8002)));
+		}
+		
+
+		public bool SystemLoadComplete(HostID remote, RmiContext rmiContext, int charSeq) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8003));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemLoadComplete, ((RmiID)(8003)));
+		}
+		
+		public bool SystemLoadComplete(HostID[] remotes, RmiContext rmiContext, int charSeq) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8003));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			return RmiSend(remotes, rmiContext, msg, RmiName_SystemLoadComplete, ((RmiID)(8003)));
+		}
+		
+
+		public bool HeroCompleteRegisterInfo(HostID remote, RmiContext rmiContext) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8004));
+			msg.Write(rmiID);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(8004)));
+		}
+		
+		public bool HeroCompleteRegisterInfo(HostID[] remotes, RmiContext rmiContext) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8004));
+			msg.Write(rmiID);
+			return RmiSend(remotes, rmiContext, msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(8004)));
+		}
+		
+
+		public bool StageCommand(HostID remote, RmiContext rmiContext, int command, int type) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8005));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, command);
+			P2PMarshaler.Write(msg, type);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_StageCommand, ((RmiID)(8005)));
+		}
+		
+		public bool StageCommand(HostID[] remotes, RmiContext rmiContext, int command, int type) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8005));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, command);
+			P2PMarshaler.Write(msg, type);
+			return RmiSend(remotes, rmiContext, msg, RmiName_StageCommand, ((RmiID)(8005)));
+		}
+		
+
+		public bool StageReadyWakeUp(HostID remote, RmiContext rmiContext) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8006));
+			msg.Write(rmiID);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_StageReadyWakeUp, ((RmiID)(8006)));
+		}
+		
+		public bool StageReadyWakeUp(HostID[] remotes, RmiContext rmiContext) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8006));
+			msg.Write(rmiID);
+			return RmiSend(remotes, rmiContext, msg, RmiName_StageReadyWakeUp, ((RmiID)(8006)));
+		}
+		
+
+		public bool ObjectState(HostID remote, RmiContext rmiContext, int uniqCode, int stateKey, Vector3 pos, Vector3 dir) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8007));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, uniqCode);
+			P2PMarshaler.Write(msg, stateKey);
+			P2PMarshaler.Write(msg, pos);
+			P2PMarshaler.Write(msg, dir);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectState, ((RmiID)(8007)));
+		}
+		
+		public bool ObjectState(HostID[] remotes, RmiContext rmiContext, int uniqCode, int stateKey, Vector3 pos, Vector3 dir) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8007));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, uniqCode);
+			P2PMarshaler.Write(msg, stateKey);
+			P2PMarshaler.Write(msg, pos);
+			P2PMarshaler.Write(msg, dir);
+			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectState, ((RmiID)(8007)));
+		}
+		
+
+		public bool ObjectAddHp(HostID remote, RmiContext rmiContext, int uniqCode, int delta) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8008));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, uniqCode);
+			P2PMarshaler.Write(msg, delta);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectAddHp, ((RmiID)(8008)));
+		}
+		
+		public bool ObjectAddHp(HostID[] remotes, RmiContext rmiContext, int uniqCode, int delta) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8008));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, uniqCode);
+			P2PMarshaler.Write(msg, delta);
+			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectAddHp, ((RmiID)(8008)));
+		}
+		
+
+		public bool ObjectPosition(HostID remote, RmiContext rmiContext, int uniqCode, Vector3 pos) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8009));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, uniqCode);
+			P2PMarshaler.Write(msg, pos);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectPosition, ((RmiID)(8009)));
+		}
+		
+		public bool ObjectPosition(HostID[] remotes, RmiContext rmiContext, int uniqCode, Vector3 pos) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8009));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, uniqCode);
+			P2PMarshaler.Write(msg, pos);
+			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectPosition, ((RmiID)(8009)));
+		}
+		
+
+		public bool ObjectDirection(HostID remote, RmiContext rmiContext, int uniqCode, Vector3 dir) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8010));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, uniqCode);
+			P2PMarshaler.Write(msg, dir);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectDirection, ((RmiID)(8010)));
+		}
+		
+		public bool ObjectDirection(HostID[] remotes, RmiContext rmiContext, int uniqCode, Vector3 dir) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8010));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, uniqCode);
+			P2PMarshaler.Write(msg, dir);
+			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectDirection, ((RmiID)(8010)));
+		}
+		
+
+		public bool ObjectTakeDamage(HostID remote, RmiContext rmiContext, float damage, bool critical, NetDamageEvent netevt) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8011));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, damage);
+			P2PMarshaler.Write(msg, critical);
+			P2PMarshaler.Write(msg, netevt);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectTakeDamage, ((RmiID)(8011)));
+		}
+		
+		public bool ObjectTakeDamage(HostID[] remotes, RmiContext rmiContext, float damage, bool critical, NetDamageEvent netevt) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8011));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, damage);
+			P2PMarshaler.Write(msg, critical);
+			P2PMarshaler.Write(msg, netevt);
+			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectTakeDamage, ((RmiID)(8011)));
+		}
+		
+
+		public bool PlayerAttack(HostID remote, RmiContext rmiContext, int charSeq, int atkCount, Vector3 pos, Vector3 dir) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8012));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, atkCount);
+			P2PMarshaler.Write(msg, pos);
+			P2PMarshaler.Write(msg, dir);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerAttack, ((RmiID)(8012)));
+		}
+		
+		public bool PlayerAttack(HostID[] remotes, RmiContext rmiContext, int charSeq, int atkCount, Vector3 pos, Vector3 dir) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8012));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, atkCount);
+			P2PMarshaler.Write(msg, pos);
+			P2PMarshaler.Write(msg, dir);
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerAttack, ((RmiID)(8012)));
+		}
+		
+
+		public bool PlayerSkill(HostID remote, RmiContext rmiContext, int charSeq, int skillCode, Vector3 pos, Vector3 dir, int etc) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8013));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, skillCode);
+			P2PMarshaler.Write(msg, pos);
+			P2PMarshaler.Write(msg, dir);
+			P2PMarshaler.Write(msg, etc);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSkill, ((RmiID)(8013)));
+		}
+		
+		public bool PlayerSkill(HostID[] remotes, RmiContext rmiContext, int charSeq, int skillCode, Vector3 pos, Vector3 dir, int etc) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8013));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, skillCode);
+			P2PMarshaler.Write(msg, pos);
+			P2PMarshaler.Write(msg, dir);
+			P2PMarshaler.Write(msg, etc);
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSkill, ((RmiID)(8013)));
+		}
+		
+
+		public bool PlayerLinkedSkill(HostID remote, RmiContext rmiContext, int charSeq, int skillCode) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8014));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, skillCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerLinkedSkill, ((RmiID)(8014)));
+		}
+		
+		public bool PlayerLinkedSkill(HostID[] remotes, RmiContext rmiContext, int charSeq, int skillCode) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8014));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, skillCode);
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerLinkedSkill, ((RmiID)(8014)));
+		}
+		
+
+		public bool PlayerAddMp(HostID remote, RmiContext rmiContext, int charSeq, int delta) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8015));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, delta);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerAddMp, ((RmiID)(8015)));
+		}
+		
+		public bool PlayerAddMp(HostID[] remotes, RmiContext rmiContext, int charSeq, int delta) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8015));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, delta);
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerAddMp, ((RmiID)(8015)));
+		}
+		
+
+		public bool PlayerLevelUp(HostID remote, RmiContext rmiContext, int charSeq, int type, int level) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8016));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, type);
+			P2PMarshaler.Write(msg, level);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerLevelUp, ((RmiID)(8016)));
+		}
+		
+		public bool PlayerLevelUp(HostID[] remotes, RmiContext rmiContext, int charSeq, int type, int level) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8016));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, type);
+			P2PMarshaler.Write(msg, level);
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerLevelUp, ((RmiID)(8016)));
+		}
+		
+
+		public bool PlayerBless(HostID remote, RmiContext rmiContext, int charSeq, int code, float value, int id) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8017));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, code);
+			P2PMarshaler.Write(msg, value);
+			P2PMarshaler.Write(msg, id);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerBless, ((RmiID)(8017)));
+		}
+		
+		public bool PlayerBless(HostID[] remotes, RmiContext rmiContext, int charSeq, int code, float value, int id) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8017));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, code);
+			P2PMarshaler.Write(msg, value);
+			P2PMarshaler.Write(msg, id);
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerBless, ((RmiID)(8017)));
+		}
+		
+
+		public bool PlayerSmoothMove(HostID remote, RmiContext rmiContext, int charSeq, Vector3 pos, Vector3 dir) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8018));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, pos);
+			P2PMarshaler.Write(msg, dir);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSmoothMove, ((RmiID)(8018)));
+		}
+		
+		public bool PlayerSmoothMove(HostID[] remotes, RmiContext rmiContext, int charSeq, Vector3 pos, Vector3 dir) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8018));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, pos);
+			P2PMarshaler.Write(msg, dir);
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSmoothMove, ((RmiID)(8018)));
+		}
+		
+
+		public bool PlayerRunDash(HostID remote, RmiContext rmiContext, int charSeq) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8019));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerRunDash, ((RmiID)(8019)));
+		}
+		
+		public bool PlayerRunDash(HostID[] remotes, RmiContext rmiContext, int charSeq) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8019));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerRunDash, ((RmiID)(8019)));
+		}
+		
+
+		public bool PlayerFever(HostID remote, RmiContext rmiContext, int charSeq) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8020));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerFever, ((RmiID)(8020)));
+		}
+		
+		public bool PlayerFever(HostID[] remotes, RmiContext rmiContext, int charSeq) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8020));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerFever, ((RmiID)(8020)));
+		}
+		
+
+		public bool PlayerInvokePassive(HostID remote, RmiContext rmiContext, int charSeq, int key, int code, List<int> uniqCodes) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8021));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, key);
+			P2PMarshaler.Write(msg, code);
+			P2PMarshaler.Write(msg, uniqCodes);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerInvokePassive, ((RmiID)(8021)));
+		}
+		
+		public bool PlayerInvokePassive(HostID[] remotes, RmiContext rmiContext, int charSeq, int key, int code, List<int> uniqCodes) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8021));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, key);
+			P2PMarshaler.Write(msg, code);
+			P2PMarshaler.Write(msg, uniqCodes);
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerInvokePassive, ((RmiID)(8021)));
+		}
+		
+
+		public bool PlayerSpawnPet(HostID remote, RmiContext rmiContext, int charSeq, Vector3 pos, int petSeq, int uniqCode) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8022));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, pos);
+			P2PMarshaler.Write(msg, petSeq);
+			P2PMarshaler.Write(msg, uniqCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSpawnPet, ((RmiID)(8022)));
+		}
+		
+		public bool PlayerSpawnPet(HostID[] remotes, RmiContext rmiContext, int charSeq, Vector3 pos, int petSeq, int uniqCode) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8022));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, charSeq);
+			P2PMarshaler.Write(msg, pos);
+			P2PMarshaler.Write(msg, petSeq);
+			P2PMarshaler.Write(msg, uniqCode);
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSpawnPet, ((RmiID)(8022)));
+		}
+		
+
+		public bool ProjectileCreate(HostID remote, RmiContext rmiContext, int ownerUniqCode, int index, int projUniqCode) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8023));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, ownerUniqCode);
+			P2PMarshaler.Write(msg, index);
+			P2PMarshaler.Write(msg, projUniqCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ProjectileCreate, ((RmiID)(8023)));
+		}
+		
+		public bool ProjectileCreate(HostID[] remotes, RmiContext rmiContext, int ownerUniqCode, int index, int projUniqCode) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8023));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, ownerUniqCode);
+			P2PMarshaler.Write(msg, index);
+			P2PMarshaler.Write(msg, projUniqCode);
+			return RmiSend(remotes, rmiContext, msg, RmiName_ProjectileCreate, ((RmiID)(8023)));
+		}
+		
+
+		public bool ProjectileTarget(HostID remote, RmiContext rmiContext, int projUniqCode, int targetUniqCode) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8024));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, projUniqCode);
+			P2PMarshaler.Write(msg, targetUniqCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ProjectileTarget, ((RmiID)(8024)));
+		}
+		
+		public bool ProjectileTarget(HostID[] remotes, RmiContext rmiContext, int projUniqCode, int targetUniqCode) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8024));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, projUniqCode);
+			P2PMarshaler.Write(msg, targetUniqCode);
+			return RmiSend(remotes, rmiContext, msg, RmiName_ProjectileTarget, ((RmiID)(8024)));
+		}
+		
+
+		public bool MonsterSpawn(HostID remote, RmiContext rmiContext, int objectCode, int uniqCode, Vector3 pos, Vector3 dir, bool isMinion, int defaultBuffCode) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8025));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, objectCode);
+			P2PMarshaler.Write(msg, uniqCode);
+			P2PMarshaler.Write(msg, pos);
+			P2PMarshaler.Write(msg, dir);
+			P2PMarshaler.Write(msg, isMinion);
+			P2PMarshaler.Write(msg, defaultBuffCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_MonsterSpawn, ((RmiID)(8025)));
+		}
+		
+		public bool MonsterSpawn(HostID[] remotes, RmiContext rmiContext, int objectCode, int uniqCode, Vector3 pos, Vector3 dir, bool isMinion, int defaultBuffCode) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8025));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, objectCode);
+			P2PMarshaler.Write(msg, uniqCode);
+			P2PMarshaler.Write(msg, pos);
+			P2PMarshaler.Write(msg, dir);
+			P2PMarshaler.Write(msg, isMinion);
+			P2PMarshaler.Write(msg, defaultBuffCode);
+			return RmiSend(remotes, rmiContext, msg, RmiName_MonsterSpawn, ((RmiID)(8025)));
+		}
+		
+
+		public bool MonsterTarget(HostID remote, RmiContext rmiContext, int uniqCode, int targetUniqCode) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8026));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, uniqCode);
+			P2PMarshaler.Write(msg, targetUniqCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_MonsterTarget, ((RmiID)(8026)));
+		}
+		
+		public bool MonsterTarget(HostID[] remotes, RmiContext rmiContext, int uniqCode, int targetUniqCode) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8026));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, uniqCode);
+			P2PMarshaler.Write(msg, targetUniqCode);
+			return RmiSend(remotes, rmiContext, msg, RmiName_MonsterTarget, ((RmiID)(8026)));
+		}
+		
+
+		public bool MonsterTakeBuff(HostID remote, RmiContext rmiContext, NetBuffEvent netevt) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8027));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, netevt);
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_MonsterTakeBuff, ((RmiID)(8027)));
+		}
+		
+		public bool MonsterTakeBuff(HostID[] remotes, RmiContext rmiContext, NetBuffEvent netevt) 
+		{
+			Message msg = new Message();
+			msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID rmiID = ((RmiID)(8027));
+			msg.Write(rmiID);
+			P2PMarshaler.Write(msg, netevt);
+			return RmiSend(remotes, rmiContext, msg, RmiName_MonsterTakeBuff, ((RmiID)(8027)));
+		}
+		
+
+		public override RmiID[] GetRmiIDList() 
+		{
+			return Common.RmiIDList;
+		}
+	}
+}
