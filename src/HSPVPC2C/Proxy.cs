@@ -51,22 +51,22 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9001));
+			RmiID rmiID = ((RmiID)(4001));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, info);
 			PVPMarshaler.Write(msg, response);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemInfo, ((RmiID)(9001)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemInfo, ((RmiID)(4001)));
 		}
 		
 		public bool SystemInfo(HostID[] remotes, RmiContext rmiContext, PVPNetManager.PVPUserInfo info, bool response) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9001));
+			RmiID rmiID = ((RmiID)(4001));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, info);
 			PVPMarshaler.Write(msg, response);
-			return RmiSend(remotes, rmiContext, msg, RmiName_SystemInfo, ((RmiID)(9001)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_SystemInfo, ((RmiID)(4001)));
 		}
 		
 
@@ -74,18 +74,18 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9002));
+			RmiID rmiID = ((RmiID)(4002));
 			msg.Write(rmiID);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemLoadingComplete, ((RmiID)(9002)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemLoadingComplete, ((RmiID)(4002)));
 		}
 		
 		public bool SystemLoadingComplete(HostID[] remotes, RmiContext rmiContext) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9002));
+			RmiID rmiID = ((RmiID)(4002));
 			msg.Write(rmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_SystemLoadingComplete, ((RmiID)(9002)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_SystemLoadingComplete, ((RmiID)(4002)));
 		}
 		
 
@@ -93,20 +93,20 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9003));
+			RmiID rmiID = ((RmiID)(4003));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, serverTimeMs);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemStart, ((RmiID)(9003)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemStart, ((RmiID)(4003)));
 		}
 		
 		public bool SystemStart(HostID[] remotes, RmiContext rmiContext, long serverTimeMs) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9003));
+			RmiID rmiID = ((RmiID)(4003));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, serverTimeMs);
-			return RmiSend(remotes, rmiContext, msg, RmiName_SystemStart, ((RmiID)(9003)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_SystemStart, ((RmiID)(4003)));
 		}
 		
 
@@ -114,18 +114,18 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9004));
+			RmiID rmiID = ((RmiID)(4004));
 			msg.Write(rmiID);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemQuit, ((RmiID)(9004)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemQuit, ((RmiID)(4004)));
 		}
 		
 		public bool SystemQuit(HostID[] remotes, RmiContext rmiContext) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9004));
+			RmiID rmiID = ((RmiID)(4004));
 			msg.Write(rmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_SystemQuit, ((RmiID)(9004)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_SystemQuit, ((RmiID)(4004)));
 		}
 		
 
@@ -133,18 +133,18 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9005));
+			RmiID rmiID = ((RmiID)(4005));
 			msg.Write(rmiID);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(9005)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(4005)));
 		}
 		
 		public bool HeroCompleteRegisterInfo(HostID[] remotes, RmiContext rmiContext) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9005));
+			RmiID rmiID = ((RmiID)(4005));
 			msg.Write(rmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(9005)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(4005)));
 		}
 		
 
@@ -152,20 +152,20 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9006));
+			RmiID rmiID = ((RmiID)(4006));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, skillCodes);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroReadySkills, ((RmiID)(9006)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroReadySkills, ((RmiID)(4006)));
 		}
 		
 		public bool HeroReadySkills(HostID[] remotes, RmiContext rmiContext, List<int> skillCodes) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9006));
+			RmiID rmiID = ((RmiID)(4006));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, skillCodes);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroReadySkills, ((RmiID)(9006)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_HeroReadySkills, ((RmiID)(4006)));
 		}
 		
 
@@ -173,18 +173,18 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9007));
+			RmiID rmiID = ((RmiID)(4007));
 			msg.Write(rmiID);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroCompleteReadySkills, ((RmiID)(9007)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroCompleteReadySkills, ((RmiID)(4007)));
 		}
 		
 		public bool HeroCompleteReadySkills(HostID[] remotes, RmiContext rmiContext) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9007));
+			RmiID rmiID = ((RmiID)(4007));
 			msg.Write(rmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroCompleteReadySkills, ((RmiID)(9007)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_HeroCompleteReadySkills, ((RmiID)(4007)));
 		}
 		
 
@@ -192,18 +192,18 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9008));
+			RmiID rmiID = ((RmiID)(4008));
 			msg.Write(rmiID);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroCompletePuppet, ((RmiID)(9008)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroCompletePuppet, ((RmiID)(4008)));
 		}
 		
 		public bool HeroCompletePuppet(HostID[] remotes, RmiContext rmiContext) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9008));
+			RmiID rmiID = ((RmiID)(4008));
 			msg.Write(rmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroCompletePuppet, ((RmiID)(9008)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_HeroCompletePuppet, ((RmiID)(4008)));
 		}
 		
 
@@ -211,22 +211,22 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9009));
+			RmiID rmiID = ((RmiID)(4009));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, objCode);
 			PVPMarshaler.Write(msg, buffCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroEatBuff, ((RmiID)(9009)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroEatBuff, ((RmiID)(4009)));
 		}
 		
 		public bool HeroEatBuff(HostID[] remotes, RmiContext rmiContext, int objCode, int buffCode) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9009));
+			RmiID rmiID = ((RmiID)(4009));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, objCode);
 			PVPMarshaler.Write(msg, buffCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroEatBuff, ((RmiID)(9009)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_HeroEatBuff, ((RmiID)(4009)));
 		}
 		
 
@@ -234,24 +234,24 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9010));
+			RmiID rmiID = ((RmiID)(4010));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, objCode);
 			PVPMarshaler.Write(msg, buffCode);
 			PVPMarshaler.Write(msg, position);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SpawnBuff, ((RmiID)(9010)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SpawnBuff, ((RmiID)(4010)));
 		}
 		
 		public bool SpawnBuff(HostID[] remotes, RmiContext rmiContext, int objCode, int buffCode, Vector3 position) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9010));
+			RmiID rmiID = ((RmiID)(4010));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, objCode);
 			PVPMarshaler.Write(msg, buffCode);
 			PVPMarshaler.Write(msg, position);
-			return RmiSend(remotes, rmiContext, msg, RmiName_SpawnBuff, ((RmiID)(9010)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_SpawnBuff, ((RmiID)(4010)));
 		}
 		
 
@@ -259,20 +259,20 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9011));
+			RmiID rmiID = ((RmiID)(4011));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, buff);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_RemoteSetBuff, ((RmiID)(9011)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_RemoteSetBuff, ((RmiID)(4011)));
 		}
 		
 		public bool RemoteSetBuff(HostID[] remotes, RmiContext rmiContext, BuffEvent buff) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9011));
+			RmiID rmiID = ((RmiID)(4011));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, buff);
-			return RmiSend(remotes, rmiContext, msg, RmiName_RemoteSetBuff, ((RmiID)(9011)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_RemoteSetBuff, ((RmiID)(4011)));
 		}
 		
 
@@ -280,22 +280,22 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9012));
+			RmiID rmiID = ((RmiID)(4012));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, objCode);
 			PVPMarshaler.Write(msg, buffCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_DeleteBuff, ((RmiID)(9012)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_DeleteBuff, ((RmiID)(4012)));
 		}
 		
 		public bool DeleteBuff(HostID[] remotes, RmiContext rmiContext, int objCode, int buffCode) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9012));
+			RmiID rmiID = ((RmiID)(4012));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, objCode);
 			PVPMarshaler.Write(msg, buffCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_DeleteBuff, ((RmiID)(9012)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_DeleteBuff, ((RmiID)(4012)));
 		}
 		
 
@@ -303,26 +303,26 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9013));
+			RmiID rmiID = ((RmiID)(4013));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, uniqCode);
 			PVPMarshaler.Write(msg, stateKey);
 			PVPMarshaler.Write(msg, pos);
 			PVPMarshaler.Write(msg, dir);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectState, ((RmiID)(9013)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectState, ((RmiID)(4013)));
 		}
 		
 		public bool ObjectState(HostID[] remotes, RmiContext rmiContext, int uniqCode, int stateKey, Vector3 pos, Vector3 dir) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9013));
+			RmiID rmiID = ((RmiID)(4013));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, uniqCode);
 			PVPMarshaler.Write(msg, stateKey);
 			PVPMarshaler.Write(msg, pos);
 			PVPMarshaler.Write(msg, dir);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectState, ((RmiID)(9013)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectState, ((RmiID)(4013)));
 		}
 		
 
@@ -330,22 +330,22 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9014));
+			RmiID rmiID = ((RmiID)(4014));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, uniqCode);
 			PVPMarshaler.Write(msg, delta);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectAddHp, ((RmiID)(9014)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectAddHp, ((RmiID)(4014)));
 		}
 		
 		public bool ObjectAddHp(HostID[] remotes, RmiContext rmiContext, int uniqCode, int delta) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9014));
+			RmiID rmiID = ((RmiID)(4014));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, uniqCode);
 			PVPMarshaler.Write(msg, delta);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectAddHp, ((RmiID)(9014)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectAddHp, ((RmiID)(4014)));
 		}
 		
 
@@ -353,22 +353,22 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9015));
+			RmiID rmiID = ((RmiID)(4015));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, uniqCode);
 			PVPMarshaler.Write(msg, pos);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectPosition, ((RmiID)(9015)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectPosition, ((RmiID)(4015)));
 		}
 		
 		public bool ObjectPosition(HostID[] remotes, RmiContext rmiContext, int uniqCode, Vector3 pos) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9015));
+			RmiID rmiID = ((RmiID)(4015));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, uniqCode);
 			PVPMarshaler.Write(msg, pos);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectPosition, ((RmiID)(9015)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectPosition, ((RmiID)(4015)));
 		}
 		
 
@@ -376,22 +376,22 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9016));
+			RmiID rmiID = ((RmiID)(4016));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, uniqCode);
 			PVPMarshaler.Write(msg, dir);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectDirection, ((RmiID)(9016)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectDirection, ((RmiID)(4016)));
 		}
 		
 		public bool ObjectDirection(HostID[] remotes, RmiContext rmiContext, int uniqCode, Vector3 dir) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9016));
+			RmiID rmiID = ((RmiID)(4016));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, uniqCode);
 			PVPMarshaler.Write(msg, dir);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectDirection, ((RmiID)(9016)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectDirection, ((RmiID)(4016)));
 		}
 		
 
@@ -399,24 +399,24 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9017));
+			RmiID rmiID = ((RmiID)(4017));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, damage);
 			PVPMarshaler.Write(msg, critical);
 			PVPMarshaler.Write(msg, netevt);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectTakeDamage, ((RmiID)(9017)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectTakeDamage, ((RmiID)(4017)));
 		}
 		
 		public bool ObjectTakeDamage(HostID[] remotes, RmiContext rmiContext, float damage, bool critical, NetDamageEvent netevt) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9017));
+			RmiID rmiID = ((RmiID)(4017));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, damage);
 			PVPMarshaler.Write(msg, critical);
 			PVPMarshaler.Write(msg, netevt);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectTakeDamage, ((RmiID)(9017)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectTakeDamage, ((RmiID)(4017)));
 		}
 		
 
@@ -424,26 +424,26 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9018));
+			RmiID rmiID = ((RmiID)(4018));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, atkCount);
 			PVPMarshaler.Write(msg, pos);
 			PVPMarshaler.Write(msg, dir);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerAttack, ((RmiID)(9018)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerAttack, ((RmiID)(4018)));
 		}
 		
 		public bool PlayerAttack(HostID[] remotes, RmiContext rmiContext, int charSeq, int atkCount, Vector3 pos, Vector3 dir) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9018));
+			RmiID rmiID = ((RmiID)(4018));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, atkCount);
 			PVPMarshaler.Write(msg, pos);
 			PVPMarshaler.Write(msg, dir);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerAttack, ((RmiID)(9018)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerAttack, ((RmiID)(4018)));
 		}
 		
 
@@ -451,28 +451,28 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9019));
+			RmiID rmiID = ((RmiID)(4019));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, skillCode);
 			PVPMarshaler.Write(msg, pos);
 			PVPMarshaler.Write(msg, dir);
 			PVPMarshaler.Write(msg, etc);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSkill, ((RmiID)(9019)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSkill, ((RmiID)(4019)));
 		}
 		
 		public bool PlayerSkill(HostID[] remotes, RmiContext rmiContext, int charSeq, int skillCode, Vector3 pos, Vector3 dir, int etc) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9019));
+			RmiID rmiID = ((RmiID)(4019));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, skillCode);
 			PVPMarshaler.Write(msg, pos);
 			PVPMarshaler.Write(msg, dir);
 			PVPMarshaler.Write(msg, etc);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSkill, ((RmiID)(9019)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSkill, ((RmiID)(4019)));
 		}
 		
 
@@ -480,22 +480,22 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9020));
+			RmiID rmiID = ((RmiID)(4020));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, skillCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerLinkedSkill, ((RmiID)(9020)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerLinkedSkill, ((RmiID)(4020)));
 		}
 		
 		public bool PlayerLinkedSkill(HostID[] remotes, RmiContext rmiContext, int charSeq, int skillCode) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9020));
+			RmiID rmiID = ((RmiID)(4020));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, skillCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerLinkedSkill, ((RmiID)(9020)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerLinkedSkill, ((RmiID)(4020)));
 		}
 		
 
@@ -503,22 +503,22 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9021));
+			RmiID rmiID = ((RmiID)(4021));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, delta);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerAddMp, ((RmiID)(9021)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerAddMp, ((RmiID)(4021)));
 		}
 		
 		public bool PlayerAddMp(HostID[] remotes, RmiContext rmiContext, int charSeq, int delta) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9021));
+			RmiID rmiID = ((RmiID)(4021));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, delta);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerAddMp, ((RmiID)(9021)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerAddMp, ((RmiID)(4021)));
 		}
 		
 
@@ -526,24 +526,24 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9022));
+			RmiID rmiID = ((RmiID)(4022));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, type);
 			PVPMarshaler.Write(msg, level);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerLevelUp, ((RmiID)(9022)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerLevelUp, ((RmiID)(4022)));
 		}
 		
 		public bool PlayerLevelUp(HostID[] remotes, RmiContext rmiContext, int charSeq, int type, int level) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9022));
+			RmiID rmiID = ((RmiID)(4022));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, type);
 			PVPMarshaler.Write(msg, level);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerLevelUp, ((RmiID)(9022)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerLevelUp, ((RmiID)(4022)));
 		}
 		
 
@@ -551,26 +551,26 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9023));
+			RmiID rmiID = ((RmiID)(4023));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, code);
 			PVPMarshaler.Write(msg, value);
 			PVPMarshaler.Write(msg, id);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerBless, ((RmiID)(9023)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerBless, ((RmiID)(4023)));
 		}
 		
 		public bool PlayerBless(HostID[] remotes, RmiContext rmiContext, int charSeq, int code, float value, int id) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9023));
+			RmiID rmiID = ((RmiID)(4023));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, code);
 			PVPMarshaler.Write(msg, value);
 			PVPMarshaler.Write(msg, id);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerBless, ((RmiID)(9023)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerBless, ((RmiID)(4023)));
 		}
 		
 
@@ -578,24 +578,24 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9024));
+			RmiID rmiID = ((RmiID)(4024));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, pos);
 			PVPMarshaler.Write(msg, dir);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSmoothMove, ((RmiID)(9024)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSmoothMove, ((RmiID)(4024)));
 		}
 		
 		public bool PlayerSmoothMove(HostID[] remotes, RmiContext rmiContext, int charSeq, Vector3 pos, Vector3 dir) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9024));
+			RmiID rmiID = ((RmiID)(4024));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, pos);
 			PVPMarshaler.Write(msg, dir);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSmoothMove, ((RmiID)(9024)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSmoothMove, ((RmiID)(4024)));
 		}
 		
 
@@ -603,20 +603,20 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9025));
+			RmiID rmiID = ((RmiID)(4025));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerRunDash, ((RmiID)(9025)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerRunDash, ((RmiID)(4025)));
 		}
 		
 		public bool PlayerRunDash(HostID[] remotes, RmiContext rmiContext, int charSeq) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9025));
+			RmiID rmiID = ((RmiID)(4025));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerRunDash, ((RmiID)(9025)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerRunDash, ((RmiID)(4025)));
 		}
 		
 
@@ -624,20 +624,20 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9026));
+			RmiID rmiID = ((RmiID)(4026));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerFever, ((RmiID)(9026)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerFever, ((RmiID)(4026)));
 		}
 		
 		public bool PlayerFever(HostID[] remotes, RmiContext rmiContext, int charSeq) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9026));
+			RmiID rmiID = ((RmiID)(4026));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerFever, ((RmiID)(9026)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerFever, ((RmiID)(4026)));
 		}
 		
 
@@ -645,22 +645,22 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9027));
+			RmiID rmiID = ((RmiID)(4027));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, furyVal);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerFury, ((RmiID)(9027)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerFury, ((RmiID)(4027)));
 		}
 		
 		public bool PlayerFury(HostID[] remotes, RmiContext rmiContext, int charSeq, float furyVal) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9027));
+			RmiID rmiID = ((RmiID)(4027));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, furyVal);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerFury, ((RmiID)(9027)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerFury, ((RmiID)(4027)));
 		}
 		
 
@@ -668,26 +668,26 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9028));
+			RmiID rmiID = ((RmiID)(4028));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, key);
 			PVPMarshaler.Write(msg, code);
 			PVPMarshaler.Write(msg, uniqCodes);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerInvokePassive, ((RmiID)(9028)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerInvokePassive, ((RmiID)(4028)));
 		}
 		
 		public bool PlayerInvokePassive(HostID[] remotes, RmiContext rmiContext, int charSeq, int key, int code, List<int> uniqCodes) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9028));
+			RmiID rmiID = ((RmiID)(4028));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, key);
 			PVPMarshaler.Write(msg, code);
 			PVPMarshaler.Write(msg, uniqCodes);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerInvokePassive, ((RmiID)(9028)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerInvokePassive, ((RmiID)(4028)));
 		}
 		
 
@@ -695,26 +695,26 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9029));
+			RmiID rmiID = ((RmiID)(4029));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, pos);
 			PVPMarshaler.Write(msg, petSeq);
 			PVPMarshaler.Write(msg, uniqCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSpawnPet, ((RmiID)(9029)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSpawnPet, ((RmiID)(4029)));
 		}
 		
 		public bool PlayerSpawnPet(HostID[] remotes, RmiContext rmiContext, int charSeq, Vector3 pos, int petSeq, int uniqCode) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9029));
+			RmiID rmiID = ((RmiID)(4029));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, charSeq);
 			PVPMarshaler.Write(msg, pos);
 			PVPMarshaler.Write(msg, petSeq);
 			PVPMarshaler.Write(msg, uniqCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSpawnPet, ((RmiID)(9029)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSpawnPet, ((RmiID)(4029)));
 		}
 		
 
@@ -722,24 +722,24 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9030));
+			RmiID rmiID = ((RmiID)(4030));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, ownerUniqCode);
 			PVPMarshaler.Write(msg, index);
 			PVPMarshaler.Write(msg, projUniqCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ProjectileCreate, ((RmiID)(9030)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ProjectileCreate, ((RmiID)(4030)));
 		}
 		
 		public bool ProjectileCreate(HostID[] remotes, RmiContext rmiContext, int ownerUniqCode, int index, int projUniqCode) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9030));
+			RmiID rmiID = ((RmiID)(4030));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, ownerUniqCode);
 			PVPMarshaler.Write(msg, index);
 			PVPMarshaler.Write(msg, projUniqCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ProjectileCreate, ((RmiID)(9030)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_ProjectileCreate, ((RmiID)(4030)));
 		}
 		
 
@@ -747,22 +747,22 @@ namespace HSPVPC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9031));
+			RmiID rmiID = ((RmiID)(4031));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, projUniqCode);
 			PVPMarshaler.Write(msg, targetUniqCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ProjectileTarget, ((RmiID)(9031)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ProjectileTarget, ((RmiID)(4031)));
 		}
 		
 		public bool ProjectileTarget(HostID[] remotes, RmiContext rmiContext, int projUniqCode, int targetUniqCode) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(9031));
+			RmiID rmiID = ((RmiID)(4031));
 			msg.Write(rmiID);
 			PVPMarshaler.Write(msg, projUniqCode);
 			PVPMarshaler.Write(msg, targetUniqCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ProjectileTarget, ((RmiID)(9031)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_ProjectileTarget, ((RmiID)(4031)));
 		}
 		
 

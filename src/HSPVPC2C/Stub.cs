@@ -6,7 +6,8 @@ using Nettention.Proud;
 namespace HSPVPC2C
 {
     /// <summary>
-    /// Receives the calls of PVP peers (client to client, sent to the match's P2P group) and hands each to the delegate field of the same name.
+    /// Receives the calls of PVP peers to each other (sent to the match's P2P group)
+    /// and hands each to the delegate field of the same name.
     /// The game assigns those fields; any it leaves alone keep a default that returns false.
     /// </summary>
     class Stub : Nettention.Proud.RmiStub
@@ -157,7 +158,7 @@ namespace HSPVPC2C
 
             switch (rmiID)
             {
-            case (RmiID)9001: // SystemInfo
+            case (RmiID)4001: // SystemInfo
                 {
                     PVPNetManager.PVPUserInfo info;
                     PVPMarshaler.Read(message, out info);
@@ -172,7 +173,7 @@ namespace HSPVPC2C
                         callLog += info.ToString() + ",";
                         callLog += response.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9001 , RmiName_SystemInfo, callLog);
+                        NotifyCallFromStub((RmiID)4001 , RmiName_SystemInfo, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -185,7 +186,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9001;
+                        before.rmiID=(RmiID)4001;
                         before.rmiName="SystemInfo";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -202,7 +203,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9001;
+                        after.rmiID=(RmiID)4001;
                         after.rmiName="SystemInfo";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -212,7 +213,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9002: // SystemLoadingComplete
+            case (RmiID)4002: // SystemLoadingComplete
                 {
 
                     core.PostCheckReadMessage(message,RmiName_SystemLoadingComplete);
@@ -221,7 +222,7 @@ namespace HSPVPC2C
                     {
                         string callLog = string.Empty;
 
-                        NotifyCallFromStub((RmiID)9002 , RmiName_SystemLoadingComplete, callLog);
+                        NotifyCallFromStub((RmiID)4002 , RmiName_SystemLoadingComplete, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -234,7 +235,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9002;
+                        before.rmiID=(RmiID)4002;
                         before.rmiName="SystemLoadingComplete";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -251,7 +252,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9002;
+                        after.rmiID=(RmiID)4002;
                         after.rmiName="SystemLoadingComplete";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -261,7 +262,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9003: // SystemStart
+            case (RmiID)4003: // SystemStart
                 {
                     long serverTimeMs;
                     PVPMarshaler.Read(message, out serverTimeMs);
@@ -273,7 +274,7 @@ namespace HSPVPC2C
                         string callLog = string.Empty;
                         callLog += serverTimeMs.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9003 , RmiName_SystemStart, callLog);
+                        NotifyCallFromStub((RmiID)4003 , RmiName_SystemStart, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -286,7 +287,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9003;
+                        before.rmiID=(RmiID)4003;
                         before.rmiName="SystemStart";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -303,7 +304,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9003;
+                        after.rmiID=(RmiID)4003;
                         after.rmiName="SystemStart";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -313,7 +314,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9004: // SystemQuit
+            case (RmiID)4004: // SystemQuit
                 {
 
                     core.PostCheckReadMessage(message,RmiName_SystemQuit);
@@ -322,7 +323,7 @@ namespace HSPVPC2C
                     {
                         string callLog = string.Empty;
 
-                        NotifyCallFromStub((RmiID)9004 , RmiName_SystemQuit, callLog);
+                        NotifyCallFromStub((RmiID)4004 , RmiName_SystemQuit, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -335,7 +336,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9004;
+                        before.rmiID=(RmiID)4004;
                         before.rmiName="SystemQuit";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -352,7 +353,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9004;
+                        after.rmiID=(RmiID)4004;
                         after.rmiName="SystemQuit";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -362,7 +363,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9005: // HeroCompleteRegisterInfo
+            case (RmiID)4005: // HeroCompleteRegisterInfo
                 {
 
                     core.PostCheckReadMessage(message,RmiName_HeroCompleteRegisterInfo);
@@ -371,7 +372,7 @@ namespace HSPVPC2C
                     {
                         string callLog = string.Empty;
 
-                        NotifyCallFromStub((RmiID)9005 , RmiName_HeroCompleteRegisterInfo, callLog);
+                        NotifyCallFromStub((RmiID)4005 , RmiName_HeroCompleteRegisterInfo, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -384,7 +385,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9005;
+                        before.rmiID=(RmiID)4005;
                         before.rmiName="HeroCompleteRegisterInfo";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -401,7 +402,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9005;
+                        after.rmiID=(RmiID)4005;
                         after.rmiName="HeroCompleteRegisterInfo";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -411,7 +412,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9006: // HeroReadySkills
+            case (RmiID)4006: // HeroReadySkills
                 {
                     List<int> skillCodes;
                     PVPMarshaler.Read(message, out skillCodes);
@@ -423,7 +424,7 @@ namespace HSPVPC2C
                         string callLog = string.Empty;
                         callLog += skillCodes.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9006 , RmiName_HeroReadySkills, callLog);
+                        NotifyCallFromStub((RmiID)4006 , RmiName_HeroReadySkills, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -436,7 +437,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9006;
+                        before.rmiID=(RmiID)4006;
                         before.rmiName="HeroReadySkills";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -453,7 +454,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9006;
+                        after.rmiID=(RmiID)4006;
                         after.rmiName="HeroReadySkills";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -463,7 +464,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9007: // HeroCompleteReadySkills
+            case (RmiID)4007: // HeroCompleteReadySkills
                 {
 
                     core.PostCheckReadMessage(message,RmiName_HeroCompleteReadySkills);
@@ -472,7 +473,7 @@ namespace HSPVPC2C
                     {
                         string callLog = string.Empty;
 
-                        NotifyCallFromStub((RmiID)9007 , RmiName_HeroCompleteReadySkills, callLog);
+                        NotifyCallFromStub((RmiID)4007 , RmiName_HeroCompleteReadySkills, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -485,7 +486,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9007;
+                        before.rmiID=(RmiID)4007;
                         before.rmiName="HeroCompleteReadySkills";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -502,7 +503,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9007;
+                        after.rmiID=(RmiID)4007;
                         after.rmiName="HeroCompleteReadySkills";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -512,7 +513,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9008: // HeroCompletePuppet
+            case (RmiID)4008: // HeroCompletePuppet
                 {
 
                     core.PostCheckReadMessage(message,RmiName_HeroCompletePuppet);
@@ -521,7 +522,7 @@ namespace HSPVPC2C
                     {
                         string callLog = string.Empty;
 
-                        NotifyCallFromStub((RmiID)9008 , RmiName_HeroCompletePuppet, callLog);
+                        NotifyCallFromStub((RmiID)4008 , RmiName_HeroCompletePuppet, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -534,7 +535,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9008;
+                        before.rmiID=(RmiID)4008;
                         before.rmiName="HeroCompletePuppet";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -551,7 +552,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9008;
+                        after.rmiID=(RmiID)4008;
                         after.rmiName="HeroCompletePuppet";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -561,7 +562,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9009: // HeroEatBuff
+            case (RmiID)4009: // HeroEatBuff
                 {
                     int objCode;
                     PVPMarshaler.Read(message, out objCode);
@@ -576,7 +577,7 @@ namespace HSPVPC2C
                         callLog += objCode.ToString() + ",";
                         callLog += buffCode.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9009 , RmiName_HeroEatBuff, callLog);
+                        NotifyCallFromStub((RmiID)4009 , RmiName_HeroEatBuff, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -589,7 +590,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9009;
+                        before.rmiID=(RmiID)4009;
                         before.rmiName="HeroEatBuff";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -606,7 +607,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9009;
+                        after.rmiID=(RmiID)4009;
                         after.rmiName="HeroEatBuff";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -616,7 +617,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9010: // SpawnBuff
+            case (RmiID)4010: // SpawnBuff
                 {
                     int objCode;
                     PVPMarshaler.Read(message, out objCode);
@@ -634,7 +635,7 @@ namespace HSPVPC2C
                         callLog += buffCode.ToString() + ",";
                         callLog += position.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9010 , RmiName_SpawnBuff, callLog);
+                        NotifyCallFromStub((RmiID)4010 , RmiName_SpawnBuff, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -647,7 +648,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9010;
+                        before.rmiID=(RmiID)4010;
                         before.rmiName="SpawnBuff";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -664,7 +665,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9010;
+                        after.rmiID=(RmiID)4010;
                         after.rmiName="SpawnBuff";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -674,7 +675,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9011: // RemoteSetBuff
+            case (RmiID)4011: // RemoteSetBuff
                 {
                     BuffEvent buff;
                     PVPMarshaler.Read(message, out buff);
@@ -686,7 +687,7 @@ namespace HSPVPC2C
                         string callLog = string.Empty;
                         callLog += buff.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9011 , RmiName_RemoteSetBuff, callLog);
+                        NotifyCallFromStub((RmiID)4011 , RmiName_RemoteSetBuff, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -699,7 +700,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9011;
+                        before.rmiID=(RmiID)4011;
                         before.rmiName="RemoteSetBuff";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -716,7 +717,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9011;
+                        after.rmiID=(RmiID)4011;
                         after.rmiName="RemoteSetBuff";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -726,7 +727,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9012: // DeleteBuff
+            case (RmiID)4012: // DeleteBuff
                 {
                     int objCode;
                     PVPMarshaler.Read(message, out objCode);
@@ -741,7 +742,7 @@ namespace HSPVPC2C
                         callLog += objCode.ToString() + ",";
                         callLog += buffCode.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9012 , RmiName_DeleteBuff, callLog);
+                        NotifyCallFromStub((RmiID)4012 , RmiName_DeleteBuff, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -754,7 +755,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9012;
+                        before.rmiID=(RmiID)4012;
                         before.rmiName="DeleteBuff";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -771,7 +772,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9012;
+                        after.rmiID=(RmiID)4012;
                         after.rmiName="DeleteBuff";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -781,7 +782,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9013: // ObjectState
+            case (RmiID)4013: // ObjectState
                 {
                     int uniqCode;
                     PVPMarshaler.Read(message, out uniqCode);
@@ -802,7 +803,7 @@ namespace HSPVPC2C
                         callLog += pos.ToString() + ",";
                         callLog += dir.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9013 , RmiName_ObjectState, callLog);
+                        NotifyCallFromStub((RmiID)4013 , RmiName_ObjectState, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -815,7 +816,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9013;
+                        before.rmiID=(RmiID)4013;
                         before.rmiName="ObjectState";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -832,7 +833,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9013;
+                        after.rmiID=(RmiID)4013;
                         after.rmiName="ObjectState";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -842,7 +843,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9014: // ObjectAddHp
+            case (RmiID)4014: // ObjectAddHp
                 {
                     int uniqCode;
                     PVPMarshaler.Read(message, out uniqCode);
@@ -857,7 +858,7 @@ namespace HSPVPC2C
                         callLog += uniqCode.ToString() + ",";
                         callLog += delta.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9014 , RmiName_ObjectAddHp, callLog);
+                        NotifyCallFromStub((RmiID)4014 , RmiName_ObjectAddHp, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -870,7 +871,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9014;
+                        before.rmiID=(RmiID)4014;
                         before.rmiName="ObjectAddHp";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -887,7 +888,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9014;
+                        after.rmiID=(RmiID)4014;
                         after.rmiName="ObjectAddHp";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -897,7 +898,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9015: // ObjectPosition
+            case (RmiID)4015: // ObjectPosition
                 {
                     int uniqCode;
                     PVPMarshaler.Read(message, out uniqCode);
@@ -912,7 +913,7 @@ namespace HSPVPC2C
                         callLog += uniqCode.ToString() + ",";
                         callLog += pos.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9015 , RmiName_ObjectPosition, callLog);
+                        NotifyCallFromStub((RmiID)4015 , RmiName_ObjectPosition, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -925,7 +926,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9015;
+                        before.rmiID=(RmiID)4015;
                         before.rmiName="ObjectPosition";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -942,7 +943,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9015;
+                        after.rmiID=(RmiID)4015;
                         after.rmiName="ObjectPosition";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -952,7 +953,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9016: // ObjectDirection
+            case (RmiID)4016: // ObjectDirection
                 {
                     int uniqCode;
                     PVPMarshaler.Read(message, out uniqCode);
@@ -967,7 +968,7 @@ namespace HSPVPC2C
                         callLog += uniqCode.ToString() + ",";
                         callLog += dir.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9016 , RmiName_ObjectDirection, callLog);
+                        NotifyCallFromStub((RmiID)4016 , RmiName_ObjectDirection, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -980,7 +981,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9016;
+                        before.rmiID=(RmiID)4016;
                         before.rmiName="ObjectDirection";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -997,7 +998,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9016;
+                        after.rmiID=(RmiID)4016;
                         after.rmiName="ObjectDirection";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1007,7 +1008,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9017: // ObjectTakeDamage
+            case (RmiID)4017: // ObjectTakeDamage
                 {
                     float damage;
                     PVPMarshaler.Read(message, out damage);
@@ -1025,7 +1026,7 @@ namespace HSPVPC2C
                         callLog += critical.ToString() + ",";
                         callLog += netevt.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9017 , RmiName_ObjectTakeDamage, callLog);
+                        NotifyCallFromStub((RmiID)4017 , RmiName_ObjectTakeDamage, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1038,7 +1039,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9017;
+                        before.rmiID=(RmiID)4017;
                         before.rmiName="ObjectTakeDamage";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1055,7 +1056,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9017;
+                        after.rmiID=(RmiID)4017;
                         after.rmiName="ObjectTakeDamage";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1065,7 +1066,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9018: // PlayerAttack
+            case (RmiID)4018: // PlayerAttack
                 {
                     int charSeq;
                     PVPMarshaler.Read(message, out charSeq);
@@ -1086,7 +1087,7 @@ namespace HSPVPC2C
                         callLog += pos.ToString() + ",";
                         callLog += dir.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9018 , RmiName_PlayerAttack, callLog);
+                        NotifyCallFromStub((RmiID)4018 , RmiName_PlayerAttack, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1099,7 +1100,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9018;
+                        before.rmiID=(RmiID)4018;
                         before.rmiName="PlayerAttack";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1116,7 +1117,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9018;
+                        after.rmiID=(RmiID)4018;
                         after.rmiName="PlayerAttack";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1126,7 +1127,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9019: // PlayerSkill
+            case (RmiID)4019: // PlayerSkill
                 {
                     int charSeq;
                     PVPMarshaler.Read(message, out charSeq);
@@ -1150,7 +1151,7 @@ namespace HSPVPC2C
                         callLog += dir.ToString() + ",";
                         callLog += etc.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9019 , RmiName_PlayerSkill, callLog);
+                        NotifyCallFromStub((RmiID)4019 , RmiName_PlayerSkill, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1163,7 +1164,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9019;
+                        before.rmiID=(RmiID)4019;
                         before.rmiName="PlayerSkill";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1180,7 +1181,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9019;
+                        after.rmiID=(RmiID)4019;
                         after.rmiName="PlayerSkill";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1190,7 +1191,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9020: // PlayerLinkedSkill
+            case (RmiID)4020: // PlayerLinkedSkill
                 {
                     int charSeq;
                     PVPMarshaler.Read(message, out charSeq);
@@ -1205,7 +1206,7 @@ namespace HSPVPC2C
                         callLog += charSeq.ToString() + ",";
                         callLog += skillCode.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9020 , RmiName_PlayerLinkedSkill, callLog);
+                        NotifyCallFromStub((RmiID)4020 , RmiName_PlayerLinkedSkill, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1218,7 +1219,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9020;
+                        before.rmiID=(RmiID)4020;
                         before.rmiName="PlayerLinkedSkill";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1235,7 +1236,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9020;
+                        after.rmiID=(RmiID)4020;
                         after.rmiName="PlayerLinkedSkill";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1245,7 +1246,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9021: // PlayerAddMp
+            case (RmiID)4021: // PlayerAddMp
                 {
                     int charSeq;
                     PVPMarshaler.Read(message, out charSeq);
@@ -1260,7 +1261,7 @@ namespace HSPVPC2C
                         callLog += charSeq.ToString() + ",";
                         callLog += delta.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9021 , RmiName_PlayerAddMp, callLog);
+                        NotifyCallFromStub((RmiID)4021 , RmiName_PlayerAddMp, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1273,7 +1274,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9021;
+                        before.rmiID=(RmiID)4021;
                         before.rmiName="PlayerAddMp";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1290,7 +1291,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9021;
+                        after.rmiID=(RmiID)4021;
                         after.rmiName="PlayerAddMp";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1300,7 +1301,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9022: // PlayerLevelUp
+            case (RmiID)4022: // PlayerLevelUp
                 {
                     int charSeq;
                     PVPMarshaler.Read(message, out charSeq);
@@ -1318,7 +1319,7 @@ namespace HSPVPC2C
                         callLog += type.ToString() + ",";
                         callLog += level.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9022 , RmiName_PlayerLevelUp, callLog);
+                        NotifyCallFromStub((RmiID)4022 , RmiName_PlayerLevelUp, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1331,7 +1332,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9022;
+                        before.rmiID=(RmiID)4022;
                         before.rmiName="PlayerLevelUp";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1348,7 +1349,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9022;
+                        after.rmiID=(RmiID)4022;
                         after.rmiName="PlayerLevelUp";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1358,7 +1359,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9023: // PlayerBless
+            case (RmiID)4023: // PlayerBless
                 {
                     int charSeq;
                     PVPMarshaler.Read(message, out charSeq);
@@ -1379,7 +1380,7 @@ namespace HSPVPC2C
                         callLog += value.ToString() + ",";
                         callLog += id.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9023 , RmiName_PlayerBless, callLog);
+                        NotifyCallFromStub((RmiID)4023 , RmiName_PlayerBless, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1392,7 +1393,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9023;
+                        before.rmiID=(RmiID)4023;
                         before.rmiName="PlayerBless";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1409,7 +1410,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9023;
+                        after.rmiID=(RmiID)4023;
                         after.rmiName="PlayerBless";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1419,7 +1420,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9024: // PlayerSmoothMove
+            case (RmiID)4024: // PlayerSmoothMove
                 {
                     int charSeq;
                     PVPMarshaler.Read(message, out charSeq);
@@ -1437,7 +1438,7 @@ namespace HSPVPC2C
                         callLog += pos.ToString() + ",";
                         callLog += dir.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9024 , RmiName_PlayerSmoothMove, callLog);
+                        NotifyCallFromStub((RmiID)4024 , RmiName_PlayerSmoothMove, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1450,7 +1451,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9024;
+                        before.rmiID=(RmiID)4024;
                         before.rmiName="PlayerSmoothMove";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1467,7 +1468,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9024;
+                        after.rmiID=(RmiID)4024;
                         after.rmiName="PlayerSmoothMove";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1477,7 +1478,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9025: // PlayerRunDash
+            case (RmiID)4025: // PlayerRunDash
                 {
                     int charSeq;
                     PVPMarshaler.Read(message, out charSeq);
@@ -1489,7 +1490,7 @@ namespace HSPVPC2C
                         string callLog = string.Empty;
                         callLog += charSeq.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9025 , RmiName_PlayerRunDash, callLog);
+                        NotifyCallFromStub((RmiID)4025 , RmiName_PlayerRunDash, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1502,7 +1503,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9025;
+                        before.rmiID=(RmiID)4025;
                         before.rmiName="PlayerRunDash";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1519,7 +1520,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9025;
+                        after.rmiID=(RmiID)4025;
                         after.rmiName="PlayerRunDash";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1529,7 +1530,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9026: // PlayerFever
+            case (RmiID)4026: // PlayerFever
                 {
                     int charSeq;
                     PVPMarshaler.Read(message, out charSeq);
@@ -1541,7 +1542,7 @@ namespace HSPVPC2C
                         string callLog = string.Empty;
                         callLog += charSeq.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9026 , RmiName_PlayerFever, callLog);
+                        NotifyCallFromStub((RmiID)4026 , RmiName_PlayerFever, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1554,7 +1555,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9026;
+                        before.rmiID=(RmiID)4026;
                         before.rmiName="PlayerFever";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1571,7 +1572,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9026;
+                        after.rmiID=(RmiID)4026;
                         after.rmiName="PlayerFever";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1581,7 +1582,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9027: // PlayerFury
+            case (RmiID)4027: // PlayerFury
                 {
                     int charSeq;
                     PVPMarshaler.Read(message, out charSeq);
@@ -1596,7 +1597,7 @@ namespace HSPVPC2C
                         callLog += charSeq.ToString() + ",";
                         callLog += furyVal.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9027 , RmiName_PlayerFury, callLog);
+                        NotifyCallFromStub((RmiID)4027 , RmiName_PlayerFury, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1609,7 +1610,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9027;
+                        before.rmiID=(RmiID)4027;
                         before.rmiName="PlayerFury";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1626,7 +1627,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9027;
+                        after.rmiID=(RmiID)4027;
                         after.rmiName="PlayerFury";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1636,7 +1637,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9028: // PlayerInvokePassive
+            case (RmiID)4028: // PlayerInvokePassive
                 {
                     int charSeq;
                     PVPMarshaler.Read(message, out charSeq);
@@ -1657,7 +1658,7 @@ namespace HSPVPC2C
                         callLog += code.ToString() + ",";
                         callLog += uniqCodes.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9028 , RmiName_PlayerInvokePassive, callLog);
+                        NotifyCallFromStub((RmiID)4028 , RmiName_PlayerInvokePassive, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1670,7 +1671,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9028;
+                        before.rmiID=(RmiID)4028;
                         before.rmiName="PlayerInvokePassive";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1687,7 +1688,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9028;
+                        after.rmiID=(RmiID)4028;
                         after.rmiName="PlayerInvokePassive";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1697,7 +1698,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9029: // PlayerSpawnPet
+            case (RmiID)4029: // PlayerSpawnPet
                 {
                     int charSeq;
                     PVPMarshaler.Read(message, out charSeq);
@@ -1718,7 +1719,7 @@ namespace HSPVPC2C
                         callLog += petSeq.ToString() + ",";
                         callLog += uniqCode.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9029 , RmiName_PlayerSpawnPet, callLog);
+                        NotifyCallFromStub((RmiID)4029 , RmiName_PlayerSpawnPet, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1731,7 +1732,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9029;
+                        before.rmiID=(RmiID)4029;
                         before.rmiName="PlayerSpawnPet";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1748,7 +1749,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9029;
+                        after.rmiID=(RmiID)4029;
                         after.rmiName="PlayerSpawnPet";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1758,7 +1759,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9030: // ProjectileCreate
+            case (RmiID)4030: // ProjectileCreate
                 {
                     int ownerUniqCode;
                     PVPMarshaler.Read(message, out ownerUniqCode);
@@ -1776,7 +1777,7 @@ namespace HSPVPC2C
                         callLog += index.ToString() + ",";
                         callLog += projUniqCode.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9030 , RmiName_ProjectileCreate, callLog);
+                        NotifyCallFromStub((RmiID)4030 , RmiName_ProjectileCreate, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1789,7 +1790,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9030;
+                        before.rmiID=(RmiID)4030;
                         before.rmiName="ProjectileCreate";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1806,7 +1807,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9030;
+                        after.rmiID=(RmiID)4030;
                         after.rmiName="ProjectileCreate";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1816,7 +1817,7 @@ namespace HSPVPC2C
                 }
                 return true;
 
-            case (RmiID)9031: // ProjectileTarget
+            case (RmiID)4031: // ProjectileTarget
                 {
                     int projUniqCode;
                     PVPMarshaler.Read(message, out projUniqCode);
@@ -1831,7 +1832,7 @@ namespace HSPVPC2C
                         callLog += projUniqCode.ToString() + ",";
                         callLog += targetUniqCode.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)9031 , RmiName_ProjectileTarget, callLog);
+                        NotifyCallFromStub((RmiID)4031 , RmiName_ProjectileTarget, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1844,7 +1845,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)9031;
+                        before.rmiID=(RmiID)4031;
                         before.rmiName="ProjectileTarget";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1861,7 +1862,7 @@ namespace HSPVPC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)9031;
+                        after.rmiID=(RmiID)4031;
                         after.rmiName="ProjectileTarget";
                         after.hostID=remote;
                         after.hostTag=hostTag;

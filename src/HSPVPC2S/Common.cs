@@ -3,16 +3,17 @@ using Nettention.Proud;
 namespace HSPVPC2S
 {
 	/// <summary>
-	/// Message IDs for the PVP server (client to server), numbered in one block starting at 6001.
+	/// Message IDs of the calls of the client to the PVP server,
+	/// numbered in one block starting at 2001.
 	/// RmiIDList must name every constant here, so add any new ID to both places.
 	/// </summary>
 	class Common
 	{
-		public const RmiID RequestRegisterInfo = (RmiID)6001;
-		public const RmiID RequestJudgement = (RmiID)6002;
-		public const RmiID RequestDecreaseHP = (RmiID)6003;
-		public const RmiID RequestDecreaseLife = (RmiID)6004;
-		public const RmiID RequestFinishMatch = (RmiID)6005;
+		public const RmiID RequestRegisterInfo = (RmiID)2001;
+		public const RmiID RequestJudgement = (RmiID)2002;
+		public const RmiID RequestDecreaseHP = (RmiID)2003;
+		public const RmiID RequestDecreaseLife = (RmiID)2004;
+		public const RmiID RequestFinishMatch = (RmiID)2005;
 
 		public static RmiID[] RmiIDList = new RmiID[]{
 			RequestRegisterInfo,

@@ -23,7 +23,7 @@ namespace HSPVPC2S
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(6001));
+			RmiID rmiID = ((RmiID)(2001));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, charSeq);
 			Marshaler.Write(msg, targetSeq);
@@ -32,14 +32,14 @@ namespace HSPVPC2S
 			Marshaler.Write(msg, zenvalorID);
 			Marshaler.Write(msg, userSeq);
 			Marshaler.Write(msg, matchingPoint);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_RequestRegisterInfo, ((RmiID)(6001)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_RequestRegisterInfo, ((RmiID)(2001)));
 		}
 		
 		public bool RequestRegisterInfo(HostID[] remotes, RmiContext rmiContext, int charSeq, int targetSeq, int maxHp, string serviceAddress, string zenvalorID, int userSeq, int matchingPoint) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(6001));
+			RmiID rmiID = ((RmiID)(2001));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, charSeq);
 			Marshaler.Write(msg, targetSeq);
@@ -48,7 +48,7 @@ namespace HSPVPC2S
 			Marshaler.Write(msg, zenvalorID);
 			Marshaler.Write(msg, userSeq);
 			Marshaler.Write(msg, matchingPoint);
-			return RmiSend(remotes, rmiContext, msg, RmiName_RequestRegisterInfo, ((RmiID)(6001)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_RequestRegisterInfo, ((RmiID)(2001)));
 		}
 		
 
@@ -56,22 +56,22 @@ namespace HSPVPC2S
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(6002));
+			RmiID rmiID = ((RmiID)(2002));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, uid);
 			Marshaler.Write(msg, endType);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_RequestJudgement, ((RmiID)(6002)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_RequestJudgement, ((RmiID)(2002)));
 		}
 		
 		public bool RequestJudgement(HostID[] remotes, RmiContext rmiContext, int uid, int endType) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(6002));
+			RmiID rmiID = ((RmiID)(2002));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, uid);
 			Marshaler.Write(msg, endType);
-			return RmiSend(remotes, rmiContext, msg, RmiName_RequestJudgement, ((RmiID)(6002)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_RequestJudgement, ((RmiID)(2002)));
 		}
 		
 
@@ -79,22 +79,22 @@ namespace HSPVPC2S
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(6003));
+			RmiID rmiID = ((RmiID)(2003));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, uid);
 			Marshaler.Write(msg, delta);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_RequestDecreaseHP, ((RmiID)(6003)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_RequestDecreaseHP, ((RmiID)(2003)));
 		}
 		
 		public bool RequestDecreaseHP(HostID[] remotes, RmiContext rmiContext, int uid, int delta) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(6003));
+			RmiID rmiID = ((RmiID)(2003));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, uid);
 			Marshaler.Write(msg, delta);
-			return RmiSend(remotes, rmiContext, msg, RmiName_RequestDecreaseHP, ((RmiID)(6003)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_RequestDecreaseHP, ((RmiID)(2003)));
 		}
 		
 
@@ -102,20 +102,20 @@ namespace HSPVPC2S
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(6004));
+			RmiID rmiID = ((RmiID)(2004));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, uid);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_RequestDecreaseLife, ((RmiID)(6004)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_RequestDecreaseLife, ((RmiID)(2004)));
 		}
 		
 		public bool RequestDecreaseLife(HostID[] remotes, RmiContext rmiContext, int uid) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(6004));
+			RmiID rmiID = ((RmiID)(2004));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, uid);
-			return RmiSend(remotes, rmiContext, msg, RmiName_RequestDecreaseLife, ((RmiID)(6004)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_RequestDecreaseLife, ((RmiID)(2004)));
 		}
 		
 
@@ -123,20 +123,20 @@ namespace HSPVPC2S
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(6005));
+			RmiID rmiID = ((RmiID)(2005));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, uid);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_RequestFinishMatch, ((RmiID)(6005)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_RequestFinishMatch, ((RmiID)(2005)));
 		}
 		
 		public bool RequestFinishMatch(HostID[] remotes, RmiContext rmiContext, int uid) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(6005));
+			RmiID rmiID = ((RmiID)(2005));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, uid);
-			return RmiSend(remotes, rmiContext, msg, RmiName_RequestFinishMatch, ((RmiID)(6005)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_RequestFinishMatch, ((RmiID)(2005)));
 		}
 		
 

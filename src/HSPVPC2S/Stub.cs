@@ -4,7 +4,8 @@ using Nettention.Proud;
 namespace HSPVPC2S
 {
     /// <summary>
-    /// Receives the calls of the PVP server (client to server) and hands each to the delegate field of the same name.
+    /// Receives the calls of the client to the PVP server
+    /// and hands each to the delegate field of the same name.
     /// The game assigns those fields; any it leaves alone keep a default that returns false.
     /// </summary>
     class Stub : Nettention.Proud.RmiStub
@@ -51,7 +52,7 @@ namespace HSPVPC2S
 
             switch (rmiID)
             {
-            case (RmiID)6001: // RequestRegisterInfo
+            case (RmiID)2001: // RequestRegisterInfo
                 {
                     int charSeq;
                     Marshaler.Read(message, out charSeq);
@@ -81,7 +82,7 @@ namespace HSPVPC2S
                         callLog += userSeq.ToString() + ",";
                         callLog += matchingPoint.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)6001 , RmiName_RequestRegisterInfo, callLog);
+                        NotifyCallFromStub((RmiID)2001 , RmiName_RequestRegisterInfo, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -94,7 +95,7 @@ namespace HSPVPC2S
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)6001;
+                        before.rmiID=(RmiID)2001;
                         before.rmiName="RequestRegisterInfo";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -111,7 +112,7 @@ namespace HSPVPC2S
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)6001;
+                        after.rmiID=(RmiID)2001;
                         after.rmiName="RequestRegisterInfo";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -121,7 +122,7 @@ namespace HSPVPC2S
                 }
                 return true;
 
-            case (RmiID)6002: // RequestJudgement
+            case (RmiID)2002: // RequestJudgement
                 {
                     int uid;
                     Marshaler.Read(message, out uid);
@@ -136,7 +137,7 @@ namespace HSPVPC2S
                         callLog += uid.ToString() + ",";
                         callLog += endType.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)6002 , RmiName_RequestJudgement, callLog);
+                        NotifyCallFromStub((RmiID)2002 , RmiName_RequestJudgement, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -149,7 +150,7 @@ namespace HSPVPC2S
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)6002;
+                        before.rmiID=(RmiID)2002;
                         before.rmiName="RequestJudgement";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -166,7 +167,7 @@ namespace HSPVPC2S
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)6002;
+                        after.rmiID=(RmiID)2002;
                         after.rmiName="RequestJudgement";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -176,7 +177,7 @@ namespace HSPVPC2S
                 }
                 return true;
 
-            case (RmiID)6003: // RequestDecreaseHP
+            case (RmiID)2003: // RequestDecreaseHP
                 {
                     int uid;
                     Marshaler.Read(message, out uid);
@@ -191,7 +192,7 @@ namespace HSPVPC2S
                         callLog += uid.ToString() + ",";
                         callLog += delta.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)6003 , RmiName_RequestDecreaseHP, callLog);
+                        NotifyCallFromStub((RmiID)2003 , RmiName_RequestDecreaseHP, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -204,7 +205,7 @@ namespace HSPVPC2S
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)6003;
+                        before.rmiID=(RmiID)2003;
                         before.rmiName="RequestDecreaseHP";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -221,7 +222,7 @@ namespace HSPVPC2S
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)6003;
+                        after.rmiID=(RmiID)2003;
                         after.rmiName="RequestDecreaseHP";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -231,7 +232,7 @@ namespace HSPVPC2S
                 }
                 return true;
 
-            case (RmiID)6004: // RequestDecreaseLife
+            case (RmiID)2004: // RequestDecreaseLife
                 {
                     int uid;
                     Marshaler.Read(message, out uid);
@@ -243,7 +244,7 @@ namespace HSPVPC2S
                         string callLog = string.Empty;
                         callLog += uid.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)6004 , RmiName_RequestDecreaseLife, callLog);
+                        NotifyCallFromStub((RmiID)2004 , RmiName_RequestDecreaseLife, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -256,7 +257,7 @@ namespace HSPVPC2S
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)6004;
+                        before.rmiID=(RmiID)2004;
                         before.rmiName="RequestDecreaseLife";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -273,7 +274,7 @@ namespace HSPVPC2S
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)6004;
+                        after.rmiID=(RmiID)2004;
                         after.rmiName="RequestDecreaseLife";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -283,7 +284,7 @@ namespace HSPVPC2S
                 }
                 return true;
 
-            case (RmiID)6005: // RequestFinishMatch
+            case (RmiID)2005: // RequestFinishMatch
                 {
                     int uid;
                     Marshaler.Read(message, out uid);
@@ -295,7 +296,7 @@ namespace HSPVPC2S
                         string callLog = string.Empty;
                         callLog += uid.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)6005 , RmiName_RequestFinishMatch, callLog);
+                        NotifyCallFromStub((RmiID)2005 , RmiName_RequestFinishMatch, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -308,7 +309,7 @@ namespace HSPVPC2S
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)6005;
+                        before.rmiID=(RmiID)2005;
                         before.rmiName="RequestFinishMatch";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -325,7 +326,7 @@ namespace HSPVPC2S
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)6005;
+                        after.rmiID=(RmiID)2005;
                         after.rmiName="RequestFinishMatch";
                         after.hostID=remote;
                         after.hostTag=hostTag;

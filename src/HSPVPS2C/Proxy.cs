@@ -20,24 +20,24 @@ namespace HSPVPS2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(7001));
+			RmiID rmiID = ((RmiID)(3001));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, p2pGroupID);
 			Marshaler.Write(msg, uid);
 			Marshaler.Write(msg, serverVersion);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_NotifyRegisterInfoComplete, ((RmiID)(7001)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_NotifyRegisterInfoComplete, ((RmiID)(3001)));
 		}
 		
 		public bool NotifyRegisterInfoComplete(HostID[] remotes, RmiContext rmiContext, HostID p2pGroupID, int uid, string serverVersion) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(7001));
+			RmiID rmiID = ((RmiID)(3001));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, p2pGroupID);
 			Marshaler.Write(msg, uid);
 			Marshaler.Write(msg, serverVersion);
-			return RmiSend(remotes, rmiContext, msg, RmiName_NotifyRegisterInfoComplete, ((RmiID)(7001)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_NotifyRegisterInfoComplete, ((RmiID)(3001)));
 		}
 		
 
@@ -45,22 +45,22 @@ namespace HSPVPS2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(7002));
+			RmiID rmiID = ((RmiID)(3002));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, endType);
 			Marshaler.Write(msg, winnerCharSeq);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_NotifyJudgement, ((RmiID)(7002)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_NotifyJudgement, ((RmiID)(3002)));
 		}
 		
 		public bool NotifyJudgement(HostID[] remotes, RmiContext rmiContext, int endType, int winnerCharSeq) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(7002));
+			RmiID rmiID = ((RmiID)(3002));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, endType);
 			Marshaler.Write(msg, winnerCharSeq);
-			return RmiSend(remotes, rmiContext, msg, RmiName_NotifyJudgement, ((RmiID)(7002)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_NotifyJudgement, ((RmiID)(3002)));
 		}
 		
 

@@ -4,7 +4,8 @@ using Nettention.Proud;
 namespace HSPVPS2C
 {
     /// <summary>
-    /// Receives the calls of the PVP server's replies (server to client) and hands each to the delegate field of the same name.
+    /// Receives the calls of the PVP server to the client
+    /// and hands each to the delegate field of the same name.
     /// The game assigns those fields; any it leaves alone keep a default that returns false.
     /// </summary>
     class Stub : Nettention.Proud.RmiStub
@@ -39,7 +40,7 @@ namespace HSPVPS2C
 
             switch (rmiID)
             {
-            case (RmiID)7001: // NotifyRegisterInfoComplete
+            case (RmiID)3001: // NotifyRegisterInfoComplete
                 {
                     HostID p2pGroupID;
                     Marshaler.Read(message, out p2pGroupID);
@@ -57,7 +58,7 @@ namespace HSPVPS2C
                         callLog += uid.ToString() + ",";
                         callLog += serverVersion.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)7001 , RmiName_NotifyRegisterInfoComplete, callLog);
+                        NotifyCallFromStub((RmiID)3001 , RmiName_NotifyRegisterInfoComplete, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -70,7 +71,7 @@ namespace HSPVPS2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)7001;
+                        before.rmiID=(RmiID)3001;
                         before.rmiName="NotifyRegisterInfoComplete";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -87,7 +88,7 @@ namespace HSPVPS2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)7001;
+                        after.rmiID=(RmiID)3001;
                         after.rmiName="NotifyRegisterInfoComplete";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -97,7 +98,7 @@ namespace HSPVPS2C
                 }
                 return true;
 
-            case (RmiID)7002: // NotifyJudgement
+            case (RmiID)3002: // NotifyJudgement
                 {
                     int endType;
                     Marshaler.Read(message, out endType);
@@ -112,7 +113,7 @@ namespace HSPVPS2C
                         callLog += endType.ToString() + ",";
                         callLog += winnerCharSeq.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)7002 , RmiName_NotifyJudgement, callLog);
+                        NotifyCallFromStub((RmiID)3002 , RmiName_NotifyJudgement, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -125,7 +126,7 @@ namespace HSPVPS2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)7002;
+                        before.rmiID=(RmiID)3002;
                         before.rmiName="NotifyJudgement";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -142,7 +143,7 @@ namespace HSPVPS2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)7002;
+                        after.rmiID=(RmiID)3002;
                         after.rmiName="NotifyJudgement";
                         after.hostID=remote;
                         after.hostTag=hostTag;

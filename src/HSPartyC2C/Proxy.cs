@@ -47,22 +47,22 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8001));
+			RmiID rmiID = ((RmiID)(4001));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, info);
 			P2PMarshaler.Write(msg, response);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemInfo, ((RmiID)(8001)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemInfo, ((RmiID)(4001)));
 		}
 		
 		public bool SystemInfo(HostID[] remotes, RmiContext rmiContext, P2PUserInfo info, bool response) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8001));
+			RmiID rmiID = ((RmiID)(4001));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, info);
 			P2PMarshaler.Write(msg, response);
-			return RmiSend(remotes, rmiContext, msg, RmiName_SystemInfo, ((RmiID)(8001)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_SystemInfo, ((RmiID)(4001)));
 		}
 		
 
@@ -70,22 +70,22 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8002));
+			RmiID rmiID = ((RmiID)(4002));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, ready);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemReady, ((RmiID)(8002)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemReady, ((RmiID)(4002)));
 		}
 		
 		public bool SystemReady(HostID[] remotes, RmiContext rmiContext, int charSeq, bool ready) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8002));
+			RmiID rmiID = ((RmiID)(4002));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, ready);
-			return RmiSend(remotes, rmiContext, msg, RmiName_SystemReady, ((RmiID)(8002)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_SystemReady, ((RmiID)(4002)));
 		}
 		
 
@@ -93,20 +93,20 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8003));
+			RmiID rmiID = ((RmiID)(4003));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemLoadComplete, ((RmiID)(8003)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemLoadComplete, ((RmiID)(4003)));
 		}
 		
 		public bool SystemLoadComplete(HostID[] remotes, RmiContext rmiContext, int charSeq) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8003));
+			RmiID rmiID = ((RmiID)(4003));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
-			return RmiSend(remotes, rmiContext, msg, RmiName_SystemLoadComplete, ((RmiID)(8003)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_SystemLoadComplete, ((RmiID)(4003)));
 		}
 		
 
@@ -114,18 +114,18 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8004));
+			RmiID rmiID = ((RmiID)(4004));
 			msg.Write(rmiID);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(8004)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(4004)));
 		}
 		
 		public bool HeroCompleteRegisterInfo(HostID[] remotes, RmiContext rmiContext) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8004));
+			RmiID rmiID = ((RmiID)(4004));
 			msg.Write(rmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(8004)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(4004)));
 		}
 		
 
@@ -133,22 +133,22 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8005));
+			RmiID rmiID = ((RmiID)(4005));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, command);
 			P2PMarshaler.Write(msg, type);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_StageCommand, ((RmiID)(8005)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_StageCommand, ((RmiID)(4005)));
 		}
 		
 		public bool StageCommand(HostID[] remotes, RmiContext rmiContext, int command, int type) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8005));
+			RmiID rmiID = ((RmiID)(4005));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, command);
 			P2PMarshaler.Write(msg, type);
-			return RmiSend(remotes, rmiContext, msg, RmiName_StageCommand, ((RmiID)(8005)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_StageCommand, ((RmiID)(4005)));
 		}
 		
 
@@ -156,18 +156,18 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8006));
+			RmiID rmiID = ((RmiID)(4006));
 			msg.Write(rmiID);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_StageReadyWakeUp, ((RmiID)(8006)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_StageReadyWakeUp, ((RmiID)(4006)));
 		}
 		
 		public bool StageReadyWakeUp(HostID[] remotes, RmiContext rmiContext) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8006));
+			RmiID rmiID = ((RmiID)(4006));
 			msg.Write(rmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_StageReadyWakeUp, ((RmiID)(8006)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_StageReadyWakeUp, ((RmiID)(4006)));
 		}
 		
 
@@ -175,26 +175,26 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8007));
+			RmiID rmiID = ((RmiID)(4007));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, uniqCode);
 			P2PMarshaler.Write(msg, stateKey);
 			P2PMarshaler.Write(msg, pos);
 			P2PMarshaler.Write(msg, dir);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectState, ((RmiID)(8007)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectState, ((RmiID)(4007)));
 		}
 		
 		public bool ObjectState(HostID[] remotes, RmiContext rmiContext, int uniqCode, int stateKey, Vector3 pos, Vector3 dir) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8007));
+			RmiID rmiID = ((RmiID)(4007));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, uniqCode);
 			P2PMarshaler.Write(msg, stateKey);
 			P2PMarshaler.Write(msg, pos);
 			P2PMarshaler.Write(msg, dir);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectState, ((RmiID)(8007)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectState, ((RmiID)(4007)));
 		}
 		
 
@@ -202,22 +202,22 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8008));
+			RmiID rmiID = ((RmiID)(4008));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, uniqCode);
 			P2PMarshaler.Write(msg, delta);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectAddHp, ((RmiID)(8008)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectAddHp, ((RmiID)(4008)));
 		}
 		
 		public bool ObjectAddHp(HostID[] remotes, RmiContext rmiContext, int uniqCode, int delta) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8008));
+			RmiID rmiID = ((RmiID)(4008));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, uniqCode);
 			P2PMarshaler.Write(msg, delta);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectAddHp, ((RmiID)(8008)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectAddHp, ((RmiID)(4008)));
 		}
 		
 
@@ -225,22 +225,22 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8009));
+			RmiID rmiID = ((RmiID)(4009));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, uniqCode);
 			P2PMarshaler.Write(msg, pos);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectPosition, ((RmiID)(8009)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectPosition, ((RmiID)(4009)));
 		}
 		
 		public bool ObjectPosition(HostID[] remotes, RmiContext rmiContext, int uniqCode, Vector3 pos) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8009));
+			RmiID rmiID = ((RmiID)(4009));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, uniqCode);
 			P2PMarshaler.Write(msg, pos);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectPosition, ((RmiID)(8009)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectPosition, ((RmiID)(4009)));
 		}
 		
 
@@ -248,22 +248,22 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8010));
+			RmiID rmiID = ((RmiID)(4010));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, uniqCode);
 			P2PMarshaler.Write(msg, dir);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectDirection, ((RmiID)(8010)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectDirection, ((RmiID)(4010)));
 		}
 		
 		public bool ObjectDirection(HostID[] remotes, RmiContext rmiContext, int uniqCode, Vector3 dir) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8010));
+			RmiID rmiID = ((RmiID)(4010));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, uniqCode);
 			P2PMarshaler.Write(msg, dir);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectDirection, ((RmiID)(8010)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectDirection, ((RmiID)(4010)));
 		}
 		
 
@@ -271,24 +271,24 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8011));
+			RmiID rmiID = ((RmiID)(4011));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, damage);
 			P2PMarshaler.Write(msg, critical);
 			P2PMarshaler.Write(msg, netevt);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectTakeDamage, ((RmiID)(8011)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectTakeDamage, ((RmiID)(4011)));
 		}
 		
 		public bool ObjectTakeDamage(HostID[] remotes, RmiContext rmiContext, float damage, bool critical, NetDamageEvent netevt) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8011));
+			RmiID rmiID = ((RmiID)(4011));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, damage);
 			P2PMarshaler.Write(msg, critical);
 			P2PMarshaler.Write(msg, netevt);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectTakeDamage, ((RmiID)(8011)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectTakeDamage, ((RmiID)(4011)));
 		}
 		
 
@@ -296,26 +296,26 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8012));
+			RmiID rmiID = ((RmiID)(4012));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, atkCount);
 			P2PMarshaler.Write(msg, pos);
 			P2PMarshaler.Write(msg, dir);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerAttack, ((RmiID)(8012)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerAttack, ((RmiID)(4012)));
 		}
 		
 		public bool PlayerAttack(HostID[] remotes, RmiContext rmiContext, int charSeq, int atkCount, Vector3 pos, Vector3 dir) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8012));
+			RmiID rmiID = ((RmiID)(4012));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, atkCount);
 			P2PMarshaler.Write(msg, pos);
 			P2PMarshaler.Write(msg, dir);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerAttack, ((RmiID)(8012)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerAttack, ((RmiID)(4012)));
 		}
 		
 
@@ -323,28 +323,28 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8013));
+			RmiID rmiID = ((RmiID)(4013));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, skillCode);
 			P2PMarshaler.Write(msg, pos);
 			P2PMarshaler.Write(msg, dir);
 			P2PMarshaler.Write(msg, etc);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSkill, ((RmiID)(8013)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSkill, ((RmiID)(4013)));
 		}
 		
 		public bool PlayerSkill(HostID[] remotes, RmiContext rmiContext, int charSeq, int skillCode, Vector3 pos, Vector3 dir, int etc) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8013));
+			RmiID rmiID = ((RmiID)(4013));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, skillCode);
 			P2PMarshaler.Write(msg, pos);
 			P2PMarshaler.Write(msg, dir);
 			P2PMarshaler.Write(msg, etc);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSkill, ((RmiID)(8013)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSkill, ((RmiID)(4013)));
 		}
 		
 
@@ -352,22 +352,22 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8014));
+			RmiID rmiID = ((RmiID)(4014));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, skillCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerLinkedSkill, ((RmiID)(8014)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerLinkedSkill, ((RmiID)(4014)));
 		}
 		
 		public bool PlayerLinkedSkill(HostID[] remotes, RmiContext rmiContext, int charSeq, int skillCode) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8014));
+			RmiID rmiID = ((RmiID)(4014));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, skillCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerLinkedSkill, ((RmiID)(8014)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerLinkedSkill, ((RmiID)(4014)));
 		}
 		
 
@@ -375,22 +375,22 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8015));
+			RmiID rmiID = ((RmiID)(4015));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, delta);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerAddMp, ((RmiID)(8015)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerAddMp, ((RmiID)(4015)));
 		}
 		
 		public bool PlayerAddMp(HostID[] remotes, RmiContext rmiContext, int charSeq, int delta) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8015));
+			RmiID rmiID = ((RmiID)(4015));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, delta);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerAddMp, ((RmiID)(8015)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerAddMp, ((RmiID)(4015)));
 		}
 		
 
@@ -398,24 +398,24 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8016));
+			RmiID rmiID = ((RmiID)(4016));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, type);
 			P2PMarshaler.Write(msg, level);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerLevelUp, ((RmiID)(8016)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerLevelUp, ((RmiID)(4016)));
 		}
 		
 		public bool PlayerLevelUp(HostID[] remotes, RmiContext rmiContext, int charSeq, int type, int level) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8016));
+			RmiID rmiID = ((RmiID)(4016));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, type);
 			P2PMarshaler.Write(msg, level);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerLevelUp, ((RmiID)(8016)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerLevelUp, ((RmiID)(4016)));
 		}
 		
 
@@ -423,26 +423,26 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8017));
+			RmiID rmiID = ((RmiID)(4017));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, code);
 			P2PMarshaler.Write(msg, value);
 			P2PMarshaler.Write(msg, id);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerBless, ((RmiID)(8017)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerBless, ((RmiID)(4017)));
 		}
 		
 		public bool PlayerBless(HostID[] remotes, RmiContext rmiContext, int charSeq, int code, float value, int id) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8017));
+			RmiID rmiID = ((RmiID)(4017));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, code);
 			P2PMarshaler.Write(msg, value);
 			P2PMarshaler.Write(msg, id);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerBless, ((RmiID)(8017)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerBless, ((RmiID)(4017)));
 		}
 		
 
@@ -450,24 +450,24 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8018));
+			RmiID rmiID = ((RmiID)(4018));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, pos);
 			P2PMarshaler.Write(msg, dir);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSmoothMove, ((RmiID)(8018)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSmoothMove, ((RmiID)(4018)));
 		}
 		
 		public bool PlayerSmoothMove(HostID[] remotes, RmiContext rmiContext, int charSeq, Vector3 pos, Vector3 dir) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8018));
+			RmiID rmiID = ((RmiID)(4018));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, pos);
 			P2PMarshaler.Write(msg, dir);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSmoothMove, ((RmiID)(8018)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSmoothMove, ((RmiID)(4018)));
 		}
 		
 
@@ -475,20 +475,20 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8019));
+			RmiID rmiID = ((RmiID)(4019));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerRunDash, ((RmiID)(8019)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerRunDash, ((RmiID)(4019)));
 		}
 		
 		public bool PlayerRunDash(HostID[] remotes, RmiContext rmiContext, int charSeq) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8019));
+			RmiID rmiID = ((RmiID)(4019));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerRunDash, ((RmiID)(8019)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerRunDash, ((RmiID)(4019)));
 		}
 		
 
@@ -496,20 +496,20 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8020));
+			RmiID rmiID = ((RmiID)(4020));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerFever, ((RmiID)(8020)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerFever, ((RmiID)(4020)));
 		}
 		
 		public bool PlayerFever(HostID[] remotes, RmiContext rmiContext, int charSeq) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8020));
+			RmiID rmiID = ((RmiID)(4020));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerFever, ((RmiID)(8020)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerFever, ((RmiID)(4020)));
 		}
 		
 
@@ -517,26 +517,26 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8021));
+			RmiID rmiID = ((RmiID)(4021));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, key);
 			P2PMarshaler.Write(msg, code);
 			P2PMarshaler.Write(msg, uniqCodes);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerInvokePassive, ((RmiID)(8021)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerInvokePassive, ((RmiID)(4021)));
 		}
 		
 		public bool PlayerInvokePassive(HostID[] remotes, RmiContext rmiContext, int charSeq, int key, int code, List<int> uniqCodes) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8021));
+			RmiID rmiID = ((RmiID)(4021));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, key);
 			P2PMarshaler.Write(msg, code);
 			P2PMarshaler.Write(msg, uniqCodes);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerInvokePassive, ((RmiID)(8021)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerInvokePassive, ((RmiID)(4021)));
 		}
 		
 
@@ -544,26 +544,26 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8022));
+			RmiID rmiID = ((RmiID)(4022));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, pos);
 			P2PMarshaler.Write(msg, petSeq);
 			P2PMarshaler.Write(msg, uniqCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSpawnPet, ((RmiID)(8022)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSpawnPet, ((RmiID)(4022)));
 		}
 		
 		public bool PlayerSpawnPet(HostID[] remotes, RmiContext rmiContext, int charSeq, Vector3 pos, int petSeq, int uniqCode) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8022));
+			RmiID rmiID = ((RmiID)(4022));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, charSeq);
 			P2PMarshaler.Write(msg, pos);
 			P2PMarshaler.Write(msg, petSeq);
 			P2PMarshaler.Write(msg, uniqCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSpawnPet, ((RmiID)(8022)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSpawnPet, ((RmiID)(4022)));
 		}
 		
 
@@ -571,24 +571,24 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8023));
+			RmiID rmiID = ((RmiID)(4023));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, ownerUniqCode);
 			P2PMarshaler.Write(msg, index);
 			P2PMarshaler.Write(msg, projUniqCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ProjectileCreate, ((RmiID)(8023)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ProjectileCreate, ((RmiID)(4023)));
 		}
 		
 		public bool ProjectileCreate(HostID[] remotes, RmiContext rmiContext, int ownerUniqCode, int index, int projUniqCode) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8023));
+			RmiID rmiID = ((RmiID)(4023));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, ownerUniqCode);
 			P2PMarshaler.Write(msg, index);
 			P2PMarshaler.Write(msg, projUniqCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ProjectileCreate, ((RmiID)(8023)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_ProjectileCreate, ((RmiID)(4023)));
 		}
 		
 
@@ -596,22 +596,22 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8024));
+			RmiID rmiID = ((RmiID)(4024));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, projUniqCode);
 			P2PMarshaler.Write(msg, targetUniqCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ProjectileTarget, ((RmiID)(8024)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ProjectileTarget, ((RmiID)(4024)));
 		}
 		
 		public bool ProjectileTarget(HostID[] remotes, RmiContext rmiContext, int projUniqCode, int targetUniqCode) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8024));
+			RmiID rmiID = ((RmiID)(4024));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, projUniqCode);
 			P2PMarshaler.Write(msg, targetUniqCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ProjectileTarget, ((RmiID)(8024)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_ProjectileTarget, ((RmiID)(4024)));
 		}
 		
 
@@ -619,7 +619,7 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8025));
+			RmiID rmiID = ((RmiID)(4025));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, objectCode);
 			P2PMarshaler.Write(msg, uniqCode);
@@ -627,14 +627,14 @@ namespace HSPartyC2C
 			P2PMarshaler.Write(msg, dir);
 			P2PMarshaler.Write(msg, isMinion);
 			P2PMarshaler.Write(msg, defaultBuffCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_MonsterSpawn, ((RmiID)(8025)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_MonsterSpawn, ((RmiID)(4025)));
 		}
 		
 		public bool MonsterSpawn(HostID[] remotes, RmiContext rmiContext, int objectCode, int uniqCode, Vector3 pos, Vector3 dir, bool isMinion, int defaultBuffCode) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8025));
+			RmiID rmiID = ((RmiID)(4025));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, objectCode);
 			P2PMarshaler.Write(msg, uniqCode);
@@ -642,7 +642,7 @@ namespace HSPartyC2C
 			P2PMarshaler.Write(msg, dir);
 			P2PMarshaler.Write(msg, isMinion);
 			P2PMarshaler.Write(msg, defaultBuffCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_MonsterSpawn, ((RmiID)(8025)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_MonsterSpawn, ((RmiID)(4025)));
 		}
 		
 
@@ -650,22 +650,22 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8026));
+			RmiID rmiID = ((RmiID)(4026));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, uniqCode);
 			P2PMarshaler.Write(msg, targetUniqCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_MonsterTarget, ((RmiID)(8026)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_MonsterTarget, ((RmiID)(4026)));
 		}
 		
 		public bool MonsterTarget(HostID[] remotes, RmiContext rmiContext, int uniqCode, int targetUniqCode) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8026));
+			RmiID rmiID = ((RmiID)(4026));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, uniqCode);
 			P2PMarshaler.Write(msg, targetUniqCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_MonsterTarget, ((RmiID)(8026)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_MonsterTarget, ((RmiID)(4026)));
 		}
 		
 
@@ -673,20 +673,20 @@ namespace HSPartyC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8027));
+			RmiID rmiID = ((RmiID)(4027));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, netevt);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_MonsterTakeBuff, ((RmiID)(8027)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_MonsterTakeBuff, ((RmiID)(4027)));
 		}
 		
 		public bool MonsterTakeBuff(HostID[] remotes, RmiContext rmiContext, NetBuffEvent netevt) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(8027));
+			RmiID rmiID = ((RmiID)(4027));
 			msg.Write(rmiID);
 			P2PMarshaler.Write(msg, netevt);
-			return RmiSend(remotes, rmiContext, msg, RmiName_MonsterTakeBuff, ((RmiID)(8027)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_MonsterTakeBuff, ((RmiID)(4027)));
 		}
 		
 

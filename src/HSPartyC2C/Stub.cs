@@ -6,7 +6,8 @@ using Nettention.Proud;
 namespace HSPartyC2C
 {
     /// <summary>
-    /// Receives the calls of party peers (client to client, sent to the party's P2P group) and hands each to the delegate field of the same name.
+    /// Receives the calls of party peers to each other (sent to the party's P2P group)
+    /// and hands each to the delegate field of the same name.
     /// The game assigns those fields; any it leaves alone keep a default that returns false.
     /// </summary>
     class Stub : Nettention.Proud.RmiStub
@@ -141,7 +142,7 @@ namespace HSPartyC2C
 
             switch (rmiID)
             {
-            case (RmiID)8001: // SystemInfo
+            case (RmiID)4001: // SystemInfo
                 {
                     P2PUserInfo info;
                     P2PMarshaler.Read(message, out info);
@@ -156,7 +157,7 @@ namespace HSPartyC2C
                         callLog += info.ToString() + ",";
                         callLog += response.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8001 , RmiName_SystemInfo, callLog);
+                        NotifyCallFromStub((RmiID)4001 , RmiName_SystemInfo, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -169,7 +170,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8001;
+                        before.rmiID=(RmiID)4001;
                         before.rmiName="SystemInfo";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -186,7 +187,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8001;
+                        after.rmiID=(RmiID)4001;
                         after.rmiName="SystemInfo";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -196,7 +197,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8002: // SystemReady
+            case (RmiID)4002: // SystemReady
                 {
                     int charSeq;
                     P2PMarshaler.Read(message, out charSeq);
@@ -211,7 +212,7 @@ namespace HSPartyC2C
                         callLog += charSeq.ToString() + ",";
                         callLog += ready.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8002 , RmiName_SystemReady, callLog);
+                        NotifyCallFromStub((RmiID)4002 , RmiName_SystemReady, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -224,7 +225,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8002;
+                        before.rmiID=(RmiID)4002;
                         before.rmiName="SystemReady";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -241,7 +242,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8002;
+                        after.rmiID=(RmiID)4002;
                         after.rmiName="SystemReady";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -251,7 +252,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8003: // SystemLoadComplete
+            case (RmiID)4003: // SystemLoadComplete
                 {
                     int charSeq;
                     P2PMarshaler.Read(message, out charSeq);
@@ -263,7 +264,7 @@ namespace HSPartyC2C
                         string callLog = string.Empty;
                         callLog += charSeq.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8003 , RmiName_SystemLoadComplete, callLog);
+                        NotifyCallFromStub((RmiID)4003 , RmiName_SystemLoadComplete, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -276,7 +277,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8003;
+                        before.rmiID=(RmiID)4003;
                         before.rmiName="SystemLoadComplete";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -293,7 +294,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8003;
+                        after.rmiID=(RmiID)4003;
                         after.rmiName="SystemLoadComplete";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -303,7 +304,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8004: // HeroCompleteRegisterInfo
+            case (RmiID)4004: // HeroCompleteRegisterInfo
                 {
 
                     core.PostCheckReadMessage(message,RmiName_HeroCompleteRegisterInfo);
@@ -312,7 +313,7 @@ namespace HSPartyC2C
                     {
                         string callLog = string.Empty;
 
-                        NotifyCallFromStub((RmiID)8004 , RmiName_HeroCompleteRegisterInfo, callLog);
+                        NotifyCallFromStub((RmiID)4004 , RmiName_HeroCompleteRegisterInfo, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -325,7 +326,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8004;
+                        before.rmiID=(RmiID)4004;
                         before.rmiName="HeroCompleteRegisterInfo";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -342,7 +343,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8004;
+                        after.rmiID=(RmiID)4004;
                         after.rmiName="HeroCompleteRegisterInfo";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -352,7 +353,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8005: // StageCommand
+            case (RmiID)4005: // StageCommand
                 {
                     int command;
                     P2PMarshaler.Read(message, out command);
@@ -367,7 +368,7 @@ namespace HSPartyC2C
                         callLog += command.ToString() + ",";
                         callLog += type.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8005 , RmiName_StageCommand, callLog);
+                        NotifyCallFromStub((RmiID)4005 , RmiName_StageCommand, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -380,7 +381,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8005;
+                        before.rmiID=(RmiID)4005;
                         before.rmiName="StageCommand";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -397,7 +398,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8005;
+                        after.rmiID=(RmiID)4005;
                         after.rmiName="StageCommand";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -407,7 +408,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8006: // StageReadyWakeUp
+            case (RmiID)4006: // StageReadyWakeUp
                 {
 
                     core.PostCheckReadMessage(message,RmiName_StageReadyWakeUp);
@@ -416,7 +417,7 @@ namespace HSPartyC2C
                     {
                         string callLog = string.Empty;
 
-                        NotifyCallFromStub((RmiID)8006 , RmiName_StageReadyWakeUp, callLog);
+                        NotifyCallFromStub((RmiID)4006 , RmiName_StageReadyWakeUp, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -429,7 +430,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8006;
+                        before.rmiID=(RmiID)4006;
                         before.rmiName="StageReadyWakeUp";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -446,7 +447,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8006;
+                        after.rmiID=(RmiID)4006;
                         after.rmiName="StageReadyWakeUp";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -456,7 +457,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8007: // ObjectState
+            case (RmiID)4007: // ObjectState
                 {
                     int uniqCode;
                     P2PMarshaler.Read(message, out uniqCode);
@@ -477,7 +478,7 @@ namespace HSPartyC2C
                         callLog += pos.ToString() + ",";
                         callLog += dir.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8007 , RmiName_ObjectState, callLog);
+                        NotifyCallFromStub((RmiID)4007 , RmiName_ObjectState, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -490,7 +491,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8007;
+                        before.rmiID=(RmiID)4007;
                         before.rmiName="ObjectState";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -507,7 +508,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8007;
+                        after.rmiID=(RmiID)4007;
                         after.rmiName="ObjectState";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -517,7 +518,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8008: // ObjectAddHp
+            case (RmiID)4008: // ObjectAddHp
                 {
                     int uniqCode;
                     P2PMarshaler.Read(message, out uniqCode);
@@ -532,7 +533,7 @@ namespace HSPartyC2C
                         callLog += uniqCode.ToString() + ",";
                         callLog += delta.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8008 , RmiName_ObjectAddHp, callLog);
+                        NotifyCallFromStub((RmiID)4008 , RmiName_ObjectAddHp, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -545,7 +546,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8008;
+                        before.rmiID=(RmiID)4008;
                         before.rmiName="ObjectAddHp";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -562,7 +563,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8008;
+                        after.rmiID=(RmiID)4008;
                         after.rmiName="ObjectAddHp";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -572,7 +573,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8009: // ObjectPosition
+            case (RmiID)4009: // ObjectPosition
                 {
                     int uniqCode;
                     P2PMarshaler.Read(message, out uniqCode);
@@ -587,7 +588,7 @@ namespace HSPartyC2C
                         callLog += uniqCode.ToString() + ",";
                         callLog += pos.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8009 , RmiName_ObjectPosition, callLog);
+                        NotifyCallFromStub((RmiID)4009 , RmiName_ObjectPosition, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -600,7 +601,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8009;
+                        before.rmiID=(RmiID)4009;
                         before.rmiName="ObjectPosition";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -617,7 +618,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8009;
+                        after.rmiID=(RmiID)4009;
                         after.rmiName="ObjectPosition";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -627,7 +628,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8010: // ObjectDirection
+            case (RmiID)4010: // ObjectDirection
                 {
                     int uniqCode;
                     P2PMarshaler.Read(message, out uniqCode);
@@ -642,7 +643,7 @@ namespace HSPartyC2C
                         callLog += uniqCode.ToString() + ",";
                         callLog += dir.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8010 , RmiName_ObjectDirection, callLog);
+                        NotifyCallFromStub((RmiID)4010 , RmiName_ObjectDirection, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -655,7 +656,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8010;
+                        before.rmiID=(RmiID)4010;
                         before.rmiName="ObjectDirection";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -672,7 +673,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8010;
+                        after.rmiID=(RmiID)4010;
                         after.rmiName="ObjectDirection";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -682,7 +683,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8011: // ObjectTakeDamage
+            case (RmiID)4011: // ObjectTakeDamage
                 {
                     float damage;
                     P2PMarshaler.Read(message, out damage);
@@ -700,7 +701,7 @@ namespace HSPartyC2C
                         callLog += critical.ToString() + ",";
                         callLog += netevt.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8011 , RmiName_ObjectTakeDamage, callLog);
+                        NotifyCallFromStub((RmiID)4011 , RmiName_ObjectTakeDamage, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -713,7 +714,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8011;
+                        before.rmiID=(RmiID)4011;
                         before.rmiName="ObjectTakeDamage";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -730,7 +731,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8011;
+                        after.rmiID=(RmiID)4011;
                         after.rmiName="ObjectTakeDamage";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -740,7 +741,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8012: // PlayerAttack
+            case (RmiID)4012: // PlayerAttack
                 {
                     int charSeq;
                     P2PMarshaler.Read(message, out charSeq);
@@ -761,7 +762,7 @@ namespace HSPartyC2C
                         callLog += pos.ToString() + ",";
                         callLog += dir.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8012 , RmiName_PlayerAttack, callLog);
+                        NotifyCallFromStub((RmiID)4012 , RmiName_PlayerAttack, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -774,7 +775,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8012;
+                        before.rmiID=(RmiID)4012;
                         before.rmiName="PlayerAttack";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -791,7 +792,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8012;
+                        after.rmiID=(RmiID)4012;
                         after.rmiName="PlayerAttack";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -801,7 +802,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8013: // PlayerSkill
+            case (RmiID)4013: // PlayerSkill
                 {
                     int charSeq;
                     P2PMarshaler.Read(message, out charSeq);
@@ -825,7 +826,7 @@ namespace HSPartyC2C
                         callLog += dir.ToString() + ",";
                         callLog += etc.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8013 , RmiName_PlayerSkill, callLog);
+                        NotifyCallFromStub((RmiID)4013 , RmiName_PlayerSkill, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -838,7 +839,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8013;
+                        before.rmiID=(RmiID)4013;
                         before.rmiName="PlayerSkill";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -855,7 +856,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8013;
+                        after.rmiID=(RmiID)4013;
                         after.rmiName="PlayerSkill";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -865,7 +866,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8014: // PlayerLinkedSkill
+            case (RmiID)4014: // PlayerLinkedSkill
                 {
                     int charSeq;
                     P2PMarshaler.Read(message, out charSeq);
@@ -880,7 +881,7 @@ namespace HSPartyC2C
                         callLog += charSeq.ToString() + ",";
                         callLog += skillCode.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8014 , RmiName_PlayerLinkedSkill, callLog);
+                        NotifyCallFromStub((RmiID)4014 , RmiName_PlayerLinkedSkill, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -893,7 +894,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8014;
+                        before.rmiID=(RmiID)4014;
                         before.rmiName="PlayerLinkedSkill";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -910,7 +911,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8014;
+                        after.rmiID=(RmiID)4014;
                         after.rmiName="PlayerLinkedSkill";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -920,7 +921,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8015: // PlayerAddMp
+            case (RmiID)4015: // PlayerAddMp
                 {
                     int charSeq;
                     P2PMarshaler.Read(message, out charSeq);
@@ -935,7 +936,7 @@ namespace HSPartyC2C
                         callLog += charSeq.ToString() + ",";
                         callLog += delta.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8015 , RmiName_PlayerAddMp, callLog);
+                        NotifyCallFromStub((RmiID)4015 , RmiName_PlayerAddMp, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -948,7 +949,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8015;
+                        before.rmiID=(RmiID)4015;
                         before.rmiName="PlayerAddMp";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -965,7 +966,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8015;
+                        after.rmiID=(RmiID)4015;
                         after.rmiName="PlayerAddMp";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -975,7 +976,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8016: // PlayerLevelUp
+            case (RmiID)4016: // PlayerLevelUp
                 {
                     int charSeq;
                     P2PMarshaler.Read(message, out charSeq);
@@ -993,7 +994,7 @@ namespace HSPartyC2C
                         callLog += type.ToString() + ",";
                         callLog += level.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8016 , RmiName_PlayerLevelUp, callLog);
+                        NotifyCallFromStub((RmiID)4016 , RmiName_PlayerLevelUp, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1006,7 +1007,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8016;
+                        before.rmiID=(RmiID)4016;
                         before.rmiName="PlayerLevelUp";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1023,7 +1024,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8016;
+                        after.rmiID=(RmiID)4016;
                         after.rmiName="PlayerLevelUp";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1033,7 +1034,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8017: // PlayerBless
+            case (RmiID)4017: // PlayerBless
                 {
                     int charSeq;
                     P2PMarshaler.Read(message, out charSeq);
@@ -1054,7 +1055,7 @@ namespace HSPartyC2C
                         callLog += value.ToString() + ",";
                         callLog += id.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8017 , RmiName_PlayerBless, callLog);
+                        NotifyCallFromStub((RmiID)4017 , RmiName_PlayerBless, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1067,7 +1068,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8017;
+                        before.rmiID=(RmiID)4017;
                         before.rmiName="PlayerBless";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1084,7 +1085,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8017;
+                        after.rmiID=(RmiID)4017;
                         after.rmiName="PlayerBless";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1094,7 +1095,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8018: // PlayerSmoothMove
+            case (RmiID)4018: // PlayerSmoothMove
                 {
                     int charSeq;
                     P2PMarshaler.Read(message, out charSeq);
@@ -1112,7 +1113,7 @@ namespace HSPartyC2C
                         callLog += pos.ToString() + ",";
                         callLog += dir.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8018 , RmiName_PlayerSmoothMove, callLog);
+                        NotifyCallFromStub((RmiID)4018 , RmiName_PlayerSmoothMove, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1125,7 +1126,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8018;
+                        before.rmiID=(RmiID)4018;
                         before.rmiName="PlayerSmoothMove";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1142,7 +1143,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8018;
+                        after.rmiID=(RmiID)4018;
                         after.rmiName="PlayerSmoothMove";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1152,7 +1153,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8019: // PlayerRunDash
+            case (RmiID)4019: // PlayerRunDash
                 {
                     int charSeq;
                     P2PMarshaler.Read(message, out charSeq);
@@ -1164,7 +1165,7 @@ namespace HSPartyC2C
                         string callLog = string.Empty;
                         callLog += charSeq.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8019 , RmiName_PlayerRunDash, callLog);
+                        NotifyCallFromStub((RmiID)4019 , RmiName_PlayerRunDash, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1177,7 +1178,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8019;
+                        before.rmiID=(RmiID)4019;
                         before.rmiName="PlayerRunDash";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1194,7 +1195,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8019;
+                        after.rmiID=(RmiID)4019;
                         after.rmiName="PlayerRunDash";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1204,7 +1205,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8020: // PlayerFever
+            case (RmiID)4020: // PlayerFever
                 {
                     int charSeq;
                     P2PMarshaler.Read(message, out charSeq);
@@ -1216,7 +1217,7 @@ namespace HSPartyC2C
                         string callLog = string.Empty;
                         callLog += charSeq.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8020 , RmiName_PlayerFever, callLog);
+                        NotifyCallFromStub((RmiID)4020 , RmiName_PlayerFever, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1229,7 +1230,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8020;
+                        before.rmiID=(RmiID)4020;
                         before.rmiName="PlayerFever";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1246,7 +1247,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8020;
+                        after.rmiID=(RmiID)4020;
                         after.rmiName="PlayerFever";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1256,7 +1257,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8021: // PlayerInvokePassive
+            case (RmiID)4021: // PlayerInvokePassive
                 {
                     int charSeq;
                     P2PMarshaler.Read(message, out charSeq);
@@ -1277,7 +1278,7 @@ namespace HSPartyC2C
                         callLog += code.ToString() + ",";
                         callLog += uniqCodes.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8021 , RmiName_PlayerInvokePassive, callLog);
+                        NotifyCallFromStub((RmiID)4021 , RmiName_PlayerInvokePassive, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1290,7 +1291,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8021;
+                        before.rmiID=(RmiID)4021;
                         before.rmiName="PlayerInvokePassive";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1307,7 +1308,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8021;
+                        after.rmiID=(RmiID)4021;
                         after.rmiName="PlayerInvokePassive";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1317,7 +1318,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8022: // PlayerSpawnPet
+            case (RmiID)4022: // PlayerSpawnPet
                 {
                     int charSeq;
                     P2PMarshaler.Read(message, out charSeq);
@@ -1338,7 +1339,7 @@ namespace HSPartyC2C
                         callLog += petSeq.ToString() + ",";
                         callLog += uniqCode.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8022 , RmiName_PlayerSpawnPet, callLog);
+                        NotifyCallFromStub((RmiID)4022 , RmiName_PlayerSpawnPet, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1351,7 +1352,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8022;
+                        before.rmiID=(RmiID)4022;
                         before.rmiName="PlayerSpawnPet";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1368,7 +1369,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8022;
+                        after.rmiID=(RmiID)4022;
                         after.rmiName="PlayerSpawnPet";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1378,7 +1379,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8023: // ProjectileCreate
+            case (RmiID)4023: // ProjectileCreate
                 {
                     int ownerUniqCode;
                     P2PMarshaler.Read(message, out ownerUniqCode);
@@ -1396,7 +1397,7 @@ namespace HSPartyC2C
                         callLog += index.ToString() + ",";
                         callLog += projUniqCode.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8023 , RmiName_ProjectileCreate, callLog);
+                        NotifyCallFromStub((RmiID)4023 , RmiName_ProjectileCreate, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1409,7 +1410,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8023;
+                        before.rmiID=(RmiID)4023;
                         before.rmiName="ProjectileCreate";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1426,7 +1427,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8023;
+                        after.rmiID=(RmiID)4023;
                         after.rmiName="ProjectileCreate";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1436,7 +1437,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8024: // ProjectileTarget
+            case (RmiID)4024: // ProjectileTarget
                 {
                     int projUniqCode;
                     P2PMarshaler.Read(message, out projUniqCode);
@@ -1451,7 +1452,7 @@ namespace HSPartyC2C
                         callLog += projUniqCode.ToString() + ",";
                         callLog += targetUniqCode.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8024 , RmiName_ProjectileTarget, callLog);
+                        NotifyCallFromStub((RmiID)4024 , RmiName_ProjectileTarget, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1464,7 +1465,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8024;
+                        before.rmiID=(RmiID)4024;
                         before.rmiName="ProjectileTarget";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1481,7 +1482,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8024;
+                        after.rmiID=(RmiID)4024;
                         after.rmiName="ProjectileTarget";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1491,7 +1492,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8025: // MonsterSpawn
+            case (RmiID)4025: // MonsterSpawn
                 {
                     int objectCode;
                     P2PMarshaler.Read(message, out objectCode);
@@ -1518,7 +1519,7 @@ namespace HSPartyC2C
                         callLog += isMinion.ToString() + ",";
                         callLog += defaultBuffCode.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8025 , RmiName_MonsterSpawn, callLog);
+                        NotifyCallFromStub((RmiID)4025 , RmiName_MonsterSpawn, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1531,7 +1532,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8025;
+                        before.rmiID=(RmiID)4025;
                         before.rmiName="MonsterSpawn";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1548,7 +1549,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8025;
+                        after.rmiID=(RmiID)4025;
                         after.rmiName="MonsterSpawn";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1558,7 +1559,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8026: // MonsterTarget
+            case (RmiID)4026: // MonsterTarget
                 {
                     int uniqCode;
                     P2PMarshaler.Read(message, out uniqCode);
@@ -1573,7 +1574,7 @@ namespace HSPartyC2C
                         callLog += uniqCode.ToString() + ",";
                         callLog += targetUniqCode.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8026 , RmiName_MonsterTarget, callLog);
+                        NotifyCallFromStub((RmiID)4026 , RmiName_MonsterTarget, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1586,7 +1587,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8026;
+                        before.rmiID=(RmiID)4026;
                         before.rmiName="MonsterTarget";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1603,7 +1604,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8026;
+                        after.rmiID=(RmiID)4026;
                         after.rmiName="MonsterTarget";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -1613,7 +1614,7 @@ namespace HSPartyC2C
                 }
                 return true;
 
-            case (RmiID)8027: // MonsterTakeBuff
+            case (RmiID)4027: // MonsterTakeBuff
                 {
                     NetBuffEvent netevt;
                     P2PMarshaler.Read(message, out netevt);
@@ -1625,7 +1626,7 @@ namespace HSPartyC2C
                         string callLog = string.Empty;
                         callLog += netevt.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)8027 , RmiName_MonsterTakeBuff, callLog);
+                        NotifyCallFromStub((RmiID)4027 , RmiName_MonsterTakeBuff, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -1638,7 +1639,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)8027;
+                        before.rmiID=(RmiID)4027;
                         before.rmiName="MonsterTakeBuff";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -1655,7 +1656,7 @@ namespace HSPartyC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)8027;
+                        after.rmiID=(RmiID)4027;
                         after.rmiName="MonsterTakeBuff";
                         after.hostID=remote;
                         after.hostTag=hostTag;

@@ -34,22 +34,22 @@ namespace RenleTraC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5001));
+			RmiID rmiID = ((RmiID)(4001));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, name);
 			Marshaler.Write(msg, msg);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ChannelChat, ((RmiID)(5001)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ChannelChat, ((RmiID)(4001)));
 		}
 		
 		public bool ChannelChat(HostID[] remotes, RmiContext rmiContext, string name, string msg) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5001));
+			RmiID rmiID = ((RmiID)(4001));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, name);
 			Marshaler.Write(msg, msg);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ChannelChat, ((RmiID)(5001)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_ChannelChat, ((RmiID)(4001)));
 		}
 		
 
@@ -57,7 +57,7 @@ namespace RenleTraC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5002));
+			RmiID rmiID = ((RmiID)(4002));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, userSeq);
 			Marshaler.Write(msg, characterSeq);
@@ -70,14 +70,14 @@ namespace RenleTraC2C
 			Marshaler.Write(msg, equipedItems);
 			Marshaler.Write(msg, vipLevel);
 			Marshaler.Write(msg, weaponForgeLevel);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroInfo, ((RmiID)(5002)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroInfo, ((RmiID)(4002)));
 		}
 		
 		public bool HeroInfo(HostID[] remotes, RmiContext rmiContext, int userSeq, int characterSeq, int level, int paragonLevel, int classCode, string name, Vector3 position, Vector3 direction, List<int> equipedItems, int vipLevel, int weaponForgeLevel) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5002));
+			RmiID rmiID = ((RmiID)(4002));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, userSeq);
 			Marshaler.Write(msg, characterSeq);
@@ -90,7 +90,7 @@ namespace RenleTraC2C
 			Marshaler.Write(msg, equipedItems);
 			Marshaler.Write(msg, vipLevel);
 			Marshaler.Write(msg, weaponForgeLevel);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroInfo, ((RmiID)(5002)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_HeroInfo, ((RmiID)(4002)));
 		}
 		
 
@@ -98,24 +98,24 @@ namespace RenleTraC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5003));
+			RmiID rmiID = ((RmiID)(4003));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, position);
 			Marshaler.Write(msg, direction);
 			Marshaler.Write(msg, state);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroChangeState, ((RmiID)(5003)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroChangeState, ((RmiID)(4003)));
 		}
 		
 		public bool HeroChangeState(HostID[] remotes, RmiContext rmiContext, Vector3 position, Vector3 direction, int state) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5003));
+			RmiID rmiID = ((RmiID)(4003));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, position);
 			Marshaler.Write(msg, direction);
 			Marshaler.Write(msg, state);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroChangeState, ((RmiID)(5003)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_HeroChangeState, ((RmiID)(4003)));
 		}
 		
 
@@ -123,20 +123,20 @@ namespace RenleTraC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5004));
+			RmiID rmiID = ((RmiID)(4004));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, itemCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroChangeEquipedItem, ((RmiID)(5004)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroChangeEquipedItem, ((RmiID)(4004)));
 		}
 		
 		public bool HeroChangeEquipedItem(HostID[] remotes, RmiContext rmiContext, int itemCode) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5004));
+			RmiID rmiID = ((RmiID)(4004));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, itemCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroChangeEquipedItem, ((RmiID)(5004)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_HeroChangeEquipedItem, ((RmiID)(4004)));
 		}
 		
 
@@ -144,22 +144,22 @@ namespace RenleTraC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5005));
+			RmiID rmiID = ((RmiID)(4005));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, equipedCostumes);
 			Marshaler.Write(msg, visibleCostumes);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroChangeEquipedCostume, ((RmiID)(5005)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroChangeEquipedCostume, ((RmiID)(4005)));
 		}
 		
 		public bool HeroChangeEquipedCostume(HostID[] remotes, RmiContext rmiContext, List<int> equipedCostumes, List<int> visibleCostumes) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5005));
+			RmiID rmiID = ((RmiID)(4005));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, equipedCostumes);
 			Marshaler.Write(msg, visibleCostumes);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroChangeEquipedCostume, ((RmiID)(5005)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_HeroChangeEquipedCostume, ((RmiID)(4005)));
 		}
 		
 
@@ -167,20 +167,20 @@ namespace RenleTraC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5006));
+			RmiID rmiID = ((RmiID)(4006));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, visibleCostumes);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroChangeVisibleCostume, ((RmiID)(5006)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroChangeVisibleCostume, ((RmiID)(4006)));
 		}
 		
 		public bool HeroChangeVisibleCostume(HostID[] remotes, RmiContext rmiContext, List<int> visibleCostumes) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5006));
+			RmiID rmiID = ((RmiID)(4006));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, visibleCostumes);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroChangeVisibleCostume, ((RmiID)(5006)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_HeroChangeVisibleCostume, ((RmiID)(4006)));
 		}
 		
 
@@ -188,20 +188,20 @@ namespace RenleTraC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5007));
+			RmiID rmiID = ((RmiID)(4007));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, name);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroChangeName, ((RmiID)(5007)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroChangeName, ((RmiID)(4007)));
 		}
 		
 		public bool HeroChangeName(HostID[] remotes, RmiContext rmiContext, string name) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5007));
+			RmiID rmiID = ((RmiID)(4007));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, name);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroChangeName, ((RmiID)(5007)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_HeroChangeName, ((RmiID)(4007)));
 		}
 		
 
@@ -209,22 +209,22 @@ namespace RenleTraC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5008));
+			RmiID rmiID = ((RmiID)(4008));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, name);
 			Marshaler.Write(msg, emblemCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroChangeGuild, ((RmiID)(5008)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroChangeGuild, ((RmiID)(4008)));
 		}
 		
 		public bool HeroChangeGuild(HostID[] remotes, RmiContext rmiContext, string name, int emblemCode) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5008));
+			RmiID rmiID = ((RmiID)(4008));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, name);
 			Marshaler.Write(msg, emblemCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroChangeGuild, ((RmiID)(5008)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_HeroChangeGuild, ((RmiID)(4008)));
 		}
 		
 
@@ -232,22 +232,22 @@ namespace RenleTraC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5009));
+			RmiID rmiID = ((RmiID)(4009));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, levelNormal);
 			Marshaler.Write(msg, levelParagon);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroLevelUp, ((RmiID)(5009)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroLevelUp, ((RmiID)(4009)));
 		}
 		
 		public bool HeroLevelUp(HostID[] remotes, RmiContext rmiContext, int levelNormal, int levelParagon) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5009));
+			RmiID rmiID = ((RmiID)(4009));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, levelNormal);
 			Marshaler.Write(msg, levelParagon);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroLevelUp, ((RmiID)(5009)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_HeroLevelUp, ((RmiID)(4009)));
 		}
 		
 
@@ -255,18 +255,18 @@ namespace RenleTraC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5010));
+			RmiID rmiID = ((RmiID)(4010));
 			msg.Write(rmiID);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroDash, ((RmiID)(5010)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroDash, ((RmiID)(4010)));
 		}
 		
 		public bool HeroDash(HostID[] remotes, RmiContext rmiContext) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5010));
+			RmiID rmiID = ((RmiID)(4010));
 			msg.Write(rmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroDash, ((RmiID)(5010)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_HeroDash, ((RmiID)(4010)));
 		}
 		
 
@@ -274,7 +274,7 @@ namespace RenleTraC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5011));
+			RmiID rmiID = ((RmiID)(4011));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, targetName);
 			Marshaler.Write(msg, senderName);
@@ -286,14 +286,14 @@ namespace RenleTraC2C
 			Marshaler.Write(msg, ip);
 			Marshaler.Write(msg, port);
 			Marshaler.Write(msg, uid);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_RequestPVP, ((RmiID)(5011)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_RequestPVP, ((RmiID)(4011)));
 		}
 		
 		public bool RequestPVP(HostID[] remotes, RmiContext rmiContext, string targetName, string senderName, int senderLevel, int senderParagonLevel, int senderClassCode, int senderHS, int senderCharSeq, string ip, ushort port, int uid) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5011));
+			RmiID rmiID = ((RmiID)(4011));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, targetName);
 			Marshaler.Write(msg, senderName);
@@ -305,7 +305,7 @@ namespace RenleTraC2C
 			Marshaler.Write(msg, ip);
 			Marshaler.Write(msg, port);
 			Marshaler.Write(msg, uid);
-			return RmiSend(remotes, rmiContext, msg, RmiName_RequestPVP, ((RmiID)(5011)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_RequestPVP, ((RmiID)(4011)));
 		}
 		
 
@@ -313,22 +313,22 @@ namespace RenleTraC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5012));
+			RmiID rmiID = ((RmiID)(4012));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, targetName);
 			Marshaler.Write(msg, senderName);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_CancelPVP, ((RmiID)(5012)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_CancelPVP, ((RmiID)(4012)));
 		}
 		
 		public bool CancelPVP(HostID[] remotes, RmiContext rmiContext, string targetName, string senderName) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5012));
+			RmiID rmiID = ((RmiID)(4012));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, targetName);
 			Marshaler.Write(msg, senderName);
-			return RmiSend(remotes, rmiContext, msg, RmiName_CancelPVP, ((RmiID)(5012)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_CancelPVP, ((RmiID)(4012)));
 		}
 		
 
@@ -336,22 +336,22 @@ namespace RenleTraC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5013));
+			RmiID rmiID = ((RmiID)(4013));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, targetName);
 			Marshaler.Write(msg, senderName);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_DenyPVP, ((RmiID)(5013)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_DenyPVP, ((RmiID)(4013)));
 		}
 		
 		public bool DenyPVP(HostID[] remotes, RmiContext rmiContext, string targetName, string senderName) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5013));
+			RmiID rmiID = ((RmiID)(4013));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, targetName);
 			Marshaler.Write(msg, senderName);
-			return RmiSend(remotes, rmiContext, msg, RmiName_DenyPVP, ((RmiID)(5013)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_DenyPVP, ((RmiID)(4013)));
 		}
 		
 
@@ -359,24 +359,24 @@ namespace RenleTraC2C
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5014));
+			RmiID rmiID = ((RmiID)(4014));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, targetName);
 			Marshaler.Write(msg, senderName);
 			Marshaler.Write(msg, type);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_FailedPVP, ((RmiID)(5014)));
+			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_FailedPVP, ((RmiID)(4014)));
 		}
 		
 		public bool FailedPVP(HostID[] remotes, RmiContext rmiContext, string targetName, string senderName, int type) 
 		{
 			Message msg = new Message();
 			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(5014));
+			RmiID rmiID = ((RmiID)(4014));
 			msg.Write(rmiID);
 			Marshaler.Write(msg, targetName);
 			Marshaler.Write(msg, senderName);
 			Marshaler.Write(msg, type);
-			return RmiSend(remotes, rmiContext, msg, RmiName_FailedPVP, ((RmiID)(5014)));
+			return RmiSend(remotes, rmiContext, msg, RmiName_FailedPVP, ((RmiID)(4014)));
 		}
 		
 

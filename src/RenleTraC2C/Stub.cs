@@ -6,7 +6,8 @@ using Nettention.Proud;
 namespace RenleTraC2C
 {
     /// <summary>
-    /// Receives the calls of channel peers (client to client, sent to the channel group or one peer) and hands each to the delegate field of the same name.
+    /// Receives the calls of channel peers to each other (sent to the channel group or to one peer)
+    /// and hands each to the delegate field of the same name.
     /// The game assigns those fields; any it leaves alone keep a default that returns false.
     /// </summary>
     class Stub : Nettention.Proud.RmiStub
@@ -89,7 +90,7 @@ namespace RenleTraC2C
 
             switch (rmiID)
             {
-            case (RmiID)5001: // ChannelChat
+            case (RmiID)4001: // ChannelChat
                 {
                     string name;
                     Marshaler.Read(message, out name);
@@ -104,7 +105,7 @@ namespace RenleTraC2C
                         callLog += name.ToString() + ",";
                         callLog += msg.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)5001 , RmiName_ChannelChat, callLog);
+                        NotifyCallFromStub((RmiID)4001 , RmiName_ChannelChat, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -117,7 +118,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)5001;
+                        before.rmiID=(RmiID)4001;
                         before.rmiName="ChannelChat";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -134,7 +135,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)5001;
+                        after.rmiID=(RmiID)4001;
                         after.rmiName="ChannelChat";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -144,7 +145,7 @@ namespace RenleTraC2C
                 }
                 return true;
 
-            case (RmiID)5002: // HeroInfo
+            case (RmiID)4002: // HeroInfo
                 {
                     int userSeq;
                     Marshaler.Read(message, out userSeq);
@@ -186,7 +187,7 @@ namespace RenleTraC2C
                         callLog += vipLevel.ToString() + ",";
                         callLog += weaponForgeLevel.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)5002 , RmiName_HeroInfo, callLog);
+                        NotifyCallFromStub((RmiID)4002 , RmiName_HeroInfo, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -199,7 +200,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)5002;
+                        before.rmiID=(RmiID)4002;
                         before.rmiName="HeroInfo";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -216,7 +217,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)5002;
+                        after.rmiID=(RmiID)4002;
                         after.rmiName="HeroInfo";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -226,7 +227,7 @@ namespace RenleTraC2C
                 }
                 return true;
 
-            case (RmiID)5003: // HeroChangeState
+            case (RmiID)4003: // HeroChangeState
                 {
                     Vector3 position;
                     Marshaler.Read(message, out position);
@@ -244,7 +245,7 @@ namespace RenleTraC2C
                         callLog += direction.ToString() + ",";
                         callLog += state.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)5003 , RmiName_HeroChangeState, callLog);
+                        NotifyCallFromStub((RmiID)4003 , RmiName_HeroChangeState, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -257,7 +258,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)5003;
+                        before.rmiID=(RmiID)4003;
                         before.rmiName="HeroChangeState";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -274,7 +275,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)5003;
+                        after.rmiID=(RmiID)4003;
                         after.rmiName="HeroChangeState";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -284,7 +285,7 @@ namespace RenleTraC2C
                 }
                 return true;
 
-            case (RmiID)5004: // HeroChangeEquipedItem
+            case (RmiID)4004: // HeroChangeEquipedItem
                 {
                     int itemCode;
                     Marshaler.Read(message, out itemCode);
@@ -296,7 +297,7 @@ namespace RenleTraC2C
                         string callLog = string.Empty;
                         callLog += itemCode.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)5004 , RmiName_HeroChangeEquipedItem, callLog);
+                        NotifyCallFromStub((RmiID)4004 , RmiName_HeroChangeEquipedItem, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -309,7 +310,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)5004;
+                        before.rmiID=(RmiID)4004;
                         before.rmiName="HeroChangeEquipedItem";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -326,7 +327,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)5004;
+                        after.rmiID=(RmiID)4004;
                         after.rmiName="HeroChangeEquipedItem";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -336,7 +337,7 @@ namespace RenleTraC2C
                 }
                 return true;
 
-            case (RmiID)5005: // HeroChangeEquipedCostume
+            case (RmiID)4005: // HeroChangeEquipedCostume
                 {
                     List<int> equipedCostumes;
                     Marshaler.Read(message, out equipedCostumes);
@@ -351,7 +352,7 @@ namespace RenleTraC2C
                         callLog += equipedCostumes.ToString() + ",";
                         callLog += visibleCostumes.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)5005 , RmiName_HeroChangeEquipedCostume, callLog);
+                        NotifyCallFromStub((RmiID)4005 , RmiName_HeroChangeEquipedCostume, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -364,7 +365,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)5005;
+                        before.rmiID=(RmiID)4005;
                         before.rmiName="HeroChangeEquipedCostume";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -381,7 +382,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)5005;
+                        after.rmiID=(RmiID)4005;
                         after.rmiName="HeroChangeEquipedCostume";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -391,7 +392,7 @@ namespace RenleTraC2C
                 }
                 return true;
 
-            case (RmiID)5006: // HeroChangeVisibleCostume
+            case (RmiID)4006: // HeroChangeVisibleCostume
                 {
                     List<int> visibleCostumes;
                     Marshaler.Read(message, out visibleCostumes);
@@ -403,7 +404,7 @@ namespace RenleTraC2C
                         string callLog = string.Empty;
                         callLog += visibleCostumes.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)5006 , RmiName_HeroChangeVisibleCostume, callLog);
+                        NotifyCallFromStub((RmiID)4006 , RmiName_HeroChangeVisibleCostume, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -416,7 +417,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)5006;
+                        before.rmiID=(RmiID)4006;
                         before.rmiName="HeroChangeVisibleCostume";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -433,7 +434,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)5006;
+                        after.rmiID=(RmiID)4006;
                         after.rmiName="HeroChangeVisibleCostume";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -443,7 +444,7 @@ namespace RenleTraC2C
                 }
                 return true;
 
-            case (RmiID)5007: // HeroChangeName
+            case (RmiID)4007: // HeroChangeName
                 {
                     string name;
                     Marshaler.Read(message, out name);
@@ -455,7 +456,7 @@ namespace RenleTraC2C
                         string callLog = string.Empty;
                         callLog += name.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)5007 , RmiName_HeroChangeName, callLog);
+                        NotifyCallFromStub((RmiID)4007 , RmiName_HeroChangeName, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -468,7 +469,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)5007;
+                        before.rmiID=(RmiID)4007;
                         before.rmiName="HeroChangeName";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -485,7 +486,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)5007;
+                        after.rmiID=(RmiID)4007;
                         after.rmiName="HeroChangeName";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -495,7 +496,7 @@ namespace RenleTraC2C
                 }
                 return true;
 
-            case (RmiID)5008: // HeroChangeGuild
+            case (RmiID)4008: // HeroChangeGuild
                 {
                     string name;
                     Marshaler.Read(message, out name);
@@ -510,7 +511,7 @@ namespace RenleTraC2C
                         callLog += name.ToString() + ",";
                         callLog += emblemCode.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)5008 , RmiName_HeroChangeGuild, callLog);
+                        NotifyCallFromStub((RmiID)4008 , RmiName_HeroChangeGuild, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -523,7 +524,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)5008;
+                        before.rmiID=(RmiID)4008;
                         before.rmiName="HeroChangeGuild";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -540,7 +541,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)5008;
+                        after.rmiID=(RmiID)4008;
                         after.rmiName="HeroChangeGuild";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -550,7 +551,7 @@ namespace RenleTraC2C
                 }
                 return true;
 
-            case (RmiID)5009: // HeroLevelUp
+            case (RmiID)4009: // HeroLevelUp
                 {
                     int levelNormal;
                     Marshaler.Read(message, out levelNormal);
@@ -565,7 +566,7 @@ namespace RenleTraC2C
                         callLog += levelNormal.ToString() + ",";
                         callLog += levelParagon.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)5009 , RmiName_HeroLevelUp, callLog);
+                        NotifyCallFromStub((RmiID)4009 , RmiName_HeroLevelUp, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -578,7 +579,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)5009;
+                        before.rmiID=(RmiID)4009;
                         before.rmiName="HeroLevelUp";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -595,7 +596,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)5009;
+                        after.rmiID=(RmiID)4009;
                         after.rmiName="HeroLevelUp";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -605,7 +606,7 @@ namespace RenleTraC2C
                 }
                 return true;
 
-            case (RmiID)5010: // HeroDash
+            case (RmiID)4010: // HeroDash
                 {
 
                     core.PostCheckReadMessage(message,RmiName_HeroDash);
@@ -614,7 +615,7 @@ namespace RenleTraC2C
                     {
                         string callLog = string.Empty;
 
-                        NotifyCallFromStub((RmiID)5010 , RmiName_HeroDash, callLog);
+                        NotifyCallFromStub((RmiID)4010 , RmiName_HeroDash, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -627,7 +628,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)5010;
+                        before.rmiID=(RmiID)4010;
                         before.rmiName="HeroDash";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -644,7 +645,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)5010;
+                        after.rmiID=(RmiID)4010;
                         after.rmiName="HeroDash";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -654,7 +655,7 @@ namespace RenleTraC2C
                 }
                 return true;
 
-            case (RmiID)5011: // RequestPVP
+            case (RmiID)4011: // RequestPVP
                 {
                     string targetName;
                     Marshaler.Read(message, out targetName);
@@ -693,7 +694,7 @@ namespace RenleTraC2C
                         callLog += port.ToString() + ",";
                         callLog += uid.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)5011 , RmiName_RequestPVP, callLog);
+                        NotifyCallFromStub((RmiID)4011 , RmiName_RequestPVP, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -706,7 +707,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)5011;
+                        before.rmiID=(RmiID)4011;
                         before.rmiName="RequestPVP";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -723,7 +724,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)5011;
+                        after.rmiID=(RmiID)4011;
                         after.rmiName="RequestPVP";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -733,7 +734,7 @@ namespace RenleTraC2C
                 }
                 return true;
 
-            case (RmiID)5012: // CancelPVP
+            case (RmiID)4012: // CancelPVP
                 {
                     string targetName;
                     Marshaler.Read(message, out targetName);
@@ -748,7 +749,7 @@ namespace RenleTraC2C
                         callLog += targetName.ToString() + ",";
                         callLog += senderName.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)5012 , RmiName_CancelPVP, callLog);
+                        NotifyCallFromStub((RmiID)4012 , RmiName_CancelPVP, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -761,7 +762,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)5012;
+                        before.rmiID=(RmiID)4012;
                         before.rmiName="CancelPVP";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -778,7 +779,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)5012;
+                        after.rmiID=(RmiID)4012;
                         after.rmiName="CancelPVP";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -788,7 +789,7 @@ namespace RenleTraC2C
                 }
                 return true;
 
-            case (RmiID)5013: // DenyPVP
+            case (RmiID)4013: // DenyPVP
                 {
                     string targetName;
                     Marshaler.Read(message, out targetName);
@@ -803,7 +804,7 @@ namespace RenleTraC2C
                         callLog += targetName.ToString() + ",";
                         callLog += senderName.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)5013 , RmiName_DenyPVP, callLog);
+                        NotifyCallFromStub((RmiID)4013 , RmiName_DenyPVP, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -816,7 +817,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)5013;
+                        before.rmiID=(RmiID)4013;
                         before.rmiName="DenyPVP";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -833,7 +834,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)5013;
+                        after.rmiID=(RmiID)4013;
                         after.rmiName="DenyPVP";
                         after.hostID=remote;
                         after.hostTag=hostTag;
@@ -843,7 +844,7 @@ namespace RenleTraC2C
                 }
                 return true;
 
-            case (RmiID)5014: // FailedPVP
+            case (RmiID)4014: // FailedPVP
                 {
                     string targetName;
                     Marshaler.Read(message, out targetName);
@@ -861,7 +862,7 @@ namespace RenleTraC2C
                         callLog += senderName.ToString() + ",";
                         callLog += type.ToString() + ",";
 
-                        NotifyCallFromStub((RmiID)5014 , RmiName_FailedPVP, callLog);
+                        NotifyCallFromStub((RmiID)4014 , RmiName_FailedPVP, callLog);
                     }
 
                     RmiContext rmiContext = new RmiContext();
@@ -874,7 +875,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         BeforeRmiSummary before=new BeforeRmiSummary();
-                        before.rmiID=(RmiID)5014;
+                        before.rmiID=(RmiID)4014;
                         before.rmiName="FailedPVP";
                         before.hostID=remote;
                         before.hostTag=hostTag;
@@ -891,7 +892,7 @@ namespace RenleTraC2C
                     if (enableStubProfiling)
                     {
                         AfterRmiSummary after=new AfterRmiSummary();
-                        after.rmiID=(RmiID)5014;
+                        after.rmiID=(RmiID)4014;
                         after.rmiName="FailedPVP";
                         after.hostID=remote;
                         after.hostTag=hostTag;
