@@ -49,720 +49,720 @@ namespace HSPVPC2C
 
 		public bool SystemInfo(HostID remote, RmiContext rmiContext, PVPNetManager.PVPUserInfo info, bool response) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4001));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, info);
-			PVPMarshaler.Write(msg, response);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemInfo, ((RmiID)(4001)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4001));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, info);
+			PVPMarshaler.Write(__msg, response);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_SystemInfo, ((RmiID)(4001)));
 		}
 		
 		public bool SystemInfo(HostID[] remotes, RmiContext rmiContext, PVPNetManager.PVPUserInfo info, bool response) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4001));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, info);
-			PVPMarshaler.Write(msg, response);
-			return RmiSend(remotes, rmiContext, msg, RmiName_SystemInfo, ((RmiID)(4001)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4001));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, info);
+			PVPMarshaler.Write(__msg, response);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_SystemInfo, ((RmiID)(4001)));
 		}
 		
 
 		public bool SystemLoadingComplete(HostID remote, RmiContext rmiContext) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4002));
-			msg.Write(rmiID);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemLoadingComplete, ((RmiID)(4002)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4002));
+			__msg.Write(__rmiID);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_SystemLoadingComplete, ((RmiID)(4002)));
 		}
 		
 		public bool SystemLoadingComplete(HostID[] remotes, RmiContext rmiContext) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4002));
-			msg.Write(rmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_SystemLoadingComplete, ((RmiID)(4002)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4002));
+			__msg.Write(__rmiID);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_SystemLoadingComplete, ((RmiID)(4002)));
 		}
 		
 
 		public bool SystemStart(HostID remote, RmiContext rmiContext, long serverTimeMs) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4003));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, serverTimeMs);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemStart, ((RmiID)(4003)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4003));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, serverTimeMs);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_SystemStart, ((RmiID)(4003)));
 		}
 		
 		public bool SystemStart(HostID[] remotes, RmiContext rmiContext, long serverTimeMs) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4003));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, serverTimeMs);
-			return RmiSend(remotes, rmiContext, msg, RmiName_SystemStart, ((RmiID)(4003)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4003));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, serverTimeMs);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_SystemStart, ((RmiID)(4003)));
 		}
 		
 
 		public bool SystemQuit(HostID remote, RmiContext rmiContext) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4004));
-			msg.Write(rmiID);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemQuit, ((RmiID)(4004)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4004));
+			__msg.Write(__rmiID);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_SystemQuit, ((RmiID)(4004)));
 		}
 		
 		public bool SystemQuit(HostID[] remotes, RmiContext rmiContext) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4004));
-			msg.Write(rmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_SystemQuit, ((RmiID)(4004)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4004));
+			__msg.Write(__rmiID);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_SystemQuit, ((RmiID)(4004)));
 		}
 		
 
 		public bool HeroCompleteRegisterInfo(HostID remote, RmiContext rmiContext) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4005));
-			msg.Write(rmiID);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(4005)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4005));
+			__msg.Write(__rmiID);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(4005)));
 		}
 		
 		public bool HeroCompleteRegisterInfo(HostID[] remotes, RmiContext rmiContext) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4005));
-			msg.Write(rmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(4005)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4005));
+			__msg.Write(__rmiID);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(4005)));
 		}
 		
 
 		public bool HeroReadySkills(HostID remote, RmiContext rmiContext, List<int> skillCodes) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4006));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, skillCodes);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroReadySkills, ((RmiID)(4006)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4006));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, skillCodes);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_HeroReadySkills, ((RmiID)(4006)));
 		}
 		
 		public bool HeroReadySkills(HostID[] remotes, RmiContext rmiContext, List<int> skillCodes) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4006));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, skillCodes);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroReadySkills, ((RmiID)(4006)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4006));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, skillCodes);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_HeroReadySkills, ((RmiID)(4006)));
 		}
 		
 
 		public bool HeroCompleteReadySkills(HostID remote, RmiContext rmiContext) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4007));
-			msg.Write(rmiID);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroCompleteReadySkills, ((RmiID)(4007)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4007));
+			__msg.Write(__rmiID);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_HeroCompleteReadySkills, ((RmiID)(4007)));
 		}
 		
 		public bool HeroCompleteReadySkills(HostID[] remotes, RmiContext rmiContext) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4007));
-			msg.Write(rmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroCompleteReadySkills, ((RmiID)(4007)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4007));
+			__msg.Write(__rmiID);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_HeroCompleteReadySkills, ((RmiID)(4007)));
 		}
 		
 
 		public bool HeroCompletePuppet(HostID remote, RmiContext rmiContext) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4008));
-			msg.Write(rmiID);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroCompletePuppet, ((RmiID)(4008)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4008));
+			__msg.Write(__rmiID);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_HeroCompletePuppet, ((RmiID)(4008)));
 		}
 		
 		public bool HeroCompletePuppet(HostID[] remotes, RmiContext rmiContext) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4008));
-			msg.Write(rmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroCompletePuppet, ((RmiID)(4008)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4008));
+			__msg.Write(__rmiID);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_HeroCompletePuppet, ((RmiID)(4008)));
 		}
 		
 
 		public bool HeroEatBuff(HostID remote, RmiContext rmiContext, int objCode, int buffCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4009));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, objCode);
-			PVPMarshaler.Write(msg, buffCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroEatBuff, ((RmiID)(4009)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4009));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, objCode);
+			PVPMarshaler.Write(__msg, buffCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_HeroEatBuff, ((RmiID)(4009)));
 		}
 		
 		public bool HeroEatBuff(HostID[] remotes, RmiContext rmiContext, int objCode, int buffCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4009));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, objCode);
-			PVPMarshaler.Write(msg, buffCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroEatBuff, ((RmiID)(4009)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4009));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, objCode);
+			PVPMarshaler.Write(__msg, buffCode);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_HeroEatBuff, ((RmiID)(4009)));
 		}
 		
 
 		public bool SpawnBuff(HostID remote, RmiContext rmiContext, int objCode, int buffCode, Vector3 position) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4010));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, objCode);
-			PVPMarshaler.Write(msg, buffCode);
-			PVPMarshaler.Write(msg, position);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SpawnBuff, ((RmiID)(4010)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4010));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, objCode);
+			PVPMarshaler.Write(__msg, buffCode);
+			PVPMarshaler.Write(__msg, position);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_SpawnBuff, ((RmiID)(4010)));
 		}
 		
 		public bool SpawnBuff(HostID[] remotes, RmiContext rmiContext, int objCode, int buffCode, Vector3 position) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4010));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, objCode);
-			PVPMarshaler.Write(msg, buffCode);
-			PVPMarshaler.Write(msg, position);
-			return RmiSend(remotes, rmiContext, msg, RmiName_SpawnBuff, ((RmiID)(4010)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4010));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, objCode);
+			PVPMarshaler.Write(__msg, buffCode);
+			PVPMarshaler.Write(__msg, position);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_SpawnBuff, ((RmiID)(4010)));
 		}
 		
 
 		public bool RemoteSetBuff(HostID remote, RmiContext rmiContext, BuffEvent buff) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4011));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, buff);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_RemoteSetBuff, ((RmiID)(4011)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4011));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, buff);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_RemoteSetBuff, ((RmiID)(4011)));
 		}
 		
 		public bool RemoteSetBuff(HostID[] remotes, RmiContext rmiContext, BuffEvent buff) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4011));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, buff);
-			return RmiSend(remotes, rmiContext, msg, RmiName_RemoteSetBuff, ((RmiID)(4011)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4011));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, buff);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_RemoteSetBuff, ((RmiID)(4011)));
 		}
 		
 
 		public bool DeleteBuff(HostID remote, RmiContext rmiContext, int objCode, int buffCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4012));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, objCode);
-			PVPMarshaler.Write(msg, buffCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_DeleteBuff, ((RmiID)(4012)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4012));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, objCode);
+			PVPMarshaler.Write(__msg, buffCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_DeleteBuff, ((RmiID)(4012)));
 		}
 		
 		public bool DeleteBuff(HostID[] remotes, RmiContext rmiContext, int objCode, int buffCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4012));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, objCode);
-			PVPMarshaler.Write(msg, buffCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_DeleteBuff, ((RmiID)(4012)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4012));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, objCode);
+			PVPMarshaler.Write(__msg, buffCode);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_DeleteBuff, ((RmiID)(4012)));
 		}
 		
 
 		public bool ObjectState(HostID remote, RmiContext rmiContext, int uniqCode, int stateKey, Vector3 pos, Vector3 dir) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4013));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, uniqCode);
-			PVPMarshaler.Write(msg, stateKey);
-			PVPMarshaler.Write(msg, pos);
-			PVPMarshaler.Write(msg, dir);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectState, ((RmiID)(4013)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4013));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, uniqCode);
+			PVPMarshaler.Write(__msg, stateKey);
+			PVPMarshaler.Write(__msg, pos);
+			PVPMarshaler.Write(__msg, dir);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_ObjectState, ((RmiID)(4013)));
 		}
 		
 		public bool ObjectState(HostID[] remotes, RmiContext rmiContext, int uniqCode, int stateKey, Vector3 pos, Vector3 dir) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4013));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, uniqCode);
-			PVPMarshaler.Write(msg, stateKey);
-			PVPMarshaler.Write(msg, pos);
-			PVPMarshaler.Write(msg, dir);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectState, ((RmiID)(4013)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4013));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, uniqCode);
+			PVPMarshaler.Write(__msg, stateKey);
+			PVPMarshaler.Write(__msg, pos);
+			PVPMarshaler.Write(__msg, dir);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_ObjectState, ((RmiID)(4013)));
 		}
 		
 
 		public bool ObjectAddHp(HostID remote, RmiContext rmiContext, int uniqCode, int delta) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4014));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, uniqCode);
-			PVPMarshaler.Write(msg, delta);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectAddHp, ((RmiID)(4014)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4014));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, uniqCode);
+			PVPMarshaler.Write(__msg, delta);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_ObjectAddHp, ((RmiID)(4014)));
 		}
 		
 		public bool ObjectAddHp(HostID[] remotes, RmiContext rmiContext, int uniqCode, int delta) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4014));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, uniqCode);
-			PVPMarshaler.Write(msg, delta);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectAddHp, ((RmiID)(4014)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4014));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, uniqCode);
+			PVPMarshaler.Write(__msg, delta);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_ObjectAddHp, ((RmiID)(4014)));
 		}
 		
 
 		public bool ObjectPosition(HostID remote, RmiContext rmiContext, int uniqCode, Vector3 pos) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4015));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, uniqCode);
-			PVPMarshaler.Write(msg, pos);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectPosition, ((RmiID)(4015)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4015));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, uniqCode);
+			PVPMarshaler.Write(__msg, pos);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_ObjectPosition, ((RmiID)(4015)));
 		}
 		
 		public bool ObjectPosition(HostID[] remotes, RmiContext rmiContext, int uniqCode, Vector3 pos) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4015));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, uniqCode);
-			PVPMarshaler.Write(msg, pos);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectPosition, ((RmiID)(4015)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4015));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, uniqCode);
+			PVPMarshaler.Write(__msg, pos);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_ObjectPosition, ((RmiID)(4015)));
 		}
 		
 
 		public bool ObjectDirection(HostID remote, RmiContext rmiContext, int uniqCode, Vector3 dir) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4016));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, uniqCode);
-			PVPMarshaler.Write(msg, dir);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectDirection, ((RmiID)(4016)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4016));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, uniqCode);
+			PVPMarshaler.Write(__msg, dir);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_ObjectDirection, ((RmiID)(4016)));
 		}
 		
 		public bool ObjectDirection(HostID[] remotes, RmiContext rmiContext, int uniqCode, Vector3 dir) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4016));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, uniqCode);
-			PVPMarshaler.Write(msg, dir);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectDirection, ((RmiID)(4016)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4016));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, uniqCode);
+			PVPMarshaler.Write(__msg, dir);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_ObjectDirection, ((RmiID)(4016)));
 		}
 		
 
 		public bool ObjectTakeDamage(HostID remote, RmiContext rmiContext, float damage, bool critical, NetDamageEvent netevt) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4017));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, damage);
-			PVPMarshaler.Write(msg, critical);
-			PVPMarshaler.Write(msg, netevt);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectTakeDamage, ((RmiID)(4017)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4017));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, damage);
+			PVPMarshaler.Write(__msg, critical);
+			PVPMarshaler.Write(__msg, netevt);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_ObjectTakeDamage, ((RmiID)(4017)));
 		}
 		
 		public bool ObjectTakeDamage(HostID[] remotes, RmiContext rmiContext, float damage, bool critical, NetDamageEvent netevt) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4017));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, damage);
-			PVPMarshaler.Write(msg, critical);
-			PVPMarshaler.Write(msg, netevt);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectTakeDamage, ((RmiID)(4017)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4017));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, damage);
+			PVPMarshaler.Write(__msg, critical);
+			PVPMarshaler.Write(__msg, netevt);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_ObjectTakeDamage, ((RmiID)(4017)));
 		}
 		
 
 		public bool PlayerAttack(HostID remote, RmiContext rmiContext, int charSeq, int atkCount, Vector3 pos, Vector3 dir) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4018));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, atkCount);
-			PVPMarshaler.Write(msg, pos);
-			PVPMarshaler.Write(msg, dir);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerAttack, ((RmiID)(4018)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4018));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, atkCount);
+			PVPMarshaler.Write(__msg, pos);
+			PVPMarshaler.Write(__msg, dir);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerAttack, ((RmiID)(4018)));
 		}
 		
 		public bool PlayerAttack(HostID[] remotes, RmiContext rmiContext, int charSeq, int atkCount, Vector3 pos, Vector3 dir) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4018));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, atkCount);
-			PVPMarshaler.Write(msg, pos);
-			PVPMarshaler.Write(msg, dir);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerAttack, ((RmiID)(4018)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4018));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, atkCount);
+			PVPMarshaler.Write(__msg, pos);
+			PVPMarshaler.Write(__msg, dir);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerAttack, ((RmiID)(4018)));
 		}
 		
 
 		public bool PlayerSkill(HostID remote, RmiContext rmiContext, int charSeq, int skillCode, Vector3 pos, Vector3 dir, int etc) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4019));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, skillCode);
-			PVPMarshaler.Write(msg, pos);
-			PVPMarshaler.Write(msg, dir);
-			PVPMarshaler.Write(msg, etc);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSkill, ((RmiID)(4019)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4019));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, skillCode);
+			PVPMarshaler.Write(__msg, pos);
+			PVPMarshaler.Write(__msg, dir);
+			PVPMarshaler.Write(__msg, etc);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerSkill, ((RmiID)(4019)));
 		}
 		
 		public bool PlayerSkill(HostID[] remotes, RmiContext rmiContext, int charSeq, int skillCode, Vector3 pos, Vector3 dir, int etc) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4019));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, skillCode);
-			PVPMarshaler.Write(msg, pos);
-			PVPMarshaler.Write(msg, dir);
-			PVPMarshaler.Write(msg, etc);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSkill, ((RmiID)(4019)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4019));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, skillCode);
+			PVPMarshaler.Write(__msg, pos);
+			PVPMarshaler.Write(__msg, dir);
+			PVPMarshaler.Write(__msg, etc);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerSkill, ((RmiID)(4019)));
 		}
 		
 
 		public bool PlayerLinkedSkill(HostID remote, RmiContext rmiContext, int charSeq, int skillCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4020));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, skillCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerLinkedSkill, ((RmiID)(4020)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4020));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, skillCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerLinkedSkill, ((RmiID)(4020)));
 		}
 		
 		public bool PlayerLinkedSkill(HostID[] remotes, RmiContext rmiContext, int charSeq, int skillCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4020));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, skillCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerLinkedSkill, ((RmiID)(4020)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4020));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, skillCode);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerLinkedSkill, ((RmiID)(4020)));
 		}
 		
 
 		public bool PlayerAddMp(HostID remote, RmiContext rmiContext, int charSeq, int delta) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4021));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, delta);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerAddMp, ((RmiID)(4021)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4021));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, delta);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerAddMp, ((RmiID)(4021)));
 		}
 		
 		public bool PlayerAddMp(HostID[] remotes, RmiContext rmiContext, int charSeq, int delta) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4021));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, delta);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerAddMp, ((RmiID)(4021)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4021));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, delta);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerAddMp, ((RmiID)(4021)));
 		}
 		
 
 		public bool PlayerLevelUp(HostID remote, RmiContext rmiContext, int charSeq, int type, int level) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4022));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, type);
-			PVPMarshaler.Write(msg, level);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerLevelUp, ((RmiID)(4022)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4022));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, type);
+			PVPMarshaler.Write(__msg, level);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerLevelUp, ((RmiID)(4022)));
 		}
 		
 		public bool PlayerLevelUp(HostID[] remotes, RmiContext rmiContext, int charSeq, int type, int level) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4022));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, type);
-			PVPMarshaler.Write(msg, level);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerLevelUp, ((RmiID)(4022)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4022));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, type);
+			PVPMarshaler.Write(__msg, level);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerLevelUp, ((RmiID)(4022)));
 		}
 		
 
 		public bool PlayerBless(HostID remote, RmiContext rmiContext, int charSeq, int code, float value, int id) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4023));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, code);
-			PVPMarshaler.Write(msg, value);
-			PVPMarshaler.Write(msg, id);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerBless, ((RmiID)(4023)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4023));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, code);
+			PVPMarshaler.Write(__msg, value);
+			PVPMarshaler.Write(__msg, id);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerBless, ((RmiID)(4023)));
 		}
 		
 		public bool PlayerBless(HostID[] remotes, RmiContext rmiContext, int charSeq, int code, float value, int id) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4023));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, code);
-			PVPMarshaler.Write(msg, value);
-			PVPMarshaler.Write(msg, id);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerBless, ((RmiID)(4023)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4023));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, code);
+			PVPMarshaler.Write(__msg, value);
+			PVPMarshaler.Write(__msg, id);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerBless, ((RmiID)(4023)));
 		}
 		
 
 		public bool PlayerSmoothMove(HostID remote, RmiContext rmiContext, int charSeq, Vector3 pos, Vector3 dir) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4024));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, pos);
-			PVPMarshaler.Write(msg, dir);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSmoothMove, ((RmiID)(4024)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4024));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, pos);
+			PVPMarshaler.Write(__msg, dir);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerSmoothMove, ((RmiID)(4024)));
 		}
 		
 		public bool PlayerSmoothMove(HostID[] remotes, RmiContext rmiContext, int charSeq, Vector3 pos, Vector3 dir) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4024));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, pos);
-			PVPMarshaler.Write(msg, dir);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSmoothMove, ((RmiID)(4024)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4024));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, pos);
+			PVPMarshaler.Write(__msg, dir);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerSmoothMove, ((RmiID)(4024)));
 		}
 		
 
 		public bool PlayerRunDash(HostID remote, RmiContext rmiContext, int charSeq) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4025));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerRunDash, ((RmiID)(4025)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4025));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerRunDash, ((RmiID)(4025)));
 		}
 		
 		public bool PlayerRunDash(HostID[] remotes, RmiContext rmiContext, int charSeq) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4025));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerRunDash, ((RmiID)(4025)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4025));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerRunDash, ((RmiID)(4025)));
 		}
 		
 
 		public bool PlayerFever(HostID remote, RmiContext rmiContext, int charSeq) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4026));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerFever, ((RmiID)(4026)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4026));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerFever, ((RmiID)(4026)));
 		}
 		
 		public bool PlayerFever(HostID[] remotes, RmiContext rmiContext, int charSeq) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4026));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerFever, ((RmiID)(4026)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4026));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerFever, ((RmiID)(4026)));
 		}
 		
 
 		public bool PlayerFury(HostID remote, RmiContext rmiContext, int charSeq, float furyVal) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4027));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, furyVal);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerFury, ((RmiID)(4027)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4027));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, furyVal);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerFury, ((RmiID)(4027)));
 		}
 		
 		public bool PlayerFury(HostID[] remotes, RmiContext rmiContext, int charSeq, float furyVal) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4027));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, furyVal);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerFury, ((RmiID)(4027)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4027));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, furyVal);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerFury, ((RmiID)(4027)));
 		}
 		
 
 		public bool PlayerInvokePassive(HostID remote, RmiContext rmiContext, int charSeq, int key, int code, List<int> uniqCodes) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4028));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, key);
-			PVPMarshaler.Write(msg, code);
-			PVPMarshaler.Write(msg, uniqCodes);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerInvokePassive, ((RmiID)(4028)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4028));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, key);
+			PVPMarshaler.Write(__msg, code);
+			PVPMarshaler.Write(__msg, uniqCodes);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerInvokePassive, ((RmiID)(4028)));
 		}
 		
 		public bool PlayerInvokePassive(HostID[] remotes, RmiContext rmiContext, int charSeq, int key, int code, List<int> uniqCodes) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4028));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, key);
-			PVPMarshaler.Write(msg, code);
-			PVPMarshaler.Write(msg, uniqCodes);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerInvokePassive, ((RmiID)(4028)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4028));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, key);
+			PVPMarshaler.Write(__msg, code);
+			PVPMarshaler.Write(__msg, uniqCodes);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerInvokePassive, ((RmiID)(4028)));
 		}
 		
 
 		public bool PlayerSpawnPet(HostID remote, RmiContext rmiContext, int charSeq, Vector3 pos, int petSeq, int uniqCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4029));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, pos);
-			PVPMarshaler.Write(msg, petSeq);
-			PVPMarshaler.Write(msg, uniqCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSpawnPet, ((RmiID)(4029)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4029));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, pos);
+			PVPMarshaler.Write(__msg, petSeq);
+			PVPMarshaler.Write(__msg, uniqCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerSpawnPet, ((RmiID)(4029)));
 		}
 		
 		public bool PlayerSpawnPet(HostID[] remotes, RmiContext rmiContext, int charSeq, Vector3 pos, int petSeq, int uniqCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4029));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, charSeq);
-			PVPMarshaler.Write(msg, pos);
-			PVPMarshaler.Write(msg, petSeq);
-			PVPMarshaler.Write(msg, uniqCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSpawnPet, ((RmiID)(4029)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4029));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, charSeq);
+			PVPMarshaler.Write(__msg, pos);
+			PVPMarshaler.Write(__msg, petSeq);
+			PVPMarshaler.Write(__msg, uniqCode);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerSpawnPet, ((RmiID)(4029)));
 		}
 		
 
 		public bool ProjectileCreate(HostID remote, RmiContext rmiContext, int ownerUniqCode, int index, int projUniqCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4030));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, ownerUniqCode);
-			PVPMarshaler.Write(msg, index);
-			PVPMarshaler.Write(msg, projUniqCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ProjectileCreate, ((RmiID)(4030)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4030));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, ownerUniqCode);
+			PVPMarshaler.Write(__msg, index);
+			PVPMarshaler.Write(__msg, projUniqCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_ProjectileCreate, ((RmiID)(4030)));
 		}
 		
 		public bool ProjectileCreate(HostID[] remotes, RmiContext rmiContext, int ownerUniqCode, int index, int projUniqCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4030));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, ownerUniqCode);
-			PVPMarshaler.Write(msg, index);
-			PVPMarshaler.Write(msg, projUniqCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ProjectileCreate, ((RmiID)(4030)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4030));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, ownerUniqCode);
+			PVPMarshaler.Write(__msg, index);
+			PVPMarshaler.Write(__msg, projUniqCode);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_ProjectileCreate, ((RmiID)(4030)));
 		}
 		
 
 		public bool ProjectileTarget(HostID remote, RmiContext rmiContext, int projUniqCode, int targetUniqCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4031));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, projUniqCode);
-			PVPMarshaler.Write(msg, targetUniqCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ProjectileTarget, ((RmiID)(4031)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4031));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, projUniqCode);
+			PVPMarshaler.Write(__msg, targetUniqCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_ProjectileTarget, ((RmiID)(4031)));
 		}
 		
 		public bool ProjectileTarget(HostID[] remotes, RmiContext rmiContext, int projUniqCode, int targetUniqCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4031));
-			msg.Write(rmiID);
-			PVPMarshaler.Write(msg, projUniqCode);
-			PVPMarshaler.Write(msg, targetUniqCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ProjectileTarget, ((RmiID)(4031)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4031));
+			__msg.Write(__rmiID);
+			PVPMarshaler.Write(__msg, projUniqCode);
+			PVPMarshaler.Write(__msg, targetUniqCode);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_ProjectileTarget, ((RmiID)(4031)));
 		}
 		
 

@@ -18,49 +18,49 @@ namespace HSPVPS2C
 
 		public bool NotifyRegisterInfoComplete(HostID remote, RmiContext rmiContext, HostID p2pGroupID, int uid, string serverVersion) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(3001));
-			msg.Write(rmiID);
-			Marshaler.Write(msg, p2pGroupID);
-			Marshaler.Write(msg, uid);
-			Marshaler.Write(msg, serverVersion);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_NotifyRegisterInfoComplete, ((RmiID)(3001)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(3001));
+			__msg.Write(__rmiID);
+			Marshaler.Write(__msg, p2pGroupID);
+			Marshaler.Write(__msg, uid);
+			Marshaler.Write(__msg, serverVersion);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_NotifyRegisterInfoComplete, ((RmiID)(3001)));
 		}
 		
 		public bool NotifyRegisterInfoComplete(HostID[] remotes, RmiContext rmiContext, HostID p2pGroupID, int uid, string serverVersion) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(3001));
-			msg.Write(rmiID);
-			Marshaler.Write(msg, p2pGroupID);
-			Marshaler.Write(msg, uid);
-			Marshaler.Write(msg, serverVersion);
-			return RmiSend(remotes, rmiContext, msg, RmiName_NotifyRegisterInfoComplete, ((RmiID)(3001)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(3001));
+			__msg.Write(__rmiID);
+			Marshaler.Write(__msg, p2pGroupID);
+			Marshaler.Write(__msg, uid);
+			Marshaler.Write(__msg, serverVersion);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_NotifyRegisterInfoComplete, ((RmiID)(3001)));
 		}
 		
 
 		public bool NotifyJudgement(HostID remote, RmiContext rmiContext, int endType, int winnerCharSeq) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(3002));
-			msg.Write(rmiID);
-			Marshaler.Write(msg, endType);
-			Marshaler.Write(msg, winnerCharSeq);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_NotifyJudgement, ((RmiID)(3002)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(3002));
+			__msg.Write(__rmiID);
+			Marshaler.Write(__msg, endType);
+			Marshaler.Write(__msg, winnerCharSeq);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_NotifyJudgement, ((RmiID)(3002)));
 		}
 		
 		public bool NotifyJudgement(HostID[] remotes, RmiContext rmiContext, int endType, int winnerCharSeq) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(3002));
-			msg.Write(rmiID);
-			Marshaler.Write(msg, endType);
-			Marshaler.Write(msg, winnerCharSeq);
-			return RmiSend(remotes, rmiContext, msg, RmiName_NotifyJudgement, ((RmiID)(3002)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(3002));
+			__msg.Write(__rmiID);
+			Marshaler.Write(__msg, endType);
+			Marshaler.Write(__msg, winnerCharSeq);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_NotifyJudgement, ((RmiID)(3002)));
 		}
 		
 

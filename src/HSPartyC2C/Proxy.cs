@@ -45,648 +45,648 @@ namespace HSPartyC2C
 
 		public bool SystemInfo(HostID remote, RmiContext rmiContext, P2PUserInfo info, bool response) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4001));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, info);
-			P2PMarshaler.Write(msg, response);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemInfo, ((RmiID)(4001)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4001));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, info);
+			P2PMarshaler.Write(__msg, response);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_SystemInfo, ((RmiID)(4001)));
 		}
 		
 		public bool SystemInfo(HostID[] remotes, RmiContext rmiContext, P2PUserInfo info, bool response) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4001));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, info);
-			P2PMarshaler.Write(msg, response);
-			return RmiSend(remotes, rmiContext, msg, RmiName_SystemInfo, ((RmiID)(4001)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4001));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, info);
+			P2PMarshaler.Write(__msg, response);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_SystemInfo, ((RmiID)(4001)));
 		}
 		
 
 		public bool SystemReady(HostID remote, RmiContext rmiContext, int charSeq, bool ready) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4002));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, ready);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemReady, ((RmiID)(4002)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4002));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, ready);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_SystemReady, ((RmiID)(4002)));
 		}
 		
 		public bool SystemReady(HostID[] remotes, RmiContext rmiContext, int charSeq, bool ready) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4002));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, ready);
-			return RmiSend(remotes, rmiContext, msg, RmiName_SystemReady, ((RmiID)(4002)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4002));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, ready);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_SystemReady, ((RmiID)(4002)));
 		}
 		
 
 		public bool SystemLoadComplete(HostID remote, RmiContext rmiContext, int charSeq) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4003));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_SystemLoadComplete, ((RmiID)(4003)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4003));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_SystemLoadComplete, ((RmiID)(4003)));
 		}
 		
 		public bool SystemLoadComplete(HostID[] remotes, RmiContext rmiContext, int charSeq) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4003));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			return RmiSend(remotes, rmiContext, msg, RmiName_SystemLoadComplete, ((RmiID)(4003)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4003));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_SystemLoadComplete, ((RmiID)(4003)));
 		}
 		
 
 		public bool HeroCompleteRegisterInfo(HostID remote, RmiContext rmiContext) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4004));
-			msg.Write(rmiID);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(4004)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4004));
+			__msg.Write(__rmiID);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(4004)));
 		}
 		
 		public bool HeroCompleteRegisterInfo(HostID[] remotes, RmiContext rmiContext) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4004));
-			msg.Write(rmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(4004)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4004));
+			__msg.Write(__rmiID);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_HeroCompleteRegisterInfo, ((RmiID)(4004)));
 		}
 		
 
 		public bool StageCommand(HostID remote, RmiContext rmiContext, int command, int type) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4005));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, command);
-			P2PMarshaler.Write(msg, type);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_StageCommand, ((RmiID)(4005)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4005));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, command);
+			P2PMarshaler.Write(__msg, type);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_StageCommand, ((RmiID)(4005)));
 		}
 		
 		public bool StageCommand(HostID[] remotes, RmiContext rmiContext, int command, int type) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4005));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, command);
-			P2PMarshaler.Write(msg, type);
-			return RmiSend(remotes, rmiContext, msg, RmiName_StageCommand, ((RmiID)(4005)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4005));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, command);
+			P2PMarshaler.Write(__msg, type);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_StageCommand, ((RmiID)(4005)));
 		}
 		
 
 		public bool StageReadyWakeUp(HostID remote, RmiContext rmiContext) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4006));
-			msg.Write(rmiID);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_StageReadyWakeUp, ((RmiID)(4006)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4006));
+			__msg.Write(__rmiID);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_StageReadyWakeUp, ((RmiID)(4006)));
 		}
 		
 		public bool StageReadyWakeUp(HostID[] remotes, RmiContext rmiContext) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4006));
-			msg.Write(rmiID);
-			return RmiSend(remotes, rmiContext, msg, RmiName_StageReadyWakeUp, ((RmiID)(4006)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4006));
+			__msg.Write(__rmiID);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_StageReadyWakeUp, ((RmiID)(4006)));
 		}
 		
 
 		public bool ObjectState(HostID remote, RmiContext rmiContext, int uniqCode, int stateKey, Vector3 pos, Vector3 dir) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4007));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, uniqCode);
-			P2PMarshaler.Write(msg, stateKey);
-			P2PMarshaler.Write(msg, pos);
-			P2PMarshaler.Write(msg, dir);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectState, ((RmiID)(4007)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4007));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, uniqCode);
+			P2PMarshaler.Write(__msg, stateKey);
+			P2PMarshaler.Write(__msg, pos);
+			P2PMarshaler.Write(__msg, dir);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_ObjectState, ((RmiID)(4007)));
 		}
 		
 		public bool ObjectState(HostID[] remotes, RmiContext rmiContext, int uniqCode, int stateKey, Vector3 pos, Vector3 dir) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4007));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, uniqCode);
-			P2PMarshaler.Write(msg, stateKey);
-			P2PMarshaler.Write(msg, pos);
-			P2PMarshaler.Write(msg, dir);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectState, ((RmiID)(4007)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4007));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, uniqCode);
+			P2PMarshaler.Write(__msg, stateKey);
+			P2PMarshaler.Write(__msg, pos);
+			P2PMarshaler.Write(__msg, dir);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_ObjectState, ((RmiID)(4007)));
 		}
 		
 
 		public bool ObjectAddHp(HostID remote, RmiContext rmiContext, int uniqCode, int delta) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4008));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, uniqCode);
-			P2PMarshaler.Write(msg, delta);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectAddHp, ((RmiID)(4008)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4008));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, uniqCode);
+			P2PMarshaler.Write(__msg, delta);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_ObjectAddHp, ((RmiID)(4008)));
 		}
 		
 		public bool ObjectAddHp(HostID[] remotes, RmiContext rmiContext, int uniqCode, int delta) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4008));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, uniqCode);
-			P2PMarshaler.Write(msg, delta);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectAddHp, ((RmiID)(4008)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4008));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, uniqCode);
+			P2PMarshaler.Write(__msg, delta);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_ObjectAddHp, ((RmiID)(4008)));
 		}
 		
 
 		public bool ObjectPosition(HostID remote, RmiContext rmiContext, int uniqCode, Vector3 pos) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4009));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, uniqCode);
-			P2PMarshaler.Write(msg, pos);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectPosition, ((RmiID)(4009)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4009));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, uniqCode);
+			P2PMarshaler.Write(__msg, pos);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_ObjectPosition, ((RmiID)(4009)));
 		}
 		
 		public bool ObjectPosition(HostID[] remotes, RmiContext rmiContext, int uniqCode, Vector3 pos) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4009));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, uniqCode);
-			P2PMarshaler.Write(msg, pos);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectPosition, ((RmiID)(4009)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4009));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, uniqCode);
+			P2PMarshaler.Write(__msg, pos);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_ObjectPosition, ((RmiID)(4009)));
 		}
 		
 
 		public bool ObjectDirection(HostID remote, RmiContext rmiContext, int uniqCode, Vector3 dir) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4010));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, uniqCode);
-			P2PMarshaler.Write(msg, dir);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectDirection, ((RmiID)(4010)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4010));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, uniqCode);
+			P2PMarshaler.Write(__msg, dir);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_ObjectDirection, ((RmiID)(4010)));
 		}
 		
 		public bool ObjectDirection(HostID[] remotes, RmiContext rmiContext, int uniqCode, Vector3 dir) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4010));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, uniqCode);
-			P2PMarshaler.Write(msg, dir);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectDirection, ((RmiID)(4010)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4010));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, uniqCode);
+			P2PMarshaler.Write(__msg, dir);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_ObjectDirection, ((RmiID)(4010)));
 		}
 		
 
 		public bool ObjectTakeDamage(HostID remote, RmiContext rmiContext, float damage, bool critical, NetDamageEvent netevt) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4011));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, damage);
-			P2PMarshaler.Write(msg, critical);
-			P2PMarshaler.Write(msg, netevt);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ObjectTakeDamage, ((RmiID)(4011)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4011));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, damage);
+			P2PMarshaler.Write(__msg, critical);
+			P2PMarshaler.Write(__msg, netevt);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_ObjectTakeDamage, ((RmiID)(4011)));
 		}
 		
 		public bool ObjectTakeDamage(HostID[] remotes, RmiContext rmiContext, float damage, bool critical, NetDamageEvent netevt) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4011));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, damage);
-			P2PMarshaler.Write(msg, critical);
-			P2PMarshaler.Write(msg, netevt);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ObjectTakeDamage, ((RmiID)(4011)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4011));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, damage);
+			P2PMarshaler.Write(__msg, critical);
+			P2PMarshaler.Write(__msg, netevt);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_ObjectTakeDamage, ((RmiID)(4011)));
 		}
 		
 
 		public bool PlayerAttack(HostID remote, RmiContext rmiContext, int charSeq, int atkCount, Vector3 pos, Vector3 dir) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4012));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, atkCount);
-			P2PMarshaler.Write(msg, pos);
-			P2PMarshaler.Write(msg, dir);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerAttack, ((RmiID)(4012)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4012));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, atkCount);
+			P2PMarshaler.Write(__msg, pos);
+			P2PMarshaler.Write(__msg, dir);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerAttack, ((RmiID)(4012)));
 		}
 		
 		public bool PlayerAttack(HostID[] remotes, RmiContext rmiContext, int charSeq, int atkCount, Vector3 pos, Vector3 dir) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4012));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, atkCount);
-			P2PMarshaler.Write(msg, pos);
-			P2PMarshaler.Write(msg, dir);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerAttack, ((RmiID)(4012)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4012));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, atkCount);
+			P2PMarshaler.Write(__msg, pos);
+			P2PMarshaler.Write(__msg, dir);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerAttack, ((RmiID)(4012)));
 		}
 		
 
 		public bool PlayerSkill(HostID remote, RmiContext rmiContext, int charSeq, int skillCode, Vector3 pos, Vector3 dir, int etc) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4013));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, skillCode);
-			P2PMarshaler.Write(msg, pos);
-			P2PMarshaler.Write(msg, dir);
-			P2PMarshaler.Write(msg, etc);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSkill, ((RmiID)(4013)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4013));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, skillCode);
+			P2PMarshaler.Write(__msg, pos);
+			P2PMarshaler.Write(__msg, dir);
+			P2PMarshaler.Write(__msg, etc);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerSkill, ((RmiID)(4013)));
 		}
 		
 		public bool PlayerSkill(HostID[] remotes, RmiContext rmiContext, int charSeq, int skillCode, Vector3 pos, Vector3 dir, int etc) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4013));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, skillCode);
-			P2PMarshaler.Write(msg, pos);
-			P2PMarshaler.Write(msg, dir);
-			P2PMarshaler.Write(msg, etc);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSkill, ((RmiID)(4013)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4013));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, skillCode);
+			P2PMarshaler.Write(__msg, pos);
+			P2PMarshaler.Write(__msg, dir);
+			P2PMarshaler.Write(__msg, etc);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerSkill, ((RmiID)(4013)));
 		}
 		
 
 		public bool PlayerLinkedSkill(HostID remote, RmiContext rmiContext, int charSeq, int skillCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4014));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, skillCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerLinkedSkill, ((RmiID)(4014)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4014));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, skillCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerLinkedSkill, ((RmiID)(4014)));
 		}
 		
 		public bool PlayerLinkedSkill(HostID[] remotes, RmiContext rmiContext, int charSeq, int skillCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4014));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, skillCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerLinkedSkill, ((RmiID)(4014)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4014));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, skillCode);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerLinkedSkill, ((RmiID)(4014)));
 		}
 		
 
 		public bool PlayerAddMp(HostID remote, RmiContext rmiContext, int charSeq, int delta) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4015));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, delta);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerAddMp, ((RmiID)(4015)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4015));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, delta);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerAddMp, ((RmiID)(4015)));
 		}
 		
 		public bool PlayerAddMp(HostID[] remotes, RmiContext rmiContext, int charSeq, int delta) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4015));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, delta);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerAddMp, ((RmiID)(4015)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4015));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, delta);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerAddMp, ((RmiID)(4015)));
 		}
 		
 
 		public bool PlayerLevelUp(HostID remote, RmiContext rmiContext, int charSeq, int type, int level) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4016));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, type);
-			P2PMarshaler.Write(msg, level);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerLevelUp, ((RmiID)(4016)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4016));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, type);
+			P2PMarshaler.Write(__msg, level);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerLevelUp, ((RmiID)(4016)));
 		}
 		
 		public bool PlayerLevelUp(HostID[] remotes, RmiContext rmiContext, int charSeq, int type, int level) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4016));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, type);
-			P2PMarshaler.Write(msg, level);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerLevelUp, ((RmiID)(4016)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4016));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, type);
+			P2PMarshaler.Write(__msg, level);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerLevelUp, ((RmiID)(4016)));
 		}
 		
 
 		public bool PlayerBless(HostID remote, RmiContext rmiContext, int charSeq, int code, float value, int id) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4017));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, code);
-			P2PMarshaler.Write(msg, value);
-			P2PMarshaler.Write(msg, id);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerBless, ((RmiID)(4017)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4017));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, code);
+			P2PMarshaler.Write(__msg, value);
+			P2PMarshaler.Write(__msg, id);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerBless, ((RmiID)(4017)));
 		}
 		
 		public bool PlayerBless(HostID[] remotes, RmiContext rmiContext, int charSeq, int code, float value, int id) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4017));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, code);
-			P2PMarshaler.Write(msg, value);
-			P2PMarshaler.Write(msg, id);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerBless, ((RmiID)(4017)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4017));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, code);
+			P2PMarshaler.Write(__msg, value);
+			P2PMarshaler.Write(__msg, id);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerBless, ((RmiID)(4017)));
 		}
 		
 
 		public bool PlayerSmoothMove(HostID remote, RmiContext rmiContext, int charSeq, Vector3 pos, Vector3 dir) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4018));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, pos);
-			P2PMarshaler.Write(msg, dir);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSmoothMove, ((RmiID)(4018)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4018));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, pos);
+			P2PMarshaler.Write(__msg, dir);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerSmoothMove, ((RmiID)(4018)));
 		}
 		
 		public bool PlayerSmoothMove(HostID[] remotes, RmiContext rmiContext, int charSeq, Vector3 pos, Vector3 dir) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4018));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, pos);
-			P2PMarshaler.Write(msg, dir);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSmoothMove, ((RmiID)(4018)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4018));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, pos);
+			P2PMarshaler.Write(__msg, dir);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerSmoothMove, ((RmiID)(4018)));
 		}
 		
 
 		public bool PlayerRunDash(HostID remote, RmiContext rmiContext, int charSeq) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4019));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerRunDash, ((RmiID)(4019)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4019));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerRunDash, ((RmiID)(4019)));
 		}
 		
 		public bool PlayerRunDash(HostID[] remotes, RmiContext rmiContext, int charSeq) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4019));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerRunDash, ((RmiID)(4019)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4019));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerRunDash, ((RmiID)(4019)));
 		}
 		
 
 		public bool PlayerFever(HostID remote, RmiContext rmiContext, int charSeq) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4020));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerFever, ((RmiID)(4020)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4020));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerFever, ((RmiID)(4020)));
 		}
 		
 		public bool PlayerFever(HostID[] remotes, RmiContext rmiContext, int charSeq) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4020));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerFever, ((RmiID)(4020)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4020));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerFever, ((RmiID)(4020)));
 		}
 		
 
 		public bool PlayerInvokePassive(HostID remote, RmiContext rmiContext, int charSeq, int key, int code, List<int> uniqCodes) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4021));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, key);
-			P2PMarshaler.Write(msg, code);
-			P2PMarshaler.Write(msg, uniqCodes);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerInvokePassive, ((RmiID)(4021)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4021));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, key);
+			P2PMarshaler.Write(__msg, code);
+			P2PMarshaler.Write(__msg, uniqCodes);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerInvokePassive, ((RmiID)(4021)));
 		}
 		
 		public bool PlayerInvokePassive(HostID[] remotes, RmiContext rmiContext, int charSeq, int key, int code, List<int> uniqCodes) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4021));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, key);
-			P2PMarshaler.Write(msg, code);
-			P2PMarshaler.Write(msg, uniqCodes);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerInvokePassive, ((RmiID)(4021)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4021));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, key);
+			P2PMarshaler.Write(__msg, code);
+			P2PMarshaler.Write(__msg, uniqCodes);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerInvokePassive, ((RmiID)(4021)));
 		}
 		
 
 		public bool PlayerSpawnPet(HostID remote, RmiContext rmiContext, int charSeq, Vector3 pos, int petSeq, int uniqCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4022));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, pos);
-			P2PMarshaler.Write(msg, petSeq);
-			P2PMarshaler.Write(msg, uniqCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_PlayerSpawnPet, ((RmiID)(4022)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4022));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, pos);
+			P2PMarshaler.Write(__msg, petSeq);
+			P2PMarshaler.Write(__msg, uniqCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_PlayerSpawnPet, ((RmiID)(4022)));
 		}
 		
 		public bool PlayerSpawnPet(HostID[] remotes, RmiContext rmiContext, int charSeq, Vector3 pos, int petSeq, int uniqCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4022));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, charSeq);
-			P2PMarshaler.Write(msg, pos);
-			P2PMarshaler.Write(msg, petSeq);
-			P2PMarshaler.Write(msg, uniqCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_PlayerSpawnPet, ((RmiID)(4022)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4022));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, charSeq);
+			P2PMarshaler.Write(__msg, pos);
+			P2PMarshaler.Write(__msg, petSeq);
+			P2PMarshaler.Write(__msg, uniqCode);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_PlayerSpawnPet, ((RmiID)(4022)));
 		}
 		
 
 		public bool ProjectileCreate(HostID remote, RmiContext rmiContext, int ownerUniqCode, int index, int projUniqCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4023));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, ownerUniqCode);
-			P2PMarshaler.Write(msg, index);
-			P2PMarshaler.Write(msg, projUniqCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ProjectileCreate, ((RmiID)(4023)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4023));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, ownerUniqCode);
+			P2PMarshaler.Write(__msg, index);
+			P2PMarshaler.Write(__msg, projUniqCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_ProjectileCreate, ((RmiID)(4023)));
 		}
 		
 		public bool ProjectileCreate(HostID[] remotes, RmiContext rmiContext, int ownerUniqCode, int index, int projUniqCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4023));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, ownerUniqCode);
-			P2PMarshaler.Write(msg, index);
-			P2PMarshaler.Write(msg, projUniqCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ProjectileCreate, ((RmiID)(4023)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4023));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, ownerUniqCode);
+			P2PMarshaler.Write(__msg, index);
+			P2PMarshaler.Write(__msg, projUniqCode);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_ProjectileCreate, ((RmiID)(4023)));
 		}
 		
 
 		public bool ProjectileTarget(HostID remote, RmiContext rmiContext, int projUniqCode, int targetUniqCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4024));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, projUniqCode);
-			P2PMarshaler.Write(msg, targetUniqCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_ProjectileTarget, ((RmiID)(4024)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4024));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, projUniqCode);
+			P2PMarshaler.Write(__msg, targetUniqCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_ProjectileTarget, ((RmiID)(4024)));
 		}
 		
 		public bool ProjectileTarget(HostID[] remotes, RmiContext rmiContext, int projUniqCode, int targetUniqCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4024));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, projUniqCode);
-			P2PMarshaler.Write(msg, targetUniqCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_ProjectileTarget, ((RmiID)(4024)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4024));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, projUniqCode);
+			P2PMarshaler.Write(__msg, targetUniqCode);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_ProjectileTarget, ((RmiID)(4024)));
 		}
 		
 
 		public bool MonsterSpawn(HostID remote, RmiContext rmiContext, int objectCode, int uniqCode, Vector3 pos, Vector3 dir, bool isMinion, int defaultBuffCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4025));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, objectCode);
-			P2PMarshaler.Write(msg, uniqCode);
-			P2PMarshaler.Write(msg, pos);
-			P2PMarshaler.Write(msg, dir);
-			P2PMarshaler.Write(msg, isMinion);
-			P2PMarshaler.Write(msg, defaultBuffCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_MonsterSpawn, ((RmiID)(4025)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4025));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, objectCode);
+			P2PMarshaler.Write(__msg, uniqCode);
+			P2PMarshaler.Write(__msg, pos);
+			P2PMarshaler.Write(__msg, dir);
+			P2PMarshaler.Write(__msg, isMinion);
+			P2PMarshaler.Write(__msg, defaultBuffCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_MonsterSpawn, ((RmiID)(4025)));
 		}
 		
 		public bool MonsterSpawn(HostID[] remotes, RmiContext rmiContext, int objectCode, int uniqCode, Vector3 pos, Vector3 dir, bool isMinion, int defaultBuffCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4025));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, objectCode);
-			P2PMarshaler.Write(msg, uniqCode);
-			P2PMarshaler.Write(msg, pos);
-			P2PMarshaler.Write(msg, dir);
-			P2PMarshaler.Write(msg, isMinion);
-			P2PMarshaler.Write(msg, defaultBuffCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_MonsterSpawn, ((RmiID)(4025)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4025));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, objectCode);
+			P2PMarshaler.Write(__msg, uniqCode);
+			P2PMarshaler.Write(__msg, pos);
+			P2PMarshaler.Write(__msg, dir);
+			P2PMarshaler.Write(__msg, isMinion);
+			P2PMarshaler.Write(__msg, defaultBuffCode);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_MonsterSpawn, ((RmiID)(4025)));
 		}
 		
 
 		public bool MonsterTarget(HostID remote, RmiContext rmiContext, int uniqCode, int targetUniqCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4026));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, uniqCode);
-			P2PMarshaler.Write(msg, targetUniqCode);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_MonsterTarget, ((RmiID)(4026)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4026));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, uniqCode);
+			P2PMarshaler.Write(__msg, targetUniqCode);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_MonsterTarget, ((RmiID)(4026)));
 		}
 		
 		public bool MonsterTarget(HostID[] remotes, RmiContext rmiContext, int uniqCode, int targetUniqCode) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4026));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, uniqCode);
-			P2PMarshaler.Write(msg, targetUniqCode);
-			return RmiSend(remotes, rmiContext, msg, RmiName_MonsterTarget, ((RmiID)(4026)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4026));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, uniqCode);
+			P2PMarshaler.Write(__msg, targetUniqCode);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_MonsterTarget, ((RmiID)(4026)));
 		}
 		
 
 		public bool MonsterTakeBuff(HostID remote, RmiContext rmiContext, NetBuffEvent netevt) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4027));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, netevt);
-			return RmiSend(new HostID[]{remote}, rmiContext, msg, RmiName_MonsterTakeBuff, ((RmiID)(4027)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4027));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, netevt);
+			return RmiSend(new HostID[]{remote}, rmiContext, __msg, RmiName_MonsterTakeBuff, ((RmiID)(4027)));
 		}
 		
 		public bool MonsterTakeBuff(HostID[] remotes, RmiContext rmiContext, NetBuffEvent netevt) 
 		{
-			Message msg = new Message();
-			msg.SimplePacketMode = core.IsSimplePacketMode();
-			RmiID rmiID = ((RmiID)(4027));
-			msg.Write(rmiID);
-			P2PMarshaler.Write(msg, netevt);
-			return RmiSend(remotes, rmiContext, msg, RmiName_MonsterTakeBuff, ((RmiID)(4027)));
+			Message __msg = new Message();
+			__msg.SimplePacketMode = core.IsSimplePacketMode();
+			RmiID __rmiID = ((RmiID)(4027));
+			__msg.Write(__rmiID);
+			P2PMarshaler.Write(__msg, netevt);
+			return RmiSend(remotes, rmiContext, __msg, RmiName_MonsterTakeBuff, ((RmiID)(4027)));
 		}
 		
 

@@ -180,6 +180,7 @@ namespace Game.Tests
             if (type == typeof(HostID)) return (HostID)(300 + seed);
             if (type == typeof(List<int>)) return new List<int> { seed, -seed, 7 };
             if (type == typeof(List<string>)) return new List<string> { "a" + seed, string.Empty };
+            if (type == typeof(UnityEngine.Vector3)) return new UnityEngine.Vector3(seed, -0.25f * seed, 3f);
             return null;
         }
 
