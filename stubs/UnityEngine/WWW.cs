@@ -37,7 +37,7 @@ namespace UnityEngine
 
     public sealed class WWW : IDisposable
     {
-        private static readonly HttpClient _client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+        private static readonly HttpClient _client = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(30) };
         private static readonly List<WWW> _pending = new List<WWW>();
         private readonly Task _task;
         private byte[] _bytes = new byte[0];
