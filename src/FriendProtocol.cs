@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Constants.Networks;
+using Protocols = Constants.Networks.Protocols;
 using Constants.Networks.Protocols;
 
 public class FriendProtocol : ProtocolBase

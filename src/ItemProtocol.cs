@@ -4,6 +4,7 @@ using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 using Constants.Networks;
+using Protocols = Constants.Networks.Protocols;
 
 public class ItemProtocol : ProtocolBase
 {

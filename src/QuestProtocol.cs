@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Constants;
+using Networks = Constants.Networks;
 /// <summary>
 /// 퀘스트 프로토콜
 /// </summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Constants.Networks;
+using Protocols = Constants.Networks.Protocols;
 
 /// <summary>
 /// Sends rune requests and applies the replies to RuneManager, GameInfo, achievements and UI.

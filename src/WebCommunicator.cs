@@ -21,7 +21,7 @@ public class WebCommunicator
     private static string _MainURL;
     private static string _CharacterURL;
     private static string _CheatURL;
-    private static string _LogURL = "https://logs.example/contents/admin/log.php";
+    private static string _LogURL = Constants.Networks.WebConstant.ServiceAddress + "/contents/admin/log.php";
 
     private static string _DataURL;
     private static string _ZenvaLorFunURL;
@@ -67,7 +67,7 @@ public class WebCommunicator
 
     public static string DataURL()
     {
-        _DataURL = "http://cdn.example/" + "android/" + SingletonGameObjectBase<ClientInfo>.Instance._AssetVersion + "/";
+        _DataURL = Constants.Networks.WebConstant.ServiceAddress + "/" + "android/" + SingletonGameObjectBase<ClientInfo>.Instance._AssetVersion + "/";
         return _DataURL;
     }
 

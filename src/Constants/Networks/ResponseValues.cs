@@ -1,0 +1,4 @@
+// WorldChatProtocol imports this namespace; nothing in it is read.
+namespace Constants.Networks.ResponseValues
+{
+}
