@@ -68,8 +68,6 @@ public class UserProtocol : ProtocolBase
         ProtocolData protocolData = MakeUserData();
         protocolData.AddData("id", id);
         protocolData.AddData("password", password);
-        protocolData.AddData("version", SingletonGameObjectBase<ClientInfo>.Instance._Version);
-        protocolData.AddData("shop", SingletonGameObjectBase<ClientInfo>.Instance._StoreType);
         int handler = NetworkManager.instance.SendRequest((int)Constants.Networks.Protocols.User.Login, protocolData, true);
         SetProcessAfterEvent(handler, afterEvent);
     }
