@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The rules of the managers and the table access the jobs rest on.
+    /// </summary>
+    public class ManagerTests
+    {
+        [Fact]
+        public void TableCodeSplitsIntoCategoryCategory2AndNumber()
+        {
+            // The bow rule of HeroActorPartsController reads the first digit of category2.
+            Assert.Equal(Constants.CodeTableCategory.Item, Constants.Constans.GetCategory(102010001));
+            Assert.Equal(2010, Constants.Constans.GetCategory2(102010001));
+            Assert.Equal(230050012, Constants.Constans.GetCode(23, 5, 12));
+        }
+    }
+}
+
+// Compiled once the manager classes are in the build (they wait for the engine stand-in, the core
+// singletons and the item classes): define MANAGER_TESTS in Game.Tests.csproj, or drop this
+// guard, when they are.
+#if MANAGER_TESTS
+namespace Game.Tests
+{
+    public class ManagerRuleTests
+    {
+        private static ServerInfo Server(uint id, bool recommend)
+        {
+            ServerInfo info = new ServerInfo();
+            info.server_id = id;
+            info.display_name = "server" + id;
+            info.is_recommend = (ushort)(recommend ? 1 : 0);
+            return info;
+        }
+
+        [Fact]
+        public void ServerChoiceStartsAtRecommendedThenRemembersTheLastChoice()
+        {
+            UnityEngine.EngineLoop.Reset();
+            UnityEngine.PlayerPrefs.DeleteAll();
+            SingletonBase<ServerListManager>.ReleaseInstance();
+            ServerListManager manager = SingletonBase<ServerListManager>.Instance;
+            List<ServerInfo> list = new List<ServerInfo> { Server(1, false), Server(2, true), Server(3, false) };
+
+            manager.SetServerList(list);
+            Assert.Single(manager._serverInfoRecommendList);
+            Assert.Equal(2u, manager.CurSelectInfo.server_id);
+
+            manager.CurSelectInfo = list[2];
+            SingletonBase<ServerListManager>.ReleaseInstance();
+            SingletonBase<ServerListManager>.Instance.SetServerList(list);
+            Assert.Equal(3u, SingletonBase<ServerListManager>.Instance.LastLoginInfo.server_id);
+            Assert.Equal(3u, SingletonBase<ServerListManager>.Instance.CurSelectInfo.server_id);
+        }
+
+        private static void LoadTables()
+        {
+            UnityEngine.EngineLoop.Reset();
+            SingletonGameObjectBase<OBTARIX.DataTable>.Instance.LoadDataTables(null);
+        }
+
+        [Fact]
+        public void ItemTableReadsTheRowAndColumnOfTheCode()
+        {
+            LoadTables();
+            ItemTableInfo bow = ItemTableInfo.GetItemInfo(102010001);
+            Assert.Equal(Constants.EquipmentParts.Weapon, bow.EquipParts);
+            Assert.Equal(Constants.HeroClassCode.Archer, bow.NeedClass);
+            Assert.Equal(11f, bow.StatusValue);
+            Assert.Equal(Constants.EquipmentParts.Armor, ItemTableInfo.GetItemInfo(102030001).EquipParts);
+            Assert.Equal(2, ItemTableInfo.GetItemInfo(102010002).GradeInt);
+            Assert.Equal(1, bow.GetRank.RankValue);
+            Assert.Equal(new List<int> { 101010001, 101010002 }, SingletonBase<ItemManager>.Instance.GetEvolutionCodeList(101010001, true));
+        }
+
+        [Fact]
+        public void StackableItemsPileUpAndEquipmentDoesNot()
+        {
+            LoadTables();
+            SingletonBase<ItemManager>.ReleaseInstance();
+            ItemManager manager = SingletonBase<ItemManager>.Instance;
+            int seq = 7;
+
+            manager.AddItem(seq, new ItemBase(1, 1, "a", 110720001, 3), InventoryCategory.None);
+            manager.AddItem(seq, new ItemBase(2, 2, "b", 110720001, 4), InventoryCategory.None);
+            manager.AddItem(seq, new EquipmentItem(3, 3, "c", 101010001, 1), InventoryCategory.Equip);
+            manager.AddItem(seq, new EquipmentItem(4, 4, "d", 101010001, 1), InventoryCategory.Equip);
+
+            Assert.Equal(7, manager.GetInvenItemCount(seq, 110720001));
+            Assert.Single(manager.GetItemList(InventoryCategory.Normal, seq));
+            Assert.Equal(2, manager.GetItemList(InventoryCategory.Equip, seq).Count);
+            Assert.Equal("a", manager.FindItem(seq, 110720001)._ItemSerialCode);
+
+            manager.AddItem(seq, new EquipmentItem(5, 5, "e", 101020001, 1), InventoryCategory.CharacterEquip);
+            Assert.Equal("e", manager.GetCharacterEquipItem(seq, Constants.EquipmentParts.Helmet)._ItemSerialCode);
+            Assert.Null(manager.GetCharacterEquipItem(seq, Constants.EquipmentParts.Weapon));
+        }
+
+        [Fact]
+        public void EquippedSkillsComeInSlotOrderAndOnlyTheHerosStay()
+        {
+            UnityEngine.EngineLoop.Reset();
+            SingletonBase<CharacterSkillManager>.ReleaseInstance();
+            CharacterSkillManager manager = SingletonBase<CharacterSkillManager>.Instance;
+            int heroSeq = SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq;
+            int otherSeq = heroSeq + 100;
+            Dictionary<int, CharacterSkill> skills = new Dictionary<int, CharacterSkill>
+            {
+                { 1, new CharacterSkill(1, 320000011, 1, 3, true) },
+                { 2, new CharacterSkill(2, 320000012, 1, 1, true) },
+                { 3, new CharacterSkill(3, 320000013, 1, 0, false) },
+            };
+            manager.SetSkillList(heroSeq, skills);
+            manager.AddSkill(otherSeq, new CharacterSkill(9, 320000019, 1, 1, true));
+
+            Assert.Equal(new List<int> { 320000012, 320000011 }, manager.GetEquipSkillCodeList(heroSeq));
+
+            manager.RemoveNonHeroSkillAll();
+            Assert.Empty(manager.GetSkillList(otherSeq));
+            Assert.Equal(3, manager.GetSkillList(heroSeq).Count);
+        }
+    }
+}
+#endif
