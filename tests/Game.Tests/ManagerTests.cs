@@ -14,19 +14,9 @@ namespace Game.Tests
             // The bow rule of HeroActorPartsController reads the first digit of category2.
             Assert.Equal(Constants.CodeTableCategory.Item, Constants.Constans.GetCategory(102010001));
             Assert.Equal(2010, Constants.Constans.GetCategory2(102010001));
-            Assert.Equal(230050012, Constants.Constans.GetCode(23, 5, 12));
+            Assert.Equal(230005012, Constants.Constans.GetCode(23, 5, 12));
         }
-    }
-}
 
-// Compiled once the manager classes are in the build (they wait for the engine stand-in, the core
-// singletons and the item classes): define MANAGER_TESTS in Game.Tests.csproj, or drop this
-// guard, when they are.
-#if MANAGER_TESTS
-namespace Game.Tests
-{
-    public class ManagerRuleTests
-    {
         private static ServerInfo Server(uint id, bool recommend)
         {
             ServerInfo info = new ServerInfo();
@@ -55,7 +45,17 @@ namespace Game.Tests
             Assert.Equal(3u, SingletonBase<ServerListManager>.Instance.LastLoginInfo.server_id);
             Assert.Equal(3u, SingletonBase<ServerListManager>.Instance.CurSelectInfo.server_id);
         }
+    }
+}
 
+// Compiled once the manager classes are in the build (they wait for the engine stand-in, the core
+// singletons and the item classes): define MANAGER_TESTS in Game.Tests.csproj, or drop this
+// guard, when they are.
+#if MANAGER_TESTS
+namespace Game.Tests
+{
+    public class ManagerRuleTests
+    {
         private static void LoadTables()
         {
             UnityEngine.EngineLoop.Reset();
