@@ -197,11 +197,7 @@ namespace UnityEngine
                 {
                     if (type.IsInstanceOfType(c) && IsAlive(c))
                     {
-                        Behaviour b = c as Behaviour;
-                        if (b == null || b.enabled)
-                        {
-                            found.Add(c);
-                        }
+                        found.Add(c);
                     }
                 }
             }
