@@ -1,5 +1,3 @@
-using Protocol;
-using ServerFramework;
 
 /// <summary>
 /// Stage type with no behaviour of its own.

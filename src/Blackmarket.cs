@@ -1,5 +1,3 @@
-using ServerFramework;
-using Protocol;
 using UnityEngine;
 
 using OBTARIX;

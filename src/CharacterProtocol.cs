@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using System.Collections;
-using GameUtil;
 
 public class CharacterProtocol : ProtocolBase {
 	//===================CALLBACKS START===================

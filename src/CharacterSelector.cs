@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using HeroesHamburger.Message;
-using HeroesHamburger.Client.Service;
 
 /// <summary>
 /// Forwards screen input to the stage controller and runs the step sequence that logs the chosen

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Define;
 
 /// <summary>
 /// Counts consecutive hits, fills the fever gauge every _checkPoint combos, and mirrors the gauge

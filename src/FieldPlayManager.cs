@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using HS.CoroutineJob;
 using PathologicalGames;
-using UdpLib;
 using UnityEngine;
 
 public class FieldPlayManager : SingletonGameObjectBase<FieldPlayManager>

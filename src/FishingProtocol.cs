@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Constants.Networks;
 using Constants.Networks.Protocols;
-using Constants.Networks.ErrorCode;
 using Constants;
 
 using CommandCallBack = System.Action<System.Collections.Generic.Dictionary<string, object>,System.Action>;

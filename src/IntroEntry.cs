@@ -1,4 +1,3 @@
-using HeroesHamburger.Message;
 using UnityEngine;
 
 /// <summary>

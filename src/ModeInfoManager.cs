@@ -3,9 +3,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GD.Util;
-using GD.Constant;
-using Protocol;
 #endregion
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using HaremFramework.FrameworkString;
 using OBTARIX;
 
 public class ModeProtocol : ProtocolBase

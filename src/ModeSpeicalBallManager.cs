@@ -2,9 +2,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GD.Constant;
-using GD.DataCode;
-using GD.Util;
 #endregion
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Collections;
 using System;
 using System.Globalization;
-using Define;
 
 public class OfferedGuildMemberInfo
 {

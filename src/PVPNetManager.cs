@@ -1,5 +1,4 @@
 using OBTARIX;
-using Lib.Web.Action;
 using Nettention.Proud;
 using System;
 using System.Collections;

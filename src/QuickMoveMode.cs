@@ -1,5 +1,4 @@
 using UnityEngine;
-using Define;
 
 /// <summary>
 /// Village mode where only the camera moves between buildings. Enter and Leave each undo the

@@ -7,12 +7,7 @@ using MsgPack;
 
 using MEC;
 using Newtonsoft.Json.Linq;
-using GameEventLogger;
-using Logger;
 
-using GameEvents.Event;
-using GameEvents.Game;
-using GameEvents.EventTypes;
 
 /// <summary>
 /// The values run from None = 0 to AsyncPvp = 15 in declaration order. Intro to BossRaid must stay

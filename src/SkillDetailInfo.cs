@@ -1,5 +1,4 @@
 using Constants;
-using GameMsg;
 using OBTARIX;
 public class SkillDetailInfo
 {

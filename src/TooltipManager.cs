@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Text;
 
-using Network;
 
 /// <summary>
 /// Keeps one pooled UIItemTooltip slot per eTOOLTIP_TYPE and also opens UIItemTooltipRenewal

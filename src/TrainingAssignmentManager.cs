@@ -1,5 +1,4 @@
 using UnityEngine;
-using Network;
 using System.Collections.Generic;
 using System.Collections;
 

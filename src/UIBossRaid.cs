@@ -1,4 +1,3 @@
-using PublicSchema;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -1,5 +1,4 @@
 using System.Text;
-using ClientCommon;
 using FlatBuffer;
 using OBTARIX;
 using UnityEngine;

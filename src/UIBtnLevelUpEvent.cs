@@ -1,6 +1,5 @@
 using UnityEngine;
 using Holoville.HOTween;
-using LocalDataType;
 using Constants;
 using OBTARIX;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Text;
-using LocalDataType;
 
 /// <summary>
 /// One row of a mode entry widget: either a ticket count with entry and recharge countdowns, or a

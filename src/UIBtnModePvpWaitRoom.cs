@@ -1,5 +1,4 @@
 using UnityEngine;
-using LocalDataType;
 
 /*
  * pvp 대기실에 나오는 UI

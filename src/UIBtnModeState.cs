@@ -1,5 +1,4 @@
 using UnityEngine;
-using LocalDataType;
 using System.Collections.Generic;
 
 /*

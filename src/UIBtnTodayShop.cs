@@ -1,4 +1,3 @@
-using AssetBundles;
 using OBTARIX;
 using System.Collections;
 using System.Text;

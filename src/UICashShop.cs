@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Constants;
 using OBTARIX;
-using UI;
 using UnityEngine;
 
 /// <summary>

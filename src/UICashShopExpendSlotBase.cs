@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Protocols;
-using SQL_CommandAndSQL;
 
 /// <summary>
 /// Shop slot for consumable items; which extra text, flare effect and use flag apply depends on the

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Protocols;
-using SQL_CommandAndSQL;
 
 /// <summary>
 /// Slot for buying gems; its buttons are disabled, so only a direct call to OnClickBuy starts a

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Protocols;
-using SQL_CommandAndSQL;
 
 public class UICashShopRuneSlotBase : UICashShopSlotBase
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UILoreManagement;
 using System.Collections.Generic;
 using System.Text;
 

@@ -3,7 +3,6 @@ using System.Text;
 using System;
 using Holoville.HOTween;
 using System.Data;
-using Mecanim;
 using HOTween_v2;
 using TagName = Constants.UITag;
 

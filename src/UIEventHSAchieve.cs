@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Holoville.HOTween;
-using Mecanim;
 using HOTween_v2;
 using TagName = Constants.UITag;
 

@@ -1,6 +1,5 @@
 using System;
 using Holoville.HOTween;
-using Mecanim;
 using HOTween_v2;
 using TagName = Constants.UITag;
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using Holoville.HOTween;
 using Holoville.HOTween.Plugins.Core;
-using Mecanim;
 using HOTween_v2;
 using TagName = Constants.UITag;
 

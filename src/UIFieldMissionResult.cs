@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
 using Holoville.HOTween;
-using Mecanim;
 using HOTween_v2;
 using TagName = Constants.UITag;
 

@@ -1,6 +1,5 @@
 using Constants;
 using Holoville.HOTween;
-using TownSceneInfo;
 using UnityEngine;
 
 /// <summary>

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using HSPlatform;
-using HSPlatform.Platform;
 
 public class UIPetInfo : UIContainerBase
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Holoville.HOTween;
-using EnumDefineRepo;
 
 public class UISpeechBubble : UIContainerBase
 {

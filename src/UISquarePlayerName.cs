@@ -1,5 +1,4 @@
 using UnityEngine;
-using EnumDefineRepo;
 
 public class UISquarePlayerName : UISquarePlayerNameBase
 {

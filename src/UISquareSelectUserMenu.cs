@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameDefine;
-using EnumDefineRepo;
 using OBTARIX;
 
 public class UISquareSelectUserMenu : UIContainerBase

@@ -4,7 +4,6 @@ using System.Text;
 using Holoville.HOTween;
 using OBTARIX;
 using BestHTTP;
-using GameDB;
 
 public class UIVillageMenu : UIContainerBase
 {

@@ -5,7 +5,6 @@ using System;
 
 using Constants.Networks;
 using Constants.Networks.Protocols;
-using Constants.Networks.ResponseValues;
 
 public class WorldChatProtocol : ProtocolBase
 {

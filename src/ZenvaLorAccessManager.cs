@@ -2,7 +2,6 @@
 using UnityEngine;
 using NtUniSdk.Unity3d;
 using System;
-using Protocol;
 #endregion
 
 public class ZenvaLorAccessManager : SingletonBase<ZenvaLorAccessManager>

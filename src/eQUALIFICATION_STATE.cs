@@ -1,9 +1,5 @@
 using UnityEngine;
 using Pathfinding;
-using GameEvents;
-using GameEvents.EventTypes;
-using GameEvents.Event;
-using GameEvents.Game;
 
 /// <summary>
 /// 게이트 상태

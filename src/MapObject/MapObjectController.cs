@@ -1,6 +1,4 @@
-using Common;
 using UnityEngine;
-using Util;
 
 namespace MapObject {
 	/// <summary>

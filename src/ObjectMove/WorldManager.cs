@@ -1,6 +1,5 @@
 using UnityEngine;
 using ObjectMove;
-using ClientCommon;
 
 namespace ObjectMove
 {

@@ -1,4 +1,3 @@
-using Common.ResultCode;
 
 namespace P2PAutoInvoke
 {

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using ClientCommon;
-using Util;
 
 
 namespace Proj

@@ -1,6 +1,7 @@
 namespace NtUniSdk.Unity3d
 {
     using System.Collections.Generic;
+    using LitJson;
     
     
     public class ShareInfo

@@ -1,3 +1,4 @@
+using LitJson;
 namespace NtUniSdk.Unity3d
 {
     

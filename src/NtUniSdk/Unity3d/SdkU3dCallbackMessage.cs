@@ -8,8 +8,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using LitJson;
-using MsgPackTable;
-using ProudNetClient.Service;
 
 namespace NtUniSdk.Unity3d
 {

@@ -1,0 +1,4 @@
+// Stand-in for the MEC (More Effective Coroutines) library: src only names its namespace in using-directives.
+namespace MEC
+{
+}
