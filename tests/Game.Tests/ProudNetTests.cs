@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using Nettention.Proud;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -162,6 +163,59 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// The realtime managers' join (RealtimeNetManager.Connect): the caller's callback hears true
+        /// once the server welcomes the client, and false when nothing answers at the address.
+        /// </summary>
+        [Fact]
+        public void RealtimeJoinTellsTheCallerWhetherTheServerAnswered()
+        {
+            EngineLoop.Reset();
+            using (EchoServer server = new EchoServer(9))
+            {
+                TestRealtimeNet net = TestRealtimeNet.Instance;
+                List<bool> results = new List<bool>();
+                Assert.True(net.Connect("127.0.0.1", (ushort)server.Port, ok => results.Add(ok)));
+                RunFrames(() => results.Count > 0);
+                Assert.Equal(new[] { true }, results);
+                Assert.Equal(new[] { true }, net.Joins);
+                Assert.Equal((HostID)9, net.Client.LocalHostID);
+                net.Release();
+            }
+
+            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+            TestRealtimeNet refused = TestRealtimeNet.Instance;
+            List<bool> answers = new List<bool>();
+            Assert.True(refused.Connect("127.0.0.1", (ushort)port, ok => answers.Add(ok)));
+            RunFrames(() => answers.Count > 0);
+            Assert.Equal(new[] { false }, answers);
+            Assert.False(refused.Client.HasServerConnection());
+        }
+
+        /// <summary>
+        /// A server that drops the connection reaches the manager's OnLeaveServer on the frame loop,
+        /// and the client no longer counts as connected.
+        /// </summary>
+        [Fact]
+        public void ServerDropReachesOnLeaveServer()
+        {
+            EngineLoop.Reset();
+            using (EchoServer server = new EchoServer(4))
+            {
+                TestRealtimeNet net = TestRealtimeNet.Instance;
+                bool joined = false;
+                net.Connect("127.0.0.1", (ushort)server.Port, ok => joined = ok);
+                RunFrames(() => joined);
+                server.DropAll();
+                RunFrames(() => net.Leaves > 0);
+                Assert.Equal(1, net.Leaves);
+                Assert.False(net.Client.HasServerConnection());
+            }
+        }
+
         private static IEnumerable<Type> GeneratedTypes(string name)
         {
             return typeof(HSPVPC2S.Proxy).Assembly.GetTypes()
@@ -209,6 +263,17 @@ namespace Game.Tests
             Assert.True(client.HasServerConnection());
         }
 
+        private static void RunFrames(Func<bool> done)
+        {
+            DateTime until = DateTime.UtcNow.AddSeconds(5);
+            while (!done() && DateTime.UtcNow < until)
+            {
+                EngineLoop.Frame();
+                Thread.Sleep(5);
+            }
+            Assert.True(done(), "timed out");
+        }
+
         private static void Pump(NetClient client, Func<bool> done)
         {
             DateTime until = DateTime.UtcNow.AddSeconds(5);
@@ -227,6 +292,7 @@ namespace Game.Tests
         private sealed class EchoServer : IDisposable
         {
             private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+            private readonly List<TcpClient> _clients = new List<TcpClient>();
             private readonly int _hostID;
 
             public EchoServer(int hostID)
@@ -245,9 +311,18 @@ namespace Game.Tests
 
             public HostID[] LastDestinations { get; private set; }
 
+            public void DropAll()
+            {
+                lock (_clients)
+                {
+                    _clients.ForEach(c => c.Close());
+                }
+            }
+
             public void Dispose()
             {
                 _listener.Stop();
+                DropAll();
             }
 
             private void Accept()
@@ -257,6 +332,10 @@ namespace Game.Tests
                     while (true)
                     {
                         TcpClient tcp = _listener.AcceptTcpClient();
+                        lock (_clients)
+                        {
+                            _clients.Add(tcp);
+                        }
                         Thread serve = new Thread(() => Serve(tcp));
                         serve.IsBackground = true;
                         serve.Start();
@@ -302,6 +381,42 @@ namespace Game.Tests
                 {
                 }
             }
+        }
+    }
+
+    /// <summary>
+    /// The smallest realtime manager: counts what RealtimeNetManager reports to its subclass.
+    /// </summary>
+    public class TestRealtimeNet : RealtimeNetManager<TestRealtimeNet>
+    {
+        public List<bool> Joins = new List<bool>();
+        public int Leaves;
+
+        public NetClient Client
+        {
+            get { return _netClient; }
+        }
+
+        protected override void SetNetworkCallback()
+        {
+        }
+
+        protected override void NetClientAttachProxy()
+        {
+        }
+
+        protected override void NetClientAttachSub()
+        {
+        }
+
+        protected override void OnJoinServerComplete(bool hasConnection)
+        {
+            Joins.Add(hasConnection);
+        }
+
+        protected override void OnLeaveServer()
+        {
+            Leaves++;
         }
     }
 }
