@@ -216,6 +216,48 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// Channel chat (ChannelNetClient.RequestChannelChat): sent to the channel group with the
+        /// loopback context, the sender's own line comes back to its own stub; sent without
+        /// loopback it only goes out to the server.
+        /// </summary>
+        [Fact]
+        public void OwnChatLineComesBackOnlyWithLoopback()
+        {
+            using (EchoServer server = new EchoServer(12, false))
+            {
+                NetClient client = new NetClient();
+                RenleTraC2C.Proxy proxy = new RenleTraC2C.Proxy();
+                RenleTraC2C.Stub stub = new RenleTraC2C.Stub();
+                client.AttachProxy(proxy);
+                client.AttachStub(stub);
+                List<string> lines = new List<string>();
+                stub.ChannelChat = (remote, rmi, name, msg) =>
+                {
+                    lines.Add(remote + " " + name + ": " + msg);
+                    return true;
+                };
+                HostID joinedGroup = HostID.HostID_None;
+                client.P2PMemberJoinHandler = (member, group, count, field) => joinedGroup = group;
+                Join(client, server.Port);
+                server.SendMemberJoin((HostID)12, (HostID)500, 1);
+                Pump(client, () => joinedGroup == (HostID)500);
+
+                RmiContext loopback = RmiContext.ReliableSend.Clone();
+                loopback.enableLoopback = true;
+                RmiContext reliable = RmiContext.ReliableSend.Clone();
+                reliable.enableLoopback = false;
+                Assert.True(proxy.ChannelChat((HostID)500, loopback, "me", "hello"));
+                Assert.True(proxy.ChannelChat((HostID)500, reliable, "me", "quiet"));
+                Pump(client, () => server.Received >= 2);
+                client.FrameMove();
+
+                Assert.Equal(new[] { "12 me: hello" }, lines);
+                Assert.Equal(new[] { (HostID)500 }, server.LastDestinations);
+                client.Dispose();
+            }
+        }
+
         private static IEnumerable<Type> GeneratedTypes(string name)
         {
             return typeof(HSPVPC2S.Proxy).Assembly.GetTypes()
@@ -294,10 +336,13 @@ namespace Game.Tests
             private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
             private readonly List<TcpClient> _clients = new List<TcpClient>();
             private readonly int _hostID;
+            private readonly bool _echo;
+            private int _received;
 
-            public EchoServer(int hostID)
+            public EchoServer(int hostID, bool echo = true)
             {
                 _hostID = hostID;
+                _echo = echo;
                 _listener.Start();
                 Thread accept = new Thread(Accept);
                 accept.IsBackground = true;
@@ -310,6 +355,30 @@ namespace Game.Tests
             }
 
             public HostID[] LastDestinations { get; private set; }
+
+            public int Received
+            {
+                get { return _received; }
+            }
+
+            /// <summary>
+            /// Tells every client that member joined the P2P group (frame kind 3).
+            /// </summary>
+            public void SendMemberJoin(HostID member, HostID group, int count)
+            {
+                lock (_clients)
+                {
+                    foreach (TcpClient tcp in _clients)
+                    {
+                        BinaryWriter writer = new BinaryWriter(tcp.GetStream());
+                        writer.Write(13);
+                        writer.Write((byte)3);
+                        writer.Write((int)member);
+                        writer.Write((int)group);
+                        writer.Write(count);
+                    }
+                }
+            }
 
             public void DropAll()
             {
@@ -371,6 +440,11 @@ namespace Game.Tests
                         }
                         byte[] payload = frame.ReadBytes(body.Length - 5 - 4 * count);
                         LastDestinations = destinations;
+                        Interlocked.Increment(ref _received);
+                        if (!_echo)
+                        {
+                            continue;
+                        }
                         writer.Write(5 + payload.Length);
                         writer.Write((byte)2);
                         writer.Write((int)HostID.HostID_Server);
