@@ -143,7 +143,7 @@ public abstract class UIContainerRoot : MonoBehaviour
     public static T AddInputDelegate<T>(Transform parent, string path, EZInputDelegate inputDelegate) where T : Component
     {
         T control = FindChildComponent<T>(parent, path);
-        IUIObject uiObject = control as IUIObject;
+        UIControlBase uiObject = control as UIControlBase;
         if (uiObject != null)
         {
             uiObject.AddInputDelegate(inputDelegate);
@@ -154,7 +154,7 @@ public abstract class UIContainerRoot : MonoBehaviour
     public static T SetInputDelegate<T>(Transform parent, string path, EZInputDelegate inputDelegate) where T : Component
     {
         T control = FindChildComponent<T>(parent, path);
-        IUIObject uiObject = control as IUIObject;
+        UIControlBase uiObject = control as UIControlBase;
         if (uiObject != null)
         {
             uiObject.SetInputDelegate(inputDelegate);
@@ -382,7 +382,7 @@ public abstract class UIContainerRoot : MonoBehaviour
         {
             if (_hotweenList[i] != null)
             {
-                _hotweenList[i].Kill();
+                HOTween.Kill(_hotweenList[i]);
             }
         }
         _hotweenList.Clear();

@@ -437,7 +437,8 @@ public class UIControlManager : SingletonGameObjectBase<UIControlManager>
         for (int i = 0; i < names.Count; i++)
         {
             UIContainerBase container = GetUIContainerBase(names[i]);
-            if (container is UIChatLargeBase)
+            // The chat windows are the screens that take key focus.
+            if (container is IKeyFocusable)
             {
                 container.IsVisible = false;
             }
