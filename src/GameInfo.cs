@@ -802,12 +802,12 @@ public class GameInfo : SingletonBase<GameInfo>
             else
             {
                 Constants.SystemPopupInfo popup_info = new Constants.SystemPopupInfo(
-                Constants.StringConstants.StringConst.SystemPopup.ApplicationQuitTitle,
-                Constants.StringConstants.StringConst.SystemPopup.ApplicationQuit,
+                StringConstants.StringConst.SystemPopup.ApplicationQuitTitle,
+                StringConstants.StringConst.SystemPopup.ApplicationQuit,
                 () => { SetQuit(); },
                 () => { _isShowQuitPopup = false; },
-                Constants.StringConstants.StringConst.Quit,
-                Constants.StringConstants.StringConst.Cancel, null, null, -1, 0, null);
+                StringConstants.StringConst.Quit,
+                StringConstants.StringConst.Cancel, null, null, -1, 0, null);
 
                 UISystemPopUp.Show(popup_info, true);
             }

@@ -2,7 +2,6 @@ using UnityEngine;
 using Communication;
 using Table;
 using System.Text;
-using ExtensionMethod;
 
 public class UIPetIcon : UIContainerRoot
 {

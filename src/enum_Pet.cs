@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using ExtensionMethod;
 
 #region PetInfo
 /// <summary>

@@ -1,0 +1,183 @@
+using UnityEngine;
+
+/// <summary>
+/// A stage of the field: empties the scene, loads the stage bundle and the common stage, actor
+/// and pet assets, builds the stage the StageManager holds and spawns the hero in it, then starts
+/// play.
+/// </summary>
+public class FieldScene : SceneStateBase
+{
+    public FieldScene()
+    {
+    }
+
+    public override void InitSteps()
+    {
+        SceneType sceneType = SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType;
+        _uiCtnLoadingScene = UICtnLoadingScene3.Create(sceneType, () => { UIContainerRoot.PlayUISound(UIConstants.UISound.effect_enter); });
+
+        _stepController = new StepController();
+
+        AsyncOperation asyc = null;
+
+        // 이전 씬 정리
+        {
+            Step step = new Step();
+            step.EnterAction = () =>
+            {
+                SingletonGameObjectBase<OBTARIX.Assets>.Instance.DestroyAllManagedGameObjects();
+
+                // The two increments pair with the village and square unload callbacks below.
+                ++step._CompleteStep;
+                ++step._CompleteStep;
+                asyc = SingletonGameObjectBase<ResourceManager>.Instance.LoadLevelAsync("Empty");
+            };
+            step.UpdateAction = () =>
+            {
+                if (asyc != null && asyc.isDone)
+                {
+                    SingletonGameObjectBase<OBTARIX.SoundManager>.Instance.Clear();
+
+                    SingletonGameObjectBase<OBTARIX.Assets>.Instance.UnloadUIAssets(null);
+                    SingletonGameObjectBase<OBTARIX.Assets>.Instance.UnloadVillageAssets(() => { ++step._CurrentStep; });
+                    SingletonGameObjectBase<OBTARIX.Assets>.Instance.UnloadSquareAssets(() => { ++step._CurrentStep; });
+                    asyc = null;
+                }
+            };
+            _stepController.AddStep(step);
+        }
+
+        // Bundle
+        {
+            Step step = new Step();
+            step.EnterAction = () =>
+            {
+                ++step._CompleteStep;
+                SingletonGameObjectBase<OBTARIX.AssetBundleManager>.Instance.LoadAssetBundle((int)OBTARIX.AssetBundleManager.ABType.Stage, () => { ++step._CurrentStep; });
+            };
+            step.UpdateAction = () =>
+            {
+            };
+            _stepController.AddStep(step);
+        }
+
+        // 리소스
+        {
+            Step step = new Step();
+            step.EnterAction = () =>
+            {
+                SingletonGameObjectBase<OBTARIX.Assets>.Instance.PrepareCommonStageAssets();
+                SingletonGameObjectBase<OBTARIX.Assets>.Instance.PrepareCommonActorAssets();
+                SingletonGameObjectBase<OBTARIX.Assets>.Instance.PreparePetAssets();
+                SingletonGameObjectBase<OBTARIX.Assets>.Instance.PreparePetSkillAssets();
+
+                // One count for each of the four loads below.
+                ++step._CompleteStep;
+                SingletonGameObjectBase<OBTARIX.Assets>.Instance.LoadCommonAssets(() => { ++step._CurrentStep; });
+                ++step._CompleteStep;
+                SingletonGameObjectBase<OBTARIX.Assets>.Instance.LoadPlayerAssets(() => { ++step._CurrentStep; });
+                ++step._CompleteStep;
+                SingletonGameObjectBase<OBTARIX.Assets>.Instance.LoadStaticStageZoneAssets(() => { ++step._CurrentStep; });
+                ++step._CompleteStep;
+                SingletonGameObjectBase<OBTARIX.Assets>.Instance.LoadPetAssets(() => { ++step._CurrentStep; });
+            };
+            step.UpdateAction = () =>
+            {
+            };
+            _stepController.AddStep(step);
+        }
+
+        // 스테이지 생성
+        {
+            Step step = new Step();
+            step.EnterAction = () =>
+            {
+                SingletonGameObjectBase<FieldPlayManager>.Instance.InitFieldPlay();
+            };
+            step.UpdateAction = () =>
+            {
+            };
+            _stepController.AddStep(step);
+        }
+
+        // 영웅 생성
+        {
+            Step step = new Step();
+            step.EnterAction = () =>
+            {
+                ++step._CompleteStep;
+                SingletonGameObjectBase<FieldPlayManager>.Instance.StartFieldPlay(() => { ++step._CurrentStep; });
+            };
+            step.UpdateAction = () =>
+            {
+            };
+            _stepController.AddStep(step);
+        }
+
+        Step loadingCompleteStep = new Step();
+        loadingCompleteStep.EnterAction = () =>
+        {
+            SingletonGameObjectBase<OBTARIX.SoundManager>.Instance.PlayBGM(454100);
+
+            // 채팅 초기화
+            SingletonGameObjectBase<ChatManager>.Instance.Enter(sceneType);
+            SingletonGameObjectBase<ChatManager>.Instance.CreateUI(Chat.ChatSize.Small, true);
+
+            SingletonBase<ActorDamageCalculateValue>.Instance.Init();
+
+            SingletonGameObjectBase<AsyncCreateManager>.Instance.DoNothing();
+
+            SingletonGameObjectBase<FieldPlayManager>.Instance.AddCombo(true);
+            SingletonGameObjectBase<FieldPlayManager>.Instance.FieldLoadingComplete();
+
+            GameUtil.IsInthePlaneStart(Vector3.zero, Vector3.zero, Vector3.forward, 0.001f, 1f);
+
+            SingletonGameObjectBase<InputController>.Instance.SetAllowedInput(AllowInputType.All);
+            SingletonGameObjectBase<FieldPlayManager>.Instance.Enter();
+        };
+        loadingCompleteStep.UpdateAction = () =>
+        {
+        };
+        _stepController.AddStep(loadingCompleteStep);
+
+        _stepController.StartStep();
+    }
+
+    public override void Leave()
+    {
+        SingletonBase<CharacterSkillManager>.Instance.RemoveNonHeroSkillAll();
+
+        // The camera may already be gone, so its mode is reset only when a main camera exists.
+        if (SingletonBase<CameraManager>.Instance._mainCamera != null)
+        {
+            SingletonBase<CameraManager>.Instance._mainCamera.ChangeMode(Constants.CameraModeState.None);
+        }
+
+        // Time scale is restored, because play may have changed it.
+        Time.timeScale = 1.0f;
+        SingletonGameObjectBase<FieldPlayManager>.Instance.ArrangeData();
+
+        SingletonGameObjectBase<ItemDropManager>.ReleaseInstance();
+        SingletonGameObjectBase<ObjectManager>.ReleaseInstance();
+
+        SingletonGameObjectBase<EffectManager>.ReleaseInstance();
+        SingletonGameObjectBase<ParticleManager>.ReleaseInstance();
+
+        SingletonGameObjectBase<AsyncCreateManager>.ReleaseInstance();
+        SingletonGameObjectBase<FieldPlayManager>.ReleaseInstance();
+
+        SingletonBase<CameraManager>.ReleaseInstance();
+
+        SingletonGameObjectBase<UIControlManager>.Instance.Cleans();
+
+        // The static combat-value display count persists across scenes, so it is reset here.
+        UICtnCombatValueBase._CurShowCount = 0;
+
+        SingletonGameObjectBase<ResourceManager>.Instance.UnloadUnusedAssets();
+
+        SingletonGameObjectBase<QuestManager>.Instance.ClearCurrentSceneCompleteQuest();
+        SingletonGameObjectBase<QuestManager>.Instance.UpdateQuests();
+
+        SingletonGameObjectBase<OBTARIX.AssetBundleManager>.Instance.Unload((int)OBTARIX.AssetBundleManager.ABType.Stage, false);
+    }
+}

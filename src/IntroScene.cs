@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// The intro: clears what an earlier session left and loads the "Intro" level, whose IntroMain
+/// runs the start-up (network check, logos, versions, downloads, tables, sign-in, server).
+/// </summary>
+public class IntroScene : SceneStateBase
+{
+    public IntroScene()
+    {
+    }
+
+    public override void InitSteps()
+    {
+        _stepController = new StepController();
+        AsyncOperation asyc = null;
+
+        Step step = new Step();
+        step.EnterAction = () =>
+        {
+            SingletonGameObjectBase<OBTARIX.Assets>.Instance.DestroyAllManagedGameObjects();
+            SingletonGameObjectBase<UIControlManager>.Instance.Cleans();
+
+            ++step._CompleteStep;
+            asyc = SingletonGameObjectBase<ResourceManager>.Instance.LoadLevelAsync("Intro");
+        };
+        step.UpdateAction = () =>
+        {
+            if (asyc != null && asyc.isDone)
+            {
+                ++step._CurrentStep;
+                asyc = null;
+            }
+        };
+        _stepController.AddStep(step);
+
+        _stepController.StartStep();
+    }
+}
