@@ -1,5 +1,4 @@
 using UnityEngine;
-using EnumDefineRepo;
 using OBTARIX;
 
 public class UISquareSelectUserMenu : UIContainerBase
