@@ -18,6 +18,10 @@ public interface IUIObject
     string name { get; set; }
 
     GameObject gameObject { get; }
+
+    void SetInputDelegate(EZInputDelegate del);
+
+    void AddInputDelegate(EZInputDelegate del);
 }
 
 public interface IUIListObject : IUIObject

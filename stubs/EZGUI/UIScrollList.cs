@@ -171,7 +171,22 @@ public class UIListItemContainer : MonoBehaviour, IUIListObject
     private Vector2 _topLeft;
     private Vector2 _bottomRight;
 
+    private EZInputDelegate _inputDelegate;
+
     public int Index { get; set; }
+
+    /// <summary>
+    /// A list item takes no tap of its own (its controls do); the delegates are kept.
+    /// </summary>
+    public void SetInputDelegate(EZInputDelegate del)
+    {
+        _inputDelegate = del;
+    }
+
+    public void AddInputDelegate(EZInputDelegate del)
+    {
+        _inputDelegate += del;
+    }
 
     public bool Clipped
     {
