@@ -95,6 +95,10 @@ namespace NtUniSdk.Unity3d
                 SdkU3d.onFinishInit(code, msg);
                 SdkU3d.onFinishInit = null;
             }
+            if (_onFinishInitCallback != null)
+            {
+                _onFinishInitCallback();
+            }
         }
 
         void OnLoginDone(int code, String msg)
@@ -105,6 +109,8 @@ namespace NtUniSdk.Unity3d
             {
                 SdkU3d.onLoginDone(code, msg, (SdkU3d.getPropStr("UIN")==null? "0" : SdkU3d.getPropStr("UIN")), SdkU3d.getPropStr("SESSION"));
                 SdkU3d.onLoginDone = null;
+            } else if (_onLoginDoneCallback != null) {
+                _onLoginDoneCallback();
             } else {
                 if (SceneManager.Instance._CurrentSceneType == SceneType.Intro) {
                     SceneManager.Instance.ChangeState(SceneType.None);
