@@ -17,7 +17,7 @@ public class DefenseObjectSpecialAction : StageObjectStateBase
 	{
 		if (_defenseObject._UIHpbar != null)
 		{
-			_defenseObject._UIHpbar.Hide();
+			_defenseObject._UIHpbar.gameObject.SetActive(false);
 		}
 		string aniKey = _defenseObject.GetAnimationKey((int)Constants.DefenceObjectAniState.Idle);
 		if (_defenseObject._AnimationController != null && !string.IsNullOrEmpty(aniKey))
