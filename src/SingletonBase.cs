@@ -1,8 +1,9 @@
 /// <summary>
-/// Singleton of a plain class: the instance is made on the first read of Instance and dropped by
+/// Singleton of a plain class: the instance is made on the first read of Instance, through the
+/// class's own parameterless constructor even when that one is private, and dropped by
 /// ReleaseInstance, so the next read makes a fresh one.
 /// </summary>
-public class SingletonBase<T> where T : class, new()
+public class SingletonBase<T> where T : class
 {
     private static T _instance;
 
@@ -12,7 +13,7 @@ public class SingletonBase<T> where T : class, new()
         {
             if (_instance == null)
             {
-                _instance = new T();
+                _instance = (T)System.Activator.CreateInstance(typeof(T), true);
             }
             return _instance;
         }
