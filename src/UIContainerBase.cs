@@ -69,39 +69,33 @@ public abstract class UIContainerBase : UIContainerRoot
     /// </summary>
     public static T Create<T>(string containerName, int pathKey, bool isDontDestroy = false, string tag = null) where T : UIContainerBase
     {
-        GameObject go = null;
-        if (pathKey != 0)
-        {
-            go = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(pathKey, tag, true) as GameObject;
-            if (go == null)
-            {
-                Debug.LogError("UIContainerBase.Create: prefab " + pathKey + " of " + containerName + " did not load");
-                return null;
-            }
-        }
-        else
-        {
-            go = new GameObject();
-        }
-
-        go.name = containerName;
-        go.transform.parent = SingletonGameObjectBase<UIControlManager>.Instance.transform;
-
+        // Set before the prefab is built: a prefab that carries T runs Awake while it is built.
         _creatingName = containerName;
         T container;
         try
         {
+            GameObject go = null;
+            if (pathKey != 0)
+            {
+                go = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(pathKey, tag, true) as GameObject;
+                if (go == null)
+                {
+                    Debug.LogError("UIContainerBase.Create: prefab " + pathKey + " of " + containerName + " did not load");
+                    return null;
+                }
+            }
+            else
+            {
+                go = new GameObject();
+            }
+
+            go.name = containerName;
+            go.transform.parent = SingletonGameObjectBase<UIControlManager>.Instance.transform;
+
             container = go.GetComponent<T>();
             if (container == null)
             {
                 container = go.AddComponent<T>();
-            }
-            else
-            {
-                // The prefab already carried T, so Awake registered it under the default name.
-                SingletonGameObjectBase<UIControlManager>.Instance.RemoveUIContainer(container);
-                container._name = containerName;
-                SingletonGameObjectBase<UIControlManager>.Instance.AddUIContainer(container);
             }
         }
         finally
