@@ -76,7 +76,7 @@ public class CharacterProtocol : ProtocolBase {
                         {
                             Dictionary<string, object> eachCharacter = charArray[i] as Dictionary<string, object>;
                             int seq = Convert.ToInt32(eachCharacter[Constants.Networks.ProtocolKey.CharacterSeq]);
-                            int[] levels = Level.GetLevels(eachCharacter);
+                            int[] levels = GameUtil.Level.GetLevels(eachCharacter);
                             if(levels == null) {
                                 UnityEngine.Debug.LogError( "levels is null");
                             }
@@ -372,7 +372,7 @@ public class CharacterProtocol : ProtocolBase {
                         return;
                     }
                     int seq = Convert.ToInt32(charDataDic[Constants.Networks.ProtocolKey.CharacterSeq]);
-                    int[] levels = Level.GetLevels(charDataDic);
+                    int[] levels = GameUtil.Level.GetLevels(charDataDic);
                     lobbyCharacterInfo = new Constants.LobbyCharacterInfo(Convert.ToInt32(charDataDic[Constants.Networks.ProtocolKey.CharacterSeq]), Convert.ToInt32(charDataDic["character_code"]), Convert.ToString(charDataDic["character_name"]), levels, new List<int>(), null);
 
                     if (charDataDic.ContainsKey("rune_inven_unlocked"))

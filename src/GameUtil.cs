@@ -21,13 +21,44 @@ public static class GameUtil
     }
 
     /// <summary>
-    /// Levels kept in the data table as level codes.
+    /// Levels kept in the data table as level codes: a character has a normal and a paragon
+    /// level.
     /// </summary>
     public static class Level
     {
+        public enum Group
+        {
+            Normal,
+            Paragon,
+            Max,
+        }
+
+        private static readonly string[] _levelCodeKeys = { "character_level_code", "character_paragon_code" };
+
         public static int GetLevel(int levelCode)
         {
             return ReadInt(levelCode, "level");
+        }
+
+        public static int[] GetLevels(int levelCode, int paragonLevelCode)
+        {
+            return new int[] { GetLevel(levelCode), GetLevel(paragonLevelCode) };
+        }
+
+        /// <summary>
+        /// The levels of a character of a reply; a level code the reply lacks gives level 0.
+        /// </summary>
+        public static int[] GetLevels(Dictionary<string, object> character)
+        {
+            int[] levels = new int[(int)Group.Max];
+            for (int i = 0; i < levels.Length; ++i)
+            {
+                if (character.ContainsKey(_levelCodeKeys[i]))
+                {
+                    levels[i] = GetLevel(Convert.ToInt32(character[_levelCodeKeys[i]]));
+                }
+            }
+            return levels;
         }
     }
 

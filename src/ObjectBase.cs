@@ -81,10 +81,7 @@ public abstract class ObjectBase : MonoBehaviour
         get { return 0f; }
     }
 
-    public virtual float _Radius
-    {
-        get { return 0f; }
-    }
+    public virtual float _Radius { get; set; }
 
     public virtual bool _IsCompleteCreate
     {
@@ -352,6 +349,6 @@ public abstract class ObjectBase : MonoBehaviour
     /// </summary>
     public bool IsValidPoint(Vector3 direction, Vector3 position, float minDistance, float maxDistance, Constants.ForceGroupType forceGroup, float angle, float radius, Constants.ObjectType objectType)
     {
-        return !Physics.CheckSphere(position + direction.normalized * maxDistance, radius);
+        return Physics.OverlapSphere(position + direction.normalized * maxDistance, radius).Length == 0;
     }
 }
