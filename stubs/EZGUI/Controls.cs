@@ -99,7 +99,11 @@ public class UIControlBase : AutoSpriteBase, IUIObject
         {
             return false;
         }
-        UIManager.instance.PointerDown(0, this);
+        UIManager manager = UIManager.instance;
+        if (manager != null)
+        {
+            manager.PointerDown(0, this);
+        }
         try
         {
             Send(POINTER_INFO.INPUT_EVENT.PRESS);
@@ -121,7 +125,10 @@ public class UIControlBase : AutoSpriteBase, IUIObject
         }
         finally
         {
-            UIManager.instance.PointerUp(0);
+            if (manager != null)
+            {
+                manager.PointerUp(0);
+            }
         }
         return true;
     }

@@ -1,6 +1,7 @@
 // Stand-in for EZ GUI's UIManager: the one object that routes pointers to controls. It keeps which
 // control each pointer is on (a simulated tap holds pointer 0 on its control while it runs) and the
-// default font material; it draws nothing. The scene would hold one; here it is made on first use.
+// default font material; it draws nothing. As in EZ GUI, there is one only where a scene or prefab
+// holds one: instance is null until a UIManager component exists.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,15 +13,12 @@ public class UIManager : MonoBehaviour
 
     public static UIManager instance
     {
-        get
-        {
-            if (!Exists())
-            {
-                GameObject holder = new GameObject("UIManager");
-                _instance = holder.AddComponent<UIManager>();
-            }
-            return _instance;
-        }
+        get { return Exists() ? _instance : null; }
+    }
+
+    private void Awake()
+    {
+        _instance = this;
     }
 
     public static bool Exists()
