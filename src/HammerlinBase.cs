@@ -5,6 +5,16 @@ using UnityEngine;
 /// </summary>
 public class HammerlinBase : Player
 {
+	/// <summary>
+	/// A class actor is the user's hero unless the character that loads it marks it otherwise.
+	/// </summary>
+	protected override void SetTypes()
+	{
+		base.SetTypes();
+		_ExistType = Constants.ActorExistType.Player;
+	}
+
+
 	private SimpleEffect _feverAttackEffect;
 
 	/// <summary>
