@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Constants;
 using Constants.Networks;
 using Constants.Networks.Protocols;
-using Constants.Resources;
 
 /// <summary>
 /// Handles server-address replies for the battle, party, world chat and channel servers.

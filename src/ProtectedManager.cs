@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class ProtectedManager : SingletonBase<ProtectedManager>
 {
-    private string _downloadURL = "https://assets.example/protectedTest/protected.dll";
+    private string _downloadURL = Constants.Networks.WebConstant.ServiceAddress + "/protectedTest/protected.dll";
 
     private static readonly string FloatClassName = "Protectedfloat";
     private static readonly string IntClassName = "ProtectedInt";

@@ -4,12 +4,10 @@ using System.Collections.Generic;
 using System.Text;
 
 using Constants.Networks;
-using Constants.Networks.Login;
 
 using OBTARIX;
 using UnityEngine;
 
-using Constants.Client;
 
 public class WebCommunicator
 {
@@ -26,8 +24,8 @@ public class WebCommunicator
     private static string _DataURL;
     private static string _ZenvaLorFunURL;
 
-    private static string _GameLoginURL = "203.0.113.34";
-    private static int _GameLoginPort = 4098;
+    private static string _GameLoginURL = new Uri(Constants.Networks.WebConstant.ServiceAddress).Host;
+    private static int _GameLoginPort = new Uri(Constants.Networks.WebConstant.ServiceAddress).Port + 1;
 
 
 
@@ -329,7 +327,7 @@ public class WebCommunicator
                     if ((SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.ModeInfinity
                         || (SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Field
                         || SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.TutorialField)
-                        && SingletonBase<GameInfo>.Instance._FieldPlayType == E_FieldType.NormalField))
+                        && SingletonBase<GameInfo>.Instance._FieldPlayType == FieldPlayType.Local))
                     {
                         prevTimeSacle = Time.timeScale;
                         Time.timeScale = 0.0f;

@@ -138,7 +138,7 @@ namespace NtUniSdk.Unity3d
             form.AddField("app_channel", SdkU3d.getPropStr("APP_CHANNEL"));
             form.AddField("udid", SdkU3d.getUdid());
 
-            string postUrl = "http://203.0.113.10:9999/sauth";
+            string postUrl = Constants.Networks.WebConstant.ServiceAddress + "/sauth";
             log(String.Format("validateAccessTokenUsingOauthCodeGAS:{0}?gameid={1}&hostid={2}&channel={3}&platform={4}&ip={5}&username={6}&sessionid={7}&deviceid={8}&channel_gameid={9}&app_channel={10}&udid={11}", 
                 postUrl, "g0", "600", channel_name, platform, "127.0.0.1", username, "***", deviceId, "g0", SdkU3d.getPropStr("APP_CHANNEL"), SdkU3d.getUdid()));
             WWW www = new WWW(postUrl, form);
@@ -256,7 +256,7 @@ namespace NtUniSdk.Unity3d
                 form.AddField("receipt-data", order.transactionReceipt);
             }
             
-            string postUrl = "http://203.0.113.11:7660/mp/mpay_result";
+            string postUrl = Constants.Networks.WebConstant.ServiceAddress + "/mp/mpay_result";
             WWW www = new WWW(postUrl, form);
             yield return www;
             
