@@ -280,6 +280,8 @@ public class ProtocolManager : MonoBehaviour
         this.purchaseProtocol = new PurchaseProtocol();
         this.partyProtocol = new PartyProtocol();
         this.pvpMatchProtocol = new PVPMatchProtocol();
+        this.worldChatProtocol = new WorldChatProtocol();
+        this.eventProtocol = new EventProtocol();
     }
 
     /// <summary>
