@@ -1,0 +1,10 @@
+namespace HeroesHamburger.TableEnum
+{
+    /// <summary>
+    /// Hero class codes under the class table's names.
+    /// </summary>
+    public enum HeroClass
+    {
+        Archer0 = Constants.HeroClassCode.Archer,
+    }
+}
