@@ -263,7 +263,7 @@ public class AchievementManager : SingletonGameObjectBase<AchievementManager>
 			if(_dailyAchievementList.Count <= 0)
 				MakeDefaultDailyAchieves();
 
-			int characterLevel = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[(int)CharacterInfo.LevelType.Normal]._Value;
+			int characterLevel = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[(int)LevelType.Normal]._Value;
 
 			List<AchievementInfo> targetList = new List<AchievementInfo>();
 
@@ -682,13 +682,13 @@ public class AchievementManager : SingletonGameObjectBase<AchievementManager>
 			
 		case AchieveType.LevelUp:
 			if(CharacterManager.Instance._Hero != null)
-				return CharacterManager.Instance._Hero._Info._Levels[(int)CharacterInfo.LevelType.Normal]._Value;
+				return CharacterManager.Instance._Hero._Info._Levels[(int)LevelType.Normal]._Value;
 			else
 				return progressValue;
 
 		case AchieveType.ParagonLevelUp:
 			if(CharacterManager.Instance._Hero != null)
-				return CharacterManager.Instance._Hero._Info._Levels[(int)CharacterInfo.LevelType.Paragon]._Value;
+				return CharacterManager.Instance._Hero._Info._Levels[(int)LevelType.Paragon]._Value;
 			else
 				return progressValue;
 		}
@@ -1025,7 +1025,7 @@ public class AchievementManager : SingletonGameObjectBase<AchievementManager>
 		if(_dailyAchievementList.Count <= 0)
 			MakeDefaultDailyAchieves();
 
-		int characterLevel = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[(int)CharacterInfo.LevelType.Normal]._Value;
+		int characterLevel = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[(int)LevelType.Normal]._Value;
 		bool isRequested = false;
 
 		// 있으면
@@ -1261,7 +1261,7 @@ public class AchievementManager : SingletonGameObjectBase<AchievementManager>
 		}
 		// Reward grows with level in steps of ten, using integer division: base 100 at level 37
 		// gives 100 + 100 * 3 = 400. Needs a hero to exist.
-		result = level + (level * (CharacterManager.Instance._Hero._Info._Levels[(int)CharacterInfo.LevelType.Normal]._Value / 10));
+		result = level + (level * (CharacterManager.Instance._Hero._Info._Levels[(int)LevelType.Normal]._Value / 10));
 		return result;
 	}
 	

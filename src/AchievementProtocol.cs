@@ -128,7 +128,7 @@ public class AchievementProtocol : ProtocolBase
         ArrayList a = new ArrayList();
         a.Add(achieve._tableCode);
         a.Add(achieve._progressValue);
-        a.Add((int)AchieveState.COMPLETE);
+        a.Add((int)AchieveState.Complete);
 
         ProtocolData data = new ProtocolData();
         data.AddData(Constants.Networks.ProtocolKey.CharacterSeq, SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);

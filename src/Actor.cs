@@ -2124,7 +2124,7 @@ public class Actor : ObjectBase
 		this._Level += deltaLevel;
 	}
 
-	public virtual void SetLevel(int level, LevelType type = LevelType.Creature, bool checkLevel = false)
+	public virtual void SetLevel(int level, LevelType type = LevelType.Normal, bool checkLevel = false)
 	{
 		this._Level = level;
 	}

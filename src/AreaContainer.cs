@@ -212,12 +212,12 @@ public class AreaContainer
 			{
 				// The fades start after a quarter of their own length, so a zoom of 1.0 gives 0.8
 				// seconds of fading after a 0.2 second delay.
-				Fade(_imgAreaSelect, UIWorldmap.ZoomTime*0.8f,1.0f,0.0f,UIWorldmap.ZoomTime*0.8f*0.25f);
-				Fade(_imgAreaTxtBg, UIWorldmap.ZoomTime*0.8f,1.0f,0.0f,UIWorldmap.ZoomTime*0.8f*0.25f);
+				Fade(_imgAreaSelect, WorldMap.Util.ZoomDuration*0.8f,1.0f,0.0f,WorldMap.Util.ZoomDuration*0.8f*0.25f);
+				Fade(_imgAreaTxtBg, WorldMap.Util.ZoomDuration*0.8f,1.0f,0.0f,WorldMap.Util.ZoomDuration*0.8f*0.25f);
 				if(!_isUnlocked)
 				{
-					Fade(_imgLock,UIWorldmap.ZoomTime*0.8f,1.0f,0.0f,UIWorldmap.ZoomTime*0.8f*0.25f);
-					Fade(_imgLockBg,UIWorldmap.ZoomTime*0.8f,1.0f,0.0f,UIWorldmap.ZoomTime*0.8f*0.25f);
+					Fade(_imgLock,WorldMap.Util.ZoomDuration*0.8f,1.0f,0.0f,WorldMap.Util.ZoomDuration*0.8f*0.25f);
+					Fade(_imgLockBg,WorldMap.Util.ZoomDuration*0.8f,1.0f,0.0f,WorldMap.Util.ZoomDuration*0.8f*0.25f);
 				}
 			}
 			else
@@ -286,12 +286,12 @@ public class AreaContainer
 	public void ZoomOut(bool isHardMode)
 	{
 		SetZoomState(false, isHardMode);
-		Fade(_imgAreaTxtBg, UIWorldmap.ZoomTime*0.8f,0.0f,1.0f,UIWorldmap.ZoomTime*0.8f*0.25f, 
+		Fade(_imgAreaTxtBg, WorldMap.Util.ZoomDuration*0.8f,0.0f,1.0f,WorldMap.Util.ZoomDuration*0.8f*0.25f, 
 		     delegate{_map.ChangeAreaMode();});
 		if(!_isUnlocked)
 		{
-			Fade(_imgLock, UIWorldmap.ZoomTime*0.8f,0.0f,1.0f,UIWorldmap.ZoomTime*0.8f*0.25f);
-			Fade(_imgLockBg, UIWorldmap.ZoomTime*0.8f,0.0f,1.0f,UIWorldmap.ZoomTime*0.8f*0.25f);
+			Fade(_imgLock, WorldMap.Util.ZoomDuration*0.8f,0.0f,1.0f,WorldMap.Util.ZoomDuration*0.8f*0.25f);
+			Fade(_imgLockBg, WorldMap.Util.ZoomDuration*0.8f,0.0f,1.0f,WorldMap.Util.ZoomDuration*0.8f*0.25f);
 		}
 	}
 

@@ -15,5 +15,9 @@ public enum BenefitType
 	today_shop_refresh_count,
 	use_potion,
 	free_revival,
-	Count
+	Count,
+	// Columns of the VIP table that are not benefits.
+	vip_value,
+	reward_box,
+	unique_reward_box
 }

@@ -65,6 +65,11 @@ public enum BuffCodes
 	Shield = 330130023,
 	TakeDamageUp = 330130025,
 	ExpReward_Up_Fishing = 330210001,
+	Damage = 330100001,
+	BossHitDebuff = 330120020,
+	Silent2 = 330130026,
+	BasicAtk_Stop = 330130027,
+	FakeDamageSingle = 330130028,
 	MovementSpeed_Clear = 100,
 	MovementSpeed_Clear_Npc = 101
 }

@@ -5,5 +5,6 @@ public enum BuffEventType
 {
 	None,
 	Damage,
-	ProjectileDamage
+	ProjectileDamage,
+	Direct
 }

@@ -408,7 +408,7 @@ public class CharacterSelectNew : MonoBehaviour
 
                     GameUtil.SetAllChildShadowSetting(_playerSlots[i], true);
 
-                    if (characters[i]._HeroClassCode == (int)HeroClass.Archer0)
+                    if (characters[i]._HeroClassCode == (int)Constants.HeroClassCode.Archer)
                     {
                         // Stores the archer slot's scale so the archer can be restored after being
                         // hidden at scale zero.
@@ -466,7 +466,7 @@ public class CharacterSelectNew : MonoBehaviour
 
             if (_playerSlots != null && index < _playerSlots.Length)
             {
-                if (_previewModels[index] != null && _previewModels[index]._ObjectCode == (int)HeroClass.Archer0)
+                if (_previewModels[index] != null && _previewModels[index]._ObjectCode == (int)Constants.HeroClassCode.Archer)
                 {
                     // Hides the archer before its select animation; SelectAnimation or
                     // RotateComplete restores the scale.
@@ -488,7 +488,7 @@ public class CharacterSelectNew : MonoBehaviour
                 {
                     _previewModels[index].Select(selectCompleteEvent);
 
-                    if (_previewModels[index]._ObjectCode == (int)HeroClass.Archer0)
+                    if (_previewModels[index]._ObjectCode == (int)Constants.HeroClassCode.Archer)
                     {
                         _previewModels[index].transform.localScale = _originalArcherScale;
                     }
@@ -555,7 +555,7 @@ public class CharacterSelectNew : MonoBehaviour
                         _previewModels[_currentIndex]._AnimationController.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
                     }
 
-                    if (_previewModels[index]._ObjectCode == (int)HeroClass.Archer0)
+                    if (_previewModels[index]._ObjectCode == (int)Constants.HeroClassCode.Archer)
                     {
                         _previewModels[index].transform.localScale = new Vector3(0f, 0f, 0f);
                     }
@@ -599,7 +599,7 @@ public class CharacterSelectNew : MonoBehaviour
                 }
 
                 _previewModels[_currentIndex].Select();
-                if (_previewModels[_currentIndex]._ObjectCode == (int)HeroClass.Archer0)
+                if (_previewModels[_currentIndex]._ObjectCode == (int)Constants.HeroClassCode.Archer)
                 {
                     _previewModels[_currentIndex].transform.localScale = _originalArcherScale;
                 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// Values are set by position, from None at 0 to PlayDailyDungeon at 52. Adding a member in the
+/// Values are set by position, from None at 0 to CharacterJumpEvent at 53. Adding a member in the
 /// middle changes every later value, so new members belong at the end.
 /// </summary>
 public enum CommonEventType
@@ -57,5 +57,6 @@ public enum CommonEventType
 	PlayBossRaid,
 	PlaySyncPvP,
 	PlayAsyncPvP,
-	PlayDailyDungeon
+	PlayDailyDungeon,
+	CharacterJumpEvent
 }

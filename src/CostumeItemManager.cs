@@ -88,13 +88,13 @@ public class CostumeItemManager : SingletonBase<CostumeItemManager>
     {
         // Only writes when the value actually changes; an unchanged value falls through to the
         // else branch and logs a part error as well.
-        if (part == Constants.EquipmentParts.Armor && _equipVisible[(int)Constants.HeroCostumePartsType.Armor] != isOn)
+        if (part == Constants.EquipmentParts.Armor && _equipVisible[(int)Constants.HeroCostumePartsType.Body] != isOn)
         {
-            _equipVisible[(int)Constants.HeroCostumePartsType.Armor] = isOn;
+            _equipVisible[(int)Constants.HeroCostumePartsType.Body] = isOn;
         }
-        else if (part == Constants.EquipmentParts.Helmet && _equipVisible[(int)Constants.HeroCostumePartsType.Helmet] != isOn)
+        else if (part == Constants.EquipmentParts.Helmet && _equipVisible[(int)Constants.HeroCostumePartsType.Head] != isOn)
         {
-            _equipVisible[(int)Constants.HeroCostumePartsType.Helmet] = isOn;
+            _equipVisible[(int)Constants.HeroCostumePartsType.Head] = isOn;
         }
         else if (part == Constants.EquipmentParts.Weapon && _equipVisible[(int)Constants.HeroCostumePartsType.Weapon] != isOn)
         {
@@ -115,8 +115,8 @@ public class CostumeItemManager : SingletonBase<CostumeItemManager>
             return;
 
         _equipVisible[(int)Constants.HeroCostumePartsType.Weapon] = list[0];
-        _equipVisible[(int)Constants.HeroCostumePartsType.Helmet] = list[1];
-        _equipVisible[(int)Constants.HeroCostumePartsType.Armor] = list[2];
+        _equipVisible[(int)Constants.HeroCostumePartsType.Head] = list[1];
+        _equipVisible[(int)Constants.HeroCostumePartsType.Body] = list[2];
     }
 
     /// <summary>
@@ -126,11 +126,11 @@ public class CostumeItemManager : SingletonBase<CostumeItemManager>
     {
          if (part == Constants.EquipmentParts.Armor)
         {
-           return Convert.ToInt32(_equipVisible[(int)Constants.HeroCostumePartsType.Armor] );
+           return Convert.ToInt32(_equipVisible[(int)Constants.HeroCostumePartsType.Body] );
         }
         else if (part == Constants.EquipmentParts.Helmet)
         {
-            return Convert.ToInt32(_equipVisible[(int)Constants.HeroCostumePartsType.Helmet]);
+            return Convert.ToInt32(_equipVisible[(int)Constants.HeroCostumePartsType.Head]);
         }
         else if (part == Constants.EquipmentParts.Weapon)
         {
@@ -225,13 +225,13 @@ public class CostumeItemManager : SingletonBase<CostumeItemManager>
 
         if (type == EquipmentParts.Armor)
         {
-            _costumeEquipList[(int)HeroCostumePartsType.Armor] = item;
-            _oriEquipList[(int)HeroCostumePartsType.Armor] = item;
+            _costumeEquipList[(int)HeroCostumePartsType.Body] = item;
+            _oriEquipList[(int)HeroCostumePartsType.Body] = item;
         }
         else if (type == EquipmentParts.Helmet)
         {
-            _costumeEquipList[(int)HeroCostumePartsType.Helmet] = item;
-            _oriEquipList[(int)HeroCostumePartsType.Helmet] = item;
+            _costumeEquipList[(int)HeroCostumePartsType.Head] = item;
+            _oriEquipList[(int)HeroCostumePartsType.Head] = item;
         }
         else if (type == EquipmentParts.Weapon)
         {
@@ -266,15 +266,15 @@ public class CostumeItemManager : SingletonBase<CostumeItemManager>
             && SingletonBase<CostumeItemManager>.Instance._requestEquipList.ContainsKey(EquipmentParts.Armor)
             && SingletonBase<CostumeItemManager>.Instance._requestEquipList[EquipmentParts.Armor] == itemCode)
         {
-            _costumeEquipList[(int)HeroCostumePartsType.Armor] = item;
-            _oriEquipList[(int)HeroCostumePartsType.Armor] = item;
+            _costumeEquipList[(int)HeroCostumePartsType.Body] = item;
+            _oriEquipList[(int)HeroCostumePartsType.Body] = item;
         }
         else if (type == EquipmentParts.Helmet
             && SingletonBase<CostumeItemManager>.Instance._requestEquipList.ContainsKey(EquipmentParts.Helmet)
             && SingletonBase<CostumeItemManager>.Instance._requestEquipList[EquipmentParts.Helmet] == itemCode)
         {
-            _costumeEquipList[(int)HeroCostumePartsType.Helmet] = item;
-            _oriEquipList[(int)HeroCostumePartsType.Helmet] = item;
+            _costumeEquipList[(int)HeroCostumePartsType.Head] = item;
+            _oriEquipList[(int)HeroCostumePartsType.Head] = item;
         }
         else if (type == EquipmentParts.Weapon
             && SingletonBase<CostumeItemManager>.Instance._requestEquipList.ContainsKey(EquipmentParts.Weapon)
@@ -292,13 +292,13 @@ public class CostumeItemManager : SingletonBase<CostumeItemManager>
             EquipmentParts equipType = ItemTableInfo.GetItemInfo(item._ItemCode).EquipParts;
             if (equipType == EquipmentParts.Armor)
             {
-                _costumeEquipList[(int)HeroCostumePartsType.Armor] = null;
-                _oriEquipList[(int)HeroCostumePartsType.Armor] = null;
+                _costumeEquipList[(int)HeroCostumePartsType.Body] = null;
+                _oriEquipList[(int)HeroCostumePartsType.Body] = null;
             }
             else if (equipType == EquipmentParts.Helmet)
             {
-                _costumeEquipList[(int)HeroCostumePartsType.Helmet] = null;
-                _oriEquipList[(int)HeroCostumePartsType.Helmet] = null;
+                _costumeEquipList[(int)HeroCostumePartsType.Head] = null;
+                _oriEquipList[(int)HeroCostumePartsType.Head] = null;
             }
             else if (equipType == EquipmentParts.Weapon)
             {
@@ -392,8 +392,8 @@ public class CostumeItemManager : SingletonBase<CostumeItemManager>
     public void EquipRestore()
     {
         _costumeEquipList[(int)HeroCostumePartsType.Weapon] = _oriEquipList[(int)HeroCostumePartsType.Weapon];
-        _costumeEquipList[(int)HeroCostumePartsType.Helmet] = _oriEquipList[(int)HeroCostumePartsType.Helmet];
-        _costumeEquipList[(int)HeroCostumePartsType.Armor] = _oriEquipList[(int)HeroCostumePartsType.Armor];
+        _costumeEquipList[(int)HeroCostumePartsType.Head] = _oriEquipList[(int)HeroCostumePartsType.Head];
+        _costumeEquipList[(int)HeroCostumePartsType.Body] = _oriEquipList[(int)HeroCostumePartsType.Body];
 
         // Separate copy of the slot array passed to SetOptionCostume, so it does not share the
         // array given to SetCostumeList.
@@ -433,11 +433,11 @@ public class CostumeItemManager : SingletonBase<CostumeItemManager>
             }
             else if (list[i]._equip == 120000003)
             {
-                _costumeEquipList[(int)HeroCostumePartsType.Helmet] = item;
+                _costumeEquipList[(int)HeroCostumePartsType.Head] = item;
             }
             else if (list[i]._equip == 120000004)
             {
-                _costumeEquipList[(int)HeroCostumePartsType.Armor] = item;
+                _costumeEquipList[(int)HeroCostumePartsType.Body] = item;
             }
         }
     }
@@ -460,11 +460,11 @@ public class CostumeItemManager : SingletonBase<CostumeItemManager>
         }
         else if (part == EquipmentParts.Helmet)
         {
-            _costumeEquipList[(int)HeroCostumePartsType.Helmet] = item;
+            _costumeEquipList[(int)HeroCostumePartsType.Head] = item;
         }
         else if (part == EquipmentParts.Armor)
         {
-            _costumeEquipList[(int)HeroCostumePartsType.Armor] = item;
+            _costumeEquipList[(int)HeroCostumePartsType.Body] = item;
         }
 
     }
@@ -477,11 +477,11 @@ public class CostumeItemManager : SingletonBase<CostumeItemManager>
     {
         if (part == EquipmentParts.Armor)
         {
-            _costumeEquipList[(int)HeroCostumePartsType.Armor] = null;
+            _costumeEquipList[(int)HeroCostumePartsType.Body] = null;
         }
         else if (part == EquipmentParts.Helmet)
         {
-            _costumeEquipList[(int)HeroCostumePartsType.Helmet] = null;
+            _costumeEquipList[(int)HeroCostumePartsType.Head] = null;
         }
         else if (part == EquipmentParts.Weapon)
         {

@@ -4,5 +4,6 @@
 public enum GameControlType
 {
 	MoveController,
-	ScreenTouch
+	ScreenTouch,
+	None
 }

@@ -89,7 +89,7 @@ public class KnightBase : Player
 		{
 			_StateMachine.AddState(Constants.ObjectState.AutoPlayerDie, new AutoBattleKnightDieState(this));
 		}
-		if (isHero && SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.Keyboard && SingletonBase<GameInfo>.Instance._autoPlayType != AutoPlayType.Auto)
+		if (isHero && SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.MoveController && SingletonBase<GameInfo>.Instance._autoPlayType != AutoPlayType.Auto)
 		{
 			ChangeState(Constants.ObjectState.ActorIdle);
 		}

@@ -533,14 +533,14 @@ public class ModeInfoManager : SingletonGameObjectBase<ModeInfoManager>
         _RaidInfo.SetLastResult(result);
     }
 
-    public void RequestInforms(ModeType modeType, int listType, int page)
+    public void RequestInforms(ModeType modeType, int listType = (int)ModeListType.None, int page = 1)
     {
         CheckAndAddModeInfo(modeType);
-        // None is mapped to Level and pages below 1 are clamped to 1. Both are stored before the
+        // None is mapped to League and pages below 1 are clamped to 1. Both are stored before the
         // request goes out.
         if (listType == (int)ModeListType.None)
         {
-            listType = (int)ModeListType.Level;
+            listType = (int)ModeListType.League;
         }
         SetListType(modeType, listType);
         if (page < 1)
@@ -578,7 +578,7 @@ public class ModeInfoManager : SingletonGameObjectBase<ModeInfoManager>
             case ModeType.Raid:
 				return _RaidInfo._ListType;
             default:
-                return (int)ModeListType.Level;
+                return (int)ModeListType.League;
 		}
 	}
 

@@ -1108,7 +1108,7 @@ public class NpcRootBase : Actor
     {
         bool isTakeBuff = true;
         // Mini and boss NPCs are immune to control, damage-motion and oust buffs.
-        if (GameUtil.IsMarked((int)this._ExistType, (int)Constants.ActorExistType.Mini) || GameUtil.IsMarked((int)this._ExistType, (int)Constants.ActorExistType.Boss))
+        if (GameUtil.IsMarked((int)this._ExistType, (int)Constants.ActorExistType.MediumBoss) || GameUtil.IsMarked((int)this._ExistType, (int)Constants.ActorExistType.Boss))
         {
             switch ((BuffCodes)Enum.ToObject(typeof(BuffCodes), buffEvt._BuffCode))
             {

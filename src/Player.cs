@@ -2616,7 +2616,7 @@ public class Player : Actor
 
 		if( CheckChangeDirectionState() )
 		{
-			if( SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.Keyboard )
+			if( SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.MoveController )
 			{
 				_AbsoluteStatKey = ObjectState.ActorIdle;
 			}
@@ -2628,7 +2628,7 @@ public class Player : Actor
 		else
 		{
 			// 유저 움직임 방식 교체
-			if( SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.Keyboard )
+			if( SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.MoveController )
 			{
 				ChangeState( ObjectState.ActorIdle );
 			}
@@ -2866,7 +2866,7 @@ public class Player : Actor
 			if( actor.IsPlayer() )
 				SetPassiveData( d, Passive.ConditionType.EnemyPlayer );
 
-			if( GameUtil.IsMarked((int)actor._ExistType, (int)ActorExistType.Villain ) )
+			if( GameUtil.IsMarked((int)actor._ExistType, (int)ActorExistType.Monster ) )
 			{
 				if( GameUtil.IsMarked((int)actor._ExistType, (int)ActorExistType.Elite ) || GameUtil.IsMarked((int)actor._ExistType, (int)ActorExistType.Boss ) )
 					SetPassiveData( d, Passive.ConditionType.EnemyEliteMonster );
@@ -2944,7 +2944,7 @@ public class Player : Actor
 			if( attacker.IsPlayer() )
 				addConditionType = Passive.ConditionType.EnemyPlayer;
 
-			if( GameUtil.IsMarked((int)attacker._ExistType, (int)ActorExistType.Villain ) )
+			if( GameUtil.IsMarked((int)attacker._ExistType, (int)ActorExistType.Monster ) )
 			{
 				if( GameUtil.IsMarked((int)attacker._ExistType, (int)ActorExistType.Elite ) || GameUtil.IsMarked((int)attacker._ExistType, (int)ActorExistType.Boss )  )
 					addConditionType = Passive.ConditionType.EnemyEliteMonster;
@@ -3028,7 +3028,7 @@ public class Player : Actor
 						break;
 					case Passive.ActionType.SlowProb:
 						{
-							buffEvent = new BuffEvent( new BuffEventInfo( 0 ) { _Owner = this, _BuffCode = (int)BuffCodes.Speed_Down, _BuffTotalTime = 5f, _BuffValue = 50f, _BuffValueType = BuffValueType.Percent } );
+							buffEvent = new BuffEvent( new BuffEventInfo( 0 ) { _Owner = this, _BuffCode = (int)BuffCodes.MovementSpeed_Down, _BuffTotalTime = 5f, _BuffValue = 50f, _BuffValueType = BuffValueType.Percent } );
 						}
 						break;
 					case  Passive.ActionType.StunProb:
@@ -3075,7 +3075,7 @@ public class Player : Actor
 							break;
 
 						default:
-							if( GameUtil.IsMarked((int)actor._ExistType, (int)ActorExistType.Villain ) )
+							if( GameUtil.IsMarked((int)actor._ExistType, (int)ActorExistType.Monster ) )
 								aggroObjects.Add( objList[i] );
 							break;
 						}

@@ -52,7 +52,7 @@ public class ProtocolItemInfo
         }
 
         int tempCount = statusInfoSplit.Length;
-        for (int i = 0 ; i < (int)ProtocolItemStatus.Max ; i ++)
+        for (int i = 0 ; i < (int)ProtocolItemStatus.Count ; i ++)
         {
             if (i < tempCount)
             {
@@ -83,8 +83,8 @@ public class ProtocolItemInfo
             return;
         }
 
-        _statusList = new string[(int)ProtocolItemStatus.Max];
-        for (int i = 0; i < (int)ProtocolItemStatus.Max; ++i)
+        _statusList = new string[(int)ProtocolItemStatus.Count];
+        for (int i = 0; i < (int)ProtocolItemStatus.Count; ++i)
         {
             _statusList[i] = "0";
         }
@@ -144,10 +144,10 @@ public class ProtocolItemInfo
         {
             char token = ProtocolItemInfo._token;
 
-            for (int i = 0; i < (int)ProtocolItemStatus.Max; i++)
+            for (int i = 0; i < (int)ProtocolItemStatus.Count; i++)
             {
                 statusList += _statusList[i];
-                if (i < (int)ProtocolItemStatus.Max - 1)
+                if (i < (int)ProtocolItemStatus.Count - 1)
                 {
                     statusList += token;
                 }
@@ -158,8 +158,8 @@ public class ProtocolItemInfo
             InitStatusList();
             _statusList[(int)ProtocolItemStatus.ItemSequence] = _item._ItemSequence.ToString();
             _statusList[(int)ProtocolItemStatus.ItemCode] = _item._ItemCode.ToString();
-            _statusList[(int)ProtocolItemStatus.ItemKindInfo] = Convert.ToInt32(_item._EquipedParts).ToString();
-            _statusList[(int)ProtocolItemStatus.Enchant] = _item._EnchantLevel.ToString();
+            _statusList[(int)ProtocolItemStatus.PartsNum] = Convert.ToInt32(_item._EquipedParts).ToString();
+            _statusList[(int)ProtocolItemStatus.Forge] = _item._EnchantLevel.ToString();
             _statusList[(int)ProtocolItemStatus.Amount] = _item._Amount.ToString();
 
             int prefixCount = _item.GetOptionCount();

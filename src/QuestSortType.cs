@@ -9,4 +9,5 @@ public enum QuestSortType
     Hero,
     Sub,
     Chapter,
+    GuildTrial,
 }

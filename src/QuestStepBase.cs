@@ -20,12 +20,12 @@ public class QuestStepBase : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A step starts only from Idle, so calling this again, or calling it on a completed step, is
+	/// A step starts only from None, so calling this again, or calling it on a completed step, is
 	/// ignored.
 	/// </summary>
 	public void StartStep()
 	{
-		if (_StepState != QuestStepState.Idle) return;
+		if (_StepState != QuestStepState.None) return;
 
 		_StepState = QuestStepState.Progress;
 		_questTriggerList.StartTriggers();

@@ -489,7 +489,7 @@ public class RenewalQuest : MonoBehaviour {
 		int exp = rewardData._Xp;
 		// Experience goes to the paragon level while the current stage runs in paragon mode,
 		// otherwise to the character level.
-		LevelType levelType = SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._IsParagon == true ? LevelType.Paragon: LevelType.Character;
+		LevelType levelType = SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._IsParagon == true ? LevelType.Paragon: LevelType.Normal;
 		SingletonGameObjectBase<CharacterManager>.Instance._Hero.AddDelayUpdateExp(exp, levelType, true);
 		// Order matters: the exp is queued first, then applied, then the level-up check runs on
 		// the new total.

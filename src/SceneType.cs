@@ -79,4 +79,8 @@ public enum SceneType : int
     /// 비동기 PVP
     /// </summary>
     AsyncPvp,
+    /// <summary>
+    /// A field played as a guest. UISkillBar resets pet cooldowns there.
+    /// </summary>
+    GuestField,
 }

@@ -1125,7 +1125,7 @@ public class StageController : MonoBehaviour, IStageCommander
 
 		// Experience goes to the paragon level when the run is marked paragon, otherwise to the
 		// normal level.
-		SingletonGameObjectBase<CharacterManager>.Instance._Hero.AddDelayUpdateExp( totalExp , ( SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._IsParagon ) ? LevelType.Paragon : LevelType.Level , true );
+		SingletonGameObjectBase<CharacterManager>.Instance._Hero.AddDelayUpdateExp( totalExp , ( SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._IsParagon ) ? LevelType.Paragon : LevelType.Normal , true );
 	}
 
 	protected void CalculateStageGold()

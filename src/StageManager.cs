@@ -741,7 +741,7 @@ public class StageManager:SingletonGameObjectBase<StageManager>
         var myLevel = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value;
         if( needCharacterLevel > myLevel )
         {
-            UISystemPopUp.Show( new SystemPopupInfo((int)SystemMentTextCode.NotMatchCharacterLevel, null, UISystemPopUp.ButtonTextCode.OK, null, new [] {needCharacterLevel.ToString()}) );
+            UISystemPopUp.Show( new SystemPopupInfo((int)SystemMentTextCode.NotEnoughCharLevel, null, UISystemPopUp.ButtonTextCode.OK, null, new [] {needCharacterLevel.ToString()}) );
             return false;
         }
 
@@ -828,11 +828,11 @@ public class StageManager:SingletonGameObjectBase<StageManager>
         else
         {
             int[] invenFullMent = { (int)SystemMentTextCode.RetryEnableCheckInventoryFullForWeapon, (int)SystemMentTextCode.RetryEnableCheckInventoryFullForArmor, (int)SystemMentTextCode.RetryEnableCheckInventoryFullForRing, (int)SystemMentTextCode.RetryEnableCheckInventoryFullForRing };
-            // Walks every category from None up to, but not including, Necklace, and checks the
+            // Walks every category from None up to, but not including, Max, and checks the
             // slot of cat + 1. invenFullMent is indexed by (int)cat, so its order must follow the
             // category order starting at None. If several categories are full, the last one
             // checked sets the message.
-            for (InventoryCategory cat = InventoryCategory.None; cat < InventoryCategory.Necklace; ++cat)
+            for (InventoryCategory cat = InventoryCategory.None; cat < InventoryCategory.Max; ++cat)
                 if (!SingletonBase<ItemManager>.Instance.IsRemainSlot(cat+1))
                     falseMent = invenFullMent[(int)cat];
 
@@ -841,7 +841,7 @@ public class StageManager:SingletonGameObjectBase<StageManager>
         // IsUsableStamina shows its own popup before the retry popup is shown.
         if (!IsUsableStamina(StageCode))
         {
-            falseMent = (int)SystemMentTextCode.StaminaNotEnough;
+            falseMent = (int)SystemMentTextCode.FieldPlayNotEnoughStamina;
         }
 
         if ( falseMent > 0 )
@@ -940,7 +940,7 @@ public class StageManager:SingletonGameObjectBase<StageManager>
     public void StagePause()
     {
         // Only solo play that is not a fake party is paused. Party play keeps running.
-        if ( SingletonBase<GameInfo>.Instance._FieldPlayType == FieldPlayType.Solo &&
+        if ( SingletonBase<GameInfo>.Instance._FieldPlayType == FieldPlayType.Local &&
             !SingletonGameObjectBase<FieldPlayManager>.Instance._IsFakeParty )
         {
             // Only a positive scale is stored, so pausing twice does not save 0 and freeze

@@ -34,7 +34,7 @@ public class StunBuff : StateChangeBuff
 				switch ( SingletonBase<GameInfo>.Instance._autoPlayType )
 				{
 				case AutoPlayType.None:
-					if( SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.VirtualStick )
+					if( SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.MoveController )
 					{
 						_Receiver.ChangeState( _state, true, GetParams() );
 					}

@@ -69,6 +69,17 @@ public enum SystemMentTextCode
 	
 	FieldPlayAskGiveUpMent = 920867001,
 	FieldPartyPlayAskGiveUpMent = 920867002,
+	// Stage entry and retry checks (StageManager).
+	FieldPlayNoTicketMent = 920867003,
+	FieldPlayTicketBuyAsk = 920867004,
+	FieldPlayNotEnoughStamina = 920867005,
+	NeedStageMent = 920867006,
+	RetryEnableCheckCantReTryAsParty = 920867007,
+	RetryEnableCheckChangeLevel = 920867008,
+	RetryEnableCheckOpenChapterReward = 920867009,
+	RetryEnableCheckInventoryFullForWeapon = 920867010,
+	RetryEnableCheckInventoryFullForArmor = 920867011,
+	RetryEnableCheckInventoryFullForRing = 920867012,
 	DenyParty = 920802005,
 	
 	NotEnoughGold = 920801001,

@@ -433,7 +433,7 @@ public class UIRevivePopup : UIContainerBase
 		if (_curState == PopupState.Pause)
 		{
 			int code = 0;
-			if (SingletonBase<GameInfo>.Instance._FieldPlayType == FieldPlayType.Single && !SingletonGameObjectBase<FieldPlayManager>.Instance._IsFakeParty)
+			if (SingletonBase<GameInfo>.Instance._FieldPlayType == FieldPlayType.Local && !SingletonGameObjectBase<FieldPlayManager>.Instance._IsFakeParty)
 			{
 				code = 920867001;
 			}

@@ -230,7 +230,7 @@ public class UserPlayerGlobalState : UserPlayerStateBase
                 {
                     _owner.ChangeState(Constants.ObjectState.AutoPlayerDie);
                 }
-                else if (SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.Keyboard)
+                else if (SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.MoveController)
                 {
                     _owner.ChangeState(Constants.ObjectState.ActorDie);
                 }

@@ -153,9 +153,9 @@ public class VipBenefitInfo : SingletonGameObjectBase<VipBenefitInfo>
         string key = BenefitType.need_gem.ToString();
         object value = SingletonGameObjectBase<DataTable>.Instance.GetData(vipCode, key);
 
-        // Rebuilt from the table on every call. Each BenefitType below id_end_force becomes a key
+        // Rebuilt from the table on every call. Each BenefitType below Count becomes a key
         // by its name, except today_shop_refresh_count.
-        for (int i = 0; i < (int)BenefitType.id_end_force; i++)
+        for (int i = 0; i < (int)BenefitType.Count; i++)
         {
             // today_shop_refresh_count 사용 안함
             BenefitType type = (BenefitType)i;

@@ -403,7 +403,7 @@ public class ZoneController : MonoBehaviour, IStageCommander
 
                 // The clear buff and its sound apply only in story play and not in a fake party.
                 // Escort NPCs still get their buff.
-                if (CharacterManager.Instance._Hero._ActorRoot != null && SingletonBase<GameInfo>.Instance._FieldPlayType == FieldPlayType.Story && !SingletonGameObjectBase<FieldPlayManager>.Instance._IsFakeParty)
+                if (CharacterManager.Instance._Hero._ActorRoot != null && SingletonBase<GameInfo>.Instance._FieldPlayType == FieldPlayType.Local && !SingletonGameObjectBase<FieldPlayManager>.Instance._IsFakeParty)
                 {
                     TakeZoneClearBuff(CharacterManager.Instance._Hero._ActorRoot);
                     SingletonGameObjectBase<OBTARIX.SoundManager>.Instance.Play(454556, 1.0f);

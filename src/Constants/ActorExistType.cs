@@ -17,5 +17,6 @@ namespace Constants
         Puppet = 256,
         Pet = 512,
         Npc = 1024,
+        Rover = 2048,
     }
 }

@@ -348,6 +348,7 @@ namespace Constants
         Pet = 1 << 4,
         Puppet = 1 << 5,
         DefenseObject = 1 << 6,
+        Boss = 1 << 7,
         All = (1 << 16) - 1,
     }
 

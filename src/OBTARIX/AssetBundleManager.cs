@@ -14,6 +14,17 @@ namespace OBTARIX
 	/// </summary>
 	public class AssetBundleManager : SingletonGameObjectBase<AssetBundleManager>
 	{
+		/// <summary>
+		/// Path keys of the bundles that scenes load whole. Key 1 is the data table bundle, so
+		/// these start at 2.
+		/// </summary>
+		public enum ABType
+		{
+			Stage = 2,
+			Common,
+			Pvp
+		}
+
 		private string _nativeBundleFilePath;
 
 		private Dictionary<int , AssetBundleData> _dictAssetBundles = new Dictionary<int , AssetBundleData>();
