@@ -2,8 +2,8 @@ using System;
 
 /// <summary>
 /// One costume item: its table row (models, image, collection slot, set, rental time) and, for an
-/// owned item, the character wearing it and how long it has left. A preview item is one tried on
-/// in the costume shop without owning it.
+/// owned item, its sequence on the server and how long it has left. A preview item is one tried
+/// on in the costume shop without owning it (sequence 0).
 /// </summary>
 public class CostumeItemBase
 {
@@ -15,9 +15,9 @@ public class CostumeItemBase
 		_remainTime = -1;
 	}
 
-	public CostumeItemBase(int charSeq, int itemCode, bool preview) : this(itemCode)
+	public CostumeItemBase(int itemSequence, int itemCode, bool preview) : this(itemCode)
 	{
-		_CharSeq = charSeq;
+		_ItemSequence = itemSequence;
 		_preview = preview;
 	}
 
@@ -27,7 +27,10 @@ public class CostumeItemBase
 		protected set { _itemCode._Value = value; }
 	}
 
-	public int _CharSeq { get; protected set; }
+	/// <summary>
+	/// The owned costume's sequence, which equip and unequip requests name.
+	/// </summary>
+	public int _ItemSequence { get; protected set; }
 
 	public bool _preview;
 

@@ -31,15 +31,15 @@ public class FakePartyHero : CharacterBase
 	/// </summary>
 	public static int GetActorPrefabKey(int classCode)
 	{
-		switch ((HeroClassCode)classCode)
+		switch ((Constants.HeroClassCode)classCode)
 		{
-		case HeroClassCode.Knight:
+		case Constants.HeroClassCode.Knight:
 			return 250001;
-		case HeroClassCode.Archer:
+		case Constants.HeroClassCode.Archer:
 			return 250002;
-		case HeroClassCode.Wizard:
+		case Constants.HeroClassCode.Wizard:
 			return 250003;
-		case HeroClassCode.Hammerlin:
+		case Constants.HeroClassCode.Hammerlin:
 			return 250011;
 		}
 		return 0;

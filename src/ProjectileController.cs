@@ -82,6 +82,19 @@ public abstract class ProjectileController
 		return controllers.IndexOf(this);
 	}
 
+	/// <summary>
+	/// The owner's controller with this number (GetOwnerRegistIndex), or null.
+	/// </summary>
+	public static ProjectileController GetOwnerController(ObjectBase owner, int index)
+	{
+		List<ProjectileController> controllers;
+		if (owner == null || !_ownerControllers.TryGetValue(owner._UniqueCode, out controllers) || index < 0 || index >= controllers.Count)
+		{
+			return null;
+		}
+		return controllers[index];
+	}
+
 	public void DisabledProjectile(Projectile projectile)
 	{
 		_enableProjectiles.Remove(projectile);

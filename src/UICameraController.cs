@@ -5,4 +5,10 @@ using UnityEngine;
 /// </summary>
 public class UICameraController : MonoBehaviour
 {
+	public Camera _camera { get; private set; }
+
+	private void Awake()
+	{
+		_camera = GetComponent<Camera>();
+	}
 }
