@@ -1,15 +1,176 @@
-// The stand-in for the Unity player: creates the boot object with the project's IntroEntry, as the
-// first scene would, and runs frames. Until the engine stand-in and IntroEntry are built it only says so.
+// The stand-in for the Unity player: starts the stand-in servers (stubs/GameServer) in this process,
+// sets the screen size, maps each level name the code loads to the main component that level holds
+// (as the scene files would; a level that holds no main class of the project maps to none),
+// creates the boot object with the project's IntroEntry, as the first scene would, and then reads
+// typed lines - the stand-in for the touch screen - from the script file named by the first
+// argument, or else from standard input:
+//   frames N                  runs N frames
+//   tap <object path>         taps the EZ GUI control at that path (UIControlBase.SimulateTap)
+//   type <object path> <text> types the text into the UITextField at that path (SimulateType)
+//   tree                      prints the active objects, with their text (looking at the screen)
+//   quit                      ends (as does the end of the input)
+// Scripts and scene files name classes by their name, so the player finds IntroEntry and the
+// levels' main classes by name in the project's assembly.
 using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
 
 namespace Player
 {
     public static class Program
     {
+        private const string GameAssembly = "Game";
+
+        /// <summary>Each level the code loads and the main class it holds (null: none of the project's).</summary>
+        private static readonly string[][] Levels =
+        {
+            new[] { "Intro", "IntroMain" },
+            new[] { "Empty", null },
+            new[] { "CharacterSelect", "CharacterSelectMain" },
+            new[] { "Village", null },
+            new[] { "Square", null },
+            new[] { "Arena", null },
+            new[] { "BossRaid", null },
+        };
+
         public static int Main(string[] args)
         {
-            Console.WriteLine("The boot object (IntroEntry) can not start yet: the engine stand-in is not built.");
+            using (GameServer.Server server = new GameServer.Server())
+            {
+                server.Start();
+                Screen.width = 1280;
+                Screen.height = 720;
+                foreach (string[] level in Levels)
+                {
+                    EngineLoop.RegisterLevel(level[0], level[1] == null ? null : FindType(level[1]));
+                }
+                Type boot = FindType("IntroEntry");
+                if (boot != null)
+                {
+                    new GameObject(boot.Name).AddComponent(boot);
+                }
+                TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+                string line;
+                while ((line = input.ReadLine()) != null)
+                {
+                    line = line.Trim();
+                    if (line.Length == 0 || line.StartsWith("#"))
+                    {
+                        continue;
+                    }
+                    Console.WriteLine("> " + line);
+                    if (!Run(line))
+                    {
+                        break;
+                    }
+                }
+            }
             return 0;
+        }
+
+        /// <summary>The project's class of that name, or null (and a line saying so) when it is not built.</summary>
+        private static Type FindType(string name)
+        {
+            Type type = Type.GetType(name + ", " + GameAssembly);
+            if (type == null)
+            {
+                Console.WriteLine("[player] " + name + " is not in the build yet");
+            }
+            return type;
+        }
+
+        /// <summary>Runs one typed line; false on quit.</summary>
+        private static bool Run(string line)
+        {
+            string[] words = line.Split(new[] { ' ' }, 2);
+            string rest = words.Length > 1 ? words[1].Trim() : string.Empty;
+            switch (words[0])
+            {
+                case "frames":
+                    int n;
+                    if (!int.TryParse(rest, out n) || n < 0)
+                    {
+                        Console.WriteLine("[player] frames takes a count");
+                        return true;
+                    }
+                    EngineLoop.RunFrames(n);
+                    return true;
+                case "tap":
+                    UIControlBase control = Find<UIControlBase>(rest);
+                    if (control != null && !control.SimulateTap())
+                    {
+                        Console.WriteLine("[player] " + rest + " takes no input now");
+                    }
+                    return true;
+                case "type":
+                    string[] pathAndText = rest.Split(new[] { ' ' }, 2);
+                    UITextField field = Find<UITextField>(pathAndText[0]);
+                    if (field != null && !field.SimulateType(pathAndText.Length > 1 ? pathAndText[1] : string.Empty))
+                    {
+                        Console.WriteLine("[player] " + pathAndText[0] + " takes no input now");
+                    }
+                    return true;
+                case "tree":
+                    foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.transform.parent == null))
+                    {
+                        Print(go.transform, 0);
+                    }
+                    return true;
+                case "quit":
+                    return false;
+                default:
+                    Console.WriteLine("[player] unknown line: " + line);
+                    return true;
+            }
+        }
+
+        private static T Find<T>(string path) where T : Component
+        {
+            GameObject go = GameObject.Find(path);
+            if (go == null)
+            {
+                Console.WriteLine("[player] no active object at " + path);
+                return null;
+            }
+            T component = go.GetComponent<T>();
+            if (component == null)
+            {
+                Console.WriteLine("[player] " + path + " holds no " + typeof(T).Name);
+            }
+            return component;
+        }
+
+        /// <summary>One line per active object: its name, its control kind, and the text it shows.</summary>
+        private static void Print(Transform t, int depth)
+        {
+            StringBuilder text = new StringBuilder();
+            text.Append(' ', depth * 2).Append(t.name);
+            UIControlBase control = t.GetComponent<UIControlBase>();
+            if (control != null)
+            {
+                text.Append(" [").Append(control.GetType().Name).Append(control.controlIsEnabled ? string.Empty : ", disabled").Append(']');
+            }
+            UITextField field = t.GetComponent<UITextField>();
+            SpriteText label = t.GetComponent<SpriteText>();
+            if (field != null)
+            {
+                text.Append(" \"").Append(field.Text).Append('"');
+            }
+            else if (label != null && !string.IsNullOrEmpty(label.Text))
+            {
+                text.Append(" \"").Append(label.Text.Replace("\n", "\\n")).Append('"');
+            }
+            Console.WriteLine(text.ToString());
+            for (int i = 0; i < t.childCount; i++)
+            {
+                Transform child = t.GetChild(i);
+                if (child.gameObject.activeSelf)
+                {
+                    Print(child, depth + 1);
+                }
+            }
         }
     }
 }

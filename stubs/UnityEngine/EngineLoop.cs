@@ -52,6 +52,7 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>Maps a level name to the main component the level holds; null for a level that holds none.</summary>
         public static void RegisterLevel(string levelName, Type mainComponent)
         {
             _levels[levelName] = mainComponent;
@@ -374,7 +375,10 @@ namespace UnityEngine
                 Application._loadedLevelName = name;
             }
             Type main = _levels[name];
-            new GameObject(main.Name).AddComponent(main);
+            if (main != null)
+            {
+                new GameObject(main.Name).AddComponent(main);
+            }
             if (op != null)
             {
                 op._isDone = true;

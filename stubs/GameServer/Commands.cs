@@ -1,0 +1,327 @@
+// Stand-in for the game's HTTP servers (hxh.php, character.php, zenvalor.php, cheat.php, the log
+// page): answers the client's numbered commands in the wire format NetworkManager describes - the
+// request is one JSON object with "Command"; the reply is one JSON object on one line with
+// "Command", then "ReturnCode" (1 is success) for commands of 1000 and up, "Request" (0 is success)
+// for the three-digit ones, nothing more for those below 100, and the values the client's handler
+// reads, mostly under "DataField". Each answer comes from State; a command with no answer here gets
+// a bare success and a line on the console naming it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+
+namespace GameServer
+{
+    public class Commands
+    {
+        private const int Success = 1;
+        private const int Fail = 0;
+        private const int NotExistCharacter = 8500;
+        private const int AlreadyName = 10002;
+
+        private readonly State _state;
+        private readonly Dictionary<int, Func<Request, Reply>> _handlers;
+
+        public Commands(State state)
+        {
+            _state = state;
+            _handlers = new Dictionary<int, Func<Request, Reply>>
+            {
+                { 1, Version },
+                { 9, AskUsingAppsecure },
+                { 10001, Login },
+                { 10004, r => Data(Map("events", List())) },
+                { 10020, ErrorReport },
+                { 10021, ErrorReport },
+                { 10022, ErrorReport },
+                { 1904, r => Data(Map()) },
+                { 20000, InformCharacters },
+                { 20001, CreateCharacter },
+                { 20002, DeleteCharacter },
+                { 20004, InformLoginCharacter },
+                { 20005, InformStagesData },
+                { 20007, SearchNick },
+                { 30016, r => Data(List()) },
+                { 40001, r => Data(Map("items", List())) },
+                { 60001, r => Data(Map("skills", List())) },
+                { 80001, r => Data(Map("post_data", List())) },
+                { 100000, r => Data(Map("quests", List(), "sort_type", r.Int("sort_type"))) },
+                { 110001, RealtimeAddress },
+                { 110002, RealtimeAddress },
+                { 110003, RealtimeAddress },
+                { 110004, RealtimeAddress },
+                { 120001, r => Data(Map("runes", List())) },
+                { 140000, r => Data(List()) },
+                { 162000, r => Data(Map()) },
+                { 240001, r => Data(Map("Daily", List())) },
+                { 240003, r => Data(Map("Achieve", List(), "ClearAchieve", List())) },
+            };
+        }
+
+        /// <summary>The request's values, read as the client wrote them.</summary>
+        public class Request
+        {
+            public readonly int Command;
+            private readonly JsonElement _root;
+
+            public Request(JsonElement root)
+            {
+                _root = root;
+                Command = Int("Command");
+            }
+
+            public int Int(string key)
+            {
+                JsonElement value;
+                if (!_root.TryGetProperty(key, out value))
+                {
+                    return 0;
+                }
+                if (value.ValueKind == JsonValueKind.String)
+                {
+                    int parsed;
+                    return int.TryParse(value.GetString(), out parsed) ? parsed : 0;
+                }
+                return value.ValueKind == JsonValueKind.Number ? value.GetInt32() : 0;
+            }
+
+            public string Str(string key)
+            {
+                JsonElement value;
+                if (!_root.TryGetProperty(key, out value))
+                {
+                    return string.Empty;
+                }
+                return value.ValueKind == JsonValueKind.String ? value.GetString() : value.ToString();
+            }
+        }
+
+        /// <summary>What the reply carries besides the command number.</summary>
+        public class Reply
+        {
+            public int ReturnCode = Success;
+            public object DataField;
+            public readonly Dictionary<string, object> Top = new Dictionary<string, object>();
+        }
+
+        /// <summary>Answers one request line with one reply line.</summary>
+        public string Answer(string requestJson)
+        {
+            using (JsonDocument document = JsonDocument.Parse(requestJson))
+            {
+                Request request = new Request(document.RootElement);
+                Func<Request, Reply> handler;
+                Reply reply;
+                if (_handlers.TryGetValue(request.Command, out handler))
+                {
+                    reply = handler(request);
+                }
+                else
+                {
+                    Console.WriteLine("[server] command " + request.Command + " has no stand-in answer; answered with success and no data");
+                    reply = Data(Map());
+                }
+                Dictionary<string, object> line = new Dictionary<string, object>();
+                line["Command"] = request.Command;
+                if (request.Command >= 1000)
+                {
+                    line["ReturnCode"] = reply.ReturnCode;
+                }
+                else if (request.Command >= 100)
+                {
+                    line["Request"] = reply.ReturnCode == Success ? 0 : reply.ReturnCode;
+                }
+                if (reply.DataField != null)
+                {
+                    line["DataField"] = reply.DataField;
+                }
+                foreach (KeyValuePair<string, object> pair in reply.Top)
+                {
+                    line[pair.Key] = pair.Value;
+                }
+                return JsonSerializer.Serialize(line);
+            }
+        }
+
+        private static Reply Data(object dataField)
+        {
+            return new Reply { DataField = dataField };
+        }
+
+        private static Reply Refuse(int returnCode)
+        {
+            return new Reply { ReturnCode = returnCode };
+        }
+
+        private static Dictionary<string, object> Map(params object[] keysAndValues)
+        {
+            Dictionary<string, object> map = new Dictionary<string, object>();
+            for (int i = 0; i + 1 < keysAndValues.Length; i += 2)
+            {
+                map[(string)keysAndValues[i]] = keysAndValues[i + 1];
+            }
+            return map;
+        }
+
+        private static List<object> List(params object[] items)
+        {
+            return new List<object>(items);
+        }
+
+        private static string BaseAddress()
+        {
+            return "http://" + Settings.Host + ":" + Settings.HttpPort + "/";
+        }
+
+        // 1: the addresses of the login, protocol and CDN servers - all this server - and the
+        // version of each pack: 1 for the one that carries the bundles, 0 (nothing to fetch) else.
+        private Reply Version(Request request)
+        {
+            Dictionary<string, object> resource = Map("ip_login", BaseAddress(), "ip_protocol", BaseAddress(), "ip_cdn", BaseAddress());
+            foreach (string pack in Cdn.Packs)
+            {
+                resource[pack] = pack == Cdn.BundlePack ? 1 : 0;
+            }
+            return Data(Map("resource", resource));
+        }
+
+        // 9: no app security product runs here.
+        private Reply AskUsingAppsecure(Request request)
+        {
+            Reply reply = new Reply();
+            reply.Top["Security"] = false;
+            return reply;
+        }
+
+        // 10001: the SDK's uid ("id") names the user; the reply gives the user sequence, the
+        // account id and the user's gems.
+        private Reply Login(Request request)
+        {
+            State.User user = _state.UserFor(request.Str("id"));
+            Reply reply = Data(Map(
+                "ZenvalorID", user.Seq.ToString(),
+                "ServerID", (int)_state.Servers[0].Id,
+                "money", List(user.Gem, 0, 0, 0)));
+            reply.Top["UserSeq"] = user.Seq;
+            reply.Top["Seed"] = user.Seq * 7919 % 65536;
+            return reply;
+        }
+
+        private Reply ErrorReport(Request request)
+        {
+            Console.WriteLine("[server] client reports (" + request.Command + "): " + request.Str("error_code") + " " + request.Str("error_text") + request.Str("condition") + " " + request.Str("stack_trace"));
+            return Data(Map());
+        }
+
+        private Dictionary<string, object> LobbyRecord(State.Character c)
+        {
+            return Map(
+                "CharacterSeq", c.Seq,
+                "character_code", c.ClassCode,
+                "character_name", c.Name,
+                "character_level_code", 1,
+                "character_paragon_code", 0);
+        }
+
+        // 20000: the user's characters and what each wears (nothing).
+        private Reply InformCharacters(Request request)
+        {
+            State.User user = _state.FindUser(request.Int("UserSeq"));
+            if (user == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            List<object> characters = user.Characters.Select(c => (object)LobbyRecord(c)).ToList();
+            List<object> items = user.Characters.Select(c => (object)List()).ToList();
+            return Data(Map("char_data", characters, "char_item", items));
+        }
+
+        // 20001: a new character with the class and name the client chose; a name another character
+        // holds is refused with ALREADY_NAME.
+        private Reply CreateCharacter(Request request)
+        {
+            State.User user = _state.FindUser(request.Int("UserSeq"));
+            string name = request.Str("character_name");
+            if (user == null || name.Length == 0)
+            {
+                return Refuse(Fail);
+            }
+            if (_state.FindCharacterByName(name) != null)
+            {
+                return Refuse(AlreadyName);
+            }
+            State.Character c = _state.AddCharacter(user, request.Int("character_code"), name);
+            return Data(Map("char_data", LobbyRecord(c), "char_item", List()));
+        }
+
+        private Reply DeleteCharacter(Request request)
+        {
+            State.User user = _state.FindUser(request.Int("UserSeq"));
+            if (user == null || !_state.RemoveCharacter(user, request.Int("CharacterSeq")))
+            {
+                return Refuse(NotExistCharacter);
+            }
+            return Data(Map("CharacterSeq", request.Int("CharacterSeq")));
+        }
+
+        private static Dictionary<string, object> SkipInfo()
+        {
+            return Map(
+                "dungeon_skip_count", 0,
+                "dungeon_skip_count_max", 0,
+                "dungeon_skip_count_max_stage", 0,
+                "dungeon_skip_daily_chargy_count", 0,
+                "dungeon_skip_daily_chargy_count_max", 0,
+                "dungeon_skip_daily_buy_count", 0,
+                "dungeon_skip_daily_buy_count_max", 0,
+                "dungeon_skip_recharge_remaintime", 0,
+                "dungeon_skip_refresh_remaintime", 0);
+        }
+
+        // 20004: the chosen character's full record, as the game starts with it.
+        private Reply InformLoginCharacter(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null || c.UserSeq != request.Int("UserSeq"))
+            {
+                return Refuse(NotExistCharacter);
+            }
+            Dictionary<string, object> charData = LobbyRecord(c);
+            charData["character_exp"] = 0;
+            charData["character_paragonexp"] = 0;
+            charData["character_gs"] = 0;
+            charData["current_stamina"] = c.Stamina;
+            charData["item_enchant_mileage"] = 0;
+            charData["gold"] = c.Gold;
+            charData["hero_coin"] = 0;
+            charData["fairy_powder"] = 0;
+            charData["luxury_fairy_powder"] = 0;
+            charData["bonus_stamina"] = 0;
+            charData["stamina_refresh_remaintime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            return Data(Map("char_data", charData, "char_skill", List(), "skip_info", SkipInfo()));
+        }
+
+        // 20005: no area or stage is cleared yet.
+        private Reply InformStagesData(Request request)
+        {
+            return Data(Map("area_info", List(), "stage_info", List(), "skip_info", SkipInfo()));
+        }
+
+        // 20007: the character that holds the nick.
+        private Reply SearchNick(Request request)
+        {
+            State.Character c = _state.FindCharacterByName(request.Str("nick"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            return Data(Map("UserSeq", c.UserSeq, "CharacterSeq", c.Seq, "character_code", c.ClassCode, "character_name", c.Name));
+        }
+
+        // 110001 to 110004: the PVP, party, channel and world-chat servers - all the relay.
+        private Reply RealtimeAddress(Request request)
+        {
+            return Data(Map("ip", Settings.Host, "port", Settings.RelayPort));
+        }
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-in for the game's servers, all on the address GAME_SERVER names (see Settings.cs): the web
+// servers and the CDN (HttpServer), the sign-in server (LoginServer) and the realtime servers
+// (RelayServer), sharing one in-memory State. The player starts it in its own process.
+using System;
+
+namespace GameServer
+{
+    public sealed class Server : IDisposable
+    {
+        public readonly State State = new State();
+        private readonly HttpServer _http;
+        private readonly LoginServer _login;
+        private readonly RelayServer _relay;
+
+        public Server()
+        {
+            _http = new HttpServer(new Commands(State), new Cdn(Cdn.FindDataPath()));
+            _login = new LoginServer(State);
+            _relay = new RelayServer();
+        }
+
+        public void Start()
+        {
+            _http.Start();
+            _login.Start();
+            _relay.Start();
+        }
+
+        public void Dispose()
+        {
+            _http.Stop();
+            _login.Stop();
+            _relay.Stop();
+        }
+    }
+}

@@ -1,0 +1,108 @@
+// Stand-in for the game's servers: the small in-memory state their answers come from (accounts,
+// the server list, users and their characters). No game rules beyond what makes the client run.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    public class State
+    {
+        public class ServerEntry
+        {
+            public uint Id;
+            public string Name;
+            public bool IsNew;
+            public bool IsRecommend;
+        }
+
+        public class User
+        {
+            public int Seq;
+            public string Uid;
+            public int Gem;
+            public readonly List<Character> Characters = new List<Character>();
+        }
+
+        public class Character
+        {
+            public int Seq;
+            public int UserSeq;
+            public string Name;
+            public int ClassCode;
+            public int Gold;
+            public int Stamina;
+        }
+
+        private readonly object _lock = new object();
+        private readonly Dictionary<string, User> _usersByUid = new Dictionary<string, User>();
+        private readonly Dictionary<int, User> _users = new Dictionary<int, User>();
+        private int _nextCharacterSeq = 1000;
+
+        public readonly List<ServerEntry> Servers = new List<ServerEntry>
+        {
+            new ServerEntry { Id = 1, Name = "Local", IsNew = true, IsRecommend = true },
+        };
+
+        /// <summary>The user signed in under this uid (the SDK's UIN); made on first sign-in.</summary>
+        public User UserFor(string uid)
+        {
+            lock (_lock)
+            {
+                User user;
+                if (!_usersByUid.TryGetValue(uid, out user))
+                {
+                    user = new User { Seq = 100 + _users.Count, Uid = uid, Gem = 100 };
+                    _usersByUid[uid] = user;
+                    _users[user.Seq] = user;
+                }
+                return user;
+            }
+        }
+
+        public User FindUser(int seq)
+        {
+            lock (_lock)
+            {
+                User user;
+                return _users.TryGetValue(seq, out user) ? user : null;
+            }
+        }
+
+        public Character AddCharacter(User user, int classCode, string name)
+        {
+            lock (_lock)
+            {
+                Character character = new Character
+                {
+                    Seq = ++_nextCharacterSeq, UserSeq = user.Seq, Name = name, ClassCode = classCode, Gold = 1000, Stamina = 50,
+                };
+                user.Characters.Add(character);
+                return character;
+            }
+        }
+
+        public bool RemoveCharacter(User user, int seq)
+        {
+            lock (_lock)
+            {
+                return user.Characters.RemoveAll(c => c.Seq == seq) > 0;
+            }
+        }
+
+        public Character FindCharacter(int seq)
+        {
+            lock (_lock)
+            {
+                return _users.Values.SelectMany(u => u.Characters).FirstOrDefault(c => c.Seq == seq);
+            }
+        }
+
+        public Character FindCharacterByName(string name)
+        {
+            lock (_lock)
+            {
+                return _users.Values.SelectMany(u => u.Characters).FirstOrDefault(c => c.Name == name);
+            }
+        }
+    }
+}
