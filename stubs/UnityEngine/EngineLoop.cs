@@ -52,7 +52,6 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>Maps a level name to the main component the level holds; null for a level that holds none.</summary>
         public static void RegisterLevel(string levelName, Type mainComponent)
         {
             _levels[levelName] = mainComponent;
@@ -379,6 +378,7 @@ namespace UnityEngine
             {
                 new GameObject(main.Name).AddComponent(main);
             }
+            Time.LevelLoaded();
             if (op != null)
             {
                 op._isDone = true;
