@@ -227,8 +227,16 @@ public class VersionInfo : UnityEngine.Object
 		this._clientVersion = new Version(versionString);
 	}
 
+	/// <summary>
+	/// The version reply's "resource" arrives as a dictionary; its pack versions are read as the
+	/// JsonData form reads them.
+	/// </summary>
 	public void SetResourceVersion(Dictionary<string, object> data)
 	{
+		if (data != null)
+		{
+			this.SetResourceVersion(JsonMapper.ToObject(JsonMapper.ToJson(data)));
+		}
 	}
 
 	/// <summary>
