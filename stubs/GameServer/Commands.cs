@@ -31,6 +31,7 @@ namespace GameServer
                 { 9, AskUsingAppsecure },
                 { 10001, Login },
                 { 10004, r => Data(Map("events", List())) },
+                { 10008, AddSlot },
                 { 10020, ErrorReport },
                 { 10021, ErrorReport },
                 { 10022, ErrorReport },
@@ -205,6 +206,18 @@ namespace GameServer
             reply.Top["UserSeq"] = user.Seq;
             reply.Top["Seed"] = user.Seq * 7919 % 65536;
             return reply;
+        }
+
+        // 10008: a character slot more; the price is the client's to check, the reply gives the
+        // user's money as it stands.
+        private Reply AddSlot(Request request)
+        {
+            State.User user = _state.FindUser(request.Int("UserSeq"));
+            if (user == null)
+            {
+                return Refuse(Fail);
+            }
+            return Data(Map("money", List(user.Gem, 0, 0, 0)));
         }
 
         private Reply ErrorReport(Request request)
