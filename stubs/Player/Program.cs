@@ -61,7 +61,17 @@ namespace Player
                         continue;
                     }
                     Console.WriteLine("> " + line);
-                    if (!Run(line))
+                    bool goOn = true;
+                    try
+                    {
+                        goOn = Run(line);
+                    }
+                    catch (Exception e)
+                    {
+                        // As the engine does with an exception in an input handler: logged, and the game goes on.
+                        Debug.LogException(e);
+                    }
+                    if (!goOn)
                     {
                         break;
                     }
