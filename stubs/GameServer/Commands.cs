@@ -18,6 +18,9 @@ namespace GameServer
         private const int Fail = 0;
         private const int NotExistCharacter = 8500;
         private const int AlreadyName = 10002;
+        // Level codes, as CharacterInfo.GetLevelCode makes them: base + level.
+        private const int NormalLevelCodeBase = 310110000;
+        private const int ParagonLevelCodeBase = 310210000;
 
         private readonly State _state;
         private readonly Dictionary<int, Func<Request, Reply>> _handlers;
@@ -232,8 +235,8 @@ namespace GameServer
                 "CharacterSeq", c.Seq,
                 "character_code", c.ClassCode,
                 "character_name", c.Name,
-                "character_level_code", 1,
-                "character_paragon_code", 0);
+                "character_level_code", NormalLevelCodeBase + c.Level,
+                "character_paragon_code", ParagonLevelCodeBase);
         }
 
         // 20000: the user's characters and what each wears (nothing).

@@ -29,6 +29,7 @@ namespace GameServer
             public int UserSeq;
             public string Name;
             public int ClassCode;
+            public int Level = 1;
             public int Gold;
             public int Stamina;
         }
