@@ -109,13 +109,14 @@ public class KnightBase : Player
 		{
 			_StateMachine.AddState(Constants.ObjectState.AutoPlayerDie, new AutoBattleKnightDieState(this));
 		}
+		// The first state moves and animates the knight, so it waits for the model.
 		if (isHero && SingletonBase<GameInfo>.Instance._ControlTtype == GameControlType.MoveController && SingletonBase<GameInfo>.Instance._autoPlayType != AutoPlayType.Auto)
 		{
-			ChangeState(Constants.ObjectState.ActorIdle);
+			SetPartsControllerCompletedAction(() => ChangeState(Constants.ObjectState.ActorIdle));
 		}
 		else
 		{
-			ChangeState(Constants.ObjectState.AutoPlayerIdle);
+			SetPartsControllerCompletedAction(() => ChangeState(Constants.ObjectState.AutoPlayerIdle));
 		}
 	}
 
@@ -130,6 +131,6 @@ public class KnightBase : Player
 		_StateMachine.AddState(Constants.ObjectState.ActorAttack, new UserKnightAttackState(this));
 		_StateMachine.AddState(Constants.ObjectState.ActorKnockBack, new P2PPuppetKnightKnockBackState(_P2PStateHandler));
 		_StateMachine.AddState(Constants.ObjectState.ActorDie, new AutoBattleKnightDieState(this));
-		ChangeState(Constants.ObjectState.ActorIdle);
+		SetPartsControllerCompletedAction(() => ChangeState(Constants.ObjectState.ActorIdle));
 	}
 }

@@ -102,7 +102,6 @@ namespace Game.Tests
             knight._AnimationController = mesh.AddComponent<AnimationControllerBase>();
             knight._AnimationController.Initialize(knight, "pc_knight_", string.Empty);
             knight.Spawn();
-            Assert.Equal(Constants.ObjectState.AutoPlayerIdle, knight._StateMachine._CurrentKey);
 
             knight.ChangeState(Constants.ObjectState.AutoPlayerKnockback);
             for (float time = 0f; time < 0.8f; time += EngineLoop.FrameTime)
