@@ -652,7 +652,7 @@ public static class GameUtil
     /// <summary>
     /// Puts names into a text at {0}, {1} ...
     /// </summary>
-    public static string InsertName(string text, string[] names)
+    public static string InsertName(string text, params string[] names)
     {
         if (string.IsNullOrEmpty(text) || names == null)
         {
