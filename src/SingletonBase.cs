@@ -23,4 +23,11 @@ public class SingletonBase<T> where T : class
     {
         _instance = null;
     }
+
+    /// <summary>
+    /// Called only to make the instance exist.
+    /// </summary>
+    public void DoNothing()
+    {
+    }
 }
