@@ -1,5 +1,6 @@
 using Constants;
 using OBTARIX;
+using Modes.ModeInfinity;
 using UnityEngine;
 
 /// <summary>
