@@ -22,7 +22,7 @@ public class ProtocolBase
     /// <summary>
     /// Keeps afterEvent until the reply to the request with this sequence is handled. Null keeps nothing.
     /// </summary>
-    public void SetProcessAfterEvent(int sequence, Action<bool> afterEvent)
+    public void SetProcessAfterEvent(int sequence, Action<bool> afterEvent = null)
     {
         if (afterEvent != null)
         {

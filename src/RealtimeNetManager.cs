@@ -121,7 +121,7 @@ public abstract class RealtimeNetManager<T> : SingletonGameObjectBase<T> where T
         return Connect(_Ip, _Port, connectedCallback);
     }
 
-    public bool Connect(string ip, ushort port, Action<bool> connectedCallback)
+    public bool Connect(string ip, ushort port, Action<bool> connectedCallback = null)
     {
         // Covers Connect being called before _Start has run.
         if (false == IsInitializedNetworkParameters) InitializeNetworkParameters();
