@@ -428,7 +428,19 @@ public abstract class RealtimeGroupWorldNetManager<T> : RealtimeGroupNetManager<
         if (puppet == null || puppet._ActorRoot == null)
             return false;
 
-        return ObjectManager.Instance.SpawnPet(puppet._ActorRoot, charSeq, petSeq, uniqCode, pos) != null;
+        List<PetInfo> pets = PetManager.Instance.GetPetList(charSeq);
+        PetInfo petInfo = pets == null ? null : pets.Find(delegate (PetInfo info) { return info._petSeq == petSeq; });
+        if (petInfo == null)
+            return false;
+
+        PetBase pet = ObjectManager.Instance.CreateObject(0, petInfo._petCode, pos, puppet._ActorRoot.transform.rotation, false, uniqCode) as PetBase;
+        if (pet == null)
+            return false;
+
+        // The summoner is set before the spawn, which places the pet beside it.
+        pet._Summoner = puppet._ActorRoot;
+        ObjectManager.Instance.AddSpawnWaitLineImmediately(pet);
+        return true;
     }
 
     /// <summary>
@@ -442,7 +454,7 @@ public abstract class RealtimeGroupWorldNetManager<T> : RealtimeGroupNetManager<
         if (ObjectManager.Instance.GetObject(uniqCode) != null)
             return false;
 
-        MonsterRootBase mon = ObjectManager.Instance.SpawnMonster(uniqCode, objectCode, pos, Quaternion.LookRotation(dir));
+        MonsterRootBase mon = ObjectManager.Instance.SpawnMonster(0, objectCode, pos, Quaternion.LookRotation(dir), uniqCode);
         if (mon == null)
             return false;
 
