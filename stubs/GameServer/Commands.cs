@@ -50,10 +50,10 @@ namespace GameServer
                 { 60001, r => Data(Map("skills", List())) },
                 { 80001, r => Data(Map("post_data", List())) },
                 { 100000, r => Data(Map("quests", List(), "sort_type", r.Int("sort_type"))) },
-                { 110001, RealtimeAddress },
-                { 110002, RealtimeAddress },
-                { 110003, RealtimeAddress },
-                { 110004, RealtimeAddress },
+                { 110001, r => RealtimeAddress(Settings.RelayPort) },
+                { 110002, r => RealtimeAddress(Settings.RelayPort) },
+                { 110003, r => RealtimeAddress(Settings.ChannelPort) },
+                { 110004, r => RealtimeAddress(Settings.WorldChatPort) },
                 { 120001, r => Data(Map("runes", List())) },
                 { 140000, r => Data(List()) },
                 { 162000, r => Data(Map()) },
@@ -334,10 +334,10 @@ namespace GameServer
             return Data(Map("UserSeq", c.UserSeq, "CharacterSeq", c.Seq, "character_code", c.ClassCode, "character_name", c.Name));
         }
 
-        // 110001 to 110004: the PVP, party, channel and world-chat servers - all the relay.
-        private Reply RealtimeAddress(Request request)
+        // 110001 to 110004: the PVP and party servers (the relay), the channel server, world chat.
+        private static Reply RealtimeAddress(int port)
         {
-            return Data(Map("ip", Settings.Host, "port", Settings.RelayPort));
+            return Data(Map("ip", Settings.Host, "port", port));
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the game's servers, all on the address GAME_SERVER names (see Settings.cs): the web
 // servers and the CDN (HttpServer), the sign-in server (LoginServer) and the realtime servers
-// (RelayServer), sharing one in-memory State. The player starts it in its own process.
+// (RelayServer: the plain relay for PVP and party, the channel server, world chat), sharing one
+// in-memory State. The player starts it in its own process.
 using System;
 
 namespace GameServer
@@ -11,12 +12,16 @@ namespace GameServer
         private readonly HttpServer _http;
         private readonly LoginServer _login;
         private readonly RelayServer _relay;
+        private readonly RelayServer _channel;
+        private readonly RelayServer _worldChat;
 
         public Server()
         {
             _http = new HttpServer(new Commands(State), new Cdn(Cdn.FindDataPath()));
             _login = new LoginServer(State);
-            _relay = new RelayServer();
+            _relay = new RelayServer(Settings.RelayPort, null);
+            _channel = new RelayServer(Settings.ChannelPort, new ChannelService());
+            _worldChat = new RelayServer(Settings.WorldChatPort, new WorldChatService());
         }
 
         public void Start()
@@ -24,6 +29,8 @@ namespace GameServer
             _http.Start();
             _login.Start();
             _relay.Start();
+            _channel.Start();
+            _worldChat.Start();
         }
 
         public void Dispose()
@@ -31,6 +38,8 @@ namespace GameServer
             _http.Stop();
             _login.Stop();
             _relay.Stop();
+            _channel.Stop();
+            _worldChat.Stop();
         }
     }
 }

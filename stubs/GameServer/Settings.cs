@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: where they listen. One setting, GAME_SERVER (host:port, default
-// 127.0.0.1:18080), the same one the client reads; the sign-in connection listens on port + 1 and
-// the realtime relay on port + 2.
+// 127.0.0.1:18080), the same one the client reads; the sign-in connection listens on port + 1, the
+// realtime relay (PVP, party) on port + 2, the channel server on port + 3 and world chat on port + 4.
 using System;
 
 namespace GameServer
@@ -11,6 +11,8 @@ namespace GameServer
         public static int HttpPort { get; private set; }
         public static int LoginPort { get { return HttpPort + 1; } }
         public static int RelayPort { get { return HttpPort + 2; } }
+        public static int ChannelPort { get { return HttpPort + 3; } }
+        public static int WorldChatPort { get { return HttpPort + 4; } }
 
         static Settings()
         {

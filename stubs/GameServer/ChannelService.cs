@@ -1,0 +1,70 @@
+// Stand-in for the game's channel server (the village and square channels), the calls of BraveNor's
+// proxy (ChannelNetClient's C2S) and the answers PelveTor's stub reads: RegisterInfo (2001) gets
+// NotifyRegisterInfo (3001: the host ID, the server version); JoinChannel (2002) puts the client into
+// the P2P group of channel 1 and gets NotifyJoinChannel (3002: channel, group, 1 = joined);
+// ChangeChannel (2004) moves it and gets NotifyChangeChannel (3003, the same values); LeaveChannel
+// (2003) takes it out. The heroes' own messages to the group are relayed as they are.
+using System.Collections.Generic;
+using System.IO;
+
+namespace GameServer
+{
+    public class ChannelService : RealtimeService
+    {
+        private const int RegisterInfo = 2001;
+        private const int JoinChannel = 2002;
+        private const int LeaveChannel = 2003;
+        private const int ChangeChannel = 2004;
+        private const int NotifyRegisterInfo = 3001;
+        private const int NotifyJoinChannel = 3002;
+        private const int NotifyChangeChannel = 3003;
+        private const int Joined = 1;
+        private const int FirstChannel = 1;
+        private const int GroupBase = 100;
+        private const string ServerVersion = "1";
+
+        private readonly Dictionary<int, int> _channelOf = new Dictionary<int, int>();
+
+        public override void Call(int sender, int rmiID, BinaryReader arguments)
+        {
+            int channel;
+            switch (rmiID)
+            {
+                case RegisterInfo:
+                    Answer(sender, NotifyRegisterInfo, sender, ServerVersion);
+                    break;
+                case JoinChannel:
+                    Answer(sender, NotifyJoinChannel, FirstChannel, Enter(sender, FirstChannel), Joined);
+                    break;
+                case ChangeChannel:
+                    channel = arguments.ReadInt32();
+                    Answer(sender, NotifyChangeChannel, channel, Enter(sender, channel), Joined);
+                    break;
+                case LeaveChannel:
+                    Left(sender);
+                    break;
+                default:
+                    NotAnswered(rmiID);
+                    break;
+            }
+        }
+
+        public override void Left(int host)
+        {
+            int channel;
+            if (_channelOf.TryGetValue(host, out channel))
+            {
+                _channelOf.Remove(host);
+                Relay.Leave(GroupBase + channel, host);
+            }
+        }
+
+        private int Enter(int host, int channel)
+        {
+            Left(host);
+            _channelOf[host] = channel;
+            Relay.Join(GroupBase + channel, host);
+            return GroupBase + channel;
+        }
+    }
+}
