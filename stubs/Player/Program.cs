@@ -4,7 +4,7 @@
 // creates the boot object with the project's IntroEntry, as the first scene would, and then reads
 // typed lines - the stand-in for the touch screen - from the script file named by the first
 // argument, or else from standard input:
-//   frames N                  runs N frames
+//   frames N                  runs N frames (at the engine's frame time, in real time)
 //   tap <object path>         taps the EZ GUI control at that path (UIControlBase.SimulateTap)
 //   type <object path> <text> types the text into the UITextField at that path (SimulateType)
 //   tree                      prints the active objects, with their text (looking at the screen)
@@ -12,10 +12,13 @@
 // Scripts and scene files name classes by their name, so the player finds IntroEntry and the
 // levels' main classes by name in the project's assembly.
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 namespace Player
 {
@@ -105,7 +108,7 @@ namespace Player
                         Console.WriteLine("[player] frames takes a count");
                         return true;
                     }
-                    EngineLoop.RunFrames(n);
+                    RunFrames(n);
                     return true;
                 case "tap":
                     UIControlBase control = Find<UIControlBase>(rest);
@@ -133,6 +136,24 @@ namespace Player
                 default:
                     Console.WriteLine("[player] unknown line: " + line);
                     return true;
+            }
+        }
+
+        /// <summary>
+        /// Runs the frames at the engine's frame time in real time, as a device does: work that the
+        /// game hands to other threads (downloads, sockets) takes as many frames as it would there.
+        /// </summary>
+        private static void RunFrames(int n)
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            for (int i = 1; i <= n; i++)
+            {
+                EngineLoop.Frame();
+                int ahead = (int)(i * EngineLoop.FrameTime * 1000f - clock.ElapsedMilliseconds);
+                if (ahead > 0)
+                {
+                    Thread.Sleep(ahead);
+                }
             }
         }
 
