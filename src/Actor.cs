@@ -2561,7 +2561,7 @@ public class Actor : ObjectBase
 	public virtual int SetThreat(ObjectBase creatureObj, int threatPoint, bool add = true)
 	{
 		Constants.ObjectType objectType = creatureObj._ObjectType & Constants.ObjectType.Projectile;
-		if (objectType != Constants.ObjectType.None)
+		if (objectType != Constants.ObjectType.Undefined)
 		{
 			Projectile projectile = creatureObj as Projectile;
 			if (projectile == null)
@@ -2572,7 +2572,7 @@ public class Actor : ObjectBase
 			if (creatureObj != null)
 			{
 				objectType = (creatureObj._ObjectType & Constants.ObjectType.Actor);
-				if (objectType == Constants.ObjectType.None)
+				if (objectType == Constants.ObjectType.Undefined)
 				{
 					return -1;
 				}

@@ -270,6 +270,6 @@ public class BossRaidEndtState : BossRaidStateBase
 	public override void Enter()
 	{
         if(SingletonBase<GameInfo>.Instance._GamePlayType != GamePlayType.Test)
-		    SingletonGameObjectBase<OBTARIX.SceneManager>.Instance.ChangeState(SceneType.MyVillage);
+		    SingletonGameObjectBase<SceneManager>.Instance.ChangeState(SceneType.MyVillage);
     }
 }

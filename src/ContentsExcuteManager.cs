@@ -97,7 +97,7 @@ public class ContentsExcuteManager : SingletonGameObjectBase<ContentsExcuteManag
         return GetContentsStatus(contentsType) == ContentStatus.Available ? true : false;
     }
 
-    public bool TryExcuteContents(ContentsType contentsType, System.Action excuteAction, System.Action disableAction, params object[] args)
+    public bool TryExcuteContents(ContentsType contentsType, System.Action excuteAction = null, System.Action disableAction = null, params object[] args)
     {
         ContentStatus contentStatus = GetContentsStatus(contentsType);
 

@@ -29,13 +29,13 @@ public class Direction_BossDefault : Direction_StageBossBase {
         Player player = SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot;
         MonsterRootBase monsterRoot = _bossObject[_bossStep]._ObjectRoot as MonsterRootBase;
 
-        // A revive popup open during the intro is hidden if idle, otherwise resolved as declined,
-        // and shown again in step 8.
+        // A revive popup open during the intro is hidden if it is in the Revive state, otherwise
+        // resolved as declined, and shown again in step 8.
         if (!_revivePopup && SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(_revivePopupName)) {
             _revivePopup = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(_revivePopupName) as UIRevivePopup;
             if (_revivePopup != null) {
                 switch (_revivePopup.GetState()) {
-                    case UIRevivePopup.PopupState.None: {
+                    case UIRevivePopup.PopupState.Revive: {
                             _revivePopup.IsVisible = false;
                         }
                         break;

@@ -173,7 +173,7 @@ public class Direction_PropDefault : Direction_ZoneBase
     //피격시 부활창을 강제로 종료하는 로직.
     private void RevivePopupSet()
     {
-        // A popup still in ViewType_Init is only hidden and kept so DirectionComplete can show it
+        // A popup in the Revive state is only hidden and kept so DirectionComplete can show it
         // again; any other state is revived at once and dropped, so it is not re-shown.
         _revivePopup = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(_revivePopupName) as UIRevivePopup;
 
@@ -182,7 +182,7 @@ public class Direction_PropDefault : Direction_ZoneBase
             UIRevivePopup.PopupState popupState = _revivePopup.GetState();
             switch (popupState)
             {
-                case UIRevivePopup.PopupState.ViewType_Init:
+                case UIRevivePopup.PopupState.Revive:
                     {
                         _revivePopup.IsVisible = false;
                     }

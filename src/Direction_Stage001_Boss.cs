@@ -18,8 +18,8 @@ public class Direction_Stage001_Boss : Direction_StageBossBase
         // advances, and step 4 reads it without a null check.
         MonsterRootBase monsterBase = _bossObject[0]._ObjectRoot as MonsterRootBase;
 
-        // Same revive-popup handling as the prop cutscene: a popup in ViewType_Init is hidden and
-        // kept, any other state is revived and dropped.
+        // Same revive-popup handling as the prop cutscene: a popup in the Revive state is hidden
+        // and kept, any other state is revived and dropped.
         if(_revivePopup == null)
         {
             _revivePopup = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIRevivePopup.GetDefaultName()) as UIRevivePopup;
@@ -30,7 +30,7 @@ public class Direction_Stage001_Boss : Direction_StageBossBase
 
                 switch(popupState)
                 {
-                    case UIRevivePopup.PopupState.ViewType_Init:
+                    case UIRevivePopup.PopupState.Revive:
                         {
                             _revivePopup.IsVisible = false;
                         }

@@ -2,6 +2,7 @@ using UnityEngine;
 using MsgPack;
 using MsgPack.Serialization;
 using System.Collections.Generic;
+using Constants;
 
 
 public class DummyPlayer : Player

@@ -211,7 +211,7 @@ public class EquipComposeController
                 continue;
 
             Constants.ItemScriptType itemType = itembaseList[i]._ItemTableInfo.ScriptType;
-            if (itemType != Constants.ItemScriptType.Equipment)
+            if (itemType != Constants.ItemScriptType.EquipmentItem)
                 continue;
 
             equipItem = itembaseList[i] as EquipmentItem;

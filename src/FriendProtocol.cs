@@ -567,7 +567,7 @@ public class FriendProtocol : ProtocolBase
 				var info = new FriendInfo(arrayList);
 				SingletonGameObjectBase<FriendManager>.Instance.RecieveConfirmFriendship(info);
 
-				UISystemPopUp.Show(new SystemPopupInfo(920815009, buttonTextCode: UISystemPopUp.ButtonTextCode.OK, replacedStringList: new string[] { info._Name }));
+				UISystemPopUp.Show(new SystemPopupInfo(920815009, okTextCode: UISystemPopUp.ButtonTextCode.OK, mentTextReplace: new string[] { info._Name }));
 			}
 			SingletonGameObjectBase<UIControlManager>.Instance.RefreshUIContainer(UIFriend.GetDefaultName());
 		}
@@ -587,7 +587,7 @@ public class FriendProtocol : ProtocolBase
 
 				SingletonGameObjectBase<FriendManager>.Instance.RecieveConfirmFriendship(info);
 
-				UISystemPopUp.Show(new SystemPopupInfo(920815009, buttonTextCode: UISystemPopUp.ButtonTextCode.OK, replacedStringList: new string[] { info._Name }));
+				UISystemPopUp.Show(new SystemPopupInfo(920815009, okTextCode: UISystemPopUp.ButtonTextCode.OK, mentTextReplace: new string[] { info._Name }));
 			}
 		}
 	}

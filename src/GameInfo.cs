@@ -545,7 +545,7 @@ public class GameInfo : SingletonBase<GameInfo>
                 int addGold = gold - SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value;
                 if(0 < addGold)
                 {
-                    SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(Constants.AchieveType.GetGold, addGold);
+                    SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveType.GetGold, addGold);
                 }
             }
 
@@ -582,7 +582,7 @@ public class GameInfo : SingletonBase<GameInfo>
         // 골드 획득 데이터 집계
         if (0 < addValue)
         {
-            SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(Constants.AchieveType.GetGold, addValue);
+            SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveType.GetGold, addValue);
         }
 
         int value = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value + addValue;
@@ -801,7 +801,7 @@ public class GameInfo : SingletonBase<GameInfo>
             }
             else
             {
-                Constants.SystemPopupInfo popup_info = new Constants.SystemPopupInfo(
+                SystemPopupInfo popup_info = new SystemPopupInfo(
                 StringConstants.StringConst.SystemPopup.ApplicationQuitTitle,
                 StringConstants.StringConst.SystemPopup.ApplicationQuit,
                 () => { SetQuit(); },

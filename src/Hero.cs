@@ -283,7 +283,7 @@ public class Hero : CharacterBase
             else
             {
                 SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo( AchieveType.LevelUp, level );
-                SingletonGameObjectBase<StageManager>.Instance.SetStageInfoUpdateRequest();
+                SingletonGameObjectBase<StageManager>.Instance.SetStageInfoUpdateRequest(true);
             }
         }
 

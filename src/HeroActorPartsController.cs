@@ -173,7 +173,7 @@ public class HeroActorPartsController : ObjectPartsControllerBase
 			weaponCode = _comstumeList[0]._ItemCode;
 			prefabKey = _comstumeList[0].PrefabName;
 			Constants.CodeTableCategory category = Constants.Constans.GetCategory(itemCode);
-			if (category == Constants.CodeTableCategory.WeaponBow)
+			if (category == Constants.CodeTableCategory.EquipCostume_Bow)
 			{
 				isBow = true;
 			}
@@ -401,7 +401,7 @@ public class HeroActorPartsController : ObjectPartsControllerBase
 		// modes rely on _isLoadAssetbundle.
 		if (SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage || SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Square)
 		{
-			if (SingletonGameObjectBase<VillageManager>.Instance._prevVillageMode == Constants.VillageModeState.Normal || SingletonGameObjectBase<VillageManager>.Instance._prevVillageMode == Constants.VillageModeState.FullScreenUI)
+			if (SingletonGameObjectBase<VillageManager>.Instance._prevVillageMode == Constants.VillageModeState.Active || SingletonGameObjectBase<VillageManager>.Instance._prevVillageMode == Constants.VillageModeState.FullScreenUI)
 			{
 				return true;
 			}

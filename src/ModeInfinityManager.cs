@@ -758,7 +758,7 @@ public class ModeInfinityManager : SingletonGameObjectBase<ModeInfinityManager>
                                 break;
                             }
                         }
-                        UIModeNotice.NoticeType noticeType = isNegative ? UIModeNotice.NoticeType.BuffNagativeOccur : UIModeNotice.NoticeType.BuffOccur;
+                        UIModeNotice.NoticeType noticeType = isNegative ? UIModeNotice.NoticeType.PlayerBuffRed : UIModeNotice.NoticeType.PlayerBuffGreen;
 
                         UIModeNotice.Create(noticeType, 1f, null, applyObj._BuffCode);
                         UIPlayerStateBar.CallAddModeBuff(applyObj._BuffCode);

@@ -19,6 +19,7 @@ public class ModeInfoManager : SingletonGameObjectBase<ModeInfoManager>
 	#region Public, Protected
     public enum ModeType
     {
+        None = -1,
         Raid = 0,
         AsyncPvp = 1,
         Infinity = 78,

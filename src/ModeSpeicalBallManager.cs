@@ -140,7 +140,7 @@ class ModeSpeicalBallManager : MonoBehaviour
                 }
             }
 
-            UIModeNotice.NoticeType type = isDebuff == true ? UIModeNotice.NoticeType.SpecialForBad : UIModeNotice.NoticeType.SpecialForGood;
+            UIModeNotice.NoticeType type = isDebuff == true ? UIModeNotice.NoticeType.PlayerBuffRed : UIModeNotice.NoticeType.PlayerBuffGreen;
             UIModeNotice.Create(type, 1, null, applyObj._BuffCode);
             UIPlayerStateBar.CallAddModeBuff(applyObj._BuffCode);
 

@@ -118,7 +118,7 @@ public class MonsterGlobalState : BaseMonsterState
 
 				for (int i = 0; i < targetObjs.Count; i++)
 				{
-					if(GameUtil.IsMarked((int)targetObjs[i]._ObjectType, (int)Constants.ObjectType.Monster) == true)
+					if(GameUtil.IsMarked((int)targetObjs[i]._ObjectType, (int)Constants.ObjectType.Actor) == true)
 					{
 						MonsterRootBase monsterTemp = targetObjs[i] as MonsterRootBase;
 						if(monsterTemp != null)

@@ -200,7 +200,7 @@ public class PvpFieldScene : SceneStateBase
 				// cannot arrive.
 				if (SingletonGameObjectBase<PVPNetManager>.Instance._CompletePuppet ||
 				SingletonGameObjectBase<PVPNetManager>.Instance.RemotePvpUserInfo == null ||
-				SingletonGameObjectBase<PVPNetManager>.Instance._ExceptionNetworkType != ExceptionNetworkType.NON_EXCEPTION)
+				SingletonGameObjectBase<PVPNetManager>.Instance._ExceptionNetworkType != PVPNetManager.ExceptionNetworkType.None)
 				{
 					++step._CurrentStep;
 				}
@@ -246,7 +246,7 @@ public class PvpFieldScene : SceneStateBase
 				if (SingletonGameObjectBase<PVPNetManager>.Instance._CompleteReadyPuppetSkills &&
 					SingletonGameObjectBase<PVPNetManager>.Instance._CompleteRemoteReadySkills ||
 					SingletonGameObjectBase<PVPNetManager>.Instance.RemotePvpUserInfo == null ||
-					SingletonGameObjectBase<PVPNetManager>.Instance._ExceptionNetworkType != ExceptionNetworkType.NON_EXCEPTION)
+					SingletonGameObjectBase<PVPNetManager>.Instance._ExceptionNetworkType != PVPNetManager.ExceptionNetworkType.None)
 				{
 					++step._CurrentStep;
 				}
@@ -269,7 +269,7 @@ public class PvpFieldScene : SceneStateBase
 				// the wait for loading.
 				if (SingletonGameObjectBase<PVPNetManager>.Instance.CheckLoadingComplete() ||
 					SingletonGameObjectBase<PVPNetManager>.Instance.RemotePvpUserInfo == null ||
-					SingletonGameObjectBase<PVPNetManager>.Instance._ExceptionNetworkType != ExceptionNetworkType.NON_EXCEPTION)
+					SingletonGameObjectBase<PVPNetManager>.Instance._ExceptionNetworkType != PVPNetManager.ExceptionNetworkType.None)
 				{
 					++step._CurrentStep;
 				}

@@ -1030,7 +1030,7 @@ public class PVPNetManager : RealtimeGroupWorldNetManager<PVPNetManager>
 
                             RefreshHUD(PlayerType.Hero);
 
-                            UIModeNotice.NoticeType noticeType = isDebuff ? UIModeNotice.NoticeType.PVPBallDebuffRecieve : UIModeNotice.NoticeType.PVPBallBuffRecieve;
+                            UIModeNotice.NoticeType noticeType = isDebuff ? UIModeNotice.NoticeType.PlayerBuffRed : UIModeNotice.NoticeType.PlayerBuffGreen;
                             UIModeNotice.Create(noticeType, 1.0f, null, obj._BuffCode);
                             if (_uiHUD != null)
                             {
@@ -1087,7 +1087,7 @@ public class PVPNetManager : RealtimeGroupWorldNetManager<PVPNetManager>
                 }
             }
 
-            UIModeNotice.NoticeType noticeType = isDebuff ? UIModeNotice.NoticeType.PVPBallDebuffRecieve : UIModeNotice.NoticeType.PVPBallBuffRecieve;
+            UIModeNotice.NoticeType noticeType = isDebuff ? UIModeNotice.NoticeType.PlayerBuffRed : UIModeNotice.NoticeType.PlayerBuffGreen;
             UIModeNotice.Create(noticeType, 1.0f, null, obj._BuffCode);
 
             RefreshHUD(PlayerType.Hero);
@@ -1130,7 +1130,7 @@ public class PVPNetManager : RealtimeGroupWorldNetManager<PVPNetManager>
                     RemoteP2PPuppet._ActorRoot.OnMessage(_balls[i], buffEvents[j].Clone());
                 }
 
-                UIModeNotice.NoticeType noticeType = isDebuff ? UIModeNotice.NoticeType.PVPBallDebuffGive : UIModeNotice.NoticeType.PVPBallBuffGive;
+                UIModeNotice.NoticeType noticeType = isDebuff ? UIModeNotice.NoticeType.RemoteBuffRed : UIModeNotice.NoticeType.RemoteBuffGreen;
                 UIModeNotice.Create(noticeType, 2.0f, null, _balls[i]._BuffCode);
 
                 RefreshHUD(PlayerType.Remote);
@@ -1188,7 +1188,7 @@ public class PVPNetManager : RealtimeGroupWorldNetManager<PVPNetManager>
 
         ObjectBase obj = SingletonGameObjectBase<ObjectManager>.Instance.GetObject(uniqCode);
         // 퍼펫에게 오는 그로기는 막음
-        if (obj != null && obj.IsPuppet() && stateKey == (int)Constants.ObjectState.ActorGroggy)
+        if (obj != null && obj.IsPuppet() && stateKey == (int)Constants.ObjectState.ActorStun)
         {
             return true;
         }

@@ -20,13 +20,13 @@ public class PuppetPlayerStateBase : State<object>
     }
 
     /// <summary>
-    /// Returns false without playing when the owner renders as Puppet, has no animation controller
+    /// Returns false without playing when the owner renders as Dummy, has no animation controller
     /// or Animation component, or lacks the resolved clip. Anything it plays loops.
     /// </summary>
     protected bool PlayAnim(string animName)
     {
         // 출력 대상이 의상일 때
-        if (_handler._Owner._CurrentRenderType == DummyPlayer.RenderType.Puppet ||
+        if (_handler._Owner._CurrentRenderType == DummyPlayer.RenderType.Dummy ||
             _handler._Owner._AnimationController == null || _handler._Owner._HeroPartsContoller._MeshObject.animation == null)
         {
             return false;

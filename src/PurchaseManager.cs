@@ -181,13 +181,13 @@ public class PurchaseManager : SingletonGameObjectBase<PurchaseManager>
 			return;
 
 		UISystemPopUp.Show(new SystemPopupInfo(
-			code: 920890018,
-			ok: () =>
+			mentCode: 920890018,
+			okEvent: () =>
 			{
 				GameServerAutho(finishedData);
 			},
-			okText: UISystemPopUp.ButtonTextCode.OK),
-			isShowCloseButton: false);
+			okTextCode: UISystemPopUp.ButtonTextCode.OK),
+			isAbsolute: false);
 	}
 	#endregion // ALL - Finished Result
 
@@ -437,14 +437,14 @@ public class PurchaseManager : SingletonGameObjectBase<PurchaseManager>
 			case RESULT.CONSUME_FAILED:
 			case RESULT.SUCCESS_FAILED:
 				UISystemPopUp.Show(new SystemPopupInfo(
-					code: 920890020,
-					ok: () =>
+					mentCode: 920890020,
+					okEvent: () =>
 					{
 						if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UICashShop.GetDefaultName()))
 							SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UICashShop.GetDefaultName()).Close();
 					},
-					okText: UISystemPopUp.ButtonTextCode.OK),
-					isShowCloseButton: false);
+					okTextCode: UISystemPopUp.ButtonTextCode.OK),
+					isAbsolute: false);
 				break;
 			}
 		}
@@ -462,14 +462,14 @@ public class PurchaseManager : SingletonGameObjectBase<PurchaseManager>
 		case RESULT.CONSUME_FAILED:
 		case RESULT.SUCCESS_FAILED:
 			UISystemPopUp.Show(new SystemPopupInfo(
-					code: 920890020,
-					ok: () =>
+					mentCode: 920890020,
+					okEvent: () =>
 					{
 						if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UICashShop.GetDefaultName()))
 							SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UICashShop.GetDefaultName()).Close();
 					},
-					okText: UISystemPopUp.ButtonTextCode.OK),
-					isShowCloseButton: false);
+					okTextCode: UISystemPopUp.ButtonTextCode.OK),
+					isAbsolute: false);
 			break;
 		}
 

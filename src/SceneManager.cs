@@ -106,7 +106,7 @@ public class SceneManager : SingletonGameObjectBase<SceneManager>
         }
 
         {
-            ModeInfinityScene state = new ModeInfinityScene();
+            Modes.ModeInfinity.ModeInfinityScene state = new Modes.ModeInfinity.ModeInfinityScene();
             _stateMachine.AddState( SceneType.ModeInfinity, state );
         }
 

@@ -482,9 +482,9 @@ public class StageController : MonoBehaviour, IStageCommander
 		{
 			_MapObjectControllerList[i].Init( this );
 
-			// Map objects set to load at Start wake at once; the others wait for their zone or for
+			// Map objects marked Already wake at once; the others wait for their zone or for
 			// ForceMapObjectLoad.
-			if( _MapObjectControllerList[i]._LoadingTimeType == MapObjectController.LoadingTimeType.Start )
+			if( _MapObjectControllerList[i]._LoadingTimeType == MapObject.LoadingTimeType.Already )
 				_MapObjectControllerList[i].WakeUp();
 		}
 	}

@@ -932,7 +932,7 @@ public class StageManager:SingletonGameObjectBase<StageManager>
         };
 
         // Cancelling the give-up prompt reopens the revive popup with the same callback.
-        SystemPopupInfo info = new SystemPopupInfo( (int)ment , backToVillage, ()=>ReviveProcess(afterEvent) );
+        SystemPopupInfo info = new SystemPopupInfo( (int)ment , backToVillage, ()=>ReviveProcess(afterEvent), UISystemPopUp.ButtonTextCode.OK, UISystemPopUp.ButtonTextCode.Cancel );
         UISystemPopUp.Show( info );
 
     }

@@ -1,5 +1,6 @@
 using System;
 using StringConstants;
+using Constants;
 
 /// <summary>
 /// Data for one system confirmation popup: title, message, button labels, and the callbacks run on
@@ -34,7 +35,7 @@ public class SystemPopupInfo : GamePopupInfoBase
     }
 
     //title, ment, okText by Ment code
-    public SystemPopupInfo(int mentCode, Action okEvent, Action cancelEvent, UISystemPopUp.ButtonTextCode okTextCode, UISystemPopUp.ButtonTextCode cancelTextCode = UISystemPopUp.ButtonTextCode.None, string[] titleTextReplace = null, string[] mentTextReplace = null)
+    public SystemPopupInfo(int mentCode, Action okEvent = null, Action cancelEvent = null, UISystemPopUp.ButtonTextCode okTextCode = UISystemPopUp.ButtonTextCode.OK, UISystemPopUp.ButtonTextCode cancelTextCode = UISystemPopUp.ButtonTextCode.None, string[] titleTextReplace = null, params string[] mentTextReplace)
     {
         Init(mentCode, okEvent, cancelEvent, okTextCode, cancelTextCode, titleTextReplace, mentTextReplace);
     }

@@ -34,7 +34,7 @@ public class TraceObject : MonoBehaviour
             _lifeTime = _lifeTime.Value - Time.deltaTime;
             if (_lifeTime.Value <= 0f)
             {
-                SingletonGameObjectBase<OBTARIX.ResourceManager>.Instance.DestroyObject(this);
+                SingletonGameObjectBase<ResourceManager>.Instance.DestroyObject(this);
             }
         }
     }

@@ -33,7 +33,7 @@ public class UICommonBase : UIContainerRoot, IUIProperty
 	/// Loads the bar prefab, sets it up, and registers it so that IRefreshProperty is called on
 	/// updates. Close removes that registration.
 	/// </summary>
-	public static UICommonBase Create(UIConstants.TitleUI curUI, UIConstants.Property lastFirst, UIConstants.Property lastSecond, UIConstants.Property lastThird, UIConstants.Property lastFourth, System.Action closeAction)
+	public static UICommonBase Create(UIConstants.TitleUI curUI, UIConstants.Property lastFirst = UIConstants.Property.None, UIConstants.Property lastSecond = UIConstants.Property.None, UIConstants.Property lastThird = UIConstants.Property.None, UIConstants.Property lastFourth = UIConstants.Property.None, System.Action closeAction = null)
 	{
 		GameObject go = ResourceManager.Instance.LoadResource(351038) as GameObject;
 		UICommonBase cs = go.GetComponent<UICommonBase>();
@@ -409,7 +409,7 @@ public class UICommonBase : UIContainerRoot, IUIProperty
 	/// here. Soul stone, stage-instant and both league coins keep their objects and references. A
 	/// repeated kind then gets a second instance from SetProperty.
 	/// </summary>
-	public void ReSetupProperty(UIConstants.Property lastFirst, UIConstants.Property lastSecond, UIConstants.Property lastThird, UIConstants.Property lastFourth)
+	public void ReSetupProperty(UIConstants.Property lastFirst, UIConstants.Property lastSecond = UIConstants.Property.None, UIConstants.Property lastThird = UIConstants.Property.None, UIConstants.Property lastFourth = UIConstants.Property.None)
 	{
 		if (_heroCoin != null)
 		{

@@ -370,7 +370,7 @@ public class UICostumeSlotBase : UILItemChildContainerBase
         }
     }
     /// <summary>
-    /// Does nothing if the costume popup isn't open. The button state is Own when the item is
+    /// Does nothing if the costume popup isn't open. The button state is Maintain when the item is
     /// owned.
     /// </summary>
     protected void BuyAction()
@@ -380,7 +380,7 @@ public class UICostumeSlotBase : UILItemChildContainerBase
             UICostume popup = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UICostume.GetDefaultName()) as UICostume;
             popup.ShowPopupAssortMentSlot(_tableCode,
                 UICostume.AssortmentSlotIconState.Normal,
-                _setItemInfo.isHave ? UICostume.AssortmentSlotButtonState.Own : UICostume.AssortmentSlotButtonState.Invailable);
+                _setItemInfo.isHave ? UICostume.AssortmentSlotButtonState.Maintain : UICostume.AssortmentSlotButtonState.Buy);
         }
     }
 

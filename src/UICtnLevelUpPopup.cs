@@ -5,6 +5,7 @@ using Holoville.HOTween;
 using Holoville.HOTween.Plugins.Core;
 using Holoville.HOTween.Core;
 using OBTARIX;
+using Constants;
 
 /// <summary>
 /// Shows level-up popups one at a time from a static queue; each close tweens out, then opens the

@@ -1,3 +1,4 @@
+using Constants;
 public class UIEnterStagePopup : UIUppercenterPopupBase
 {
     private SpriteText _uiSpriteStageName;

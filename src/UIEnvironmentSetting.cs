@@ -9,6 +9,7 @@ public class UIEnvironmentSetting : UIContainerBase
 {
     public enum EnvirionmentOption
     {
+        None = 0,
         Bgm  = 920270002,    // 배경음악
         Effect = 920270003, //효과
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Constants;
 
 public class UIItemRootingPopup : UIUppercenterPopupBase
 {

@@ -937,7 +937,7 @@ public class UIItemTooltipRenewal : UIContainerBase
 
 					Constants.ConsumableType useType = _item._ItemTableInfo.UseType;
 					// Consumables with no use type, or one at or past BuffMax, get no Use button.
-					if (Constants.ConsumableType.None == useType) { return; }
+					if (Constants.ConsumableType.NotUsed == useType) { return; }
 					if (Constants.ConsumableType.BuffMax <= useType) { return; }
 					
 					SetButtonActive(ButtonType.Use

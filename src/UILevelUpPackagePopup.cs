@@ -157,7 +157,7 @@ public class UILevelUpPackagePopup : UIContainerBase
 			UISystemPopUp.Show(new SystemPopupInfo(920812002, ManualClose, delegate
 			{
 				_isShowClosePopup = false;
-			}));
+			}, UISystemPopUp.ButtonTextCode.OK, UISystemPopUp.ButtonTextCode.Cancel));
 		}
 	}
 

@@ -331,7 +331,7 @@ public class UIPostBoxSlotBase : UILItemChildContainerBase
             else if(ticketCount + _info._Amount > (int)maxCount) {
                 // Example: with a cap of 100, 95 tickets and 10 in the mail, the popup asks first
                 // because 105 is over 100.
-                UISystemPopUp.Show(new SystemPopupInfo(920854305, delegate { GetResult(true, null); }, delegate { _getAction = new System.Action(GetMoney); }));
+                UISystemPopUp.Show(new SystemPopupInfo(920854305, delegate { GetResult(true, null); }, delegate { _getAction = new System.Action(GetMoney); }, UISystemPopUp.ButtonTextCode.OK, UISystemPopUp.ButtonTextCode.Cancel));
             }
             else {
                 GetResult(true, null);

@@ -215,7 +215,7 @@ public class UIPremiumShop : UIContainerBase
 			// The level is read again at confirmation time, so the code bought matches the current
 			// tier.
 			ProtocolManager.Instance.purchaseProtocol.RequestPurchaseItem( PREMIUM_CODES[level], delegate( bool isSuccess ) {
-				PurchaseCompletedCallback( isSuccess ? PurchaseManager.RESULT.SUCCESS : PurchaseManager.RESULT.SERVER_PROBLEM );
+				PurchaseCompletedCallback( isSuccess ? PurchaseManager.RESULT.SUCCESS : PurchaseManager.RESULT.SUCCESS_FAILED );
 			});
 		});
 	}

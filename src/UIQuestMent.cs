@@ -223,10 +223,10 @@ public class UIQuestMent : UIContainerBase
 		RenewalQuest renewalQuestData = null;
 		Quest QuestData = null;
 
-		// Stays Tutorial when the manager type is neither TutorialController nor QuestEx. In that
+		// Stays Tutorial when the manager type is neither Quest nor QuestEx. In that
 		// case the hero background is shown and the exit button is hidden.
 		QuestSortType currentQuestType = QuestSortType.Tutorial;
-        if (questDialogue._managerType == QuestBase.ManagerType.TutorialController)
+        if (questDialogue._managerType == QuestBase.ManagerType.Quest)
         {
             QuestData = SingletonGameObjectBase<QuestManager>.Instance.GetTutorial(questDialogue._QuestSeq);
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using Holoville.HOTween;
 using System.Collections.Generic;
+using Constants;
 
 public class UIQuestProgressPopup : UIContainerBase
 {

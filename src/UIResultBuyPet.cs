@@ -298,7 +298,7 @@ public class UIResultBuyPet : UIContainerBase
 
 		//다시뽑기
         UICashShopSlotBase.GetPriceInfo(_tableCode, ref _priceType, ref _price);
-        if (UICashShopSlotBase.PriceType.Free == _priceType)
+        if (UICashShopSlotBase.PriceType.None == _priceType)
         {
 			_imgPrice.gameObject.SetActive(false);
 			_txtRetry.Text = LocalizationUtil.GetMent(920266303);

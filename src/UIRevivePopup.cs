@@ -467,7 +467,7 @@ public class UIRevivePopup : UIContainerBase
 	/// With click false no click effect or sound plays, and a revive after death is never sent.
 	/// Only the pause-resume path and the not-enough-gem prompt can run.
 	/// </summary>
-	public void OnClickRevive(bool click)
+	public void OnClickRevive(bool click = false)
 	{
 		if (click)
 		{

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Constants;
 
 /// <summary>
 /// Banner announcing a picked-up item, with the item name colored by grade.

@@ -9,7 +9,7 @@ public class UIStageRankRewardSlotBase : UILItemChildContainerBase
 	public	GameObject _Child{get{return _child;}}
 
 	UIItem _uiItem = null;
-	Constants.StageRankRewardType _resType = Constants.StageRankRewardType.NONE;
+	Constants.StageRankRewardType _resType = Constants.StageRankRewardType.None;
 
 	public UIStageRankRewardSlotBase(string name, UILItemRoot itemRoot, Vector3 position) 
 		: base(name, itemRoot, position)
@@ -75,7 +75,7 @@ public class UIStageRankRewardSlotBase : UILItemChildContainerBase
 	/// </summary>
 	protected override	void  Initialize()
 	{		
-		if (_resType != Constants.StageRankRewardType.NONE)
+		if (_resType != Constants.StageRankRewardType.None)
 			SetInfo();
 	}
 

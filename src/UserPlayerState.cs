@@ -105,7 +105,7 @@ public class UserPlayerGlobalState : UserPlayerStateBase
                         TouchMoveEvent touchMoveEvent = evt as TouchMoveEvent;
                         _owner.TakeTouchMove(touchMoveEvent);
 
-                        if (touchMoveEvent._TouchMoveType == TouchMoveEvent.TouchMoveType.showPosition)
+                        if (touchMoveEvent._TouchMoveType == TouchMoveType.Position)
                         {
                             // A zero target means no destination, so a target exactly at the world
                             // origin never starts the walk.
@@ -487,7 +487,7 @@ public class UserPlayerFishingState : UserPlayerStateBase
             if (itemInfo == null)
             {
                 _owner.ChangeState(Constants.ObjectState.ActorIdle);
-                UISystemPopUp.Show(new SystemPopupInfo(920877003, null, UISystemPopUp.ButtonTextCode.OK), systemButtonProcess: false);
+                UISystemPopUp.Show(new SystemPopupInfo(920877003, null, UISystemPopUp.ButtonTextCode.OK), isAbsolute: false);
                 return;
             }
 

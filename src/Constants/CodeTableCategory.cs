@@ -11,6 +11,7 @@ namespace Constants
         ItemParts = 12, //93
         ItemRank = 13, //14
         EquipSet = 14, //61
+        EquipCostume_Bow = 15,
         ItemOptionGroup = 16, //151
         ItemCraft = 17, //39
 

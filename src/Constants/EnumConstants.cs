@@ -809,7 +809,8 @@ namespace Constants
     }
 
     /// <summary>
-    /// Grouped by hundreds: 1 to 7, 101 to 103, then 201 to 206 and 208 to 211. 207 is unassigned.
+    /// Grouped by hundreds: 1 to 7 closed by BuffMax (8), 101 to 103, then 201 to 206 and 208 to
+    /// 211. 207 is unassigned.
     /// </summary>
     public enum ConsumableType
     {
@@ -821,6 +822,7 @@ namespace Constants
         IronRods,
         GoldRods,
         Buff,
+        BuffMax,
         HealthRecovery = 101,
         ManaRecovery,
         FishingBait,

@@ -255,7 +255,7 @@ namespace OBTARIX
 		}
 		
 		//BGM
-		public void PlayBGM(int pathKey, float fadeTime, bool isLoop = true)
+		public void PlayBGM(int pathKey, float fadeTime = 4f, bool isLoop = true)
 		{
 			// Compared only with the current track, so asking again for a track that is still
 			// fading in restarts the fade.

@@ -12,7 +12,7 @@ namespace Proj
     /// <summary>
     /// Length and Time select which limit ends a projectile's life.
     /// </summary>
-    public enum LifeType { Length, Time };
+    public enum LifeType { Length, Time, None };
 
     public enum LifeCountType { NonCount, Count };
 
