@@ -5,6 +5,6 @@ namespace HeroesHamburger.TableEnum
     /// </summary>
     public enum HeroClass
     {
-        Archer0 = Constants.HeroClassCode.Archer,
+        Archer0 = (int)Constants.HeroClassCode.Archer,
     }
 }

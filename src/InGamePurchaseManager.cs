@@ -1,0 +1,343 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// What the shop knows of the hero's purchases: the free gacha draws used (per shop code: when and
+/// how often today), the equipment and summon mileage with the summon mileage boxes it buys, the
+/// month purchases and month events, and whether the event, daily and level-up packages may still
+/// be bought. A package the player hid "for today" stays hidden until the next day.
+/// </summary>
+public class InGamePurchaseManager : SingletonBase<InGamePurchaseManager>
+{
+    /// <summary>
+    /// The shop kinds, by the category2 of a shop code.
+    /// </summary>
+    public enum PurchaseType
+    {
+        PAPAYABONUS = 1010,
+        FRIENDSHIP = 1020,
+        CRYSTAL = 1030,
+        PURCHASE_RUNE = 1040,
+        PURCHASE_EQUIP = 1050,
+        PURCHASE_PET = 1060,
+        ShopPetTicket = 1070,
+        PURCHASE_RESOURCE = 1080,
+        EXCHAGNGE_MATERIAL = 1090,
+    }
+
+    /// <summary>
+    /// The free draws of one shop code: when the last one was taken and how many today.
+    /// </summary>
+    private class GachaTicketInfo
+    {
+        public DateTime _UseTime;
+        public int _DailyCount;
+    }
+
+    private const string EventPackageHideKey = "PurchaseEventPackageHideDate";
+    private const string DailyPackageHideKey = "DailyPackageHideDate";
+    private const string MonthEventHideKey = "MonthEventHideDate";
+
+    private Dictionary<int, GachaTicketInfo> _gachaTickets = new Dictionary<int, GachaTicketInfo>();
+    private List<int> _monthPurchasedCodes = new List<int>();
+    private int _equipMileage = 0;
+    private int _sumonMileage = 0;
+
+    public Dictionary<int, bool> IsBuyablesMonthEvent { get; private set; }
+
+    public bool IsBuyablePurchaseEventPackage { get; private set; }
+
+    public bool IsBuyableDailyPackage { get; private set; }
+
+    public bool IsBuyableLevelUpPackage { get; private set; }
+
+    public InGamePurchaseManager()
+    {
+        IsBuyablesMonthEvent = new Dictionary<int, bool>();
+    }
+
+    private static string Today()
+    {
+        return DateTime.Now.ToString("yyyyMMdd");
+    }
+
+    private static bool IsHiddenToday(string key)
+    {
+        return PlayerPrefs.GetString(key, string.Empty) == Today();
+    }
+
+    private static void SetHiddenToday(string key, bool isHidden)
+    {
+        PlayerPrefs.SetString(key, isHidden ? Today() : string.Empty);
+        PlayerPrefs.Save();
+    }
+
+    #region Free gacha
+    public void ClearGachaTicketInfos()
+    {
+        _gachaTickets.Clear();
+    }
+
+    /// <summary>
+    /// Reads the server's free draw records (shop_code, use_time in seconds since 1970 UTC,
+    /// daily_count) into the list; a record of a code already known replaces it.
+    /// </summary>
+    public void SetGachaTicketInfos(ArrayList itemList)
+    {
+        for (int i = 0; i < itemList.Count; i++)
+        {
+            Dictionary<string, object> item = itemList[i] as Dictionary<string, object>;
+            if (item == null || !item.ContainsKey("shop_code"))
+            {
+                continue;
+            }
+
+            GachaTicketInfo info = new GachaTicketInfo();
+            long useTime = item.ContainsKey("use_time") ? Convert.ToInt64(item["use_time"]) : 0;
+            info._UseTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(useTime);
+            info._DailyCount = item.ContainsKey("daily_count") ? Convert.ToInt32(item["daily_count"]) : 0;
+            _gachaTickets[Convert.ToInt32(item["shop_code"])] = info;
+        }
+    }
+
+    /// <summary>
+    /// True when the shop code has a free draw record.
+    /// </summary>
+    public bool IsExistCode(int code)
+    {
+        return _gachaTickets.ContainsKey(code);
+    }
+
+    /// <summary>
+    /// Seconds since the last free draw of the code; 0 without a record.
+    /// </summary>
+    public float GetPassTime(int code)
+    {
+        GachaTicketInfo info;
+        if (!_gachaTickets.TryGetValue(code, out info))
+        {
+            return 0f;
+        }
+        return NetworkManager.instance.GetSyncTimeElapsed(info._UseTime);
+    }
+
+    public float GetPastTime(int code)
+    {
+        return GetPassTime(code);
+    }
+
+    /// <summary>
+    /// Free draws of the code taken today; -1 without a record.
+    /// </summary>
+    public int GetUseDailyCount(int code)
+    {
+        GachaTicketInfo info;
+        if (!_gachaTickets.TryGetValue(code, out info))
+        {
+            return -1;
+        }
+        return info._DailyCount;
+    }
+
+    private static int GetTableInt(int code, string column)
+    {
+        OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
+        if (!table.HasData(code, column))
+        {
+            return 0;
+        }
+        return (int)table.GetData(code, column);
+    }
+
+    /// <summary>
+    /// True when the code's free draw comes back after a cool time.
+    /// </summary>
+    public bool IsUseAbleEventTimeLimit(int code)
+    {
+        return GetTableInt(code, "free_gacha_cooltime") > 0;
+    }
+
+    /// <summary>
+    /// True while free draws of the code are left today.
+    /// </summary>
+    public bool IsUseAbleEventTime(int code)
+    {
+        int dailyCount = GetTableInt(code, "free_gacha_daily_count");
+        return dailyCount > 0 && GetUseDailyCount(code) < dailyCount;
+    }
+
+    /// <summary>
+    /// True when a free draw of a known code can be taken now: its cool time has run out and
+    /// draws are left today.
+    /// </summary>
+    public bool IsUseAbleFreeTicket()
+    {
+        foreach (int code in _gachaTickets.Keys)
+        {
+            int coolTime = GetTableInt(code, "free_gacha_cooltime");
+            if (coolTime > 0 && IsUseAbleEventTime(code) && GetPassTime(code) >= coolTime * 60)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+    #endregion
+
+    #region Mileage
+    public void SetEquipMileage(int mileage)
+    {
+        _equipMileage = mileage;
+    }
+
+    public void SetSumonMileage(int mileage)
+    {
+        _sumonMileage = mileage;
+    }
+
+    public int GetCurrentSumonMileage()
+    {
+        return _sumonMileage;
+    }
+
+    /// <summary>
+    /// The summon mileage boxes: the shop rows with a need_mileage, in code order.
+    /// </summary>
+    private List<int> GetSumonMileageBoxCodes()
+    {
+        List<int> boxes = new List<int>();
+        List<int> codes = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetCodes((int)Constants.CodeTableCategory.ShopItem);
+        for (int i = 0; i < codes.Count; i++)
+        {
+            if (GetTableInt(codes[i], "need_mileage") > 0)
+            {
+                boxes.Add(codes[i]);
+            }
+        }
+        boxes.Sort();
+        return boxes;
+    }
+
+    /// <summary>
+    /// The mileage the dearest box needs: the gauge is full there.
+    /// </summary>
+    public int GetMaxSumonMileage()
+    {
+        int max = 0;
+        List<int> boxes = GetSumonMileageBoxCodes();
+        for (int i = 0; i < boxes.Count; i++)
+        {
+            max = Mathf.Max(max, GetTableInt(boxes[i], "need_mileage"));
+        }
+        return max;
+    }
+
+    public int GetSumonMileageBoxCode(int index)
+    {
+        List<int> boxes = GetSumonMileageBoxCodes();
+        return (index >= 0 && index < boxes.Count) ? boxes[index] : 0;
+    }
+
+    public int GetSumonMileageBoxIndex(int boxCode)
+    {
+        return GetSumonMileageBoxCodes().IndexOf(boxCode);
+    }
+
+    /// <summary>
+    /// How many of the box the mileage buys.
+    /// </summary>
+    public int GetSumonMileageBoxCount(int index)
+    {
+        int need = GetTableInt(GetSumonMileageBoxCode(index), "need_mileage");
+        return need > 0 ? _sumonMileage / need : 0;
+    }
+
+    public bool IsUseAbleSumonMileageBox(int index)
+    {
+        return GetSumonMileageBoxCount(index) > 0;
+    }
+    #endregion
+
+    #region Packages and month events
+    public void ClearMonthPurchasedCode()
+    {
+        _monthPurchasedCodes.Clear();
+    }
+
+    public void AddMonthPurchasedCode(int code)
+    {
+        if (!_monthPurchasedCodes.Contains(code))
+        {
+            _monthPurchasedCodes.Add(code);
+        }
+    }
+
+    public void SetBuyablesMonthEvent(Dictionary<int, bool> buyables)
+    {
+        IsBuyablesMonthEvent = buyables ?? new Dictionary<int, bool>();
+    }
+
+    public void SetBuyablesMonthEvent(int code)
+    {
+        SetBuyablesMonthEvent(code, true);
+    }
+
+    public void SetBuyablesMonthEvent(int code, bool isBuyable)
+    {
+        IsBuyablesMonthEvent[code] = isBuyable;
+    }
+
+    /// <summary>
+    /// The month event shows while one of its packages may be bought, unless the player hid it
+    /// for today.
+    /// </summary>
+    public bool IsActiveMonthEvent(int tableCode)
+    {
+        if (IsHiddenToday(MonthEventHideKey))
+        {
+            return false;
+        }
+        foreach (bool isBuyable in IsBuyablesMonthEvent.Values)
+        {
+            if (isBuyable)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    public void SetTodayActiveMonthEvent(bool isActive)
+    {
+        SetHiddenToday(MonthEventHideKey, !isActive);
+    }
+
+    /// <summary>
+    /// isPlayerChoice: the player ticked "not today", which holds for the rest of the day.
+    /// </summary>
+    public void SetBuyablePurcahseEventPackage(bool isBuyable, bool isPlayerChoice = false)
+    {
+        if (isPlayerChoice)
+        {
+            SetHiddenToday(EventPackageHideKey, !isBuyable);
+        }
+        IsBuyablePurchaseEventPackage = isBuyable && !IsHiddenToday(EventPackageHideKey);
+    }
+
+    public void SetBuyableDailyPackage(bool isBuyable, bool isPlayerChoice = false)
+    {
+        if (isPlayerChoice)
+        {
+            SetHiddenToday(DailyPackageHideKey, !isBuyable);
+        }
+        IsBuyableDailyPackage = isBuyable && !IsHiddenToday(DailyPackageHideKey);
+    }
+
+    public void SetBuyableLevelUpPackage(bool isBuyable)
+    {
+        IsBuyableLevelUpPackage = isBuyable;
+    }
+    #endregion
+}
