@@ -37,5 +37,7 @@ public abstract class AlertBase
     /// <summary>
     /// Sets what counts as already seen when the alerts start.
     /// </summary>
-    public abstract void OnInitialize();
+    public virtual void OnInitialize()
+    {
+    }
 }

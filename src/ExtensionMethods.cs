@@ -6,6 +6,19 @@ using System.Collections.Generic;
 /// </summary>
 public static class ExtensionMethods
 {
+    /// <summary>
+    /// Builds a name from its parts in the builder (emptied first) and gives it as a string.
+    /// </summary>
+    public static string Concat(this System.Text.StringBuilder builder, params object[] parts)
+    {
+        builder.Length = 0;
+        for (int i = 0; i < parts.Length; ++i)
+        {
+            builder.Append(parts[i]);
+        }
+        return builder.ToString();
+    }
+
     public static void ExForeach(this IList list, System.Action<object> action)
     {
         for (int i = 0; i < list.Count; ++i)

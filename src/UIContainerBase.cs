@@ -247,6 +247,11 @@ public abstract class UIContainerBase : UIContainerRoot
     /// Moves target to the screen edge or centre that anchor names, in UI coordinates (origin at
     /// the screen centre, one unit per pixel).
     /// </summary>
+    public void SetAnchorPosition(UIConstants.Anchor anchor)
+    {
+        SetAnchorPosition(transform, anchor);
+    }
+
     public static void SetAnchorPosition(Transform target, UIConstants.Anchor anchor)
     {
         if (target == null)

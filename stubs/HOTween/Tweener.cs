@@ -24,6 +24,14 @@ namespace Holoville.HOTween
 
         public bool Killed { get; set; }
 
+        /// <summary>
+        /// Resumes the tween. Tweens run from their creation and nothing here pauses them, so there is
+        /// nothing to resume.
+        /// </summary>
+        public void Play()
+        {
+        }
+
         private class PropTween
         {
             public PropertyInfo _property;

@@ -24,6 +24,11 @@ namespace UnityEngine
 
         public static bool isQuitting { get; private set; }
 
+        /// <summary>
+        /// The device's network: this machine always reaches the stand-in server over its local network.
+        /// </summary>
+        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.Korean;
