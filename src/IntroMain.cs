@@ -87,7 +87,7 @@ public class IntroMain : SceneMainBase
     }
 
 
-    public void OpenStore()
+    private void OpenStore()
     {
         Application.OpenURL(SingletonBase<GameInfo>.Instance._versionInfo._marketURL.Trim());
     }
