@@ -25,7 +25,6 @@ public abstract class ObjectBase : MonoBehaviour
     public int _UniqueCode;
     public int _ObjectCode;
     public int _Level;
-    public int _Exp;
     public int _DefaultBuffCode;
     public int _damageSoundPathKey;
     public Constants.ObjectType _ObjectType;
@@ -34,6 +33,7 @@ public abstract class ObjectBase : MonoBehaviour
     public Constants.ObjectState _AbsoluteStatKey;
 
     public float _CurrentHp;
+    public float _Exp;
     public float _CurrentMp;
     public float _Height;
     public float _Scale = 1f;
