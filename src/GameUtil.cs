@@ -21,7 +21,7 @@ public static class GameUtil
     }
 
     /// <summary>
-    /// Levels kept in the data table as level codes: a character has a normal and a paragon
+    /// Levels as the server sends them, as level codes: a character has a normal and a paragon
     /// level.
     /// </summary>
     public static class Level
@@ -35,9 +35,13 @@ public static class GameUtil
 
         private static readonly string[] _levelCodeKeys = { "character_level_code", "character_paragon_code" };
 
+        /// <summary>
+        /// The level a level code stands for: the codes are a base (310110000 normal, 310210000
+        /// paragon) plus the level, as CharacterInfo.GetLevelCode makes them.
+        /// </summary>
         public static int GetLevel(int levelCode)
         {
-            return ReadInt(levelCode, "level");
+            return levelCode % 10000;
         }
 
         public static int[] GetLevels(int levelCode, int paragonLevelCode)
