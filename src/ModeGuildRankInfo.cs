@@ -1,17 +1,17 @@
 /// <summary>
-/// One guild of a mode's guild ranking.
+/// One line of a mode's guild ranking.
 /// </summary>
 public class ModeGuildRankInfo
 {
-    private int _guildSeq;
+    public int _Seq;
     public string _Name;
     public int _EmblemCode;
     public int _Rank;
     public int _Score;
 
-    public ModeGuildRankInfo(int guildSeq, string name, int emblemCode, int rank, int score)
+    public ModeGuildRankInfo(int seq, string name, int emblemCode, int rank, int score)
     {
-        _guildSeq = guildSeq;
+        _Seq = seq;
         _Name = name;
         _EmblemCode = emblemCode;
         _Rank = rank;

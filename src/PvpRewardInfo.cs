@@ -1,43 +1,41 @@
-using System;
 using System.Collections;
 
 /// <summary>
-/// The player's own PvP record: rank and ELO point among allRanker players, wins, losses and the
-/// current winning streak, and the rank reward flags.
+/// The hero's PVP season: place among all rankers, score, wins, losses, games, the winning streak,
+/// the guild's standing and the rank rewards of the season.
 /// </summary>
 public class PvpRewardInfo : ModeRewardInfo
 {
+    public int _CharSeq;
+    public int _Rank;
+    public int _Score;
     public int _Win;
     public int _Lose;
+    public int _Total;
+    public int _AllRanker;
     public int _Winning;
-
-    private int _charSeq;
-    private int _totalPlayCount;
-    private ModeGuildRewardInfo _guildRewardInfo;
-
-    public PvpRewardInfo(int charSeq, int rank, int score, int win, int lose, int totalPlayCount, int allRanker, int winning, ModeGuildRewardInfo guildRewardInfo)
-        : base(rank, score, allRanker)
-    {
-        _charSeq = charSeq;
-        _Win = win;
-        _Lose = lose;
-        _totalPlayCount = totalPlayCount;
-        _Winning = winning;
-        _guildRewardInfo = guildRewardInfo;
-    }
+    public ModeGuildRewardInfo _GuildRewardInfo;
 
     /// <summary>
-    /// Takes the reward flags the server sends, one number per grade.
+    /// The season's rank rewards as the server lists them.
     /// </summary>
+    public ArrayList _RankRewards;
+
+    public PvpRewardInfo(int charSeq, int rank, int score, int win, int lose, int total, int allRanker, int winning, ModeGuildRewardInfo guildRewardInfo)
+    {
+        _CharSeq = charSeq;
+        _Rank = rank;
+        _Score = score;
+        _Win = win;
+        _Lose = lose;
+        _Total = total;
+        _AllRanker = allRanker;
+        _Winning = winning;
+        _GuildRewardInfo = guildRewardInfo;
+    }
+
     public void SetRankRewards(ArrayList rankRewards)
     {
-        if (rankRewards == null)
-            return;
-
-        _RankRewards = new int[rankRewards.Count];
-        for (int i = 0; i < rankRewards.Count; ++i)
-        {
-            _RankRewards[i] = Convert.ToInt32(rankRewards[i]);
-        }
+        _RankRewards = rankRewards;
     }
 }
