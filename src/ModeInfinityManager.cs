@@ -457,7 +457,7 @@ public class ModeInfinityManager : SingletonGameObjectBase<ModeInfinityManager>
     /// table lookup, the HUD must exist before InitLimitTime uses it, and spawn positions must be
     /// filled before the hero callback reads their count.
     /// </summary>
-    public void InitInfinity(System.Action completeAction)
+    public void InitInfinity(System.Action completeAction = null)
     {
         SetFirstRound(true);
         _GetHealBallCount = 0;
@@ -758,7 +758,7 @@ public class ModeInfinityManager : SingletonGameObjectBase<ModeInfinityManager>
                                 break;
                             }
                         }
-                        UIModeNotice.NoticeType noticeType = isNegative ? UIModeNotice.NoticeType.BuffNagativeOccur : UIModeNotice.NoticeType.BuffOccur;
+                        UIModeNotice.NoticeType noticeType = isNegative ? UIModeNotice.NoticeType.PlayerBuffRed : UIModeNotice.NoticeType.PlayerBuffGreen;
 
                         UIModeNotice.Create(noticeType, 1f, null, applyObj._BuffCode);
                         UIPlayerStateBar.CallAddModeBuff(applyObj._BuffCode);
