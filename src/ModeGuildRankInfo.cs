@@ -1,17 +1,17 @@
 /// <summary>
-/// One line of a mode's guild ranking.
+/// One guild of a mode's guild ranking.
 /// </summary>
 public class ModeGuildRankInfo
 {
-    public int _Seq;
+    private int _guildSeq;
     public string _Name;
     public int _EmblemCode;
     public int _Rank;
     public int _Score;
 
-    public ModeGuildRankInfo(int seq, string name, int emblemCode, int rank, int score)
+    public ModeGuildRankInfo(int guildSeq, string name, int emblemCode, int rank, int score)
     {
-        _Seq = seq;
+        _guildSeq = guildSeq;
         _Name = name;
         _EmblemCode = emblemCode;
         _Rank = rank;

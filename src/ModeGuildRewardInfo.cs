@@ -1,20 +1,20 @@
 /// <summary>
-/// The hero's guild in a mode's season: its place and score.
+/// The standing of the player's guild in a mode's guild ranking.
 /// </summary>
 public class ModeGuildRewardInfo
 {
-    public int _Seq;
-    public int _EmblemCode;
-    public string _Name;
-    public int _Rank;
-    public int _Score;
+    private int _guildSeq;
+    private int _emblemCode;
+    private string _name;
+    private int _rank;
+    private int _score;
 
-    public ModeGuildRewardInfo(int seq, int emblemCode, string name, int rank, int score)
+    public ModeGuildRewardInfo(int guildSeq, int emblemCode, string name, int rank, int score)
     {
-        _Seq = seq;
-        _EmblemCode = emblemCode;
-        _Name = name;
-        _Rank = rank;
-        _Score = score;
+        _guildSeq = guildSeq;
+        _emblemCode = emblemCode;
+        _name = name;
+        _rank = rank;
+        _score = score;
     }
 }

@@ -1,23 +1,36 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// What the client holds of one mode (PVP, boss relay, infinity): the ranking page shown (list
-/// type, page, last page) with its rankers and guilds, the hero's standing, the in-game state,
-/// the days left in the season and whether last season's rewards wait.
+/// What the client knows of one ranked mode (PvP, boss relay, infinity): the page of the ranking
+/// it shows, the guild ranking, the player's own records, the season's days left and whether
+/// last season's rewards wait to be taken.
 /// </summary>
 public class ModeInfo
 {
-    public List<ModeRewardInfo> _RewardInfoList;
-    public List<ModeGuildRankInfo> _GuildRankInfoList;
+    public List<ModeRewardInfo> _RewardInfoList = new List<ModeRewardInfo>();
+    public List<ModeGuildRankInfo> _GuildRankInfoList = new List<ModeGuildRankInfo>();
     public int _ListType;
-    public int _CurPage = 1;
-    public int _MaxPage = 1;
+    public int _CurPage;
+    public int _MaxPage;
     public int _InGameState;
     public int _RemainDay;
-    public bool _IsLastSeasonReward;
-    public bool _IsLastSeasonGuildReward;
 
-    private List<ModeRankInfo> _rankInfoList;
+    private List<ModeRankInfo> _rankInfoList = new List<ModeRankInfo>();
+    private bool _isLastSeasonReward;
+    private bool _isLastSeasonGuildReward;
+
+    public bool _IsLastSeasonReward { get { return _isLastSeasonReward; } }
+    public bool _IsLastSeasonGuildReward { get { return _isLastSeasonGuildReward; } }
+
+    public void SetSeasonReward(bool lastSeasonReward)
+    {
+        _isLastSeasonReward = lastSeasonReward;
+    }
+
+    public void SetSeasonGuildReward(bool lastSeasonGuildReward)
+    {
+        _isLastSeasonGuildReward = lastSeasonGuildReward;
+    }
 
     public void SetRankInfoList(List<ModeRankInfo> rankInfoList)
     {
@@ -26,7 +39,7 @@ public class ModeInfo
 
     public List<ModeRankInfo> GetRankInfoList()
     {
-        return _rankInfoList ?? new List<ModeRankInfo>();
+        return _rankInfoList;
     }
 
     public int GetRankInfoListCount()
@@ -36,21 +49,11 @@ public class ModeInfo
 
     public List<ModeGuildRankInfo> GetGuildRankInfoList()
     {
-        return _GuildRankInfoList ?? new List<ModeGuildRankInfo>();
+        return _GuildRankInfoList;
     }
 
     public int GetGuildRankInfoListCount()
     {
         return _GuildRankInfoList == null ? 0 : _GuildRankInfoList.Count;
-    }
-
-    public void SetSeasonReward(bool isLastSeasonReward)
-    {
-        _IsLastSeasonReward = isLastSeasonReward;
-    }
-
-    public void SetSeasonGuildReward(bool isLastSeasonGuildReward)
-    {
-        _IsLastSeasonGuildReward = isLastSeasonGuildReward;
     }
 }

@@ -1,6 +1,6 @@
 /// <summary>
-/// One line of a mode ranking (PVP, boss relay, infinity): who, at which level, score and place;
-/// the league where the list is one.
+/// One player of a mode's ranking (league, friends, season): who, with which hero, and the point
+/// and rank; the league is given only by the lists that have one.
 /// </summary>
 public class ModeRankInfo
 {
@@ -8,21 +8,21 @@ public class ModeRankInfo
     public int _charSeq;
     public int _charCode;
     public string _name;
-    public int _level;
-    public int _paraLevel;
+    private int _level;
+    private int _paragonLevel;
     public int _vip;
     public int _score;
     public int _rank;
-    public int _league;
+    private int _league;
 
-    public ModeRankInfo(int userSeq, int charSeq, int charCode, string name, int level, int paraLevel, int vip, int score, int rank, int league = 0)
+    public ModeRankInfo(int userSeq, int charSeq, int charCode, string name, int level, int paragonLevel, int vip, int score, int rank, int league = 0)
     {
         _userSeq = userSeq;
         _charSeq = charSeq;
         _charCode = charCode;
         _name = name;
         _level = level;
-        _paraLevel = paraLevel;
+        _paragonLevel = paragonLevel;
         _vip = vip;
         _score = score;
         _rank = rank;

@@ -1,41 +1,43 @@
+using System;
 using System.Collections;
 
 /// <summary>
-/// The hero's PVP season: place among all rankers, score, wins, losses, games, the winning streak,
-/// the guild's standing and the rank rewards of the season.
+/// The player's own PvP record: rank and ELO point among allRanker players, wins, losses and the
+/// current winning streak, and the rank reward flags.
 /// </summary>
 public class PvpRewardInfo : ModeRewardInfo
 {
-    public int _CharSeq;
-    public int _Rank;
-    public int _Score;
     public int _Win;
     public int _Lose;
-    public int _Total;
-    public int _AllRanker;
     public int _Winning;
-    public ModeGuildRewardInfo _GuildRewardInfo;
 
-    /// <summary>
-    /// The season's rank rewards as the server lists them.
-    /// </summary>
-    public ArrayList _RankRewards;
+    private int _charSeq;
+    private int _totalPlayCount;
+    private ModeGuildRewardInfo _guildRewardInfo;
 
-    public PvpRewardInfo(int charSeq, int rank, int score, int win, int lose, int total, int allRanker, int winning, ModeGuildRewardInfo guildRewardInfo)
+    public PvpRewardInfo(int charSeq, int rank, int score, int win, int lose, int totalPlayCount, int allRanker, int winning, ModeGuildRewardInfo guildRewardInfo)
+        : base(rank, score, allRanker)
     {
-        _CharSeq = charSeq;
-        _Rank = rank;
-        _Score = score;
+        _charSeq = charSeq;
         _Win = win;
         _Lose = lose;
-        _Total = total;
-        _AllRanker = allRanker;
+        _totalPlayCount = totalPlayCount;
         _Winning = winning;
-        _GuildRewardInfo = guildRewardInfo;
+        _guildRewardInfo = guildRewardInfo;
     }
 
+    /// <summary>
+    /// Takes the reward flags the server sends, one number per grade.
+    /// </summary>
     public void SetRankRewards(ArrayList rankRewards)
     {
-        _RankRewards = rankRewards;
+        if (rankRewards == null)
+            return;
+
+        _RankRewards = new int[rankRewards.Count];
+        for (int i = 0; i < rankRewards.Count; ++i)
+        {
+            _RankRewards[i] = Convert.ToInt32(rankRewards[i]);
+        }
     }
 }

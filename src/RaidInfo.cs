@@ -3,15 +3,16 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// What the client holds of the boss raid: the ranking page shown (kept per list type), the
-/// hero's rank now and last season, the raid's state, revive counts, the result and start of the
-/// last raid, and the rewards of a finished raid waiting to be taken.
+/// What the client knows of the boss raid: the ranking page it shows (with the page count of each
+/// list type), the player's own standing this season and last season, revive counts, the reward
+/// waiting to be taken and the rewards of the last finished raid.
 /// </summary>
 public class RaidInfo
 {
     /// <summary>
-    /// One reward line of a finished raid: its kind (0: by place, 1: by share), the place or
-    /// share it was given for, and the items.
+    /// One reward of a finished raid: its kind (0 for the rank reward, 1 for the damage reward),
+    /// the rank or damage it was earned with (_Value1; with _Value2 above 0, _Value1 is a top
+    /// percentage) and the items it gives.
     /// </summary>
     public class RaidRewardInfo
     {
@@ -21,61 +22,77 @@ public class RaidInfo
         public List<TempItemInfo> _RewardItemList = new List<TempItemInfo>();
     }
 
-    /// <summary>
-    /// The page state of one ranking list.
-    /// </summary>
     public class PageInfo
     {
-        public int _CurPage = 1;
-        public int _MaxPage = 1;
+        public int _MaxPage;
     }
 
-    public Dictionary<ModeListType, PageInfo> _TypePageInfo = new Dictionary<ModeListType, PageInfo>();
-    public RaidRankInfo _RankInfo;
-    public RaidRankInfo _SeasonRankInfo;
-    public List<int> _ReviveCounts;
-    public List<RaidRewardInfo> _RaidRewardInfoList = new List<RaidRewardInfo>();
     public int _ListType;
+    public int _CurPage;
     public int _InGameState;
     public int _RemainDay;
-    public int _RewardSeqNotYet;
-    public bool _IsLastSeasonReward;
-    public bool _IsLastSeasonGuildReward;
-    public bool _IsRewardState;
-    public int _AttackPacketTime;
-    public string _Status;
-    public int _LastResult;
-    public string _BeforeStartTime;
-    public int _RewardRaidCode;
-    public string _RewardRaidStatus;
-    public string _RewardRaidStartDate;
+    public RaidRankInfo _RankInfo;
+    public RaidRankInfo _SeasonRankInfo;
+    /// <summary>
+    /// The revive counts the server sends; the third is the number of VIP revives used.
+    /// </summary>
+    public List<int> _ReviveCounts;
+    public Dictionary<ModeListType, PageInfo> _TypePageInfo = new Dictionary<ModeListType, PageInfo>();
+    public List<RaidRewardInfo> _RaidRewardInfoList = new List<RaidRewardInfo>();
 
-    private List<RaidRankerInfo> _rankInfoList;
-
-    private PageInfo CurPageInfo()
-    {
-        PageInfo info;
-        if (!_TypePageInfo.TryGetValue((ModeListType)_ListType, out info))
-        {
-            info = new PageInfo();
-            _TypePageInfo.Add((ModeListType)_ListType, info);
-        }
-        return info;
-    }
+    private int _maxPage;
+    private List<RaidRankerInfo> _rankInfoList = new List<RaidRankerInfo>();
+    private bool _isLastSeasonReward;
+    private bool _isLastSeasonGuildReward;
+    private bool _rewardState;
+    private int _rewardSeqNotYet;
+    private int _attackPacketTime;
+    private string _status;
+    private int _lastResult;
+    private string _beforeStartTime;
+    private int _rewardRaidCode;
+    private string _rewardRaidStatus;
+    private string _rewardRaidStartDate;
 
     /// <summary>
-    /// The page of the list type shown.
+    /// The page count of the list shown; setting it also keeps it for the current list type.
     /// </summary>
-    public int _CurPage
-    {
-        get { return CurPageInfo()._CurPage; }
-        set { CurPageInfo()._CurPage = value; }
-    }
-
     public int _MaxPage
     {
-        get { return CurPageInfo()._MaxPage; }
-        set { CurPageInfo()._MaxPage = value; }
+        get { return _maxPage; }
+        set
+        {
+            _maxPage = value;
+            PageInfo pageInfo;
+            if (!_TypePageInfo.TryGetValue((ModeListType)_ListType, out pageInfo))
+            {
+                pageInfo = new PageInfo();
+                _TypePageInfo.Add((ModeListType)_ListType, pageInfo);
+            }
+            pageInfo._MaxPage = value;
+        }
+    }
+
+    public bool _IsLastSeasonReward { get { return _isLastSeasonReward; } }
+
+    /// <summary>
+    /// The sequence of a finished raid whose reward is not taken yet; 0 for none.
+    /// </summary>
+    public int _RewardSeqNotYet { get { return _rewardSeqNotYet; } }
+
+    public void SetSeasonReward(bool lastSeasonReward)
+    {
+        _isLastSeasonReward = lastSeasonReward;
+    }
+
+    public void SetSeasonGuildReward(bool lastSeasonGuildReward)
+    {
+        _isLastSeasonGuildReward = lastSeasonGuildReward;
+    }
+
+    public void SetRewardState(bool rewardState)
+    {
+        _rewardState = rewardState;
     }
 
     public void SetRankInfoList(List<RaidRankerInfo> rankInfoList)
@@ -88,90 +105,78 @@ public class RaidInfo
         return _rankInfoList;
     }
 
-    public void SetSeasonReward(bool isLastSeasonReward)
-    {
-        _IsLastSeasonReward = isLastSeasonReward;
-    }
-
-    public void SetSeasonGuildReward(bool isLastSeasonGuildReward)
-    {
-        _IsLastSeasonGuildReward = isLastSeasonGuildReward;
-    }
-
-    public void SetRewardState(bool rewardState)
-    {
-        _IsRewardState = rewardState;
-    }
-
     public void SetAttackPacketTime(int tick)
     {
-        _AttackPacketTime = tick;
+        _attackPacketTime = tick;
     }
 
     public void SetStatus(string status)
     {
-        _Status = status;
+        _status = status;
     }
 
     public void SetLastResult(int result)
     {
-        _LastResult = result;
+        _lastResult = result;
     }
 
     public void SetBeforeStartTime(string startTime)
     {
-        _BeforeStartTime = startTime;
+        _beforeStartTime = startTime;
     }
 
     public void SetRewardSeqNotYet(int rewardSeq)
     {
-        _RewardSeqNotYet = rewardSeq;
+        _rewardSeqNotYet = rewardSeq;
     }
 
-    public void SetRewardRaidInfo(int rewardRaidCode, string rewardRaidStatus, string rewardRaidStartDate)
-    {
-        _RewardRaidCode = rewardRaidCode;
-        _RewardRaidStatus = rewardRaidStatus;
-        _RewardRaidStartDate = rewardRaidStartDate;
-    }
-
-    /// <summary>
-    /// The revive counts the server keeps (free, gem ...), in its order.
-    /// </summary>
     public void SetReviveCount(ArrayList reviveCount)
     {
         _ReviveCounts = new List<int>();
-        for (int i = 0; i < reviveCount.Count; i++)
+        for (int i = 0; i < reviveCount.Count; ++i)
         {
             _ReviveCounts.Add(Convert.ToInt32(reviveCount[i]));
         }
     }
 
     /// <summary>
-    /// The rewards of the finished raid: each entry lists kind, value 1, value 2, then item code
-    /// and amount pairs. Taking them clears the pending reward.
+    /// The raid the rewards below belong to: its code, status and start date.
     /// </summary>
-    public void SetRewardItemList(ArrayList itemList)
+    public void SetRewardRaidInfo(int rewardRaidCode, string rewardRaidStatus, string rewardRaidStartDate)
+    {
+        _rewardRaidCode = rewardRaidCode;
+        _rewardRaidStatus = rewardRaidStatus;
+        _rewardRaidStartDate = rewardRaidStartDate;
+    }
+
+    /// <summary>
+    /// Takes the rewards of the finished raid, one entry each: [kind, value 1, value 2, items],
+    /// the items as [item code, amount] pairs.
+    /// </summary>
+    public void SetRewardItemList(ArrayList rewardList)
     {
         _RaidRewardInfoList = new List<RaidRewardInfo>();
-        for (int i = 0; i < itemList.Count; i++)
+        for (int i = 0; i < rewardList.Count; ++i)
         {
-            ArrayList entry = itemList[i] as ArrayList;
-            if (entry == null || entry.Count < 3)
-            {
+            ArrayList entry = rewardList[i] as ArrayList;
+            if (entry == null || entry.Count < 4)
                 continue;
-            }
 
-            RaidRewardInfo info = new RaidRewardInfo();
-            info._Type = Convert.ToInt32(entry[0]);
-            info._Value1 = Convert.ToString(entry[1]);
-            info._Value2 = Convert.ToInt32(entry[2]);
-            for (int j = 3; j + 1 < entry.Count; j += 2)
+            RaidRewardInfo reward = new RaidRewardInfo();
+            reward._Type = Convert.ToInt32(entry[0]);
+            reward._Value1 = Convert.ToString(entry[1]);
+            reward._Value2 = Convert.ToInt32(entry[2]);
+            ArrayList items = entry[3] as ArrayList;
+            if (items != null)
             {
-                info._RewardItemList.Add(new TempItemInfo(Convert.ToInt32(entry[j]), Convert.ToInt32(entry[j + 1])));
+                for (int j = 0; j < items.Count; ++j)
+                {
+                    ArrayList item = items[j] as ArrayList;
+                    if (item != null && item.Count >= 2)
+                        reward._RewardItemList.Add(new TempItemInfo(Convert.ToInt32(item[0]), Convert.ToInt32(item[1])));
+                }
             }
-            _RaidRewardInfoList.Add(info);
+            _RaidRewardInfoList.Add(reward);
         }
-        _RewardSeqNotYet = 0;
     }
 }

@@ -1,5 +1,6 @@
 /// <summary>
-/// One line of the raid ranking.
+/// One player of the boss raid ranking. The server sends the damage score as text, since it may
+/// pass the int range; it is kept as a number and a unit (GameUtil.SplitScore).
 /// </summary>
 public class RaidRankerInfo
 {
@@ -7,12 +8,13 @@ public class RaidRankerInfo
     public int _CharSeq;
     public int _ClassCode;
     public string _Name;
-    public int _Level;
-    public int _ParagonLevel;
     public int _Vip;
-    public long _Score;
+    public int _Score;
     public string _ScoreUnit;
     public int _Rank;
+
+    private int _level;
+    private int _paragonLevel;
 
     public RaidRankerInfo(int userSeq, int charSeq, int classCode, string name, int level, int paragonLevel, int vip, string score, int rank)
     {
@@ -20,10 +22,10 @@ public class RaidRankerInfo
         _CharSeq = charSeq;
         _ClassCode = classCode;
         _Name = name;
-        _Level = level;
-        _ParagonLevel = paragonLevel;
+        _level = level;
+        _paragonLevel = paragonLevel;
         _Vip = vip;
-        RaidRankInfo.SplitScore(score, out _Score, out _ScoreUnit);
+        GameUtil.SplitScore(score, out _Score, out _ScoreUnit);
         _Rank = rank;
     }
 }
