@@ -131,7 +131,7 @@ public class Quest : QuestBase
 
 		if (_IsAbleParty == false
 			&& SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Field
-			&& SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._StartRemoteType != StartRemoteType.None)
+			&& SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._StartRemoteType != Constants.StagePlayingInfo.StartRemoteType.None)
 		{
 			return false;
 		}

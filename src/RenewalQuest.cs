@@ -382,7 +382,7 @@ public class RenewalQuest : MonoBehaviour {
 	/// Single. Callers treat true as "skip processing".
 	/// </summary>
 	public bool IsAbleParty() {
-		if(_CompleteConditionType._PartyAble == 0 && SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Field && SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._StartRemoteType != StartRemoteType.Single) {
+		if(_CompleteConditionType._PartyAble == 0 && SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Field && SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._StartRemoteType != Constants.StagePlayingInfo.StartRemoteType.None) {
 			return true;
 		}
 		return false;

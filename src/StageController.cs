@@ -748,7 +748,7 @@ public class StageController : MonoBehaviour, IStageCommander
 
 		// Any run that did not start as Solo counts as party play for achievements, even when the
 		// stage manager says otherwise.
-		if( SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._StartRemoteType != Constants.RemoteType.Solo )
+		if( SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._StartRemoteType != Constants.StagePlayingInfo.StartRemoteType.None )
 			isPartyPlay = true;
 
 		SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfoStageClear( stageCode , isPartyPlay );

@@ -819,7 +819,7 @@ public class StageManager:SingletonGameObjectBase<StageManager>
 
         // These checks are exclusive, and only the first failing one sets the message. The stamina
         // check below runs afterwards and overrides any earlier message.
-        if (stagePlayingInfo._StartMatchingType != MatchingType.Bot)
+        if (stagePlayingInfo._StartMatchingType != StagePlayingInfo.StartMatchingType.Bot)
             falseMent = (int)SystemMentTextCode.RetryEnableCheckCantReTryAsParty;
         else if ( stagePlayingInfo._StartLevel != SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[stagePlayingInfo._IsParagon ? 1 : 0]._Value )
             falseMent = (int)SystemMentTextCode.RetryEnableCheckChangeLevel;
