@@ -64,7 +64,7 @@ public class UICtnMoveController : UIContainerBase
 	{
 		// When move input is blocked, the joystick is reset even during a drag, so movement stops
 		// at once.
-		if( !GameUtil.IsMarked( (int)InputController.Instance._allowInputType, (int)InputController.AllowInputType.Move ) )
+		if( !GameUtil.IsMarked( (int)InputController.Instance._allowInputType, (int)AllowInputType.Move ) )
 		{
 			MoveEnd();
 			return ;
