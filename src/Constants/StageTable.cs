@@ -1,0 +1,90 @@
+namespace Constants
+{
+    /// <summary>
+    /// The stage rows of the data table: their column names and what the client reads of them.
+    /// A hard mode stage's code is its normal stage's code plus 1000000.
+    /// </summary>
+    public static class StageTable
+    {
+        public const string AreaCode = "area_code";
+        public const string NeedStamina = "need_stamina";
+        public const string NeedEnterStamina = "need_enter_stamina";
+        public const string StageBuff1Code = "stage_buff1_code";
+        public const string StageBuff1PriceGem = "stage_buff1_price_gem";
+        public const string StageBuff2Code = "stage_buff2_code";
+        public const string StageBuff2PriceGem = "stage_buff2_price_gem";
+
+        public const int HardModeDelta = 1000000;
+
+        /// <summary>
+        /// The column's value of the stage; 0 when the stage or the column is not in the table.
+        /// </summary>
+        private static int Read(int stageCode, string column)
+        {
+            OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
+            if (stageCode <= 0 || !table.HasData(stageCode, column))
+            {
+                return 0;
+            }
+            return System.Convert.ToInt32(table.GetData(stageCode, column));
+        }
+
+        public static int GetArea(int stageCode)
+        {
+            return Read(stageCode, AreaCode);
+        }
+
+        public static int GetAreaCode(int stageCode)
+        {
+            return Read(stageCode, AreaCode);
+        }
+
+        /// <summary>
+        /// True for a hard mode stage: the million digit of its code is 1.
+        /// </summary>
+        public static bool IsHardModeCode(int stageCode)
+        {
+            return (stageCode / HardModeDelta) % 10 == 1;
+        }
+
+        public static int GetNextStageCode1(int stageCode)
+        {
+            return Read(stageCode, "next_stage_code1");
+        }
+
+        public static int GetNextStageCode2(int stageCode)
+        {
+            return Read(stageCode, "next_stage_code2");
+        }
+
+        public static int GetDiscriptionCode(int stageCode)
+        {
+            return Read(stageCode, "description_code");
+        }
+
+        public static int GetNeedCharacterLevel(int stageCode)
+        {
+            return Read(stageCode, "need_character_level");
+        }
+
+        public static int GetPartyAble(int stageCode)
+        {
+            return Read(stageCode, "party_able");
+        }
+
+        public static int GetStageRecommandCharacterLevel(int stageCode)
+        {
+            return Read(stageCode, "recommand_character_level");
+        }
+
+        public static int GetStageRecommandHs(int stageCode)
+        {
+            return Read(stageCode, "recommand_hs");
+        }
+
+        public static int GetStageReplayRewardCode(int stageCode)
+        {
+            return Read(stageCode, "stage_replay_reward_code");
+        }
+    }
+}
