@@ -1,5 +1,4 @@
 using UnityEngine;
-using Constants.Client;
 
 public class BackgroundTextureMaximizer : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HS = HandSpeaker;
 
 /// <summary>
 /// Banner for a short operator notice; only one exists at a time, and a new message reuses it and

@@ -2,7 +2,6 @@ using System.Text;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using UnityEngine;
-using HS = HandSpeaker;
 
 /// <summary>
 /// Class for making guide text.

@@ -1,4 +1,4 @@
-using HS = HandSpeaker;
+using HS = OBTARIX;
 using Holoville.HOTween.Core;
 
 /// <summary>

@@ -7,7 +7,7 @@ using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using Holoville.HOTween.Plugins.Core;
 using OBTARIX;
-using HS.StageMission;
+using StageMission;
 
 public class UIWorldmap : UIContainerBase
 {
