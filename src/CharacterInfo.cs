@@ -28,7 +28,7 @@ public struct CharacterInfo
     public InstantStageTicket _InstantStageTicket;
     public Dictionary<ModeTicketInfo.TicketType, ModeTicketInfo> _ModeTickets;
 
-	public CharacterInfo(int seq, int classCode, string name, int[] levels, int[] exps, int gs, int gold, int heroCoin)
+	public CharacterInfo(int seq, int classCode, string name, int[] levels, int[] exps, int gs, int gold = 0, int heroCoin = 0)
 	{
 		_Sequence = seq;
 		_Name = name;

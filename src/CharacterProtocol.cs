@@ -674,7 +674,7 @@ public class CharacterProtocol : ProtocolBase {
                                 ArrayList petList = petDic[ "equips" ] as ArrayList;
 
                                 List<int> petCodeList = new List<int>();
-                                List<PetInfo> petInfoList = PetInfo.CreatePetInfoList( petList , out petCodeList );
+                                List<PetInfo> petInfoList = PetInfo.CreatePetInfoList( petList , ref petCodeList );
 
                                 PetManager.Instance.SetPetList( charSeq , petCodeList , petInfoList);
                             }

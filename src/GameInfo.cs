@@ -147,7 +147,7 @@ public class GameInfo : SingletonBase<GameInfo>
     /// <param name="gem"></param>
     /// <param name="heroCoin"></param>
     /// <returns></returns>
-    public bool IsPossiblePurchase(int gold, int gem, int heroCoin = 0)
+    public bool IsPossiblePurchase(int gold, int gem = 0, int heroCoin = 0)
     {
         // With no hero yet, as in the lobby, every purchase is allowed. Only the gem balance in
         // _userInfo would apply, and it is not checked here.

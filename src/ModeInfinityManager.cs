@@ -457,7 +457,7 @@ public class ModeInfinityManager : SingletonGameObjectBase<ModeInfinityManager>
     /// table lookup, the HUD must exist before InitLimitTime uses it, and spawn positions must be
     /// filled before the hero callback reads their count.
     /// </summary>
-    public void InitInfinity(System.Action completeAction)
+    public void InitInfinity(System.Action completeAction = null)
     {
         SetFirstRound(true);
         _GetHealBallCount = 0;

@@ -687,7 +687,7 @@ public class ModeInfoManager : SingletonGameObjectBase<ModeInfoManager>
         }
     }
 
-    public void StartMode(ModeType modeType, Action<bool> afterAction)
+    public void StartMode(ModeType modeType, Action<bool> afterAction = null)
     {
         SingletonGameObjectBase<SceneManager>.Instance.ChangeState(SceneType.BossRaid);
     }

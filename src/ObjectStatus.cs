@@ -92,7 +92,7 @@ public class ObjectStatus
         }
     }
 
-    public float GetStatus(Constants.ObjectStatType statType, Constants.ObjectStatValueType statValueType, OtherStatType otherStatType = OtherStatType.None)
+    public float GetStatus(Constants.ObjectStatType statType, Constants.ObjectStatValueType statValueType = Constants.ObjectStatValueType.Original, OtherStatType otherStatType = OtherStatType.None)
     {
         if (_statusBag.ContainsKey(statType) == false)
             return 0f;

@@ -493,7 +493,7 @@ public class PartyNetManager : RealtimeGroupWorldNetManager<PartyNetManager>
                 if (state == ObjectState.ActorDie)
                     fakeHero._ActorRoot.ChangeState(ObjectState.AutoPlayerDie);
                 else if (FieldPlayManager.Instance._IsBossDirection)
-                    FieldPlayManager.Instance.WaitFakeHero();
+                    FieldPlayManager.Instance.WaitFakeHero(true);
 
                 break;
             }

@@ -2465,7 +2465,7 @@ public class Player : Actor
 		}
 	}
 
-	public override void AddHp( int deltaHp, bool dontSendToNetwork )
+	public override void AddHp( int deltaHp, bool dontSendToNetwork = false )
 	{
 		base.AddHp( deltaHp, dontSendToNetwork );
 

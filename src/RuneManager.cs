@@ -799,7 +799,7 @@ public class RuneManager : SingletonBase<RuneManager>
                 item.Append("_code");
                 int itemCode = (int)OBTARIX.DataTable.Instance.GetData(redcodes[designListIndex]._code, item.ToString());
 
-                if (itemCode != Constants._iNumber0)
+                if (itemCode != 0)
                 {
                     int craftAble = redcodes[designListIndex]._craftAble;
                     if (craftAble == (int)Constants.CountUnitType.Active)
@@ -809,7 +809,7 @@ public class RuneManager : SingletonBase<RuneManager>
                 }
 
                 // The builder is reset after each column so the next column name starts fresh.
-                item.Length = Constants._iNumber0;
+                item.Length = 0;
             }
         }
 
@@ -858,7 +858,7 @@ public class RuneManager : SingletonBase<RuneManager>
 
     public int RuneIndexCount(int shapeType)
     {
-        int[] runeIndex = GetRuneShapeIndexs(Constants._iNumber0, shapeType); //binary search 해서 룬 index리턴함 [0],[1] ~ 0~11까지.
+        int[] runeIndex = GetRuneShapeIndexs(0, shapeType); //binary search 해서 룬 index리턴함 [0],[1] ~ 0~11까지.
         // The row length is the number of cells on one line of the shape, taken from row 0.
         return runeIndex.Length;  // 위의 해당 index에서의 길이 (6칸: [000000], [002000] = [2]) = 2칸 가능함.
     }
@@ -1194,7 +1194,7 @@ public class RuneManager : SingletonBase<RuneManager>
     public List<Rune> GetRandomRune(int cashTableCode)
     {
         int runeItemCount = (int)(OBTARIX.DataTable.Instance.GetData(cashTableCode, "item_count"));
-        if (runeItemCount == Constants._iNumber0)
+        if (runeItemCount == 0)
         {
             return null;
         }
@@ -1222,7 +1222,7 @@ public class RuneManager : SingletonBase<RuneManager>
 
     private int[] GetRandomRankIndex(int tableCode, int count)
     {
-        float[] rateArray = new float[Constants._iNumber5];
+        float[] rateArray = new float[5];
         // The shared builder must be empty on entry; it is cleared at the end so the next user
         // starts from nothing.
         _builder.Append("rank");
@@ -1235,7 +1235,7 @@ public class RuneManager : SingletonBase<RuneManager>
             _builder.Append("_rate");
             rateArray[i] = (float)OBTARIX.DataTable.Instance.GetData(tableCode, _builder.ToString());
         }
-        _builder.Length = Constants._iNumber0;
+        _builder.Length = 0;
         return GetRandomResult(rateArray, count);
     }
 
@@ -1255,7 +1255,7 @@ public class RuneManager : SingletonBase<RuneManager>
             }
             else
             {
-                rateArray[i] = Constants._iNumber0;
+                rateArray[i] = 0;
             }
         }
 
@@ -1264,7 +1264,7 @@ public class RuneManager : SingletonBase<RuneManager>
 
     private int GetCategoryCountByTableCode(int startCode)
     {
-        int count = Constants._iNumber0;
+        int count = 0;
         
         // The count stops at the first missing code; with no rows it is 0.
         for (; OBTARIX.DataTable.Instance.HasCode(startCode + count); ++count)
@@ -1288,15 +1288,15 @@ public class RuneManager : SingletonBase<RuneManager>
             rateArray[i] = (float)OBTARIX.DataTable.Instance.GetData(optionCode, _builder.ToString());
         }
 
-        _builder.Length = Constants._iNumber0;
-        return GetRandomResult(rateArray, Constants._iNumber1)[Constants._iNumber0];
+        _builder.Length = 0;
+        return GetRandomResult(rateArray, 1)[0];
     }
 
     //Result is min 0 ~ max(rateArray.Length) - 1 (e.g. 4)
     private int[] GetRandomResult(float[] rateArray, int count)
     {
-        float n0 = Constants._iNumber0;
-        float allWeight = Constants._iNumber0;
+        float n0 = 0;
+        float allWeight = 0;
 
         foreach (float weight in rateArray)
         {
@@ -1312,9 +1312,9 @@ public class RuneManager : SingletonBase<RuneManager>
             float v = UnityEngine.Random.Range(n0, allWeight);
             float targetRange = n0;
 
-            float beforeWeight = Constants._iNumber0;
+            float beforeWeight = 0;
 
-            for (int j = Constants._iNumber0; j < rateArray.Length; ++j)
+            for (int j = 0; j < rateArray.Length; ++j)
             {
                 targetRange = beforeWeight;
                 beforeWeight += rateArray[j];

@@ -271,7 +271,7 @@ public class ShopProtocol : ProtocolBase
                             // one to the achievement count.
                             if (rank >= RuneConstant.RuneRank.A)
                             {
-                                SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveType.GetGradeARuneCount);
+                                SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveType.GetGradeARuneCount, 1);
                             }
 
                             purchasedRuneList.Add(rune);
@@ -364,7 +364,7 @@ public class ShopProtocol : ProtocolBase
 
                                     if (rank >= RuneConstant.RuneRank.A)
                                     {
-                                        SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveType.GetGradeARuneCount);
+                                        SingletonGameObjectBase<AchievementManager>.Instance.UpdateAchieveInfo(AchieveType.GetGradeARuneCount, 1);
                                     }
                                 }
 

@@ -120,7 +120,7 @@ public class StageManager:SingletonGameObjectBase<StageManager>
 
     public AreaInfo[] GetAreaClearInfoList()
     {
-        return _areaInfoList.Values.DicToArray<AreaInfo>();
+        return GenericHelper.DicToArray<AreaInfo>(_areaInfoList.Values);
     }
 
     public void AddStageClearInfo( StageInfo stageClearInfo )
@@ -411,7 +411,7 @@ public class StageManager:SingletonGameObjectBase<StageManager>
     */
     public StageInfo[] GetStageClearInfoList()
     {
-        return _stageClearInfoList.Values.DicToArray<StageInfo>();
+        return GenericHelper.DicToArray<StageInfo>(_stageClearInfoList.Values);
     }
     
     /**!

@@ -665,7 +665,7 @@ public class UICashShop : UIContainerBase
 
         // The data table category pair comes from the tab's start code. Every item of that tab is
         // fetched from that pair.
-        int category = Constants.Constans.GetCategory((int)(startCode));
+        int category = (int)Constants.Constans.GetCategory((int)(startCode));
         int catefory2 = Constants.Constans.GetCategory2((int)(startCode));
 
         List<int> codes = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetCodes(category, catefory2);

@@ -39,12 +39,12 @@ public class UIFade : UIContainerBase
             Setup(1.0f, 1.0f, inDelay, outDelay, null, inCompleteAction, null, outCompleteAction, new UnityEngine.Color(0.0f, 0.0f, 0.0f, 0.0f));
         }
 
-        public UIFadeInfo(float inDuration, float outDuration, float inDelay, float outDelay, Action inCompleteAction, Action outCompleteAction, UnityEngine.Color color)
+        public UIFadeInfo(float inDuration, float outDuration, float inDelay, float outDelay, Action inCompleteAction, Action outCompleteAction, UnityEngine.Color color = default(UnityEngine.Color))
         {
             Setup(inDuration, outDuration, inDelay, outDelay, null, inCompleteAction, null, outCompleteAction, color);
         }
 
-        public UIFadeInfo(float inDuration, float outDuration, float inDelay, float outDelay, Action inStartAction, Action inCompleteAction, Action outStartAction, Action outCompleteAction, UnityEngine.Color color)
+        public UIFadeInfo(float inDuration, float outDuration, float inDelay, float outDelay, Action inStartAction, Action inCompleteAction, Action outStartAction, Action outCompleteAction = null, UnityEngine.Color color = default(UnityEngine.Color))
         {
             Setup(inDuration, outDuration, inDelay, outDelay, inStartAction, inCompleteAction, outStartAction, outCompleteAction, color);
         }

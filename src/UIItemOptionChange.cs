@@ -163,7 +163,7 @@ public class UIItemOptionChange : UIContainerBase
 		_groupTarget._txtStatusValue.Text = string.Empty;
 		_groupTarget._txtName.Text = string.Empty;
 		_groupTarget._uiItem.Clear();
-		_groupTarget._uiItem.SetSlot();
+		_groupTarget._uiItem.SetSlot(true);
 		
 		if( _optionList != null )
 		{

@@ -229,7 +229,7 @@ public class UIPetIcon : UIContainerRoot
         if (_txtPetLevel.gameObject.activeSelf == true)
         {
             StringBuilder sb = new StringBuilder();
-            _txtPetLevel.Text = sb.Concat("Lv.", _petLv);
+            _txtPetLevel.Text = string.Concat("Lv.", _petLv);
             sb.Length = 0;
         }
         

@@ -141,7 +141,7 @@ public class UIRune : UIContainerBase
                 _hierarchyRunes[i]._imgRank.transform.localScale = new Vector3(scale.x, scale.y, 1);
             }
 
-            List<int> socketIndexList = _rune.GetSocketIndexList();
+            List<int> socketIndexList = _rune.GetSocketIndexList(0);
             // 룬의 원점위치 값
             Vector3 startOrgPosition = _hierarchyRunes[0]._imgRank.transform.localPosition;
             for (int i = 1; i < socketIndexList.Count; i++)

@@ -310,7 +310,7 @@ public class UIRuneEquipInfo : UIContainerBase
         // and it would otherwise stack duplicate rows.
         _scrList.ClearList(true);
 
-        Dictionary<int, RuneConstant.RuneEquipValue> equipedRuneStatus = SingletonBase<RuneManager>.Instance.GetEquipedRuneStatus(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
+        Dictionary<int, RuneConstant.RuneEquipValue> equipedRuneStatus = SingletonBase<RuneManager>.Instance.GetEquipedRuneStatus(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, false);
         if (equipedRuneStatus != null)
         {
             float resultBonusValue = SingletonBase<RuneManager>.Instance.GetResultBonusValue(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);

@@ -282,7 +282,7 @@ public class PetInfo
 		// Table columns are 1-based: passive1_code through passiveN_code.
 		for (int index = 0; index < PetManager.MaxPassiveCount; ++index)
 		{
-			_passiveSkillCode[index] = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_petCode, str.Concat("passive", index + 1, "_code"));
+			_passiveSkillCode[index] = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_petCode, string.Concat("passive", index + 1, "_code"));
 		}
 		str.Length = 0;
 	}
@@ -292,7 +292,7 @@ public class PetInfo
 		StringBuilder str = new StringBuilder();
 		for (int index = 0; index < PetManager.MaxOptionCount; ++index)
 		{
-			_optionSkillValue[index] = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_petCode, str.Concat("option", index + 1, "_value"));
+			_optionSkillValue[index] = (float)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_petCode, string.Concat("option", index + 1, "_value"));
 		}
 		str.Length = 0;
 	}
@@ -369,7 +369,7 @@ public class PetInfo
 		for (int index = 0; index < PetManager.MaxEvolveMaterialCount; ++index)
 		{
 			StringBuilder str = new StringBuilder();
-			string code = str.Concat("evolve_material_item", index + 1, "_code");
+			string code = string.Concat("evolve_material_item", index + 1, "_code");
 
 			int itemCode = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_petCode, code);
 			ItemBase item = SingletonBase<ItemManager>.Instance.FindItem(CharacterManager.Instance._HeroSeq, itemCode);
@@ -379,7 +379,7 @@ public class PetInfo
 			if (curItemCount <= 0)
 				return false;
 
-			int needItemCount = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_petCode, str.Concat("evolve_material_item", index + 1, "_count"));
+			int needItemCount = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_petCode, string.Concat("evolve_material_item", index + 1, "_count"));
 			if (curItemCount < needItemCount)
 				return false;
 		}
@@ -393,7 +393,7 @@ public class PetInfo
 
 		// 진화한 펫(_petGrade)이 강화에 필요한 조각
 		int petGrade = _petGrade <= 0 ? (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_petCode, "start_grade") : _petGrade + 1;
-		string code = str.Concat("need_piece", petGrade, "_count");
+		string code = string.Concat("need_piece", petGrade, "_count");
 		str.Length = 0;
 
 		int needPetPieceCount = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_petCode, code);
