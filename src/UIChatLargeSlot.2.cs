@@ -157,7 +157,7 @@ public class UIChatLargeSlotBase : UILItemChildContainerBase
 				{
 					GuildChatInfo guildChatInfo = _info as GuildChatInfo;
 					if( guildChatInfo != null )
-					uName = ChatUtil.GetGuildGradeColor(guildChatInfo._Grade) + '[' + ChatUtil.GetGuildGradeText(guildChatInfo._Grade) + "] " + Color.white + uName;
+					uName = ChatUtil.GetGuildGradeColor(guildChatInfo._Grade) + "[" + ChatUtil.GetGuildGradeText(guildChatInfo._Grade) + "] " + Color.white + uName;
 				}
 
                 if (!isMyChat)

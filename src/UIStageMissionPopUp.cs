@@ -32,7 +32,7 @@ public class UIStageMissionPopUp : UIContainerBase
     public static UIStageMissionPopUp Create(int StageCode)
     {
         // 미션 코드 가져오기
-        int missionCode = (int)SingletonGameObjectBase<HS.DataTable>.Instance.GetData(StageCode, "main_mission_ment_code");
+        int missionCode = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(StageCode, "main_mission_ment_code");
 
         // Stages without a main mission get no popup, so callers must handle a null return.
         if (missionCode <= 0)
