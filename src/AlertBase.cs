@@ -35,7 +35,9 @@ public abstract class AlertBase
     public abstract void OnCloseContent();
 
     /// <summary>
-    /// Sets what counts as already seen when the alerts start.
+    /// Sets what counts as already seen when the alerts start; most alerts have nothing to set.
     /// </summary>
-    public abstract void OnInitialize();
+    public virtual void OnInitialize()
+    {
+    }
 }

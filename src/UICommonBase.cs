@@ -33,7 +33,7 @@ public class UICommonBase : UIContainerRoot, IUIProperty
 	/// Loads the bar prefab, sets it up, and registers it so that IRefreshProperty is called on
 	/// updates. Close removes that registration.
 	/// </summary>
-	public static UICommonBase Create(UIConstants.TitleUI curUI, UIConstants.Property lastFirst, UIConstants.Property lastSecond, UIConstants.Property lastThird, UIConstants.Property lastFourth, System.Action closeAction)
+	public static UICommonBase Create(UIConstants.TitleUI curUI, UIConstants.Property lastFirst, UIConstants.Property lastSecond, UIConstants.Property lastThird = UIConstants.Property.None, UIConstants.Property lastFourth = UIConstants.Property.None, System.Action closeAction = null)
 	{
 		GameObject go = ResourceManager.Instance.LoadResource(351038) as GameObject;
 		UICommonBase cs = go.GetComponent<UICommonBase>();

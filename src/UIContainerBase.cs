@@ -117,6 +117,22 @@ public abstract class UIContainerBase : UIContainerRoot
         return Create<T>(containerName, pathKey);
     }
 
+    /// <summary>
+    /// Builds the screen from the container prefab named after T and puts it at depth: the larger
+    /// the depth, the nearer the camera.
+    /// </summary>
+    public static T Create<T>(string containerName, UIConstants.DepthType depth, bool isDontDestroy = false) where T : UIContainerBase
+    {
+        int pathKey = SingletonGameObjectBase<ResourcePathManager>.Instance.FindKey("UI/Prefabs/Container/" + typeof(T).Name);
+        T container = Create<T>(containerName, pathKey, isDontDestroy);
+        if (container != null)
+        {
+            Vector3 position = container.transform.localPosition;
+            container.transform.localPosition = new Vector3(position.x, position.y, -(float)depth);
+        }
+        return container;
+    }
+
     #endregion
 
     #region unity
@@ -184,6 +200,13 @@ public abstract class UIContainerBase : UIContainerRoot
     public virtual void OnInputBack()
     {
         Close();
+    }
+
+    /// <summary>
+    /// Per-frame work a screen does on its own; nothing here.
+    /// </summary>
+    public virtual void HandleUpdate()
+    {
     }
 
     public override void Open()

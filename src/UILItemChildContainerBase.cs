@@ -17,7 +17,7 @@ public abstract class UILItemChildContainerBase
     /// <summary>
     /// Set once the slot holds data; an empty slot attaches no view.
     /// </summary>
-    protected bool _isInit = false;
+    public bool _isInit = false;
 
     public UILItemChildContainerBase(string name, UILItemRoot itemRoot, Vector3 position)
     {

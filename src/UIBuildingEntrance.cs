@@ -1,0 +1,128 @@
+using System;
+
+/// <summary>
+/// The menu of a village building the hero has entered: up to four action buttons and the exit
+/// button, each running the building's action. Buttons are enabled one by one (a mode that is
+/// closed ...); the dungeon shows its raid state on the second button.
+/// </summary>
+public class UIBuildingEntrance : UIContainerBase
+{
+    public const int ButtonCount = 4;
+
+    protected UIButton[] _btnActions = new UIButton[ButtonCount];
+    protected UIButton _btnExit;
+    protected PackedSprite _imgRaidState;
+
+    private Action[] _actions = new Action[ButtonCount];
+    private Action _exitAction;
+
+    public int _buildingCode;
+
+    /// <summary>
+    /// 0 none, 1 a raid is about to start, 2 a raid is running.
+    /// </summary>
+    public int _raidState;
+
+    public static string GetDefaultName()
+    {
+        return "UIBuildingEntrance";
+    }
+
+    public static UIBuildingEntrance Create()
+    {
+        return Create<UIBuildingEntrance>(GetDefaultName(), 351061, false);
+    }
+
+    protected override void SetActivatedInputBack()
+    {
+        _IsActivatedInputBack = true;
+    }
+
+    public override void OnInputBack()
+    {
+        OnClickExit();
+    }
+
+    protected override void CloseProccess()
+    {
+        SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(_name);
+    }
+
+    protected override void SetChild()
+    {
+        for (int i = 0; i < ButtonCount; ++i)
+        {
+            int index = i;
+            _btnActions[i] = FindChildComponent<UIButton>(transform, "_btnAction" + (i + 1));
+            _btnActions[i].AddInputDelegate((ref POINTER_INFO ptr) =>
+            {
+                if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
+                {
+                    PlayClickAction(ptr.targetObj.transform, null);
+                    PlayUISound(UIConstants.UISound.button_basic);
+                    OnClickAction(index);
+                }
+            });
+        }
+        _imgRaidState = FindChildComponent<PackedSprite>(_btnActions[1].transform, "_imgRaidState");
+        _btnExit = AddInputDelegate<UIButton>(transform, "_btnExit", OnClickExitButton);
+    }
+
+    public void Setup(int buildingCode, Action action1, Action action2, Action action3, Action action4, Action exitAction)
+    {
+        _buildingCode = buildingCode;
+        _actions[0] = action1;
+        _actions[1] = action2;
+        _actions[2] = action3;
+        _actions[3] = action4;
+        _exitAction = exitAction;
+
+        SetRaidState(0);
+        Open();
+    }
+
+    public void SetButtonControllEnable(int index, bool isEnable)
+    {
+        if (index < 0 || index >= ButtonCount)
+        {
+            return;
+        }
+        _btnActions[index].controlIsEnabled = isEnable;
+    }
+
+    public void SetRaidState(int raidState)
+    {
+        _raidState = raidState;
+        _imgRaidState.gameObject.SetActive(raidState > 0);
+        if (raidState > 0)
+        {
+            _imgRaidState.PlayAnim(raidState - 1);
+        }
+    }
+
+    private void OnClickAction(int index)
+    {
+        if (_actions[index] != null)
+        {
+            _actions[index]();
+        }
+    }
+
+    private void OnClickExitButton(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
+        {
+            PlayClickAction(ptr.targetObj.transform, null);
+            PlayUISound(UIConstants.UISound.button_basic);
+            OnClickExit();
+        }
+    }
+
+    private void OnClickExit()
+    {
+        if (_exitAction != null)
+        {
+            _exitAction();
+        }
+    }
+}

@@ -1,0 +1,93 @@
+/// <summary>
+/// The quest window: a list of quest slots beside the detail panel (UIQuestInfo). Selecting a slot
+/// moves the one highlight sprite to it and shows the quest in the panel.
+/// </summary>
+public class UIQuest : UIContainerBase
+{
+    protected UICommonBase _uiTitle;
+    protected UIScrollList _scrList;
+    protected PackedSprite _imgSelectedQuest;
+
+    public UIQuestInfo _uiQuestInfo;
+
+    private UIQuestSlotBase _selectedSlot;
+
+    public static string GetDefaultName()
+    {
+        return "UIQuest";
+    }
+
+    public static UIQuest Create()
+    {
+        UIQuest ui = Create<UIQuest>(GetDefaultName(), 351159, false);
+        ui.Setup();
+        return ui;
+    }
+
+    protected override void SetActivatedInputBack()
+    {
+        _IsActivatedInputBack = true;
+    }
+
+    protected override void _Awake()
+    {
+        BackStepUI();
+    }
+
+    protected override void CloseProccess()
+    {
+        if (_uiTitle != null)
+        {
+            _uiTitle.Close();
+        }
+        SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(_name);
+    }
+
+    protected override void SetChild()
+    {
+        _scrList = FindChildComponent<UIScrollList>(transform, "_scrList");
+        _imgSelectedQuest = FindChildComponent<PackedSprite>(transform, "_imgSelectedQuest");
+        _uiQuestInfo = FindChildComponent<UIQuestInfo>(transform, "UIQuestInfo");
+        _uiQuestInfo.Init(this);
+    }
+
+    public void Setup()
+    {
+        if (_uiTitle == null)
+        {
+            _uiTitle = UICommonBase.Create(UIConstants.TitleUI.UIQuest, UIConstants.Property.Gold, UIConstants.Property.Gem, UIConstants.Property.None, UIConstants.Property.None, Close);
+        }
+        _imgSelectedQuest.gameObject.SetActive(false);
+        Open();
+    }
+
+    /// <summary>
+    /// Makes slot the selected one; the slot before it loses the highlight.
+    /// </summary>
+    public void SetSelect(UIQuestSlotBase slot)
+    {
+        if (_selectedSlot == slot)
+        {
+            return;
+        }
+        if (_selectedSlot != null)
+        {
+            _selectedSlot.SetSelected(false);
+        }
+        _selectedSlot = slot;
+        if (_selectedSlot != null)
+        {
+            _selectedSlot.SetSelected(true);
+        }
+    }
+
+    public PackedSprite GetSelectedImage()
+    {
+        return _imgSelectedQuest;
+    }
+
+    public override void Refresh()
+    {
+        _selectedSlot = null;
+    }
+}
