@@ -209,7 +209,7 @@ public class PetManager : SingletonGameObjectBase<PetManager>
         ItemBase item = SingletonBase<ItemManager>.Instance.FindItem(HeroSeq, itemCode);
         if (item != null)
         {
-            item._Amount = amount;
+            item.SetAmount(amount);
         }
     }
 
