@@ -45,6 +45,43 @@ namespace Game.Tests
             Assert.Equal(3u, SingletonBase<ServerListManager>.Instance.LastLoginInfo.server_id);
             Assert.Equal(3u, SingletonBase<ServerListManager>.Instance.CurSelectInfo.server_id);
         }
+
+        private class SlotView : UnityEngine.MonoBehaviour
+        {
+        }
+
+        [Fact]
+        public void PooledSlotViewIsHandedOutOnceAndOnlyForItsKey()
+        {
+            UnityEngine.EngineLoop.Reset();
+            PrefabPoolManager pool = SingletonGameObjectBase<PrefabPoolManager>.Instance;
+            SlotView view = new UnityEngine.GameObject("slot").AddComponent<SlotView>();
+            SlotView gone = new UnityEngine.GameObject("gone").AddComponent<SlotView>();
+
+            pool.AddPrefab("UIQuestSlot", gone);
+            pool.AddPrefab("UIQuestSlot", view);
+            UnityEngine.Object.Destroy(gone.gameObject);
+            UnityEngine.EngineLoop.Frame();
+
+            Assert.False(view.gameObject.activeSelf);
+            Assert.Null(pool.GetResource("UIPostBoxSlot"));
+            Assert.Same(view, pool.GetResource("UIQuestSlot"));
+            Assert.Null(view.transform.parent);
+            // The destroyed view left in the pool is skipped, not handed out.
+            Assert.Null(pool.GetResource("UIQuestSlot"));
+        }
+
+        [Fact]
+        public void RaidScoreKeepsItsNumberUntilItPassesALongThenCountsInThousands()
+        {
+            RaidRankInfo small = new RaidRankInfo(3, "1234567", 50);
+            Assert.Equal(1234567L, small._Score);
+            Assert.Equal(string.Empty, small._ScoreUnit);
+
+            RaidRankerInfo huge = new RaidRankerInfo(1, 2, 300000001, "a", 10, 0, 0, "92233720368547758070000", 1);
+            Assert.Equal(92233720368547758L, huge._Score);
+            Assert.Equal("M", huge._ScoreUnit);
+        }
     }
 }
 
