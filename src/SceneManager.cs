@@ -1,5 +1,6 @@
 using Constants;
 using OBTARIX;
+using Modes.ModeInfinity;
 using UnityEngine;
 
 /// <summary>
@@ -106,7 +107,7 @@ public class SceneManager : SingletonGameObjectBase<SceneManager>
         }
 
         {
-            ModeInfinityScene state = new ModeInfinityScene();
+            Modes.ModeInfinity.ModeInfinityScene state = new Modes.ModeInfinity.ModeInfinityScene();
             _stateMachine.AddState( SceneType.ModeInfinity, state );
         }
 

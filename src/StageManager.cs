@@ -120,7 +120,7 @@ public class StageManager:SingletonGameObjectBase<StageManager>
 
     public AreaInfo[] GetAreaClearInfoList()
     {
-        return _areaInfoList.Values.DicToArray<AreaInfo>();
+        return GenericHelper.DicToArray<AreaInfo>(_areaInfoList.Values);
     }
 
     public void AddStageClearInfo( StageInfo stageClearInfo )
@@ -411,7 +411,7 @@ public class StageManager:SingletonGameObjectBase<StageManager>
     */
     public StageInfo[] GetStageClearInfoList()
     {
-        return _stageClearInfoList.Values.DicToArray<StageInfo>();
+        return GenericHelper.DicToArray<StageInfo>(_stageClearInfoList.Values);
     }
     
     /**!
@@ -932,7 +932,7 @@ public class StageManager:SingletonGameObjectBase<StageManager>
         };
 
         // Cancelling the give-up prompt reopens the revive popup with the same callback.
-        SystemPopupInfo info = new SystemPopupInfo( (int)ment , backToVillage, ()=>ReviveProcess(afterEvent) );
+        SystemPopupInfo info = new SystemPopupInfo( (int)ment , backToVillage, ()=>ReviveProcess(afterEvent), UISystemPopUp.ButtonTextCode.OK, UISystemPopUp.ButtonTextCode.Cancel );
         UISystemPopUp.Show( info );
 
     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Communication;
-using Table;
 using System.Text;
 
 public class UIPetIcon : UIContainerRoot
@@ -229,7 +228,7 @@ public class UIPetIcon : UIContainerRoot
         if (_txtPetLevel.gameObject.activeSelf == true)
         {
             StringBuilder sb = new StringBuilder();
-            _txtPetLevel.Text = sb.Concat("Lv.", _petLv);
+            _txtPetLevel.Text = string.Concat("Lv.", _petLv);
             sb.Length = 0;
         }
         
