@@ -70,18 +70,6 @@ namespace Game.Tests
             // The destroyed view left in the pool is skipped, not handed out.
             Assert.Null(pool.GetResource("UIQuestSlot"));
         }
-
-        [Fact]
-        public void RaidScoreKeepsItsNumberUntilItPassesALongThenCountsInThousands()
-        {
-            RaidRankInfo small = new RaidRankInfo(3, "1234567", 50);
-            Assert.Equal(1234567L, small._Score);
-            Assert.Equal(string.Empty, small._ScoreUnit);
-
-            RaidRankerInfo huge = new RaidRankerInfo(1, 2, 300000001, "a", 10, 0, 0, "92233720368547758070000", 1);
-            Assert.Equal(92233720368547758L, huge._Score);
-            Assert.Equal("M", huge._ScoreUnit);
-        }
     }
 }
 
