@@ -1738,7 +1738,7 @@ public class PVPNetManager : RealtimeGroupWorldNetManager<PVPNetManager>
         // 피격 이펙트 + 이벤트
         defencer.BeatenEffect(netevt, critical);
 
-        if (defencer._CurrentAbnormal == Constants.AbnormalPassiveType.None && defencer._CurrentDotDamage == Constants.DotDamagelType.None)
+        if (defencer._CurrentAbnormal == Constants.AbnormalType.None && defencer._CurrentDotDamage == Constants.DotDamagelType.None)
         {
             BuffEvent evt = attacker.GetAbnormalPassive(critical);
 

@@ -822,7 +822,7 @@ public class Player : Actor
 			BuffEventType d = buffEvent._BuffEventType;
 
 			// No white flash while stoned or asleep, so the state's own tint is kept.
-			if( !GameUtil.IsMarked((int)_CurrentAbnormal, (int)BuffAbnormalState.Stone) && !GameUtil.IsMarked((int)_CurrentAbnormal, (int)BuffAbnormalState.Sleep))
+			if( !GameUtil.IsMarked((int)_CurrentAbnormal, (int)Constants.AbnormalType.Stone) && !GameUtil.IsMarked((int)_CurrentAbnormal, (int)Constants.AbnormalType.Sleep))
 			{
 				_ColorFader.Fade( 0.2f, new Color( 1f, 1f, 1f ), 1, ColorFader.FadeColor.R | ColorFader.FadeColor.G | ColorFader.FadeColor.B,
 					ColorFader.FadeState.FadeOut, true );

@@ -1,0 +1,11 @@
+namespace Constants
+{
+    /// <summary>
+    /// The animations of a defence object, by index; Max is their count.
+    /// </summary>
+    public enum DefenceObjectAniState
+    {
+        Idle = 0,
+        Max,
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// How a quest's complete conditions combine.
+/// </summary>
+public enum QuestConditionOperatorType
+{
+    And = 0,
+    Or,
+}
