@@ -5,7 +5,7 @@ using StringConstants;
 /// Data for one system confirmation popup: title, message, button labels, and the callbacks run on
 /// OK, cancel or timeout.
 /// </summary>
-public class SystemPopupInfo : GamePopupInfoBase
+public class SystemPopupInfo : Constants.GamePopupInfoBase
 {
     //retain variable
     public int _uniqueCode;

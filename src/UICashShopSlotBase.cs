@@ -680,7 +680,7 @@ public class UICashShopSlotBase : UILItemChildContainerBase
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
 			SingletonGameObjectBase<UIControlManager>.Instance._uiManager.DetargetAllExcept(ptr.id);
-			this.UIContainerRoot.PlayUISound(UIConstants.UISound.button_basic, 1f, false);
+			UIContainerRoot.PlayUISound(UIConstants.UISound.button_basic, 1f, false);
             doClickAction();
 		}
 	}

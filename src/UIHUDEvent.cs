@@ -112,8 +112,8 @@ public class UIHUDEvent : UIContainerBase
             // Every other pointer target is dropped so only this tap is handled.
             UIControlManager.Instance._uiManager.DetargetAllExcept( ptr.id );
 
-            this.UIContainerRoot.PlayClickAction( ptr.targetObj.transform );
-            this.UIContainerRoot.PlayUISound( UIConstants.UISound.button_basic, 1.0f );
+            UIContainerRoot.PlayClickAction( ptr.targetObj.transform );
+            UIContainerRoot.PlayUISound( UIConstants.UISound.button_basic, 1.0f );
 
             UIDailyEvent.Create();
         }
@@ -128,8 +128,8 @@ public class UIHUDEvent : UIContainerBase
         {
             UIControlManager.Instance._uiManager.DetargetAllExcept( ptr.id );
 
-            this.UIContainerRoot.PlayClickAction( ptr.targetObj.transform );
-            this.UIContainerRoot.PlayUISound( UIConstants.UISound.button_basic, 1.0f );
+            UIContainerRoot.PlayClickAction( ptr.targetObj.transform );
+            UIContainerRoot.PlayUISound( UIConstants.UISound.button_basic, 1.0f );
         }
     }
 }

@@ -5,6 +5,7 @@ using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using Holoville.HOTween.Plugins;
 using Holoville.HOTween.Plugins.Core;
+using Constants;
 
 public class UIUppercenterPopupBase : UIContainerBase
 {

@@ -1,0 +1,51 @@
+/// <summary>
+/// The infinity tower's result screen: the round reached and the score; closing it goes back to
+/// the village.
+/// </summary>
+public class UIModeResultInfinity : UIContainerBase
+{
+    protected SpriteText _txtRound;
+    protected SpriteText _txtScore;
+
+    public static string GetDefaultName()
+    {
+        return "UIModeResultInfinity";
+    }
+
+    public static UIModeResultInfinity Create()
+    {
+        UIModeResultInfinity ui = Create<UIModeResultInfinity>(GetDefaultName(), 351138, false);
+        ModeInfinityManager manager = SingletonGameObjectBase<ModeInfinityManager>.Instance;
+        ui._txtRound.Text = manager._CurRound.ToString();
+        ui._txtScore.Text = manager._TotalScore.ToString("N0");
+        ui.Open();
+        return ui;
+    }
+
+    protected override void SetActivatedInputBack()
+    {
+        _IsActivatedInputBack = false;
+    }
+
+    protected override void SetChild()
+    {
+        _txtRound = FindChildComponent<SpriteText>(transform, "_txtRound");
+        _txtScore = FindChildComponent<SpriteText>(transform, "_txtScore");
+        AddInputDelegate<UIButton>(transform, "_btnOk", OnClickOk);
+    }
+
+    protected override void CloseProccess()
+    {
+        SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(_name);
+        SingletonGameObjectBase<SceneManager>.Instance.ChangeState(SceneType.MyVillage);
+    }
+
+    private void OnClickOk(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
+        {
+            PlayUISound(UIConstants.UISound.button_basic);
+            Close();
+        }
+    }
+}

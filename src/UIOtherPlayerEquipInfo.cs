@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Another player's character and equipment, looked up by name: the character's name, levels and
+/// VIP grade and the item in each equipment part.
+/// </summary>
+public class UIOtherPlayerEquipInfo : UIContainerBase
+{
+    protected SpriteText _txtName;
+    protected SpriteText _txtLevel;
+    protected SpriteText _txtVip;
+
+    public OtherCharacterInfo _info;
+    public int _vip;
+    public Dictionary<Constants.EquipmentParts, EquipmentItem> _equipItems = new Dictionary<Constants.EquipmentParts, EquipmentItem>();
+
+    public static string GetDefaultName()
+    {
+        return "UIOtherPlayerEquipInfo";
+    }
+
+    public static UIOtherPlayerEquipInfo Create()
+    {
+        UIOtherPlayerEquipInfo ui = Create<UIOtherPlayerEquipInfo>(GetDefaultName(), 351149, false);
+        ui.Open();
+        return ui;
+    }
+
+    protected override void SetActivatedInputBack()
+    {
+        _IsActivatedInputBack = true;
+    }
+
+    protected override void _Awake()
+    {
+        BackStepUI();
+    }
+
+    protected override void SetChild()
+    {
+        _txtName = FindChildComponent<SpriteText>(transform, "_txtName");
+        _txtLevel = FindChildComponent<SpriteText>(transform, "_txtLevel");
+        _txtVip = FindChildComponent<SpriteText>(transform, "_txtVip");
+        AddInputDelegate<UIButton>(transform, "_btnClose", OnClickClose);
+    }
+
+    protected override void CloseProccess()
+    {
+        SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(_name);
+    }
+
+    public void SetInfo(OtherCharacterInfo info, int vip)
+    {
+        _info = info;
+        _vip = vip;
+        _txtName.Text = info._Name;
+        _txtLevel.Text = "Lv. " + info._Levels[0];
+        _txtVip.Text = "VIP " + vip;
+    }
+
+    public void SetEquipItems(Dictionary<Constants.EquipmentParts, EquipmentItem> equipItems)
+    {
+        _equipItems = equipItems;
+        Refresh();
+    }
+
+    private void OnClickClose(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
+        {
+            PlayUISound(UIConstants.UISound.button_basic);
+            Close();
+        }
+    }
+}
