@@ -19,6 +19,7 @@ public class ModeInfoManager : SingletonGameObjectBase<ModeInfoManager>
 	#region Public, Protected
     public enum ModeType
     {
+        None = -1,
         Raid = 0,
         AsyncPvp = 1,
         Infinity = 78,
@@ -686,7 +687,7 @@ public class ModeInfoManager : SingletonGameObjectBase<ModeInfoManager>
         }
     }
 
-    public void StartMode(ModeType modeType, Action<bool> afterAction)
+    public void StartMode(ModeType modeType, Action<bool> afterAction = null)
     {
         SingletonGameObjectBase<SceneManager>.Instance.ChangeState(SceneType.BossRaid);
     }
