@@ -12,6 +12,11 @@ public class UIArea : UIContainerBase
 
     public bool _isHardMode;
 
+    /// <summary>
+    /// Stage picked on the board; 0 while none is.
+    /// </summary>
+    public int _selectStageCode;
+
     private static string GetDefaultName(int areaCode)
     {
         return "UIArea" + (areaCode - WorldMap.Util.FirstAreaCode + 1);
@@ -42,6 +47,12 @@ public class UIArea : UIContainerBase
     public void SetMode(bool isHardMode)
     {
         _isHardMode = isHardMode;
+        Refresh();
+    }
+
+    public void SetSelectStage(int stageCode)
+    {
+        _selectStageCode = stageCode;
         Refresh();
     }
 

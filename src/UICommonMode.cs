@@ -273,7 +273,17 @@ public abstract class UICommonMode : UIContainerBase
 
     public abstract void OnClickStart();
 
-    public abstract void SetRankingRewardList();
+    /// <summary>
+    /// Shows the reward list of the mode's rankings; the mode adds its own record's rewards.
+    /// </summary>
+    public virtual void SetRankingRewardList()
+    {
+        if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UICommonModeRewardPopup.GetDefaultName()))
+        {
+            return;
+        }
+        UICommonModeRewardPopup.Create(_curMode);
+    }
 
     protected abstract void SetMyTotalScore(int score, int rank, int allranker, int win, int defeat, int winnings = 0);
 

@@ -14,9 +14,19 @@ public class UICommonModeRewardPopup : UIContainerBase
 
     public TabIndex _curTab = TabIndex.Reward;
 
+    public ModeInfoManager.ModeType _modeType;
+
     public static string GetDefaultName()
     {
         return "UICommonModeRewardPopup";
+    }
+
+    public static UICommonModeRewardPopup Create(ModeInfoManager.ModeType modeType)
+    {
+        UICommonModeRewardPopup ui = Create<UICommonModeRewardPopup>(GetDefaultName(), 351078, false);
+        ui._modeType = modeType;
+        ui.Open();
+        return ui;
     }
 
     protected override void SetActivatedInputBack()

@@ -266,42 +266,5 @@ public abstract class UIContainerBase : UIContainerRoot
         SingletonGameObjectBase<UIControlManager>.Instance.AddBackStepUI(this);
     }
 
-    /// <summary>
-    /// Moves target to the screen edge or centre that anchor names, in UI coordinates (origin at
-    /// the screen centre, one unit per pixel).
-    /// </summary>
-    public void SetAnchorPosition(UIConstants.Anchor anchor)
-    {
-        SetAnchorPosition(transform, anchor);
-    }
-
-    public static void SetAnchorPosition(Transform target, UIConstants.Anchor anchor)
-    {
-        if (target == null)
-        {
-            return;
-        }
-
-        float halfWidth = SingletonGameObjectBase<ClientInfo>.Instance._ScreenWidth * 0.5f;
-        float halfHeight = SingletonGameObjectBase<ClientInfo>.Instance._ScreenHeight * 0.5f;
-        float x = 0f;
-        float y = 0f;
-        switch (anchor)
-        {
-            case UIConstants.Anchor.Upper_Left: x = -halfWidth; y = halfHeight; break;
-            case UIConstants.Anchor.Upper_Center: y = halfHeight; break;
-            case UIConstants.Anchor.Upper_Right: x = halfWidth; y = halfHeight; break;
-            case UIConstants.Anchor.Middle_Left: x = -halfWidth; break;
-            case UIConstants.Anchor.Middle_Center: break;
-            case UIConstants.Anchor.Middle_Right: x = halfWidth; break;
-            case UIConstants.Anchor.Lower_Left: x = -halfWidth; y = -halfHeight; break;
-            case UIConstants.Anchor.Lower_Center: y = -halfHeight; break;
-            case UIConstants.Anchor.Lower_Right: x = halfWidth; y = -halfHeight; break;
-            default: return;
-        }
-
-        target.position = new Vector3(x, y, target.position.z);
-    }
-
     #endregion
 }

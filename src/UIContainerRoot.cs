@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Holoville.HOTween;
+using Holoville.HOTween.Core;
 using UnityEngine;
 
 /// <summary>
@@ -313,12 +314,28 @@ public abstract class UIContainerRoot : MonoBehaviour
     /// <summary>
     /// Shrinks the tapped target for a moment and springs it back; complete runs when it is back.
     /// </summary>
-    public static void PlayClickAction(Transform target, Action complete = null)
+    public static void PlayClickAction(Transform target, TweenDelegate.TweenCallback complete = null)
     {
-        PlayClickAction(target, _clickScale, complete);
+        if (target == null)
+        {
+            PlayClickAction(null, Vector3.one, Vector3.one, complete);
+            return;
+        }
+        PlayClickAction(target, Vector3.Scale(target.localScale, _clickScale), target.localScale, complete);
     }
 
-    public static void PlayClickAction(Transform target, Vector3 clickScale, Action complete = null)
+    /// <summary>
+    /// Sets the target to clickScale and springs it back to the scale it has.
+    /// </summary>
+    public static void PlayClickAction(Transform target, Vector3 clickScale, TweenDelegate.TweenCallback complete = null)
+    {
+        PlayClickAction(target, clickScale, target != null ? target.localScale : Vector3.one, complete);
+    }
+
+    /// <summary>
+    /// Sets the target to clickScale and springs it to originScale.
+    /// </summary>
+    public static void PlayClickAction(Transform target, Vector3 clickScale, Vector3 originScale, TweenDelegate.TweenCallback complete = null)
     {
         if (target == null)
         {
@@ -329,8 +346,7 @@ public abstract class UIContainerRoot : MonoBehaviour
             return;
         }
 
-        Vector3 originScale = target.localScale;
-        target.localScale = Vector3.Scale(originScale, clickScale);
+        target.localScale = clickScale;
         HOTween.To(target, _clickActionTime, new TweenParms()
             .Prop("localScale", originScale)
             .OnComplete(delegate()
@@ -374,6 +390,51 @@ public abstract class UIContainerRoot : MonoBehaviour
             target.localScale = originScale;
             _clickOriginScales.Remove(target);
         }
+    }
+
+    public void SetAnchorPosition(UIConstants.Anchor anchor)
+    {
+        SetAnchorPosition(transform, anchor);
+    }
+
+    /// <summary>
+    /// Moves target to the screen edge or centre that anchor names, in UI coordinates (origin at
+    /// the screen centre, one unit per pixel).
+    /// </summary>
+    public static void SetAnchorPosition(Transform target, UIConstants.Anchor anchor)
+    {
+        SetAnchorPosition(target, anchor, null);
+    }
+
+    /// <summary>
+    /// As above, on the screen of camera (its pixel size); null means the whole screen.
+    /// </summary>
+    public static void SetAnchorPosition(Transform target, UIConstants.Anchor anchor, Camera camera)
+    {
+        if (target == null)
+        {
+            return;
+        }
+
+        float halfWidth = (camera != null ? camera.pixelWidth : SingletonGameObjectBase<ClientInfo>.Instance._ScreenWidth) * 0.5f;
+        float halfHeight = (camera != null ? camera.pixelHeight : SingletonGameObjectBase<ClientInfo>.Instance._ScreenHeight) * 0.5f;
+        float x = 0f;
+        float y = 0f;
+        switch (anchor)
+        {
+            case UIConstants.Anchor.Upper_Left: x = -halfWidth; y = halfHeight; break;
+            case UIConstants.Anchor.Upper_Center: y = halfHeight; break;
+            case UIConstants.Anchor.Upper_Right: x = halfWidth; y = halfHeight; break;
+            case UIConstants.Anchor.Middle_Left: x = -halfWidth; break;
+            case UIConstants.Anchor.Middle_Center: break;
+            case UIConstants.Anchor.Middle_Right: x = halfWidth; break;
+            case UIConstants.Anchor.Lower_Left: x = -halfWidth; y = -halfHeight; break;
+            case UIConstants.Anchor.Lower_Center: y = -halfHeight; break;
+            case UIConstants.Anchor.Lower_Right: x = halfWidth; y = -halfHeight; break;
+            default: return;
+        }
+
+        target.position = new Vector3(x, y, target.position.z);
     }
 
     public void KillHotwen()

@@ -476,7 +476,7 @@ public class UIControlManager : SingletonGameObjectBase<UIControlManager>
         }
     }
 
-    public void PropertyAnim(bool playGem, bool playGold, bool playCoin, bool playStamina, bool playPowder, bool playPremiumPowder, bool playAsyncLeagueCoin, bool playSyncCoin)
+    public void PropertyAnim(bool playGem, bool playGold, bool playCoin, bool playStamina, bool playPowder, bool playPremiumPowder, bool playAsyncLeagueCoin = false, bool playSyncCoin = false)
     {
         for (int i = 0; i < _propertyList.Count; i++)
         {

@@ -46,9 +46,4 @@ public class UIItemTooltip : UIContainerBase
     {
         _btnContainer.localPosition = position;
     }
-
-    public void SetAnchorPosition(UIConstants.Anchor anchor)
-    {
-        SetAnchorPosition(transform, anchor);
-    }
 }

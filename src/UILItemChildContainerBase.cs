@@ -8,7 +8,7 @@ using UnityEngine;
 public abstract class UILItemChildContainerBase
 {
     protected string _name;
-    protected UILItemRoot _uiLitemRoot;
+    public UILItemRoot _uiLitemRoot;
     protected Vector3 _position;
     /// <summary>
     /// The attached view, or null while the slot is detached.
