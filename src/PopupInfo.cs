@@ -1,12 +1,13 @@
 using System;
 
 /// <summary>
-/// One popup waiting in the popup queue: its kind and the action that shows it.
+/// A popup waiting its turn: its kind and what shows it.
 /// </summary>
 public class PopupInfo
 {
-    public PopupType _Type;
-    public Action _ShowAction;
+    public PopupType _Type { get; private set; }
+
+    public Action _ShowAction { get; private set; }
 
     public PopupInfo(PopupType type, Action showAction)
     {

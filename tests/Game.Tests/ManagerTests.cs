@@ -45,6 +45,31 @@ namespace Game.Tests
             Assert.Equal(3u, SingletonBase<ServerListManager>.Instance.LastLoginInfo.server_id);
             Assert.Equal(3u, SingletonBase<ServerListManager>.Instance.CurSelectInfo.server_id);
         }
+
+        private class SlotView : UnityEngine.MonoBehaviour
+        {
+        }
+
+        [Fact]
+        public void PooledSlotViewIsHandedOutOnceAndOnlyForItsKey()
+        {
+            UnityEngine.EngineLoop.Reset();
+            PrefabPoolManager pool = SingletonGameObjectBase<PrefabPoolManager>.Instance;
+            SlotView view = new UnityEngine.GameObject("slot").AddComponent<SlotView>();
+            SlotView gone = new UnityEngine.GameObject("gone").AddComponent<SlotView>();
+
+            pool.AddPrefab("UIQuestSlot", gone);
+            pool.AddPrefab("UIQuestSlot", view);
+            UnityEngine.Object.Destroy(gone.gameObject);
+            UnityEngine.EngineLoop.Frame();
+
+            Assert.False(view.gameObject.activeSelf);
+            Assert.Null(pool.GetResource("UIPostBoxSlot"));
+            Assert.Same(view, pool.GetResource("UIQuestSlot"));
+            Assert.Null(view.transform.parent);
+            // The destroyed view left in the pool is skipped, not handed out.
+            Assert.Null(pool.GetResource("UIQuestSlot"));
+        }
     }
 }
 
