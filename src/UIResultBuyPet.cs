@@ -65,7 +65,7 @@ public class UIResultBuyPet : UIContainerBase
     /// Reuses the open container by name. Setup then clears the old slots and the old list before
     /// taking the new one.
     /// </summary>
-    public static UIResultBuyPet Create(int tableCode, List<object> items, int ticketIndex = 0, bool isRetryEnable = true)
+    public static UIResultBuyPet Create(int tableCode, List<object> items, int ticketIndex, bool isRetryEnable)
     {
         UIResultBuyPet uiContainer;
 
