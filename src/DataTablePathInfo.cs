@@ -8,6 +8,6 @@ public class DataTablePathInfo : SingletonBase<DataTablePathInfo>
 {
     public List<string> TableList = new List<string>
     {
-        "10", "11", "13", "22", "80",
+        "10", "11", "13", "22", "25", "55", "60", "61", "80",
     };
 }

@@ -147,6 +147,115 @@ namespace Game.Tests
             Assert.Empty(manager.GetSkillList(otherSeq));
             Assert.Equal(3, manager.GetSkillList(heroSeq).Count);
         }
+
+        [Fact]
+        public void StageAndAreaTablesReadTheRowAndColumnOfTheCode()
+        {
+            LoadTables();
+            Assert.Equal(600110001, Constants.StageTable.GetArea(610010002));
+            Assert.Equal(611010001, Constants.StageTable.GetNextStageCode2(610010001));
+            Assert.Equal(3, Constants.StageTable.GetNeedCharacterLevel(610010003));
+            Assert.True(Constants.StageTable.IsHardModeCode(611010001));
+            Assert.False(Constants.StageTable.IsHardModeCode(610010001));
+            Assert.Equal(3, Constants.AreaTable.GetStageCount(600120001));
+            Assert.Equal(6, Constants.AreaTable.GetMissionRewardBoxCount(600110001, 2));
+            Assert.Equal(Constants.AreaTable.NotFoundData, Constants.AreaTable.GetStageCount(600990001));
+        }
+
+        [Fact]
+        public void AreaRewardBoxOpensWithClearedMissionsAndStaysTakenOnceTaken()
+        {
+            LoadTables();
+            StageMissionManager manager = SingletonGameObjectBase<StageMissionManager>.Instance;
+            manager.UpdateChapterReward(new AreaInfo(600110001, 6, 1, 0, 0));
+
+            List<MissionRewardData> boxes = manager.GetRewardData(600110001);
+            Assert.Equal(StageMission.Reward.eState.Rewarded, boxes[0].GetState());
+            Assert.Equal(StageMission.Reward.eState.UnLock, boxes[1].GetState());
+            Assert.Equal(StageMission.Reward.eState.Lock, boxes[2].GetState());
+        }
+
+        [Fact]
+        public void StageMissionsTakeTheClearsTheServerKeepsAndMarkOnlyNewOnes()
+        {
+            LoadTables();
+            StageMissionManager manager = SingletonGameObjectBase<StageMissionManager>.Instance;
+            manager.InitMyMission();
+            StageInfo info = new StageInfo(610010001, 1, 0);
+            info.SetStageAchieves(new int[] { 1, 0, 1 });
+            manager.UpdateStageMission(info);
+            List<StageMissionData> missions = manager.GetStageMissionData(610010001);
+            Assert.Equal(3, missions.Count);
+            Assert.True(missions[0].IsClear() && missions[0].IsNewClear());
+            Assert.False(missions[1].IsClear());
+            Assert.False(manager.IsAllClearMission(610010001));
+
+            info.SetStageAchieves(new int[] { 1, 1, 1 });
+            manager.UpdateStageMission(info);
+            missions = manager.GetStageMissionData(610010001);
+            Assert.False(missions[0].IsNewClear());
+            Assert.True(missions[1].IsNewClear());
+            Assert.True(manager.IsAllClearMission(610010001));
+            // A stage row with fewer mission columns has fewer missions.
+            Assert.Equal(2, manager.GetStageMissionData(610010002).Count);
+        }
+
+        [Fact]
+        public void RewardedQuestCountsAsCompletedAndMakesNoQuest()
+        {
+            UnityEngine.EngineLoop.Reset();
+            QuestManager manager = SingletonGameObjectBase<QuestManager>.Instance;
+            manager.AllDelQuest();
+            System.Collections.ArrayList quests = new System.Collections.ArrayList
+            {
+                new Dictionary<string, object> { { "idx", 1 }, { "quest_code", 501111001 }, { "reward", 1 } },
+            };
+            manager.ReceiveInformQuests(QuestManager.TutorialManageType, quests);
+
+            Assert.True(manager.IsExistCompletedQuestCode(501111001));
+            Assert.False(manager.IsExistFirstTutorial());
+            manager.AllDelQuest();
+            Assert.False(manager.IsExistCompletedQuestCode(501111001));
+        }
+
+        [Fact]
+        public void FreeDrawComesBackAfterItsCoolTimeWhileDrawsAreLeftToday()
+        {
+            LoadTables();
+            SingletonBase<InGamePurchaseManager>.ReleaseInstance();
+            InGamePurchaseManager manager = SingletonBase<InGamePurchaseManager>.Instance;
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            System.Collections.ArrayList records = new System.Collections.ArrayList
+            {
+                new Dictionary<string, object> { { "shop_code", 251010101 }, { "use_time", now - 601 }, { "daily_count", 2 } },
+            };
+            manager.SetGachaTicketInfos(records);
+            Assert.True(manager.IsUseAbleFreeTicket());
+            Assert.Equal(2, manager.GetUseDailyCount(251010101));
+            Assert.Equal(-1, manager.GetUseDailyCount(251010202));
+
+            records[0] = new Dictionary<string, object> { { "shop_code", 251010101 }, { "use_time", now - 30 }, { "daily_count", 2 } };
+            manager.SetGachaTicketInfos(records);
+            Assert.False(manager.IsUseAbleFreeTicket());
+
+            records[0] = new Dictionary<string, object> { { "shop_code", 251010101 }, { "use_time", now - 601 }, { "daily_count", 3 } };
+            manager.SetGachaTicketInfos(records);
+            Assert.False(manager.IsUseAbleFreeTicket());
+        }
+
+        [Fact]
+        public void SummonMileageBuysTheBoxesItReaches()
+        {
+            LoadTables();
+            SingletonBase<InGamePurchaseManager>.ReleaseInstance();
+            InGamePurchaseManager manager = SingletonBase<InGamePurchaseManager>.Instance;
+            manager.SetSumonMileage(250);
+            Assert.Equal(300, manager.GetMaxSumonMileage());
+            Assert.Equal(251010202, manager.GetSumonMileageBoxCode(0));
+            Assert.Equal(2, manager.GetSumonMileageBoxCount(0));
+            Assert.True(manager.IsUseAbleSumonMileageBox(0));
+            Assert.False(manager.IsUseAbleSumonMileageBox(1));
+        }
     }
 }
 #endif
