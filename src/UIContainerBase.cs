@@ -117,6 +117,22 @@ public abstract class UIContainerBase : UIContainerRoot
         return Create<T>(containerName, pathKey);
     }
 
+    /// <summary>
+    /// Builds the screen from the container prefab named after T and puts it at depth: the larger
+    /// the depth, the nearer the camera.
+    /// </summary>
+    public static T Create<T>(string containerName, UIConstants.DepthType depth, bool isDontDestroy = false) where T : UIContainerBase
+    {
+        int pathKey = SingletonGameObjectBase<ResourcePathManager>.Instance.FindKey("UI/Prefabs/Container/" + typeof(T).Name);
+        T container = Create<T>(containerName, pathKey, isDontDestroy);
+        if (container != null)
+        {
+            Vector3 position = container.transform.localPosition;
+            container.transform.localPosition = new Vector3(position.x, position.y, -(float)depth);
+        }
+        return container;
+    }
+
     #endregion
 
     #region unity
@@ -186,6 +202,13 @@ public abstract class UIContainerBase : UIContainerRoot
         Close();
     }
 
+    /// <summary>
+    /// Per-frame work a screen does on its own; nothing here.
+    /// </summary>
+    public virtual void HandleUpdate()
+    {
+    }
+
     public override void Open()
     {
         base.Open();
@@ -241,43 +264,6 @@ public abstract class UIContainerBase : UIContainerRoot
     protected void BackStepUI()
     {
         SingletonGameObjectBase<UIControlManager>.Instance.AddBackStepUI(this);
-    }
-
-    /// <summary>
-    /// Moves target to the screen edge or centre that anchor names, in UI coordinates (origin at
-    /// the screen centre, one unit per pixel).
-    /// </summary>
-    public void SetAnchorPosition(UIConstants.Anchor anchor)
-    {
-        SetAnchorPosition(transform, anchor);
-    }
-
-    public static void SetAnchorPosition(Transform target, UIConstants.Anchor anchor)
-    {
-        if (target == null)
-        {
-            return;
-        }
-
-        float halfWidth = SingletonGameObjectBase<ClientInfo>.Instance._ScreenWidth * 0.5f;
-        float halfHeight = SingletonGameObjectBase<ClientInfo>.Instance._ScreenHeight * 0.5f;
-        float x = 0f;
-        float y = 0f;
-        switch (anchor)
-        {
-            case UIConstants.Anchor.Upper_Left: x = -halfWidth; y = halfHeight; break;
-            case UIConstants.Anchor.Upper_Center: y = halfHeight; break;
-            case UIConstants.Anchor.Upper_Right: x = halfWidth; y = halfHeight; break;
-            case UIConstants.Anchor.Middle_Left: x = -halfWidth; break;
-            case UIConstants.Anchor.Middle_Center: break;
-            case UIConstants.Anchor.Middle_Right: x = halfWidth; break;
-            case UIConstants.Anchor.Lower_Left: x = -halfWidth; y = -halfHeight; break;
-            case UIConstants.Anchor.Lower_Center: y = -halfHeight; break;
-            case UIConstants.Anchor.Lower_Right: x = halfWidth; y = -halfHeight; break;
-            default: return;
-        }
-
-        target.position = new Vector3(x, y, target.position.z);
     }
 
     #endregion
