@@ -59,7 +59,7 @@ public class OffscreenEnemyTracker : MonoBehaviour
 				{
 					Actor actor = actorList[i];
 					// Only monsters carrying the SelfMonster flag are tracked at setup.
-					if(actor != null && GameUtil.IsMarked((int)actor._ExistType, (int)ExistType.SelfMonster) == true)
+					if(actor != null && GameUtil.IsMarked((int)actor._ExistType, (int)Constants.ExistType.SelfMonster) == true)
 					{
 						AddTarget(actorList[i] as MonsterRootBase);
 					}

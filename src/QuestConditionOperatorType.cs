@@ -1,8 +1,0 @@
-/// <summary>
-/// How a quest's complete conditions combine.
-/// </summary>
-public enum QuestConditionOperatorType
-{
-    And = 0,
-    Or,
-}
