@@ -370,7 +370,7 @@ public class RenewalQuest : MonoBehaviour {
 	public bool CheckCondition() {
 		
 		// Any operator other than And falls back to the OR check.
-		if(_CompleteConditionType._OperatorType == QuestConditionOperatorType.And) {
+		if(_CompleteConditionType._OperatorType == OperatorType.And) {
 			return AllCompletes();
 		} 
 		
