@@ -38,6 +38,8 @@ namespace Game.Tests
             UIServerList.Create(null);
             UICharacterNameCheck.Create(1);
             UIEquipAlchemy.Create();
+            UIBuildingEntrance.Create();
+            UINotice.Create(false);
             EngineLoop.Frame();
 
             Assert.DoesNotContain(_errors, e => e.StartsWith("FindChildComponent"));
