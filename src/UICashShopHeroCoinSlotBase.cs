@@ -71,7 +71,7 @@ public class UICashShopHeroCoinSlotBase : UICashShopSlotBase
                     0,
                     0,
                     _intPrice * count,
-                    isWear, BuyAction);
+                    isWear, (isSuccess) => { if (isSuccess) BuyAction(); });
             });
         }
     }

@@ -133,6 +133,11 @@ public abstract class UIContainerBase : UIContainerRoot
         return container;
     }
 
+    public static T Create<T>(string containerName, UIConstants.UI_DEPTH_LEVEL level) where T : UIContainerBase
+    {
+        return Create<T>(containerName, (UIConstants.DepthType)level);
+    }
+
     #endregion
 
     #region unity
