@@ -2,13 +2,13 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Short toast message over the HUD: shows one ment for two seconds, then hides itself. A new
-/// notice replaces the one on screen.
+/// Short toast over the HUD: one of the fixed notices (an image frame each) or a ment's text, for
+/// two seconds, then it hides itself. A new notice replaces the one on screen.
 /// </summary>
 public class UINotice : UIContainerBase
 {
     /// <summary>
-    /// The ments a notice shows; each member's value is the code of its text in the ment table.
+    /// The fixed notices; each member's value is the frame of the notice image that shows it.
     /// </summary>
     public enum NoticeMent
     {
@@ -22,6 +22,7 @@ public class UINotice : UIContainerBase
     private const float _showTime = 2f;
 
     protected SpriteText _txtNotice;
+    protected PackedSprite _imgNotice;
 
     public NoticeMent _CurMent = NoticeMent.None;
 
@@ -50,18 +51,29 @@ public class UINotice : UIContainerBase
     protected override void SetChild()
     {
         _txtNotice = FindChildComponent<SpriteText>(transform, "_txtNotice");
+        _imgNotice = FindChildComponent<PackedSprite>(transform, "_imgNotice");
     }
 
     public void ShowNotice(NoticeMent ment)
     {
-        ShowNotice((int)ment);
+        _txtNotice.gameObject.SetActive(false);
+        _imgNotice.gameObject.SetActive(true);
+        _imgNotice.PlayAnim((int)ment);
+        Show();
         _CurMent = ment;
     }
 
     public void ShowNotice(int mentCode)
     {
-        _CurMent = NoticeMent.None;
+        _imgNotice.gameObject.SetActive(false);
+        _txtNotice.gameObject.SetActive(true);
         _txtNotice.Text = LocalizationUtil.GetMent(mentCode);
+        Show();
+    }
+
+    private void Show()
+    {
+        _CurMent = NoticeMent.None;
         gameObject.SetActive(true);
         Open();
 
