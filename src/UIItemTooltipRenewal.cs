@@ -457,7 +457,7 @@ public class UIItemTooltipRenewal : UIContainerBase
 		
 		StringBuilder sb = new StringBuilder();
 		sb.Append(_item._ItemTableInfo.ItemName);		
-		if ((int)Item.TYPE.EQUIPMENT == _item._ItemTableInfo.SortType)
+		if ((int)Constants.ItemSortType.Equip == _item._ItemTableInfo.SortType)
 		{
 			EquipmentItem equip = _item as EquipmentItem;
 			// item enchant
