@@ -501,12 +501,12 @@ namespace Chat
 		public static readonly Color _Secret = new Color(1.0f, 109/255.0f, 80/255.0f);
 		public static readonly Color _SecretMe = new Color(80/255.0f, 199/255.0f, 1.0f);
         // 아이템 등급 색상
-        public static readonly Color _ItemGray = UIConstants.UIConst.GetItemGradeColor((int)Constants.GUI.ItemGrade.GRAY, true);
-        public static readonly Color _ItemGreen = UIConstants.UIConst.GetItemGradeColor((int)Constants.GUI.ItemGrade.GREEN, true);
-        public static readonly Color _ItemBlue = UIConstants.UIConst.GetItemGradeColor((int)Constants.GUI.ItemGrade.BLUE, true);
-        public static readonly Color _ItemPurple = UIConstants.UIConst.GetItemGradeColor((int)Constants.GUI.ItemGrade.PURPLE, true);
-        public static readonly Color _itemGold = UIConstants.UIConst.GetItemGradeColor((int)Constants.GUI.ItemGrade.GOLD, true);
-        public static readonly Color _ItemRed = UIConstants.UIConst.GetItemGradeColor((int)Constants.GUI.ItemGrade.RED, true);
+        public static readonly Color _ItemGray = UIConstants.UIConst.GetItemGradeColor((int)Constants.ItemGrade.NONE, true);
+        public static readonly Color _ItemGreen = UIConstants.UIConst.GetItemGradeColor((int)Constants.ItemGrade.GREEN, true);
+        public static readonly Color _ItemBlue = UIConstants.UIConst.GetItemGradeColor((int)Constants.ItemGrade.BLUE, true);
+        public static readonly Color _ItemPurple = UIConstants.UIConst.GetItemGradeColor((int)Constants.ItemGrade.PURPLE, true);
+        public static readonly Color _itemGold = UIConstants.UIConst.GetItemGradeColor((int)Constants.ItemGrade.GOLD, true);
+        public static readonly Color _ItemRed = UIConstants.UIConst.GetItemGradeColor((int)Constants.ItemGrade.RED, true);
 	}
 	#endregion
 }
