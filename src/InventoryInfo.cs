@@ -28,6 +28,18 @@ public class InventoryInfo
     }
 
     /// <summary>
+    /// True when the page can be opened further: the inventory table has the next slot row.
+    /// </summary>
+    public bool _HasNextInven
+    {
+        get
+        {
+            OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
+            return table.IsLoadedData && table.HasCode(_openSlotCode + 1);
+        }
+    }
+
+    /// <summary>
     /// Asks the server to open the next slots of this page.
     /// </summary>
     public void BuyInven()

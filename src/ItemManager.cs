@@ -202,7 +202,12 @@ public class ItemManager : SingletonBase<ItemManager>
     /// </summary>
     public List<ItemBase> GetInvenItemList()
     {
-        Inventory inventory = GetInventory(HeroSeq);
+        return GetInvenItemList(HeroSeq);
+    }
+
+    public List<ItemBase> GetInvenItemList(int charSeq)
+    {
+        Inventory inventory = GetInventory(charSeq);
         return inventory.GetItemList().FindAll(i => inventory.GetCategory(i) != InventoryCategory.CharacterEquip);
     }
 
@@ -318,6 +323,24 @@ public class ItemManager : SingletonBase<ItemManager>
     public ItemBase CreateAndAddItem(int charSeq, Dictionary<string, object> dict, InventoryCategory category)
     {
         return AddItem(charSeq, CreateItem(dict), category);
+    }
+
+    /// <summary>
+    /// Adds an item from a reply's record (sequence, code, amount, ...) to the character's bag; a
+    /// record without a sequence or code gives null.
+    /// </summary>
+    public ItemBase CreateAndAddItem(int charSeq, ArrayList record)
+    {
+        if (record == null || record.Count < 2)
+            return null;
+        Dictionary<string, object> dict = new Dictionary<string, object>();
+        dict["item_seq"] = record[0];
+        dict["item_code"] = record[1];
+        dict["item_amount"] = record.Count > 2 ? record[2] : 1;
+        ItemBase item = CreateItem(dict);
+        if (item._ItemSequence <= 0 || item._ItemCode <= 0)
+            return null;
+        return AddItem(charSeq, item, CategoryOf(item));
     }
 
     public ItemBase CreateAndAddTempItem(int charSeq, InventoryCategory category, int itemCode, int amount)

@@ -65,7 +65,7 @@ public class UIStageInstant : UIContainerRoot
     {
         base.Refresh();
 
-        HeroInfo hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero;
+        Hero hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero;
         if (hero == null) return;
         InstantStageTicket ticketInfo = hero._Info._InstantStageTicket;
         if (ticketInfo == null) return;
@@ -133,7 +133,7 @@ public class UIStageInstant : UIContainerRoot
     /// </summary>
     public void Use()
     {
-        HeroInfo hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero;
+        Hero hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero;
         InstantStageTicket ticket = hero._Info._InstantStageTicket;
         ticket.Use(_stageCode, transform);
     }

@@ -255,6 +255,11 @@ namespace OBTARIX
 		}
 		
 		//BGM
+		public void PlayBGM(uint pathKey, float fadeTime = 4f, bool isLoop = true)
+		{
+			PlayBGM((int)pathKey, fadeTime, isLoop);
+		}
+
 		public void PlayBGM(int pathKey, float fadeTime = 4f, bool isLoop = true)
 		{
 			// Compared only with the current track, so asking again for a track that is still
