@@ -1,7 +1,3 @@
-// Compiled once the actor cluster (ObjectBase, Actor, Player, the buffs and states) and
-// CheatManager (which waits for ProtocolManager) are in the build: define ACTOR_TESTS in
-// Game.Tests.csproj, or drop this guard, when they are.
-#if ACTOR_TESTS
 using UnityEngine;
 using Xunit;
 
@@ -120,4 +116,3 @@ namespace Game.Tests
         }
     }
 }
-#endif

@@ -73,13 +73,9 @@ namespace Game.Tests
     }
 }
 
-// Compiled once the manager classes are in the build (they wait for the engine stand-in, the core
-// singletons and the item classes): define MANAGER_TESTS in Game.Tests.csproj, or drop this
-// guard, when they are.
-#if MANAGER_TESTS
 namespace Game.Tests
 {
-    public class ManagerRuleTests
+    public class ManagerItemAndSkillTests
     {
         private static void LoadTables()
         {
@@ -258,4 +254,3 @@ namespace Game.Tests
         }
     }
 }
-#endif

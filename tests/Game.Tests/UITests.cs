@@ -1,7 +1,3 @@
-// Compiled once UIContainerBase and the screens below are in the build (they wait for the core,
-// manager and table parts that ResourceManager, DataTable and the screens' Setup reach): define
-// UI_TESTS in Game.Tests.csproj, or drop this guard, when they are.
-#if UI_TESTS
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -97,4 +93,3 @@ namespace Game.Tests
         }
     }
 }
-#endif
