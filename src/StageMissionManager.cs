@@ -41,10 +41,10 @@ public class StageMissionManager : SingletonGameObjectBase<StageMissionManager>
         return missions;
     }
 
-    private List<StageMissionData> MakeMissions(int stageCode)
+    private List<StageMissionData> MakeMissions(int stageCode, StageInfo info = null)
     {
         List<StageMissionData> missions = new List<StageMissionData>();
-        StageInfo info = SingletonGameObjectBase<StageManager>.Instance.GetStageClearInfo(stageCode);
+        info = info ?? SingletonGameObjectBase<StageManager>.Instance.GetStageClearInfo(stageCode);
         for (int i = 0; i < MissionCount; i++)
         {
             int missionCode = ReadInt(stageCode, "mission_code_" + (i + 1));
@@ -86,10 +86,10 @@ public class StageMissionManager : SingletonGameObjectBase<StageMissionManager>
 
         List<StageMissionData> before;
         _missions.TryGetValue(stageInfo.Code, out before);
-        List<StageMissionData> missions = MakeMissions(stageInfo.Code);
+        List<StageMissionData> missions = MakeMissions(stageInfo.Code, stageInfo);
         for (int i = 0; i < missions.Count; i++)
         {
-            bool wasClear = before != null && i < before.Count && before[i].IsClear() && !before[i]._IsNewClear;
+            bool wasClear = before != null && i < before.Count && before[i].IsClear();
             missions[i]._IsNewClear = missions[i].IsClear() && !wasClear;
         }
         _missions[stageInfo.Code] = missions;

@@ -80,6 +80,9 @@ namespace Game.Tests
         private static void LoadTables()
         {
             UnityEngine.EngineLoop.Reset();
+            // Bundle 1 as the client's download leaves it under the persistent data path.
+            System.IO.Directory.CreateDirectory(UnityEngine.Application.persistentDataPath);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "1.dat"), "tables");
             SingletonGameObjectBase<OBTARIX.DataTable>.Instance.LoadDataTables(null);
         }
 
