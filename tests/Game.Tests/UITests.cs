@@ -15,6 +15,8 @@ namespace Game.Tests
         public UITests()
         {
             EngineLoop.Reset();
+            // The boot makes the UI root (with EZ GUI's UIManager) before any screen opens.
+            SingletonGameObjectBase<UIControlManager>.Instance.DoNothing();
             Application.RegisterLogCallback(delegate(string condition, string stackTrace, LogType type)
             {
                 if (type == LogType.Error || type == LogType.Exception)
@@ -31,6 +33,13 @@ namespace Game.Tests
         [Fact]
         public void StartPathScreensFindEveryChildTheyWire()
         {
+            // The server list screen opens once the sign-in server has sent the list.
+            ServerInfo server = new ServerInfo();
+            server.server_id = 1;
+            server.display_name = "server1";
+            server.is_recommend = 1;
+            SingletonBase<ServerListManager>.ReleaseInstance();
+            SingletonBase<ServerListManager>.Instance.SetServerList(new List<ServerInfo> { server });
             UIServerList.Create(null);
             UICharacterNameCheck.Create(1);
             UIEquipAlchemy.Create();
