@@ -54,6 +54,8 @@ namespace Game.Tests
         private static KnightBase MakeKnight()
         {
             KnightBase knight = new GameObject("knight").AddComponent<KnightBase>();
+            // Player.Setup gives every player its status before it plays; here it holds no bonuses.
+            knight._StatusRenewal = new PlayerStatusRenewal(0, knight);
             knight._CurrentHp = 1000f;
             return knight;
         }
