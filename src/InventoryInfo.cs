@@ -28,6 +28,18 @@ public class InventoryInfo
     }
 
     /// <summary>
+    /// True while the inventory table has a next row for this page (more slots to buy).
+    /// </summary>
+    public bool _HasNextInven
+    {
+        get
+        {
+            OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
+            return table.IsLoadedData && table.HasData(_openSlotCode + 1, "slot_count");
+        }
+    }
+
+    /// <summary>
     /// Asks the server to open the next slots of this page.
     /// </summary>
     public void BuyInven()

@@ -202,7 +202,15 @@ public class ItemManager : SingletonBase<ItemManager>
     /// </summary>
     public List<ItemBase> GetInvenItemList()
     {
-        Inventory inventory = GetInventory(HeroSeq);
+        return GetInvenItemList(HeroSeq);
+    }
+
+    /// <summary>
+    /// The character's items outside its equipment.
+    /// </summary>
+    public List<ItemBase> GetInvenItemList(int charSeq)
+    {
+        Inventory inventory = GetInventory(charSeq);
         return inventory.GetItemList().FindAll(i => inventory.GetCategory(i) != InventoryCategory.CharacterEquip);
     }
 
@@ -306,6 +314,56 @@ public class ItemManager : SingletonBase<ItemManager>
                 Int(dict, "item_enchant_code"), options, Int(dict, "option_change_count"), Int(dict, "item_wearing"));
         }
         return new ItemBase(idx, seq, serial, code, amount);
+    }
+
+    /// <summary>
+    /// The item record as a list, in the order of the record's keys: item_idx, item_seq,
+    /// item_serial, item_code, item_amount, then for equipment item_exp, item_level,
+    /// item_enchant_code, item_option1..3, option_change_count, item_wearing.
+    /// </summary>
+    private static readonly string[] ItemArrayKeys = new string[]
+    {
+        "item_idx", "item_seq", "item_serial", "item_code", "item_amount",
+        "item_exp", "item_level", "item_enchant_code", "item_option1", "item_option2", "item_option3",
+        "option_change_count", "item_wearing",
+    };
+
+    private static Dictionary<string, object> ItemArrayToDict(ArrayList array)
+    {
+        Dictionary<string, object> dict = new Dictionary<string, object>();
+        for (int i = 0; i < array.Count && i < ItemArrayKeys.Length; i++)
+        {
+            dict[ItemArrayKeys[i]] = array[i];
+        }
+        return dict;
+    }
+
+    /// <summary>
+    /// True when the list holds an item the client can make: its first fields up to the amount,
+    /// with a code the item table knows.
+    /// </summary>
+    public bool IsConvertItem(ArrayList array)
+    {
+        if (array == null || array.Count < 5)
+        {
+            return false;
+        }
+        OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
+        return table.HasCode(Convert.ToInt32(array[3]));
+    }
+
+    /// <summary>
+    /// Makes the item of the list record and adds it to the page its table row names; null when
+    /// the record cannot be made.
+    /// </summary>
+    public ItemBase CreateAndAddItem(int charSeq, ArrayList array)
+    {
+        if (!IsConvertItem(array))
+        {
+            return null;
+        }
+        ItemBase item = CreateItem(ItemArrayToDict(array));
+        return AddItem(charSeq, item, InventoryInfo.GetTypeByIndex(item._ItemCode));
     }
 
     public ItemBase CreateItem(TempItemInfo info)
@@ -588,10 +646,6 @@ public class ItemManager : SingletonBase<ItemManager>
         return new List<int>();
     }
 
-    public bool IsConvertItem(ArrayList items)
-    {
-        return false;
-    }
     #endregion
 
     #region vip and boxes
