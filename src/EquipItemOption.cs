@@ -48,7 +48,8 @@ public class EquipItemOption
     private object Read(string column)
     {
         OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
-        return table.HasData(_Code, column) ? table.GetData(_Code, column) : null;
+        object value = table.HasData(_Code, column) ? table.GetData(_Code, column) : null;
+        return value is System.DBNull ? null : value;
     }
 
     private float ReadFloat(string column)

@@ -144,11 +144,8 @@ public class InGamePurchaseManager : SingletonBase<InGamePurchaseManager>
     private static int GetTableInt(int code, string column)
     {
         OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
-        if (!table.HasData(code, column))
-        {
-            return 0;
-        }
-        return (int)table.GetData(code, column);
+        object value = table.HasData(code, column) ? table.GetData(code, column) : null;
+        return value == null || value is DBNull ? 0 : Convert.ToInt32(value);
     }
 
     /// <summary>

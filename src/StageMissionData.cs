@@ -10,6 +10,11 @@ public class StageMissionData
 
     public bool _IsNewClear;
 
+    /// <summary>
+    /// The server holds the mission as cleared (a clear judged in play is not yet).
+    /// </summary>
+    public bool _IsServerClear;
+
     public StageMissionData(int missionCode, StageMission.eState state)
     {
         _MissionCode = missionCode;

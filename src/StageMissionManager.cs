@@ -24,7 +24,8 @@ public class StageMissionManager : SingletonGameObjectBase<StageMissionManager>
 
     private static int ReadInt(int code, string column)
     {
-        return Table.HasData(code, column) ? Convert.ToInt32(Table.GetData(code, column)) : 0;
+        object value = Table.HasData(code, column) ? Table.GetData(code, column) : null;
+        return value == null || value is DBNull ? 0 : Convert.ToInt32(value);
     }
 
     /// <summary>
@@ -43,8 +44,12 @@ public class StageMissionManager : SingletonGameObjectBase<StageMissionManager>
 
     private List<StageMissionData> MakeMissions(int stageCode)
     {
+        return MakeMissions(stageCode, SingletonGameObjectBase<StageManager>.Instance.GetStageClearInfo(stageCode));
+    }
+
+    private static List<StageMissionData> MakeMissions(int stageCode, StageInfo info)
+    {
         List<StageMissionData> missions = new List<StageMissionData>();
-        StageInfo info = SingletonGameObjectBase<StageManager>.Instance.GetStageClearInfo(stageCode);
         for (int i = 0; i < MissionCount; i++)
         {
             int missionCode = ReadInt(stageCode, "mission_code_" + (i + 1));
@@ -53,7 +58,9 @@ public class StageMissionManager : SingletonGameObjectBase<StageMissionManager>
                 continue;
             }
             bool isClear = info != null && info.Achieves != null && i < info.Achieves.Length && info.Achieves[i] > 0;
-            missions.Add(new StageMissionData(missionCode, isClear ? StageMission.eState.Complete : StageMission.eState.None));
+            StageMissionData mission = new StageMissionData(missionCode, isClear ? StageMission.eState.Complete : StageMission.eState.None);
+            mission._IsServerClear = isClear;
+            missions.Add(mission);
         }
         return missions;
     }
@@ -74,8 +81,8 @@ public class StageMissionManager : SingletonGameObjectBase<StageMissionManager>
     }
 
     /// <summary>
-    /// The server took the stage's result: its missions take the achieves it keeps; a mission
-    /// cleared now that was not before is marked new.
+    /// The server took the stage's result: its missions take the achieves it keeps; a mission the
+    /// server holds cleared now and did not before is marked new.
     /// </summary>
     public void UpdateStageMission(StageInfo stageInfo)
     {
@@ -86,10 +93,10 @@ public class StageMissionManager : SingletonGameObjectBase<StageMissionManager>
 
         List<StageMissionData> before;
         _missions.TryGetValue(stageInfo.Code, out before);
-        List<StageMissionData> missions = MakeMissions(stageInfo.Code);
+        List<StageMissionData> missions = MakeMissions(stageInfo.Code, stageInfo);
         for (int i = 0; i < missions.Count; i++)
         {
-            bool wasClear = before != null && i < before.Count && before[i].IsClear() && !before[i]._IsNewClear;
+            bool wasClear = before != null && i < before.Count && before[i]._IsServerClear;
             missions[i]._IsNewClear = missions[i].IsClear() && !wasClear;
         }
         _missions[stageInfo.Code] = missions;

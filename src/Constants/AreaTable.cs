@@ -16,11 +16,8 @@ namespace Constants
         private static int Read(int areaCode, string column)
         {
             OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
-            if (areaCode <= 0 || !table.HasData(areaCode, column))
-            {
-                return NotFoundData;
-            }
-            return System.Convert.ToInt32(table.GetData(areaCode, column));
+            object value = areaCode > 0 && table.HasData(areaCode, column) ? table.GetData(areaCode, column) : null;
+            return value == null || value is System.DBNull ? NotFoundData : System.Convert.ToInt32(value);
         }
 
         public static int GetStageCount(int areaCode)

@@ -22,11 +22,8 @@ namespace Constants
         private static int Read(int stageCode, string column)
         {
             OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
-            if (stageCode <= 0 || !table.HasData(stageCode, column))
-            {
-                return 0;
-            }
-            return System.Convert.ToInt32(table.GetData(stageCode, column));
+            object value = stageCode > 0 && table.HasData(stageCode, column) ? table.GetData(stageCode, column) : null;
+            return value == null || value is System.DBNull ? 0 : System.Convert.ToInt32(value);
         }
 
         public static int GetArea(int stageCode)

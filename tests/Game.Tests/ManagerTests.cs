@@ -79,11 +79,14 @@ namespace Game.Tests
 #if MANAGER_TESTS
 namespace Game.Tests
 {
-    public class ManagerRuleTests
+    public class ManagerTableAndRuleTests
     {
         private static void LoadTables()
         {
             UnityEngine.EngineLoop.Reset();
+            // Bundle 1 as the client keeps it once downloaded: it names the game data.
+            System.IO.Directory.CreateDirectory(UnityEngine.Application.persistentDataPath);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "1.dat"), "tables");
             SingletonGameObjectBase<OBTARIX.DataTable>.Instance.LoadDataTables(null);
         }
 
