@@ -1,8 +1,8 @@
 /// <summary>
-/// The frames of a purchase result's title: a whole item, or a piece.
+/// The title frames of a single purchase result: a whole item, or a piece (pets and item pieces).
 /// </summary>
 public enum ResultType
 {
-    ITEM = 0,
-    PIECE = 1,
+    ITEM,
+    PIECE
 }

@@ -1,7 +1,8 @@
 namespace Constants
 {
     /// <summary>
-    /// An item a request needs: its code, how many, and whether it is equipment.
+    /// One material a making asks for: its item code, how many, and whether it is an equipment
+    /// item (looked up among the equipment rather than the stacks).
     /// </summary>
     public class RequestCreateItemInfo
     {
