@@ -73,17 +73,20 @@ namespace Game.Tests
     }
 }
 
-// Compiled once the manager classes are in the build (they wait for the engine stand-in, the core
-// singletons and the item classes): define MANAGER_TESTS in Game.Tests.csproj, or drop this
-// guard, when they are.
+// Compiled once the manager classes are in the build: they wait for the rest of the client's
+// cluster (mgr3's PetManager, BlessManager, ItemDropManager, AsyncPvpManager and the last few
+// UI and record types). With those merged they all pass; then drop this guard.
 #if MANAGER_TESTS
 namespace Game.Tests
 {
-    public class ManagerRuleTests
+    public class ManagerTableAndRuleTests
     {
         private static void LoadTables()
         {
             UnityEngine.EngineLoop.Reset();
+            // Bundle 1 as the client keeps it once downloaded: it names the game data.
+            System.IO.Directory.CreateDirectory(UnityEngine.Application.persistentDataPath);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "1.dat"), "tables");
             SingletonGameObjectBase<OBTARIX.DataTable>.Instance.LoadDataTables(null);
         }
 
