@@ -28,6 +28,18 @@ public class InventoryInfo
     }
 
     /// <summary>
+    /// Whether more slots of this page can be opened: the inventory table has the next row.
+    /// </summary>
+    public bool _HasNextInven
+    {
+        get
+        {
+            OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
+            return table.IsLoadedData && table.HasData(_openSlotCode + 1, "slot_count");
+        }
+    }
+
+    /// <summary>
     /// Asks the server to open the next slots of this page.
     /// </summary>
     public void BuyInven()
