@@ -97,8 +97,16 @@ public abstract class UICtnCombatValueBase : UIContainerBase
     {
     }
 
+    /// <summary>
+    /// Readies the number and counts it as shown until it is destroyed.
+    /// </summary>
     protected virtual void Init()
     {
+        if (!_isCounted)
+        {
+            _isCounted = true;
+            ++_CurShowCount;
+        }
         _elapsedTime = 0f;
         _positionType = PositionType.SpawnPosition;
         _object = null;
@@ -129,12 +137,6 @@ public abstract class UICtnCombatValueBase : UIContainerBase
 
     protected virtual void SetupProcess(int value, MoveType moveType, bool scale, bool shake)
     {
-        if (!_isCounted)
-        {
-            _isCounted = true;
-            ++_CurShowCount;
-        }
-
         UpdatePosition();
         Setting(GetViewCount(value));
         Open();
