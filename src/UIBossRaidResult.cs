@@ -311,7 +311,7 @@ public class UIBossRaidResult : UIContainerBase
                     _txtRemainTime.gameObject.SetActive(false);
                     // The clear music is played through the BGM channel with the 4f and false
                     // arguments given here.
-                    SingletonGameObjectBase<OBTARIX.SoundManager>.Instance.PlayBGM((uint)UISoundConstants.UISound.result_clear_v03, 4f, false);
+                    SingletonGameObjectBase<OBTARIX.SoundManager>.Instance.PlayBGM((int)UISoundConstants.UISound.result_clear_v03, 4f, false);
                     break;
                 }
         }

@@ -71,7 +71,7 @@ public abstract class UICtnCombatValueBase : UIContainerBase
     {
         _defaultTrans = transform.Find("DefaultRoot");
         _moveTrans = _defaultTrans != null ? _defaultTrans.Find("MoveRoot") : null;
-        _txtCount = FindChildComponent<SpriteText>(transform, "DefaultRoot/MoveRoot/TxtCount");
+        _txtCount = FindChildComponent<SpriteText>(transform, "DefaultRoot/MoveRoot/Plane001/TxtCount");
         _numParentTrans = _moveTrans;
         SetParameter();
         Init();
