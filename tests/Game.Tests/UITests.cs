@@ -26,6 +26,8 @@ namespace Game.Tests
                     _errors.Add(condition);
                 }
             });
+            // The start builds the UI manager (and EZ GUI's UIManager with it) before any screen.
+            UIControlManager manager = SingletonGameObjectBase<UIControlManager>.Instance;
         }
 
         /// <summary>
@@ -35,6 +37,8 @@ namespace Game.Tests
         [Fact]
         public void StartPathScreensFindEveryChildTheyWire()
         {
+            // The sign-in part hands over the server list before the picker opens.
+            SingletonBase<ServerListManager>.Instance.SetServerList(new List<ServerInfo> { new ServerInfo { server_id = 1, display_name = "Server 1", is_recommend = 1 } });
             UIServerList.Create(null);
             UICharacterNameCheck.Create(1);
             UIEquipAlchemy.Create();
