@@ -28,14 +28,14 @@ public class InventoryInfo
     }
 
     /// <summary>
-    /// Whether more slots of this page can be opened: the inventory table has the next row.
+    /// True when the page can be opened further: the inventory table has the next slot row.
     /// </summary>
     public bool _HasNextInven
     {
         get
         {
             OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
-            return table.IsLoadedData && table.HasData(_openSlotCode + 1, "slot_count");
+            return table.IsLoadedData && table.HasCode(_openSlotCode + 1);
         }
     }
 

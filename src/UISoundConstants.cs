@@ -1,13 +1,10 @@
 /// <summary>
-/// Sound keys the result screens play by name.
+/// Sound path keys of the result screens' music.
 /// </summary>
-public static class UISoundConstants
+public class UISoundConstants
 {
-    public enum UISound
+    public enum UISound : uint
     {
-        /// <summary>
-        /// The clear music, the key the stage clear plays (StageController).
-        /// </summary>
-        result_clear_v03 = 454112
+        result_clear_v03 = 454120,
     }
 }
