@@ -15,8 +15,6 @@ namespace Game.Tests
         public UITests()
         {
             EngineLoop.Reset();
-            // The boot makes the UI root (with EZ GUI's UIManager) before any screen opens.
-            SingletonGameObjectBase<UIControlManager>.Instance.DoNothing();
             Application.RegisterLogCallback(delegate(string condition, string stackTrace, LogType type)
             {
                 if (type == LogType.Error || type == LogType.Exception)
@@ -24,6 +22,8 @@ namespace Game.Tests
                     _errors.Add(condition);
                 }
             });
+            // The start builds the UI manager (and EZ GUI's UIManager with it) before any screen.
+            UIControlManager manager = SingletonGameObjectBase<UIControlManager>.Instance;
         }
 
         /// <summary>
@@ -33,13 +33,8 @@ namespace Game.Tests
         [Fact]
         public void StartPathScreensFindEveryChildTheyWire()
         {
-            // The server list screen opens once the sign-in server has sent the list.
-            ServerInfo server = new ServerInfo();
-            server.server_id = 1;
-            server.display_name = "server1";
-            server.is_recommend = 1;
-            SingletonBase<ServerListManager>.ReleaseInstance();
-            SingletonBase<ServerListManager>.Instance.SetServerList(new List<ServerInfo> { server });
+            // The sign-in part hands over the server list before the picker opens.
+            SingletonBase<ServerListManager>.Instance.SetServerList(new List<ServerInfo> { new ServerInfo { server_id = 1, display_name = "Server 1", is_recommend = 1 } });
             UIServerList.Create(null);
             UICharacterNameCheck.Create(1);
             UIEquipAlchemy.Create();
