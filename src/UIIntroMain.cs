@@ -32,7 +32,8 @@ public class UIIntroMain : UIContainerBase
 
     public static UIIntroMain Create()
     {
-        UIIntroMain o_main = UIContainerBase.Create<UIIntroMain>(GetDefaultName(), 0x56d86, false, null);
+        // The intro shows before any bundle is downloaded: its view is the one the path table lists.
+        UIIntroMain o_main = UIContainerBase.Create<UIIntroMain>(GetDefaultName(), 351126, false, null);
         o_main.Setup();
         return o_main;
     }
