@@ -99,6 +99,20 @@ namespace Game.Tests
             }
             knight._AnimationController = mesh.AddComponent<AnimationControllerBase>();
             knight._AnimationController.Initialize(knight, "pc_knight_", string.Empty);
+            // A spawned player is built from its weapon, helmet and armor, read in the item table;
+            // the table and the parts' bundles are there as the download leaves them.
+            System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, "1.dat"), "tables");
+            foreach (string part in new[] { "200111", "200112", "200113" })
+            {
+                System.IO.File.WriteAllText(System.IO.Path.Combine(Application.persistentDataPath, part + ".dat"), part);
+            }
+            SingletonGameObjectBase<OBTARIX.DataTable>.Instance.LoadDataTables(null);
+            knight._EquipmentController.SetEquipedItems(new System.Collections.Generic.Dictionary<Constants.EquipmentParts, EquipmentItem>
+            {
+                { Constants.EquipmentParts.Weapon, new EquipmentItem(101010001, 1) },
+                { Constants.EquipmentParts.Helmet, new EquipmentItem(101020001, 1) },
+                { Constants.EquipmentParts.Armor, new EquipmentItem(101030001, 1) },
+            });
             knight.Spawn();
 
             knight.ChangeState(Constants.ObjectState.AutoPlayerKnockback);
