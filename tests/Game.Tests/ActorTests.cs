@@ -114,6 +114,13 @@ namespace Game.Tests
                 { Constants.EquipmentParts.Armor, new EquipmentItem(101030001, 1) },
             });
             knight.Spawn();
+            // The parts' bundles load over the next frame; with the model there the knight starts idle.
+            for (int frame = 0; frame < 3; frame++)
+            {
+                EngineLoop.Frame();
+                knight._StateMachine.Update();
+            }
+            Assert.Equal(Constants.ObjectState.AutoPlayerIdle, knight._StateMachine._CurrentKey);
 
             knight.ChangeState(Constants.ObjectState.AutoPlayerKnockback);
             for (float time = 0f; time < 0.8f; time += EngineLoop.FrameTime)
