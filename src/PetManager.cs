@@ -4,8 +4,9 @@ using UnityEngine;
 /// <summary>
 /// Keeps every character's pets (a PetInfoList per character seq: the owned pets and the seqs in
 /// the equip slots) and the stat conversion the server gives for them; levels pets by the level
-/// table's accumulated experience; runs the cooldown of the equipped pets' active skills on the
-/// skill bar; and applies the pet replies (equip, summon, level up, evolve, enchant).
+/// table's accumulated experience; keeps the cooldown of the equipped pets' active skills on the
+/// skill bar (from each summon, on game time); and applies the pet replies (equip, summon, level
+/// up, evolve, enchant).
 /// </summary>
 public class PetManager : SingletonGameObjectBase<PetManager>
 {
@@ -28,9 +29,10 @@ public class PetManager : SingletonGameObjectBase<PetManager>
     private Dictionary<int, PetInfoList> _petLists = new Dictionary<int, PetInfoList>();
     private Dictionary<int, Dictionary<ObjectStatusType, float>> _statConversions = new Dictionary<int, Dictionary<ObjectStatusType, float>>();
 
-    private float[] _coolTimeElapsed = new float[MaxEquipSlotCount];
-    private bool _isCoolTimeRun = false;
-    private float _coolTimeSpeed = 1f;
+    /// <summary>
+    /// Per equip slot: Time.time when its pet can be summoned again.
+    /// </summary>
+    private float[] _coolTimeEnd = new float[MaxEquipSlotCount];
 
     private int HeroSeq
     {
@@ -386,40 +388,34 @@ public class PetManager : SingletonGameObjectBase<PetManager>
 
     #region Cool time
     /// <summary>
-    /// Starts the cooldowns running at the given speed (1 is real time).
+    /// Every equipped slot starts a cooldown of ratio times its pet's cooldown (1 is a whole
+    /// one), as a mode does when its fight begins.
     /// </summary>
-    public void StartCoolTime(float speed)
+    public void StartCoolTime(float ratio)
     {
-        _coolTimeSpeed = speed;
-        _isCoolTimeRun = true;
-    }
-
-    public void StopCoolTime()
-    {
-        _isCoolTimeRun = false;
+        for (int i = 0; i < MaxEquipSlotCount; i++)
+        {
+            _coolTimeEnd[i] = Time.time + GetCoolTime(i) * ratio;
+            _isEnableSummon[i] = false;
+        }
     }
 
     /// <summary>
-    /// Every slot starts its cooldown again from the beginning.
+    /// Leaving the fight: no cooldown keeps running.
+    /// </summary>
+    public void StopCoolTime()
+    {
+        ResetCoolTime();
+    }
+
+    /// <summary>
+    /// Every slot is ready at once.
     /// </summary>
     public void ResetCoolTime()
     {
         for (int i = 0; i < MaxEquipSlotCount; i++)
         {
-            _coolTimeElapsed[i] = 0f;
-            _isEnableSummon[i] = false;
-        }
-    }
-
-    private void Update()
-    {
-        if (!_isCoolTimeRun)
-        {
-            return;
-        }
-        for (int i = 0; i < MaxEquipSlotCount; i++)
-        {
-            _coolTimeElapsed[i] += Time.deltaTime * _coolTimeSpeed;
+            _coolTimeEnd[i] = 0f;
         }
     }
 
@@ -427,6 +423,14 @@ public class PetManager : SingletonGameObjectBase<PetManager>
     {
         PetInfo pet = GetEquipPet(slot);
         return (pet != null) ? pet._activeSkillCoolTime : 0f;
+    }
+
+    /// <summary>
+    /// Seconds until the slot is ready.
+    /// </summary>
+    public float GetPetActiveSkillRemainCoolTime(int slot)
+    {
+        return Mathf.Max(0f, _coolTimeEnd[slot] - Time.time);
     }
 
     /// <summary>
@@ -439,20 +443,12 @@ public class PetManager : SingletonGameObjectBase<PetManager>
         {
             return 1f;
         }
-        return _coolTimeElapsed[slot] / coolTime;
-    }
-
-    /// <summary>
-    /// Seconds until the slot is ready.
-    /// </summary>
-    public float GetPetActiveSkillRemainCoolTime(int slot)
-    {
-        return Mathf.Max(0f, GetCoolTime(slot) - _coolTimeElapsed[slot]);
+        return 1f - GetPetActiveSkillRemainCoolTime(slot) / coolTime;
     }
 
     public void SetPetActiveSkillNoneCoolTime(int slot)
     {
-        _coolTimeElapsed[slot] = GetCoolTime(slot);
+        _coolTimeEnd[slot] = 0f;
     }
 
     /// <summary>
@@ -466,7 +462,7 @@ public class PetManager : SingletonGameObjectBase<PetManager>
         }
         if (petInfo.PetEquipSlot >= 0 && petInfo.PetEquipSlot < MaxEquipSlotCount)
         {
-            _coolTimeElapsed[petInfo.PetEquipSlot] = 0f;
+            _coolTimeEnd[petInfo.PetEquipSlot] = Time.time + petInfo._activeSkillCoolTime;
             _isEnableSummon[petInfo.PetEquipSlot] = false;
         }
 
