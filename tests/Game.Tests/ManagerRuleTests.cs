@@ -109,5 +109,32 @@ namespace Game.Tests
                 Assert.Equal(1, server.ThumbRequests);
             }
         }
+
+#if MANAGER_RULE_TESTS
+        // BlessManager waits for the files around it (the build's last gaps); define
+        // MANAGER_RULE_TESTS in Game.Tests.csproj, or drop this guard, when it is in.
+        [Fact]
+        public void FishingRodBlessingsMergeIntoTheBestRodWithTheirValuesAdded()
+        {
+            UnityEngine.EngineLoop.Reset();
+            BlessManager manager = SingletonGameObjectBase<BlessManager>.Instance;
+            // The fishing reads the merged rod: its code picks the rod's grade (330220001, 330220002).
+            manager.SetBlessList(new System.Collections.Generic.List<BlessInfo>
+            {
+                new BlessInfo(1, 330220001, 10f, 600),
+                new BlessInfo(2, 330110001, 3f, 600),
+                new BlessInfo(3, 330220002, 5f, 1200),
+            });
+
+            BlessInfo rod = manager.GetBlessInfo(BlessInfo.BlessType.FishingRod);
+            Assert.Equal(330220002, rod._BuffCode);
+            Assert.Equal(15f, rod._BuffValue);
+            Assert.Equal(1200, rod._RestTime);
+            Assert.Null(manager.GetBlessInfo(BlessInfo.BlessType.FishingXp));
+
+            manager.DelBlesses(new System.Collections.Generic.List<int> { 3 });
+            Assert.Equal(330220001, manager.GetBlessInfo(BlessInfo.BlessType.FishingRod)._BuffCode);
+        }
+#endif
     }
 }
