@@ -1,7 +1,3 @@
-// Compiled once ProtocolManager, WebCommunicator and the protocol classes are in the build
-// (they wait for the engine, UI and core parts): define NETWORK_TESTS in Game.Tests.csproj, or
-// drop this guard, when they are.
-#if NETWORK_TESTS
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -126,4 +122,3 @@ namespace Game.Tests
         }
     }
 }
-#endif
