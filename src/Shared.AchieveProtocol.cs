@@ -1,12 +1,15 @@
-/// <summary>
-/// How the server lists an achievement: the places of its fields in the entry.
-/// </summary>
-public static class AchieveProtocol
+namespace Shared
 {
-    public enum AchieveProtocolType
+    /// <summary>
+    /// How the server lists an achievement: the places of its fields in the entry.
+    /// </summary>
+    public static class AchieveProtocol
     {
-        AchieveCode = 0,
-        AchieveValue = 1,
-        AchieveType = 2,
+        public enum AchieveProtocolType
+        {
+            AchieveCode = 0,
+            AchieveValue = 1,
+            AchieveType = 2,
+        }
     }
 }

@@ -1,14 +1,17 @@
-/// <summary>
-/// The achieve table's start column: when the client reports an achievement's progress.
-/// </summary>
-public enum AchieveStartType
+namespace Shared
 {
     /// <summary>
-    /// Sent once, when the achievements are set up.
+    /// The achieve table's start column: when the client reports an achievement's progress.
     /// </summary>
-    SendOnce = 1,
-    /// <summary>
-    /// Sent on a special occasion only.
-    /// </summary>
-    SpecialSend = 2,
+    public enum AchieveStartType
+    {
+        /// <summary>
+        /// Sent once, when the achievements are set up.
+        /// </summary>
+        SendOnce = 1,
+        /// <summary>
+        /// Sent on a special occasion only.
+        /// </summary>
+        SpecialSend = 2,
+    }
 }

@@ -1,8 +1,11 @@
-/// <summary>
-/// A table row's use_able flag: whether the row is in use.
-/// </summary>
-public enum DB_USE_TYPE
+namespace Shared
 {
-    USE_NO = 0,
-    USE_OK = 1,
+    /// <summary>
+    /// A table row's use_able flag: whether the row is in use.
+    /// </summary>
+    public enum DB_USE_TYPE
+    {
+        USE_NO = 0,
+        USE_OK = 1,
+    }
 }

@@ -1,13 +1,16 @@
-/// <summary>
-/// Values of the item table's columns as the item views compare them.
-/// </summary>
-public static class ItemTableInfoData
+namespace Table
 {
     /// <summary>
-    /// The item table's sort_type values.
+    /// Values of the item table's columns as the item views compare them.
     /// </summary>
-    public static class ITEM_SORT_TYPE
+    public static class ItemTableInfoData
     {
-        public const int EQUIPMENT_PIECE = (int)Constants.ItemSortType.ItemPiece;
+        /// <summary>
+        /// The item table's sort_type values.
+        /// </summary>
+        public static class ITEM_SORT_TYPE
+        {
+            public const int EQUIPMENT_PIECE = (int)Constants.ItemSortType.ItemPiece;
+        }
     }
 }
