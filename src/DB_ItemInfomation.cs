@@ -1,14 +1,13 @@
 /// <summary>
-/// Values of the item records of the game database.
+/// Values of the item records as the database keeps them.
 /// </summary>
-public static class DB_ItemInfomation
+public class DB_ItemInfomation
 {
     /// <summary>
-    /// Where an item record lies: the inventory, or a preset (an item shown, not owned).
+    /// Where an item record stands; Preset is an item made up on the client (a preview), in no bag.
     /// </summary>
-    public static class eInvenType
+    public class eInvenType
     {
-        public const int Inventory = 0;
-        public const int Preset = 1;
+        public const int Preset = 0;
     }
 }

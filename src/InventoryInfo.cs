@@ -28,14 +28,14 @@ public class InventoryInfo
     }
 
     /// <summary>
-    /// True while the inventory table has a next row for this page (more slots to buy).
+    /// True when the page can be opened further: the inventory table has the next slot row.
     /// </summary>
     public bool _HasNextInven
     {
         get
         {
             OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
-            return table.IsLoadedData && table.HasData(_openSlotCode + 1, "slot_count");
+            return table.IsLoadedData && table.HasCode(_openSlotCode + 1);
         }
     }
 

@@ -205,9 +205,6 @@ public class ItemManager : SingletonBase<ItemManager>
         return GetInvenItemList(HeroSeq);
     }
 
-    /// <summary>
-    /// The character's items outside its equipment.
-    /// </summary>
     public List<ItemBase> GetInvenItemList(int charSeq)
     {
         Inventory inventory = GetInventory(charSeq);
@@ -316,56 +313,6 @@ public class ItemManager : SingletonBase<ItemManager>
         return new ItemBase(idx, seq, serial, code, amount);
     }
 
-    /// <summary>
-    /// The item record as a list, in the order of the record's keys: item_idx, item_seq,
-    /// item_serial, item_code, item_amount, then for equipment item_exp, item_level,
-    /// item_enchant_code, item_option1..3, option_change_count, item_wearing.
-    /// </summary>
-    private static readonly string[] ItemArrayKeys = new string[]
-    {
-        "item_idx", "item_seq", "item_serial", "item_code", "item_amount",
-        "item_exp", "item_level", "item_enchant_code", "item_option1", "item_option2", "item_option3",
-        "option_change_count", "item_wearing",
-    };
-
-    private static Dictionary<string, object> ItemArrayToDict(ArrayList array)
-    {
-        Dictionary<string, object> dict = new Dictionary<string, object>();
-        for (int i = 0; i < array.Count && i < ItemArrayKeys.Length; i++)
-        {
-            dict[ItemArrayKeys[i]] = array[i];
-        }
-        return dict;
-    }
-
-    /// <summary>
-    /// True when the list holds an item the client can make: its first fields up to the amount,
-    /// with a code the item table knows.
-    /// </summary>
-    public bool IsConvertItem(ArrayList array)
-    {
-        if (array == null || array.Count < 5)
-        {
-            return false;
-        }
-        OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
-        return table.HasCode(Convert.ToInt32(array[3]));
-    }
-
-    /// <summary>
-    /// Makes the item of the list record and adds it to the page its table row names; null when
-    /// the record cannot be made.
-    /// </summary>
-    public ItemBase CreateAndAddItem(int charSeq, ArrayList array)
-    {
-        if (!IsConvertItem(array))
-        {
-            return null;
-        }
-        ItemBase item = CreateItem(ItemArrayToDict(array));
-        return AddItem(charSeq, item, InventoryInfo.GetTypeByIndex(item._ItemCode));
-    }
-
     public ItemBase CreateItem(TempItemInfo info)
     {
         if (info._ItemTableInfo.IsEquipmentItem)
@@ -376,6 +323,24 @@ public class ItemManager : SingletonBase<ItemManager>
     public ItemBase CreateAndAddItem(int charSeq, Dictionary<string, object> dict, InventoryCategory category)
     {
         return AddItem(charSeq, CreateItem(dict), category);
+    }
+
+    /// <summary>
+    /// Adds an item from a reply's record (sequence, code, amount, ...) to the character's bag; a
+    /// record without a sequence or code gives null.
+    /// </summary>
+    public ItemBase CreateAndAddItem(int charSeq, ArrayList record)
+    {
+        if (record == null || record.Count < 2)
+            return null;
+        Dictionary<string, object> dict = new Dictionary<string, object>();
+        dict["item_seq"] = record[0];
+        dict["item_code"] = record[1];
+        dict["item_amount"] = record.Count > 2 ? record[2] : 1;
+        ItemBase item = CreateItem(dict);
+        if (item._ItemSequence <= 0 || item._ItemCode <= 0)
+            return null;
+        return AddItem(charSeq, item, CategoryOf(item));
     }
 
     public ItemBase CreateAndAddTempItem(int charSeq, InventoryCategory category, int itemCode, int amount)
@@ -646,6 +611,10 @@ public class ItemManager : SingletonBase<ItemManager>
         return new List<int>();
     }
 
+    public bool IsConvertItem(ArrayList items)
+    {
+        return false;
+    }
     #endregion
 
     #region vip and boxes

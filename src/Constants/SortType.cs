@@ -1,12 +1,12 @@
 namespace Constants
 {
     /// <summary>
-    /// The sort_type of the rune design packs: which kind of ancient rune design they hold.
+    /// The item table's sort_type of the rune design scrolls, following the item sorts of ItemSortType.
     /// </summary>
     public enum SortType
     {
-        AncientAdvance = 1,
-        AncientOption = 2,
-        AncientShape = 3,
+        AncientAdvance = 5,
+        AncientOption,
+        AncientShape,
     }
 }

@@ -1,7 +1,7 @@
 namespace Constants
 {
     /// <summary>
-    /// An on/off state as the tables and rewards hold it.
+    /// A reward's state as the VIP reward string holds it, one digit a level.
     /// </summary>
     public enum State
     {
