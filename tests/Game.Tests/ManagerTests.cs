@@ -73,10 +73,6 @@ namespace Game.Tests
     }
 }
 
-// Compiled once the manager classes are in the build: they wait for the rest of the client's
-// cluster (mgr3's PetManager, BlessManager, ItemDropManager, AsyncPvpManager and the last few
-// UI and record types). With those merged they all pass; then drop this guard.
-#if MANAGER_TESTS
 namespace Game.Tests
 {
     public class ManagerTableAndRuleTests
@@ -261,4 +257,3 @@ namespace Game.Tests
         }
     }
 }
-#endif
