@@ -243,6 +243,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ChatKeepsTheLastLinesOfATabAndMarksAWhisperNotSeen()
+        {
+            LoadTables();
+            ChatManager chat = SingletonGameObjectBase<ChatManager>.Instance;
+            chat._CurTab = Chat.ChatTab.WorldChat;
+            for (int i = 0; i < Chat.ChatConstants.LogMaxSize + 5; i++)
+            {
+                chat.InsertMessage(Chat.ChatTab.Square, ChatInfo.CreateInfo("a", "line" + i, Chat.MessageType.Square));
+            }
+            List<ChatInfo> lines = chat._ChatLogList.GetInfoList(Chat.ChatTab.Square);
+            Assert.Equal(Chat.ChatConstants.LogMaxSize, lines.Count);
+            Assert.Equal("line5", lines[0]._Message);
+
+            Assert.False(chat._IsNewSecret);
+            chat.ReceivedSecret("b", "hi");
+            Assert.True(chat._IsNewSecret);
+            Assert.Equal("b", chat._ChatLogList.GetInfoList(Chat.ChatTab.Secret)[0]._Name);
+
+            // Entering another scene than the square drops the square's lines.
+            chat.Enter(SceneType.MyVillage);
+            Assert.Null(chat._ChatLogList.GetInfoList(Chat.ChatTab.Square));
+        }
+
+        [Fact]
         public void SummonMileageBuysTheBoxesItReaches()
         {
             LoadTables();
