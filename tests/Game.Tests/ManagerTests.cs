@@ -73,10 +73,6 @@ namespace Game.Tests
     }
 }
 
-// Compiled once the manager classes are in the build: they wait for the rest of the client's
-// cluster (mgr3's PetManager, BlessManager, ItemDropManager, AsyncPvpManager and the last few
-// UI and record types). With those merged they all pass; then drop this guard.
-#if MANAGER_TESTS
 namespace Game.Tests
 {
     public class ManagerTableAndRuleTests
@@ -247,6 +243,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ChatKeepsTheLastLinesOfATabAndMarksAWhisperNotSeen()
+        {
+            LoadTables();
+            ChatManager chat = SingletonGameObjectBase<ChatManager>.Instance;
+            chat._CurTab = Chat.ChatTab.WorldChat;
+            for (int i = 0; i < Chat.ChatConstants.LogMaxSize + 5; i++)
+            {
+                chat.InsertMessage(Chat.ChatTab.Square, ChatInfo.CreateInfo("a", "line" + i, Chat.MessageType.Square));
+            }
+            List<ChatInfo> lines = chat._ChatLogList.GetInfoList(Chat.ChatTab.Square);
+            Assert.Equal(Chat.ChatConstants.LogMaxSize, lines.Count);
+            Assert.Equal("line5", lines[0]._Message);
+
+            Assert.False(chat._IsNewSecret);
+            chat.ReceivedSecret("b", "hi");
+            Assert.True(chat._IsNewSecret);
+            Assert.Equal("b", chat._ChatLogList.GetInfoList(Chat.ChatTab.Secret)[0]._Name);
+
+            // Entering another scene than the square drops the square's lines.
+            chat.Enter(SceneType.MyVillage);
+            Assert.Null(chat._ChatLogList.GetInfoList(Chat.ChatTab.Square));
+        }
+
+        [Fact]
         public void SummonMileageBuysTheBoxesItReaches()
         {
             LoadTables();
@@ -261,4 +281,3 @@ namespace Game.Tests
         }
     }
 }
-#endif
