@@ -1,7 +1,3 @@
-// Compiled once ProtocolItemInfo and ModeInfoManager are in the build (they wait for the item
-// manager's list records, DB_ItemInfomation and Constants.State of branch mgr): define MEND_TESTS
-// in Game.Tests.csproj, or drop this guard, when they are.
-#if MEND_TESTS
 using Xunit;
 
 namespace Game.Tests
@@ -51,4 +47,3 @@ namespace Game.Tests
         }
     }
 }
-#endif
