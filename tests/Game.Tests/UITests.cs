@@ -1,7 +1,3 @@
-// Compiled once UIContainerBase and the screens below are in the build (they wait for the core,
-// manager and table parts that ResourceManager, DataTable and the screens' Setup reach): define
-// UI_TESTS in Game.Tests.csproj, or drop this guard, when they are.
-#if UI_TESTS
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -26,6 +22,8 @@ namespace Game.Tests
                     _errors.Add(condition);
                 }
             });
+            // The start builds the UI manager (and EZ GUI's UIManager with it) before any screen.
+            UIControlManager manager = SingletonGameObjectBase<UIControlManager>.Instance;
         }
 
         /// <summary>
@@ -35,6 +33,8 @@ namespace Game.Tests
         [Fact]
         public void StartPathScreensFindEveryChildTheyWire()
         {
+            // The sign-in part hands over the server list before the picker opens.
+            SingletonBase<ServerListManager>.Instance.SetServerList(new List<ServerInfo> { new ServerInfo { server_id = 1, display_name = "Server 1", is_recommend = 1 } });
             UIServerList.Create(null);
             UICharacterNameCheck.Create(1);
             UIEquipAlchemy.Create();
@@ -97,4 +97,3 @@ namespace Game.Tests
         }
     }
 }
-#endif
