@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Constants;
-using Shared;
 using OBTARIX;
 
 public class AchievementManager : SingletonGameObjectBase<AchievementManager>

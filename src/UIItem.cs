@@ -1,6 +1,5 @@
 using UnityEngine;
 using Communication;
-using Table;
 using System;
 
 public class UIItem : UIContainerRoot
