@@ -110,9 +110,6 @@ namespace Game.Tests
             }
         }
 
-#if MANAGER_RULE_TESTS
-        // BlessManager waits for the files around it (the build's last gaps); define
-        // MANAGER_RULE_TESTS in Game.Tests.csproj, or drop this guard, when it is in.
         [Fact]
         public void FishingRodBlessingsMergeIntoTheBestRodWithTheirValuesAdded()
         {
@@ -135,6 +132,5 @@ namespace Game.Tests
             manager.DelBlesses(new System.Collections.Generic.List<int> { 3 });
             Assert.Equal(330220001, manager.GetBlessInfo(BlessInfo.BlessType.FishingRod)._BuffCode);
         }
-#endif
     }
 }
