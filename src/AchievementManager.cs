@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Constants;
+using Shared;
 using OBTARIX;
 
 public class AchievementManager : SingletonGameObjectBase<AchievementManager>

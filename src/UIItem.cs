@@ -1,5 +1,6 @@
 using UnityEngine;
 using Communication;
+using Table;
 using System;
 
 public class UIItem : UIContainerRoot

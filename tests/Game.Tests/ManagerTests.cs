@@ -75,12 +75,12 @@ namespace Game.Tests
 
 namespace Game.Tests
 {
-    public class ManagerItemAndSkillTests
+    public class ManagerTableAndRuleTests
     {
         private static void LoadTables()
         {
             UnityEngine.EngineLoop.Reset();
-            // Bundle 1 as the client's download leaves it under the persistent data path.
+            // Bundle 1 as the client keeps it once downloaded: it names the game data.
             System.IO.Directory.CreateDirectory(UnityEngine.Application.persistentDataPath);
             System.IO.File.WriteAllText(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "1.dat"), "tables");
             SingletonGameObjectBase<OBTARIX.DataTable>.Instance.LoadDataTables(null);
