@@ -77,6 +77,7 @@ public abstract class UIContainerBase : UIContainerRoot
             GameObject go = null;
             if (pathKey != 0)
             {
+                SingletonGameObjectBase<OBTARIX.AssetBundleManager>.Instance.LoadUIAssetBundle(pathKey);
                 go = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(pathKey, tag, true) as GameObject;
                 if (go == null)
                 {

@@ -140,7 +140,8 @@ namespace OBTARIX
 			_sb.Append( pathKey.ToString() );
 			_sb.Append( ".dat" );
 			string path = _sb.ToString();
-			return path;
+			// A bundle not yet downloaded is read from the ones the app ships.
+			return File.Exists( path ) ? path : _prefixLocalDataPath2 + pathKey.ToString() + ".dat";
 		}
 
 		private void LoadAssetBundleSync( int pathKey , Action completeAction )
