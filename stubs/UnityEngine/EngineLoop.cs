@@ -1,6 +1,7 @@
 // Stands in for the Unity engine's player loop: keeps the one world of game objects, runs frames
 // (Start once, Update, coroutines, LateUpdate, end-of-frame coroutines and destroys, Time), loads
-// the levels that the player registers, and calls the scripts' messages by name as Unity does.
+// the levels that the player registers (with the objects that data/prefabs/<level>.txt lists),
+// and calls the scripts' messages by name as Unity does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -377,6 +378,12 @@ namespace UnityEngine
             if (main != null)
             {
                 new GameObject(main.Name).AddComponent(main);
+            }
+            // The level's other objects, when data/prefabs/<level>.txt lists them.
+            GameObject held = AssetStore.Load(name, typeof(GameObject)) as GameObject;
+            if (held != null)
+            {
+                Object.Instantiate(held).name = name;
             }
             Time.LevelLoaded();
             if (op != null)
