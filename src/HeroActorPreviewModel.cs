@@ -42,6 +42,12 @@ public class HeroActorPreviewModel : ObjectBase
 		return true;
 	}
 
+	protected override void Awake()
+	{
+		base.Awake();
+		_PartsController = new HeroActorPreviewModelPartsController(this, CompletePartsControllerProcess, RemovePartsControllerComponent);
+	}
+
 	public void Init(int heroSeq, int classCode, int vipLevel, bool isDynamicShadow = true)
 	{
 		_HeroSeq = heroSeq;

@@ -6,8 +6,9 @@ namespace HeroesHamburger.TableEnum
     public enum TableNameType
     {
         /// <summary>
-        /// The equipment sets a new character of each class starts with.
+        /// The equipment sets a new character of each class starts with, one row per class code
+        /// (the lineup takes a row's code as the new hero's class code).
         /// </summary>
-        StartEquipSet = 15,
+        StartEquipSet = 30,
     }
 }
