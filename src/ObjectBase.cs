@@ -88,8 +88,13 @@ public abstract class ObjectBase : MonoBehaviour
         get { return _IsSpawned; }
     }
 
+    /// <summary>
+    /// Every object starts with the plain status; monsters and stage objects put their own in its
+    /// place.
+    /// </summary>
     protected virtual void Awake()
     {
+        _Status = new ObjectStatus(this);
     }
 
     public virtual void InitStateMachine()
@@ -114,6 +119,7 @@ public abstract class ObjectBase : MonoBehaviour
 
     protected virtual void CompletePartsControllerProcess()
     {
+        InitMeshObjectComponent();
     }
 
     protected virtual void RemovePartsControllerComponent()

@@ -23,11 +23,13 @@ namespace GameServer
         private const int ParagonLevelCodeBase = 310210000;
 
         private readonly State _state;
+        private readonly GameData _gameData;
         private readonly Dictionary<int, Func<Request, Reply>> _handlers;
 
-        public Commands(State state)
+        public Commands(State state, GameData gameData)
         {
             _state = state;
+            _gameData = gameData;
             _handlers = new Dictionary<int, Func<Request, Reply>>
             {
                 { 1, Version },
@@ -46,7 +48,7 @@ namespace GameServer
                 { 20005, InformStagesData },
                 { 20007, SearchNick },
                 { 30016, r => Data(List()) },
-                { 40001, r => Data(Map("items", List())) },
+                { 40001, InvenItems },
                 { 60001, r => Data(Map("skills", List())) },
                 { 80001, r => Data(Map("post_data", List())) },
                 { 100000, r => Data(Map("quests", List(), "sort_type", r.Int("sort_type"))) },
@@ -57,7 +59,8 @@ namespace GameServer
                 { 120001, r => Data(Map("runes", List())) },
                 { 140000, r => Data(List()) },
                 { 162000, r => Data(Map()) },
-                { 240001, r => Data(Map("Daily", List())) },
+                { 240001, InformDaily },
+                { 240006, UpdateDaily },
                 { 240003, r => Data(Map("Achieve", List(), "ClearAchieve", List())) },
             };
         }
@@ -87,6 +90,13 @@ namespace GameServer
                     return int.TryParse(value.GetString(), out parsed) ? parsed : 0;
                 }
                 return value.ValueKind == JsonValueKind.Number ? value.GetInt32() : 0;
+            }
+
+            public IEnumerable<JsonElement> Array(string key)
+            {
+                JsonElement value;
+                return _root.TryGetProperty(key, out value) && value.ValueKind == JsonValueKind.Array
+                    ? value.EnumerateArray().ToList() : new List<JsonElement>();
             }
 
             public string Str(string key)
@@ -239,7 +249,26 @@ namespace GameServer
                 "character_paragon_code", ParagonLevelCodeBase);
         }
 
-        // 20000: the user's characters and what each wears (nothing).
+        private static List<object> EquipRecords(State.Character c)
+        {
+            return c.EquipItems.Select(code => (object)Map("item_code", code, "item_enchant_code", 0)).ToList();
+        }
+
+        // 40001: the chosen character's items, each worn (the start items are all it holds).
+        private Reply InvenItems(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            List<object> items = c.EquipItems.Select((code, i) => (object)Map(
+                "item_idx", i + 1, "item_seq", c.Seq * 100 + i + 1, "item_serial", (c.Seq * 100 + i + 1).ToString(),
+                "item_code", code, "item_amount", 1, "item_wearing", 1)).ToList();
+            return Data(Map("items", items));
+        }
+
+        // 20000: the user's characters and what each wears.
         private Reply InformCharacters(Request request)
         {
             State.User user = _state.FindUser(request.Int("UserSeq"));
@@ -248,11 +277,12 @@ namespace GameServer
                 return Refuse(NotExistCharacter);
             }
             List<object> characters = user.Characters.Select(c => (object)LobbyRecord(c)).ToList();
-            List<object> items = user.Characters.Select(c => (object)List()).ToList();
+            List<object> items = user.Characters.Select(c => (object)EquipRecords(c)).ToList();
             return Data(Map("char_data", characters, "char_item", items));
         }
 
-        // 20001: a new character with the class and name the client chose; a name another character
+        // 20001: a new character with the class and name the client chose, wearing its class's start
+        // items; a name another character
         // holds is refused with ALREADY_NAME.
         private Reply CreateCharacter(Request request)
         {
@@ -266,8 +296,9 @@ namespace GameServer
             {
                 return Refuse(AlreadyName);
             }
-            State.Character c = _state.AddCharacter(user, request.Int("character_code"), name);
-            return Data(Map("char_data", LobbyRecord(c), "char_item", List()));
+            int classCode = request.Int("character_code");
+            State.Character c = _state.AddCharacter(user, classCode, name, _gameData.StartItems(classCode));
+            return Data(Map("char_data", LobbyRecord(c), "char_item", EquipRecords(c)));
         }
 
         private Reply DeleteCharacter(Request request)
@@ -332,6 +363,44 @@ namespace GameServer
                 return Refuse(NotExistCharacter);
             }
             return Data(Map("UserSeq", c.UserSeq, "CharacterSeq", c.Seq, "character_code", c.ClassCode, "character_name", c.Name));
+        }
+
+        // Achievement states, as AchieveState numbers them.
+        private const int AchieveProgress = 1;
+        private const int AchieveComplete = 2;
+
+        private List<object> DailyRecords(State.Character c)
+        {
+            lock (c.Daily)
+            {
+                return c.Daily.Select(d => (object)List(d.Key, d.Value,
+                    d.Value >= _gameData.CompleteValue(d.Key) ? AchieveComplete : AchieveProgress)).ToList();
+            }
+        }
+
+        // 240001: the character's daily missions as they stand: [code, progress, state] each.
+        private Reply InformDaily(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            return c == null ? Refuse(NotExistCharacter) : Data(Map("Daily", DailyRecords(c)));
+        }
+
+        // 240006: the progress the client counted for each daily mission it sends ([code, progress]).
+        private Reply UpdateDaily(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            lock (c.Daily)
+            {
+                foreach (JsonElement entry in request.Array("Daily"))
+                {
+                    c.Daily[entry[0].GetInt32()] = entry[1].GetInt32();
+                }
+            }
+            return Data(Map("Daily", DailyRecords(c)));
         }
 
         // 110001 to 110004: the PVP and party servers (the relay), the channel server, world chat.

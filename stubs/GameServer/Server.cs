@@ -17,7 +17,8 @@ namespace GameServer
 
         public Server()
         {
-            _http = new HttpServer(new Commands(State), new Cdn(Cdn.FindDataPath()));
+            string dataPath = Cdn.FindDataPath();
+            _http = new HttpServer(new Commands(State, new GameData(dataPath)), new Cdn(dataPath));
             _login = new LoginServer(State);
             _relay = new RelayServer(Settings.RelayPort, null);
             _channel = new RelayServer(Settings.ChannelPort, new ChannelService());

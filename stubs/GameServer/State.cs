@@ -32,6 +32,9 @@ namespace GameServer
             public int Level = 1;
             public int Gold;
             public int Stamina;
+            public readonly List<int> EquipItems = new List<int>();
+            /// <summary>Daily mission progress by table code.</summary>
+            public readonly Dictionary<int, int> Daily = new Dictionary<int, int>();
         }
 
         private readonly object _lock = new object();
@@ -69,7 +72,7 @@ namespace GameServer
             }
         }
 
-        public Character AddCharacter(User user, int classCode, string name)
+        public Character AddCharacter(User user, int classCode, string name, IEnumerable<int> equipItems)
         {
             lock (_lock)
             {
@@ -77,6 +80,7 @@ namespace GameServer
                 {
                     Seq = ++_nextCharacterSeq, UserSeq = user.Seq, Name = name, ClassCode = classCode, Gold = 1000, Stamina = 50,
                 };
+                character.EquipItems.AddRange(equipItems);
                 user.Characters.Add(character);
                 return character;
             }

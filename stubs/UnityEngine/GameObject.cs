@@ -1,5 +1,6 @@
 // Stands in for the Unity engine's GameObject: a named node holding components, with a Transform,
-// active flags, tags and layers, component lookup and creation (AddComponent calls Awake/OnEnable).
+// active flags, tags and layers, component lookup and creation (AddComponent calls Awake/OnEnable;
+// serialized arrays, lists and strings start empty, as Unity's serialization leaves them).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -101,9 +102,37 @@ namespace UnityEngine
         internal Component AddComponentRaw(Type componentType)
         {
             Component c = (Component)Activator.CreateInstance(componentType, true);
+            SetSerializedDefaults(c);
             c._gameObject = this;
             _components.Add(c);
             return c;
+        }
+
+        /// <summary>
+        /// As Unity's serialization leaves them: a serialized field (public, or marked
+        /// SerializeField) holding an array, a List or a string is never null, but empty.
+        /// </summary>
+        private static void SetSerializedDefaults(Component c)
+        {
+            for (Type t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+            {
+                foreach (System.Reflection.FieldInfo f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
+                    | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || f.IsInitOnly || f.IsNotSerialized || f.GetValue(c) != null)
+                    {
+                        continue;
+                    }
+                    if (f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1)
+                    {
+                        f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                    }
+                    else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) || f.FieldType == typeof(string))
+                    {
+                        f.SetValue(c, f.FieldType == typeof(string) ? (object)string.Empty : Activator.CreateInstance(f.FieldType));
+                    }
+                }
+            }
         }
 
         public Component AddComponent(Type componentType)

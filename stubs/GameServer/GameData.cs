@@ -1,0 +1,60 @@
+// Stand-in for the game's servers: the rows of the game data the client reads too (data/tables)
+// that the servers' answers rest on - the start equipment sets (table 30, whose codes are the class
+// codes) with their start item groups (table 26), and the achievements (table 52).
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+
+namespace GameServer
+{
+    public class GameData
+    {
+        private readonly Dictionary<int, XElement> _rows = new Dictionary<int, XElement>();
+
+        public GameData(string dataPath)
+        {
+            foreach (string table in new[] { "table_30.xml", "table_26.xml", "table_52.xml" })
+            {
+                string file = dataPath == null ? null : Path.Combine(dataPath, "tables", table);
+                if (file == null || !File.Exists(file))
+                {
+                    continue;
+                }
+                foreach (XElement row in XDocument.Load(file).Root.Elements().Where(e => e.Element("code") != null))
+                {
+                    _rows[(int)row.Element("code")] = row;
+                }
+            }
+        }
+
+        /// <summary>The item codes a character of this class starts with; none for a class with no set.</summary>
+        public List<int> StartItems(int classCode)
+        {
+            List<int> items = new List<int>();
+            XElement set;
+            XElement group;
+            if (!_rows.TryGetValue(classCode, out set) || set.Element("start_item_group_code") == null
+                || !_rows.TryGetValue((int)set.Element("start_item_group_code"), out group))
+            {
+                return items;
+            }
+            for (int i = 1; i <= 10; i++)
+            {
+                XElement item = group.Element("item" + i + "_code");
+                if (item != null && (int)item > 0)
+                {
+                    items.Add((int)item);
+                }
+            }
+            return items;
+        }
+
+        /// <summary>The progress that completes an achievement; 1 for one the data does not hold.</summary>
+        public int CompleteValue(int achieveCode)
+        {
+            XElement row;
+            return _rows.TryGetValue(achieveCode, out row) && row.Element("complete_value") != null ? (int)row.Element("complete_value") : 1;
+        }
+    }
+}
