@@ -51,6 +51,7 @@ namespace GameServer
                 { 40001, InvenItems },
                 { 60001, r => Data(Map("skills", List())) },
                 { 80001, r => Data(Map("post_data", List())) },
+                { 80002, r => Data(Map("post_message_new", 0)) },
                 { 100000, r => Data(Map("quests", List(), "sort_type", r.Int("sort_type"))) },
                 { 110001, r => RealtimeAddress(Settings.RelayPort) },
                 { 110002, r => RealtimeAddress(Settings.RelayPort) },
