@@ -1,6 +1,8 @@
 // Stands in for the Unity engine's legacy animation (Animation, AnimationState, AnimationClip,
 // AnimationCurve, Animator): clips and states keep their settings; playing advances the state's
 // time with the frame clock and stops a non-looping state at its end. Nothing is drawn or moved.
+// An Animation of a view from data/prefabs stands for a model's animation, whose clips are art: it
+// holds a blank one-second clip under any name asked for.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -68,6 +70,7 @@ namespace UnityEngine
     public class Animation : Behaviour, IEnumerable
     {
         private readonly List<AnimationState> _states = new List<AnimationState>();
+        internal bool _blankClips;
 
         public AnimationClip clip { get; set; }
         public bool playAutomatically { get; set; } = true;
@@ -77,7 +80,16 @@ namespace UnityEngine
 
         public AnimationState this[string name]
         {
-            get { return _states.FirstOrDefault(s => s.name == name); }
+            get
+            {
+                AnimationState state = _states.FirstOrDefault(s => s.name == name);
+                if (state == null && _blankClips && !string.IsNullOrEmpty(name))
+                {
+                    AddClip(new AnimationClip { name = name }, name);
+                    state = _states[_states.Count - 1];
+                }
+                return state;
+            }
         }
 
         public bool isPlaying
@@ -87,6 +99,7 @@ namespace UnityEngine
 
         internal void CopyStatesFrom(Animation source)
         {
+            _blankClips = source._blankClips;
             foreach (AnimationState state in source._states)
             {
                 AddClip(state.clip, state.name);
