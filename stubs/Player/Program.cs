@@ -159,7 +159,10 @@ namespace Player
 
         private static T Find<T>(string path) where T : Component
         {
-            GameObject go = GameObject.Find(path);
+            string[] parts = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            GameObject go = UnityEngine.Object.FindObjectsOfType<GameObject>()
+                .Where(g => g.transform.parent == null && g.activeSelf)
+                .Select(g => FindActive(g.transform, parts, 0)).FirstOrDefault(t => t != null)?.gameObject;
             if (go == null)
             {
                 Console.WriteLine("[player] no active object at " + path);
@@ -171,6 +174,32 @@ namespace Player
                 Console.WriteLine("[player] " + path + " holds no " + typeof(T).Name);
             }
             return component;
+        }
+
+        /// <summary>
+        /// The object at the path among the active objects, as `tree` shows them: rows of a list carry
+        /// the same names, and the path leads to the one whose rest of the path is on the screen.
+        /// </summary>
+        private static Transform FindActive(Transform t, string[] parts, int depth)
+        {
+            if (t.name != parts[depth])
+            {
+                return null;
+            }
+            if (depth == parts.Length - 1)
+            {
+                return t;
+            }
+            for (int i = 0; i < t.childCount; i++)
+            {
+                Transform child = t.GetChild(i);
+                Transform found = child.gameObject.activeSelf ? FindActive(child, parts, depth + 1) : null;
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
 
         /// <summary>One line per active object: its name, its control kind, and the text it shows.</summary>
