@@ -48,6 +48,7 @@ namespace GameServer
                 { 20005, InformStagesData },
                 { 20007, SearchNick },
                 { 30016, r => Data(List()) },
+                { 30017, r => Data(Map()) },
                 { 40001, InvenItems },
                 { 60001, r => Data(Map("skills", List())) },
                 { 80001, r => Data(Map("post_data", List())) },
