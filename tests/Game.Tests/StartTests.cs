@@ -36,10 +36,11 @@ namespace Game.Tests
         /// The start: the boot object runs the intro's states (network check, logos, intro screen,
         /// asset version, version, bundle download, table load, SDK sign-in, server list) against the
         /// stand-in servers; the start button of the server list asks for the user's characters, and
-        /// the one the server holds reaches the character select.
+        /// the one the server holds reaches the character select; starting it loads the village,
+        /// whose start-up requests are answered until its menu shows with the hero in it.
         /// </summary>
         [Fact]
-        public void IntroReachesTheCharacterListThroughTheServer()
+        public void IntroReachesTheCharacterListAndTheVillageThroughTheServer()
         {
             using (GameServer.Server server = Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
             {
@@ -51,6 +52,12 @@ namespace Game.Tests
 
                 List<Constants.LobbyCharacterInfo> heroes = SingletonBase<LobbyCharacterManager>.Instance.GetLobbyCharacterList();
                 Assert.Equal(new[] { "Aria" }, heroes.Select(h => h._Name).ToArray());
+
+                Assert.True(RunUntil(() => GameObject.Find("UIControlManager/UICharacterSelect/_btnStart") != null && !IsOpen(UICtnLoadingScene3.GetDefaultName()), 10), "the list shows no start button");
+                Tap("UIControlManager/UICharacterSelect/_btnStart");
+                Assert.True(RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not open");
+                Assert.True(IsOpen(UIVillageMenu.GetDefaultName()));
+                Assert.Equal("Aria", SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.name);
             }
             EngineLoop.Reset();
         }
@@ -126,6 +133,7 @@ namespace Game.Tests
                 EngineLoop.RegisterLevel("Intro", typeof(IntroMain));
                 EngineLoop.RegisterLevel("Empty", null);
                 EngineLoop.RegisterLevel("CharacterSelect", typeof(CharacterSelectMain));
+                EngineLoop.RegisterLevel("Village", null);
                 new GameObject("IntroEntry").AddComponent<IntroEntry>();
                 Assert.True(RunUntil(() => GameObject.Find(StartGame) != null, 60), "the server list did not open");
                 return server;
