@@ -45,25 +45,6 @@ public class EquipItemOption
         return option;
     }
 
-    private object Read(string column)
-    {
-        OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
-        object value = table.HasData(_Code, column) ? table.GetData(_Code, column) : null;
-        return value is System.DBNull ? null : value;
-    }
-
-    private float ReadFloat(string column)
-    {
-        object value = Read(column);
-        return value == null ? 0f : System.Convert.ToSingle(value);
-    }
-
-    private int ReadInt(string column)
-    {
-        object value = Read(column);
-        return value == null ? 0 : System.Convert.ToInt32(value);
-    }
-
     /// <summary>
     /// The option's text, with a place for the value.
     /// </summary>
@@ -74,31 +55,31 @@ public class EquipItemOption
 
     public int Grade
     {
-        get { return ReadInt("grade"); }
+        get { return GameUtil.ReadInt(_Code, "grade"); }
     }
 
     public bool OptionChangeAble
     {
-        get { return ReadInt("option_change_able") != 0; }
+        get { return GameUtil.ReadInt(_Code, "option_change_able") != 0; }
     }
 
     public int GetBuffValueType
     {
-        get { return ReadInt("buff_value_type"); }
+        get { return GameUtil.ReadInt(_Code, "buff_value_type"); }
     }
 
     public float GetBuffValue
     {
-        get { return ReadFloat("buff_value"); }
+        get { return GameUtil.ReadFloat(_Code, "buff_value"); }
     }
 
     public float GetBuffValue2
     {
-        get { return ReadFloat("buff_value2"); }
+        get { return GameUtil.ReadFloat(_Code, "buff_value2"); }
     }
 
     public float GetBuffValue3
     {
-        get { return ReadFloat("buff_value3"); }
+        get { return GameUtil.ReadFloat(_Code, "buff_value3"); }
     }
 }

@@ -130,7 +130,11 @@ public static class GameUtil
         return (int)category;
     }
 
-    private static int ReadInt(int code, string columnName)
+    /// <summary>
+    /// The column's number; 0 when the row, the column or the cell is empty (a missing row raises
+    /// no popup, as GetData's does).
+    /// </summary>
+    public static int ReadInt(int code, string columnName)
     {
         OBTARIX.DataTable dataTable = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
         if (!dataTable.HasData(code, columnName))
@@ -141,7 +145,7 @@ public static class GameUtil
         return (value == null || value is DBNull) ? 0 : Convert.ToInt32(value);
     }
 
-    private static float ReadFloat(int code, string columnName)
+    public static float ReadFloat(int code, string columnName)
     {
         OBTARIX.DataTable dataTable = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
         if (!dataTable.HasData(code, columnName))

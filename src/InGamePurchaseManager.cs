@@ -141,19 +141,12 @@ public class InGamePurchaseManager : SingletonBase<InGamePurchaseManager>
         return info._DailyCount;
     }
 
-    private static int GetTableInt(int code, string column)
-    {
-        OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
-        object value = table.HasData(code, column) ? table.GetData(code, column) : null;
-        return value == null || value is DBNull ? 0 : Convert.ToInt32(value);
-    }
-
     /// <summary>
     /// True when the code's free draw comes back after a cool time.
     /// </summary>
     public bool IsUseAbleEventTimeLimit(int code)
     {
-        return GetTableInt(code, "free_gacha_cooltime") > 0;
+        return GameUtil.ReadInt(code, "free_gacha_cooltime") > 0;
     }
 
     /// <summary>
@@ -161,7 +154,7 @@ public class InGamePurchaseManager : SingletonBase<InGamePurchaseManager>
     /// </summary>
     public bool IsUseAbleEventTime(int code)
     {
-        int dailyCount = GetTableInt(code, "free_gacha_daily_count");
+        int dailyCount = GameUtil.ReadInt(code, "free_gacha_daily_count");
         return dailyCount > 0 && GetUseDailyCount(code) < dailyCount;
     }
 
@@ -173,7 +166,7 @@ public class InGamePurchaseManager : SingletonBase<InGamePurchaseManager>
     {
         foreach (int code in _gachaTickets.Keys)
         {
-            int coolTime = GetTableInt(code, "free_gacha_cooltime");
+            int coolTime = GameUtil.ReadInt(code, "free_gacha_cooltime");
             if (coolTime > 0 && IsUseAbleEventTime(code) && GetPassTime(code) >= coolTime * 60)
             {
                 return true;
@@ -208,7 +201,7 @@ public class InGamePurchaseManager : SingletonBase<InGamePurchaseManager>
         List<int> codes = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetCodes((int)Constants.CodeTableCategory.ShopItem);
         for (int i = 0; i < codes.Count; i++)
         {
-            if (GetTableInt(codes[i], "need_mileage") > 0)
+            if (GameUtil.ReadInt(codes[i], "need_mileage") > 0)
             {
                 boxes.Add(codes[i]);
             }
@@ -226,7 +219,7 @@ public class InGamePurchaseManager : SingletonBase<InGamePurchaseManager>
         List<int> boxes = GetSumonMileageBoxCodes();
         for (int i = 0; i < boxes.Count; i++)
         {
-            max = Mathf.Max(max, GetTableInt(boxes[i], "need_mileage"));
+            max = Mathf.Max(max, GameUtil.ReadInt(boxes[i], "need_mileage"));
         }
         return max;
     }
@@ -247,7 +240,7 @@ public class InGamePurchaseManager : SingletonBase<InGamePurchaseManager>
     /// </summary>
     public int GetSumonMileageBoxCount(int index)
     {
-        int need = GetTableInt(GetSumonMileageBoxCode(index), "need_mileage");
+        int need = GameUtil.ReadInt(GetSumonMileageBoxCode(index), "need_mileage");
         return need > 0 ? _sumonMileage / need : 0;
     }
 

@@ -33,34 +33,23 @@ public static class LocalizationUtil
     /// </summary>
     public static string FindName(int code)
     {
-        return GetName(GetTextCode(code, "name_code"));
+        return GetName(GameUtil.ReadInt(code, "name_code"));
     }
 
     public static string FindMent(int code)
     {
-        return GetMent(GetTextCode(code, "ment_code"));
+        return GetMent(GameUtil.ReadInt(code, "ment_code"));
     }
 
     public static string FindDescription(int code)
     {
-        return GetMent(GetTextCode(code, "description_code"));
+        return GetMent(GameUtil.ReadInt(code, "description_code"));
     }
 
     public static float GetValue(int code)
     {
         object value = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(code, "value");
         return (value == null || value is DBNull) ? 0f : Convert.ToSingle(value);
-    }
-
-    private static int GetTextCode(int code, string columnName)
-    {
-        OBTARIX.DataTable dataTable = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
-        if (!dataTable.HasCode(code))
-        {
-            return 0;
-        }
-        object value = dataTable.GetData(code, columnName);
-        return (value == null || value is DBNull) ? 0 : Convert.ToInt32(value);
     }
 
     private static string GetText(int textCode, string columnName)

@@ -17,17 +17,6 @@ public class StageMissionManager : SingletonGameObjectBase<StageMissionManager>
     private Dictionary<int, List<MissionRewardData>> _rewards = new Dictionary<int, List<MissionRewardData>>();
     private int _playingStageCode = 0;
 
-    private static OBTARIX.DataTable Table
-    {
-        get { return SingletonGameObjectBase<OBTARIX.DataTable>.Instance; }
-    }
-
-    private static int ReadInt(int code, string column)
-    {
-        object value = Table.HasData(code, column) ? Table.GetData(code, column) : null;
-        return value == null || value is DBNull ? 0 : Convert.ToInt32(value);
-    }
-
     /// <summary>
     /// The missions of the stage, in order, with the states the server holds for it.
     /// </summary>
@@ -52,7 +41,7 @@ public class StageMissionManager : SingletonGameObjectBase<StageMissionManager>
         List<StageMissionData> missions = new List<StageMissionData>();
         for (int i = 0; i < MissionCount; i++)
         {
-            int missionCode = ReadInt(stageCode, "mission_code_" + (i + 1));
+            int missionCode = GameUtil.ReadInt(stageCode, "mission_code_" + (i + 1));
             if (missionCode <= 0)
             {
                 continue;
@@ -176,9 +165,9 @@ public class StageMissionManager : SingletonGameObjectBase<StageMissionManager>
     /// </summary>
     private static bool? Judge(int missionCode, Constants.StagePlayingInfo record, bool isEnd)
     {
-        eSubType2 kind = (eSubType2)ReadInt(missionCode, "sub_type2");
-        eCheckPattern pattern = (eCheckPattern)ReadInt(missionCode, "check_pattern");
-        float value = ReadInt(missionCode, "value");
+        eSubType2 kind = (eSubType2)GameUtil.ReadInt(missionCode, "sub_type2");
+        eCheckPattern pattern = (eCheckPattern)GameUtil.ReadInt(missionCode, "check_pattern");
+        float value = GameUtil.ReadInt(missionCode, "value");
 
         float count;
         if (!TryGetCount(kind, record, out count))

@@ -19,21 +19,14 @@ namespace Constants
         /// <summary>
         /// The column's value of the stage; 0 when the stage or the column is not in the table.
         /// </summary>
-        private static int Read(int stageCode, string column)
-        {
-            OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
-            object value = stageCode > 0 && table.HasData(stageCode, column) ? table.GetData(stageCode, column) : null;
-            return value == null || value is System.DBNull ? 0 : System.Convert.ToInt32(value);
-        }
-
         public static int GetArea(int stageCode)
         {
-            return Read(stageCode, AreaCode);
+            return GameUtil.ReadInt(stageCode, AreaCode);
         }
 
         public static int GetAreaCode(int stageCode)
         {
-            return Read(stageCode, AreaCode);
+            return GameUtil.ReadInt(stageCode, AreaCode);
         }
 
         /// <summary>
@@ -46,42 +39,42 @@ namespace Constants
 
         public static int GetNextStageCode1(int stageCode)
         {
-            return Read(stageCode, "next_stage_code1");
+            return GameUtil.ReadInt(stageCode, "next_stage_code1");
         }
 
         public static int GetNextStageCode2(int stageCode)
         {
-            return Read(stageCode, "next_stage_code2");
+            return GameUtil.ReadInt(stageCode, "next_stage_code2");
         }
 
         public static int GetDiscriptionCode(int stageCode)
         {
-            return Read(stageCode, "description_code");
+            return GameUtil.ReadInt(stageCode, "description_code");
         }
 
         public static int GetNeedCharacterLevel(int stageCode)
         {
-            return Read(stageCode, "need_character_level");
+            return GameUtil.ReadInt(stageCode, "need_character_level");
         }
 
         public static int GetPartyAble(int stageCode)
         {
-            return Read(stageCode, "party_able");
+            return GameUtil.ReadInt(stageCode, "party_able");
         }
 
         public static int GetStageRecommandCharacterLevel(int stageCode)
         {
-            return Read(stageCode, "recommand_character_level");
+            return GameUtil.ReadInt(stageCode, "recommand_character_level");
         }
 
         public static int GetStageRecommandHs(int stageCode)
         {
-            return Read(stageCode, "recommand_hs");
+            return GameUtil.ReadInt(stageCode, "recommand_hs");
         }
 
         public static int GetStageReplayRewardCode(int stageCode)
         {
-            return Read(stageCode, "stage_replay_reward_code");
+            return GameUtil.ReadInt(stageCode, "stage_replay_reward_code");
         }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 namespace UIConstants
@@ -43,27 +42,21 @@ namespace UIConstants
             return GradeColor(rank, isText);
         }
 
-        private static int Int(int code, string column)
-        {
-            OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
-            return table.HasData(code, column) ? Convert.ToInt32(table.GetData(code, column)) : 0;
-        }
-
         public static int GetItemImagePathKey(int itemCode)
         {
-            return Int(itemCode, "item_img_key");
+            return GameUtil.ReadInt(itemCode, "item_img_key");
         }
 
         public static int GetBuffImagePathKey(int buffCode)
         {
-            return Int(buffCode, "icon_key");
+            return GameUtil.ReadInt(buffCode, "icon_key");
         }
 
         public static void GetNpcIconInfo(int npcCode, ref int atlasIndex, ref int imgIndex, ref int idleIndex)
         {
-            atlasIndex = Int(npcCode, "icon_atlas");
-            imgIndex = Int(npcCode, "icon_index");
-            idleIndex = Int(npcCode, "idle_index");
+            atlasIndex = GameUtil.ReadInt(npcCode, "icon_atlas");
+            imgIndex = GameUtil.ReadInt(npcCode, "icon_index");
+            idleIndex = GameUtil.ReadInt(npcCode, "idle_index");
         }
     }
 }
