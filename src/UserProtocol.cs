@@ -37,7 +37,7 @@ public class UserProtocol : ProtocolBase
                 ReceiveAttendance(receivedData);
                 break;
             case Constants.Networks.Protocols.User.AddSlot:
-                SingletonBase<GameInfo>.Instance.SetMoney(GetDataField(receivedData));
+                SingletonBase<GameInfo>.Instance.SetMoney(Constants.Networks.ProtocolUtil.GetProtocolDataField(receivedData, "AddSlot DataField null"));
                 break;
         }
     }
@@ -49,15 +49,6 @@ public class UserProtocol : ProtocolBase
         protocolData.AddData(Constants.Networks.ProtocolKey.UserSeq, SingletonBase<GameInfo>.Instance._userInfo._Sequence);
         protocolData.AddData(Constants.Networks.ProtocolKey.ServerID, SingletonBase<GameInfo>.Instance._userInfo._ServerID);
         return protocolData;
-    }
-
-    private Dictionary<string, object> GetDataField(Dictionary<string, object> receivedData)
-    {
-        if (receivedData.ContainsKey(Constants.Networks.ProtocolKey.DataField))
-        {
-            return receivedData[Constants.Networks.ProtocolKey.DataField] as Dictionary<string, object>;
-        }
-        return null;
     }
 
     /// <summary>
@@ -87,7 +78,7 @@ public class UserProtocol : ProtocolBase
         {
             userInfo.SetSeed(Convert.ToInt32(receivedData["Seed"]));
         }
-        Dictionary<string, object> dataField = GetDataField(receivedData);
+        Dictionary<string, object> dataField = Constants.Networks.ProtocolUtil.GetProtocolDataField(receivedData, "ReceiveLogin DataField null");
         if (dataField != null)
         {
             if (dataField.ContainsKey(Constants.Networks.ProtocolKey.ZenvalorID))
@@ -121,7 +112,7 @@ public class UserProtocol : ProtocolBase
 
     private void ReceiveVip(Dictionary<string, object> receivedData)
     {
-        Dictionary<string, object> dataField = GetDataField(receivedData);
+        Dictionary<string, object> dataField = Constants.Networks.ProtocolUtil.GetProtocolDataField(receivedData, "ReceiveVip DataField null");
         if (dataField != null)
         {
             SetVip(dataField);
@@ -151,7 +142,7 @@ public class UserProtocol : ProtocolBase
     /// </summary>
     private void ReceiveInformEvents(Dictionary<string, object> receivedData)
     {
-        Dictionary<string, object> dataField = GetDataField(receivedData);
+        Dictionary<string, object> dataField = Constants.Networks.ProtocolUtil.GetProtocolDataField(receivedData, "ReceiveInformEvents DataField null");
         if (dataField != null && dataField.ContainsKey("events") && dataField["events"] is ArrayList)
         {
             SingletonGameObjectBase<EventManager>.Instance.SetEventList(dataField["events"] as ArrayList);
@@ -180,7 +171,7 @@ public class UserProtocol : ProtocolBase
     /// </summary>
     private void ReceiveEvent(Dictionary<string, object> receivedData)
     {
-        Dictionary<string, object> dataField = GetDataField(receivedData);
+        Dictionary<string, object> dataField = Constants.Networks.ProtocolUtil.GetProtocolDataField(receivedData, "ReceiveEvent DataField null");
         if (dataField == null)
         {
             return;
@@ -204,7 +195,7 @@ public class UserProtocol : ProtocolBase
 
     private void ReceiveAttendance(Dictionary<string, object> receivedData)
     {
-        Dictionary<string, object> dataField = GetDataField(receivedData);
+        Dictionary<string, object> dataField = Constants.Networks.ProtocolUtil.GetProtocolDataField(receivedData, "ReceiveAttendance DataField null");
         if (dataField != null)
         {
             SetAttendance(dataField);
