@@ -385,6 +385,18 @@ public static class GameUtil
         visibleCostumes = ToIntArray(receivedData, "costume_visible");
     }
 
+    /// <summary>
+    /// The number a reply record holds under the key; 0 when the record, the key or the value is missing.
+    /// </summary>
+    public static int GetInt(Dictionary<string, object> data, string key)
+    {
+        if (data == null || !data.ContainsKey(key) || data[key] == null)
+        {
+            return 0;
+        }
+        return Convert.ToInt32(data[key]);
+    }
+
     private static int[] ToIntArray(Dictionary<string, object> data, string key)
     {
         object value;

@@ -285,11 +285,6 @@ public class ItemManager : SingletonBase<ItemManager>
     #endregion
 
     #region create and parse
-    private static int Int(Dictionary<string, object> dict, string key)
-    {
-        return dict.ContainsKey(key) && dict[key] != null ? Convert.ToInt32(dict[key]) : 0;
-    }
-
     /// <summary>
     /// Makes an item from its server record: item_idx, item_seq, item_serial, item_code,
     /// item_amount, and for equipment item_exp, item_level, item_enchant_code, item_option1-3,
@@ -297,18 +292,18 @@ public class ItemManager : SingletonBase<ItemManager>
     /// </summary>
     public ItemBase CreateItem(Dictionary<string, object> dict)
     {
-        int code = Int(dict, "item_code");
-        int idx = Int(dict, "item_idx");
-        int seq = Int(dict, "item_seq");
+        int code = GameUtil.GetInt(dict, "item_code");
+        int idx = GameUtil.GetInt(dict, "item_idx");
+        int seq = GameUtil.GetInt(dict, "item_seq");
         string serial = dict.ContainsKey("item_serial") ? Convert.ToString(dict["item_serial"]) : idx.ToString();
-        int amount = dict.ContainsKey("item_amount") ? Int(dict, "item_amount") : 1;
+        int amount = dict.ContainsKey("item_amount") ? GameUtil.GetInt(dict, "item_amount") : 1;
 
         ItemTableInfo info = new ItemTableInfo(code);
         if (info.IsEquipmentItem)
         {
-            int[] options = new int[] { Int(dict, "item_option1"), Int(dict, "item_option2"), Int(dict, "item_option3") };
-            return new EquipmentItem(idx, seq, serial, code, amount, Int(dict, "item_exp"), Int(dict, "item_level"),
-                Int(dict, "item_enchant_code"), options, Int(dict, "option_change_count"), Int(dict, "item_wearing"));
+            int[] options = new int[] { GameUtil.GetInt(dict, "item_option1"), GameUtil.GetInt(dict, "item_option2"), GameUtil.GetInt(dict, "item_option3") };
+            return new EquipmentItem(idx, seq, serial, code, amount, GameUtil.GetInt(dict, "item_exp"), GameUtil.GetInt(dict, "item_level"),
+                GameUtil.GetInt(dict, "item_enchant_code"), options, GameUtil.GetInt(dict, "option_change_count"), GameUtil.GetInt(dict, "item_wearing"));
         }
         return new ItemBase(idx, seq, serial, code, amount);
     }

@@ -23,15 +23,6 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 	private HashSet<int> _completedQuestCodes = new HashSet<int>();
 	private List<int> _currentSceneCompleteQuests = new List<int>();
 
-	private static int GetInt(Dictionary<string, object> data, string key)
-	{
-		if (data == null || !data.ContainsKey(key) || data[key] == null)
-		{
-			return 0;
-		}
-		return System.Convert.ToInt32(data[key]);
-	}
-
 	/// <summary>
 	/// The list the server sent for the sort type replaces the quests of that type. An entry with
 	/// "reward" set is a quest already rewarded: only its code is kept.
@@ -64,23 +55,23 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 	/// </summary>
 	public void SetNewQuest(int manageType, Dictionary<string, object> data)
 	{
-		int seq = GetInt(data, "idx");
-		int code = GetInt(data, "quest_code");
+		int seq = GameUtil.GetInt(data, "idx");
+		int code = GameUtil.GetInt(data, "quest_code");
 		if (code <= 0)
 		{
 			return;
 		}
 
-		if (GetInt(data, "reward") != 0)
+		if (GameUtil.GetInt(data, "reward") != 0)
 		{
 			_completedQuestCodes.Add(code);
 			return;
 		}
 
-		int step = GetInt(data, "quest_step");
-		int progress1 = GetInt(data, "require_value1");
-		int progress2 = GetInt(data, "require_value2");
-		int progress3 = GetInt(data, "require_value3");
+		int step = GameUtil.GetInt(data, "quest_step");
+		int progress1 = GameUtil.GetInt(data, "require_value1");
+		int progress2 = GameUtil.GetInt(data, "require_value2");
+		int progress3 = GameUtil.GetInt(data, "require_value3");
 
 		if (manageType == TutorialManageType)
 		{
