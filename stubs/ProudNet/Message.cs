@@ -79,14 +79,10 @@ namespace Nettention.Proud
         /// </summary>
         internal bool ReadBytes(int count, out byte[] bytes)
         {
-            if (count < 0 || _readOffset + count > _data.Count)
+            if (!ReadRaw(count, out bytes))
             {
-                bytes = null;
-                ReadFailed = true;
                 return false;
             }
-            bytes = _data.GetRange(_readOffset, count).ToArray();
-            _readOffset += count;
             if (!BitConverter.IsLittleEndian)
             {
                 Array.Reverse(bytes);
