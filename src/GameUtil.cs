@@ -130,7 +130,11 @@ public static class GameUtil
         return (int)category;
     }
 
-    private static int ReadInt(int code, string columnName)
+    /// <summary>
+    /// The column's number; 0 when the row, the column or the cell is empty (a missing row raises
+    /// no popup, as GetData's does).
+    /// </summary>
+    public static int ReadInt(int code, string columnName)
     {
         OBTARIX.DataTable dataTable = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
         if (!dataTable.HasData(code, columnName))
@@ -141,7 +145,7 @@ public static class GameUtil
         return (value == null || value is DBNull) ? 0 : Convert.ToInt32(value);
     }
 
-    private static float ReadFloat(int code, string columnName)
+    public static float ReadFloat(int code, string columnName)
     {
         OBTARIX.DataTable dataTable = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
         if (!dataTable.HasData(code, columnName))
@@ -379,6 +383,18 @@ public static class GameUtil
     {
         equipedCostumes = ToIntArray(receivedData, "costume_equip");
         visibleCostumes = ToIntArray(receivedData, "costume_visible");
+    }
+
+    /// <summary>
+    /// The number a reply record holds under the key; 0 when the record, the key or the value is missing.
+    /// </summary>
+    public static int GetInt(Dictionary<string, object> data, string key)
+    {
+        if (data == null || !data.ContainsKey(key) || data[key] == null)
+        {
+            return 0;
+        }
+        return Convert.ToInt32(data[key]);
     }
 
     private static int[] ToIntArray(Dictionary<string, object> data, string key)
