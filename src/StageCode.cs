@@ -6,7 +6,7 @@ public enum StageCode
     /// <summary>
     /// The first stage of the grassland, normal mode.
     /// </summary>
-    Grassland_N = 610010001,
+    Grassland_N = 611010001,
     /// <summary>
     /// The first stage of the desert, normal mode.
     /// </summary>

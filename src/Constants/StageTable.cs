@@ -2,7 +2,8 @@ namespace Constants
 {
     /// <summary>
     /// The stage rows of the data table: their column names and what the client reads of them.
-    /// A hard mode stage's code is its normal stage's code plus 1000000.
+    /// A hard mode stage's code is its normal stage's code plus 1000000: the million digit is 1
+    /// for a normal stage (611010001) and 2 for a hard one (612010001).
     /// </summary>
     public static class StageTable
     {
@@ -30,11 +31,11 @@ namespace Constants
         }
 
         /// <summary>
-        /// True for a hard mode stage: the million digit of its code is 1.
+        /// True for a hard mode stage: the million digit of its code is 2.
         /// </summary>
         public static bool IsHardModeCode(int stageCode)
         {
-            return (stageCode / HardModeDelta) % 10 == 1;
+            return (stageCode / HardModeDelta) % 10 == 2;
         }
 
         public static int GetNextStageCode1(int stageCode)
@@ -64,12 +65,12 @@ namespace Constants
 
         public static int GetStageRecommandCharacterLevel(int stageCode)
         {
-            return GameUtil.ReadInt(stageCode, "recommand_character_level");
+            return GameUtil.ReadInt(stageCode, "recommend_cha_level");
         }
 
         public static int GetStageRecommandHs(int stageCode)
         {
-            return GameUtil.ReadInt(stageCode, "recommand_hs");
+            return GameUtil.ReadInt(stageCode, "recommend_hs");
         }
 
         public static int GetStageReplayRewardCode(int stageCode)

@@ -154,8 +154,8 @@ namespace Game.Tests
             Assert.Equal(600110001, Constants.StageTable.GetArea(610010002));
             Assert.Equal(611010001, Constants.StageTable.GetNextStageCode2(610010001));
             Assert.Equal(3, Constants.StageTable.GetNeedCharacterLevel(610010003));
-            Assert.True(Constants.StageTable.IsHardModeCode(611010001));
-            Assert.False(Constants.StageTable.IsHardModeCode(610010001));
+            Assert.True(Constants.StageTable.IsHardModeCode(612010001));
+            Assert.False(Constants.StageTable.IsHardModeCode(611010001));
             Assert.Equal(3, Constants.AreaTable.GetStageCount(600120001));
             Assert.Equal(6, Constants.AreaTable.GetMissionRewardBoxCount(600110001, 2));
             Assert.Equal(Constants.AreaTable.NotFoundData, Constants.AreaTable.GetStageCount(600990001));
