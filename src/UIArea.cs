@@ -1,12 +1,16 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// One world-map area's stage board (UI/Prefabs/Container/UIArea1 ... UIArea9 by area index),
-/// shown in normal or hard mode.
+/// shown in normal or hard mode: a stage button (UIBtnStage) on its background for each normal
+/// stage of the area, the stage codes whose sub-code is 101 + the area index.
 /// </summary>
 public class UIArea : UIContainerBase
 {
     protected SimpleSprite _imgBg;
+
+    private List<UIBtnStage> _btnStages = new List<UIBtnStage>();
 
     public int _areaCode;
 
@@ -30,8 +34,19 @@ public class UIArea : UIContainerBase
         ui._areaCode = areaCode;
         ui.transform.parent = parent;
         ui.transform.localPosition = Vector3.zero;
+        ui.CreateStageButtons();
         ui.Open();
         return ui;
+    }
+
+    private void CreateStageButtons()
+    {
+        int areaIndex = _areaCode - WorldMap.Util.FirstAreaCode;
+        List<int> codes = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetCodes(GameUtil.GetCategoryCode(Constants.CodeTableCategory.Stage), 101 + areaIndex);
+        for (int i = 0; i < codes.Count; ++i)
+        {
+            _btnStages.Add(UIBtnStage.Create(_imgBg.transform, codes[i]));
+        }
     }
 
     protected override void SetActivatedInputBack()
@@ -54,6 +69,20 @@ public class UIArea : UIContainerBase
     {
         _selectStageCode = stageCode;
         Refresh();
+    }
+
+    /// <summary>
+    /// Shows each stage button in the board's mode, the picked one selected.
+    /// </summary>
+    public override void Refresh()
+    {
+        base.Refresh();
+        for (int i = 0; i < _btnStages.Count; ++i)
+        {
+            _btnStages[i]._isHardMode = _isHardMode;
+            _btnStages[i].Refresh();
+            _btnStages[i].SetSelect(_btnStages[i].GetStageCode() == _selectStageCode);
+        }
     }
 
     /// <summary>
