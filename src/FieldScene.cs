@@ -71,6 +71,11 @@ public class FieldScene : SceneStateBase
                 SingletonGameObjectBase<OBTARIX.Assets>.Instance.PreparePetAssets();
                 SingletonGameObjectBase<OBTARIX.Assets>.Instance.PreparePetSkillAssets();
 
+                // The stage's own prefab and background are bundles of the static stage zone.
+                int stageCode = SingletonGameObjectBase<StageManager>.Instance._CurrentStageCode;
+                SingletonGameObjectBase<OBTARIX.Assets>.Instance.AddStaticStageZoneAsset(GameUtil.ReadInt(stageCode, "prefab_key"));
+                SingletonGameObjectBase<OBTARIX.Assets>.Instance.AddStaticStageZoneAsset(GameUtil.ReadInt(stageCode, "background_key"));
+
                 // One count for each of the four loads below.
                 ++step._CompleteStep;
                 SingletonGameObjectBase<OBTARIX.Assets>.Instance.LoadCommonAssets(() => { ++step._CurrentStep; });
@@ -93,6 +98,20 @@ public class FieldScene : SceneStateBase
             step.EnterAction = () =>
             {
                 SingletonGameObjectBase<FieldPlayManager>.Instance.InitFieldPlay();
+            };
+            step.UpdateAction = () =>
+            {
+            };
+            _stepController.AddStep(step);
+        }
+
+        // The zone assets the stage reserved when it was built (its effects and monsters)
+        {
+            Step step = new Step();
+            step.EnterAction = () =>
+            {
+                ++step._CompleteStep;
+                SingletonGameObjectBase<OBTARIX.Assets>.Instance.LoadStaticStageZoneAssets(() => { ++step._CurrentStep; });
             };
             step.UpdateAction = () =>
             {

@@ -53,6 +53,7 @@ namespace GameServer
                 { 60001, r => Data(Map("skills", List())) },
                 { 80001, r => Data(Map("post_data", List())) },
                 { 80002, r => Data(Map("post_message_new", 0)) },
+                { 90001, StartStage },
                 { 100000, r => Data(Map("quests", List(), "sort_type", r.Int("sort_type"))) },
                 { 110001, r => RealtimeAddress(Settings.RelayPort) },
                 { 110002, r => RealtimeAddress(Settings.RelayPort) },
@@ -354,6 +355,20 @@ namespace GameServer
         private Reply InformStagesData(Request request)
         {
             return Data(Map("area_info", List(), "stage_info", List(), "skip_info", SkipInfo()));
+        }
+
+        // 90001: entering a stage takes its stamina; the entry's number comes back as stage_enter_idx.
+        private Reply StartStage(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            c.Stamina -= _gameData.EnterStamina(request.Int("stage_code"));
+            c.EnteredStage = request.Int("stage_code");
+            c.StageEnterCount++;
+            return Data(Map("stage_enter_idx", c.StageEnterCount));
         }
 
         // 20007: the character that holds the nick.

@@ -35,6 +35,9 @@ namespace GameServer
             public readonly List<int> EquipItems = new List<int>();
             /// <summary>Daily mission progress by table code.</summary>
             public readonly Dictionary<int, int> Daily = new Dictionary<int, int>();
+            /// <summary>The stage the character entered last, and how many stage entries it made.</summary>
+            public int EnteredStage;
+            public int StageEnterCount;
         }
 
         private readonly object _lock = new object();

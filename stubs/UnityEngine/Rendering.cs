@@ -452,11 +452,19 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        public Mesh mesh { get; set; }
+        private Mesh _mesh;
+
+        /// <summary>As in Unity: reading it with no mesh assigned creates and assigns an empty one.</summary>
+        public Mesh mesh
+        {
+            get { return _mesh ?? (_mesh = new Mesh()); }
+            set { _mesh = value; }
+        }
+
         public Mesh sharedMesh
         {
-            get { return mesh; }
-            set { mesh = value; }
+            get { return _mesh; }
+            set { _mesh = value; }
         }
     }
 
