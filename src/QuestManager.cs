@@ -414,6 +414,23 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 	}
 
 	/// <summary>
+	/// The renewal quests the quest window shows, by sequence.
+	/// </summary>
+	public List<RenewalQuest> GetShowUIRenewalQuests()
+	{
+		List<RenewalQuest> quests = new List<RenewalQuest>();
+		foreach (RenewalQuest quest in _renewalQuests.Values)
+		{
+			if (quest != null && quest._ShowUI == QuestShowUI.Visible)
+			{
+				quests.Add(quest);
+			}
+		}
+		quests.Sort((x, y) => x._Seq.CompareTo(y._Seq));
+		return quests;
+	}
+
+	/// <summary>
 	/// Shown quests offered but not accepted yet.
 	/// </summary>
 	public int GetNewQuestCount()

@@ -1,6 +1,7 @@
 /// <summary>
-/// The quest window: a list of quest slots beside the detail panel (UIQuestInfo). Selecting a slot
-/// moves the one highlight sprite to it and shows the quest in the panel.
+/// The quest window: a list of quest slots (one per quest the quest window shows) beside the
+/// detail panel (UIQuestInfo). Selecting a slot moves the one highlight sprite to it and shows the
+/// quest in the panel; the first slot is selected on opening.
 /// </summary>
 public class UIQuest : UIContainerBase
 {
@@ -59,6 +60,22 @@ public class UIQuest : UIContainerBase
         }
         _imgSelectedQuest.gameObject.SetActive(false);
         Open();
+        FillList();
+    }
+
+    private void FillList()
+    {
+        UIQuestSlotBase first = null;
+        foreach (RenewalQuest quest in SingletonGameObjectBase<QuestManager>.Instance.GetShowUIRenewalQuests())
+        {
+            UIQuestSlotRoot root = UIQuestSlotRoot.Create(_scrList);
+            root._itemSlot.InsertItem(this, quest._Seq);
+            if (first == null)
+            {
+                first = root._itemSlot;
+            }
+        }
+        SetSelect(first);
     }
 
     /// <summary>
@@ -88,6 +105,12 @@ public class UIQuest : UIContainerBase
 
     public override void Refresh()
     {
+        if (_selectedSlot != null)
+        {
+            _selectedSlot.SetSelected(false);
+        }
         _selectedSlot = null;
+        _scrList.ClearList(true);
+        FillList();
     }
 }

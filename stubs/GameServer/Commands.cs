@@ -18,6 +18,7 @@ namespace GameServer
         private const int Fail = 0;
         private const int NotExistCharacter = 8500;
         private const int AlreadyName = 10002;
+        private const int QuestNotFound = 3010;
         // Level codes, as CharacterInfo.GetLevelCode makes them: base + level.
         private const int NormalLevelCodeBase = 310110000;
         private const int ParagonLevelCodeBase = 310210000;
@@ -53,7 +54,8 @@ namespace GameServer
                 { 60001, r => Data(Map("skills", List())) },
                 { 80001, r => Data(Map("post_data", List())) },
                 { 80002, r => Data(Map("post_message_new", 0)) },
-                { 100000, r => Data(Map("quests", List(), "sort_type", r.Int("sort_type"))) },
+                { 100000, InformQuests },
+                { 100001, UpdateQuest },
                 { 110001, r => RealtimeAddress(Settings.RelayPort) },
                 { 110002, r => RealtimeAddress(Settings.RelayPort) },
                 { 110003, r => RealtimeAddress(Settings.ChannelPort) },
@@ -62,6 +64,7 @@ namespace GameServer
                 { 140000, r => Data(List()) },
                 { 162000, r => Data(Map()) },
                 { 240001, InformDaily },
+                { 240005, RewardDaily },
                 { 240006, UpdateDaily },
                 { 240003, r => Data(Map("Achieve", List(), "ClearAchieve", List())) },
             };
@@ -342,7 +345,7 @@ namespace GameServer
             charData["current_stamina"] = c.Stamina;
             charData["item_enchant_mileage"] = 0;
             charData["gold"] = c.Gold;
-            charData["hero_coin"] = 0;
+            charData["hero_coin"] = c.HeroCoin;
             charData["fairy_powder"] = 0;
             charData["luxury_fairy_powder"] = 0;
             charData["bonus_stamina"] = 0;
@@ -367,16 +370,64 @@ namespace GameServer
             return Data(Map("UserSeq", c.UserSeq, "CharacterSeq", c.Seq, "character_code", c.ClassCode, "character_name", c.Name));
         }
 
+        private static Dictionary<string, object> QuestRecord(State.Quest q)
+        {
+            return Map("idx", q.Seq, "quest_code", q.Code, "quest_step", q.Step, "require_value1", q.Progress[0],
+                "require_value2", q.Progress[1], "require_value3", q.Progress[2], "reward", 0);
+        }
+
+        // 100000: the character's quests of the sort (manage) type; the quests the data opens to
+        // its level that it has never held are given to it first. No character yet: none.
+        private Reply InformQuests(Request request)
+        {
+            int manageType = request.Int("sort_type");
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            List<object> quests = new List<object>();
+            if (c != null)
+            {
+                lock (c.Quests)
+                {
+                    foreach (int code in _gameData.StartQuests(manageType, c.Level).Where(code => !c.Quests.Any(q => q.Code == code)))
+                    {
+                        _state.GiveQuest(c, code, manageType);
+                    }
+                    quests = c.Quests.Where(q => q.ManageType == manageType).Select(q => (object)QuestRecord(q)).ToList();
+                }
+            }
+            return Data(Map("quests", quests, "sort_type", manageType));
+        }
+
+        // 100001: the step and progress the client counted for one of the character's quests.
+        private Reply UpdateQuest(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            State.Quest quest = c == null ? null : c.Quests.FirstOrDefault(q => q.Seq == request.Int("idx") && q.Code == request.Int("quest_code"));
+            if (quest == null)
+            {
+                return Refuse(QuestNotFound);
+            }
+            lock (c.Quests)
+            {
+                quest.Step = request.Int("quest_condition");
+                for (int i = 0; i < 3; i++)
+                {
+                    quest.Progress[i] = request.Int("require_value" + (i + 1));
+                }
+            }
+            return Data(Map("sort_type", quest.ManageType, "quest", QuestRecord(quest)));
+        }
+
         // Achievement states, as AchieveState numbers them.
         private const int AchieveProgress = 1;
         private const int AchieveComplete = 2;
+        private const int AchieveGotReward = 3;
 
         private List<object> DailyRecords(State.Character c)
         {
             lock (c.Daily)
             {
-                return c.Daily.Select(d => (object)List(d.Key, d.Value,
-                    d.Value >= _gameData.CompleteValue(d.Key) ? AchieveComplete : AchieveProgress)).ToList();
+                return c.Daily.Select(d => (object)List(d.Key, d.Value, c.DailyRewarded.Contains(d.Key) ? AchieveGotReward
+                    : d.Value >= _gameData.CompleteValue(d.Key) ? AchieveComplete : AchieveProgress)).ToList();
             }
         }
 
@@ -403,6 +454,43 @@ namespace GameServer
                 }
             }
             return Data(Map("Daily", DailyRecords(c)));
+        }
+
+        // 240005: the reward of a completed daily mission ("Daily": [code]), paid once: gold and hero
+        // coin grow by a tenth per ten levels (as the mission window shows them), gem and stamina
+        // as the data gives them. The reply: the missions as they stand, the money, and the stamina
+        // when the reward gives some.
+        private Reply RewardDaily(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            State.User user = c == null ? null : _state.FindUser(c.UserSeq);
+            JsonElement code = request.Array("Daily").FirstOrDefault();
+            if (user == null || code.ValueKind != JsonValueKind.Number)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            int achieveCode = code.GetInt32();
+            lock (c.Daily)
+            {
+                int progress;
+                if (!c.Daily.TryGetValue(achieveCode, out progress) || progress < _gameData.CompleteValue(achieveCode) || !c.DailyRewarded.Add(achieveCode))
+                {
+                    return Refuse(Fail);
+                }
+            }
+            int gold = _gameData.Reward(achieveCode, "reward_gold");
+            int heroCoin = _gameData.Reward(achieveCode, "reward_herocoin");
+            c.Gold += gold + gold * (c.Level / 10);
+            c.HeroCoin += heroCoin + heroCoin * (c.Level / 10);
+            int stamina = _gameData.Reward(achieveCode, "reward_stamina");
+            user.Gem += _gameData.Reward(achieveCode, "reward_gem");
+            Dictionary<string, object> data = Map("Daily", DailyRecords(c), "money", List(user.Gem, c.Gold, c.HeroCoin, 0));
+            if (stamina > 0)
+            {
+                c.Stamina += stamina;
+                data["current_stamina"] = c.Stamina;
+            }
+            return Data(data);
         }
 
         // 110001 to 110004: the PVP and party servers (the relay), the channel server, world chat.

@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: the rows of the game data the client reads too (data/tables)
 // that the servers' answers rest on - the start equipment sets (table 30, whose codes are the class
-// codes) with their start item groups (table 26), and the achievements (table 52).
+// codes) with their start item groups (table 26), the quests (table 50) and the achievements (table 52).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -14,7 +14,7 @@ namespace GameServer
 
         public GameData(string dataPath)
         {
-            foreach (string table in new[] { "table_30.xml", "table_26.xml", "table_52.xml" })
+            foreach (string table in new[] { "table_30.xml", "table_26.xml", "table_50.xml", "table_52.xml" })
             {
                 string file = dataPath == null ? null : Path.Combine(dataPath, "tables", table);
                 if (file == null || !File.Exists(file))
@@ -48,6 +48,31 @@ namespace GameServer
                 }
             }
             return items;
+        }
+
+        /// <summary>
+        /// The quests a character of the level can be given of the sort (manage) type - 0 the
+        /// tutorials (quest sort type 0), 1 the others: those within its level that no other quest
+        /// leads to (a quest named as a next quest comes only when the one before it is done).
+        /// </summary>
+        public List<int> StartQuests(int manageType, int level)
+        {
+            List<XElement> quests = _rows.Where(r => r.Key / 10000000 == 50).Select(r => r.Value).ToList();
+            HashSet<int> followUps = new HashSet<int>(quests.SelectMany(q => Enumerable.Range(1, 4)
+                .Select(i => q.Element("next_quest_" + i) == null ? 0 : (int)q.Element("next_quest_" + i))));
+            return quests
+                .Where(q => ((int)q.Element("sort_type") == 0) == (manageType == 0) && (int)q.Element("need_Lv") <= level)
+                .Select(q => (int)q.Element("code"))
+                .Where(code => !followUps.Contains(code))
+                .OrderBy(code => code)
+                .ToList();
+        }
+
+        /// <summary>An achievement's reward column (reward_gold, reward_gem ...); 0 when the data holds none.</summary>
+        public int Reward(int achieveCode, string column)
+        {
+            XElement row;
+            return _rows.TryGetValue(achieveCode, out row) && row.Element(column) != null ? (int)row.Element(column) : 0;
         }
 
         /// <summary>The progress that completes an achievement; 1 for one the data does not hold.</summary>

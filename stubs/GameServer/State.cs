@@ -23,6 +23,16 @@ namespace GameServer
             public readonly List<Character> Characters = new List<Character>();
         }
 
+        public class Quest
+        {
+            public int Seq;
+            public int Code;
+            public int ManageType;
+            /// <summary>1 offered, 2 and on accepted, 100 complete (RenewalQuest's steps).</summary>
+            public int Step;
+            public readonly int[] Progress = new int[3];
+        }
+
         public class Character
         {
             public int Seq;
@@ -31,16 +41,21 @@ namespace GameServer
             public int ClassCode;
             public int Level = 1;
             public int Gold;
+            public int HeroCoin;
             public int Stamina;
             public readonly List<int> EquipItems = new List<int>();
             /// <summary>Daily mission progress by table code.</summary>
             public readonly Dictionary<int, int> Daily = new Dictionary<int, int>();
+            /// <summary>Daily missions whose reward was taken.</summary>
+            public readonly HashSet<int> DailyRewarded = new HashSet<int>();
+            public readonly List<Quest> Quests = new List<Quest>();
         }
 
         private readonly object _lock = new object();
         private readonly Dictionary<string, User> _usersByUid = new Dictionary<string, User>();
         private readonly Dictionary<int, User> _users = new Dictionary<int, User>();
         private int _nextCharacterSeq = 1000;
+        private int _nextQuestSeq;
 
         public readonly List<ServerEntry> Servers = new List<ServerEntry>
         {
@@ -99,6 +114,17 @@ namespace GameServer
             lock (_lock)
             {
                 return _users.Values.SelectMany(u => u.Characters).FirstOrDefault(c => c.Seq == seq);
+            }
+        }
+
+        /// <summary>Gives the character the quest at step 1 (offered), under a new sequence.</summary>
+        public Quest GiveQuest(Character character, int code, int manageType)
+        {
+            lock (_lock)
+            {
+                Quest quest = new Quest { Seq = ++_nextQuestSeq, Code = code, ManageType = manageType, Step = 1 };
+                character.Quests.Add(quest);
+                return quest;
             }
         }
 
