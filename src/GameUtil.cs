@@ -78,6 +78,12 @@ public static class GameUtil
     }
 
     private const string EnvironmentSettingKey = "EnvironmentSetting";
+    /// <summary>
+    /// The settings of a device that saved none yet, in the order UIEnvironmentSetting writes them:
+    /// full music and effect volume, push alarm on, no simplified characters, quality 0, the
+    /// highest square level, alarms on, the first language.
+    /// </summary>
+    private const string DefaultEnvironmentSetting = "1,1,1,0,0,3,1,0";
     private const string EloKey = "ELO";
     private const int EloGradeTableCode = 710110000;
     private const int EloGradeCount = 10;
@@ -617,7 +623,7 @@ public static class GameUtil
 
     public static string GetEnvironmentSetting()
     {
-        return PlayerPrefs.GetString(EnvironmentSettingKey, string.Empty);
+        return PlayerPrefs.GetString(EnvironmentSettingKey, DefaultEnvironmentSetting);
     }
 
     public static void SetEnvironmentSetting(string setting)

@@ -64,8 +64,8 @@ public class UserProtocol : ProtocolBase
     }
 
     /// <summary>
-    /// The reply gives the user's sequence, seed, money, VIP code and attendance, and marks the
-    /// game as logged in.
+    /// The reply gives the user's sequence, seed, money, VIP code, attendance and the duel and
+    /// party options the server keeps (RequestChangeOption), and marks the game as logged in.
     /// </summary>
     private void ReceiveLogin(Dictionary<string, object> receivedData)
     {
@@ -92,6 +92,10 @@ public class UserProtocol : ProtocolBase
             SingletonBase<GameInfo>.Instance.SetMoney(dataField, true);
             SetVip(dataField);
             SetAttendance(dataField);
+            if (dataField.ContainsKey("pvp_enable") && dataField.ContainsKey("party_enable"))
+            {
+                userInfo.SetEnvironmentSetting(Convert.ToInt32(dataField["pvp_enable"]), Convert.ToInt32(dataField["party_enable"]));
+            }
         }
         SingletonBase<GameInfo>.Instance.SetLogin(true);
     }

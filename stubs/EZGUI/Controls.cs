@@ -7,6 +7,7 @@
 // POINTER_INFO with PRESS, then RELEASE, then TAP, the control reacts to the tap (a radio button is
 // selected, a toggle moves to its next state), and then scriptWithMethodToInvoke.methodToInvoke is
 // called by name. A disabled control (controlIsEnabled false) or one whose object is inactive ignores it.
+// A slider's drag comes through UISlider.SimulateDrag(value).
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -326,5 +327,23 @@ public class UISlider : UIControlBase
     public void AddValueChangedDelegate(EZValueChangedDelegate del)
     {
         _changeDelegate += del;
+    }
+
+    /// <summary>
+    /// A finger dragging the thumb to value (0 to 1): the value moves there and the value-changed
+    /// delegates hear of it. A disabled or inactive slider ignores it.
+    /// </summary>
+    public bool SimulateDrag(float value)
+    {
+        if (!TakesInput())
+        {
+            return false;
+        }
+        _value = Mathf.Clamp01(value);
+        if (_changeDelegate != null)
+        {
+            _changeDelegate(this);
+        }
+        return true;
     }
 }

@@ -37,6 +37,7 @@ namespace GameServer
                 { 10001, Login },
                 { 10004, r => Data(Map("events", List())) },
                 { 10008, AddSlot },
+                { 10009, ChangeOption },
                 { 10020, ErrorReport },
                 { 10021, ErrorReport },
                 { 10022, ErrorReport },
@@ -210,14 +211,16 @@ namespace GameServer
         }
 
         // 10001: the SDK's uid ("id") names the user; the reply gives the user sequence, the
-        // account id and the user's gems.
+        // account id, the user's gems and the duel and party options.
         private Reply Login(Request request)
         {
             State.User user = _state.UserFor(request.Str("id"));
             Reply reply = Data(Map(
                 "ZenvalorID", user.Seq.ToString(),
                 "ServerID", (int)_state.Servers[0].Id,
-                "money", List(user.Gem, 0, 0, 0)));
+                "money", List(user.Gem, 0, 0, 0),
+                "pvp_enable", user.PvpEnable,
+                "party_enable", user.PartyEnable));
             reply.Top["UserSeq"] = user.Seq;
             reply.Top["Seed"] = user.Seq * 7919 % 65536;
             return reply;
@@ -233,6 +236,19 @@ namespace GameServer
                 return Refuse(Fail);
             }
             return Data(Map("money", List(user.Gem, 0, 0, 0)));
+        }
+
+        // 10009: the user's duel and party permission, kept as sent.
+        private Reply ChangeOption(Request request)
+        {
+            State.User user = _state.FindUser(request.Int("UserSeq"));
+            if (user == null)
+            {
+                return Refuse(Fail);
+            }
+            user.PvpEnable = request.Int("pvp_enable");
+            user.PartyEnable = request.Int("party_enable");
+            return Data(Map());
         }
 
         private Reply ErrorReport(Request request)

@@ -20,6 +20,9 @@ namespace GameServer
             public int Seq;
             public string Uid;
             public int Gem;
+            /// <summary>Whether the user takes duel and party invitations (1) or not (0).</summary>
+            public int PvpEnable = 1;
+            public int PartyEnable = 1;
             public readonly List<Character> Characters = new List<Character>();
         }
 
