@@ -47,12 +47,16 @@ namespace GameServer
                 { 20004, InformLoginCharacter },
                 { 20005, InformStagesData },
                 { 20007, SearchNick },
-                { 30016, r => Data(List()) },
-                { 30017, r => Data(Map()) },
+                { 30016, GetFriendList },
+                { 30017, CheckFriendChange },
+                { 30018, FindFriend },
+                { 30019, InviteFriend },
                 { 40001, InvenItems },
                 { 60001, r => Data(Map("skills", List())) },
-                { 80001, r => Data(Map("post_data", List())) },
-                { 80002, r => Data(Map("post_message_new", 0)) },
+                { 80001, InformPosts },
+                { 80002, UnReadPost },
+                { 80003, AcceptPost },
+                { 80004, AcceptAllPosts },
                 { 100000, r => Data(Map("quests", List(), "sort_type", r.Int("sort_type"))) },
                 { 110001, r => RealtimeAddress(Settings.RelayPort) },
                 { 110002, r => RealtimeAddress(Settings.RelayPort) },
@@ -403,6 +407,136 @@ namespace GameServer
                 }
             }
             return Data(Map("Daily", DailyRecords(c)));
+        }
+
+        // Friend records, as FriendInfo reads them; no login time is kept ("0000" as the year).
+        private Dictionary<string, object> FriendRecord(State.Character c, int state)
+        {
+            Dictionary<string, object> record = LobbyRecord(c);
+            record["vip_code"] = 0;
+            record["character_gs"] = 0;
+            record["login_date"] = "0000-00-00 00:00:00";
+            record["state"] = state;
+            return record;
+        }
+
+        // The character's friends (state 1) and the invitations sent to it (state 0).
+        private List<object> FriendRecords(int characterSeq)
+        {
+            List<State.Friendship> friendships;
+            lock (_state.Friendships)
+            {
+                friendships = _state.Friendships.Where(f => f.ToSeq == characterSeq || (f.Accepted && f.FromSeq == characterSeq)).ToList();
+            }
+            return friendships.Select(f => (object)FriendRecord(_state.FindCharacter(f.FromSeq == characterSeq ? f.ToSeq : f.FromSeq), f.Accepted ? 1 : 0)).ToList();
+        }
+
+        // 30016: the friend list.
+        private Reply GetFriendList(Request request)
+        {
+            return Data(FriendRecords(request.Int("CharacterSeq")));
+        }
+
+        // 30017: what changed since the client's last check; no history is kept, so every friend
+        // and invitation is sent again (the client adds them by character, replacing those it holds).
+        private Reply CheckFriendChange(Request request)
+        {
+            return Data(Map("add_friend", FriendRecords(request.Int("CharacterSeq"))));
+        }
+
+        // 30018: the character that holds the name typed in the find tab; none found is an empty list.
+        private Reply FindFriend(Request request)
+        {
+            State.Character c = _state.FindCharacterByName(request.Str("target_seq"));
+            return Data(c == null ? (object)List() : FriendRecord(c, 0));
+        }
+
+        // 30019: an invitation from the hero to the target, kept until the target answers; one
+        // between the two already standing is kept as it is.
+        private Reply InviteFriend(Request request)
+        {
+            int from = request.Int("CharacterSeq");
+            int to = request.Int("target_seq");
+            if (_state.FindCharacter(from) == null || _state.FindCharacter(to) == null || from == to)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            lock (_state.Friendships)
+            {
+                if (!_state.Friendships.Any(f => (f.FromSeq == from && f.ToSeq == to) || (f.FromSeq == to && f.ToSeq == from)))
+                {
+                    _state.Friendships.Add(new State.Friendship { FromSeq = from, ToSeq = to });
+                }
+            }
+            return Data(Map());
+        }
+
+        private static Dictionary<string, object> PostRecord(State.Character c, State.Post p)
+        {
+            return Map(
+                "idx", p.Seq, "UserSeq", c.UserSeq, "CharacterSeq", c.Seq, "post_code", p.Code,
+                "post_ment_code", p.MentCode, "post_ment_value", List(), "post_gift_type", p.GiftType,
+                "post_gift_code", p.GiftCode, "post_gift_count", p.GiftCount, "post_limit_time", p.LimitTime);
+        }
+
+        // 80001: the character's posts of the list type asked for (0 game, 1 stamina).
+        private Reply InformPosts(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            lock (c.Posts)
+            {
+                return Data(Map("post_data", c.Posts.Where(p => p.ListType == request.Int("type")).Select(p => (object)PostRecord(c, p)).ToList()));
+            }
+        }
+
+        // 80002: 1 while any post waits.
+        private Reply UnReadPost(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            lock (c.Posts)
+            {
+                return Data(Map("post_message_new", c.Posts.Count > 0 ? 1 : 0));
+            }
+        }
+
+        // Takes the posts out of the postbox and pays them: gold to the character; the reply gives
+        // the new total, as the client's accept handlers read it.
+        private Reply TakePosts(State.Character c, Func<State.Post, bool> which)
+        {
+            List<State.Post> taken;
+            lock (c.Posts)
+            {
+                taken = c.Posts.Where(which).ToList();
+                if (taken.Count == 0)
+                {
+                    return Refuse(Fail);
+                }
+                c.Posts.RemoveAll(p => taken.Contains(p));
+            }
+            c.Gold += taken.Where(p => p.GiftType == State.GiftGold).Sum(p => p.GiftCount);
+            return Data(Map("post_data", Map("character_info", Map("gold", c.Gold))));
+        }
+
+        // 80003: one post, by its sequence.
+        private Reply AcceptPost(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            return c == null ? Refuse(NotExistCharacter) : TakePosts(c, p => p.Seq == request.Int("post_idx"));
+        }
+
+        // 80004: every post of the list type.
+        private Reply AcceptAllPosts(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            return c == null ? Refuse(NotExistCharacter) : TakePosts(c, p => p.ListType == request.Int("type"));
         }
 
         // 110001 to 110004: the PVP and party servers (the relay), the channel server, world chat.

@@ -35,12 +35,43 @@ namespace GameServer
             public readonly List<int> EquipItems = new List<int>();
             /// <summary>Daily mission progress by table code.</summary>
             public readonly Dictionary<int, int> Daily = new Dictionary<int, int>();
+            public readonly List<Post> Posts = new List<Post>();
         }
+
+        /// <summary>A post waiting in a character's postbox: what it carries, and until when (Unix seconds).</summary>
+        public class Post
+        {
+            public int Seq;
+            public int ListType;
+            public int Code;
+            public int MentCode;
+            public int GiftType;
+            public int GiftCode;
+            public int GiftCount;
+            public long LimitTime;
+        }
+
+        /// <summary>An invitation from one character to another; accepted, they are friends.</summary>
+        public class Friendship
+        {
+            public int FromSeq;
+            public int ToSeq;
+            public bool Accepted;
+        }
+
+        // The post every new character finds: gold, to be taken within a week.
+        public const int WelcomePostCode = 850000001;
+        public const int WelcomePostMentCode = 920262101;
+        public const int GiftGold = 1;
+        public const int WelcomeGold = 500;
 
         private readonly object _lock = new object();
         private readonly Dictionary<string, User> _usersByUid = new Dictionary<string, User>();
         private readonly Dictionary<int, User> _users = new Dictionary<int, User>();
         private int _nextCharacterSeq = 1000;
+        private int _nextPostSeq = 0;
+
+        public readonly List<Friendship> Friendships = new List<Friendship>();
 
         public readonly List<ServerEntry> Servers = new List<ServerEntry>
         {
@@ -81,6 +112,11 @@ namespace GameServer
                     Seq = ++_nextCharacterSeq, UserSeq = user.Seq, Name = name, ClassCode = classCode, Gold = 1000, Stamina = 50,
                 };
                 character.EquipItems.AddRange(equipItems);
+                character.Posts.Add(new Post
+                {
+                    Seq = ++_nextPostSeq, Code = WelcomePostCode, MentCode = WelcomePostMentCode, GiftType = GiftGold, GiftCount = WelcomeGold,
+                    LimitTime = System.DateTimeOffset.UtcNow.AddDays(7).ToUnixTimeSeconds(),
+                });
                 user.Characters.Add(character);
                 return character;
             }

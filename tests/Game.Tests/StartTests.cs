@@ -12,7 +12,7 @@ namespace Game.Tests
 {
     public class StartTests
     {
-        private const string StartGame = "UIControlManager/UIServerList/_btnCurServer/_btnStartGame";
+        internal const string StartGame = "UIControlManager/UIServerList/_btnCurServer/_btnStartGame";
         private const string NameCheck = "UIControlManager/UICharacterNameCheck";
 
         /// <summary>
@@ -100,9 +100,9 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
-        private const int Knight = (int)Constants.HeroClassCode.Knight;
+        internal const int Knight = (int)Constants.HeroClassCode.Knight;
 
-        private static IEnumerable<int> StartItems()
+        internal static IEnumerable<int> StartItems()
         {
             return new GameServer.GameData(GameServer.Cdn.FindDataPath()).StartItems(Knight);
         }
@@ -112,7 +112,7 @@ namespace Game.Tests
         /// a clean clone would: no persistent data (PlayerPrefs, downloaded bundles), no plain-class
         /// singletons left from an earlier test; then runs the intro up to the server list.
         /// </summary>
-        private static GameServer.Server Boot(Action<GameServer.Server> setUp)
+        internal static GameServer.Server Boot(Action<GameServer.Server> setUp)
         {
             EngineLoop.Reset();
             string persistent = Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
@@ -160,23 +160,23 @@ namespace Game.Tests
             }
         }
 
-        private static bool IsOpen(string container)
+        internal static bool IsOpen(string container)
         {
             return SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(container);
         }
 
-        private static void Tap(string path)
+        internal static void Tap(string path)
         {
             Assert.True(GameObject.Find(path).GetComponent<UIControlBase>().SimulateTap(), path);
         }
 
-        private static void TypeText(string path, string text)
+        internal static void TypeText(string path, string text)
         {
             Assert.True(GameObject.Find(path).GetComponent<UITextField>().SimulateType(text), path);
         }
 
         /// <summary>Runs frames until done, for at most the given real seconds: downloads and sign-in run on other threads.</summary>
-        private static bool RunUntil(Func<bool> done, int seconds)
+        internal static bool RunUntil(Func<bool> done, int seconds)
         {
             System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
             while (clock.Elapsed.TotalSeconds < seconds)

@@ -1,0 +1,93 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.StartTests;
+
+namespace Game.Tests
+{
+    public class SocialTests
+    {
+        private const string Community = "UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCommunity";
+        private const string CommunityGroup = "UIControlManager/UIVillageMenu/_lowerRightCommunityGroupContainer/";
+        private const string PostSlot = "UIControlManager/UIPostBox/_imgFrame/_imgScrListBg/_scrList/UIPostBoxSlotRoot/slot/_imgBg";
+        private const string FindTab = "UIControlManager/UIFriend/_btnOutBg/UIBtnFriendFind/_btnBg/";
+
+        /// <summary>
+        /// The postbox, from the village menu's community group: it lists the welcome post the
+        /// server gave the new hero; taking it pays its gold to the hero (on the server and on the
+        /// screen) and the post leaves the list and the server.
+        /// </summary>
+        [Fact]
+        public void ThePostboxListsTheWelcomePostAndTakingItPaysItsGold()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s => hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                EnterVillage();
+                int gold = hero.Gold;
+                Tap(Community);
+                Tap(CommunityGroup + "_btnMail");
+                Assert.True(RunUntil(() => GameObject.Find(PostSlot + "/_btnGet") != null, 10), "the postbox lists no post");
+                Assert.Equal("1/50", Text("UIControlManager/UIPostBox/_imgFrame/_imgPostCountBg/_txtPostCount"));
+
+                Tap(PostSlot + "/_btnGet");
+                Assert.True(RunUntil(() => SingletonGameObjectBase<PostManager>.Instance._PostInfoList.Count == 0, 10), "the post was not taken");
+                Assert.Empty(hero.Posts);
+                Assert.Equal(gold + GameServer.State.WelcomeGold, hero.Gold);
+                Assert.Equal(hero.Gold, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value);
+                Assert.Equal("0/50", Text("UIControlManager/UIPostBox/_imgFrame/_imgPostCountBg/_txtPostCount"));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// The friend window lists the friends the server holds for the hero; its find tab finds
+        /// another user's hero by name, and inviting it leaves an invitation on the server.
+        /// </summary>
+        [Fact]
+        public void TheFriendWindowListsFriendsAndInvitesAHeroFoundByName()
+        {
+            GameServer.State.Character hero = null, other = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                GameServer.State.Character cara = s.State.AddCharacter(s.State.UserFor("someone"), Knight, "Cara", StartItems());
+                other = s.State.AddCharacter(s.State.UserFor("someone"), Knight, "Brann", StartItems());
+                s.State.Friendships.Add(new GameServer.State.Friendship { FromSeq = cara.Seq, ToSeq = hero.Seq, Accepted = true });
+            }))
+            {
+                EnterVillage();
+                Tap(Community);
+                Tap(CommunityGroup + "_btnFriend");
+                Assert.True(RunUntil(() => GameObject.Find("UIControlManager/UIFriend/_btnOutBg/UIBtnFriendList") != null, 10), "the friend list did not open");
+                Assert.Equal("Cara", SingletonGameObjectBase<FriendManager>.Instance._MyFriendList.GetList(FriendListBase.SortType.Name).Single()._Name);
+                Assert.Equal("1", Text("UIControlManager/UIFriend/_btnOutBg/UIBtnFriendList/_btnBg/_btnFriendCountBg/_txtFriendValue"));
+
+                Tap("UIControlManager/UIFriend/_btnTabBg3");
+                TypeText(FindTab + "_txtFind", "Brann");
+                Tap(FindTab + "_btnFind");
+                Assert.True(RunUntil(() => GameObject.Find(FindTab + "_btnFound/_btnInvite") != null, 10), "the hero was not found");
+                Assert.Equal("Brann", Text(FindTab + "_btnFound/_txtName"));
+
+                Tap(FindTab + "_btnFound/_btnInvite");
+                Assert.True(RunUntil(() => IsOpen(UISystemPopUp.GetDefaultName()), 10), "no invitation sent");
+                GameServer.State.Friendship invitation = server.State.Friendships.Last();
+                Assert.Equal((hero.Seq, other.Seq, false), (invitation.FromSeq, invitation.ToSeq, invitation.Accepted));
+            }
+            EngineLoop.Reset();
+        }
+
+        private static void EnterVillage()
+        {
+            Tap(StartGame);
+            Assert.True(RunUntil(() => GameObject.Find("UIControlManager/UICharacterSelect/_btnStart") != null && !IsOpen(UICtnLoadingScene3.GetDefaultName()), 60), "the list shows no start button");
+            Tap("UIControlManager/UICharacterSelect/_btnStart");
+            Assert.True(RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not open");
+        }
+
+        private static string Text(string path)
+        {
+            return GameObject.Find(path).GetComponent<SpriteText>().Text;
+        }
+    }
+}
