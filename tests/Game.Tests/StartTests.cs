@@ -170,7 +170,7 @@ namespace Game.Tests
             Assert.True(GameObject.Find(path).GetComponent<UIControlBase>().SimulateTap(), path);
         }
 
-        private static void TypeText(string path, string text)
+        internal static void TypeText(string path, string text)
         {
             Assert.True(GameObject.Find(path).GetComponent<UITextField>().SimulateType(text), path);
         }
