@@ -20,6 +20,9 @@ namespace GameServer
             public int Seq;
             public string Uid;
             public int Gem;
+            /// <summary>Whether the user takes duel and party invitations (1) or not (0).</summary>
+            public int PvpEnable = 1;
+            public int PartyEnable = 1;
             public readonly List<Character> Characters = new List<Character>();
         }
 
@@ -49,13 +52,44 @@ namespace GameServer
             /// <summary>Daily missions whose reward was taken.</summary>
             public readonly HashSet<int> DailyRewarded = new HashSet<int>();
             public readonly List<Quest> Quests = new List<Quest>();
+            public readonly List<Post> Posts = new List<Post>();
         }
+
+        /// <summary>A post waiting in a character's postbox: what it carries, and until when (Unix seconds).</summary>
+        public class Post
+        {
+            public int Seq;
+            public int ListType;
+            public int Code;
+            public int MentCode;
+            public int GiftType;
+            public int GiftCode;
+            public int GiftCount;
+            public long LimitTime;
+        }
+
+        /// <summary>An invitation from one character to another; accepted, they are friends.</summary>
+        public class Friendship
+        {
+            public int FromSeq;
+            public int ToSeq;
+            public bool Accepted;
+        }
+
+        // The post every new character finds: gold, to be taken within a week.
+        public const int WelcomePostCode = 850000001;
+        public const int WelcomePostMentCode = 920262101;
+        public const int GiftGold = 1;
+        public const int WelcomeGold = 500;
 
         private readonly object _lock = new object();
         private readonly Dictionary<string, User> _usersByUid = new Dictionary<string, User>();
         private readonly Dictionary<int, User> _users = new Dictionary<int, User>();
         private int _nextCharacterSeq = 1000;
         private int _nextQuestSeq;
+        private int _nextPostSeq = 0;
+
+        public readonly List<Friendship> Friendships = new List<Friendship>();
 
         public readonly List<ServerEntry> Servers = new List<ServerEntry>
         {
@@ -96,6 +130,11 @@ namespace GameServer
                     Seq = ++_nextCharacterSeq, UserSeq = user.Seq, Name = name, ClassCode = classCode, Gold = 1000, Stamina = 50,
                 };
                 character.EquipItems.AddRange(equipItems);
+                character.Posts.Add(new Post
+                {
+                    Seq = ++_nextPostSeq, Code = WelcomePostCode, MentCode = WelcomePostMentCode, GiftType = GiftGold, GiftCount = WelcomeGold,
+                    LimitTime = System.DateTimeOffset.UtcNow.AddDays(7).ToUnixTimeSeconds(),
+                });
                 user.Characters.Add(character);
                 return character;
             }
