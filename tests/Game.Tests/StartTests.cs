@@ -125,6 +125,9 @@ namespace Game.Tests
             {
                 type.BaseType.GetMethod("ReleaseInstance").Invoke(null, null);
             }
+            // The system popups' queue is static too: a popup an earlier test left queued would stand
+            // in front of this test's.
+            ((System.Collections.IList)typeof(UISystemPopUp).GetField("_gamePopupList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
             GameServer.Server server = new GameServer.Server();
             try
             {
