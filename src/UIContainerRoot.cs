@@ -168,6 +168,8 @@ public abstract class UIContainerRoot : MonoBehaviour
     /// </summary>
     public static GameObject CreateChild(Transform parent, int pathKey, string childName, Vector3 position)
     {
+        // A key held in a bundle loads its bundle first, as UIContainerBase.Create does for a screen.
+        SingletonGameObjectBase<OBTARIX.AssetBundleManager>.Instance.LoadUIAssetBundle(pathKey);
         GameObject go = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(pathKey, null, true) as GameObject;
         if (go == null)
         {

@@ -2,8 +2,8 @@ namespace Constants
 {
     /// <summary>
     /// Reads the parts of a nine-digit table code: the table category (first two digits), the
-    /// second category (next four) and the number (last three), e.g. 102010001 is table 10,
-    /// category2 2010, number 1.
+    /// second category (next three) and the number (last four), e.g. 102010001 is table 10,
+    /// category2 201, number 1 - as DataTable.GetCodes and ModeBossRelayManager split them.
     /// </summary>
     public static class Constans
     {
@@ -24,12 +24,12 @@ namespace Constants
 
         public static int GetCategory2(int code)
         {
-            return (code / 1000) % 10000;
+            return (code / 10000) % 1000;
         }
 
         public static int GetCode(int category, int category2, int number)
         {
-            return category * 10000000 + category2 * 1000 + number;
+            return category * 10000000 + category2 * 10000 + number;
         }
     }
 }

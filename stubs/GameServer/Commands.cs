@@ -18,6 +18,9 @@ namespace GameServer
         private const int Fail = 0;
         private const int NotExistCharacter = 8500;
         private const int AlreadyName = 10002;
+        private const int NotEnoughGold = 501;
+        private const int NotEnoughCash = 502;
+        private const int InvalidShopItemBuy = 140007;
         // Level codes, as CharacterInfo.GetLevelCode makes them: base + level.
         private const int NormalLevelCodeBase = 310110000;
         private const int ParagonLevelCodeBase = 310210000;
@@ -60,6 +63,7 @@ namespace GameServer
                 { 110004, r => RealtimeAddress(Settings.WorldChatPort) },
                 { 120001, r => Data(Map("runes", List())) },
                 { 140000, r => Data(List()) },
+                { 140001, BuyShopItem },
                 { 162000, r => Data(Map()) },
                 { 240001, InformDaily },
                 { 240006, UpdateDaily },
@@ -267,7 +271,73 @@ namespace GameServer
             List<object> items = c.EquipItems.Select((code, i) => (object)Map(
                 "item_idx", i + 1, "item_seq", c.Seq * 100 + i + 1, "item_serial", (c.Seq * 100 + i + 1).ToString(),
                 "item_code", code, "item_amount", 1, "item_wearing", 1)).ToList();
+            lock (c.Bag)
+            {
+                items.AddRange(c.Bag.Select(BagRecord));
+            }
             return Data(Map("items", items));
+        }
+
+        private static object BagRecord(State.BagItem b)
+        {
+            return Map("item_idx", b.Seq, "item_seq", b.Seq, "item_serial", b.Seq.ToString(), "item_code", b.Code, "item_amount", b.Amount, "item_wearing", 0);
+        }
+
+        // 140001: buys a shop row ("Gacha") "Amount" times for the game money of its price, as the
+        // client's slot reads it (the last price column above 0: price_gem from the user's gems,
+        // price_gold from the character's gold), and gives what the row gives (get_gem, get_gold,
+        // get_item1_code times get_item1_count, stacked in the bag). A row priced in real money
+        // (price_cash_aos) is not sold here: it goes through the store, which answers unpaid.
+        private Reply BuyShopItem(Request request)
+        {
+            State.User user = _state.FindUser(request.Int("UserSeq"));
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (user == null || c == null || c.UserSeq != user.Seq)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            int code = request.Int("Gacha");
+            int amount = Math.Max(1, request.Int("Amount"));
+            if (_gameData.Int(code, "price_cash_aos") > 0)
+            {
+                return Refuse(InvalidShopItemBuy);
+            }
+            int goldPrice = _gameData.Int(code, "price_gold") * amount;
+            int gemPrice = goldPrice > 0 ? 0 : _gameData.Int(code, "price_gem") * amount;
+            if (goldPrice <= 0 && gemPrice <= 0)
+            {
+                return Refuse(InvalidShopItemBuy);
+            }
+            List<object> items = new List<object>();
+            lock (user)
+            {
+                if (gemPrice > user.Gem)
+                {
+                    return Refuse(NotEnoughCash);
+                }
+                if (goldPrice > c.Gold)
+                {
+                    return Refuse(NotEnoughGold);
+                }
+                user.Gem += _gameData.Int(code, "get_gem") * amount - gemPrice;
+                c.Gold += _gameData.Int(code, "get_gold") * amount - goldPrice;
+                int itemCode = _gameData.Int(code, "get_item1_code");
+                if (itemCode > 0)
+                {
+                    lock (c.Bag)
+                    {
+                        State.BagItem stack = c.Bag.FirstOrDefault(b => b.Code == itemCode);
+                        if (stack == null)
+                        {
+                            stack = new State.BagItem { Seq = c.Seq * 100 + 50 + c.Bag.Count, Code = itemCode };
+                            c.Bag.Add(stack);
+                        }
+                        stack.Amount += _gameData.Int(code, "get_item1_count") * amount;
+                        items.Add(BagRecord(stack));
+                    }
+                }
+            }
+            return Data(Map("tableCode", code, "ReturnCode", Success, "Gem", user.Gem, "gold", c.Gold, "items", items));
         }
 
         // 20000: the user's characters and what each wears.

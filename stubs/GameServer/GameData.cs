@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: the rows of the game data the client reads too (data/tables)
 // that the servers' answers rest on - the start equipment sets (table 30, whose codes are the class
-// codes) with their start item groups (table 26), and the achievements (table 52).
+// codes) with their start item groups (table 26), the achievements (table 52) and the shop's
+// items (table 25: their prices and what they give).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -14,7 +15,7 @@ namespace GameServer
 
         public GameData(string dataPath)
         {
-            foreach (string table in new[] { "table_30.xml", "table_26.xml", "table_52.xml" })
+            foreach (string table in new[] { "table_30.xml", "table_26.xml", "table_52.xml", "table_25.xml" })
             {
                 string file = dataPath == null ? null : Path.Combine(dataPath, "tables", table);
                 if (file == null || !File.Exists(file))
@@ -48,6 +49,13 @@ namespace GameServer
                 }
             }
             return items;
+        }
+
+        /// <summary>A number of a row; 0 for a row or column the data does not hold.</summary>
+        public int Int(int code, string column)
+        {
+            XElement row;
+            return _rows.TryGetValue(code, out row) && row.Element(column) != null ? (int)(double)row.Element(column) : 0;
         }
 
         /// <summary>The progress that completes an achievement; 1 for one the data does not hold.</summary>

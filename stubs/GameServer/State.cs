@@ -33,8 +33,17 @@ namespace GameServer
             public int Gold;
             public int Stamina;
             public readonly List<int> EquipItems = new List<int>();
+            /// <summary>Items held in the bag (not worn), one stack per item code.</summary>
+            public readonly List<BagItem> Bag = new List<BagItem>();
             /// <summary>Daily mission progress by table code.</summary>
             public readonly Dictionary<int, int> Daily = new Dictionary<int, int>();
+        }
+
+        public class BagItem
+        {
+            public int Seq;
+            public int Code;
+            public int Amount;
         }
 
         private readonly object _lock = new object();

@@ -13,8 +13,8 @@ namespace Game.Tests
         {
             // The bow rule of HeroActorPartsController reads the first digit of category2.
             Assert.Equal(Constants.CodeTableCategory.Item, Constants.Constans.GetCategory(102010001));
-            Assert.Equal(2010, Constants.Constans.GetCategory2(102010001));
-            Assert.Equal(230005012, Constants.Constans.GetCode(23, 5, 12));
+            Assert.Equal(201, Constants.Constans.GetCategory2(102010001));
+            Assert.Equal(230050012, Constants.Constans.GetCode(23, 5, 12));
         }
 
         private static ServerInfo Server(uint id, bool recommend)
