@@ -77,7 +77,7 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
-        private static void EnterVillage()
+        internal static void EnterVillage()
         {
             Tap(StartGame);
             Assert.True(RunUntil(() => GameObject.Find("UIControlManager/UICharacterSelect/_btnStart") != null && !IsOpen(UICtnLoadingScene3.GetDefaultName()), 60), "the list shows no start button");
@@ -85,7 +85,7 @@ namespace Game.Tests
             Assert.True(RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not open");
         }
 
-        private static string Text(string path)
+        internal static string Text(string path)
         {
             return GameObject.Find(path).GetComponent<SpriteText>().Text;
         }
