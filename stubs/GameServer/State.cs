@@ -47,12 +47,21 @@ namespace GameServer
             public int HeroCoin;
             public int Stamina;
             public readonly List<int> EquipItems = new List<int>();
+            /// <summary>Items held in the bag (not worn), one stack per item code.</summary>
+            public readonly List<BagItem> Bag = new List<BagItem>();
             /// <summary>Daily mission progress by table code.</summary>
             public readonly Dictionary<int, int> Daily = new Dictionary<int, int>();
             /// <summary>Daily missions whose reward was taken.</summary>
             public readonly HashSet<int> DailyRewarded = new HashSet<int>();
             public readonly List<Quest> Quests = new List<Quest>();
             public readonly List<Post> Posts = new List<Post>();
+        }
+
+        public class BagItem
+        {
+            public int Seq;
+            public int Code;
+            public int Amount;
         }
 
         /// <summary>A post waiting in a character's postbox: what it carries, and until when (Unix seconds).</summary>
