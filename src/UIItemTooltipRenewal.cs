@@ -876,9 +876,9 @@ public class UIItemTooltipRenewal : UIContainerBase
 	}
 	
 	/// <summary>
-	/// Buttons depend on the bag's screen: the character storage view offers sell, upgrade, equip
-	/// or use, and the level-up view offers register for equipment only. The parent is assumed to
-	/// carry a UIBag.
+	/// Buttons depend on the bag's screen: the character view and its storage view offer sell,
+	/// upgrade, equip or use, and the level-up view offers register for equipment only. The parent
+	/// is assumed to carry a UIBag.
 	/// </summary>
 	private void SetFormUIBag()
 	{
@@ -893,6 +893,7 @@ public class UIItemTooltipRenewal : UIContainerBase
 				
 			switch (curState)
 			{
+			case UICharacterState.LeftState.None:
 			case UICharacterState.LeftState.ShowStorage: 
 				if (_item._ItemTableInfo.SellAble)
 				{

@@ -51,6 +51,7 @@ namespace GameServer
                 { 30016, r => Data(List()) },
                 { 30017, r => Data(Map()) },
                 { 40001, InvenItems },
+                { 40003, EquipChange },
                 { 60001, r => Data(Map("skills", List())) },
                 { 80001, r => Data(Map("post_data", List())) },
                 { 80002, r => Data(Map("post_message_new", 0)) },
@@ -267,12 +268,12 @@ namespace GameServer
                 "character_paragon_code", ParagonLevelCodeBase);
         }
 
-        private static List<object> EquipRecords(State.Character c)
+        private List<object> EquipRecords(State.Character c)
         {
-            return c.EquipItems.Select(code => (object)Map("item_code", code, "item_enchant_code", 0)).ToList();
+            return _state.ItemsOf(c).Where(i => i.Wearing).Select(i => (object)Map("item_code", i.Code, "item_enchant_code", 0)).ToList();
         }
 
-        // 40001: the chosen character's items, each worn (the start items are all it holds).
+        // 40001: the chosen character's items, worn ones flagged.
         private Reply InvenItems(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -280,10 +281,33 @@ namespace GameServer
             {
                 return Refuse(NotExistCharacter);
             }
-            List<object> items = c.EquipItems.Select((code, i) => (object)Map(
-                "item_idx", i + 1, "item_seq", c.Seq * 100 + i + 1, "item_serial", (c.Seq * 100 + i + 1).ToString(),
-                "item_code", code, "item_amount", 1, "item_wearing", 1)).ToList();
+            List<object> items = _state.ItemsOf(c).Select(i => (object)Map(
+                "item_idx", i.Idx, "item_seq", i.Seq, "item_serial", i.Seq.ToString(),
+                "item_code", i.Code, "item_amount", i.Amount, "item_wearing", i.Wearing ? 1 : 0)).ToList();
             return Data(Map("items", items));
+        }
+
+        // 40003: the character wears its item of item_idx; the one worn on the same part goes to the
+        // bag. The reply names the worn one (item_wearing) and the one taken off (item_equip) by serial.
+        private Reply EquipChange(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            State.Item takenOff;
+            State.Item worn = _state.Wear(c, request.Int("item_idx"), _gameData.EquipPart, out takenOff);
+            if (worn == null)
+            {
+                return Refuse(Fail);
+            }
+            Dictionary<string, object> data = Map("item_wearing", worn.Seq.ToString());
+            if (takenOff != null)
+            {
+                data["item_equip"] = takenOff.Seq.ToString();
+            }
+            return Data(data);
         }
 
         // 20000: the user's characters and what each wears.

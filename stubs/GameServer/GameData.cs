@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: the rows of the game data the client reads too (data/tables)
-// that the servers' answers rest on - the start equipment sets (table 30, whose codes are the class
-// codes) with their start item groups (table 26), and the achievements (table 52).
+// that the servers' answers rest on - the items (table 10), the start equipment sets (table 30, whose
+// codes are the class codes) with their start item groups (table 26), and the achievements (table 52).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -14,7 +14,7 @@ namespace GameServer
 
         public GameData(string dataPath)
         {
-            foreach (string table in new[] { "table_30.xml", "table_26.xml", "table_52.xml" })
+            foreach (string table in new[] { "table_10.xml", "table_30.xml", "table_26.xml", "table_52.xml" })
             {
                 string file = dataPath == null ? null : Path.Combine(dataPath, "tables", table);
                 if (file == null || !File.Exists(file))
@@ -48,6 +48,13 @@ namespace GameServer
                 }
             }
             return items;
+        }
+
+        /// <summary>The part an item of the code is worn on (equip_parts); 0 for one the data does not hold.</summary>
+        public int EquipPart(int itemCode)
+        {
+            XElement row;
+            return _rows.TryGetValue(itemCode, out row) && row.Element("equip_parts") != null ? (int)row.Element("equip_parts") : 0;
         }
 
         /// <summary>The progress that completes an achievement; 1 for one the data does not hold.</summary>

@@ -1,5 +1,6 @@
 // Stand-in for the game's servers: the small in-memory state their answers come from (accounts,
 // the server list, users and their characters). No game rules beyond what makes the client run.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -35,9 +36,20 @@ namespace GameServer
             public int Level = 1;
             public int Gold;
             public int Stamina;
-            public readonly List<int> EquipItems = new List<int>();
+            /// <summary>The items the character holds, in the bag or worn.</summary>
+            public readonly List<Item> Items = new List<Item>();
             /// <summary>Daily mission progress by table code.</summary>
             public readonly Dictionary<int, int> Daily = new Dictionary<int, int>();
+        }
+
+        public class Item
+        {
+            /// <summary>The item's number among the character's items (item_idx); its sequence and serial derive from it.</summary>
+            public int Idx;
+            public int Seq;
+            public int Code;
+            public int Amount = 1;
+            public bool Wearing;
         }
 
         private readonly object _lock = new object();
@@ -83,9 +95,57 @@ namespace GameServer
                 {
                     Seq = ++_nextCharacterSeq, UserSeq = user.Seq, Name = name, ClassCode = classCode, Gold = 1000, Stamina = 50,
                 };
-                character.EquipItems.AddRange(equipItems);
+                foreach (int code in equipItems)
+                {
+                    AddItem(character, code, true);
+                }
                 user.Characters.Add(character);
                 return character;
+            }
+        }
+
+        /// <summary>Gives the character an item of the code, worn or in the bag.</summary>
+        public Item AddItem(Character character, int code, bool wearing)
+        {
+            lock (_lock)
+            {
+                int idx = character.Items.Count == 0 ? 1 : character.Items.Max(i => i.Idx) + 1;
+                Item item = new Item { Idx = idx, Seq = character.Seq * 100 + idx, Code = code, Wearing = wearing };
+                character.Items.Add(item);
+                return item;
+            }
+        }
+
+        /// <summary>The character's items as they stand now.</summary>
+        public List<Item> ItemsOf(Character character)
+        {
+            lock (_lock)
+            {
+                return character.Items.ToList();
+            }
+        }
+
+        /// <summary>
+        /// Wears the character's item of the number; the item worn on the same part (partOf gives an
+        /// item code's part) goes to the bag and comes back in takenOff. Null when no item has the number.
+        /// </summary>
+        public Item Wear(Character character, int idx, Func<int, int> partOf, out Item takenOff)
+        {
+            lock (_lock)
+            {
+                takenOff = null;
+                Item item = character.Items.FirstOrDefault(i => i.Idx == idx);
+                if (item == null)
+                {
+                    return null;
+                }
+                takenOff = character.Items.FirstOrDefault(i => i.Wearing && i != item && partOf(i.Code) == partOf(item.Code));
+                if (takenOff != null)
+                {
+                    takenOff.Wearing = false;
+                }
+                item.Wearing = true;
+                return item;
             }
         }
 

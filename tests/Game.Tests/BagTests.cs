@@ -1,0 +1,68 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class BagTests
+    {
+        private const string Window = "UIControlManager/UICharacterState";
+        private const string Bag = Window + "/UIBag(Clone)";
+        private const string WeaponSlot = Window + "/_imgCharacterBg/_slotWeapon/UIItem(Clone)";
+        private const int StartWeapon = 101010001;
+        private const int SpareWeapon = 101010002;
+
+        /// <summary>
+        /// The bag from the village: the menu's character group opens the character window, which
+        /// shows the start items worn in their slots and a spare weapon in the bag; the spare's
+        /// tooltip wears it through the server (40003), which takes the start weapon off, and the
+        /// window then shows the spare in the weapon slot and the start weapon in the bag.
+        /// </summary>
+        [Fact]
+        public void TheBagWearsAnItemThroughTheServer()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                s.State.AddItem(hero, SpareWeapon, false);
+            }))
+            {
+                StartTests.Tap(StartTests.StartGame);
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICharacterSelect/_btnStart") != null && !StartTests.IsOpen(UICtnLoadingScene3.GetDefaultName()), 60), "the character select did not open");
+                StartTests.Tap("UIControlManager/UICharacterSelect/_btnStart");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not open");
+
+                StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCharacter");
+                StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightCharacterGroupContainer/_btnBag");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(Bag) != null && GameObject.Find(Bag).GetComponent<UIBag>()._itemSettingComplete, 5), "the bag did not open");
+                Assert.Equal(StartTests.StartItems().OrderBy(c => c), Worn().OrderBy(c => c));
+                Assert.Equal(new[] { SpareWeapon }, InBag());
+                Assert.False(StartTests.IsOpen(UISystemPopUp.GetDefaultName()), "a row the window reads is missing");
+
+                StartTests.Tap(Bag + "/_btnBagOutBg/_btnBagInBg/UIItem(Clone)/_btnItem");
+                StartTests.Tap(Bag + "/UIItemTooltipRenewalMAIN/_imgBg/_bottomContainer/_btnEquip");
+                Assert.True(StartTests.RunUntil(() => !StartTests.IsOpen(UIItemTooltipRenewal.GetDefaultName() + "MAIN"), 10), "the tooltip did not close");
+
+                Assert.Equal(new[] { false, true }, new[] { StartWeapon, SpareWeapon }.Select(code => server.State.ItemsOf(hero).Single(i => i.Code == code).Wearing));
+                Assert.Equal(SpareWeapon, GameObject.Find(WeaponSlot).GetComponent<UIItem>()._item._ItemCode);
+                Assert.Equal(new[] { StartWeapon }, InBag());
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>The codes the window's equipment slots show.</summary>
+        private static int[] Worn()
+        {
+            return GameObject.Find(Window + "/_imgCharacterBg").GetComponentsInChildren<UIItem>()
+                .Where(u => u._item != null && u._item._ItemTableInfo.IsEquipmentItem).Select(u => u._item._ItemCode).ToArray();
+        }
+
+        /// <summary>The codes the bag's page shows.</summary>
+        private static int[] InBag()
+        {
+            return GameObject.Find(Bag + "/_btnBagOutBg/_btnBagInBg").GetComponentsInChildren<UIItem>()
+                .Where(u => u._item != null).Select(u => u._item._ItemCode).ToArray();
+        }
+    }
+}
