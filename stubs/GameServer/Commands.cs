@@ -283,7 +283,7 @@ namespace GameServer
             }
             List<object> items = _state.ItemsOf(c).Select(i => (object)Map(
                 "item_idx", i.Idx, "item_seq", i.Seq, "item_serial", i.Seq.ToString(),
-                "item_code", i.Code, "item_amount", i.Amount, "item_wearing", i.Wearing ? 1 : 0)).ToList();
+                "item_code", i.Code, "item_amount", i.Amount, "item_level", i.Level, "item_wearing", i.Wearing ? 1 : 0)).ToList();
             return Data(Map("items", items));
         }
 

@@ -49,6 +49,7 @@ namespace GameServer
             public int Seq;
             public int Code;
             public int Amount = 1;
+            public int Level = 1;
             public bool Wearing;
         }
 
