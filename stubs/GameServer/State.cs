@@ -38,8 +38,20 @@ namespace GameServer
             public int Stamina;
             /// <summary>The items the character holds, in the bag or worn.</summary>
             public readonly List<Item> Items = new List<Item>();
+            /// <summary>Items held in the bag (not worn).</summary>
+            public List<Item> Bag
+            {
+                get
+                {
+                    lock (Items)
+                    {
+                        return Items.Where(i => !i.Wearing).ToList();
+                    }
+                }
+            }
             /// <summary>Daily mission progress by table code.</summary>
             public readonly Dictionary<int, int> Daily = new Dictionary<int, int>();
+            public readonly List<Post> Posts = new List<Post>();
         }
 
         public class Item
@@ -53,10 +65,40 @@ namespace GameServer
             public bool Wearing;
         }
 
+        /// <summary>A post waiting in a character's postbox: what it carries, and until when (Unix seconds).</summary>
+        public class Post
+        {
+            public int Seq;
+            public int ListType;
+            public int Code;
+            public int MentCode;
+            public int GiftType;
+            public int GiftCode;
+            public int GiftCount;
+            public long LimitTime;
+        }
+
+        /// <summary>An invitation from one character to another; accepted, they are friends.</summary>
+        public class Friendship
+        {
+            public int FromSeq;
+            public int ToSeq;
+            public bool Accepted;
+        }
+
+        // The post every new character finds: gold, to be taken within a week.
+        public const int WelcomePostCode = 850000001;
+        public const int WelcomePostMentCode = 920262101;
+        public const int GiftGold = 1;
+        public const int WelcomeGold = 500;
+
         private readonly object _lock = new object();
         private readonly Dictionary<string, User> _usersByUid = new Dictionary<string, User>();
         private readonly Dictionary<int, User> _users = new Dictionary<int, User>();
         private int _nextCharacterSeq = 1000;
+        private int _nextPostSeq = 0;
+
+        public readonly List<Friendship> Friendships = new List<Friendship>();
 
         public readonly List<ServerEntry> Servers = new List<ServerEntry>
         {
@@ -100,6 +142,11 @@ namespace GameServer
                 {
                     AddItem(character, code, true);
                 }
+                character.Posts.Add(new Post
+                {
+                    Seq = ++_nextPostSeq, Code = WelcomePostCode, MentCode = WelcomePostMentCode, GiftType = GiftGold, GiftCount = WelcomeGold,
+                    LimitTime = System.DateTimeOffset.UtcNow.AddDays(7).ToUnixTimeSeconds(),
+                });
                 user.Characters.Add(character);
                 return character;
             }
@@ -108,7 +155,7 @@ namespace GameServer
         /// <summary>Gives the character an item of the code, worn or in the bag.</summary>
         public Item AddItem(Character character, int code, bool wearing)
         {
-            lock (_lock)
+            lock (character.Items)
             {
                 int idx = character.Items.Count == 0 ? 1 : character.Items.Max(i => i.Idx) + 1;
                 Item item = new Item { Idx = idx, Seq = character.Seq * 100 + idx, Code = code, Wearing = wearing };
@@ -120,7 +167,7 @@ namespace GameServer
         /// <summary>The character's items as they stand now.</summary>
         public List<Item> ItemsOf(Character character)
         {
-            lock (_lock)
+            lock (character.Items)
             {
                 return character.Items.ToList();
             }
@@ -132,7 +179,7 @@ namespace GameServer
         /// </summary>
         public Item Wear(Character character, int idx, Func<int, int> partOf, out Item takenOff)
         {
-            lock (_lock)
+            lock (character.Items)
             {
                 takenOff = null;
                 Item item = character.Items.FirstOrDefault(i => i.Idx == idx);
@@ -147,6 +194,22 @@ namespace GameServer
                 }
                 item.Wearing = true;
                 return item;
+            }
+        }
+
+        /// <summary>Adds the amount to the character's bag stack of the code, made when there is none.</summary>
+        public Item AddToBag(Character character, int code, int amount)
+        {
+            lock (character.Items)
+            {
+                Item stack = character.Items.FirstOrDefault(i => !i.Wearing && i.Code == code);
+                if (stack == null)
+                {
+                    stack = AddItem(character, code, false);
+                    stack.Amount = 0;
+                }
+                stack.Amount += amount;
+                return stack;
             }
         }
 
