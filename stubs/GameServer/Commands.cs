@@ -57,6 +57,7 @@ namespace GameServer
                 { 30018, FindFriend },
                 { 30019, InviteFriend },
                 { 40001, InvenItems },
+                { 40003, EquipChange },
                 { 60001, r => Data(Map("skills", List())) },
                 { 80001, InformPosts },
                 { 80002, UnReadPost },
@@ -278,12 +279,12 @@ namespace GameServer
                 "character_paragon_code", ParagonLevelCodeBase);
         }
 
-        private static List<object> EquipRecords(State.Character c)
+        private List<object> EquipRecords(State.Character c)
         {
-            return c.EquipItems.Select(code => (object)Map("item_code", code, "item_enchant_code", 0)).ToList();
+            return _state.ItemsOf(c).Where(i => i.Wearing).Select(i => (object)Map("item_code", i.Code, "item_enchant_code", 0)).ToList();
         }
 
-        // 40001: the chosen character's items, each worn (the start items are all it holds).
+        // 40001: the chosen character's items, worn ones flagged.
         private Reply InvenItems(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -291,19 +292,37 @@ namespace GameServer
             {
                 return Refuse(NotExistCharacter);
             }
-            List<object> items = c.EquipItems.Select((code, i) => (object)Map(
-                "item_idx", i + 1, "item_seq", c.Seq * 100 + i + 1, "item_serial", (c.Seq * 100 + i + 1).ToString(),
-                "item_code", code, "item_amount", 1, "item_wearing", 1)).ToList();
-            lock (c.Bag)
-            {
-                items.AddRange(c.Bag.Select(BagRecord));
-            }
+            List<object> items = _state.ItemsOf(c).Select(ItemRecord).ToList();
             return Data(Map("items", items));
         }
 
-        private static object BagRecord(State.BagItem b)
+        private static object ItemRecord(State.Item i)
         {
-            return Map("item_idx", b.Seq, "item_seq", b.Seq, "item_serial", b.Seq.ToString(), "item_code", b.Code, "item_amount", b.Amount, "item_wearing", 0);
+            return Map("item_idx", i.Idx, "item_seq", i.Seq, "item_serial", i.Seq.ToString(), "item_code", i.Code,
+                "item_amount", i.Amount, "item_level", i.Level, "item_wearing", i.Wearing ? 1 : 0);
+        }
+
+        // 40003: the character wears its item of item_idx; the one worn on the same part goes to the
+        // bag. The reply names the worn one (item_wearing) and the one taken off (item_equip) by serial.
+        private Reply EquipChange(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            State.Item takenOff;
+            State.Item worn = _state.Wear(c, request.Int("item_idx"), code => _gameData.Int(code, "equip_parts"), out takenOff);
+            if (worn == null)
+            {
+                return Refuse(Fail);
+            }
+            Dictionary<string, object> data = Map("item_wearing", worn.Seq.ToString());
+            if (takenOff != null)
+            {
+                data["item_equip"] = takenOff.Seq.ToString();
+            }
+            return Data(data);
         }
 
         // 140001: buys a shop row ("Gacha") "Amount" times for the game money of its price, as the
@@ -347,17 +366,7 @@ namespace GameServer
                 int itemCode = _gameData.Int(code, "get_item1_code");
                 if (itemCode > 0)
                 {
-                    lock (c.Bag)
-                    {
-                        State.BagItem stack = c.Bag.FirstOrDefault(b => b.Code == itemCode);
-                        if (stack == null)
-                        {
-                            stack = new State.BagItem { Seq = c.Seq * 100 + 50 + c.Bag.Count, Code = itemCode };
-                            c.Bag.Add(stack);
-                        }
-                        stack.Amount += _gameData.Int(code, "get_item1_count") * amount;
-                        items.Add(BagRecord(stack));
-                    }
+                    items.Add(ItemRecord(_state.AddToBag(c, itemCode, _gameData.Int(code, "get_item1_count") * amount)));
                 }
             }
             return Data(Map("tableCode", code, "ReturnCode", Success, "Gem", user.Gem, "gold", c.Gold, "items", items));

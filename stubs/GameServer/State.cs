@@ -1,5 +1,6 @@
 // Stand-in for the game's servers: the small in-memory state their answers come from (accounts,
 // the server list, users and their characters). No game rules beyond what makes the client run.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -46,9 +47,19 @@ namespace GameServer
             public int Gold;
             public int HeroCoin;
             public int Stamina;
-            public readonly List<int> EquipItems = new List<int>();
-            /// <summary>Items held in the bag (not worn), one stack per item code.</summary>
-            public readonly List<BagItem> Bag = new List<BagItem>();
+            /// <summary>The items the character holds, in the bag or worn.</summary>
+            public readonly List<Item> Items = new List<Item>();
+            /// <summary>Items held in the bag (not worn).</summary>
+            public List<Item> Bag
+            {
+                get
+                {
+                    lock (Items)
+                    {
+                        return Items.Where(i => !i.Wearing).ToList();
+                    }
+                }
+            }
             /// <summary>Daily mission progress by table code.</summary>
             public readonly Dictionary<int, int> Daily = new Dictionary<int, int>();
             /// <summary>Daily missions whose reward was taken.</summary>
@@ -57,11 +68,15 @@ namespace GameServer
             public readonly List<Post> Posts = new List<Post>();
         }
 
-        public class BagItem
+        public class Item
         {
+            /// <summary>The item's number among the character's items (item_idx); its sequence and serial derive from it.</summary>
+            public int Idx;
             public int Seq;
             public int Code;
-            public int Amount;
+            public int Amount = 1;
+            public int Level = 1;
+            public bool Wearing;
         }
 
         /// <summary>A post waiting in a character's postbox: what it carries, and until when (Unix seconds).</summary>
@@ -138,7 +153,10 @@ namespace GameServer
                 {
                     Seq = ++_nextCharacterSeq, UserSeq = user.Seq, Name = name, ClassCode = classCode, Gold = 1000, Stamina = 50,
                 };
-                character.EquipItems.AddRange(equipItems);
+                foreach (int code in equipItems)
+                {
+                    AddItem(character, code, true);
+                }
                 character.Posts.Add(new Post
                 {
                     Seq = ++_nextPostSeq, Code = WelcomePostCode, MentCode = WelcomePostMentCode, GiftType = GiftGold, GiftCount = WelcomeGold,
@@ -146,6 +164,67 @@ namespace GameServer
                 });
                 user.Characters.Add(character);
                 return character;
+            }
+        }
+
+        /// <summary>Gives the character an item of the code, worn or in the bag.</summary>
+        public Item AddItem(Character character, int code, bool wearing)
+        {
+            lock (character.Items)
+            {
+                int idx = character.Items.Count == 0 ? 1 : character.Items.Max(i => i.Idx) + 1;
+                Item item = new Item { Idx = idx, Seq = character.Seq * 100 + idx, Code = code, Wearing = wearing };
+                character.Items.Add(item);
+                return item;
+            }
+        }
+
+        /// <summary>The character's items as they stand now.</summary>
+        public List<Item> ItemsOf(Character character)
+        {
+            lock (character.Items)
+            {
+                return character.Items.ToList();
+            }
+        }
+
+        /// <summary>
+        /// Wears the character's item of the number; the item worn on the same part (partOf gives an
+        /// item code's part) goes to the bag and comes back in takenOff. Null when no item has the number.
+        /// </summary>
+        public Item Wear(Character character, int idx, Func<int, int> partOf, out Item takenOff)
+        {
+            lock (character.Items)
+            {
+                takenOff = null;
+                Item item = character.Items.FirstOrDefault(i => i.Idx == idx);
+                if (item == null)
+                {
+                    return null;
+                }
+                takenOff = character.Items.FirstOrDefault(i => i.Wearing && i != item && partOf(i.Code) == partOf(item.Code));
+                if (takenOff != null)
+                {
+                    takenOff.Wearing = false;
+                }
+                item.Wearing = true;
+                return item;
+            }
+        }
+
+        /// <summary>Adds the amount to the character's bag stack of the code, made when there is none.</summary>
+        public Item AddToBag(Character character, int code, int amount)
+        {
+            lock (character.Items)
+            {
+                Item stack = character.Items.FirstOrDefault(i => !i.Wearing && i.Code == code);
+                if (stack == null)
+                {
+                    stack = AddItem(character, code, false);
+                    stack.Amount = 0;
+                }
+                stack.Amount += amount;
+                return stack;
             }
         }
 
