@@ -18,6 +18,10 @@ namespace GameServer
         private const int Fail = 0;
         private const int NotExistCharacter = 8500;
         private const int AlreadyName = 10002;
+        private const int QuestNotFound = 3010;
+        private const int NotEnoughGold = 501;
+        private const int NotEnoughCash = 502;
+        private const int InvalidShopItemBuy = 140007;
         // Level codes, as CharacterInfo.GetLevelCode makes them: base + level.
         private const int NormalLevelCodeBase = 310110000;
         private const int ParagonLevelCodeBase = 310210000;
@@ -37,6 +41,7 @@ namespace GameServer
                 { 10001, Login },
                 { 10004, r => Data(Map("events", List())) },
                 { 10008, AddSlot },
+                { 10009, ChangeOption },
                 { 10020, ErrorReport },
                 { 10021, ErrorReport },
                 { 10022, ErrorReport },
@@ -47,22 +52,30 @@ namespace GameServer
                 { 20004, InformLoginCharacter },
                 { 20005, InformStagesData },
                 { 20007, SearchNick },
-                { 30016, r => Data(List()) },
-                { 30017, r => Data(Map()) },
+                { 30016, GetFriendList },
+                { 30017, CheckFriendChange },
+                { 30018, FindFriend },
+                { 30019, InviteFriend },
                 { 40001, InvenItems },
+                { 40003, EquipChange },
                 { 60001, r => Data(Map("skills", List())) },
-                { 80001, r => Data(Map("post_data", List())) },
-                { 80002, r => Data(Map("post_message_new", 0)) },
+                { 80001, InformPosts },
+                { 80002, UnReadPost },
+                { 80003, AcceptPost },
+                { 80004, AcceptAllPosts },
                 { 90001, StartStage },
-                { 100000, r => Data(Map("quests", List(), "sort_type", r.Int("sort_type"))) },
+                { 100000, InformQuests },
+                { 100001, UpdateQuest },
                 { 110001, r => RealtimeAddress(Settings.RelayPort) },
                 { 110002, r => RealtimeAddress(Settings.RelayPort) },
                 { 110003, r => RealtimeAddress(Settings.ChannelPort) },
                 { 110004, r => RealtimeAddress(Settings.WorldChatPort) },
                 { 120001, r => Data(Map("runes", List())) },
                 { 140000, r => Data(List()) },
+                { 140001, BuyShopItem },
                 { 162000, r => Data(Map()) },
                 { 240001, InformDaily },
+                { 240005, RewardDaily },
                 { 240006, UpdateDaily },
                 { 240003, r => Data(Map("Achieve", List(), "ClearAchieve", List())) },
             };
@@ -211,14 +224,16 @@ namespace GameServer
         }
 
         // 10001: the SDK's uid ("id") names the user; the reply gives the user sequence, the
-        // account id and the user's gems.
+        // account id, the user's gems and the duel and party options.
         private Reply Login(Request request)
         {
             State.User user = _state.UserFor(request.Str("id"));
             Reply reply = Data(Map(
                 "ZenvalorID", user.Seq.ToString(),
                 "ServerID", (int)_state.Servers[0].Id,
-                "money", List(user.Gem, 0, 0, 0)));
+                "money", List(user.Gem, 0, 0, 0),
+                "pvp_enable", user.PvpEnable,
+                "party_enable", user.PartyEnable));
             reply.Top["UserSeq"] = user.Seq;
             reply.Top["Seed"] = user.Seq * 7919 % 65536;
             return reply;
@@ -234,6 +249,19 @@ namespace GameServer
                 return Refuse(Fail);
             }
             return Data(Map("money", List(user.Gem, 0, 0, 0)));
+        }
+
+        // 10009: the user's duel and party permission, kept as sent.
+        private Reply ChangeOption(Request request)
+        {
+            State.User user = _state.FindUser(request.Int("UserSeq"));
+            if (user == null)
+            {
+                return Refuse(Fail);
+            }
+            user.PvpEnable = request.Int("pvp_enable");
+            user.PartyEnable = request.Int("party_enable");
+            return Data(Map());
         }
 
         private Reply ErrorReport(Request request)
@@ -252,12 +280,12 @@ namespace GameServer
                 "character_paragon_code", ParagonLevelCodeBase);
         }
 
-        private static List<object> EquipRecords(State.Character c)
+        private List<object> EquipRecords(State.Character c)
         {
-            return c.EquipItems.Select(code => (object)Map("item_code", code, "item_enchant_code", 0)).ToList();
+            return _state.ItemsOf(c).Where(i => i.Wearing).Select(i => (object)Map("item_code", i.Code, "item_enchant_code", 0)).ToList();
         }
 
-        // 40001: the chosen character's items, each worn (the start items are all it holds).
+        // 40001: the chosen character's items, worn ones flagged.
         private Reply InvenItems(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -265,10 +293,84 @@ namespace GameServer
             {
                 return Refuse(NotExistCharacter);
             }
-            List<object> items = c.EquipItems.Select((code, i) => (object)Map(
-                "item_idx", i + 1, "item_seq", c.Seq * 100 + i + 1, "item_serial", (c.Seq * 100 + i + 1).ToString(),
-                "item_code", code, "item_amount", 1, "item_wearing", 1)).ToList();
+            List<object> items = _state.ItemsOf(c).Select(ItemRecord).ToList();
             return Data(Map("items", items));
+        }
+
+        private static object ItemRecord(State.Item i)
+        {
+            return Map("item_idx", i.Idx, "item_seq", i.Seq, "item_serial", i.Seq.ToString(), "item_code", i.Code,
+                "item_amount", i.Amount, "item_level", i.Level, "item_wearing", i.Wearing ? 1 : 0);
+        }
+
+        // 40003: the character wears its item of item_idx; the one worn on the same part goes to the
+        // bag. The reply names the worn one (item_wearing) and the one taken off (item_equip) by serial.
+        private Reply EquipChange(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            State.Item takenOff;
+            State.Item worn = _state.Wear(c, request.Int("item_idx"), code => _gameData.Int(code, "equip_parts"), out takenOff);
+            if (worn == null)
+            {
+                return Refuse(Fail);
+            }
+            Dictionary<string, object> data = Map("item_wearing", worn.Seq.ToString());
+            if (takenOff != null)
+            {
+                data["item_equip"] = takenOff.Seq.ToString();
+            }
+            return Data(data);
+        }
+
+        // 140001: buys a shop row ("Gacha") "Amount" times for the game money of its price, as the
+        // client's slot reads it (the last price column above 0: price_gem from the user's gems,
+        // price_gold from the character's gold), and gives what the row gives (get_gem, get_gold,
+        // get_item1_code times get_item1_count, stacked in the bag). A row priced in real money
+        // (price_cash_aos) is not sold here: it goes through the store, which answers unpaid.
+        private Reply BuyShopItem(Request request)
+        {
+            State.User user = _state.FindUser(request.Int("UserSeq"));
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (user == null || c == null || c.UserSeq != user.Seq)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            int code = request.Int("Gacha");
+            int amount = Math.Max(1, request.Int("Amount"));
+            if (_gameData.Int(code, "price_cash_aos") > 0)
+            {
+                return Refuse(InvalidShopItemBuy);
+            }
+            int goldPrice = _gameData.Int(code, "price_gold") * amount;
+            int gemPrice = goldPrice > 0 ? 0 : _gameData.Int(code, "price_gem") * amount;
+            if (goldPrice <= 0 && gemPrice <= 0)
+            {
+                return Refuse(InvalidShopItemBuy);
+            }
+            List<object> items = new List<object>();
+            lock (user)
+            {
+                if (gemPrice > user.Gem)
+                {
+                    return Refuse(NotEnoughCash);
+                }
+                if (goldPrice > c.Gold)
+                {
+                    return Refuse(NotEnoughGold);
+                }
+                user.Gem += _gameData.Int(code, "get_gem") * amount - gemPrice;
+                c.Gold += _gameData.Int(code, "get_gold") * amount - goldPrice;
+                int itemCode = _gameData.Int(code, "get_item1_code");
+                if (itemCode > 0)
+                {
+                    items.Add(ItemRecord(_state.AddToBag(c, itemCode, _gameData.Int(code, "get_item1_count") * amount)));
+                }
+            }
+            return Data(Map("tableCode", code, "ReturnCode", Success, "Gem", user.Gem, "gold", c.Gold, "items", items));
         }
 
         // 20000: the user's characters and what each wears.
@@ -343,7 +445,7 @@ namespace GameServer
             charData["current_stamina"] = c.Stamina;
             charData["item_enchant_mileage"] = 0;
             charData["gold"] = c.Gold;
-            charData["hero_coin"] = 0;
+            charData["hero_coin"] = c.HeroCoin;
             charData["fairy_powder"] = 0;
             charData["luxury_fairy_powder"] = 0;
             charData["bonus_stamina"] = 0;
@@ -365,7 +467,7 @@ namespace GameServer
             {
                 return Refuse(NotExistCharacter);
             }
-            c.Stamina -= _gameData.EnterStamina(request.Int("stage_code"));
+            c.Stamina -= _gameData.Int(request.Int("stage_code"), "need_enter_stamina");
             c.EnteredStage = request.Int("stage_code");
             c.StageEnterCount++;
             return Data(Map("stage_enter_idx", c.StageEnterCount));
@@ -382,16 +484,64 @@ namespace GameServer
             return Data(Map("UserSeq", c.UserSeq, "CharacterSeq", c.Seq, "character_code", c.ClassCode, "character_name", c.Name));
         }
 
+        private static Dictionary<string, object> QuestRecord(State.Quest q)
+        {
+            return Map("idx", q.Seq, "quest_code", q.Code, "quest_step", q.Step, "require_value1", q.Progress[0],
+                "require_value2", q.Progress[1], "require_value3", q.Progress[2], "reward", 0);
+        }
+
+        // 100000: the character's quests of the sort (manage) type; the quests the data opens to
+        // its level that it has never held are given to it first. No character yet: none.
+        private Reply InformQuests(Request request)
+        {
+            int manageType = request.Int("sort_type");
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            List<object> quests = new List<object>();
+            if (c != null)
+            {
+                lock (c.Quests)
+                {
+                    foreach (int code in _gameData.StartQuests(manageType, c.Level).Where(code => !c.Quests.Any(q => q.Code == code)))
+                    {
+                        _state.GiveQuest(c, code, manageType);
+                    }
+                    quests = c.Quests.Where(q => q.ManageType == manageType).Select(q => (object)QuestRecord(q)).ToList();
+                }
+            }
+            return Data(Map("quests", quests, "sort_type", manageType));
+        }
+
+        // 100001: the step and progress the client counted for one of the character's quests.
+        private Reply UpdateQuest(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            State.Quest quest = c == null ? null : c.Quests.FirstOrDefault(q => q.Seq == request.Int("idx") && q.Code == request.Int("quest_code"));
+            if (quest == null)
+            {
+                return Refuse(QuestNotFound);
+            }
+            lock (c.Quests)
+            {
+                quest.Step = request.Int("quest_condition");
+                for (int i = 0; i < 3; i++)
+                {
+                    quest.Progress[i] = request.Int("require_value" + (i + 1));
+                }
+            }
+            return Data(Map("sort_type", quest.ManageType, "quest", QuestRecord(quest)));
+        }
+
         // Achievement states, as AchieveState numbers them.
         private const int AchieveProgress = 1;
         private const int AchieveComplete = 2;
+        private const int AchieveGotReward = 3;
 
         private List<object> DailyRecords(State.Character c)
         {
             lock (c.Daily)
             {
-                return c.Daily.Select(d => (object)List(d.Key, d.Value,
-                    d.Value >= _gameData.CompleteValue(d.Key) ? AchieveComplete : AchieveProgress)).ToList();
+                return c.Daily.Select(d => (object)List(d.Key, d.Value, c.DailyRewarded.Contains(d.Key) ? AchieveGotReward
+                    : d.Value >= _gameData.CompleteValue(d.Key) ? AchieveComplete : AchieveProgress)).ToList();
             }
         }
 
@@ -418,6 +568,173 @@ namespace GameServer
                 }
             }
             return Data(Map("Daily", DailyRecords(c)));
+        }
+
+        // 240005: the reward of a completed daily mission ("Daily": [code]), paid once: gold and hero
+        // coin grow by a tenth per ten levels (as the mission window shows them), gem and stamina
+        // as the data gives them. The reply: the missions as they stand, the money, and the stamina
+        // when the reward gives some.
+        private Reply RewardDaily(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            State.User user = c == null ? null : _state.FindUser(c.UserSeq);
+            JsonElement code = request.Array("Daily").FirstOrDefault();
+            if (user == null || code.ValueKind != JsonValueKind.Number)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            int achieveCode = code.GetInt32();
+            lock (c.Daily)
+            {
+                int progress;
+                if (!c.Daily.TryGetValue(achieveCode, out progress) || progress < _gameData.CompleteValue(achieveCode) || !c.DailyRewarded.Add(achieveCode))
+                {
+                    return Refuse(Fail);
+                }
+            }
+            int gold = _gameData.Int(achieveCode, "reward_gold");
+            int heroCoin = _gameData.Int(achieveCode, "reward_herocoin");
+            c.Gold += gold + gold * (c.Level / 10);
+            c.HeroCoin += heroCoin + heroCoin * (c.Level / 10);
+            int stamina = _gameData.Int(achieveCode, "reward_stamina");
+            user.Gem += _gameData.Int(achieveCode, "reward_gem");
+            Dictionary<string, object> data = Map("Daily", DailyRecords(c), "money", List(user.Gem, c.Gold, c.HeroCoin, 0));
+            if (stamina > 0)
+            {
+                c.Stamina += stamina;
+                data["current_stamina"] = c.Stamina;
+            }
+            return Data(data);
+        }
+
+        // Friend records, as FriendInfo reads them; no login time is kept ("0000" as the year).
+        private Dictionary<string, object> FriendRecord(State.Character c, int state)
+        {
+            Dictionary<string, object> record = LobbyRecord(c);
+            record["vip_code"] = 0;
+            record["character_gs"] = 0;
+            record["login_date"] = "0000-00-00 00:00:00";
+            record["state"] = state;
+            return record;
+        }
+
+        // The character's friends (state 1) and the invitations sent to it (state 0).
+        private List<object> FriendRecords(int characterSeq)
+        {
+            List<State.Friendship> friendships;
+            lock (_state.Friendships)
+            {
+                friendships = _state.Friendships.Where(f => f.ToSeq == characterSeq || (f.Accepted && f.FromSeq == characterSeq)).ToList();
+            }
+            return friendships.Select(f => (object)FriendRecord(_state.FindCharacter(f.FromSeq == characterSeq ? f.ToSeq : f.FromSeq), f.Accepted ? 1 : 0)).ToList();
+        }
+
+        // 30016: the friend list.
+        private Reply GetFriendList(Request request)
+        {
+            return Data(FriendRecords(request.Int("CharacterSeq")));
+        }
+
+        // 30017: what changed since the client's last check; no history is kept, so every friend
+        // and invitation is sent again (the client adds them by character, replacing those it holds).
+        private Reply CheckFriendChange(Request request)
+        {
+            return Data(Map("add_friend", FriendRecords(request.Int("CharacterSeq"))));
+        }
+
+        // 30018: the character that holds the name typed in the find tab; none found is an empty list.
+        private Reply FindFriend(Request request)
+        {
+            State.Character c = _state.FindCharacterByName(request.Str("target_seq"));
+            return Data(c == null ? (object)List() : FriendRecord(c, 0));
+        }
+
+        // 30019: an invitation from the hero to the target, kept until the target answers; one
+        // between the two already standing is kept as it is.
+        private Reply InviteFriend(Request request)
+        {
+            int from = request.Int("CharacterSeq");
+            int to = request.Int("target_seq");
+            if (_state.FindCharacter(from) == null || _state.FindCharacter(to) == null || from == to)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            lock (_state.Friendships)
+            {
+                if (!_state.Friendships.Any(f => (f.FromSeq == from && f.ToSeq == to) || (f.FromSeq == to && f.ToSeq == from)))
+                {
+                    _state.Friendships.Add(new State.Friendship { FromSeq = from, ToSeq = to });
+                }
+            }
+            return Data(Map());
+        }
+
+        private static Dictionary<string, object> PostRecord(State.Character c, State.Post p)
+        {
+            return Map(
+                "idx", p.Seq, "UserSeq", c.UserSeq, "CharacterSeq", c.Seq, "post_code", p.Code,
+                "post_ment_code", p.MentCode, "post_ment_value", List(), "post_gift_type", p.GiftType,
+                "post_gift_code", p.GiftCode, "post_gift_count", p.GiftCount, "post_limit_time", p.LimitTime);
+        }
+
+        // 80001: the character's posts of the list type asked for (0 game, 1 stamina).
+        private Reply InformPosts(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            lock (c.Posts)
+            {
+                return Data(Map("post_data", c.Posts.Where(p => p.ListType == request.Int("type")).Select(p => (object)PostRecord(c, p)).ToList()));
+            }
+        }
+
+        // 80002: 1 while any post waits.
+        private Reply UnReadPost(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            lock (c.Posts)
+            {
+                return Data(Map("post_message_new", c.Posts.Count > 0 ? 1 : 0));
+            }
+        }
+
+        // Takes the posts out of the postbox and pays them: gold to the character; the reply gives
+        // the new total, as the client's accept handlers read it.
+        private Reply TakePosts(State.Character c, Func<State.Post, bool> which)
+        {
+            List<State.Post> taken;
+            lock (c.Posts)
+            {
+                taken = c.Posts.Where(which).ToList();
+                if (taken.Count == 0)
+                {
+                    return Refuse(Fail);
+                }
+                c.Posts.RemoveAll(p => taken.Contains(p));
+            }
+            c.Gold += taken.Where(p => p.GiftType == State.GiftGold).Sum(p => p.GiftCount);
+            return Data(Map("post_data", Map("character_info", Map("gold", c.Gold))));
+        }
+
+        // 80003: one post, by its sequence.
+        private Reply AcceptPost(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            return c == null ? Refuse(NotExistCharacter) : TakePosts(c, p => p.Seq == request.Int("post_idx"));
+        }
+
+        // 80004: every post of the list type.
+        private Reply AcceptAllPosts(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            return c == null ? Refuse(NotExistCharacter) : TakePosts(c, p => p.ListType == request.Int("type"));
         }
 
         // 110001 to 110004: the PVP and party servers (the relay), the channel server, world chat.

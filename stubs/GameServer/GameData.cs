@@ -1,7 +1,8 @@
 // Stand-in for the game's servers: the rows of the game data the client reads too (data/tables)
-// that the servers' answers rest on - the start equipment sets (table 30, whose codes are the class
-// codes) with their start item groups (table 26), the achievements (table 52) and the stages
-// (table 61).
+// that the servers' answers rest on - the items (table 10), the start equipment sets (table 30, whose
+// codes are the class codes) with their start item groups (table 26), the quests (table 50), the
+// achievements (table 52), the shop's items (table 25: their prices and what they give) and the
+// stages (table 61).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -15,7 +16,7 @@ namespace GameServer
 
         public GameData(string dataPath)
         {
-            foreach (string table in new[] { "table_30.xml", "table_26.xml", "table_52.xml", "table_61.xml" })
+            foreach (string table in new[] { "table_10.xml", "table_30.xml", "table_26.xml", "table_50.xml", "table_52.xml", "table_25.xml", "table_61.xml" })
             {
                 string file = dataPath == null ? null : Path.Combine(dataPath, "tables", table);
                 if (file == null || !File.Exists(file))
@@ -51,11 +52,29 @@ namespace GameServer
             return items;
         }
 
-        /// <summary>The stamina entering the stage takes; 0 for a stage the data does not hold.</summary>
-        public int EnterStamina(int stageCode)
+        /// <summary>
+        /// The quests a character of the level can be given of the sort (manage) type - 0 the
+        /// tutorials (quest sort type 0), 1 the others: those within its level that no other quest
+        /// leads to (a quest named as a next quest comes only when the one before it is done).
+        /// </summary>
+        public List<int> StartQuests(int manageType, int level)
+        {
+            List<XElement> quests = _rows.Where(r => r.Key / 10000000 == 50).Select(r => r.Value).ToList();
+            HashSet<int> followUps = new HashSet<int>(quests.SelectMany(q => Enumerable.Range(1, 4)
+                .Select(i => q.Element("next_quest_" + i) == null ? 0 : (int)q.Element("next_quest_" + i))));
+            return quests
+                .Where(q => ((int)q.Element("sort_type") == 0) == (manageType == 0) && (int)q.Element("need_Lv") <= level)
+                .Select(q => (int)q.Element("code"))
+                .Where(code => !followUps.Contains(code))
+                .OrderBy(code => code)
+                .ToList();
+        }
+
+        /// <summary>A number of a row; 0 for a row or column the data does not hold.</summary>
+        public int Int(int code, string column)
         {
             XElement row;
-            return _rows.TryGetValue(stageCode, out row) && row.Element("need_enter_stamina") != null ? (int)row.Element("need_enter_stamina") : 0;
+            return _rows.TryGetValue(code, out row) && row.Element(column) != null ? (int)(double)row.Element(column) : 0;
         }
 
         /// <summary>The progress that completes an achievement; 1 for one the data does not hold.</summary>

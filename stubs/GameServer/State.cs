@@ -1,5 +1,6 @@
 // Stand-in for the game's servers: the small in-memory state their answers come from (accounts,
 // the server list, users and their characters). No game rules beyond what makes the client run.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -20,7 +21,20 @@ namespace GameServer
             public int Seq;
             public string Uid;
             public int Gem;
+            /// <summary>Whether the user takes duel and party invitations (1) or not (0).</summary>
+            public int PvpEnable = 1;
+            public int PartyEnable = 1;
             public readonly List<Character> Characters = new List<Character>();
+        }
+
+        public class Quest
+        {
+            public int Seq;
+            public int Code;
+            public int ManageType;
+            /// <summary>1 offered, 2 and on accepted, 100 complete (RenewalQuest's steps).</summary>
+            public int Step;
+            public readonly int[] Progress = new int[3];
         }
 
         public class Character
@@ -31,19 +45,78 @@ namespace GameServer
             public int ClassCode;
             public int Level = 1;
             public int Gold;
+            public int HeroCoin;
             public int Stamina;
-            public readonly List<int> EquipItems = new List<int>();
+            /// <summary>The items the character holds, in the bag or worn.</summary>
+            public readonly List<Item> Items = new List<Item>();
+            /// <summary>Items held in the bag (not worn).</summary>
+            public List<Item> Bag
+            {
+                get
+                {
+                    lock (Items)
+                    {
+                        return Items.Where(i => !i.Wearing).ToList();
+                    }
+                }
+            }
             /// <summary>Daily mission progress by table code.</summary>
             public readonly Dictionary<int, int> Daily = new Dictionary<int, int>();
+            /// <summary>Daily missions whose reward was taken.</summary>
+            public readonly HashSet<int> DailyRewarded = new HashSet<int>();
+            public readonly List<Quest> Quests = new List<Quest>();
+            public readonly List<Post> Posts = new List<Post>();
             /// <summary>The stage the character entered last, and how many stage entries it made.</summary>
             public int EnteredStage;
             public int StageEnterCount;
         }
 
+        public class Item
+        {
+            /// <summary>The item's number among the character's items (item_idx); its sequence and serial derive from it.</summary>
+            public int Idx;
+            public int Seq;
+            public int Code;
+            public int Amount = 1;
+            public int Level = 1;
+            public bool Wearing;
+        }
+
+        /// <summary>A post waiting in a character's postbox: what it carries, and until when (Unix seconds).</summary>
+        public class Post
+        {
+            public int Seq;
+            public int ListType;
+            public int Code;
+            public int MentCode;
+            public int GiftType;
+            public int GiftCode;
+            public int GiftCount;
+            public long LimitTime;
+        }
+
+        /// <summary>An invitation from one character to another; accepted, they are friends.</summary>
+        public class Friendship
+        {
+            public int FromSeq;
+            public int ToSeq;
+            public bool Accepted;
+        }
+
+        // The post every new character finds: gold, to be taken within a week.
+        public const int WelcomePostCode = 850000001;
+        public const int WelcomePostMentCode = 920262101;
+        public const int GiftGold = 1;
+        public const int WelcomeGold = 500;
+
         private readonly object _lock = new object();
         private readonly Dictionary<string, User> _usersByUid = new Dictionary<string, User>();
         private readonly Dictionary<int, User> _users = new Dictionary<int, User>();
         private int _nextCharacterSeq = 1000;
+        private int _nextQuestSeq;
+        private int _nextPostSeq = 0;
+
+        public readonly List<Friendship> Friendships = new List<Friendship>();
 
         public readonly List<ServerEntry> Servers = new List<ServerEntry>
         {
@@ -83,9 +156,78 @@ namespace GameServer
                 {
                     Seq = ++_nextCharacterSeq, UserSeq = user.Seq, Name = name, ClassCode = classCode, Gold = 1000, Stamina = 50,
                 };
-                character.EquipItems.AddRange(equipItems);
+                foreach (int code in equipItems)
+                {
+                    AddItem(character, code, true);
+                }
+                character.Posts.Add(new Post
+                {
+                    Seq = ++_nextPostSeq, Code = WelcomePostCode, MentCode = WelcomePostMentCode, GiftType = GiftGold, GiftCount = WelcomeGold,
+                    LimitTime = System.DateTimeOffset.UtcNow.AddDays(7).ToUnixTimeSeconds(),
+                });
                 user.Characters.Add(character);
                 return character;
+            }
+        }
+
+        /// <summary>Gives the character an item of the code, worn or in the bag.</summary>
+        public Item AddItem(Character character, int code, bool wearing)
+        {
+            lock (character.Items)
+            {
+                int idx = character.Items.Count == 0 ? 1 : character.Items.Max(i => i.Idx) + 1;
+                Item item = new Item { Idx = idx, Seq = character.Seq * 100 + idx, Code = code, Wearing = wearing };
+                character.Items.Add(item);
+                return item;
+            }
+        }
+
+        /// <summary>The character's items as they stand now.</summary>
+        public List<Item> ItemsOf(Character character)
+        {
+            lock (character.Items)
+            {
+                return character.Items.ToList();
+            }
+        }
+
+        /// <summary>
+        /// Wears the character's item of the number; the item worn on the same part (partOf gives an
+        /// item code's part) goes to the bag and comes back in takenOff. Null when no item has the number.
+        /// </summary>
+        public Item Wear(Character character, int idx, Func<int, int> partOf, out Item takenOff)
+        {
+            lock (character.Items)
+            {
+                takenOff = null;
+                Item item = character.Items.FirstOrDefault(i => i.Idx == idx);
+                if (item == null)
+                {
+                    return null;
+                }
+                takenOff = character.Items.FirstOrDefault(i => i.Wearing && i != item && partOf(i.Code) == partOf(item.Code));
+                if (takenOff != null)
+                {
+                    takenOff.Wearing = false;
+                }
+                item.Wearing = true;
+                return item;
+            }
+        }
+
+        /// <summary>Adds the amount to the character's bag stack of the code, made when there is none.</summary>
+        public Item AddToBag(Character character, int code, int amount)
+        {
+            lock (character.Items)
+            {
+                Item stack = character.Items.FirstOrDefault(i => !i.Wearing && i.Code == code);
+                if (stack == null)
+                {
+                    stack = AddItem(character, code, false);
+                    stack.Amount = 0;
+                }
+                stack.Amount += amount;
+                return stack;
             }
         }
 
@@ -102,6 +244,17 @@ namespace GameServer
             lock (_lock)
             {
                 return _users.Values.SelectMany(u => u.Characters).FirstOrDefault(c => c.Seq == seq);
+            }
+        }
+
+        /// <summary>Gives the character the quest at step 1 (offered), under a new sequence.</summary>
+        public Quest GiveQuest(Character character, int code, int manageType)
+        {
+            lock (_lock)
+            {
+                Quest quest = new Quest { Seq = ++_nextQuestSeq, Code = code, ManageType = manageType, Step = 1 };
+                character.Quests.Add(quest);
+                return quest;
             }
         }
 
