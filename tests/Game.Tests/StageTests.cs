@@ -1,0 +1,55 @@
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class StageTests
+    {
+        private const int FirstStage = 611010001;
+        private const string Worldmap = "UIControlManager/UIWorldmap";
+        private const string Start = "UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart";
+
+        /// <summary>
+        /// A stage from the village: the menu's Dungeon button opens the world map on the first
+        /// area with its first stage (the one unlocked from the start) chosen; its button on the
+        /// area's board and the single play button open the prepare screen; starting it sends the
+        /// stage start (90001), whose stamina the server takes, and the field loads the stage with
+        /// the hero in it.
+        /// </summary>
+        [Fact]
+        public void TheDungeonButtonLeadsThroughTheWorldMapToTheFirstStage()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = StartTests.Boot(s => hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems())))
+            {
+                int stamina = hero.Stamina;
+                StartTests.Tap(StartTests.StartGame);
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICharacterSelect/_btnStart") != null && !StartTests.IsOpen(UICtnLoadingScene3.GetDefaultName()), 60), "the character select did not open");
+                StartTests.Tap("UIControlManager/UICharacterSelect/_btnStart");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not open");
+
+                StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
+                Assert.True(StartTests.IsOpen(UIWorldmap.GetDefaultName()), "the world map did not open");
+                Assert.Equal(FirstStage, SingletonGameObjectBase<StageManager>.Instance.GetMaxStageCode(false));
+                Assert.False(SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIWorldmap.GetDefaultName()).GetComponent<UIWorldmap>()._isHardMode);
+
+                StartTests.Tap(Worldmap + "/_stageAreaContainer/UIArea1/_imgBg/UIBtnStage1_" + FirstStage + "/_btnStage");
+                StartTests.Tap(Worldmap + "/_LCCtn/_btnStageInfoBg/_btnSingle");
+                Assert.True(StartTests.IsOpen(UIStagePrepare.GetDefaultName()), "the prepare screen did not open");
+
+                // The start button is enabled once the hero's preview model has loaded.
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(Start).GetComponent<UIButton>().controlIsEnabled, 10), "the start button stays disabled");
+                StartTests.Tap(Start);
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Field
+                    && SingletonGameObjectBase<FieldPlayManager>.Instance._FieldLoadingComplete, 60), "the field did not load");
+                Assert.Equal(FirstStage, SingletonGameObjectBase<StageManager>.Instance._CurrentStageCode);
+                Assert.Equal(FirstStage, hero.EnteredStage);
+                Assert.Equal(stamina - 5, hero.Stamina);
+                Assert.NotNull(SingletonGameObjectBase<FieldPlayManager>.Instance._currentStageController);
+                Assert.True(SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.gameObject.activeInHierarchy);
+                Assert.False(StartTests.IsOpen(UISystemPopUp.GetDefaultName()), "a row the field reads is missing");
+            }
+            EngineLoop.Reset();
+        }
+    }
+}
