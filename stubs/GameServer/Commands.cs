@@ -64,6 +64,7 @@ namespace GameServer
                 { 80003, AcceptPost },
                 { 80004, AcceptAllPosts },
                 { 90001, StartStage },
+                { 90002, ClearStage },
                 { 100000, InformQuests },
                 { 100001, UpdateQuest },
                 { 110001, r => RealtimeAddress(Settings.RelayPort) },
@@ -453,10 +454,20 @@ namespace GameServer
             return Data(Map("char_data", charData, "char_skill", List(), "skip_info", SkipInfo()));
         }
 
-        // 20005: no area or stage is cleared yet.
+        // 20005: the stages the character cleared, with their stage missions met; no area reward taken.
         private Reply InformStagesData(Request request)
         {
-            return Data(Map("area_info", List(), "stage_info", List(), "skip_info", SkipInfo()));
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            List<object> stages = new List<object>();
+            if (c != null)
+            {
+                lock (c.ClearedStages)
+                {
+                    stages = c.ClearedStages.Select(s => (object)Map("stage_code", s.Key, "area_code", _gameData.Int(s.Key, "area_code"),
+                        "stage_achieve1", s.Value[0], "stage_achieve2", s.Value[1], "stage_achieve3", s.Value[2])).ToList();
+                }
+            }
+            return Data(Map("area_info", List(), "stage_info", stages, "skip_info", SkipInfo()));
         }
 
         // 90001: entering a stage takes its stamina; the entry's number comes back as stage_enter_idx.
@@ -471,6 +482,33 @@ namespace GameServer
             c.EnteredStage = request.Int("stage_code");
             c.StageEnterCount++;
             return Data(Map("stage_enter_idx", c.StageEnterCount));
+        }
+
+        // 90002: the entered stage is cleared with the stage missions the client counted met; the
+        // reply carries the character's stamina and the stage's clear record.
+        private Reply ClearStage(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            int stage = request.Int("stage_code");
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            lock (c.ClearedStages)
+            {
+                int[] met;
+                if (!c.ClearedStages.TryGetValue(stage, out met))
+                {
+                    c.ClearedStages[stage] = met = new int[3];
+                }
+                for (int i = 0; i < 3; i++)
+                {
+                    met[i] = Math.Max(met[i], request.Int("stage_achieve" + (i + 1)));
+                }
+                return Data(Map("character_stamina", c.Stamina, "character_last_used_stamina", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                    "stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
+                    "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2]));
+            }
         }
 
         // 20007: the character that holds the nick.

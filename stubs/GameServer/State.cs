@@ -69,6 +69,8 @@ namespace GameServer
             /// <summary>The stage the character entered last, and how many stage entries it made.</summary>
             public int EnteredStage;
             public int StageEnterCount;
+            /// <summary>The stages cleared, with the stage missions met ([stage_achieve1..3], 1 met).</summary>
+            public readonly Dictionary<int, int[]> ClearedStages = new Dictionary<int, int[]>();
         }
 
         public class Item
