@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
@@ -110,7 +111,8 @@ namespace Game.Tests
         /// <summary>
         /// Starts the stand-in server (set up by the caller) and the player's part as a new process on
         /// a clean clone would: no persistent data (PlayerPrefs, downloaded bundles), no plain-class
-        /// singletons left from an earlier test; then runs the intro up to the server list.
+        /// singletons nor queued system pop-ups (a static list) left from an earlier test; then runs
+        /// the intro up to the server list.
         /// </summary>
         internal static GameServer.Server Boot(Action<GameServer.Server> setUp)
         {
@@ -125,6 +127,7 @@ namespace Game.Tests
             {
                 type.BaseType.GetMethod("ReleaseInstance").Invoke(null, null);
             }
+            ((System.Collections.IList)typeof(UISystemPopUp).GetField("_gamePopupList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             GameServer.Server server = new GameServer.Server();
             try
             {
