@@ -18,6 +18,10 @@ namespace GameServer
         private const int Fail = 0;
         private const int NotExistCharacter = 8500;
         private const int AlreadyName = 10002;
+        private const int QuestNotFound = 3010;
+        private const int NotEnoughGold = 501;
+        private const int NotEnoughCash = 502;
+        private const int InvalidShopItemBuy = 140007;
         // Level codes, as CharacterInfo.GetLevelCode makes them: base + level.
         private const int NormalLevelCodeBase = 310110000;
         private const int ParagonLevelCodeBase = 310210000;
@@ -53,20 +57,24 @@ namespace GameServer
                 { 30018, FindFriend },
                 { 30019, InviteFriend },
                 { 40001, InvenItems },
+                { 40003, EquipChange },
                 { 60001, r => Data(Map("skills", List())) },
                 { 80001, InformPosts },
                 { 80002, UnReadPost },
                 { 80003, AcceptPost },
                 { 80004, AcceptAllPosts },
-                { 100000, r => Data(Map("quests", List(), "sort_type", r.Int("sort_type"))) },
+                { 100000, InformQuests },
+                { 100001, UpdateQuest },
                 { 110001, r => RealtimeAddress(Settings.RelayPort) },
                 { 110002, r => RealtimeAddress(Settings.RelayPort) },
                 { 110003, r => RealtimeAddress(Settings.ChannelPort) },
                 { 110004, r => RealtimeAddress(Settings.WorldChatPort) },
                 { 120001, r => Data(Map("runes", List())) },
                 { 140000, r => Data(List()) },
+                { 140001, BuyShopItem },
                 { 162000, r => Data(Map()) },
                 { 240001, InformDaily },
+                { 240005, RewardDaily },
                 { 240006, UpdateDaily },
                 { 240003, r => Data(Map("Achieve", List(), "ClearAchieve", List())) },
             };
@@ -271,12 +279,12 @@ namespace GameServer
                 "character_paragon_code", ParagonLevelCodeBase);
         }
 
-        private static List<object> EquipRecords(State.Character c)
+        private List<object> EquipRecords(State.Character c)
         {
-            return c.EquipItems.Select(code => (object)Map("item_code", code, "item_enchant_code", 0)).ToList();
+            return _state.ItemsOf(c).Where(i => i.Wearing).Select(i => (object)Map("item_code", i.Code, "item_enchant_code", 0)).ToList();
         }
 
-        // 40001: the chosen character's items, each worn (the start items are all it holds).
+        // 40001: the chosen character's items, worn ones flagged.
         private Reply InvenItems(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -284,10 +292,84 @@ namespace GameServer
             {
                 return Refuse(NotExistCharacter);
             }
-            List<object> items = c.EquipItems.Select((code, i) => (object)Map(
-                "item_idx", i + 1, "item_seq", c.Seq * 100 + i + 1, "item_serial", (c.Seq * 100 + i + 1).ToString(),
-                "item_code", code, "item_amount", 1, "item_wearing", 1)).ToList();
+            List<object> items = _state.ItemsOf(c).Select(ItemRecord).ToList();
             return Data(Map("items", items));
+        }
+
+        private static object ItemRecord(State.Item i)
+        {
+            return Map("item_idx", i.Idx, "item_seq", i.Seq, "item_serial", i.Seq.ToString(), "item_code", i.Code,
+                "item_amount", i.Amount, "item_level", i.Level, "item_wearing", i.Wearing ? 1 : 0);
+        }
+
+        // 40003: the character wears its item of item_idx; the one worn on the same part goes to the
+        // bag. The reply names the worn one (item_wearing) and the one taken off (item_equip) by serial.
+        private Reply EquipChange(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            State.Item takenOff;
+            State.Item worn = _state.Wear(c, request.Int("item_idx"), code => _gameData.Int(code, "equip_parts"), out takenOff);
+            if (worn == null)
+            {
+                return Refuse(Fail);
+            }
+            Dictionary<string, object> data = Map("item_wearing", worn.Seq.ToString());
+            if (takenOff != null)
+            {
+                data["item_equip"] = takenOff.Seq.ToString();
+            }
+            return Data(data);
+        }
+
+        // 140001: buys a shop row ("Gacha") "Amount" times for the game money of its price, as the
+        // client's slot reads it (the last price column above 0: price_gem from the user's gems,
+        // price_gold from the character's gold), and gives what the row gives (get_gem, get_gold,
+        // get_item1_code times get_item1_count, stacked in the bag). A row priced in real money
+        // (price_cash_aos) is not sold here: it goes through the store, which answers unpaid.
+        private Reply BuyShopItem(Request request)
+        {
+            State.User user = _state.FindUser(request.Int("UserSeq"));
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (user == null || c == null || c.UserSeq != user.Seq)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            int code = request.Int("Gacha");
+            int amount = Math.Max(1, request.Int("Amount"));
+            if (_gameData.Int(code, "price_cash_aos") > 0)
+            {
+                return Refuse(InvalidShopItemBuy);
+            }
+            int goldPrice = _gameData.Int(code, "price_gold") * amount;
+            int gemPrice = goldPrice > 0 ? 0 : _gameData.Int(code, "price_gem") * amount;
+            if (goldPrice <= 0 && gemPrice <= 0)
+            {
+                return Refuse(InvalidShopItemBuy);
+            }
+            List<object> items = new List<object>();
+            lock (user)
+            {
+                if (gemPrice > user.Gem)
+                {
+                    return Refuse(NotEnoughCash);
+                }
+                if (goldPrice > c.Gold)
+                {
+                    return Refuse(NotEnoughGold);
+                }
+                user.Gem += _gameData.Int(code, "get_gem") * amount - gemPrice;
+                c.Gold += _gameData.Int(code, "get_gold") * amount - goldPrice;
+                int itemCode = _gameData.Int(code, "get_item1_code");
+                if (itemCode > 0)
+                {
+                    items.Add(ItemRecord(_state.AddToBag(c, itemCode, _gameData.Int(code, "get_item1_count") * amount)));
+                }
+            }
+            return Data(Map("tableCode", code, "ReturnCode", Success, "Gem", user.Gem, "gold", c.Gold, "items", items));
         }
 
         // 20000: the user's characters and what each wears.
@@ -362,7 +444,7 @@ namespace GameServer
             charData["current_stamina"] = c.Stamina;
             charData["item_enchant_mileage"] = 0;
             charData["gold"] = c.Gold;
-            charData["hero_coin"] = 0;
+            charData["hero_coin"] = c.HeroCoin;
             charData["fairy_powder"] = 0;
             charData["luxury_fairy_powder"] = 0;
             charData["bonus_stamina"] = 0;
@@ -387,16 +469,64 @@ namespace GameServer
             return Data(Map("UserSeq", c.UserSeq, "CharacterSeq", c.Seq, "character_code", c.ClassCode, "character_name", c.Name));
         }
 
+        private static Dictionary<string, object> QuestRecord(State.Quest q)
+        {
+            return Map("idx", q.Seq, "quest_code", q.Code, "quest_step", q.Step, "require_value1", q.Progress[0],
+                "require_value2", q.Progress[1], "require_value3", q.Progress[2], "reward", 0);
+        }
+
+        // 100000: the character's quests of the sort (manage) type; the quests the data opens to
+        // its level that it has never held are given to it first. No character yet: none.
+        private Reply InformQuests(Request request)
+        {
+            int manageType = request.Int("sort_type");
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            List<object> quests = new List<object>();
+            if (c != null)
+            {
+                lock (c.Quests)
+                {
+                    foreach (int code in _gameData.StartQuests(manageType, c.Level).Where(code => !c.Quests.Any(q => q.Code == code)))
+                    {
+                        _state.GiveQuest(c, code, manageType);
+                    }
+                    quests = c.Quests.Where(q => q.ManageType == manageType).Select(q => (object)QuestRecord(q)).ToList();
+                }
+            }
+            return Data(Map("quests", quests, "sort_type", manageType));
+        }
+
+        // 100001: the step and progress the client counted for one of the character's quests.
+        private Reply UpdateQuest(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            State.Quest quest = c == null ? null : c.Quests.FirstOrDefault(q => q.Seq == request.Int("idx") && q.Code == request.Int("quest_code"));
+            if (quest == null)
+            {
+                return Refuse(QuestNotFound);
+            }
+            lock (c.Quests)
+            {
+                quest.Step = request.Int("quest_condition");
+                for (int i = 0; i < 3; i++)
+                {
+                    quest.Progress[i] = request.Int("require_value" + (i + 1));
+                }
+            }
+            return Data(Map("sort_type", quest.ManageType, "quest", QuestRecord(quest)));
+        }
+
         // Achievement states, as AchieveState numbers them.
         private const int AchieveProgress = 1;
         private const int AchieveComplete = 2;
+        private const int AchieveGotReward = 3;
 
         private List<object> DailyRecords(State.Character c)
         {
             lock (c.Daily)
             {
-                return c.Daily.Select(d => (object)List(d.Key, d.Value,
-                    d.Value >= _gameData.CompleteValue(d.Key) ? AchieveComplete : AchieveProgress)).ToList();
+                return c.Daily.Select(d => (object)List(d.Key, d.Value, c.DailyRewarded.Contains(d.Key) ? AchieveGotReward
+                    : d.Value >= _gameData.CompleteValue(d.Key) ? AchieveComplete : AchieveProgress)).ToList();
             }
         }
 
@@ -423,6 +553,43 @@ namespace GameServer
                 }
             }
             return Data(Map("Daily", DailyRecords(c)));
+        }
+
+        // 240005: the reward of a completed daily mission ("Daily": [code]), paid once: gold and hero
+        // coin grow by a tenth per ten levels (as the mission window shows them), gem and stamina
+        // as the data gives them. The reply: the missions as they stand, the money, and the stamina
+        // when the reward gives some.
+        private Reply RewardDaily(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            State.User user = c == null ? null : _state.FindUser(c.UserSeq);
+            JsonElement code = request.Array("Daily").FirstOrDefault();
+            if (user == null || code.ValueKind != JsonValueKind.Number)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            int achieveCode = code.GetInt32();
+            lock (c.Daily)
+            {
+                int progress;
+                if (!c.Daily.TryGetValue(achieveCode, out progress) || progress < _gameData.CompleteValue(achieveCode) || !c.DailyRewarded.Add(achieveCode))
+                {
+                    return Refuse(Fail);
+                }
+            }
+            int gold = _gameData.Int(achieveCode, "reward_gold");
+            int heroCoin = _gameData.Int(achieveCode, "reward_herocoin");
+            c.Gold += gold + gold * (c.Level / 10);
+            c.HeroCoin += heroCoin + heroCoin * (c.Level / 10);
+            int stamina = _gameData.Int(achieveCode, "reward_stamina");
+            user.Gem += _gameData.Int(achieveCode, "reward_gem");
+            Dictionary<string, object> data = Map("Daily", DailyRecords(c), "money", List(user.Gem, c.Gold, c.HeroCoin, 0));
+            if (stamina > 0)
+            {
+                c.Stamina += stamina;
+                data["current_stamina"] = c.Stamina;
+            }
+            return Data(data);
         }
 
         // Friend records, as FriendInfo reads them; no login time is kept ("0000" as the year).
