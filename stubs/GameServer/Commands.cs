@@ -63,6 +63,7 @@ namespace GameServer
                 { 80002, UnReadPost },
                 { 80003, AcceptPost },
                 { 80004, AcceptAllPosts },
+                { 90001, StartStage },
                 { 100000, InformQuests },
                 { 100001, UpdateQuest },
                 { 110001, r => RealtimeAddress(Settings.RelayPort) },
@@ -456,6 +457,20 @@ namespace GameServer
         private Reply InformStagesData(Request request)
         {
             return Data(Map("area_info", List(), "stage_info", List(), "skip_info", SkipInfo()));
+        }
+
+        // 90001: entering a stage takes its stamina; the entry's number comes back as stage_enter_idx.
+        private Reply StartStage(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            c.Stamina -= _gameData.Int(request.Int("stage_code"), "need_enter_stamina");
+            c.EnteredStage = request.Int("stage_code");
+            c.StageEnterCount++;
+            return Data(Map("stage_enter_idx", c.StageEnterCount));
         }
 
         // 20007: the character that holds the nick.

@@ -66,6 +66,9 @@ namespace GameServer
             public readonly HashSet<int> DailyRewarded = new HashSet<int>();
             public readonly List<Quest> Quests = new List<Quest>();
             public readonly List<Post> Posts = new List<Post>();
+            /// <summary>The stage the character entered last, and how many stage entries it made.</summary>
+            public int EnteredStage;
+            public int StageEnterCount;
         }
 
         public class Item
