@@ -22,6 +22,11 @@ namespace GameServer
         private const int NotEnoughGold = 501;
         private const int NotEnoughCash = 502;
         private const int InvalidShopItemBuy = 140007;
+        private const int StageNotCleared = 3001;
+        private const int NotEnoughSkipTicket = 3002;
+        private const int NotEnoughStamina = 3003;
+        // Sweeps (and so entry tickets) a cleared stage allows a day.
+        private const int StageSkipMax = 3;
         // Level codes, as CharacterInfo.GetLevelCode makes them: base + level.
         private const int NormalLevelCodeBase = 310110000;
         private const int ParagonLevelCodeBase = 310210000;
@@ -63,6 +68,7 @@ namespace GameServer
                 { 80002, UnReadPost },
                 { 80003, AcceptPost },
                 { 80004, AcceptAllPosts },
+                { 90000, InstantStage },
                 { 90001, StartStage },
                 { 90002, ClearStage },
                 { 100000, InformQuests },
@@ -417,18 +423,20 @@ namespace GameServer
             return Data(Map("CharacterSeq", request.Int("CharacterSeq")));
         }
 
-        private static Dictionary<string, object> SkipInfo()
+        // The character's sweep tickets, whose daily refresh is due at midnight; none recharge one by one; each cleared
+        // stage allows StageSkipMax sweeps a day.
+        private static Dictionary<string, object> SkipInfo(State.Character c)
         {
             return Map(
-                "dungeon_skip_count", 0,
+                "dungeon_skip_count", c == null ? 0 : c.SkipTickets,
                 "dungeon_skip_count_max", 0,
-                "dungeon_skip_count_max_stage", 0,
+                "dungeon_skip_count_max_stage", StageSkipMax,
                 "dungeon_skip_daily_chargy_count", 0,
                 "dungeon_skip_daily_chargy_count_max", 0,
                 "dungeon_skip_daily_buy_count", 0,
                 "dungeon_skip_daily_buy_count_max", 0,
                 "dungeon_skip_recharge_remaintime", 0,
-                "dungeon_skip_refresh_remaintime", 0);
+                "dungeon_skip_refresh_remaintime", (int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds);
         }
 
         // 20004: the chosen character's full record, as the game starts with it.
@@ -451,7 +459,7 @@ namespace GameServer
             charData["luxury_fairy_powder"] = 0;
             charData["bonus_stamina"] = 0;
             charData["stamina_refresh_remaintime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-            return Data(Map("char_data", charData, "char_skill", List(), "skip_info", SkipInfo()));
+            return Data(Map("char_data", charData, "char_skill", List(), "skip_info", SkipInfo(c)));
         }
 
         // 20005: the stages the character cleared, with their stage missions met; no area reward taken.
@@ -463,11 +471,63 @@ namespace GameServer
             {
                 lock (c.ClearedStages)
                 {
-                    stages = c.ClearedStages.Select(s => (object)Map("stage_code", s.Key, "area_code", _gameData.Int(s.Key, "area_code"),
-                        "stage_achieve1", s.Value[0], "stage_achieve2", s.Value[1], "stage_achieve3", s.Value[2])).ToList();
+                    stages = c.ClearedStages.Select(s => (object)StageRecord(c, s.Key)).ToList();
                 }
             }
-            return Data(Map("area_info", List(), "stage_info", stages, "skip_info", SkipInfo()));
+            return Data(Map("area_info", List(), "stage_info", stages, "skip_info", SkipInfo(c)));
+        }
+
+        // A cleared stage's record: its stage missions met, and the sweeps and entry tickets left today.
+        private Dictionary<string, object> StageRecord(State.Character c, int stage)
+        {
+            int[] met = c.ClearedStages[stage];
+            int sweeps;
+            c.StageSweeps.TryGetValue(stage, out sweeps);
+            return Map("stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
+                "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2],
+                "stage_skip_count", StageSkipMax - sweeps, "stage_ticket_count", StageSkipMax - sweeps);
+        }
+
+        // 90000: an instant clear (sweep) of a cleared stage takes one of the character's tickets,
+        // one of the stage's sweeps and its stamina, and gives the stage's replay gold.
+        private Reply InstantStage(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            int stage = request.Int("stage_code");
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            lock (c.ClearedStages)
+            {
+                int sweeps;
+                c.StageSweeps.TryGetValue(stage, out sweeps);
+                int stamina = _gameData.Int(stage, "need_stamina");
+                if (!c.ClearedStages.ContainsKey(stage))
+                {
+                    return Refuse(StageNotCleared);
+                }
+                if (c.SkipTickets <= 0 || sweeps >= StageSkipMax)
+                {
+                    return Refuse(NotEnoughSkipTicket);
+                }
+                if (c.Stamina < stamina)
+                {
+                    return Refuse(NotEnoughStamina);
+                }
+                int gold = _gameData.Int(_gameData.Int(stage, "stage_replay_reward_code"), "replay1_gold");
+                c.Stamina -= stamina;
+                c.SkipTickets--;
+                c.StageSweeps[stage] = sweeps + 1;
+                c.Gold += gold;
+                Dictionary<string, object> data = StageRecord(c, stage);
+                data["clear_xp"] = Map("normal", 0);
+                data["clear_gold"] = gold;
+                data["drop_item"] = Map();
+                data["current_stamina"] = c.Stamina;
+                data["skip_info"] = SkipInfo(c);
+                return Data(data);
+            }
         }
 
         // 90001: entering a stage takes its stamina; the entry's number comes back as stage_enter_idx.

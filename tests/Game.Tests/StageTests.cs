@@ -58,5 +58,47 @@ namespace Game.Tests
             }
             EngineLoop.Reset();
         }
-    }
+    
+        /// <summary>
+        /// An instant clear (sweep) of a stage the hero has cleared, with all its missions met:
+        /// the world map's stage shows the sweep button; using it sends 90000, for which the server
+        /// takes a ticket, one of the stage's sweeps and its stamina and gives its gold, and the
+        /// client shows the result.
+        /// </summary>
+        [Fact]
+        public void ASweepOfAClearedStageTakesATicketAndShowsTheResult()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                hero.ClearedStages[FirstStage] = new[] { 1, 0, 0 };
+                hero.SkipTickets = 2;
+            }))
+            {
+                int stamina = hero.Stamina;
+                int gold = hero.Gold;
+                OpenFirstStage();
+                StartTests.Tap(Worldmap + "/_LCCtn/_btnStageInfoBg/_cleanUpContainer/UIStageInstant(Clone)/_imgBg/_btnInstant");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageInstantComplete.GetDefaultName()), 20), "the sweep result did not show");
+                Assert.Equal(1, hero.SkipTickets);
+                Assert.Equal(stamina - 5, hero.Stamina);
+                Assert.True(hero.Gold > gold);
+                Assert.Equal(hero.Gold, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value);
+                Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
+                Assert.Equal(1, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._InstantStageTicket._Current);
+            }
+            EngineLoop.Reset();
+        }
+
+        private static void OpenFirstStage()
+        {
+            StartTests.Tap(StartTests.StartGame);
+            Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICharacterSelect/_btnStart") != null && !StartTests.IsOpen(UICtnLoadingScene3.GetDefaultName()), 60), "the character select did not open");
+            StartTests.Tap("UIControlManager/UICharacterSelect/_btnStart");
+            Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not open");
+            StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
+            StartTests.Tap(Worldmap + "/_stageAreaContainer/UIArea1/_imgBg/UIBtnStage1_" + FirstStage + "/_btnStage");
+        }
+}
 }
