@@ -91,6 +91,34 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// With no sweep ticket left (and none to buy) the sweep is refused in the client: a popup
+        /// shows and no 90000 reaches the server.
+        /// </summary>
+        [Fact]
+        public void ASweepWithoutATicketIsRefused()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                hero.ClearedStages[FirstStage] = new[] { 1, 0, 0 };
+            }))
+            {
+                int stamina = hero.Stamina;
+                OpenFirstStage();
+                StartTests.Tap(Worldmap + "/_LCCtn/_btnStageInfoBg/_cleanUpContainer/UIStageInstant(Clone)/_imgBg/_btnInstant");
+                Assert.True(StartTests.IsOpen(UISystemPopUp.GetDefaultName()), "no popup refused the sweep");
+                UISystemPopUp popup = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UISystemPopUp.GetDefaultName()).GetComponent<UISystemPopUp>();
+                Assert.Equal(920887002, popup._SystemPopupInfo._mentCode);
+                EngineLoop.RunFrames(30);
+                Assert.False(StartTests.IsOpen(UIStageInstantComplete.GetDefaultName()));
+                Assert.Equal(stamina, hero.Stamina);
+                Assert.Empty(hero.StageSweeps);
+            }
+            EngineLoop.Reset();
+        }
+
         private static void OpenFirstStage()
         {
             StartTests.Tap(StartTests.StartGame);
