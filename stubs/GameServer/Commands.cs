@@ -27,6 +27,10 @@ namespace GameServer
         private const int NotEnoughStamina = 3003;
         // Sweeps (and so entry tickets) a cleared stage allows a day.
         private const int StageSkipMax = 3;
+        // A buy of sweep tickets: its gems, the tickets it gives, the buys a day.
+        private const int SkipBuyGem = 10;
+        private const int SkipBuyCount = 5;
+        private const int SkipBuyMax = 1;
         // Level codes, as CharacterInfo.GetLevelCode makes them: base + level.
         private const int NormalLevelCodeBase = 310110000;
         private const int ParagonLevelCodeBase = 310210000;
@@ -70,6 +74,7 @@ namespace GameServer
                 { 80004, AcceptAllPosts },
                 { 90000, InstantStage },
                 { 90001, StartStage },
+                { 90010, BuyInstantTicket },
                 { 90002, ClearStage },
                 { 100000, InformQuests },
                 { 100001, UpdateQuest },
@@ -433,10 +438,15 @@ namespace GameServer
                 "dungeon_skip_count_max_stage", StageSkipMax,
                 "dungeon_skip_daily_chargy_count", 0,
                 "dungeon_skip_daily_chargy_count_max", 0,
-                "dungeon_skip_daily_buy_count", 0,
-                "dungeon_skip_daily_buy_count_max", 0,
+                "dungeon_skip_daily_buy_count", c == null ? 0 : c.SkipTicketBuys,
+                "dungeon_skip_daily_buy_count_max", SkipBuyMax,
                 "dungeon_skip_recharge_remaintime", 0,
                 "dungeon_skip_refresh_remaintime", (int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds);
+        }
+
+        private static Dictionary<string, object> SkipBuyInfo()
+        {
+            return Map("dungeon_skip_buy_gem", SkipBuyGem, "dungeon_skip_buy_count", SkipBuyCount);
         }
 
         // 20004: the chosen character's full record, as the game starts with it.
@@ -459,7 +469,7 @@ namespace GameServer
             charData["luxury_fairy_powder"] = 0;
             charData["bonus_stamina"] = 0;
             charData["stamina_refresh_remaintime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
-            return Data(Map("char_data", charData, "char_skill", List(), "skip_info", SkipInfo(c)));
+            return Data(Map("char_data", charData, "char_skill", List(), "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
         }
 
         // 20005: the stages the character cleared, with their stage missions met; no area reward taken.
@@ -474,7 +484,7 @@ namespace GameServer
                     stages = c.ClearedStages.Select(s => (object)StageRecord(c, s.Key)).ToList();
                 }
             }
-            return Data(Map("area_info", List(), "stage_info", stages, "skip_info", SkipInfo(c)));
+            return Data(Map("area_info", List(), "stage_info", stages, "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
         }
 
         // A cleared stage's record: its stage missions met, and the sweeps and entry tickets left today.
@@ -526,6 +536,7 @@ namespace GameServer
                 data["drop_item"] = Map();
                 data["current_stamina"] = c.Stamina;
                 data["skip_info"] = SkipInfo(c);
+                data["skip_buy_info"] = SkipBuyInfo();
                 return Data(data);
             }
         }
@@ -568,6 +579,32 @@ namespace GameServer
                 return Data(Map("character_stamina", c.Stamina, "character_last_used_stamina", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     "stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
                     "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2]));
+            }
+        }
+
+        // 90010: a buy of sweep tickets takes the user's gems and gives the character tickets, once a day.
+        private Reply BuyInstantTicket(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            State.User user = _state.FindUser(request.Int("UserSeq"));
+            if (c == null || user == null || c.UserSeq != user.Seq)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            lock (user)
+            {
+                if (c.SkipTicketBuys >= SkipBuyMax)
+                {
+                    return Refuse(Fail);
+                }
+                if (user.Gem < SkipBuyGem)
+                {
+                    return Refuse(NotEnoughCash);
+                }
+                user.Gem -= SkipBuyGem;
+                c.SkipTickets += SkipBuyCount;
+                c.SkipTicketBuys++;
+                return Data(Map("cash", user.Gem, "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
             }
         }
 

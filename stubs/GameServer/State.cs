@@ -71,8 +71,9 @@ namespace GameServer
             public int StageEnterCount;
             /// <summary>The stages cleared, with the stage missions met ([stage_achieve1..3], 1 met).</summary>
             public readonly Dictionary<int, int[]> ClearedStages = new Dictionary<int, int[]>();
-            /// <summary>The character's instant clear (sweep) tickets, and the sweeps made today by stage.</summary>
+            /// <summary>The character's instant clear (sweep) tickets, the ticket buys made today, and the sweeps made today by stage.</summary>
             public int SkipTickets;
+            public int SkipTicketBuys;
             public readonly Dictionary<int, int> StageSweeps = new Dictionary<int, int>();
         }
 

@@ -92,8 +92,38 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// With no sweep ticket left (and none to buy) the sweep is refused in the client: a popup
-        /// shows and no 90000 reaches the server.
+        /// With no sweep ticket left the sweep offers a buy of tickets; its OK sends 90010, for
+        /// which the server takes the user's gems and gives tickets, and the client counts them.
+        /// </summary>
+        [Fact]
+        public void ASweepWithoutATicketOffersToBuyTickets()
+        {
+            GameServer.State.User user = null;
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                user = s.State.UserFor("testuser");
+                hero = s.State.AddCharacter(user, StartTests.Knight, "Aria", StartTests.StartItems());
+                hero.ClearedStages[FirstStage] = new[] { 1, 0, 0 };
+            }))
+            {
+                int gem = user.Gem;
+                OpenFirstStage();
+                StartTests.Tap(Worldmap + "/_LCCtn/_btnStageInfoBg/_cleanUpContainer/UIStageInstant(Clone)/_imgBg/_btnInstant");
+                Assert.Equal(920887001, SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UISystemPopUp.GetDefaultName()).GetComponent<UISystemPopUp>()._SystemPopupInfo._mentCode);
+                StartTests.Tap("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk");
+                InstantStageTicket tickets = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._InstantStageTicket;
+                Assert.True(StartTests.RunUntil(() => tickets._Useable, 20), "no tickets were bought");
+                Assert.Equal(hero.SkipTickets, tickets._Current);
+                Assert.True(user.Gem < gem);
+                Assert.Equal(user.Gem, SingletonBase<GameInfo>.Instance._userInfo._Gem._Value);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// With no sweep ticket left and today's buy made, the sweep is refused in the client: the
+        /// VIP popup shows and no 90000 reaches the server.
         /// </summary>
         [Fact]
         public void ASweepWithoutATicketIsRefused()
@@ -103,6 +133,7 @@ namespace Game.Tests
             {
                 hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
                 hero.ClearedStages[FirstStage] = new[] { 1, 0, 0 };
+                hero.SkipTicketBuys = 1;
             }))
             {
                 int stamina = hero.Stamina;
