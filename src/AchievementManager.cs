@@ -334,8 +334,8 @@ public class AchievementManager : SingletonGameObjectBase<AchievementManager>
 				if(setValue == false)
 					setValueResult = info._progressValue + progressValue;
 
-				// 설정된 값 사이즈가 기존 값 이상인지 체크
-				if(setValueResult >= info._progressValue)
+				// Only a value above the current progress is sent; an unchanged one would go out as 0.
+				if(setValueResult > info._progressValue)
 				{
 					int completeValue = GenericTable<AchieveColum>.GetTable<int>(info._tableCode, AchieveColum.complete_value);
 
@@ -401,8 +401,8 @@ public class AchievementManager : SingletonGameObjectBase<AchievementManager>
 			if(setValue == false)
 				setValueResult = info._progressValue + progressValue;
 			
-			// 설정된 값 사이즈가 기존 값 이상인지 체크
-			if(setValueResult >= info._progressValue)
+			// Only a value above the current progress is sent; an unchanged one would go out as 0.
+			if(setValueResult > info._progressValue)
 			{
 				int completeValue = GenericTable<AchieveColum>.GetTable<int>(info._tableCode, AchieveColum.complete_value);
 				

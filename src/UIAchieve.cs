@@ -1,6 +1,6 @@
 /// <summary>
-/// The achievement window, opened on one of its tabs. CallSetSlotComplete refreshes the open
-/// window after an achievement's reward is taken.
+/// The achievement window, opened on one of its tabs, listing the tab's achievements.
+/// CallSetSlotComplete refreshes the open window after an achievement's reward is taken.
 /// </summary>
 public class UIAchieve : UIContainerBase
 {
@@ -12,6 +12,8 @@ public class UIAchieve : UIContainerBase
     }
 
     protected UICommonBase _uiTitle;
+
+    protected UIScrollList _scrollList;
 
     public AchieveTabState _curTab = AchieveTabState.Noraml;
 
@@ -48,6 +50,12 @@ public class UIAchieve : UIContainerBase
         BackStepUI();
     }
 
+    protected override void SetChild()
+    {
+        base.SetChild();
+        _scrollList = FindChildComponent<UIScrollList>(transform, "_scrollList");
+    }
+
     protected override void CloseProccess()
     {
         if (_uiTitle != null)
@@ -64,6 +72,26 @@ public class UIAchieve : UIContainerBase
         {
             _uiTitle = UICommonBase.Create(UIConstants.TitleUI.UIAchieve, UIConstants.Property.Gold, UIConstants.Property.Gem, UIConstants.Property.None, UIConstants.Property.None, Close);
         }
+        InformSetup();
         Open();
+    }
+
+    /// <summary>
+    /// Lists the open tab's achievements: completed first, then those in progress, then those
+    /// rewarded (as AchievementManager orders them). The tabs follow the categories from Normal on.
+    /// </summary>
+    public void InformSetup()
+    {
+        AchieveCategoryType category = (AchieveCategoryType)((int)AchieveCategoryType.Normal + (int)_curTab);
+        foreach (AchievementInfo info in SingletonGameObjectBase<AchievementManager>.Instance.GetAchieveList(category))
+        {
+            UIAchieveSlotRoot.Create(_scrollList)._itemSlot.InsertItem(info);
+        }
+    }
+
+    public override void Refresh()
+    {
+        _scrollList.ClearList(true);
+        InformSetup();
     }
 }

@@ -76,9 +76,11 @@ namespace GameServer
                 { 140001, BuyShopItem },
                 { 162000, r => Data(Map()) },
                 { 240001, InformDaily },
+                { 240002, RewardAchieve },
+                { 240003, InformAchieve },
+                { 240004, UpdateAchieve },
                 { 240005, RewardDaily },
                 { 240006, UpdateDaily },
-                { 240003, r => Data(Map("Achieve", List(), "ClearAchieve", List())) },
             };
         }
 
@@ -581,6 +583,86 @@ namespace GameServer
                 return c.Daily.Select(d => (object)List(d.Key, d.Value, c.DailyRewarded.Contains(d.Key) ? AchieveGotReward
                     : d.Value >= _gameData.CompleteValue(d.Key) ? AchieveComplete : AchieveProgress)).ToList();
             }
+        }
+
+        // The character's achievements not yet rewarded: [code, progress, state] each.
+        private List<object> AchieveRecords(State.Character c)
+        {
+            lock (c.Achieves)
+            {
+                return c.Achieves.Where(a => !c.AchieveRewarded.Contains(a.Key)).Select(a => (object)List(a.Key, a.Value,
+                    a.Value >= _gameData.CompleteValue(a.Key) ? AchieveComplete : AchieveProgress)).ToList();
+            }
+        }
+
+        // 240002: the rewards of completed achievements ("Achieve": [code, ...]), each paid once with
+        // the gold, hero coin and gem the data gives. The reply: the codes paid, and the money.
+        private Reply RewardAchieve(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            State.User user = c == null ? null : _state.FindUser(c.UserSeq);
+            if (user == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            List<object> paid = new List<object>();
+            foreach (JsonElement code in request.Array("Achieve"))
+            {
+                int achieveCode = code.GetInt32();
+                lock (c.Achieves)
+                {
+                    int progress;
+                    if (!c.Achieves.TryGetValue(achieveCode, out progress) || progress < _gameData.CompleteValue(achieveCode) || !c.AchieveRewarded.Add(achieveCode))
+                    {
+                        continue;
+                    }
+                }
+                c.Gold += _gameData.Int(achieveCode, "reward_gold");
+                c.HeroCoin += _gameData.Int(achieveCode, "reward_herocoin");
+                user.Gem += _gameData.Int(achieveCode, "reward_gem");
+                paid.Add(achieveCode);
+            }
+            return paid.Count == 0 ? Refuse(Fail) : Data(Map("Achieve", paid, "money", List(user.Gem, c.Gold, c.HeroCoin, 0)));
+        }
+
+        // 240003: the character's achievements as they stand, and the codes already rewarded.
+        private Reply InformAchieve(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            lock (c.Achieves)
+            {
+                return Data(Map("Achieve", AchieveRecords(c), "ClearAchieve", c.AchieveRewarded.Select(a => (object)a).ToList()));
+            }
+        }
+
+        // 240004: the progress the client counted for each achievement it sends ([code, progress]);
+        // the reply gives them back with their state.
+        private Reply UpdateAchieve(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            List<object> updated = new List<object>();
+            lock (c.Achieves)
+            {
+                foreach (JsonElement entry in request.Array("Achieve"))
+                {
+                    int achieveCode = entry[0].GetInt32();
+                    if (c.AchieveRewarded.Contains(achieveCode))
+                    {
+                        continue;
+                    }
+                    c.Achieves[achieveCode] = entry[1].GetInt32();
+                    updated.Add(List(achieveCode, c.Achieves[achieveCode], c.Achieves[achieveCode] >= _gameData.CompleteValue(achieveCode) ? AchieveComplete : AchieveProgress));
+                }
+            }
+            return Data(Map("Achieve", updated));
         }
 
         // 240001: the character's daily missions as they stand: [code, progress, state] each.

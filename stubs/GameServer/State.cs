@@ -64,6 +64,10 @@ namespace GameServer
             public readonly Dictionary<int, int> Daily = new Dictionary<int, int>();
             /// <summary>Daily missions whose reward was taken.</summary>
             public readonly HashSet<int> DailyRewarded = new HashSet<int>();
+            /// <summary>Achievement progress by table code.</summary>
+            public readonly Dictionary<int, int> Achieves = new Dictionary<int, int>();
+            /// <summary>Achievements whose reward was taken.</summary>
+            public readonly HashSet<int> AchieveRewarded = new HashSet<int>();
             public readonly List<Quest> Quests = new List<Quest>();
             public readonly List<Post> Posts = new List<Post>();
             /// <summary>The stage the character entered last, and how many stage entries it made.</summary>
