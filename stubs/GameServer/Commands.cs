@@ -401,8 +401,7 @@ namespace GameServer
         }
 
         // 20001: a new character with the class and name the client chose, wearing its class's start
-        // items; a name another character
-        // holds is refused with ALREADY_NAME.
+        // items; a name another character holds is refused with ALREADY_NAME.
         private Reply CreateCharacter(Request request)
         {
             State.User user = _state.FindUser(request.Int("UserSeq"));
@@ -673,12 +672,18 @@ namespace GameServer
         private const int AchieveComplete = 2;
         private const int AchieveGotReward = 3;
 
+        /// <summary>An achievement's or daily mission's state at the progress (not yet rewarded).</summary>
+        private int AchieveStateOf(int code, int progress)
+        {
+            return progress >= _gameData.CompleteValue(code) ? AchieveComplete : AchieveProgress;
+        }
+
         private List<object> DailyRecords(State.Character c)
         {
             lock (c.Daily)
             {
                 return c.Daily.Select(d => (object)List(d.Key, d.Value, c.DailyRewarded.Contains(d.Key) ? AchieveGotReward
-                    : d.Value >= _gameData.CompleteValue(d.Key) ? AchieveComplete : AchieveProgress)).ToList();
+                    : AchieveStateOf(d.Key, d.Value))).ToList();
             }
         }
 
@@ -688,7 +693,7 @@ namespace GameServer
             lock (c.Achieves)
             {
                 return c.Achieves.Where(a => !c.AchieveRewarded.Contains(a.Key)).Select(a => (object)List(a.Key, a.Value,
-                    a.Value >= _gameData.CompleteValue(a.Key) ? AchieveComplete : AchieveProgress)).ToList();
+                    AchieveStateOf(a.Key, a.Value))).ToList();
             }
         }
 
@@ -709,7 +714,7 @@ namespace GameServer
                 lock (c.Achieves)
                 {
                     int progress;
-                    if (!c.Achieves.TryGetValue(achieveCode, out progress) || progress < _gameData.CompleteValue(achieveCode) || !c.AchieveRewarded.Add(achieveCode))
+                    if (!c.Achieves.TryGetValue(achieveCode, out progress) || AchieveStateOf(achieveCode, progress) != AchieveComplete || !c.AchieveRewarded.Add(achieveCode))
                     {
                         continue;
                     }
@@ -756,7 +761,7 @@ namespace GameServer
                         continue;
                     }
                     c.Achieves[achieveCode] = entry[1].GetInt32();
-                    updated.Add(List(achieveCode, c.Achieves[achieveCode], c.Achieves[achieveCode] >= _gameData.CompleteValue(achieveCode) ? AchieveComplete : AchieveProgress));
+                    updated.Add(List(achieveCode, c.Achieves[achieveCode], AchieveStateOf(achieveCode, c.Achieves[achieveCode])));
                 }
             }
             return Data(Map("Achieve", updated));
@@ -804,7 +809,7 @@ namespace GameServer
             lock (c.Daily)
             {
                 int progress;
-                if (!c.Daily.TryGetValue(achieveCode, out progress) || progress < _gameData.CompleteValue(achieveCode) || !c.DailyRewarded.Add(achieveCode))
+                if (!c.Daily.TryGetValue(achieveCode, out progress) || AchieveStateOf(achieveCode, progress) != AchieveComplete || !c.DailyRewarded.Add(achieveCode))
                 {
                     return Refuse(Fail);
                 }

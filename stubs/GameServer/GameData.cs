@@ -33,23 +33,8 @@ namespace GameServer
         /// <summary>The item codes a character of this class starts with; none for a class with no set.</summary>
         public List<int> StartItems(int classCode)
         {
-            List<int> items = new List<int>();
-            XElement set;
-            XElement group;
-            if (!_rows.TryGetValue(classCode, out set) || set.Element("start_item_group_code") == null
-                || !_rows.TryGetValue((int)set.Element("start_item_group_code"), out group))
-            {
-                return items;
-            }
-            for (int i = 1; i <= 10; i++)
-            {
-                XElement item = group.Element("item" + i + "_code");
-                if (item != null && (int)item > 0)
-                {
-                    items.Add((int)item);
-                }
-            }
-            return items;
+            int group = Int(classCode, "start_item_group_code");
+            return Enumerable.Range(1, 10).Select(i => Int(group, "item" + i + "_code")).Where(code => code > 0).ToList();
         }
 
         /// <summary>
