@@ -28,10 +28,7 @@ namespace Game.Tests
                 s.State.AddItem(hero, SpareWeapon, false);
             }))
             {
-                StartTests.Tap(StartTests.StartGame);
-                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICharacterSelect/_btnStart") != null && !StartTests.IsOpen(UICtnLoadingScene3.GetDefaultName()), 60), "the character select did not open");
-                StartTests.Tap("UIControlManager/UICharacterSelect/_btnStart");
-                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not open");
+                SocialTests.EnterVillage();
 
                 StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCharacter");
                 StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightCharacterGroupContainer/_btnBag");

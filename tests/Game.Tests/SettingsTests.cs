@@ -21,10 +21,7 @@ namespace Game.Tests
         {
             using (GameServer.Server server = StartTests.Boot(KeptOptions))
             {
-                StartTests.Tap(StartTests.StartGame);
-                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICharacterSelect/_btnStart") != null && !StartTests.IsOpen(UICtnLoadingScene3.GetDefaultName()), 60), "the character select did not open");
-                StartTests.Tap("UIControlManager/UICharacterSelect/_btnStart");
-                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not open");
+                SocialTests.EnterVillage();
                 GameServer.State.User user = server.State.UserFor("testuser");
 
                 UIEnvironmentSetting ui = Open();

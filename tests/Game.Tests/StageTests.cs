@@ -23,10 +23,7 @@ namespace Game.Tests
             using (GameServer.Server server = StartTests.Boot(s => hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems())))
             {
                 int stamina = hero.Stamina;
-                StartTests.Tap(StartTests.StartGame);
-                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICharacterSelect/_btnStart") != null && !StartTests.IsOpen(UICtnLoadingScene3.GetDefaultName()), 60), "the character select did not open");
-                StartTests.Tap("UIControlManager/UICharacterSelect/_btnStart");
-                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not open");
+                SocialTests.EnterVillage();
 
                 StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
                 Assert.True(StartTests.IsOpen(UIWorldmap.GetDefaultName()), "the world map did not open");
@@ -152,10 +149,7 @@ namespace Game.Tests
 
         private static void OpenFirstStage()
         {
-            StartTests.Tap(StartTests.StartGame);
-            Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICharacterSelect/_btnStart") != null && !StartTests.IsOpen(UICtnLoadingScene3.GetDefaultName()), 60), "the character select did not open");
-            StartTests.Tap("UIControlManager/UICharacterSelect/_btnStart");
-            Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not open");
+            SocialTests.EnterVillage();
             StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
             StartTests.Tap(Worldmap + "/_stageAreaContainer/UIArea1/_imgBg/UIBtnStage1_" + FirstStage + "/_btnStage");
         }
