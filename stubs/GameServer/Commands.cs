@@ -12,7 +12,7 @@ using System.Text.Json;
 
 namespace GameServer
 {
-    public class Commands
+    public partial class Commands
     {
         private const int Success = 1;
         private const int Fail = 0;

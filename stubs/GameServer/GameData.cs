@@ -10,7 +10,7 @@ using System.Xml.Linq;
 
 namespace GameServer
 {
-    public class GameData
+    public partial class GameData
     {
         private readonly Dictionary<int, XElement> _rows = new Dictionary<int, XElement>();
 

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace GameServer
 {
-    public class State
+    public partial class State
     {
         public class ServerEntry
         {
@@ -16,7 +16,7 @@ namespace GameServer
             public bool IsRecommend;
         }
 
-        public class User
+        public partial class User
         {
             public int Seq;
             public string Uid;
@@ -37,7 +37,7 @@ namespace GameServer
             public readonly int[] Progress = new int[3];
         }
 
-        public class Character
+        public partial class Character
         {
             public int Seq;
             public int UserSeq;
