@@ -305,7 +305,10 @@ public class ItemManager : SingletonBase<ItemManager>
             return new EquipmentItem(idx, seq, serial, code, amount, GameUtil.GetInt(dict, "item_exp"), GameUtil.GetInt(dict, "item_level"),
                 GameUtil.GetInt(dict, "item_enchant_code"), options, GameUtil.GetInt(dict, "option_change_count"), GameUtil.GetInt(dict, "item_wearing"));
         }
-        return new ItemBase(idx, seq, serial, code, amount);
+        ItemBase item = new ItemBase(idx, seq, serial, code, amount);
+        if (info.UseType != ConsumableType.NotUsed)
+            item.SetCmdUseItem(new ConsumableItem());
+        return item;
     }
 
     public ItemBase CreateItem(TempItemInfo info)
@@ -388,7 +391,7 @@ public class ItemManager : SingletonBase<ItemManager>
 
     /// <summary>
     /// Changed items ("items": a record replaces the one with its serial, an amount of 0 removes
-    /// it) and removed ones ("del_items": serials).
+    /// it) and removed ones ("item_remove": serials).
     /// </summary>
     public void ParseUpdateItemData(Dictionary<string, object> data)
     {
@@ -398,9 +401,9 @@ public class ItemManager : SingletonBase<ItemManager>
     public List<ItemBase> ParseChangeItemDatas(Dictionary<string, object> data)
     {
         List<ItemBase> changed = new List<ItemBase>();
-        if (data.ContainsKey("del_items"))
+        if (data.ContainsKey("item_remove"))
         {
-            ArrayList serials = data["del_items"] as ArrayList;
+            ArrayList serials = data["item_remove"] as ArrayList;
             if (serials != null)
             {
                 for (int i = 0; i < serials.Count; i++)

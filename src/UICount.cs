@@ -58,7 +58,7 @@ public class UICount : UIContainerBase
     /// </summary>
     public static void Sell(ItemBase item, Action<int> complete)
     {
-        Show(0, item._Amount, (count) =>
+        Show(item._ItemTableInfo.SellPrice, item._Amount, (count) =>
         {
             ProtocolManager.Instance.itemProtocol.RequestSellItem(item._ItemIdx, item._ItemCode, count, (isSuccess) =>
             {

@@ -67,6 +67,8 @@ namespace GameServer
                 { 30019, InviteFriend },
                 { 40001, InvenItems },
                 { 40003, EquipChange },
+                { 40010, SellItem },
+                { 40011, UseItem },
                 { 60001, r => Data(Map("skills", List())) },
                 { 80001, InformPosts },
                 { 80002, UnReadPost },
@@ -314,7 +316,8 @@ namespace GameServer
         private static object ItemRecord(State.Item i)
         {
             return Map("item_idx", i.Idx, "item_seq", i.Seq, "item_serial", i.Seq.ToString(), "item_code", i.Code,
-                "item_amount", i.Amount, "item_level", i.Level, "item_wearing", i.Wearing ? 1 : 0);
+                "item_amount", i.Amount, "item_level", i.Level, "item_wearing", i.Wearing ? 1 : 0, "item_exp", i.Exp, "item_enchant_code", i.EnchantCode,
+                "item_option1", i.Options[0], "item_option2", i.Options[1], "item_option3", i.Options[2], "option_change_count", i.OptionChangeCount);
         }
 
         // 40003: the character wears its item of item_idx; the one worn on the same part goes to the
@@ -466,8 +469,8 @@ namespace GameServer
             charData["item_enchant_mileage"] = 0;
             charData["gold"] = c.Gold;
             charData["hero_coin"] = c.HeroCoin;
-            charData["fairy_powder"] = 0;
-            charData["luxury_fairy_powder"] = 0;
+            charData["fairy_powder"] = c.Powder;
+            charData["luxury_fairy_powder"] = c.LuxuryPowder;
             charData["bonus_stamina"] = 0;
             charData["stamina_refresh_remaintime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             return Data(Map("char_data", charData, "char_skill", List(), "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));

@@ -81,7 +81,7 @@ namespace GameServer
             public readonly Dictionary<int, int> StageSweeps = new Dictionary<int, int>();
         }
 
-        public class Item
+        public partial class Item
         {
             /// <summary>The item's number among the character's items (item_idx); its sequence and serial derive from it.</summary>
             public int Idx;
