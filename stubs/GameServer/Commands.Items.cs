@@ -2,6 +2,7 @@
 // use, enchant, level up, evolve, option change, decompose - each answered from the character's
 // items, gold and powder and the item rows of the game data (data/tables). A reply names the
 // changed items ("items", as 40001 gives them) and the removed ones ("item_remove", serials).
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -11,6 +12,10 @@ namespace GameServer
     {
         // Consumable use types, as Constants.ConsumableType numbers them.
         private const int UseStaminaCharge = 1;
+        private const int NotEnoughAmount = 500;
+
+        /// <summary>The draw of the rates (enchant success) that the rows give in hundredths.</summary>
+        private readonly Random _itemDraw = new Random();
 
         /// <summary>The reply's item part: the items that still stand and the serials of those gone.</summary>
         private static Dictionary<string, object> ItemChanges(IEnumerable<State.Item> changed, IEnumerable<State.Item> removed)
@@ -69,6 +74,65 @@ namespace GameServer
             bool gone = _state.TakeItem(c, item, count);
             Dictionary<string, object> data = ItemChanges(gone ? new State.Item[0] : new[] { item }, gone ? new[] { item } : new State.Item[0]);
             data["stamina"] = c.Stamina;
+            return Data(data);
+        }
+   
+        /// <summary>
+        /// Takes the gold and the material of a row (need_gold, need_item_code times need_item_count)
+        /// from the character; the material's stack goes in changed or removed. False, with the
+        /// refusal, when the character holds too little of either.
+        /// </summary>
+        private bool TakeCost(State.Character c, int row, List<State.Item> changed, List<State.Item> removed, out Reply refusal)
+        {
+            int gold = _gameData.Int(row, "need_gold");
+            int count = _gameData.Int(row, "need_item_count");
+            State.Item stack = _state.ItemsOf(c).FirstOrDefault(i => !i.Wearing && i.Code == _gameData.Int(row, "need_item_code"));
+            refusal = gold > c.Gold ? Refuse(NotEnoughGold) : count > 0 && (stack == null || stack.Amount < count) ? Refuse(NotEnoughAmount) : null;
+            if (refusal != null)
+            {
+                return false;
+            }
+            c.Gold -= gold;
+            if (count > 0)
+            {
+                (_state.TakeItem(c, stack, count) ? removed : changed).Add(stack);
+            }
+            return true;
+        }
+
+        // 40012: enchants the item one level: the enchant row of the next level (the item row's
+        // enchant_code plus the level) takes its gold and stones and succeeds at its success_rate.
+        // The reply: the item and the stones, the gold, the item's serial and the result (1 success).
+        private Reply EnchantItem(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            State.Item item = _state.FindItem(c, request.Int("item_idx"));
+            int level = item == null ? 0 : _gameData.Int(item.EnchantCode, "enchant_level");
+            if (item == null || _gameData.Int(item.Code, "enchant_able") == 0 || level >= _gameData.Int(item.Code, "max_enchant"))
+            {
+                return Refuse(Fail);
+            }
+            int next = _gameData.Int(item.Code, "enchant_code") + level + 1;
+            List<State.Item> changed = new List<State.Item> { item };
+            List<State.Item> removed = new List<State.Item>();
+            Reply refusal;
+            if (!TakeCost(c, next, changed, removed, out refusal))
+            {
+                return refusal;
+            }
+            bool success = _itemDraw.Next(100) < _gameData.Int(next, "success_rate");
+            if (success)
+            {
+                item.EnchantCode = next;
+            }
+            Dictionary<string, object> data = ItemChanges(changed, removed);
+            data["gold"] = c.Gold;
+            data["serial_code"] = item.Serial;
+            data["enchant_result"] = success ? 1 : 0;
             return Data(data);
         }
     }

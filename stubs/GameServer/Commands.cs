@@ -69,6 +69,7 @@ namespace GameServer
                 { 40003, EquipChange },
                 { 40010, SellItem },
                 { 40011, UseItem },
+                { 40012, EnchantItem },
                 { 60001, r => Data(Map("skills", List())) },
                 { 80001, InformPosts },
                 { 80002, UnReadPost },

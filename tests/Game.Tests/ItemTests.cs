@@ -13,6 +13,9 @@ namespace Game.Tests
         private const string FirstItem = Bag + "/_btnBagOutBg/_btnBagInBg/UIItem(Clone)/_btnItem";
         private const string Tooltip = Bag + "/UIItemTooltipRenewalMAIN/_imgBg/_bottomContainer/";
         private const int Potion = 140110001;
+        private const int Stone = 140310001;
+        private const string WeaponSlot = Window + "/_imgCharacterBg/_slotWeapon/UIItem(Clone)/_btnItem";
+        private const string Upgrade = Window + "/UIBtnUpgradePopup(Clone)/_btnBg/_btInBg/";
 
         /// <summary>Opens the bag from the village menu's character group.</summary>
         internal static void OpenBag()
@@ -60,6 +63,56 @@ namespace Game.Tests
                 Assert.Equal(1050, hero.Gold);
                 Assert.Equal("1,050", Text("UIControlManager/UIProperty/UIBtnTitleGold(Clone)/_btnProperty/_txtGold"));
                 Assert.Empty(hero.Bag);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>Opens the upgrade popup of the worn weapon from its tooltip.</summary>
+        private static void OpenWeaponUpgrade()
+        {
+            OpenBag();
+            Tap(WeaponSlot);
+            Tap(Tooltip + "_btnUpgradeLong");
+            Assert.NotNull(GameObject.Find(Upgrade));
+        }
+
+        private static EquipmentItem ClientItem(int heroSeq, GameServer.State.Item item)
+        {
+            return (EquipmentItem)SingletonBase<ItemManager>.Instance.GetItem(heroSeq, item.Serial);
+        }
+
+        /// <summary>
+        /// Enchant from the worn weapon's upgrade popup: the window shows the first enchant row's
+        /// cost (100 gold, 1 stone); the server (40012) takes them and, at the row's full rate,
+        /// raises the weapon to +1, which the result window and the bag's item show. The next
+        /// level wants 2 stones, and with 1 left the window refuses before any request.
+        /// </summary>
+        [Fact]
+        public void TheWornWeaponIsEnchantedForGoldAndStones()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                s.State.AddToBag(hero, Stone, 2);
+            }))
+            {
+                GameServer.State.Item weapon = hero.Items.First(i => i.Wearing);
+                OpenWeaponUpgrade();
+                Tap(Upgrade + "_imgReinforceBg/_btnReinforce");
+                Assert.True(IsOpen(UIEquipEnchant.GetDefaultName()), "the enchant window did not open");
+                Assert.Equal(("100", "2/1"), (Text("UIControlManager/UIEquipEnchant/_imgBg/_txtNeedGold"), Text("UIControlManager/UIEquipEnchant/_imgBg/_txtNeedStone")));
+                Tap("UIControlManager/UIEquipEnchant/_imgBg/_btnEnchant");
+                Assert.True(RunUntil(() => IsOpen(UIEquipUpgradeResult.GetDefaultName()), 10), "no result");
+                Assert.Equal((810100001, 900, 1), (weapon.EnchantCode, hero.Gold, hero.Bag.Single().Amount));
+                Assert.Equal(1, ClientItem(hero.Seq, weapon)._EnchantLevel);
+                Assert.Equal("+1 -> +2", Text("UIControlManager/UIEquipEnchant/_imgBg/_txtEnchant"));
+
+                SingletonGameObjectBase<UIControlManager>.Instance.CloseUIContainer(UIEquipUpgradeResult.GetDefaultName());
+                Tap("UIControlManager/UIEquipEnchant/_imgBg/_btnEnchant");
+                Assert.False(IsOpen(UILoadingIndicator.GetDefaultName()), "the enchant was sent");
+                EngineLoop.Frame();
+                Assert.Equal((810100001, 900), (weapon.EnchantCode, hero.Gold));
             }
             EngineLoop.Reset();
         }
