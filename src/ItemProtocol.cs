@@ -516,6 +516,7 @@ public class ItemProtocol : ProtocolBase
 		{
 			// The second argument to SetStaminaInfo is always passed as zero here.
 			SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info.SetStaminaInfo(Convert.ToInt32(data_field["stamina"]), 0);
+			SingletonGameObjectBase<UIControlManager>.Instance.RefreshPropertyList();
 		}
 
 		// Stamina and items are always updated, but the character screen is refreshed only in

@@ -65,6 +65,14 @@ public class ItemTableInfo
         }
         return codes;
     }
+
+    private int[] Numbered(string column, int count)
+    {
+        int[] values = new int[count];
+        for (int i = 0; i < count; i++)
+            values[i] = Int(column + (i + 1));
+        return values;
+    }
     #endregion
 
     #region name and grade
@@ -192,8 +200,11 @@ public class ItemTableInfo
     public int GetEvolvePriceHeroCoin { get { return Int("evolve_price_hero_coin"); } }
     public int CurrentEvolutionGrade { get { return Int("evolution_grade"); } }
     public int MaxEvolutionGrade { get { return Int("max_evolution_grade"); } }
-    public int[] EvolutionMaterialCodes { get { return new int[] { Int("evolution_material_code1"), Int("evolution_material_code2"), Int("evolution_material_code3") }; } }
-    public int[] EvolutionMaterialCounts { get { return new int[] { Int("evolution_material_count1"), Int("evolution_material_count2"), Int("evolution_material_count3") }; } }
+    /// <summary>
+    /// The five material slots of an evolution (EvolveEquipController reads five), 0 where empty.
+    /// </summary>
+    public int[] EvolutionMaterialCodes { get { return Numbered("evolution_material_code", 5); } }
+    public int[] EvolutionMaterialCounts { get { return Numbered("evolution_material_count", 5); } }
     #endregion
 
     #region sell, decompose, extract, craft

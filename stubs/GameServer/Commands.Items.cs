@@ -23,6 +23,22 @@ namespace GameServer
             return Map("items", changed.Select(ItemRecord).ToList(), "item_remove", removed.Select(i => (object)i.Serial).ToList());
         }
 
+        /// <summary>A new character's start bag: stackable items stack, equipment comes one by one.</summary>
+        private void GiveStartBag(State.Character c, int classCode)
+        {
+            foreach (int code in _gameData.StartBagItems(classCode))
+            {
+                if (_gameData.Int(code, "accumulate") == 1)
+                {
+                    _state.AddToBag(c, code, 1);
+                }
+                else
+                {
+                    _state.AddItem(c, code, false);
+                }
+            }
+        }
+
         /// <summary>The character's unworn item of item_idx and item_code with at least item_count of it, or null.</summary>
         private State.Item HeldItem(State.Character c, Request request)
         {
@@ -78,26 +94,31 @@ namespace GameServer
         }
    
         /// <summary>
-        /// Takes the gold and the material of a row (need_gold, need_item_code times need_item_count)
-        /// from the character; the material's stack goes in changed or removed. False, with the
-        /// refusal, when the character holds too little of either.
+        /// Takes the gold and the materials (code and count each) from the character; the
+        /// materials' stacks go in changed or removed. False, with the refusal, when the character
+        /// holds too little of either (nothing is taken then).
         /// </summary>
-        private bool TakeCost(State.Character c, int row, List<State.Item> changed, List<State.Item> removed, out Reply refusal)
+        private bool TakeCost(State.Character c, int gold, IEnumerable<KeyValuePair<int, int>> materials, List<State.Item> changed, List<State.Item> removed, out Reply refusal)
         {
-            int gold = _gameData.Int(row, "need_gold");
-            int count = _gameData.Int(row, "need_item_count");
-            State.Item stack = _state.ItemsOf(c).FirstOrDefault(i => !i.Wearing && i.Code == _gameData.Int(row, "need_item_code"));
-            refusal = gold > c.Gold ? Refuse(NotEnoughGold) : count > 0 && (stack == null || stack.Amount < count) ? Refuse(NotEnoughAmount) : null;
+            List<KeyValuePair<int, int>> needs = materials.Where(m => m.Key > 0 && m.Value > 0).ToList();
+            List<State.Item> stacks = needs.Select(m => _state.ItemsOf(c).FirstOrDefault(i => !i.Wearing && i.Code == m.Key && i.Amount >= m.Value)).ToList();
+            refusal = gold > c.Gold ? Refuse(NotEnoughGold) : stacks.Contains(null) ? Refuse(NotEnoughAmount) : null;
             if (refusal != null)
             {
                 return false;
             }
             c.Gold -= gold;
-            if (count > 0)
+            for (int i = 0; i < needs.Count; i++)
             {
-                (_state.TakeItem(c, stack, count) ? removed : changed).Add(stack);
+                (_state.TakeItem(c, stacks[i], needs[i].Value) ? removed : changed).Add(stacks[i]);
             }
             return true;
+        }
+
+        /// <summary>The row's numbered materials (column code1.., count1..) as code and count.</summary>
+        private IEnumerable<KeyValuePair<int, int>> Materials(int row, string codeColumn, string countColumn, int slots)
+        {
+            return Enumerable.Range(1, slots).Select(i => new KeyValuePair<int, int>(_gameData.Int(row, codeColumn + i), _gameData.Int(row, countColumn + i)));
         }
 
         // 40012: enchants the item one level: the enchant row of the next level (the item row's
@@ -120,7 +141,7 @@ namespace GameServer
             List<State.Item> changed = new List<State.Item> { item };
             List<State.Item> removed = new List<State.Item>();
             Reply refusal;
-            if (!TakeCost(c, next, changed, removed, out refusal))
+            if (!TakeCost(c, _gameData.Int(next, "need_gold"), new[] { new KeyValuePair<int, int>(_gameData.Int(next, "need_item_code"), _gameData.Int(next, "need_item_count")) }, changed, removed, out refusal))
             {
                 return refusal;
             }
@@ -133,6 +154,35 @@ namespace GameServer
             data["gold"] = c.Gold;
             data["serial_code"] = item.Serial;
             data["enchant_result"] = success ? 1 : 0;
+            return Data(data);
+        }
+
+        // 40005: evolves the item into its row's evolution_item_code for the row's evolve price and
+        // evolution materials (five slots); level and enchant stay. The reply names the evolved item.
+        private Reply EvolveItem(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            State.Item item = _state.FindItem(c, request.Int("item_idx"));
+            int evolved = item == null ? 0 : _gameData.Int(item.Code, "evolution_item_code");
+            if (evolved == 0 || _gameData.Int(item.Code, "compose_able") == 0)
+            {
+                return Refuse(Fail);
+            }
+            List<State.Item> changed = new List<State.Item> { item };
+            List<State.Item> removed = new List<State.Item>();
+            Reply refusal;
+            if (!TakeCost(c, _gameData.Int(item.Code, "evolve_price_gold"), Materials(item.Code, "evolution_material_code", "evolution_material_count", 5), changed, removed, out refusal))
+            {
+                return refusal;
+            }
+            item.Code = evolved;
+            Dictionary<string, object> data = ItemChanges(changed, removed);
+            data["gold"] = c.Gold;
+            data["serial_code"] = item.Serial;
             return Data(data);
         }
     }

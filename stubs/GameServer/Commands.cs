@@ -67,6 +67,7 @@ namespace GameServer
                 { 30019, InviteFriend },
                 { 40001, InvenItems },
                 { 40003, EquipChange },
+                { 40005, EvolveItem },
                 { 40010, SellItem },
                 { 40011, UseItem },
                 { 40012, EnchantItem },
@@ -420,6 +421,7 @@ namespace GameServer
             }
             int classCode = request.Int("character_code");
             State.Character c = _state.AddCharacter(user, classCode, name, _gameData.StartItems(classCode));
+            GiveStartBag(c, classCode);
             return Data(Map("char_data", LobbyRecord(c), "char_item", EquipRecords(c)));
         }
 

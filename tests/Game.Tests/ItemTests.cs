@@ -14,6 +14,7 @@ namespace Game.Tests
         private const string Tooltip = Bag + "/UIItemTooltipRenewalMAIN/_imgBg/_bottomContainer/";
         private const int Potion = 140110001;
         private const int Stone = 140310001;
+        private const int EvolveStone = 110300001;
         private const string WeaponSlot = Window + "/_imgCharacterBg/_slotWeapon/UIItem(Clone)/_btnItem";
         private const string Upgrade = Window + "/UIBtnUpgradePopup(Clone)/_btnBg/_btInBg/";
 
@@ -54,6 +55,7 @@ namespace Game.Tests
                 Assert.Equal(1, hero.Bag.Single().Amount);
                 Assert.Equal(60, hero.Stamina);
                 Assert.Equal(60, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
+                Assert.Equal("60 / 51", Text("UIControlManager/UIProperty/UIBtnTitleStamina(Clone)/_btnProperty/_barStamina/_txtStamina"));
 
                 Tap(FirstItem);
                 Tap(Tooltip + "_btnSell");
@@ -113,6 +115,37 @@ namespace Game.Tests
                 Assert.False(IsOpen(UILoadingIndicator.GetDefaultName()), "the enchant was sent");
                 EngineLoop.Frame();
                 Assert.Equal((810100001, 900), (weapon.EnchantCode, hero.Gold));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Evolve from the worn weapon's upgrade popup: the window shows the weapon, what it
+        /// becomes and its two evolve stones; the server (40005) takes 300 gold and the stones and
+        /// makes it the next rank, which the result window, the window and the worn slot show.
+        /// </summary>
+        [Fact]
+        public void TheWornWeaponEvolvesForGoldAndMaterials()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                s.State.AddToBag(hero, EvolveStone, 2);
+            }))
+            {
+                GameServer.State.Item weapon = hero.Items.First(i => i.Wearing);
+                int next = weapon.Code + 1;
+                OpenWeaponUpgrade();
+                Tap(Upgrade + "_imgEvolveBg/_btnEvolution");
+                Assert.True(IsOpen(UIEquipEvolve.GetDefaultName()), "the evolve window did not open");
+                Assert.Equal("2 / 2", GameObject.Find("UIControlManager/UIEquipEvolve/_imgBg/_materialBg").GetComponentsInChildren<SpriteText>().First(t => t.name == "_txtAmount").Text);
+                Tap("UIControlManager/UIEquipEvolve/_imgBg/_btnEvolve");
+                Assert.True(RunUntil(() => IsOpen(UIEquipUpgradeResult.GetDefaultName()), 10), "no result");
+                Assert.Equal((next, 700), (weapon.Code, hero.Gold));
+                Assert.Empty(hero.Bag);
+                Assert.Equal(next, ClientItem(hero.Seq, weapon)._ItemCode);
+                Assert.Equal(next, SingletonBase<ItemManager>.Instance._EvolveEquipController._TargetEquip._ItemCode);
             }
             EngineLoop.Reset();
         }
