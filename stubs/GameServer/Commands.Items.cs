@@ -185,5 +185,40 @@ namespace GameServer
             data["serial_code"] = item.Serial;
             return Data(data);
         }
+
+        // 4306: composes (the older command form): Item is [item_seq, levels gained, experience
+        // gained], resource the ingredients [serial, amount] (unworn equipment, not the item), money
+        // [gem, gold, ...] the price the client worked out. The ingredients go, the price is taken.
+        private Reply ComposeItem(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            List<System.Text.Json.JsonElement> item = request.Array("Item").ToList();
+            List<System.Text.Json.JsonElement> money = request.Array("money").ToList();
+            State.Item target = item.Count < 3 ? null : _state.ItemsOf(c).FirstOrDefault(i => i.Seq == item[0].GetInt32());
+            List<State.Item> ingredients = request.Array("resource").Select(r => _state.ItemsOf(c).FirstOrDefault(i => i.Serial == r[0].ToString() && !i.Wearing && i != target)).ToList();
+            int gold = money.Count > 1 ? money[1].GetInt32() : 0;
+            if (target == null || ingredients.Count == 0 || ingredients.Contains(null) || gold < 0)
+            {
+                return Refuse(Fail);
+            }
+            if (gold > c.Gold)
+            {
+                return Refuse(NotEnoughGold);
+            }
+            c.Gold -= gold;
+            target.Level = System.Math.Min(target.Level + item[1].GetInt32(), System.Math.Max(1, _gameData.Int(target.Code, "max_level")));
+            target.Exp += item[2].GetInt32();
+            foreach (State.Item ingredient in ingredients)
+            {
+                _state.TakeItem(c, ingredient, ingredient.Amount);
+            }
+            Dictionary<string, object> data = ItemChanges(new[] { target }, ingredients);
+            data["gold"] = c.Gold;
+            return Data(data);
+        }
     }
 }

@@ -47,6 +47,7 @@ namespace GameServer
             {
                 { 1, Version },
                 { 9, AskUsingAppsecure },
+                { 4306, ComposeItem },
                 { 10001, Login },
                 { 10004, r => Data(Map("events", List())) },
                 { 10008, AddSlot },

@@ -149,5 +149,47 @@ namespace Game.Tests
             }
             EngineLoop.Reset();
         }
+
+        /// <summary>
+        /// Level up by composing, from the worn weapon's upgrade popup: the window's bag registers
+        /// a spare weapon (its tooltip's register button); the compose controller works out the
+        /// level (Lv 1 to Lv 2: the spare's experience, doubled for the same part) and the price
+        /// (100 gold); the server (4306) takes the spare and the gold and raises the weapon, which
+        /// the window shows once the items are read again, with the result window.
+        /// </summary>
+        [Fact]
+        public void TheWornWeaponLevelsUpByComposingASpare()
+        {
+            GameServer.State.Character hero = null;
+            GameServer.State.Item spare = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                spare = s.State.AddItem(hero, hero.Items[0].Code, false);
+            }))
+            {
+                GameServer.State.Item weapon = hero.Items.First(i => i.Wearing);
+                OpenWeaponUpgrade();
+                Tap(Upgrade + "_imgComposeBg/_btnCompose");
+                Assert.True(IsOpen(UIEquipLevelUp.GetDefaultName()), "the level-up window did not open");
+                const string LevelUp = "UIControlManager/UIEquipLevelUp/";
+                Assert.True(RunUntil(() => GameObject.Find(LevelUp + "UIBag(Clone)").GetComponent<UIBag>()._itemSettingComplete, 5), "the bag did not fill");
+                UIItem spareSlot = GameObject.Find(LevelUp + "UIBag(Clone)/_btnBagOutBg/_btnBagInBg").GetComponentsInChildren<UIItem>()
+                    .Single(u => u._item != null && u._item._ItemSerialCode == spare.Serial);
+                Assert.True(spareSlot.transform.FindChild("_btnItem").GetComponent<UIButton>().SimulateTap());
+                Tap(LevelUp + "UIBag(Clone)/UIItemTooltipRenewalMAIN/_imgBg/_bottomContainer/_btnUpgradeLong");
+                Assert.Equal(("Lv 1 -> Lv 2", "100", "1 / 5"), (Text(LevelUp + "_imgBg/_txtLevel"), Text(LevelUp + "_imgBg/_txtPriceGold"), Text(LevelUp + "_imgBg/_txtIngredients")));
+
+                Random.seed = 1;
+                Tap(LevelUp + "_imgBg/_btnCompose");
+                Assert.True(RunUntil(() => IsOpen(UIEquipUpgradeResult.GetDefaultName()), 10), "no result");
+                Assert.Equal((2, 900), (weapon.Level, hero.Gold));
+                Assert.DoesNotContain(spare, hero.Items);
+                Assert.Equal(2, ClientItem(hero.Seq, weapon)._Level);
+                Assert.Equal(900, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value);
+                Assert.Equal("0 / 5", Text(LevelUp + "_imgBg/_txtIngredients"));
+            }
+            EngineLoop.Reset();
+        }
     }
 }
