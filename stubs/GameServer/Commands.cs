@@ -459,7 +459,7 @@ namespace GameServer
                 return Refuse(NotExistCharacter);
             }
             Dictionary<string, object> charData = LobbyRecord(c);
-            charData["character_exp"] = 0;
+            charData["character_exp"] = c.Exp;
             charData["character_paragonexp"] = 0;
             charData["character_gs"] = 0;
             charData["current_stamina"] = c.Stamina;
@@ -553,11 +553,13 @@ namespace GameServer
             c.Stamina -= _gameData.Int(request.Int("stage_code"), "need_enter_stamina");
             c.EnteredStage = request.Int("stage_code");
             c.StageEnterCount++;
-            return Data(Map("stage_enter_idx", c.StageEnterCount));
+            int stage = request.Int("stage_code");
+            return Data(Map("stage_enter_idx", c.StageEnterCount, "clear_gold", _gameData.Int(stage, "clear_gold"), "clear_xp", Map("normal", _gameData.Int(stage, "clear_exp"))));
         }
 
-        // 90002: the entered stage is cleared with the stage missions the client counted met; the
-        // reply carries the character's stamina and the stage's clear record.
+        // 90002: the entered stage is cleared with the stage missions the client counted met, and its
+        // clear gold and experience are paid once for the entry; the reply carries the character's
+        // stamina and the stage's clear record.
         private Reply ClearStage(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -577,6 +579,7 @@ namespace GameServer
                 {
                     met[i] = Math.Max(met[i], request.Int("stage_achieve" + (i + 1)));
                 }
+                PayClear(c, stage, request.Int("stage_idx"));
                 return Data(Map("character_stamina", c.Stamina, "character_last_used_stamina", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     "stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
                     "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2]));

@@ -8,13 +8,15 @@ namespace Game.Tests
         private const int FirstStage = 611010001;
         private const string Worldmap = "UIControlManager/UIWorldmap";
         private const string Start = "UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart";
+        private const string Result = "UIControlManager/UIStageClearResult/";
 
         /// <summary>
         /// A stage from the village: the menu's Dungeon button opens the world map on the first
         /// area with its first stage (the one unlocked from the start) chosen; its button on the
         /// area's board and the single play button open the prepare screen; starting it sends the
         /// stage start (90001), whose stamina the server takes, and the field loads the stage with
-        /// the hero in it; the stage is cleared (90002) and its result screen shows.
+        /// the hero in it; the stage is cleared (90002), its result screen shows what the clear paid, and its village
+        /// button leads back to the village.
         /// </summary>
         [Fact]
         public void TheDungeonButtonLeadsThroughTheWorldMapToTheFirstStage()
@@ -23,6 +25,7 @@ namespace Game.Tests
             using (GameServer.Server server = StartTests.Boot(s => hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems())))
             {
                 int stamina = hero.Stamina;
+                int gold = hero.Gold;
                 SocialTests.EnterVillage();
 
                 StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
@@ -52,6 +55,22 @@ namespace Game.Tests
                 Assert.True(hero.ClearedStages.ContainsKey(FirstStage));
                 Assert.True(SingletonGameObjectBase<StageManager>.Instance.IsExistClearCount(FirstStage));
                 Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
+
+                // The result screen shows what the clear paid (the stage's clear gold and
+                // experience, which the server gave once) and the stage mission met; its village
+                // button leads back to the village, whose world map opens on the stage, now open
+                // to a sweep.
+                Assert.True(StartTests.RunUntil(() => SocialTests.Text(Result + "_txtGold") != "", 10), "the result screen stays empty");
+                Assert.Equal("Gold +120", SocialTests.Text(Result + "_txtGold"));
+                Assert.Equal("Experience +40", SocialTests.Text(Result + "_txtExp"));
+                Assert.Equal(gold + 120, hero.Gold);
+                Assert.Equal(40, hero.Exp);
+                Assert.Equal(hero.Gold, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value);
+                Assert.NotNull(GameObject.Find(Result + "UIBtnStageClearResult(Clone)"));
+                StartTests.Tap(Result + "_btnVillage");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIWorldmap.GetDefaultName())
+                    && SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage, 60), "the village did not come back");
+                Assert.NotNull(GameObject.Find(Worldmap + "/_LCCtn/_btnStageInfoBg/_cleanUpContainer/UIStageInstant(Clone)/_imgBg/_btnInstant"));
             }
             EngineLoop.Reset();
         }
