@@ -13,9 +13,9 @@ public class ClientInfo : SingletonGameObjectBase<ClientInfo>
     public int _ScreenHeight = 720;
 
     /// <summary>
-    /// App version, compared with the server's client version by VersionInfo.
+    /// App version (the build's, Application.version), compared with the server's client version by VersionInfo.
     /// </summary>
-    public string _Version = "1.0.0";
+    public string _Version = Application.version;
 
     /// <summary>
     /// Store the build is for, sent as "shop" and "Platform".

@@ -87,7 +87,7 @@ public class IntroMain : SceneMainBase
     }
 
 
-    private void OpenStore()
+    public void OpenStore()
     {
         Application.OpenURL(SingletonBase<GameInfo>.Instance._versionInfo._marketURL.Trim());
     }

@@ -2,6 +2,7 @@ using Constants.Networks.Protocols;
 using OBTARIX;
 using SimpleJSON;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -1090,6 +1091,12 @@ public class ProtocolManager : MonoBehaviour
         }
         SingletonBase<GameInfo>.Instance._versionInfo.SetAccess(resource);
         SingletonBase<GameInfo>.Instance._versionInfo.SetResourceVersion(resource);
+        // The app version the servers ask for and their connect state, read by RequestVersionState.
+        if (dataField.ContainsKey("version"))
+        {
+            SingletonBase<GameInfo>.Instance._versionInfo.SetVersion(dataField["version"].ToString());
+        }
+        SingletonBase<GameInfo>.Instance._versionInfo.SetConnect(dataField.ContainsKey("connect") ? dataField["connect"] as ArrayList : null);
         // The stored callback runs at most once per request and is cleared after it is invoked.
         if (this._versionAfterEvent != null)
         {

@@ -51,11 +51,26 @@ namespace StringConstants
         };
 
         /// <summary>
+        /// The system texts the intro shows before the data table loads: {ment, title} by number.
+        /// </summary>
+        private static readonly System.Collections.Generic.Dictionary<int, string[]> _builtInTexts = new System.Collections.Generic.Dictionary<int, string[]>
+        {
+            { 920890002, new[] { "A network error occurred. Returning to the title.", "Network error" } },
+            { 920890014, new[] { "A new version of the game is out. Update it from the store.", "Update" } },
+            { 920101003, new[] { "The servers are under maintenance. Please come back later.", "Maintenance" } },
+        };
+
+        /// <summary>
         /// The title (SystemTextContain.Title) or the text (SystemTextContain.Ment) of the system
-        /// text mentCode.
+        /// text mentCode; before the data table holds it, the built-in text where there is one.
         /// </summary>
         public static string GetSystemText(int mentCode, int contain)
         {
+            string[] builtIn;
+            if (!SingletonGameObjectBase<OBTARIX.DataTable>.Instance.HasCode(mentCode) && _builtInTexts.TryGetValue(mentCode, out builtIn))
+            {
+                return builtIn[contain];
+            }
             if (contain == SystemTextContain.Title)
             {
                 return LocalizationUtil.GetSubTitle(mentCode);

@@ -156,7 +156,12 @@ namespace GameServer
                 Request request = new Request(document.RootElement);
                 Func<Request, Reply> handler;
                 Reply reply;
-                if (_handlers.TryGetValue(request.Command, out handler))
+                int errorCode;
+                if (_state.Errors.TryGetValue(request.Command, out errorCode))
+                {
+                    reply = SetError(errorCode);
+                }
+                else if (_handlers.TryGetValue(request.Command, out handler))
                 {
                     reply = handler(request);
                 }
@@ -218,7 +223,8 @@ namespace GameServer
         }
 
         // 1: the addresses of the login, protocol and CDN servers - all this server - and the
-        // version of each pack: 1 for the one that carries the bundles, 0 (nothing to fetch) else.
+        // version of each pack: 1 for the one that carries the bundles, 0 (nothing to fetch) else;
+        // the app version asked for and the connect state.
         private Reply Version(Request request)
         {
             Dictionary<string, object> resource = Map("ip_login", BaseAddress(), "ip_protocol", BaseAddress(), "ip_cdn", BaseAddress());
@@ -226,7 +232,7 @@ namespace GameServer
             {
                 resource[pack] = pack == Cdn.BundlePack ? 1 : 0;
             }
-            return Data(Map("resource", resource));
+            return Data(Map("resource", resource, "version", _state.AppVersion, "connect", ConnectInfo()));
         }
 
         // 9: no app security product runs here.

@@ -37,7 +37,8 @@ namespace UnityEngine
 
         public static bool runInBackground { get; set; }
 
-        public static string version { get; set; } = "1.0";
+        /// <summary>The app's version, from the setting APP_VERSION (default 1.0.0), as a build would carry it.</summary>
+        public static string version { get; set; } = Environment.GetEnvironmentVariable("APP_VERSION") ?? "1.0.0";
 
         public static string loadedLevelName
         {
@@ -100,8 +101,12 @@ namespace UnityEngine
             isQuitting = true;
         }
 
+        /// <summary>The address OpenURL was last asked to open: the stand-in records it and opens nothing.</summary>
+        public static string openedURL { get; private set; }
+
         public static void OpenURL(string url)
         {
+            openedURL = url;
             Console.WriteLine("OpenURL: " + url);
         }
 
@@ -143,6 +148,7 @@ namespace UnityEngine
             _loadedLevelName = string.Empty;
             _logCallback = null;
             isQuitting = false;
+            openedURL = null;
         }
     }
 }

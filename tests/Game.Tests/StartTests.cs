@@ -110,9 +110,10 @@ namespace Game.Tests
         /// <summary>
         /// Starts the stand-in server (set up by the caller) and the player's part as a new process on
         /// a clean clone would: no persistent data (PlayerPrefs, downloaded bundles), no plain-class
-        /// singletons left from an earlier test; then runs the intro up to the server list.
+        /// singletons left from an earlier test; then runs the intro up to the server list (or until
+        /// the given condition holds).
         /// </summary>
-        internal static GameServer.Server Boot(Action<GameServer.Server> setUp)
+        internal static GameServer.Server Boot(Action<GameServer.Server> setUp, Func<bool> until = null)
         {
             EngineLoop.Reset();
             string persistent = Path.Combine(Directory.GetCurrentDirectory(), "PersistentData");
@@ -138,7 +139,7 @@ namespace Game.Tests
                 EngineLoop.RegisterLevel("CharacterSelect", typeof(CharacterSelectMain));
                 EngineLoop.RegisterLevel("Village", null);
                 new GameObject("IntroEntry").AddComponent<IntroEntry>();
-                Assert.True(RunUntil(() => GameObject.Find(StartGame) != null, 60), "the server list did not open");
+                Assert.True(RunUntil(until ?? (() => GameObject.Find(StartGame) != null), 60), "the server list did not open");
                 return server;
             }
             catch
