@@ -29,5 +29,8 @@ public class DownloadAssetBundlesState : IntroStateBase
     public override void Leave()
     {
         _owner.DestroyLoadingState();
+        // The manager keeps one download's packs and its finished flag: the next intro (after a
+        // logout or an error) downloads with a new one.
+        SingletonGameObjectBase<PackDownLoadManager>.ReleaseInstance();
     }
 }

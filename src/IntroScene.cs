@@ -20,6 +20,8 @@ public class IntroScene : SceneStateBase
         {
             SingletonGameObjectBase<OBTARIX.Assets>.Instance.DestroyAllManagedGameObjects();
             SingletonGameObjectBase<UIControlManager>.Instance.Cleans();
+            // The sign-in starts again: RequestVersion is only made before login.
+            SingletonBase<GameInfo>.Instance.SetLogin(false);
 
             ++step._CompleteStep;
             asyc = SingletonGameObjectBase<ResourceManager>.Instance.LoadLevelAsync("Intro");

@@ -63,8 +63,8 @@ public class ZenvaLorAccessManager : SingletonBase<ZenvaLorAccessManager>
 
     void OnLogoutDoneCallback()
     {
-        // An SDK logout always returns to the intro scene.
-        SingletonGameObjectBase<SceneManager>.Instance.ChangeState(SceneType.Intro);
+        // An SDK logout always returns to the intro scene, from the intro too (its account centre).
+        SingletonGameObjectBase<SceneManager>.Instance.AbsoluteChangeState(SceneType.Intro);
     }
 	#endregion  // Private
 }

@@ -51,6 +51,8 @@ namespace GameServer
                 { 10004, r => Data(Map("events", List())) },
                 { 10008, AddSlot },
                 { 10009, ChangeOption },
+                { 10010, WithdrawerUser },
+                { 10011, CancelWithdrawer },
                 { 10020, ErrorReport },
                 { 10021, ErrorReport },
                 { 10022, ErrorReport },
@@ -247,7 +249,11 @@ namespace GameServer
         // account id, the user's gems and the duel and party options.
         private Reply Login(Request request)
         {
-            State.User user = _state.UserFor(request.Str("id"));
+            State.User user = SignedInUser(request);
+            if (user == null || user.Withdrawn)
+            {
+                return WithdrawnLogin(user);
+            }
             Reply reply = Data(Map(
                 "ZenvalorID", user.Seq.ToString(),
                 "ServerID", (int)_state.Servers[0].Id,
@@ -281,12 +287,6 @@ namespace GameServer
             }
             user.PvpEnable = request.Int("pvp_enable");
             user.PartyEnable = request.Int("party_enable");
-            return Data(Map());
-        }
-
-        private Reply ErrorReport(Request request)
-        {
-            Console.WriteLine("[server] client reports (" + request.Command + "): " + request.Str("error_code") + " " + request.Str("error_text") + request.Str("condition") + " " + request.Str("stack_trace"));
             return Data(Map());
         }
 

@@ -3,7 +3,8 @@
 // realtime relay (PVP, party) on port + 2, the channel server on port + 3 and world chat on port + 4.
 // The error cases: GAME_APP_VERSION, the app version the version reply asks for (default 1.0.0);
 // GAME_INSPECT, a maintenance notice (set: the version reply says the servers are under inspection);
-// GAME_ERROR, "command:code" pairs split by commas, each command answered with that error code.
+// GAME_ERROR, "command:code" pairs split by commas, each command answered with that error code;
+// GAME_WITHDRAWN, the uids (split by commas) of users who withdrew.
 using System;
 
 namespace GameServer
@@ -20,12 +21,14 @@ namespace GameServer
         public static string AppVersion { get; private set; }
         public static string Inspect { get; private set; }
         public static string Errors { get; private set; }
+        public static string Withdrawn { get; private set; }
 
         static Settings()
         {
             AppVersion = Environment.GetEnvironmentVariable("GAME_APP_VERSION") ?? "1.0.0";
             Inspect = Environment.GetEnvironmentVariable("GAME_INSPECT");
             Errors = Environment.GetEnvironmentVariable("GAME_ERROR") ?? string.Empty;
+            Withdrawn = Environment.GetEnvironmentVariable("GAME_WITHDRAWN") ?? string.Empty;
             string value = Environment.GetEnvironmentVariable("GAME_SERVER");
             if (string.IsNullOrEmpty(value))
             {

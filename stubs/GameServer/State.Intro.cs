@@ -34,6 +34,12 @@ namespace GameServer
         public readonly Dictionary<int, int> Errors = Settings.Errors.Split(',', StringSplitOptions.RemoveEmptyEntries)
             .Select(pair => pair.Split(':')).ToDictionary(pair => int.Parse(pair[0]), pair => int.Parse(pair[1]));
 
+        /// <summary>Whether the uid is one of GAME_WITHDRAWN's, users who withdrew before this start.</summary>
+        private static bool WithdrawnInSettings(string uid)
+        {
+            return Settings.Withdrawn.Split(',', StringSplitOptions.RemoveEmptyEntries).Contains(uid);
+        }
+
         public readonly List<ErrorReport> ErrorReports = new List<ErrorReport>();
     }
 }

@@ -141,7 +141,7 @@ namespace GameServer
                 User user;
                 if (!_usersByUid.TryGetValue(uid, out user))
                 {
-                    user = new User { Seq = 100 + _users.Count, Uid = uid, Gem = 100 };
+                    user = new User { Seq = 100 + _users.Count, Uid = uid, Gem = 100, Withdrawn = WithdrawnInSettings(uid) };
                     _usersByUid[uid] = user;
                     _users[user.Seq] = user;
                 }

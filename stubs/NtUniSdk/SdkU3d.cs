@@ -1,7 +1,8 @@
 // Stand-in for the native half of the NtUniSdk sign-in/pay SDK (SdkU3d, SDK_FEATURES): a plain stand-in
 // that keeps its properties and answers as the device SDK would, by sending the JSON callback message
 // to SdkU3dCallbackMessage.OnSdkMsgCallback one frame later. Sign-in signs in the user named by the
-// environment variable SDK_USER (default "testuser") with a fresh session; it offers no feature
+// environment variable SDK_USER (default "testuser") with a fresh session, the account centre logs
+// out; it offers no feature
 // (no exit view, so the game shows its own quit popup) and no store, so nothing is ever paid.
 using System;
 using System.Collections;
@@ -65,10 +66,13 @@ namespace NtUniSdk.Unity3d
         }
 
         /// <summary>
-        /// The account centre is the SDK's own view; the stand-in shows nothing.
+        /// The account centre is the SDK's own view; the stand-in's offers one thing, logging out:
+        /// the session ends and onLogoutDone is reported.
         /// </summary>
         public static void ntOpenManager()
         {
+            _props.Remove("SESSION");
+            SendCallback("onLogoutDone", 0, string.Empty);
         }
 
         public static void ntOpenExitView()

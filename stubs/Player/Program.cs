@@ -8,7 +8,7 @@
 //   tap <object path>         taps the EZ GUI control at that path (UIControlBase.SimulateTap)
 //   type <object path> <text> types the text into the UITextField at that path (SimulateType)
 //   tree                      prints the active objects, with their text (looking at the screen)
-//   quit                      ends (as does the end of the input)
+//   quit                      ends (as does the end of the input, or the game quitting the application)
 // Scripts and scene files name classes by their name, so the player finds IntroEntry and the
 // levels' main classes by name in the project's assembly.
 using System;
@@ -73,6 +73,11 @@ namespace Player
                     {
                         // As the engine does with an exception in an input handler: logged, and the game goes on.
                         Debug.LogException(e);
+                    }
+                    if (Application.isQuitting)
+                    {
+                        Console.WriteLine("[player] the application quit");
+                        break;
                     }
                     if (!goOn)
                     {
@@ -146,7 +151,7 @@ namespace Player
         private static void RunFrames(int n)
         {
             Stopwatch clock = Stopwatch.StartNew();
-            for (int i = 1; i <= n; i++)
+            for (int i = 1; i <= n && !Application.isQuitting; i++)
             {
                 EngineLoop.Frame();
                 int ahead = (int)(i * EngineLoop.FrameTime * 1000f - clock.ElapsedMilliseconds);
