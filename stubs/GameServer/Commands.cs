@@ -51,6 +51,8 @@ namespace GameServer
                 { 10004, r => Data(Map("events", List())) },
                 { 10008, AddSlot },
                 { 10009, ChangeOption },
+                { 10010, WithdrawerUser },
+                { 10011, CancelWithdrawer },
                 { 10020, ErrorReport },
                 { 10021, ErrorReport },
                 { 10022, ErrorReport },
@@ -156,7 +158,12 @@ namespace GameServer
                 Request request = new Request(document.RootElement);
                 Func<Request, Reply> handler;
                 Reply reply;
-                if (_handlers.TryGetValue(request.Command, out handler))
+                int errorCode;
+                if (_state.Errors.TryGetValue(request.Command, out errorCode))
+                {
+                    reply = SetError(errorCode);
+                }
+                else if (_handlers.TryGetValue(request.Command, out handler))
                 {
                     reply = handler(request);
                 }
@@ -218,7 +225,8 @@ namespace GameServer
         }
 
         // 1: the addresses of the login, protocol and CDN servers - all this server - and the
-        // version of each pack: 1 for the one that carries the bundles, 0 (nothing to fetch) else.
+        // version of each pack: 1 for the one that carries the bundles, 0 (nothing to fetch) else;
+        // the app version asked for and the connect state.
         private Reply Version(Request request)
         {
             Dictionary<string, object> resource = Map("ip_login", BaseAddress(), "ip_protocol", BaseAddress(), "ip_cdn", BaseAddress());
@@ -226,7 +234,7 @@ namespace GameServer
             {
                 resource[pack] = pack == Cdn.BundlePack ? 1 : 0;
             }
-            return Data(Map("resource", resource));
+            return Data(Map("resource", resource, "version", _state.AppVersion, "connect", ConnectInfo()));
         }
 
         // 9: no app security product runs here.
@@ -241,7 +249,11 @@ namespace GameServer
         // account id, the user's gems and the duel and party options.
         private Reply Login(Request request)
         {
-            State.User user = _state.UserFor(request.Str("id"));
+            State.User user = SignedInUser(request);
+            if (user == null || user.Withdrawn)
+            {
+                return WithdrawnLogin(user);
+            }
             Reply reply = Data(Map(
                 "ZenvalorID", user.Seq.ToString(),
                 "ServerID", (int)_state.Servers[0].Id,
@@ -275,12 +287,6 @@ namespace GameServer
             }
             user.PvpEnable = request.Int("pvp_enable");
             user.PartyEnable = request.Int("party_enable");
-            return Data(Map());
-        }
-
-        private Reply ErrorReport(Request request)
-        {
-            Console.WriteLine("[server] client reports (" + request.Command + "): " + request.Str("error_code") + " " + request.Str("error_text") + request.Str("condition") + " " + request.Str("stack_trace"));
             return Data(Map());
         }
 
