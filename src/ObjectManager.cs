@@ -196,8 +196,8 @@ public class ObjectManager : SingletonGameObjectBase<ObjectManager>
 
     #region Create / spawn
     /// <summary>
-    /// Makes the object of the code from its prefab at the place, and registers it under the given
-    /// unique code, or a new one when it is 0. The object is not spawned yet.
+    /// Makes the object of the code (from its script or its prefab) at the place, and registers it
+    /// under the given unique code, or a new one when it is 0. The object is not spawned yet.
     /// </summary>
     public ObjectBase CreateObject(int type, int code, Vector3 position, Quaternion rotation, bool spawnByStageController = false, int uniqueCode = 0)
     {
@@ -208,7 +208,12 @@ public class ObjectManager : SingletonGameObjectBase<ObjectManager>
             return null;
         }
 
-        GameObject go = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource((int)table.GetData(code, "prefab_key"), null, true) as GameObject;
+        // An object whose code names its script (a village building) is a new object of that
+        // script, named after it; its parts controller loads the look from prefab_key later.
+        System.Type script = table.HasData(code, "script_name") ? TypesConstants.GetType(table.GetData(code, "script_name").ToString()) : null;
+        GameObject go = script != null && typeof(ObjectBase).IsAssignableFrom(script)
+            ? new GameObject(script.Name, script)
+            : SingletonGameObjectBase<ResourceManager>.Instance.LoadResource((int)table.GetData(code, "prefab_key"), null, true) as GameObject;
         if (go == null)
         {
             return null;

@@ -17,6 +17,13 @@ public class PetShop : BuildingBase
 
 	private GameObject _petPreviewRoot;
 
+	/// <summary>
+	/// The pet shop has no resident NPC.
+	/// </summary>
+	protected override void InitNpcController()
+	{
+	}
+
 	public override void InitStateMachine()
 	{
 		_StateMachine.AddState(Constants.ObjectState.BuildingActive, new PetShopActiveState(this));

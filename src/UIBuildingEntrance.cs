@@ -79,6 +79,9 @@ public class UIBuildingEntrance : UIContainerBase
 
         SetRaidState(0);
         Open();
+        // The hero stands in the building now: the village turns to the building (the entrance
+        // mode), and its exit turns it back to the active mode.
+        SingletonGameObjectBase<VillageManager>.Instance.ChangeVillageMode(Constants.VillageModeState.BuildingEntrance);
     }
 
     public void SetButtonControllEnable(int index, bool isEnable)
