@@ -52,6 +52,8 @@ namespace GameServer
                 { 10004, r => Data(Map("events", List())) },
                 { 10008, AddSlot },
                 { 10009, ChangeOption },
+                { 10010, WithdrawerUser },
+                { 10011, CancelWithdrawer },
                 { 10020, ErrorReport },
                 { 10021, ErrorReport },
                 { 10022, ErrorReport },
@@ -161,7 +163,12 @@ namespace GameServer
                 Request request = new Request(document.RootElement);
                 Func<Request, Reply> handler;
                 Reply reply;
-                if (_handlers.TryGetValue(request.Command, out handler))
+                int errorCode;
+                if (_state.Errors.TryGetValue(request.Command, out errorCode))
+                {
+                    reply = SetError(errorCode);
+                }
+                else if (_handlers.TryGetValue(request.Command, out handler))
                 {
                     reply = handler(request);
                 }
@@ -223,7 +230,8 @@ namespace GameServer
         }
 
         // 1: the addresses of the login, protocol and CDN servers - all this server - and the
-        // version of each pack: 1 for the one that carries the bundles, 0 (nothing to fetch) else.
+        // version of each pack: 1 for the one that carries the bundles, 0 (nothing to fetch) else;
+        // the app version asked for and the connect state.
         private Reply Version(Request request)
         {
             Dictionary<string, object> resource = Map("ip_login", BaseAddress(), "ip_protocol", BaseAddress(), "ip_cdn", BaseAddress());
@@ -231,7 +239,7 @@ namespace GameServer
             {
                 resource[pack] = pack == Cdn.BundlePack ? 1 : 0;
             }
-            return Data(Map("resource", resource));
+            return Data(Map("resource", resource, "version", _state.AppVersion, "connect", ConnectInfo()));
         }
 
         // 9: no app security product runs here.
@@ -246,7 +254,11 @@ namespace GameServer
         // account id, the user's gems and the duel and party options.
         private Reply Login(Request request)
         {
-            State.User user = _state.UserFor(request.Str("id"));
+            State.User user = SignedInUser(request);
+            if (user == null || user.Withdrawn)
+            {
+                return WithdrawnLogin(user);
+            }
             Reply reply = Data(Map(
                 "ZenvalorID", user.Seq.ToString(),
                 "ServerID", (int)_state.Servers[0].Id,
@@ -280,12 +292,6 @@ namespace GameServer
             }
             user.PvpEnable = request.Int("pvp_enable");
             user.PartyEnable = request.Int("party_enable");
-            return Data(Map());
-        }
-
-        private Reply ErrorReport(Request request)
-        {
-            Console.WriteLine("[server] client reports (" + request.Command + "): " + request.Str("error_code") + " " + request.Str("error_text") + request.Str("condition") + " " + request.Str("stack_trace"));
             return Data(Map());
         }
 
@@ -466,7 +472,7 @@ namespace GameServer
                 return Refuse(NotExistCharacter);
             }
             Dictionary<string, object> charData = LobbyRecord(c);
-            charData["character_exp"] = 0;
+            charData["character_exp"] = c.Exp;
             charData["character_paragonexp"] = 0;
             charData["character_gs"] = 0;
             charData["current_stamina"] = c.Stamina;
@@ -560,11 +566,13 @@ namespace GameServer
             c.Stamina -= _gameData.Int(request.Int("stage_code"), "need_enter_stamina");
             c.EnteredStage = request.Int("stage_code");
             c.StageEnterCount++;
-            return Data(Map("stage_enter_idx", c.StageEnterCount));
+            int stage = request.Int("stage_code");
+            return Data(Map("stage_enter_idx", c.StageEnterCount, "clear_gold", _gameData.Int(stage, "clear_gold"), "clear_xp", Map("normal", _gameData.Int(stage, "clear_exp"))));
         }
 
-        // 90002: the entered stage is cleared with the stage missions the client counted met; the
-        // reply carries the character's stamina and the stage's clear record.
+        // 90002: the entered stage is cleared with the stage missions the client counted met, and its
+        // clear gold and experience are paid once for the entry; the reply carries the character's
+        // stamina and the stage's clear record.
         private Reply ClearStage(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -584,6 +592,7 @@ namespace GameServer
                 {
                     met[i] = Math.Max(met[i], request.Int("stage_achieve" + (i + 1)));
                 }
+                PayClear(c, stage, request.Int("stage_idx"));
                 return Data(Map("character_stamina", c.Stamina, "character_last_used_stamina", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     "stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
                     "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2]));
