@@ -23,6 +23,13 @@ namespace GameServer
             return Map("items", changed.Select(ItemRecord).ToList(), "item_remove", removed.Select(i => (object)i.Serial).ToList());
         }
 
+        /// <summary>An option of the option group (option1_code, option2_code, ...), drawn evenly; 0 for a group with none.</summary>
+        private int DrawOption(int group)
+        {
+            List<int> options = Enumerable.Range(1, 9).Select(i => _gameData.Int(group, "option" + i + "_code")).Where(o => o > 0).ToList();
+            return options.Count == 0 ? 0 : options[_itemDraw.Next(options.Count)];
+        }
+
         /// <summary>A new character's start bag: stackable items stack, equipment comes one by one.</summary>
         private void GiveStartBag(State.Character c, int classCode)
         {
@@ -34,7 +41,11 @@ namespace GameServer
                 }
                 else
                 {
-                    _state.AddItem(c, code, false);
+                    State.Item item = _state.AddItem(c, code, false);
+                    for (int i = 0; i < System.Math.Min(_gameData.Int(code, "option_count"), item.Options.Length); i++)
+                    {
+                        item.Options[i] = DrawOption(_gameData.Int(code, "option_group_code" + (i + 1)));
+                    }
                 }
             }
         }
@@ -217,6 +228,45 @@ namespace GameServer
                 _state.TakeItem(c, ingredient, ingredient.Amount);
             }
             Dictionary<string, object> data = ItemChanges(new[] { target }, ingredients);
+            data["gold"] = c.Gold;
+            return Data(data);
+        }
+
+        // The option change material, as EquipOptionChangeController names it.
+        private const int OptionChangeMaterial = 110720001;
+
+        // 40015: draws again each of the item's options that option1_lock..option3_lock leaves
+        // open, from the item row's option group of its slot; it takes one material more than the
+        // changes made so far and 100 gold for each material, as the option change window shows.
+        private Reply ChangeItemOption(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            State.Item item = _state.FindItem(c, request.Int("item_idx"));
+            if (item == null || item.Options.All(o => o == 0))
+            {
+                return Refuse(Fail);
+            }
+            int count = item.OptionChangeCount + 1;
+            List<State.Item> changed = new List<State.Item> { item };
+            List<State.Item> removed = new List<State.Item>();
+            Reply refusal;
+            if (!TakeCost(c, count * 100, new[] { new KeyValuePair<int, int>(OptionChangeMaterial, count) }, changed, removed, out refusal))
+            {
+                return refusal;
+            }
+            for (int i = 0; i < item.Options.Length; i++)
+            {
+                if (item.Options[i] > 0 && request.Int("option" + (i + 1) + "_lock") == 0)
+                {
+                    item.Options[i] = DrawOption(_gameData.Int(item.Code, "option_group_code" + (i + 1)));
+                }
+            }
+            item.OptionChangeCount = count;
+            Dictionary<string, object> data = ItemChanges(changed, removed);
             data["gold"] = c.Gold;
             return Data(data);
         }

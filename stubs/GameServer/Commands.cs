@@ -74,6 +74,7 @@ namespace GameServer
                 { 40010, SellItem },
                 { 40011, UseItem },
                 { 40012, EnchantItem },
+                { 40015, ChangeItemOption },
                 { 60001, r => Data(Map("skills", List())) },
                 { 80001, InformPosts },
                 { 80002, UnReadPost },

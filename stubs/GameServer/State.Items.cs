@@ -19,8 +19,6 @@ namespace GameServer
             /// <summary>The enchant row of the item's level of enchant; 0 while not enchanted.</summary>
             public int EnchantCode;
             public int[] Options = new int[3];
-            /// <summary>The options before the last option change, which a revert puts back; null when none waits.</summary>
-            public int[] PrevOptions;
             public int OptionChangeCount;
             public string Serial { get { return Seq.ToString(); } }
         }

@@ -15,6 +15,7 @@ namespace Game.Tests
         private const int Potion = 140110001;
         private const int Stone = 140310001;
         private const int EvolveStone = 110300001;
+        private const int OptionMaterial = 110720001;
         private const string WeaponSlot = Window + "/_imgCharacterBg/_slotWeapon/UIItem(Clone)/_btnItem";
         private const string Upgrade = Window + "/UIBtnUpgradePopup(Clone)/_btnBg/_btInBg/";
 
@@ -25,6 +26,11 @@ namespace Game.Tests
             Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCharacter");
             Tap("UIControlManager/UIVillageMenu/_lowerRightCharacterGroupContainer/_btnBag");
             Assert.True(RunUntil(() => GameObject.Find(Bag) != null && GameObject.Find(Bag).GetComponent<UIBag>()._itemSettingComplete, 5), "the bag did not open");
+        }
+
+        private static string UiText(string path)
+        {
+            return GameObject.Find(path).GetComponent<UIText>().Text;
         }
 
         private static bool Idle()
@@ -188,6 +194,44 @@ namespace Game.Tests
                 Assert.Equal(2, ClientItem(hero.Seq, weapon)._Level);
                 Assert.Equal(900, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value);
                 Assert.Equal("0 / 5", Text(LevelUp + "_imgBg/_txtIngredients"));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Option change of a bag weapon with two options, from its tooltip's upgrade popup: the
+        /// window shows the cost (1 material, 100 gold); the server (40015) takes them and draws
+        /// both options again from the row's option group; the result popup opens over the window,
+        /// and the client's item holds the new options and one change made.
+        /// </summary>
+        [Fact]
+        public void ABagWeaponsOptionsChangeForAMaterialAndGold()
+        {
+            GameServer.State.Character hero = null;
+            GameServer.State.Item spare = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                spare = s.State.AddItem(hero, hero.Items[0].Code, false);
+                spare.Options[0] = 850000001;
+                spare.Options[1] = 850000002;
+                s.State.AddToBag(hero, OptionMaterial, 1);
+            }))
+            {
+                OpenBag();
+                Tap(FirstItem);
+                Tap(Tooltip + "_btnUpgradeShort");
+                Tap(Upgrade + "_imgOptionChangeBg/_btnOptionChange");
+                Assert.True(IsOpen(UIItemOptionChange.GetDefaultName()), "the option change window did not open");
+                const string Change = "UIControlManager/UIItemOptionChange/_imgBG/";
+                Assert.Equal(("1", "/ 1", "/ 100"), (UiText(Change + "_groupNeedItem/_imgMaterialBG/_txtCurValue"), UiText(Change + "_groupNeedItem/_imgMaterialBG/_txtNeedValue"), UiText(Change + "_groupNeedItem/_imgGoldBG/_txtNeedValue")));
+                Tap(Change + "_btnChange");
+                Assert.True(RunUntil(() => IsOpen(UIItemOptionChangeResult.GetDefaultName()), 10), "no result");
+                Assert.Equal((1, 900), (spare.OptionChangeCount, hero.Gold));
+                Assert.DoesNotContain(hero.Items, i => i.Code == OptionMaterial);
+                Assert.All(spare.Options.Take(2), o => Assert.InRange(o, 850000001, 850000003));
+                Assert.Equal(spare.Options, ClientItem(hero.Seq, spare)._options);
+                Assert.Equal(1, ClientItem(hero.Seq, spare)._optionChangeCount);
             }
             EngineLoop.Reset();
         }
