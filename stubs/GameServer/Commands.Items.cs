@@ -270,5 +270,35 @@ namespace GameServer
             data["gold"] = c.Gold;
             return Data(data);
         }
+
+        // 40006: decomposes the unworn equipment of the numbers item_idx lists (one or, by grade,
+        // many): each gives its row's powder and premium_powder as fairy powder and luxury fairy
+        // powder. The reply: the result (1, no bonus drawn), the powder given and the serials gone.
+        private Reply DecomposeItems(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            List<State.Item> items = request.Array("item_idx").Select(idx => _state.FindItem(c, idx.GetInt32())).ToList();
+            if (items.Count == 0 || items.Any(i => i == null || i.Wearing || _gameData.Int(i.Code, "equip_parts") == 0))
+            {
+                return Refuse(Fail);
+            }
+            int powder = items.Sum(i => _gameData.Int(i.Code, "powder"));
+            int luxury = items.Sum(i => _gameData.Int(i.Code, "premium_powder"));
+            foreach (State.Item item in items)
+            {
+                _state.TakeItem(c, item, item.Amount);
+            }
+            c.Powder += powder;
+            c.LuxuryPowder += luxury;
+            Dictionary<string, object> data = ItemChanges(new State.Item[0], items);
+            data["disassemble_result"] = 1;
+            data["fairy_powder"] = powder;
+            data["luxury_fairy_powder"] = luxury;
+            return Data(data);
+        }
     }
 }

@@ -71,6 +71,7 @@ namespace GameServer
                 { 40001, InvenItems },
                 { 40003, EquipChange },
                 { 40005, EvolveItem },
+                { 40006, DecomposeItems },
                 { 40010, SellItem },
                 { 40011, UseItem },
                 { 40012, EnchantItem },

@@ -235,5 +235,37 @@ namespace Game.Tests
             }
             EngineLoop.Reset();
         }
+
+        /// <summary>
+        /// Decompose from the bag's decompose button: the window's bag checks the spare weapon, which
+        /// fills an ingredient slot and shows its powder; the server (40006) takes it and gives
+        /// the row's fairy powder, which the hero holds after.
+        /// </summary>
+        [Fact]
+        public void ABagWeaponDecomposesIntoPowder()
+        {
+            GameServer.State.Character hero = null;
+            GameServer.State.Item spare = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                spare = s.State.AddItem(hero, hero.Items[0].Code, false);
+            }))
+            {
+                OpenBag();
+                Tap(Bag + "/_btnBagOutBg/_btnDecompose");
+                Assert.True(IsOpen(UIEquipDecompose.GetDefaultName()), "the decompose window did not open");
+                const string Decompose = "UIControlManager/UIEquipDecompose/";
+                Assert.True(RunUntil(() => GameObject.Find(Decompose + "UIBag(Clone)").GetComponent<UIBag>()._itemSettingComplete, 5), "the bag did not fill");
+                Tap(Decompose + "UIBag(Clone)/_btnBagOutBg/_btnBagInBg/UIItem(Clone)/_btnItem");
+                Assert.Equal("1", Text(Decompose + "_btnOutBg/_btnResultBg/_imgPowderBg0/_txtPowder"));
+                Tap(Decompose + "_btnOutBg/_btnDecompose");
+                Assert.True(RunUntil(() => SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Powder._Value == 1 && Idle(), 10), "no powder");
+                Assert.DoesNotContain(spare, hero.Items);
+                Assert.Equal(1, hero.Powder);
+                Assert.Null(SingletonBase<ItemManager>.Instance.GetItem(hero.Seq, spare.Serial));
+            }
+            EngineLoop.Reset();
+        }
     }
 }
