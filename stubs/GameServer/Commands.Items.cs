@@ -13,6 +13,7 @@ namespace GameServer
         // Consumable use types, as Constants.ConsumableType numbers them.
         private const int UseStaminaCharge = 1;
         private const int NotEnoughAmount = 500;
+        private const int DecomposeByGrade = 2;
 
         /// <summary>The draw of the rates (enchant success) that the rows give in hundredths.</summary>
         private readonly Random _itemDraw = new Random();
@@ -271,8 +272,9 @@ namespace GameServer
             return Data(data);
         }
 
-        // 40006: decomposes the unworn equipment of the numbers item_idx lists (one or, by grade,
-        // many): each gives its row's powder and premium_powder as fairy powder and luxury fairy
+        // 40006: decomposes the unworn equipment of the numbers item_idx lists, or, by grade
+        // (item_disassemble_type 2, one item named for each grade), all the unworn equipment of
+        // those grades: each gives its row's powder and premium_powder as fairy powder and luxury fairy
         // powder. The reply: the result (1, no bonus drawn), the powder given and the serials gone.
         private Reply DecomposeItems(Request request)
         {
@@ -285,6 +287,11 @@ namespace GameServer
             if (items.Count == 0 || items.Any(i => i == null || i.Wearing || _gameData.Int(i.Code, "equip_parts") == 0))
             {
                 return Refuse(Fail);
+            }
+            if (request.Int("item_disassemble_type") == DecomposeByGrade)
+            {
+                List<int> grades = items.Select(i => _gameData.Int(i.Code, "item_grade")).ToList();
+                items = c.Bag.Where(i => _gameData.Int(i.Code, "equip_parts") > 0 && grades.Contains(_gameData.Int(i.Code, "item_grade"))).ToList();
             }
             int powder = items.Sum(i => _gameData.Int(i.Code, "powder"));
             int luxury = items.Sum(i => _gameData.Int(i.Code, "premium_powder"));

@@ -267,5 +267,40 @@ namespace Game.Tests
             }
             EngineLoop.Reset();
         }
+
+        /// <summary>
+        /// Batch decompose from the decompose window's bag: the first grade chosen shows the powder
+        /// of the two grade 1 spares; the server (40006 by grade) takes every unworn item of that
+        /// grade and leaves the grade 2 one.
+        /// </summary>
+        [Fact]
+        public void BatchDecomposeTakesTheChosenGrade()
+        {
+            GameServer.State.Character hero = null;
+            GameServer.State.Item better = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                s.State.AddItem(hero, hero.Items[0].Code, false);
+                s.State.AddItem(hero, hero.Items[0].Code, false);
+                better = s.State.AddItem(hero, hero.Items[0].Code + 1, false);
+            }))
+            {
+                OpenBag();
+                Tap(Bag + "/_btnBagOutBg/_btnDecompose");
+                const string Decompose = "UIControlManager/UIEquipDecompose/";
+                Assert.True(RunUntil(() => GameObject.Find(Decompose + "UIBag(Clone)").GetComponent<UIBag>()._itemSettingComplete, 5), "the bag did not fill");
+                Tap(Decompose + "UIBag(Clone)/_btnBagOutBg/_btnBagInBg/_btnBatchDecompose");
+                const string Batch = "UIControlManager/UIEquipBatchDecompose/_btBg/";
+                Tap(Batch + "_btGradeBg/_btnGrade0");
+                Assert.Equal("2", Text(Batch + "_btGradeBg/_btPowderBg0/_txtPowderValue"));
+                Tap(Batch + "_btnOk");
+                Assert.True(RunUntil(() => !IsOpen(UIEquipBatchDecompose.GetDefaultName()), 10), "the batch window did not close");
+                Assert.Equal(new[] { better }, hero.Bag);
+                Assert.Equal(2, hero.Powder);
+                Assert.Equal(2, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Powder._Value);
+            }
+            EngineLoop.Reset();
+        }
     }
 }
