@@ -187,7 +187,7 @@ namespace Player
         /// </summary>
         private static Transform FindActive(Transform t, string[] parts, int depth)
         {
-            if (t.name != parts[depth])
+            if (t.name != parts[depth].Split('#')[0])
             {
                 return null;
             }
@@ -195,10 +195,15 @@ namespace Player
             {
                 return t;
             }
+            // "name#N" picks the Nth active child of that name (rows of a list, counted from 1).
+            string[] next = parts[depth + 1].Split('#');
+            int wanted = next.Length > 1 ? int.Parse(next[1]) : 0;
+            int seen = 0;
             for (int i = 0; i < t.childCount; i++)
             {
                 Transform child = t.GetChild(i);
-                Transform found = child.gameObject.activeSelf ? FindActive(child, parts, depth + 1) : null;
+                bool skipped = wanted > 0 && (child.name != next[0] || !child.gameObject.activeSelf || ++seen != wanted);
+                Transform found = child.gameObject.activeSelf && !skipped ? FindActive(child, parts, depth + 1) : null;
                 if (found != null)
                 {
                     return found;
