@@ -144,7 +144,8 @@ public class UIEquipEnchant : UIContainerBase
                 return;
             }
             bool enchanted = SingletonBase<ItemManager>.Instance._ReinforceEquipController._LastEnchantSuccess;
-            UIEquipUpgradeResult.Create(enchanted ? UIEquipUpgradeResult.ResultType.ReinforceSuccess : UIEquipUpgradeResult.ResultType.ReinforceFail, target);
+            EquipmentItem result = _TargetEquip ?? target;
+            UIEquipUpgradeResult.Create(enchanted ? UIEquipUpgradeResult.ResultType.ReinforceSuccess : UIEquipUpgradeResult.ResultType.ReinforceFail, result, result._EnchantLevel);
             Refresh();
         });
     }
