@@ -76,6 +76,9 @@ public class FieldScene : SceneStateBase
                 SingletonGameObjectBase<OBTARIX.Assets>.Instance.AddStaticStageZoneAsset(GameUtil.ReadInt(stageCode, "prefab_key"));
                 SingletonGameObjectBase<OBTARIX.Assets>.Instance.AddStaticStageZoneAsset(GameUtil.ReadInt(stageCode, "background_key"));
 
+                // The hero's class effects (its script is the class's name with Base, e.g. KnightBase).
+                SingletonGameObjectBase<OBTARIX.Assets>.Instance.PrepareEffectAssets(((Constants.HeroClassCode)SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._CharacterClassCode) + "Base", SingletonGameObjectBase<OBTARIX.Assets>.Instance.AddStaticStageZoneAsset);
+
                 // One count for each of the four loads below.
                 ++step._CompleteStep;
                 SingletonGameObjectBase<OBTARIX.Assets>.Instance.LoadCommonAssets(() => { ++step._CurrentStep; });

@@ -58,6 +58,11 @@ public class KnightBase : Player
 		_AttackEffect.animation.Play(clipName);
 	}
 
+	public override int GetEffectPathKey(string effectName)
+	{
+		return effectName == "default" ? KnightBaseEffect.Default : base.GetEffectPathKey(effectName);
+	}
+
 	public override void InitStateMachine()
 	{
 		base.InitStateMachine();

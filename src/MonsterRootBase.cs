@@ -57,6 +57,22 @@ public class MonsterRootBase : NpcRootBase
 		SetPartsControllerCompletedAction(() => ChangeState(Constants.ObjectState.ActorStart));
 	}
 
+	/// <summary>
+	/// The model's animation plays the monster's motions.
+	/// </summary>
+	public override void InitMeshObjectComponent()
+	{
+		base.InitMeshObjectComponent();
+		if (_PartsController._MeshObject != null)
+		{
+			_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
+			if (_AnimationController == null)
+			{
+				_AnimationController = _PartsController._MeshObject.AddComponent<AnimationControllerBase>();
+			}
+		}
+	}
+
 	public override void DieProcess()
 	{
 		base.DieProcess();

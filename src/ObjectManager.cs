@@ -196,7 +196,7 @@ public class ObjectManager : SingletonGameObjectBase<ObjectManager>
 
     #region Create / spawn
     /// <summary>
-    /// Makes the object of the code from its prefab at the place, and registers it under the given
+    /// Makes the object of the code (its class or its prefab) at the place, and registers it under the given
     /// unique code, or a new one when it is 0. The object is not spawned yet.
     /// </summary>
     public ObjectBase CreateObject(int type, int code, Vector3 position, Quaternion rotation, bool spawnByStageController = false, int uniqueCode = 0)
@@ -208,7 +208,12 @@ public class ObjectManager : SingletonGameObjectBase<ObjectManager>
             return null;
         }
 
-        GameObject go = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource((int)table.GetData(code, "prefab_key"), null, true) as GameObject;
+        // An object whose row names its class (script_name, as monsters) is that class on a new
+        // object, and its parts controller puts the model (prefab_key) under it; else the prefab
+        // holds the object.
+        System.Type scriptType = table.HasData(code, "script_name") ? TypesConstants.GetType(table.GetData(code, "script_name") as string) : null;
+        GameObject go = scriptType != null && typeof(ObjectBase).IsAssignableFrom(scriptType) ? new GameObject(code.ToString(), scriptType)
+            : SingletonGameObjectBase<ResourceManager>.Instance.LoadResource((int)table.GetData(code, "prefab_key"), null, true) as GameObject;
         if (go == null)
         {
             return null;

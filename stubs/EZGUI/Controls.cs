@@ -154,6 +154,8 @@ public class UIControlBase : AutoSpriteBase, IUIObject
         ptr.id = 0;
         ptr.targetObj = this;
         ptr.devicePos = transform.position;
+        // The finger's ray hits the control's collider, where its view gives it one.
+        ptr.hitInfo.collider = GetComponent<Collider>();
         if (_inputDelegate != null)
         {
             _inputDelegate(ref ptr);

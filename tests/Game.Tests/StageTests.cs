@@ -14,7 +14,7 @@ namespace Game.Tests
         /// area with its first stage (the one unlocked from the start) chosen; its button on the
         /// area's board and the single play button open the prepare screen; starting it sends the
         /// stage start (90001), whose stamina the server takes, and the field loads the stage with
-        /// the hero in it; the stage is cleared (90002) and its result screen shows.
+        /// the hero in it (FightTests plays it on).
         /// </summary>
         [Fact]
         public void TheDungeonButtonLeadsThroughTheWorldMapToTheFirstStage()
@@ -45,13 +45,6 @@ namespace Game.Tests
                 Assert.NotNull(SingletonGameObjectBase<FieldPlayManager>.Instance._currentStageController);
                 Assert.True(SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.gameObject.activeInHierarchy);
                 Assert.False(StartTests.IsOpen(UISystemPopUp.GetDefaultName()), "a row the field reads is missing");
-
-                // The stage's complete condition holds from the start: the clear (90002) is
-                // recorded on the server and in the client, and the result screen follows.
-                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the stage was not cleared");
-                Assert.True(hero.ClearedStages.ContainsKey(FirstStage));
-                Assert.True(SingletonGameObjectBase<StageManager>.Instance.IsExistClearCount(FirstStage));
-                Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
             }
             EngineLoop.Reset();
         }

@@ -1,0 +1,13 @@
+/// <summary>
+/// The knight's own effects, by the names its states ask for: the sword trail ("default") that
+/// the attack states play. Assets.PrepareEffectAssets reserves them for the knight's script.
+/// </summary>
+public static class KnightBaseEffect
+{
+	public const int Default = 550201;
+
+	public static int[] GetEffectPaths()
+	{
+		return new int[] { Default };
+	}
+}
