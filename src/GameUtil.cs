@@ -179,7 +179,8 @@ public static class GameUtil
             {
                 continue;
             }
-            BuffEventInfo info = new BuffEventInfo(code);
+            // The current-HP-down buff is a hit: its event carries the damage the receiver takes.
+            BuffEventInfo info = buffCode == 330120001 ? new DamageEventInfo(code) : new BuffEventInfo(code);
             info._Owner = owner;
             info._Target = target;
             info._BuffCode = buffCode;
@@ -192,7 +193,7 @@ public static class GameUtil
             info._BuffAngle = ReadFloat(code, column + "_angle");
             info._BuffScope = ReadFloat(code, column + "_scope") * 0.01f;
             info._TargetType = (BuffTargrtType)ReadInt(code, column + "_target");
-            buffEvents.Add(new BuffEvent(info));
+            buffEvents.Add(info is DamageEventInfo ? new DamageEvent((DamageEventInfo)info) : new BuffEvent(info));
         }
         return buffEvents;
     }

@@ -77,6 +77,8 @@ public class KnightBase : Player
 			_StateMachine.SetGlobalState(new UserPlayerGlobalState(this));
 			_StateMachine.AddState(Constants.ObjectState.ActorIdle, new UserPlayerIdleState(this));
 			_StateMachine.AddState(Constants.ObjectState.ActorAttack, new UserKnightAttackState(this));
+			// After a swing the hero stands ready for the next input (the combo goes on from idle).
+			_StateMachine.AddState(Constants.ObjectState.ActorAttackDelay, new UserPlayerIdleState(this));
 			_StateMachine.AddState(Constants.ObjectState.ActorDie, new UserPlayerDieState(this));
 			_StateMachine.AddState(Constants.ObjectState.ActorFish, new UserPlayerFishingState(this));
 			_StateMachine.AddState(Constants.ObjectState.AutoPlayerMoveToPosition, new UserPlayerMoveToPositionState(this));

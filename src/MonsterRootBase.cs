@@ -41,7 +41,8 @@ public class MonsterRootBase : NpcRootBase
 	
 	/// <summary>
 	/// A monster appears (start, once its model is there), idles or patrols until it has a target,
-	/// then prepares, thinks and acts on its tactics; the global state handles hits and death.
+	/// then prepares, thinks and acts on its tactics; the global state handles hits and sends it
+	/// to its death.
 	/// </summary>
 	public override void InitStateMachine()
 	{
@@ -53,6 +54,7 @@ public class MonsterRootBase : NpcRootBase
 		_StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, new MonsterNextActionThinkState(this));
 		_StateMachine.AddState(Constants.ObjectState.ActorChase, new MonsterChaseState(this));
 		_StateMachine.AddState(Constants.ObjectState.ActorMoveToPosition, new MonsterMoveToPositionState(this));
+		_StateMachine.AddState(Constants.ObjectState.ActorDie, new MonsterDieState(this));
 		// The start state plays the spawn animation, so it waits for the model.
 		SetPartsControllerCompletedAction(() => ChangeState(Constants.ObjectState.ActorStart));
 	}

@@ -1186,6 +1186,13 @@ public class Player : Actor
 
 		SetPetAura( character._Info._Sequence );
 
+		// The default attack combo's hits, a step a damage code of the class (_AttackDamageCodes).
+		_DefaultAttacks.Clear();
+		for( int i = 0; i < _AttackDamageCodes.Length; ++i )
+		{
+			_DefaultAttacks.Add( GameUtil.GetBuffs( _AttackDamageCodes[i], this ) );
+		}
+
 		PreSetPassive();
 		SetClassPassive();
 

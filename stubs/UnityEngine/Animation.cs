@@ -2,7 +2,7 @@
 // AnimationCurve, Animator): clips and states keep their settings; playing advances the state's
 // time with the frame clock and stops a non-looping state at its end. Nothing is drawn or moved.
 // An Animation of a view from data/prefabs stands for a model's animation, whose clips are art: it
-// holds a blank one-second clip under any name asked for.
+// holds a blank one-second clip under any name asked for, with the events its view gives (clipEvents).
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +22,7 @@ namespace UnityEngine
         internal Animation _owner;
         internal float _startedAt;
         internal bool _playing;
+        internal float _eventTime = -1f;
 
         public AnimationClip clip { get; internal set; }
         public string name { get; set; }
@@ -71,6 +72,37 @@ namespace UnityEngine
     {
         private readonly List<AnimationState> _states = new List<AnimationState>();
         internal bool _blankClips;
+
+        /// <summary>
+        /// The clips' events, which a model's clips (art) hold in Unity, as its view describes them:
+        /// "clip time function [int]". When a playing clip's time passes an event's, the function is
+        /// sent to the object (SendMessage), with the int when given.
+        /// </summary>
+        public string[] clipEvents { get; set; }
+
+        internal void StepEvents()
+        {
+            foreach (AnimationState state in _states.Where(s => s._playing && clipEvents != null))
+            {
+                float time = state.Loops && state.length > 0f ? state.time % state.length : Mathf.Min(state.time, state.length);
+                foreach (string[] e in clipEvents.Select(e => e.Split(' ')).Where(e => e[0] == state.name))
+                {
+                    float at = float.Parse(e[1], System.Globalization.CultureInfo.InvariantCulture);
+                    if ((state._eventTime < at || time < state._eventTime) && at <= time)
+                    {
+                        if (e.Length > 3)
+                        {
+                            gameObject.SendMessage(e[2], int.Parse(e[3]));
+                        }
+                        else
+                        {
+                            gameObject.SendMessage(e[2]);
+                        }
+                    }
+                }
+                state._eventTime = time;
+            }
+        }
 
         public AnimationClip clip { get; set; }
         public bool playAutomatically { get; set; } = true;
@@ -177,6 +209,7 @@ namespace UnityEngine
             state._playing = true;
             state.enabled = true;
             state._startedAt = Time.time;
+            state._eventTime = -1f;
             return true;
         }
 

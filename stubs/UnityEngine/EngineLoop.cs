@@ -97,6 +97,11 @@ namespace UnityEngine
                 {
                     agent.Step();
                 }
+                Animation animation = go.activeInHierarchy ? go.GetComponent<Animation>() : null;
+                if (animation != null && animation.enabled)
+                {
+                    animation.StepEvents();
+                }
             }
             _phase = 1;
             StepCoroutines();

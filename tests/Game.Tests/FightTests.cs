@@ -9,6 +9,8 @@ namespace Game.Tests
         private const int FirstStage = 611010001;
         private const string Worldmap = "UIControlManager/UIWorldmap";
         private const string Start = "UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart";
+        private const string Attack = "UIControlManager/UISkillBar/_lowerRightContainer/Slot_Attack/_btnAttackBg";
+        private const int Monster = 400100001;
 
         /// <summary>
         /// From the village into the first stage, as StageTests shows the way, until the field has
@@ -44,50 +46,29 @@ namespace Game.Tests
             {
                 EnterFirstStage();
                 Assert.True(StartTests.RunUntil(() => Monsters().Count == 2, 10), "the zone spawned no monsters");
-                EngineLoop.RunFrames(90);
-                Dump("/tmp/fight-tree.txt");
-                for (int i = 0; i < 30; i++)
+                float full = Monsters()[0]._CurrentHp;
+                EngineLoop.RunFrames(30);
+                Assert.False(StartTests.IsOpen(UIStageClearResult.GetDefaultName()), "the stage cleared with its monsters alive");
+
+                // Each tap swings the sword; its hit lowers the HP of the monsters it reaches.
+                StartTests.Tap(Attack);
+                Assert.True(StartTests.RunUntil(() => Monsters().Any(m => m._CurrentHp < full), 5), "the hit took no HP");
+                for (int i = 0; i < 20 && Monsters().Count > 0; i++)
                 {
-                    StartTests.Tap("UIControlManager/UISkillBar/_lowerRightContainer/Slot_Attack/_btnAttackBg");
-                    EngineLoop.RunFrames(10);
+                    StartTests.Tap(Attack);
+                    EngineLoop.RunFrames(15);
                 }
-                Dump("/tmp/fight-tree2.txt");
-                Assert.False(StartTests.IsOpen(UIStageClearResult.GetDefaultName()));
+                Assert.Empty(Monsters());
+                Assert.Equal(2, SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._killMonsterList[Monster]);
+
+                // The zone is cleared, so the stage completes: the clear (90002) is recorded on the
+                // server and in the client, and the result screen follows.
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the stage was not cleared");
+                Assert.True(hero.ClearedStages.ContainsKey(FirstStage));
+                Assert.True(SingletonGameObjectBase<StageManager>.Instance.IsExistClearCount(FirstStage));
+                Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
             }
             EngineLoop.Reset();
-        }
-
-        internal static void Dump(string file)
-        {
-            System.Text.StringBuilder text = new System.Text.StringBuilder();
-            foreach (GameObject go in Object.FindObjectsOfType<GameObject>().Where(g => g.transform.parent == null))
-            {
-                Print(go.transform, 0, text);
-            }
-            System.IO.File.WriteAllText(file, text.ToString());
-        }
-
-        private static void Print(Transform t, int depth, System.Text.StringBuilder text)
-        {
-            text.Append(' ', depth * 2).Append(t.name);
-            SpriteText label = t.GetComponent<SpriteText>();
-            if (label != null && !string.IsNullOrEmpty(label.Text))
-            {
-                text.Append(" \"").Append(label.Text).Append('"');
-            }
-            Actor actor = t.GetComponent<Actor>();
-            if (actor != null)
-            {
-                text.Append(" hp=").Append(actor._CurrentHp).Append(" state=").Append(actor._CurrentStateKey);
-            }
-            text.Append('\n');
-            for (int i = 0; i < t.childCount; i++)
-            {
-                if (t.GetChild(i).gameObject.activeSelf)
-                {
-                    Print(t.GetChild(i), depth + 1, text);
-                }
-            }
         }
     }
 }
