@@ -78,7 +78,7 @@ namespace UnityEngine
         /// "clip time function [int]". When a playing clip's time passes an event's, the function is
         /// sent to the object (SendMessage), with the int when given.
         /// </summary>
-        public string[] clipEvents { get; set; }
+        public string[] clipEvents;
 
         internal void StepEvents()
         {

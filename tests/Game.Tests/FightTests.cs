@@ -28,6 +28,18 @@ namespace Game.Tests
                 && SingletonGameObjectBase<FieldPlayManager>.Instance._FieldLoadingComplete, 60), "the field did not load");
         }
 
+        /// <summary>Swings the sword at the monsters until none is left.</summary>
+        internal static void KillMonsters()
+        {
+            Assert.True(StartTests.RunUntil(() => Monsters().Count > 0, 10), "the zone spawned no monsters");
+            for (int i = 0; i < 20 && Monsters().Count > 0; i++)
+            {
+                StartTests.Tap(Attack);
+                EngineLoop.RunFrames(15);
+            }
+            Assert.Empty(Monsters());
+        }
+
         private static System.Collections.Generic.List<MonsterRootBase> Monsters()
         {
             return SingletonGameObjectBase<ObjectManager>.Instance.GetActorsList().OfType<MonsterRootBase>().ToList();
@@ -53,12 +65,7 @@ namespace Game.Tests
                 // Each tap swings the sword; its hit lowers the HP of the monsters it reaches.
                 StartTests.Tap(Attack);
                 Assert.True(StartTests.RunUntil(() => Monsters().Any(m => m._CurrentHp < full), 5), "the hit took no HP");
-                for (int i = 0; i < 20 && Monsters().Count > 0; i++)
-                {
-                    StartTests.Tap(Attack);
-                    EngineLoop.RunFrames(15);
-                }
-                Assert.Empty(Monsters());
+                KillMonsters();
                 Assert.Equal(2, SingletonGameObjectBase<FieldPlayManager>.Instance._StagePlayingInfo._killMonsterList[Monster]);
 
                 // The zone is cleared, so the stage completes: the clear (90002) is recorded on the
