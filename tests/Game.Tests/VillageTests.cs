@@ -43,6 +43,78 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// Each building's actions open their screens through ContentsExcuteManager, from the
+        /// building's entrance reached by quick move (a hero of level 20, past the contents' level
+        /// gates): the blacksmith's forge and compose, the black market's and the church's shops,
+        /// the mercenary guild's skills, the dungeon's rune design shop, the colosseum's duel arena;
+        /// the dungeon's and the colosseum's entrances show the modes' tickets as the server
+        /// counts them (162000).
+        /// </summary>
+        [Fact]
+        public void EachBuildingsActionsOpenTheirScreens()
+        {
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                GameServer.State.Character hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                hero.Level = 20;
+                hero.ModeEntries["relay"] = 2;
+            }))
+            {
+                SocialTests.EnterVillage();
+                OpensScreen(BuildingConstants.UniqueBuildingCode.Blacksmith, 1, UIEquipEnchant.GetDefaultName());
+                OpensScreen(BuildingConstants.UniqueBuildingCode.Blacksmith, 3, UIEquipLevelUp.GetDefaultName());
+                OpensScreen(BuildingConstants.UniqueBuildingCode.Blackmarket, 1, UICashShop.GetDefaultName(), () => Assert.Equal(UICashShop.CashShopTabType.EquipMent, ShopTab()));
+                OpensScreen(BuildingConstants.UniqueBuildingCode.Chirch, 1, UICashShop.GetDefaultName(), () => Assert.Equal(UICashShop.CashShopTabType.Expend, ShopTab()));
+                OpensScreen(BuildingConstants.UniqueBuildingCode.Mercenary, 1, UISkillMain.GetDefaultName());
+                OpensScreen(Dungeon, 1, UIRuneCreateShop.GetDefaultName(), () => Assert.Equal("[#FECF3E]3 / 5 entries", SocialTests.Text(Entrance + "/UIBtnModeState(Clone)/UIBtnModeCount(Clone)/_imgBg/_txtCount")));
+                OpensScreen(BuildingConstants.UniqueBuildingCode.Colosseum, 2, UIAsyncPvp.GetDefaultName());
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// A level gate: the forge is refused to a hero below its level (table 80's 800204003) with
+        /// the code's own warning, and no forge screen opens.
+        /// </summary>
+        [Fact]
+        public void TheForgeIsRefusedBelowItsLevel()
+        {
+            using (GameServer.Server server = StartTests.Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems())))
+            {
+                SocialTests.EnterVillage();
+                BuildingBase blacksmith = EnterQuickMove();
+                StartTests.Tap(QuickMoveButton(blacksmith) + "/_quickButton");
+                StartTests.Tap(Entrance + "/_btnAction1");
+                Assert.Equal("The forge opens at level 15.", SocialTests.Text("UIControlManager/UISystemFadeOutPopUp/_upperCenterContainer/_txtSystem"));
+                Assert.False(StartTests.IsOpen(UIEquipEnchant.GetDefaultName()));
+            }
+            EngineLoop.Reset();
+        }
+
+        private const BuildingConstants.UniqueBuildingCode Dungeon = (BuildingConstants.UniqueBuildingCode)200100012;
+
+        /// <summary>Quick move to the building, its action, the screen; the screen closes, the building is left.</summary>
+        private static void OpensScreen(BuildingConstants.UniqueBuildingCode code, int action, string screen, System.Action check = null)
+        {
+            StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnQuick");
+            BuildingBase building = SingletonGameObjectBase<ObjectManager>.Instance.FindBuilding((int)code);
+            Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIQuickMoveBuilding.GetContainerName(building._UniqueCode)), 5), "no quick-move button");
+            StartTests.Tap(QuickMoveButton(building) + "/_quickButton");
+            StartTests.RunUntil(() => false, 1);
+            StartTests.Tap(Entrance + "/_btnAction" + action);
+            Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(screen), 5), code + " action " + action + " did not open " + screen);
+            check?.Invoke();
+            SingletonGameObjectBase<UIControlManager>.Instance.CloseUIContainer(screen);
+            StartTests.Tap(Entrance + "/_btnExit");
+            Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active && !StartTests.IsOpen(screen), 5), "the village did not come back");
+        }
+
+        private static UICashShop.CashShopTabType ShopTab()
+        {
+            return ((UICashShop)SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UICashShop.GetDefaultName()))._curTabType;
+        }
+
         /// <summary>The menu's quick button, and the frames the buildings' buttons wait; the blacksmith.</summary>
         internal static BuildingBase EnterQuickMove()
         {
