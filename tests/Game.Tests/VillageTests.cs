@@ -45,7 +45,7 @@ namespace Game.Tests
 
         /// <summary>
         /// Each building's actions open their screens through ContentsExcuteManager, from the
-        /// building's entrance reached by quick move (a hero of level 20, past the contents' level
+        /// building's entrance reached by quick move (a hero of level 10, past the contents' level
         /// gates): the blacksmith's forge and compose, the black market's and the church's shops,
         /// the mercenary guild's skills, the dungeon's rune design shop, the colosseum's duel arena;
         /// the dungeon's and the colosseum's entrances show the modes' tickets as the server
@@ -57,7 +57,7 @@ namespace Game.Tests
             using (GameServer.Server server = StartTests.Boot(s =>
             {
                 GameServer.State.Character hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
-                hero.Level = 20;
+                hero.Level = 10;
                 hero.ModeEntries["relay"] = 2;
             }))
             {
@@ -74,20 +74,20 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A level gate: the forge is refused to a hero below its level (table 80's 800204003) with
-        /// the code's own warning, and no forge screen opens.
+        /// A level gate: the dungeon's boss relay is refused to a hero below its level (table 80's
+        /// 800204007) with the code's own warning, and the hero stays at the dungeon's entrance.
         /// </summary>
         [Fact]
-        public void TheForgeIsRefusedBelowItsLevel()
+        public void TheBossRelayIsRefusedBelowItsLevel()
         {
             using (GameServer.Server server = StartTests.Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems())))
             {
                 SocialTests.EnterVillage();
-                BuildingBase blacksmith = EnterQuickMove();
-                StartTests.Tap(QuickMoveButton(blacksmith) + "/_quickButton");
-                StartTests.Tap(Entrance + "/_btnAction1");
-                Assert.Equal("The forge opens at level 15.", SocialTests.Text("UIControlManager/UISystemFadeOutPopUp/_upperCenterContainer/_txtSystem"));
-                Assert.False(StartTests.IsOpen(UIEquipEnchant.GetDefaultName()));
+                EnterQuickMove();
+                StartTests.Tap(QuickMoveButton(SingletonGameObjectBase<ObjectManager>.Instance.FindBuilding((int)Dungeon)) + "/_quickButton");
+                StartTests.Tap(Entrance + "/_btnAction3");
+                Assert.Equal("The boss relay opens at level 10.", SocialTests.Text("UIControlManager/UISystemFadeOutPopUp/_upperCenterContainer/_txtSystem"));
+                Assert.Equal(Constants.VillageModeState.BuildingEntrance, SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode);
             }
             EngineLoop.Reset();
         }
