@@ -11,6 +11,8 @@ public class UISkillMain : UIContainerBase
 
     protected UICommonBase _uiTitle;
 
+    protected UISkillInfo _uiSkillInfo;
+
     public Tap _curTap = Tap.Learn;
 
     /// <summary>
@@ -40,12 +42,17 @@ public class UISkillMain : UIContainerBase
         BackStepUI();
     }
 
+    /// <summary>
+    /// The skill bar changes made in the window go to the server as the window closes.
+    /// </summary>
     protected override void CloseProccess()
     {
         if (_uiTitle != null)
         {
             _uiTitle.Close();
         }
+        SingletonGameObjectBase<CharacterManager>.Instance._Hero._SkillController.SendEquipChangedSkillProtocol();
+        SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(UISkillInfo.GetDefaultName());
         SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(_name);
     }
 
@@ -57,11 +64,18 @@ public class UISkillMain : UIContainerBase
             _uiTitle = UICommonBase.Create(UIConstants.TitleUI.UISkillMain, UIConstants.Property.Gold, UIConstants.Property.Gem, UIConstants.Property.None, UIConstants.Property.None, Close);
         }
         Open();
+        if (_uiSkillInfo == null)
+        {
+            _uiSkillInfo = UISkillInfo.Create();
+        }
     }
 
+    /// <summary>
+    /// Shows the skill's detail popup.
+    /// </summary>
     public void SelectSkill(int skillCode)
     {
         _selectedSkillCode = skillCode;
-        Refresh();
+        _uiSkillInfo.ShowSkillInfoPopup(skillCode);
     }
 }
