@@ -590,8 +590,7 @@ public class PetManager : SingletonGameObjectBase<PetManager>
         UIPetInfo uiPetInfo = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainer<UIPetInfo>(UIPetInfo.GetDefaultName());
         if (uiPetInfo != null)
         {
-            uiPetInfo.RefreshPetList();
-            uiPetInfo.RefreshCurPet();
+            uiPetInfo.Refresh();
         }
     }
     #endregion

@@ -1,6 +1,6 @@
 /// <summary>
 /// Popup for feeding experience items to a pet: the item and count used, the pet and its
-/// experience before.
+/// experience before; OK feeds them (the pet level request), Close does not.
 /// </summary>
 public class UIPetInfoLevelPopup : UIContainerBase
 {
@@ -24,7 +24,7 @@ public class UIPetInfoLevelPopup : UIContainerBase
         ui._itemCount = itemCount;
         ui._petCode = petCode;
         ui._petExp = petExp;
-        ui._txtItemName.Text = LocalizationUtil.GetName(itemCode) + " x" + itemCount;
+        ui._txtItemName.Text = LocalizationUtil.FindName(itemCode) + " x" + itemCount;
         ui._txtExp.Text = petExp.ToString("N0");
         ui.Open();
         return ui;
@@ -45,11 +45,22 @@ public class UIPetInfoLevelPopup : UIContainerBase
         _txtItemName = FindChildComponent<SpriteText>(transform, "_txtItemName");
         _txtExp = FindChildComponent<SpriteText>(transform, "_txtExp");
         AddInputDelegate<UIButton>(transform, "_btnClose", OnClickClose);
+        AddInputDelegate<UIButton>(transform, "_btnOk", OnClickOk);
     }
 
     protected override void CloseProccess()
     {
         SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(_name);
+    }
+
+    private void OnClickOk(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
+        {
+            PlayUISound(UIConstants.UISound.button_basic);
+            ProtocolManager.Instance.petProtocol.RequestPetLevel(_petCode, _itemCode, _itemCount);
+            Close();
+        }
     }
 
     private void OnClickClose(ref POINTER_INFO ptr)

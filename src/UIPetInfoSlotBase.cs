@@ -44,7 +44,7 @@ public class UIPetInfoSlotBase : UILItemChildContainerBase
         {
             return;
         }
-        _txtName.Text = LocalizationUtil.GetName(_petCode);
+        _txtName.Text = LocalizationUtil.FindName(_petCode);
         _txtLevel.Text = _petLv.ToString();
         _imgSelected.gameObject.SetActive(_isSelected);
     }

@@ -16,7 +16,7 @@ namespace GameServer
 
         public GameData(string dataPath)
         {
-            foreach (string table in new[] { "table_10.xml", "table_30.xml", "table_26.xml", "table_50.xml", "table_52.xml", "table_25.xml", "table_57.xml", "table_61.xml", "table_32.xml" })
+            foreach (string table in new[] { "table_10.xml", "table_30.xml", "table_26.xml", "table_50.xml", "table_52.xml", "table_25.xml", "table_57.xml", "table_61.xml", "table_32.xml", "table_47.xml" })
             {
                 string file = dataPath == null ? null : Path.Combine(dataPath, "tables", table);
                 if (file == null || !File.Exists(file))

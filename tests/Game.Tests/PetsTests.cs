@@ -1,0 +1,87 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class PetsTests
+    {
+        private const string Window = "UIControlManager/UIPetInfo/";
+        private const string Tabs = Window + "_imgInfoBg/_btnSkillBg/";
+        private const string Evolve = Tabs + "_tapEvolve/_tapParent/_btnEvolve";
+        private const int Kaius = 470000001;
+        private const int ElderKaius = 470000002;
+        private const int SmallTreat = 100250001;
+        private const int LargeTreat = 100250003;
+
+        /// <summary>Boots with a knight who has a Kaius and the treats (count each), opens the pet window.</summary>
+        private static GameServer.Server OpenPets(int treats, out GameServer.State.Character hero)
+        {
+            GameServer.State.Character made = null;
+            GameServer.Server server = StartTests.Boot(s =>
+            {
+                made = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                s.State.AddPet(made, Kaius);
+                foreach (int code in new[] { SmallTreat, LargeTreat })
+                {
+                    s.State.AddItem(made, code, false).Amount = treats;
+                }
+            });
+            hero = made;
+            SocialTests.EnterVillage();
+            StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCharacter");
+            StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightCharacterGroupContainer/_btnPet");
+            Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIPetInfo.GetDefaultName()), 5), "the pet window did not open");
+            Assert.Equal("Kaius", SocialTests.Text(Window + "_imgInfoBg/_imgNameBg/_txtName"));
+            return server;
+        }
+
+        /// <summary>
+        /// The pet job from the village: the character group's Pet button lists the hero's pet;
+        /// it is put in the first equip slot, fed three small treats (50 experience each: level 2)
+        /// and evolved for 300 gold and three large treats, each through the server, which keeps
+        /// the slot the window sends as it closes.
+        /// </summary>
+        [Fact]
+        public void APetIsEquippedFedAndEvolved()
+        {
+            GameServer.State.Character hero;
+            using (OpenPets(3, out hero))
+            {
+                StartTests.Tap(Tabs + "_tapSkill/_tapParent/_btnPetEquip");
+                StartTests.Tap(Window + "_imgInfoBg/_btnPetEquiped/_equipedSlot0");
+
+                StartTests.Tap(Tabs + "_tapStat");
+                StartTests.Tap(Tabs + "_tapStat/_tapParent/_bgExpItem/_btnExpItem_1");
+                StartTests.Tap("UIControlManager/UIPetInfoLevelPopup/_btnOk");
+                Assert.True(StartTests.RunUntil(() => hero.Pets.Single().Exp == 150 && SocialTests.Text(Tabs + "_tapStat/_tapParent/_bgExpItem/_txtPetLevel") == "LV.2", 5), "the pet was not fed");
+
+                StartTests.Tap(Tabs + "_tapEvolve");
+                StartTests.Tap(Evolve);
+                Assert.True(StartTests.RunUntil(() => SocialTests.Text(Window + "_imgInfoBg/_imgNameBg/_txtName") == "Elder Kaius", 5), "the pet did not evolve");
+                Assert.Equal((ElderKaius, 700), (hero.Pets.Single().Code, hero.Gold));
+
+                StartTests.Tap(Window + "UICommonBase(Clone)/_upperCenterContainer/_btnPre");
+                Assert.True(StartTests.RunUntil(() => hero.Pets.Single().Slot == 1, 5), "the server did not keep the slot");
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Without the evolve materials the window's own check keeps the evolve button off, so no
+        /// request reaches the server.
+        /// </summary>
+        [Fact]
+        public void EvolvingWithoutMaterialsIsRefusedByTheWindow()
+        {
+            GameServer.State.Character hero;
+            using (OpenPets(0, out hero))
+            {
+                StartTests.Tap(Tabs + "_tapEvolve");
+                Assert.False(GameObject.Find(Evolve).GetComponent<UIButton>().SimulateTap());
+                Assert.Equal((Kaius, 1000), (hero.Pets.Single().Code, hero.Gold));
+            }
+            EngineLoop.Reset();
+        }
+    }
+}
