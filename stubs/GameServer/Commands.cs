@@ -51,6 +51,8 @@ namespace GameServer
                 { 10004, r => Data(Map("events", List())) },
                 { 10008, AddSlot },
                 { 10009, ChangeOption },
+                { 10010, WithdrawerUser },
+                { 10011, CancelWithdrawer },
                 { 10020, ErrorReport },
                 { 10021, ErrorReport },
                 { 10022, ErrorReport },
@@ -67,6 +69,10 @@ namespace GameServer
                 { 30019, InviteFriend },
                 { 40001, InvenItems },
                 { 40003, EquipChange },
+                { 40005, EvolveItem },
+                { 40010, SellItem },
+                { 40011, UseItem },
+                { 40012, EnchantItem },
                 { 50001, PetInven },
                 { 50002, PetEquip },
                 { 50004, PetLevel },
@@ -164,7 +170,12 @@ namespace GameServer
                 Request request = new Request(document.RootElement);
                 Func<Request, Reply> handler;
                 Reply reply;
-                if (_handlers.TryGetValue(request.Command, out handler))
+                int errorCode;
+                if (_state.Errors.TryGetValue(request.Command, out errorCode))
+                {
+                    reply = SetError(errorCode);
+                }
+                else if (_handlers.TryGetValue(request.Command, out handler))
                 {
                     reply = handler(request);
                 }
@@ -226,7 +237,8 @@ namespace GameServer
         }
 
         // 1: the addresses of the login, protocol and CDN servers - all this server - and the
-        // version of each pack: 1 for the one that carries the bundles, 0 (nothing to fetch) else.
+        // version of each pack: 1 for the one that carries the bundles, 0 (nothing to fetch) else;
+        // the app version asked for and the connect state.
         private Reply Version(Request request)
         {
             Dictionary<string, object> resource = Map("ip_login", BaseAddress(), "ip_protocol", BaseAddress(), "ip_cdn", BaseAddress());
@@ -234,7 +246,7 @@ namespace GameServer
             {
                 resource[pack] = pack == Cdn.BundlePack ? 1 : 0;
             }
-            return Data(Map("resource", resource));
+            return Data(Map("resource", resource, "version", _state.AppVersion, "connect", ConnectInfo()));
         }
 
         // 9: no app security product runs here.
@@ -249,7 +261,11 @@ namespace GameServer
         // account id, the user's gems and the duel and party options.
         private Reply Login(Request request)
         {
-            State.User user = _state.UserFor(request.Str("id"));
+            State.User user = SignedInUser(request);
+            if (user == null || user.Withdrawn)
+            {
+                return WithdrawnLogin(user);
+            }
             Reply reply = Data(Map(
                 "ZenvalorID", user.Seq.ToString(),
                 "ServerID", (int)_state.Servers[0].Id,
@@ -286,12 +302,6 @@ namespace GameServer
             return Data(Map());
         }
 
-        private Reply ErrorReport(Request request)
-        {
-            Console.WriteLine("[server] client reports (" + request.Command + "): " + request.Str("error_code") + " " + request.Str("error_text") + request.Str("condition") + " " + request.Str("stack_trace"));
-            return Data(Map());
-        }
-
         private Dictionary<string, object> LobbyRecord(State.Character c)
         {
             return Map(
@@ -322,7 +332,8 @@ namespace GameServer
         private static object ItemRecord(State.Item i)
         {
             return Map("item_idx", i.Idx, "item_seq", i.Seq, "item_serial", i.Seq.ToString(), "item_code", i.Code,
-                "item_amount", i.Amount, "item_level", i.Level, "item_wearing", i.Wearing ? 1 : 0);
+                "item_amount", i.Amount, "item_level", i.Level, "item_wearing", i.Wearing ? 1 : 0, "item_exp", i.Exp, "item_enchant_code", i.EnchantCode,
+                "item_option1", i.Options[0], "item_option2", i.Options[1], "item_option3", i.Options[2], "option_change_count", i.OptionChangeCount);
         }
 
         // 40003: the character wears its item of item_idx; the one worn on the same part goes to the
@@ -424,6 +435,7 @@ namespace GameServer
             }
             int classCode = request.Int("character_code");
             State.Character c = _state.AddCharacter(user, classCode, name, _gameData.StartItems(classCode));
+            GiveStartBag(c, classCode);
             return Data(Map("char_data", LobbyRecord(c), "char_item", EquipRecords(c)));
         }
 
@@ -467,15 +479,15 @@ namespace GameServer
                 return Refuse(NotExistCharacter);
             }
             Dictionary<string, object> charData = LobbyRecord(c);
-            charData["character_exp"] = 0;
+            charData["character_exp"] = c.Exp;
             charData["character_paragonexp"] = 0;
             charData["character_gs"] = 0;
             charData["current_stamina"] = c.Stamina;
             charData["item_enchant_mileage"] = 0;
             charData["gold"] = c.Gold;
             charData["hero_coin"] = c.HeroCoin;
-            charData["fairy_powder"] = 0;
-            charData["luxury_fairy_powder"] = 0;
+            charData["fairy_powder"] = c.Powder;
+            charData["luxury_fairy_powder"] = c.LuxuryPowder;
             charData["bonus_stamina"] = 0;
             charData["stamina_refresh_remaintime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             return Data(Map("char_data", charData, "char_skill", List(), "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
@@ -561,11 +573,13 @@ namespace GameServer
             c.Stamina -= _gameData.Int(request.Int("stage_code"), "need_enter_stamina");
             c.EnteredStage = request.Int("stage_code");
             c.StageEnterCount++;
-            return Data(Map("stage_enter_idx", c.StageEnterCount));
+            int stage = request.Int("stage_code");
+            return Data(Map("stage_enter_idx", c.StageEnterCount, "clear_gold", _gameData.Int(stage, "clear_gold"), "clear_xp", Map("normal", _gameData.Int(stage, "clear_exp"))));
         }
 
-        // 90002: the entered stage is cleared with the stage missions the client counted met; the
-        // reply carries the character's stamina and the stage's clear record.
+        // 90002: the entered stage is cleared with the stage missions the client counted met, and its
+        // clear gold and experience are paid once for the entry; the reply carries the character's
+        // stamina and the stage's clear record.
         private Reply ClearStage(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -585,6 +599,7 @@ namespace GameServer
                 {
                     met[i] = Math.Max(met[i], request.Int("stage_achieve" + (i + 1)));
                 }
+                PayClear(c, stage, request.Int("stage_idx"));
                 return Data(Map("character_stamina", c.Stamina, "character_last_used_stamina", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     "stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
                     "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2]));

@@ -81,7 +81,7 @@ namespace GameServer
             public readonly Dictionary<int, int> StageSweeps = new Dictionary<int, int>();
         }
 
-        public class Item
+        public partial class Item
         {
             /// <summary>The item's number among the character's items (item_idx); its sequence and serial derive from it.</summary>
             public int Idx;
@@ -141,7 +141,7 @@ namespace GameServer
                 User user;
                 if (!_usersByUid.TryGetValue(uid, out user))
                 {
-                    user = new User { Seq = 100 + _users.Count, Uid = uid, Gem = 100 };
+                    user = new User { Seq = 100 + _users.Count, Uid = uid, Gem = 100, Withdrawn = WithdrawnInSettings(uid) };
                     _usersByUid[uid] = user;
                     _users[user.Seq] = user;
                 }
