@@ -1,5 +1,5 @@
 // Stand-in for the game's servers: the rows of the game data the client reads too (data/tables)
-// that the servers' answers rest on - the items (table 10), the start equipment sets (table 30, whose
+// that the servers' answers rest on (every table there is read) - the items (table 10), the start equipment sets (table 30, whose
 // codes are the class codes) with their start item groups (table 26), the quests (table 50), the
 // achievements (table 52), the shop's items (table 25: their prices and what they give) and the
 // stages (table 61) with their replay rewards (table 57).
@@ -16,13 +16,13 @@ namespace GameServer
 
         public GameData(string dataPath)
         {
-            foreach (string table in new[] { "table_10.xml", "table_30.xml", "table_26.xml", "table_50.xml", "table_52.xml", "table_25.xml", "table_57.xml", "table_61.xml", "table_11.xml", "table_14.xml", "table_81.xml", "table_16.xml", "table_85.xml" })
+            string dir = dataPath == null ? null : Path.Combine(dataPath, "tables");
+            if (dir == null || !Directory.Exists(dir))
             {
-                string file = dataPath == null ? null : Path.Combine(dataPath, "tables", table);
-                if (file == null || !File.Exists(file))
-                {
-                    continue;
-                }
+                return;
+            }
+            foreach (string file in Directory.GetFiles(dir, "*.xml").OrderBy(f => f, System.StringComparer.Ordinal))
+            {
                 foreach (XElement row in XDocument.Load(file).Root.Elements().Where(e => e.Element("code") != null))
                 {
                     _rows[(int)row.Element("code")] = row;
