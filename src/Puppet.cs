@@ -67,6 +67,7 @@ public class Puppet : CharacterBase
 		if (_DummyPlayer != null)
 		{
 			_DummyPlayer.Destroy();
+			SingletonGameObjectBase<ResourceManager>.Instance.DestroyObject(_DummyPlayer.gameObject);
 		}
 		_DummyPlayer = null;
 		_ActorRoot = null;

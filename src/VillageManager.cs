@@ -158,10 +158,11 @@ public class VillageManager : SingletonGameObjectBase<VillageManager>
 
     /// <summary>
     /// The level and the hero are there: the level's buildings start to spawn as they come into
-    /// view.
+    /// view, and the channel's act manager takes the hero (its name tag, its moves to the channel).
     /// </summary>
     public void LoadingComplete()
     {
+        SingletonGameObjectBase<ChannelActManager>.Instance.Enter();
         ObjectSpawnManager[] spawnManagers = Object.FindObjectsOfType<ObjectSpawnManager>();
         if (spawnManagers == null)
         {

@@ -1,8 +1,10 @@
 // Stand-in for the game's servers, all on the address GAME_SERVER names (see Settings.cs): the web
 // servers and the CDN (HttpServer), the sign-in server (LoginServer) and the realtime servers
 // (RelayServer: the plain relay for PVP and party, the channel server, world chat), sharing one
-// in-memory State. The player starts it in its own process.
+// in-memory State. The player starts it in its own process, unless another player's servers
+// already answer on GAME_SERVER (IsRunning): then it joins those.
 using System;
+using System.Net.Sockets;
 
 namespace GameServer
 {
@@ -23,6 +25,23 @@ namespace GameServer
             _relay = new RelayServer(Settings.RelayPort, null);
             _channel = new RelayServer(Settings.ChannelPort, new ChannelService());
             _worldChat = new RelayServer(Settings.WorldChatPort, new WorldChatService());
+        }
+
+        /// <summary>Whether servers already answer on GAME_SERVER (another player started them).</summary>
+        public static bool IsRunning()
+        {
+            try
+            {
+                using (TcpClient client = new TcpClient())
+                {
+                    client.Connect(Settings.Host, Settings.HttpPort);
+                    return true;
+                }
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
         }
 
         public void Start()

@@ -1,4 +1,5 @@
-// The stand-in for the Unity player: starts the stand-in servers (stubs/GameServer) in this process,
+// The stand-in for the Unity player: starts the stand-in servers (stubs/GameServer) in this process
+// (or, when another player's servers already answer on GAME_SERVER, joins those),
 // sets the screen size, maps each level name the code loads to the main component that level holds
 // (as the scene files would; a level that holds no main class of the project maps to none),
 // creates the boot object with the project's IntroEntry, as the first scene would, and then reads
@@ -40,9 +41,16 @@ namespace Player
 
         public static int Main(string[] args)
         {
-            using (GameServer.Server server = new GameServer.Server())
+            using (GameServer.Server server = GameServer.Server.IsRunning() ? null : new GameServer.Server())
             {
-                server.Start();
+                if (server == null)
+                {
+                    Console.WriteLine("[player] joins the servers running on " + GameServer.Settings.Host + ":" + GameServer.Settings.HttpPort);
+                }
+                else
+                {
+                    server.Start();
+                }
                 Screen.width = 1280;
                 Screen.height = 720;
                 foreach (string[] level in Levels)
