@@ -59,14 +59,18 @@ public class ChatManager : SingletonGameObjectBase<ChatManager>
     }
 
     /// <summary>
-    /// Opens the chat window of the size. Only the large size has a window of its own; the small
-    /// size is the state with the large window closed.
+    /// Opens the chat window of the size: the large window (UIChatLarge) or the small line that
+    /// opens it (UIChatSmall).
     /// </summary>
     public void CreateUI(Chat.ChatSize size, bool isVisible)
     {
         if (_chatUI == null && size == Chat.ChatSize.Large)
         {
             _chatUI = UIChatLarge.Create();
+        }
+        else if (_chatUI == null && size == Chat.ChatSize.Small)
+        {
+            _chatUI = UIChatSmall.Create();
         }
         if (_chatUI != null)
         {
@@ -77,7 +81,7 @@ public class ChatManager : SingletonGameObjectBase<ChatManager>
 
     public void ChangeSize(Chat.ChatSize size, bool isVisible)
     {
-        if (_CurSize == size && (_chatUI != null || size != Chat.ChatSize.Large))
+        if (_CurSize == size && _chatUI != null)
         {
             if (_chatUI != null)
             {

@@ -3,9 +3,13 @@
 // NotifyRegisterInfo (3001: the host ID, the server version); JoinChannel (2002) puts the client into
 // the P2P group of channel 1 and gets NotifyJoinChannel (3002: channel, group, 1 = joined);
 // ChangeChannel (2004) moves it and gets NotifyChangeChannel (3003, the same values); LeaveChannel
-// (2003) takes it out. The heroes' own messages to the group are relayed as they are.
+// (2003) takes it out. A whisper (Secret, 2005: to host, to name, from name, text) goes to the
+// registered hero of that name as NotifySecretMessage (3005: from host, from name, text), and the
+// sender hears NotifySecretResult (3004: to host, to name, 1 = delivered, 0 = no such hero online).
+// The heroes' own messages to the group are relayed as they are.
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace GameServer
 {
@@ -15,15 +19,21 @@ namespace GameServer
         private const int JoinChannel = 2002;
         private const int LeaveChannel = 2003;
         private const int ChangeChannel = 2004;
+        private const int Secret = 2005;
         private const int NotifyRegisterInfo = 3001;
         private const int NotifyJoinChannel = 3002;
         private const int NotifyChangeChannel = 3003;
+        private const int NotifySecretResult = 3004;
+        private const int NotifySecretMessage = 3005;
+        private const int Delivered = 1;
+        private const int Offline = 0;
         private const int Joined = 1;
         private const int FirstChannel = 1;
         private const int GroupBase = 100;
         private const string ServerVersion = "1";
 
         private readonly Dictionary<int, int> _channelOf = new Dictionary<int, int>();
+        private readonly Dictionary<int, string> _nameOf = new Dictionary<int, string>();
 
         public override void Call(int sender, int rmiID, BinaryReader arguments)
         {
@@ -31,7 +41,21 @@ namespace GameServer
             switch (rmiID)
             {
                 case RegisterInfo:
+                    arguments.ReadInt32();
+                    _nameOf[sender] = ReadString(arguments);
                     Answer(sender, NotifyRegisterInfo, sender, ServerVersion);
+                    break;
+                case Secret:
+                    arguments.ReadInt32();
+                    string toName = ReadString(arguments);
+                    string fromName = ReadString(arguments);
+                    string text = ReadString(arguments);
+                    int to = _nameOf.Where(n => n.Value == toName && n.Key != sender).Select(n => n.Key).FirstOrDefault();
+                    if (to != 0)
+                    {
+                        Answer(to, NotifySecretMessage, sender, fromName, text);
+                    }
+                    Answer(sender, NotifySecretResult, to, toName, to != 0 ? Delivered : Offline);
                     break;
                 case JoinChannel:
                     Answer(sender, NotifyJoinChannel, FirstChannel, Enter(sender, FirstChannel), Joined);
@@ -41,7 +65,7 @@ namespace GameServer
                     Answer(sender, NotifyChangeChannel, channel, Enter(sender, channel), Joined);
                     break;
                 case LeaveChannel:
-                    Left(sender);
+                    LeaveGroup(sender);
                     break;
                 default:
                     NotAnswered(rmiID);
@@ -50,6 +74,12 @@ namespace GameServer
         }
 
         public override void Left(int host)
+        {
+            _nameOf.Remove(host);
+            LeaveGroup(host);
+        }
+
+        private void LeaveGroup(int host)
         {
             int channel;
             if (_channelOf.TryGetValue(host, out channel))
@@ -61,7 +91,7 @@ namespace GameServer
 
         private int Enter(int host, int channel)
         {
-            Left(host);
+            LeaveGroup(host);
             _channelOf[host] = channel;
             Relay.Join(GroupBase + channel, host);
             return GroupBase + channel;

@@ -44,6 +44,80 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        private const string Chat = "UIControlManager/UIChatLarge/";
+        private const string Tabs = Chat + "_middleCenterContainer/_imgPopupBg/_tabContainer/";
+        private const string SquareInput = Chat + "UIChatLargeSquare/_middleCenterContainer/_imgInputBg/_txtFieldInput";
+        private const string SecretName = Chat + "UIChatLargeSecret/_middleCenterContainer/_btnAttribute/_txtFieldAttribute";
+        private const string SecretInput = Chat + "UIChatLargeSecret/_middleCenterContainer/_imgInputBg/_txtFieldInput";
+
+        /// <summary>
+        /// Chat from the village's small chat line: the channel tab's line reaches the other hero in
+        /// the channel with the banned word masked, an empty line goes nowhere, the other hero's line
+        /// shows in the tab; a whisper reaches the named hero only (through the channel server), and
+        /// one to a name that is not online gets the offline notice.
+        /// </summary>
+        [Fact]
+        public void ChannelLinesAndWhispersReachTheOtherHero()
+        {
+            GameServer.State.Character other = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                other = s.State.AddCharacter(s.State.UserFor("someone"), Knight, "Brann", StartItems());
+            }))
+            {
+                EnterVillage();
+                Assert.True(RunUntil(() => SingletonGameObjectBase<ChannelNetClient>.Instance._IsJoinedChannel, 10), "the village joined no channel");
+                using (SecondHero brann = new SecondHero(other.Seq, "Brann"))
+                {
+                    List<string> lines = new List<string>();
+                    List<string> whispers = new List<string>();
+                    brann.C2CStub.ChannelChat = (remote, rmi, name, msg) =>
+                    {
+                        lines.Add(name + ": " + msg);
+                        return true;
+                    };
+                    brann.S2C.NotifySecretMessage = (remote, rmi, from, fromName, msg) =>
+                    {
+                        whispers.Add(fromName + ": " + msg);
+                        return true;
+                    };
+                    Tap("UIControlManager/UIChatSmall/_btnChat");
+                    Tap(Tabs + "_imgTab2/_btnTab");
+                    TypeText(SquareInput, "");
+                    TypeText(SquareInput, "hello darn");
+                    Assert.True(RunUntil(() => brann.Pump() && lines.Count > 0, 10), "the channel line did not arrive");
+                    Assert.Equal(new[] { "Aria: hello *" }, lines);
+
+                    brann.C2C.ChannelChat(brann.Group, brann.Reliable, "Brann", "hi Aria");
+                    Assert.True(RunUntil(() => brann.Pump() && ChatLines("UIChatLargeSquare").Contains("[Brann] hi Aria"), 10), "the other hero's line is not shown");
+
+                    Tap(Tabs + "_imgTab1/_btnTab");
+                    TypeText(SecretName, "Brann");
+                    TypeText(SecretInput, "psst");
+                    TypeText(SecretName, "Nobody");
+                    TypeText(SecretInput, "are you there");
+                    Assert.True(RunUntil(() => brann.Pump() && ChatLines("UIChatLargeSecret").Contains("Nobody is not online."), 10), "no offline notice");
+                    Assert.Equal(new[] { "Aria: psst" }, whispers);
+                    Assert.Equal(new[] { "Aria: hello *" }, lines);
+                }
+            }
+            EngineLoop.Reset();
+        }
+
+        private static List<string> ChatLines(string tab)
+        {
+            List<string> lines = new List<string>();
+            foreach (SpriteText text in GameObject.Find(Chat + tab).GetComponentsInChildren<SpriteText>())
+            {
+                if (text.name == "_txtChat")
+                {
+                    lines.Add(System.Text.RegularExpressions.Regex.Replace(text.Text, @"RGBA\([^)]*\)", ""));
+                }
+            }
+            return lines;
+        }
+
         /// <summary>
         /// A second hero on a plain client of the ProudNet stand-in: registers on the channel server
         /// and joins the channel as ChannelNetClient does, and hears the heroes' calls in it.
