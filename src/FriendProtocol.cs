@@ -196,6 +196,7 @@ public class FriendProtocol : ProtocolBase
 
 			SingletonGameObjectBase<FriendManager>.Instance.SetMaxFriendCount(50);
 			SingletonGameObjectBase<FriendManager>.Instance.SetDelFriendCount(0, 10);
+			SingletonGameObjectBase<FriendManager>.Instance.SetSendFriendCount(0, 50);
 
 
 			SingletonGameObjectBase<FriendManager>.Instance.SetLatestCheckTime();

@@ -1,6 +1,7 @@
 // Stand-in for the game's channel server (the village and square channels), the calls of BraveNor's
 // proxy (ChannelNetClient's C2S) and the answers PelveTor's stub reads: RegisterInfo (2001) gets
-// NotifyRegisterInfo (3001: the host ID, the server version); JoinChannel (2002) puts the client into
+// NotifyRegisterInfo (3001: the host ID, the server version) and counts the hero online (State.Online)
+// until its connection closes; JoinChannel (2002) puts the client into
 // the P2P group of channel 1 and gets NotifyJoinChannel (3002: channel, group, 1 = joined);
 // ChangeChannel (2004) moves it and gets NotifyChangeChannel (3003, the same values); LeaveChannel
 // (2003) takes it out. A whisper (Secret, 2005: to host, to name, from name, text) goes to the
@@ -34,6 +35,14 @@ namespace GameServer
 
         private readonly Dictionary<int, int> _channelOf = new Dictionary<int, int>();
         private readonly Dictionary<int, string> _nameOf = new Dictionary<int, string>();
+        private readonly Dictionary<int, int> _characterOf = new Dictionary<int, int>();
+        private readonly State _state;
+
+        /// <summary>The state whose online characters are the ones registered here.</summary>
+        public ChannelService(State state)
+        {
+            _state = state;
+        }
 
         public override void Call(int sender, int rmiID, BinaryReader arguments)
         {
@@ -41,8 +50,12 @@ namespace GameServer
             switch (rmiID)
             {
                 case RegisterInfo:
-                    arguments.ReadInt32();
+                    _characterOf[sender] = arguments.ReadInt32();
                     _nameOf[sender] = ReadString(arguments);
+                    lock (_state.Online)
+                    {
+                        _state.Online.Add(_characterOf[sender]);
+                    }
                     Answer(sender, NotifyRegisterInfo, sender, ServerVersion);
                     break;
                 case Secret:
@@ -75,6 +88,15 @@ namespace GameServer
 
         public override void Left(int host)
         {
+            int character;
+            if (_characterOf.TryGetValue(host, out character))
+            {
+                _characterOf.Remove(host);
+                lock (_state.Online)
+                {
+                    _state.Online.Remove(character);
+                }
+            }
             _nameOf.Remove(host);
             LeaveGroup(host);
         }

@@ -63,10 +63,15 @@ namespace GameServer
                 { 20004, InformLoginCharacter },
                 { 20005, InformStagesData },
                 { 20007, SearchNick },
+                { 30009, OnlineFriends },
+                { 30015, GiveFriendStamina },
                 { 30016, GetFriendList },
                 { 30017, CheckFriendChange },
                 { 30018, FindFriend },
                 { 30019, InviteFriend },
+                { 30020, CreateFriend },
+                { 30021, RefuseFriend },
+                { 30022, DeleteFriend },
                 { 40001, InvenItems },
                 { 40003, EquipChange },
                 { 40005, EvolveItem },
@@ -942,8 +947,8 @@ namespace GameServer
             }
         }
 
-        // Takes the posts out of the postbox and pays them: gold to the character; the reply gives
-        // the new total, as the client's accept handlers read it.
+        // Takes the posts out of the postbox and pays them: gold and stamina to the character; the
+        // reply gives the new gold total and the stamina added, as the client's accept handlers read them.
         private Reply TakePosts(State.Character c, Func<State.Post, bool> which)
         {
             List<State.Post> taken;
@@ -957,7 +962,9 @@ namespace GameServer
                 c.Posts.RemoveAll(p => taken.Contains(p));
             }
             c.Gold += taken.Where(p => p.GiftType == State.GiftGold).Sum(p => p.GiftCount);
-            return Data(Map("post_data", Map("character_info", Map("gold", c.Gold))));
+            int stamina = taken.Where(p => p.GiftType == State.GiftStamina).Sum(p => p.GiftCount);
+            c.Stamina += stamina;
+            return Data(Map("post_data", Map("character_info", Map("gold", c.Gold, "bonus_stamina", stamina))));
         }
 
         // 80003: one post, by its sequence.

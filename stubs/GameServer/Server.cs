@@ -23,7 +23,7 @@ namespace GameServer
             _http = new HttpServer(new Commands(State, new GameData(dataPath)), new Cdn(dataPath));
             _login = new LoginServer(State);
             _relay = new RelayServer(Settings.RelayPort, null);
-            _channel = new RelayServer(Settings.ChannelPort, new ChannelService());
+            _channel = new RelayServer(Settings.ChannelPort, new ChannelService(State));
             _worldChat = new RelayServer(Settings.WorldChatPort, new WorldChatService());
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Nettention.Proud;
 using UnityEngine;
 using Xunit;
@@ -116,6 +117,92 @@ namespace Game.Tests
                 }
             }
             return lines;
+        }
+
+        private const string Friends = "UIControlManager/UIFriend/";
+
+        /// <summary>
+        /// The rest of friends, from the village menu's friend window: of two invitations waiting,
+        /// one is accepted and one refused (the server makes the friendship, drops the other); the
+        /// friend list's send-all gives each friend a stamina post; a friend is deleted on both
+        /// sides; the friends online are the ones on the channel server.
+        /// </summary>
+        [Fact]
+        public void InvitationsAreAcceptedOrRefusedAndFriendsGetStaminaOrAreDeleted()
+        {
+            GameServer.State.Character hero = null, brann = null, cara = null, dora = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                brann = s.State.AddCharacter(s.State.UserFor("someone"), Knight, "Brann", StartItems());
+                cara = s.State.AddCharacter(s.State.UserFor("other"), Knight, "Cara", StartItems());
+                dora = s.State.AddCharacter(s.State.UserFor("third"), Knight, "Dora", StartItems());
+                s.State.Friendships.Add(new GameServer.State.Friendship { FromSeq = brann.Seq, ToSeq = hero.Seq });
+                s.State.Friendships.Add(new GameServer.State.Friendship { FromSeq = cara.Seq, ToSeq = hero.Seq });
+                s.State.Friendships.Add(new GameServer.State.Friendship { FromSeq = hero.Seq, ToSeq = dora.Seq, Accepted = true });
+            }))
+            {
+                EnterVillage();
+                Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCommunity");
+                Tap("UIControlManager/UIVillageMenu/_lowerRightCommunityGroupContainer/_btnFriend");
+                Assert.True(RunUntil(() => GameObject.Find(Friends + "_btnOutBg/UIBtnFriendList") != null, 10), "the friend list did not open");
+                Tap(Friends + "_btnTabBg2");
+                string waiting = Friends + "_btnOutBg/UIBtnFriendWaitConfirm/_btnBg/_scrList/";
+                Assert.True(RunUntil(() => GameObject.Find(waiting + "Cara/_btnRefuse") != null, 10), "the invitations are not listed");
+                Tap(waiting + "Brann/_btnAccept");
+                Tap(waiting + "Cara/_btnRefuse");
+                Assert.True(RunUntil(() => !IsOpen(UILoadingIndicator.GetDefaultName()) && server.State.Friendships.Count == 2 && server.State.Friendships.All(f => f.Accepted), 10), "the answers did not reach the server");
+                Assert.Null(GameObject.Find(waiting + "Cara"));
+
+                Tap(Friends + "_btnTabBg1");
+                string list = Friends + "_btnOutBg/UIBtnFriendList/_btnBg/";
+                Assert.True(RunUntil(() => GameObject.Find(list + "_scrList/Brann") != null, 10), "the new friend is not listed");
+                Tap(list + "_btnSendAll");
+                Assert.True(RunUntil(() => brann.Posts.Count(p => p.ListType == 1) == 1 && dora.Posts.Count(p => p.ListType == 1) == 1, 10), "no stamina was given");
+                Assert.Equal(GameServer.State.FriendStamina, dora.Posts.Last().GiftCount);
+
+                Tap(list + "_scrList/Dora/_btnDelete");
+                Assert.True(RunUntil(() => server.State.Friendships.Count == 1, 10), "the friend was not deleted");
+                Assert.Null(GameObject.Find(list + "_scrList/Dora"));
+
+                using (SecondHero second = new SecondHero(brann.Seq, "Brann"))
+                {
+                    bool answered = false;
+                    ProtocolManager.Instance.friendProtocol.RequestOnlineFriend(ok => answered = ok);
+                    Assert.True(RunUntil(() => answered, 10), "no online list");
+                    Assert.Equal("Brann", SingletonGameObjectBase<FriendManager>.Instance._OnlineGameFriendList.GetList(FriendListBase.SortType.Name).Single()._Name);
+                }
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// A friend's stamina post waits in the postbox's stamina list; taking it adds its stamina
+        /// to the hero, on the server and on the stamina bar.
+        /// </summary>
+        [Fact]
+        public void AFriendsStaminaPostIsTakenFromThePostbox()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                s.State.GiveStamina(hero);
+            }))
+            {
+                EnterVillage();
+                int stamina = hero.Stamina;
+                Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCommunity");
+                Tap("UIControlManager/UIVillageMenu/_lowerRightCommunityGroupContainer/_btnMail");
+                string slot = "UIControlManager/UIPostBox/_imgFrame/_imgScrListBg/_scrList/UIPostBoxSlotRoot/slot/_imgBg/_btnGet";
+                Assert.True(RunUntil(() => GameObject.Find(slot) != null, 10), "the postbox did not open on its game list");
+                Tap("UIControlManager/UIPostBox/_imgFrame/_imgStamina/_btnStamina");
+                Assert.True(RunUntil(() => SingletonGameObjectBase<PostManager>.Instance._PostInfoList.Count == 1 && SingletonGameObjectBase<PostManager>.Instance._PostInfoList[0]._MentCode == GameServer.State.StaminaPostMentCode && GameObject.Find(slot) != null && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "the stamina post is not listed");
+                Tap(slot);
+                Assert.True(RunUntil(() => hero.Stamina == stamina + GameServer.State.FriendStamina, 10), "the stamina was not taken");
+                Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
+            }
+            EngineLoop.Reset();
         }
 
         /// <summary>
