@@ -1,0 +1,275 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Nettention.Proud;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.SocialTests;
+using static Game.Tests.StartTests;
+
+namespace Game.Tests
+{
+    public class ChatTests
+    {
+        /// <summary>
+        /// Two heroes in one channel: the village joins channel 1 on the channel server; a second
+        /// hero (another user's, on a plain client of the ProudNet stand-in) joins it and tells its
+        /// hero info; the village shows it as a puppet with its name tag and answers with its own
+        /// hero's info; the second hero's run reaches the puppet, and when it leaves, the puppet goes.
+        /// </summary>
+        [Fact]
+        public void ASecondHeroInTheChannelIsSeenMovesAndLeaves()
+        {
+            GameServer.State.Character other = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                other = s.State.AddCharacter(s.State.UserFor("someone"), Knight, "Brann", StartItems());
+            }))
+            {
+                EnterVillage();
+                Assert.True(RunUntil(() => SingletonGameObjectBase<ChannelNetClient>.Instance._IsJoinedChannel, 10), "the village joined no channel");
+                using (SecondHero brann = new SecondHero(other.Seq, "Brann"))
+                {
+                    brann.TellHeroInfo(new Vector3(1f, 0f, 1f));
+                    Assert.True(RunUntil(() => brann.Pump() && brann.Heard.Contains("Aria") && GameObject.Find("Brann") != null, 10), "the heroes did not see each other");
+                    Assert.True(IsOpen("UISquarePlayerNameBrann"));
+                    Assert.Equal("Lv. 1", Text("UIControlManager/UISquarePlayerNameBrann/_container/_imgBg/_txtLevel").Replace("[#FFF568]", ""));
+
+                    brann.Run(new Vector3(1.5f, 0f, 1f));
+                    Assert.True(RunUntil(() => brann.Pump() && SingletonGameObjectBase<ChannelActManager>.Instance.GetPuppet("Brann")._ActorRoot._StateMachine._CurrentKey == Constants.ObjectState.ActorRun, 10), "the puppet does not run");
+                }
+                Assert.True(RunUntil(() => GameObject.Find("Brann") == null, 10), "the puppet stayed after its hero left");
+                Assert.False(IsOpen("UISquarePlayerNameBrann"));
+            }
+            EngineLoop.Reset();
+        }
+
+        private const string Chat = "UIControlManager/UIChatLarge/";
+        private const string Tabs = Chat + "_middleCenterContainer/_imgPopupBg/_tabContainer/";
+        private const string SquareInput = Chat + "UIChatLargeSquare/_middleCenterContainer/_imgInputBg/_txtFieldInput";
+        private const string SecretName = Chat + "UIChatLargeSecret/_middleCenterContainer/_btnAttribute/_txtFieldAttribute";
+        private const string SecretInput = Chat + "UIChatLargeSecret/_middleCenterContainer/_imgInputBg/_txtFieldInput";
+
+        /// <summary>
+        /// Chat from the village's small chat line: the channel tab's line reaches the other hero in
+        /// the channel with the banned word masked, an empty line goes nowhere, the other hero's line
+        /// shows in the tab; a whisper reaches the named hero only (through the channel server), and
+        /// one to a name that is not online gets the offline notice.
+        /// </summary>
+        [Fact]
+        public void ChannelLinesAndWhispersReachTheOtherHero()
+        {
+            GameServer.State.Character other = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                other = s.State.AddCharacter(s.State.UserFor("someone"), Knight, "Brann", StartItems());
+            }))
+            {
+                EnterVillage();
+                Assert.True(RunUntil(() => SingletonGameObjectBase<ChannelNetClient>.Instance._IsJoinedChannel, 10), "the village joined no channel");
+                using (SecondHero brann = new SecondHero(other.Seq, "Brann"))
+                {
+                    List<string> lines = new List<string>();
+                    List<string> whispers = new List<string>();
+                    brann.C2CStub.ChannelChat = (remote, rmi, name, msg) =>
+                    {
+                        lines.Add(name + ": " + msg);
+                        return true;
+                    };
+                    brann.S2C.NotifySecretMessage = (remote, rmi, from, fromName, msg) =>
+                    {
+                        whispers.Add(fromName + ": " + msg);
+                        return true;
+                    };
+                    Tap("UIControlManager/UIChatSmall/_btnChat");
+                    Tap(Tabs + "_imgTab2/_btnTab");
+                    TypeText(SquareInput, "");
+                    TypeText(SquareInput, "hello darn");
+                    Assert.True(RunUntil(() => brann.Pump() && lines.Count > 0, 10), "the channel line did not arrive");
+                    Assert.Equal(new[] { "Aria: hello *" }, lines);
+
+                    brann.C2C.ChannelChat(brann.Group, brann.Reliable, "Brann", "hi Aria");
+                    Assert.True(RunUntil(() => brann.Pump() && ChatLines("UIChatLargeSquare").Contains("[Brann] hi Aria"), 10), "the other hero's line is not shown");
+
+                    Tap(Tabs + "_imgTab1/_btnTab");
+                    TypeText(SecretName, "Brann");
+                    TypeText(SecretInput, "psst");
+                    TypeText(SecretName, "Nobody");
+                    TypeText(SecretInput, "are you there");
+                    Assert.True(RunUntil(() => brann.Pump() && ChatLines("UIChatLargeSecret").Contains("Nobody is not online."), 10), "no offline notice");
+                    Assert.Equal(new[] { "Aria: psst" }, whispers);
+                    Assert.Equal(new[] { "Aria: hello *" }, lines);
+                }
+            }
+            EngineLoop.Reset();
+        }
+
+        private static List<string> ChatLines(string tab)
+        {
+            List<string> lines = new List<string>();
+            foreach (SpriteText text in GameObject.Find(Chat + tab).GetComponentsInChildren<SpriteText>())
+            {
+                if (text.name == "_txtChat")
+                {
+                    lines.Add(System.Text.RegularExpressions.Regex.Replace(text.Text, @"RGBA\([^)]*\)", ""));
+                }
+            }
+            return lines;
+        }
+
+        private const string Friends = "UIControlManager/UIFriend/";
+
+        /// <summary>
+        /// The rest of friends, from the village menu's friend window: of two invitations waiting,
+        /// one is accepted and one refused (the server makes the friendship, drops the other); the
+        /// friend list's send-all gives each friend a stamina post; a friend is deleted on both
+        /// sides; the friends online are the ones on the channel server.
+        /// </summary>
+        [Fact]
+        public void InvitationsAreAcceptedOrRefusedAndFriendsGetStaminaOrAreDeleted()
+        {
+            GameServer.State.Character hero = null, brann = null, cara = null, dora = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                brann = s.State.AddCharacter(s.State.UserFor("someone"), Knight, "Brann", StartItems());
+                cara = s.State.AddCharacter(s.State.UserFor("other"), Knight, "Cara", StartItems());
+                dora = s.State.AddCharacter(s.State.UserFor("third"), Knight, "Dora", StartItems());
+                s.State.Friendships.Add(new GameServer.State.Friendship { FromSeq = brann.Seq, ToSeq = hero.Seq });
+                s.State.Friendships.Add(new GameServer.State.Friendship { FromSeq = cara.Seq, ToSeq = hero.Seq });
+                s.State.Friendships.Add(new GameServer.State.Friendship { FromSeq = hero.Seq, ToSeq = dora.Seq, Accepted = true });
+            }))
+            {
+                EnterVillage();
+                Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCommunity");
+                Tap("UIControlManager/UIVillageMenu/_lowerRightCommunityGroupContainer/_btnFriend");
+                Assert.True(RunUntil(() => GameObject.Find(Friends + "_btnOutBg/UIBtnFriendList") != null, 10), "the friend list did not open");
+                Tap(Friends + "_btnTabBg2");
+                string waiting = Friends + "_btnOutBg/UIBtnFriendWaitConfirm/_btnBg/_scrList/";
+                Assert.True(RunUntil(() => GameObject.Find(waiting + "Cara/_btnRefuse") != null, 10), "the invitations are not listed");
+                Tap(waiting + "Brann/_btnAccept");
+                Tap(waiting + "Cara/_btnRefuse");
+                Assert.True(RunUntil(() => !IsOpen(UILoadingIndicator.GetDefaultName()) && server.State.Friendships.Count == 2 && server.State.Friendships.All(f => f.Accepted), 10), "the answers did not reach the server");
+                Assert.Null(GameObject.Find(waiting + "Cara"));
+
+                Tap(Friends + "_btnTabBg1");
+                string list = Friends + "_btnOutBg/UIBtnFriendList/_btnBg/";
+                Assert.True(RunUntil(() => GameObject.Find(list + "_scrList/Brann") != null, 10), "the new friend is not listed");
+                Tap(list + "_btnSendAll");
+                Assert.True(RunUntil(() => brann.Posts.Count(p => p.ListType == 1) == 1 && dora.Posts.Count(p => p.ListType == 1) == 1, 10), "no stamina was given");
+                Assert.Equal(GameServer.State.FriendStamina, dora.Posts.Last().GiftCount);
+
+                Tap(list + "_scrList/Dora/_btnDelete");
+                Assert.True(RunUntil(() => server.State.Friendships.Count == 1, 10), "the friend was not deleted");
+                Assert.Null(GameObject.Find(list + "_scrList/Dora"));
+
+                using (SecondHero second = new SecondHero(brann.Seq, "Brann"))
+                {
+                    bool answered = false;
+                    ProtocolManager.Instance.friendProtocol.RequestOnlineFriend(ok => answered = ok);
+                    Assert.True(RunUntil(() => answered, 10), "no online list");
+                    Assert.Equal("Brann", SingletonGameObjectBase<FriendManager>.Instance._OnlineGameFriendList.GetList(FriendListBase.SortType.Name).Single()._Name);
+                }
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// A friend's stamina post waits in the postbox's stamina list; taking it adds its stamina
+        /// to the hero, on the server and on the stamina bar.
+        /// </summary>
+        [Fact]
+        public void AFriendsStaminaPostIsTakenFromThePostbox()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                s.State.GiveStamina(hero);
+            }))
+            {
+                EnterVillage();
+                int stamina = hero.Stamina;
+                Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCommunity");
+                Tap("UIControlManager/UIVillageMenu/_lowerRightCommunityGroupContainer/_btnMail");
+                string slot = "UIControlManager/UIPostBox/_imgFrame/_imgScrListBg/_scrList/UIPostBoxSlotRoot/slot/_imgBg/_btnGet";
+                Assert.True(RunUntil(() => GameObject.Find(slot) != null, 10), "the postbox did not open on its game list");
+                Tap("UIControlManager/UIPostBox/_imgFrame/_imgStamina/_btnStamina");
+                Assert.True(RunUntil(() => SingletonGameObjectBase<PostManager>.Instance._PostInfoList.Count == 1 && SingletonGameObjectBase<PostManager>.Instance._PostInfoList[0]._MentCode == GameServer.State.StaminaPostMentCode && GameObject.Find(slot) != null && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "the stamina post is not listed");
+                Tap(slot);
+                Assert.True(RunUntil(() => hero.Stamina == stamina + GameServer.State.FriendStamina, 10), "the stamina was not taken");
+                Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// A second hero on a plain client of the ProudNet stand-in: registers on the channel server
+        /// and joins the channel as ChannelNetClient does, and hears the heroes' calls in it.
+        /// </summary>
+        internal sealed class SecondHero : IDisposable
+        {
+            public readonly List<string> Heard = new List<string>();
+            public readonly NetClient Client = new NetClient();
+            public readonly BraveNor.Proxy C2S = new BraveNor.Proxy();
+            public readonly PelveTor.Stub S2C = new PelveTor.Stub();
+            public readonly RenleTraC2C.Proxy C2C = new RenleTraC2C.Proxy();
+            public readonly RenleTraC2C.Stub C2CStub = new RenleTraC2C.Stub();
+            public readonly RmiContext Reliable = RmiContext.ReliableSend.Clone();
+            public HostID Group;
+            private readonly int _seq;
+            private readonly string _name;
+
+            public SecondHero(int seq, string name)
+            {
+                _seq = seq;
+                _name = name;
+                Reliable.enableLoopback = false;
+                Client.AttachProxy(C2S);
+                Client.AttachStub(S2C);
+                Client.AttachProxy(C2C);
+                Client.AttachStub(C2CStub);
+                bool joined = false;
+                Client.JoinServerCompleteHandler = (info, reply) => C2S.RequestRegisterInfo(HostID.HostID_Server, Reliable, seq, name);
+                S2C.NotifyRegisterInfo = (remote, rmi, host, version) => C2S.RequestJoinChannel(HostID.HostID_Server, Reliable);
+                S2C.NotifyJoinChannel = (remote, rmi, channel, group, error) =>
+                {
+                    Group = group;
+                    joined = error == 1;
+                    return true;
+                };
+                C2CStub.HeroInfo = (remote, rmi, userSeq, characterSeq, level, paragonLevel, classCode, heroName, position, direction, items, vip, forge) =>
+                {
+                    Heard.Add(heroName);
+                    return true;
+                };
+                Client.Connect(new NetConnectionParam { serverIP = "127.0.0.1", serverPort = (ushort)GameServer.Settings.ChannelPort });
+                Assert.True(RunUntil(() => Pump() && joined, 10), "the second hero joined no channel");
+            }
+
+            /// <summary>Hands what arrived to the stubs; true, to be chained in RunUntil.</summary>
+            public bool Pump()
+            {
+                Client.FrameMove();
+                return true;
+            }
+
+            public void TellHeroInfo(Vector3 position)
+            {
+                C2C.HeroInfo(Group, Reliable, 0, _seq, 1, 0, Knight, _name, position, Vector3.forward, new List<int>(StartItems()), 0, 0);
+            }
+
+            public void Run(Vector3 position)
+            {
+                C2C.HeroChangeState(Group, Reliable, position, Vector3.right, (int)Constants.ObjectState.ActorRun);
+            }
+
+            public void Dispose()
+            {
+                Client.Dispose();
+            }
+        }
+    }
+}
