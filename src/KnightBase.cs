@@ -80,6 +80,7 @@ public class KnightBase : Player
 			// After a swing the hero stands ready for the next input (the combo goes on from idle).
 			_StateMachine.AddState(Constants.ObjectState.ActorAttackDelay, new UserPlayerIdleState(this));
 			_StateMachine.AddState(Constants.ObjectState.ActorDie, new UserPlayerDieState(this));
+			_StateMachine.AddState(Constants.ObjectState.ActorResurrection, new UserPlayerResurrectionState(this));
 			_StateMachine.AddState(Constants.ObjectState.ActorFish, new UserPlayerFishingState(this));
 			_StateMachine.AddState(Constants.ObjectState.AutoPlayerMoveToPosition, new UserPlayerMoveToPositionState(this));
 		}

@@ -1,6 +1,7 @@
 /// <summary>
-/// The knight's own effects, by the names its states ask for: the sword trail ("default") that
-/// the attack states play. Assets.PrepareEffectAssets reserves them for the knight's script.
+/// The knight's effects, by the names its states ask for: the sword trail ("default") that the
+/// attack states play, and the player's dash, moving dust and hit flare (Player.GetEffectPathKey).
+/// Assets.PrepareEffectAssets reserves them for the knight's script.
 /// </summary>
 public static class KnightBaseEffect
 {
@@ -8,6 +9,6 @@ public static class KnightBaseEffect
 
 	public static int[] GetEffectPaths()
 	{
-		return new int[] { Default };
+		return new int[] { Default, 550127, 550114, 550120 };
 	}
 }

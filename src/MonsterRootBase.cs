@@ -55,12 +55,14 @@ public class MonsterRootBase : NpcRootBase
 		_StateMachine.AddState(Constants.ObjectState.ActorChase, new MonsterChaseState(this));
 		_StateMachine.AddState(Constants.ObjectState.ActorMoveToPosition, new MonsterMoveToPositionState(this));
 		_StateMachine.AddState(Constants.ObjectState.ActorDie, new MonsterDieState(this));
+		_StateMachine.AddState(Constants.ObjectState.ActorSkillAction, new MonsterSkillActionState(this, 0));
 		// The start state plays the spawn animation, so it waits for the model.
 		SetPartsControllerCompletedAction(() => ChangeState(Constants.ObjectState.ActorStart));
 	}
 
 	/// <summary>
-	/// The model's animation plays the monster's motions.
+	/// The model's animation plays the monster's motions (clips by their own names) and tells it
+	/// their events.
 	/// </summary>
 	public override void InitMeshObjectComponent()
 	{
@@ -72,6 +74,7 @@ public class MonsterRootBase : NpcRootBase
 			{
 				_AnimationController = _PartsController._MeshObject.AddComponent<AnimationControllerBase>();
 			}
+			_AnimationController.Initialize(this, string.Empty, string.Empty);
 		}
 	}
 

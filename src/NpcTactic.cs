@@ -65,7 +65,12 @@ public class NpcTactic
 		{
 			return false;
 		}
+		// The current target, else the enemy with the most threat (whom the monster then targets).
 		ObjectBase target = _owner._TargetObject;
+		if (target == null)
+		{
+			target = _owner._ThreatLevelList.GetTopThreat();
+		}
 		_SelectedTarget = target;
 		bool isConfirmed = false;
 		switch (_Condition)

@@ -37,7 +37,11 @@ public abstract class ObjectBase : MonoBehaviour
     public float _CurrentMp;
     public float _Height;
     public float _Scale = 1f;
-    public float _NotifySight;
+    /// <summary>How far the object notices others: its status' sight.</summary>
+    public float _NotifySight
+    {
+        get { return _StatusRenewal != null ? _StatusRenewal.GetResultStatus(ObjectResultStatus.NotifySight) : 0f; }
+    }
     public float _DamageReduction;
     public float _TrueDamage;
 

@@ -6,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public class UserPlayerDieState : UserPlayerStateBase
 {
+	private float _time;
+
 	public UserPlayerDieState(Player owner) : base(owner)
 	{
 	}
@@ -15,7 +17,36 @@ public class UserPlayerDieState : UserPlayerStateBase
 		_owner._MoveController.Stop();
 		SingletonGameObjectBase<ObjectManager>.Instance.ResetAggro(_owner);
 		_owner.DieProcess();
-		_owner._AnimationController.Play(Constants.ActorCommonAniName.die_001.ToString(), WrapMode.Once, true);
+		_time = _owner._AnimationController.Play(Constants.ActorCommonAniName.die_001.ToString(), WrapMode.Once, true);
+	}
+
+	/// <summary>
+	/// In a stage being played, once the death motion is over the revive popup opens: a revive
+	/// (90004, the gems the stage's row asks) brings the hero back, giving up fails the stage.
+	/// </summary>
+	public override void Update()
+	{
+		if (_time <= 0f)
+		{
+			return;
+		}
+		_time -= Time.deltaTime;
+		if (_time <= 0f && SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Field
+			&& SingletonGameObjectBase<FieldPlayManager>.Instance._CurrStageState == eFieldPlayState.ePLAY)
+		{
+			SingletonGameObjectBase<CharacterManager>.Instance._Hero._HeroDeadCount++;
+			SingletonGameObjectBase<StageManager>.Instance.ReviveProcess((revive, cash) =>
+			{
+				if (revive)
+				{
+					EnterRevive();
+				}
+				else
+				{
+					SingletonGameObjectBase<StageManager>.Instance.ShowStageFailPopup();
+				}
+			});
+		}
 	}
 
 	/// <summary>

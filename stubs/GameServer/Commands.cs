@@ -82,6 +82,7 @@ namespace GameServer
                 { 90001, StartStage },
                 { 90010, BuyInstantTicket },
                 { 90002, ClearStage },
+                { 90004, Revive },
                 { 100000, InformQuests },
                 { 100001, UpdateQuest },
                 { 110001, r => RealtimeAddress(Settings.RelayPort) },

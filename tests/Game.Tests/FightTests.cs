@@ -11,6 +11,7 @@ namespace Game.Tests
         private const string Start = "UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart";
         private const string Attack = "UIControlManager/UISkillBar/_lowerRightContainer/Slot_Attack/_btnAttackBg";
         private const int Monster = 400100001;
+        private const string Revive = "UIControlManager/UIRevivePopup/_lowerCenterContainer/";
 
         /// <summary>
         /// From the village into the first stage, as StageTests shows the way, until the field has
@@ -26,6 +27,77 @@ namespace Game.Tests
             StartTests.Tap(Start);
             Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Field
                 && SingletonGameObjectBase<FieldPlayManager>.Instance._FieldLoadingComplete, 60), "the field did not load");
+        }
+
+        /// <summary>
+        /// Left standing, the hero is hit by the monsters' skills until it dies and the revive
+        /// popup opens: the revive (90004) takes the stage's price in gems and the hero fights on;
+        /// dead again, giving up opens the fail popup, whose village button leads home.
+        /// </summary>
+        [Fact]
+        public void TheHeroFallsRevivesForGemsAndGivesUp()
+        {
+            GameServer.State.User user = null;
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                user = s.State.UserFor("testuser");
+                hero = s.State.AddCharacter(user, StartTests.Knight, "Aria", StartTests.StartItems());
+            }))
+            {
+                int gem = user.Gem;
+                EnterFirstStage();
+                Player knight = SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot;
+                float full = knight._CurrentHp;
+                Assert.True(StartTests.RunUntil(() => knight._CurrentHp < full, 10), "no monster hit the hero");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIRevivePopup.GetDefaultName()), 30), "the revive popup did not open");
+                Assert.True(knight._IsDie);
+                Assert.Equal("30", SocialTests.Text(Revive + "_btnRevive/_imgPrice/_txtPrice"));
+
+                StartTests.Tap(Revive + "_btnRevive");
+                Assert.True(StartTests.RunUntil(() => !StartTests.IsOpen(UIRevivePopup.GetDefaultName()) && !knight._IsDie, 10), "the hero was not revived");
+                Assert.Equal(gem - 30, user.Gem);
+                Assert.Equal(user.Gem, SingletonBase<GameInfo>.Instance._userInfo._Gem._Value);
+                Assert.Equal(full, knight._CurrentHp);
+                Assert.True(StartTests.RunUntil(() => knight._CurrentStateKey == Constants.ObjectState.ActorIdle, 5), "the hero does not fight on");
+
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIRevivePopup.GetDefaultName()), 30), "the revive popup did not open again");
+                StartTests.Tap(Revive + "_btnGiveup");
+                Assert.True(StartTests.IsOpen(UIStageFailPopup.GetDefaultName()), "giving up opened no fail popup");
+                StartTests.Tap("UIControlManager/UIStageFailPopup/_btnVillage");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage
+                    && SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not come back");
+                Assert.False(hero.ClearedStages.ContainsKey(FirstStage));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// With fewer gems than the revive's price, the revive button is refused by the popup's
+        /// own check (the not-enough-gems popup) and no revive reaches the server.
+        /// </summary>
+        [Fact]
+        public void AReviveWithoutTheGemsIsRefused()
+        {
+            GameServer.State.User user = null;
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                user = s.State.UserFor("testuser");
+                user.Gem = 10;
+                hero = s.State.AddCharacter(user, StartTests.Knight, "Aria", StartTests.StartItems());
+            }))
+            {
+                EnterFirstStage();
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIRevivePopup.GetDefaultName()), 40), "the revive popup did not open");
+                StartTests.Tap(Revive + "_btnRevive");
+                Assert.True(StartTests.IsOpen(UISystemPopUp.GetDefaultName()), "no popup refused the revive");
+                EngineLoop.RunFrames(30);
+                Assert.True(SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot._IsDie);
+                Assert.Equal(10, user.Gem);
+                Assert.Equal(0, hero.Revives);
+            }
+            EngineLoop.Reset();
         }
 
         /// <summary>Swings the sword at the monsters until none is left.</summary>
