@@ -58,6 +58,11 @@ public class KnightBase : Player
 		_AttackEffect.animation.Play(clipName);
 	}
 
+	public override int GetEffectPathKey(string effectName)
+	{
+		return effectName == "default" ? KnightBaseEffect.Default : base.GetEffectPathKey(effectName);
+	}
+
 	public override void InitStateMachine()
 	{
 		base.InitStateMachine();
@@ -72,7 +77,10 @@ public class KnightBase : Player
 			_StateMachine.SetGlobalState(new UserPlayerGlobalState(this));
 			_StateMachine.AddState(Constants.ObjectState.ActorIdle, new UserPlayerIdleState(this));
 			_StateMachine.AddState(Constants.ObjectState.ActorAttack, new UserKnightAttackState(this));
+			// After a swing the hero stands ready for the next input (the combo goes on from idle).
+			_StateMachine.AddState(Constants.ObjectState.ActorAttackDelay, new UserPlayerIdleState(this));
 			_StateMachine.AddState(Constants.ObjectState.ActorDie, new UserPlayerDieState(this));
+			_StateMachine.AddState(Constants.ObjectState.ActorResurrection, new UserPlayerResurrectionState(this));
 			_StateMachine.AddState(Constants.ObjectState.ActorFish, new UserPlayerFishingState(this));
 			_StateMachine.AddState(Constants.ObjectState.AutoPlayerMoveToPosition, new UserPlayerMoveToPositionState(this));
 		}
