@@ -62,6 +62,9 @@ namespace Game.Tests
             }))
             {
                 SocialTests.EnterVillage();
+                // The village's start asks all modes' tickets: the duel arena's left raise its alert.
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICtnAlert") != null, 5), "no alert");
+                Assert.Equal("Duels left today", SocialTests.Text("UIControlManager/UICtnAlert/UIBtnAlert/UIBtnAlert/_textMent"));
                 OpensScreen(BuildingConstants.UniqueBuildingCode.Blacksmith, 1, UIEquipEnchant.GetDefaultName());
                 OpensScreen(BuildingConstants.UniqueBuildingCode.Blacksmith, 3, UIEquipLevelUp.GetDefaultName());
                 OpensScreen(BuildingConstants.UniqueBuildingCode.Blackmarket, 1, UICashShop.GetDefaultName(), () => Assert.Equal(UICashShop.CashShopTabType.EquipMent, ShopTab()));
