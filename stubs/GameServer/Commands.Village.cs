@@ -1,5 +1,5 @@
 // Stand-in for the game's servers: the commands the village's buildings send on entering (the
-// dungeon's and the colosseum's mode tickets).
+// dungeon's and the colosseum's mode tickets, the colosseum's ranked arena).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -10,6 +10,8 @@ namespace GameServer
         // The modes with entry tickets, and the entries each allows a day.
         private static readonly string[] TicketModes = { "infinity", "relay", "pvp_async", "pvp_sync" };
         private const int ModeEntryMax = 5;
+        // The days left of the ranked arena's season.
+        private const int SeasonDaysLeft = 7;
 
         // 162000: the tickets of the modes asked for (all of them when none is named): the
         // entries made today, the day's limit, no settlement running.
@@ -30,6 +32,31 @@ namespace GameServer
                     "purchase_ticket", 0, "purchase_ticket_limit", 1, "settlement", 0);
             }
             return Data(tickets);
+        }
+
+        // 160101: the ranked arena as the colosseum opens it: today's entries, the ranking of all
+        // characters by their point (the asker's rank among them), its record and the season.
+        private Reply InformPvp(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            List<State.Character> ranking = _state.AllCharacters().OrderByDescending(r => r.PvpPoint).ThenBy(r => r.Seq).ToList();
+            List<object> total = ranking.Select((r, i) => (object)Map("UserSeq", r.UserSeq, "CharacterSeq", r.Seq, "character_code", r.ClassCode,
+                "character_name", r.Name, "character_level_code", NormalLevelCodeBase + r.Level, "character_paragon_code", ParagonLevelCodeBase,
+                "vip_code", 0, "point", r.PvpPoint, "rank", i + 1)).ToList();
+            int entries;
+            c.ModeEntries.TryGetValue("pvp_sync", out entries);
+            return Data(Map(
+                "daily", Map("ticket", entries, "ticket_limit", ModeEntryMax, "settlement", 0),
+                "lists", Map("total", total, "friend", List()),
+                "character", Map("point", c.PvpPoint),
+                "rank", ranking.IndexOf(c) + 1,
+                "victory", c.PvpWins, "defeat", c.PvpLosses, "season_play", c.PvpWins + c.PvpLosses, "ing_victory", 0,
+                "mpoint", c.PvpPoint, "advance", Map(), "participant", ranking.Count,
+                "current_season", Map("remain", SeasonDaysLeft), "advancement", 0));
         }
     }
 }

@@ -108,6 +108,7 @@ namespace GameServer
                 { 120001, r => Data(Map("runes", List())) },
                 { 140000, r => Data(List()) },
                 { 140001, BuyShopItem },
+                { 160101, InformPvp },
                 { 162000, InformModeTicket },
                 { 240001, InformDaily },
                 { 240002, RewardAchieve },

@@ -47,7 +47,8 @@ namespace Game.Tests
         /// Each building's actions open their screens through ContentsExcuteManager, from the
         /// building's entrance reached by quick move (a hero of level 10, past the contents' level
         /// gates): the blacksmith's forge and compose, the black market's and the church's shops,
-        /// the mercenary guild's skills, the dungeon's rune design shop, the colosseum's duel arena;
+        /// the mercenary guild's skills, the dungeon's rune design shop, the colosseum's duel arena
+        /// and ranked arena (160101: the hero's point and rank among all characters);
         /// the dungeon's and the colosseum's entrances show the modes' tickets as the server
         /// counts them (162000).
         /// </summary>
@@ -72,6 +73,7 @@ namespace Game.Tests
                 OpensScreen(BuildingConstants.UniqueBuildingCode.Mercenary, 1, UISkillMain.GetDefaultName());
                 OpensScreen(Dungeon, 1, UIRuneCreateShop.GetDefaultName(), () => Assert.Equal("[#FECF3E]3 / 5 entries", SocialTests.Text(Entrance + "/UIBtnModeState(Clone)/UIBtnModeCount(Clone)/_imgBg/_txtCount")));
                 OpensScreen(BuildingConstants.UniqueBuildingCode.Colosseum, 2, UIAsyncPvp.GetDefaultName());
+                OpensScreen(BuildingConstants.UniqueBuildingCode.Colosseum, 1, UIPvp.GetDefaultName(), () => Assert.Equal("1,000 pts", SocialTests.Text("UIControlManager/UIPvp/_btnInfoOutBg/_btnInfoInBg/_txtPointValue")));
             }
             EngineLoop.Reset();
         }
