@@ -796,6 +796,8 @@ public class StageManager:SingletonGameObjectBase<StageManager>
 
     public void ReturnVillage()
     {
+        // The village, once loaded, puts the hero at its portal.
+        SingletonGameObjectBase<SceneManager>.Instance.AddSceneLoadCompleteAction(SceneLoadCompleteAction);
         SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.StopSoundByEndField();
         SingletonGameObjectBase<FieldPlayManager>.Instance.LeaveStage(); //--귀환
         SingletonGameObjectBase<FieldPlayManager>.Instance.ReturnToVillage();

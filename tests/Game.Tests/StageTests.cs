@@ -73,6 +73,10 @@ namespace Game.Tests
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIWorldmap.GetDefaultName())
                     && SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage, 60), "the village did not come back");
                 Assert.NotNull(GameObject.Find(Worldmap + "/_LCCtn/_btnStageInfoBg/_cleanUpContainer/UIStageInstant(Clone)/_imgBg/_btnInstant"));
+                // Once the village has loaded, the hero stands at its portal.
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._IsLoadingCompleteCurrentScene, 10), "the village did not finish loading");
+                Assert.True(Vector3.Distance(SingletonGameObjectBase<ObjectManager>.Instance.FindBuilding((int)BuildingConstants.UniqueBuildingCode.Portal).transform.position,
+                    SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.transform.position) < 0.05f, "the hero is not at the portal");
             }
             EngineLoop.Reset();
         }
