@@ -1,5 +1,7 @@
 /// <summary>
-/// Popup about a character picked in the chat: its name and class, closed by a tap.
+/// Popup about a character picked in the chat: its name; as the user menu of the square
+/// (UISquareSelectUserMenu) it offers the character's info (modeProtocol 161100, which opens the
+/// other player's windows) and a whisper to it, and closes by a tap.
 /// </summary>
 public class UIChatCharacterInfo : UIContainerBase
 {
@@ -36,6 +38,32 @@ public class UIChatCharacterInfo : UIContainerBase
     {
         _txtName = FindChildComponent<SpriteText>(transform, "_txtName");
         AddInputDelegate<UIButton>(transform, "_btnClose", OnClickClose);
+        AddInputDelegate<UIButton>(transform, "_btnInfo", OnClickInfo);
+        AddInputDelegate<UIButton>(transform, "_btnWhisper", OnClickWhisper);
+    }
+
+    private void OnClickInfo(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
+        {
+            PlayUISound(UIConstants.UISound.button_basic);
+            ProtocolManager.Instance.modeProtocol.RequestOtherPlayerList(_charSeq);
+            Close();
+        }
+    }
+
+    private void OnClickWhisper(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
+        {
+            PlayUISound(UIConstants.UISound.button_basic);
+            UIChatLarge chatLarge = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIChatLarge.GetDefaultName()) as UIChatLarge;
+            if (chatLarge != null)
+            {
+                chatLarge.SetAttribute(Chat.ChatTab.Secret, _nickName);
+            }
+            Close();
+        }
     }
 
     protected override void CloseProccess()

@@ -9,6 +9,7 @@ public class UIOtherPlayerEquipInfo : UIContainerBase
     protected SpriteText _txtName;
     protected SpriteText _txtLevel;
     protected SpriteText _txtVip;
+    protected SpriteText _txtEquip;
 
     public OtherCharacterInfo _info;
     public int _vip;
@@ -41,6 +42,7 @@ public class UIOtherPlayerEquipInfo : UIContainerBase
         _txtName = FindChildComponent<SpriteText>(transform, "_txtName");
         _txtLevel = FindChildComponent<SpriteText>(transform, "_txtLevel");
         _txtVip = FindChildComponent<SpriteText>(transform, "_txtVip");
+        _txtEquip = FindChildComponent<SpriteText>(transform, "_txtEquip");
         AddInputDelegate<UIButton>(transform, "_btnClose", OnClickClose);
     }
 
@@ -62,6 +64,20 @@ public class UIOtherPlayerEquipInfo : UIContainerBase
     {
         _equipItems = equipItems;
         Refresh();
+    }
+
+    /// <summary>
+    /// The worn items' names, one a line.
+    /// </summary>
+    public override void Refresh()
+    {
+        base.Refresh();
+        List<string> names = new List<string>();
+        foreach (EquipmentItem item in _equipItems.Values)
+        {
+            names.Add(item._ItemTableInfo.ItemName);
+        }
+        _txtEquip.Text = string.Join("\n", names);
     }
 
     private void OnClickClose(ref POINTER_INFO ptr)

@@ -6,7 +6,8 @@
 // `tap <object path>` calls): it does exactly what a finger's tap does - the input delegates get a
 // POINTER_INFO with PRESS, then RELEASE, then TAP, the control reacts to the tap (a radio button is
 // selected, a toggle moves to its next state), and then scriptWithMethodToInvoke.methodToInvoke is
-// called by name. A disabled control (controlIsEnabled false) or one whose object is inactive ignores it.
+// called by name. A disabled control (controlIsEnabled false), one whose object is inactive or one whose
+// box collider has no area (nothing for a finger to hit) ignores it.
 // A slider's drag comes through UISlider.SimulateDrag(value).
 using System;
 using System.Reflection;
@@ -136,7 +137,8 @@ public class UIControlBase : AutoSpriteBase, IUIObject
 
     protected bool TakesInput()
     {
-        return this != null && controlIsEnabled && enabled && gameObject.activeInHierarchy;
+        BoxCollider area = GetComponent<BoxCollider>();
+        return this != null && controlIsEnabled && enabled && gameObject.activeInHierarchy && (area == null || (area.size.x > 0f && area.size.y > 0f));
     }
 
     /// <summary>

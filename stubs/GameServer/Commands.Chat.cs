@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: the rest of the friend commands - accepting (30020) or refusing
 // (30021) an invitation, deleting a friend (30022), giving stamina to every friend (30015) and the
-// friends online (30009).
+// friends online (30009), and another player's characters and worn gear (161100).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -103,6 +103,25 @@ namespace GameServer
             Reply reply = Data(Map());
             reply.Top["friend"] = online;
             return reply;
+        }
+
+        // 161100: the characters of the user whose character is asked for, each with its worn
+        // gear, and that character as the user's represented one.
+        private Reply OtherPlayerList(Request request)
+        {
+            State.Character asked = _state.FindCharacter(request.Int("CharacterSeq"));
+            State.User user = asked == null ? null : _state.FindUser(asked.UserSeq);
+            if (user == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            List<object> characters = user.Characters.Select(c =>
+            {
+                Dictionary<string, object> character = LobbyRecord(c);
+                character["character_gs"] = 0;
+                return (object)Map("character", character, "equip", _state.ItemsOf(c).Where(i => i.Wearing).Select(ItemRecord).ToList());
+            }).ToList();
+            return Data(Map("user", Map("represent_character", asked.Seq), "characters", characters));
         }
     }
 }

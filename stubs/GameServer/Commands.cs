@@ -96,6 +96,7 @@ namespace GameServer
                 { 120001, r => Data(Map("runes", List())) },
                 { 140000, r => Data(List()) },
                 { 140001, BuyShopItem },
+                { 161100, OtherPlayerList },
                 { 162000, r => Data(Map()) },
                 { 240001, InformDaily },
                 { 240002, RewardAchieve },

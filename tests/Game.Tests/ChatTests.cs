@@ -106,6 +106,50 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// Another player's info from the chat: the other hero's name in its channel line opens the
+        /// chat's character popup (after the name search, 20007); its info button asks for the
+        /// player's characters and gear (161100), which the info windows show; the friend request
+        /// from there leaves an invitation for the other hero on the server. A hero's own line and a
+        /// notice carry no name to tap.
+        /// </summary>
+        [Fact]
+        public void TheOtherHerosNameInTheChatOpensItsInfoAndAFriendRequest()
+        {
+            GameServer.State.Character hero = null, other = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                other = s.State.AddCharacter(s.State.UserFor("someone"), Knight, "Brann", StartItems());
+            }))
+            {
+                EnterVillage();
+                Assert.True(RunUntil(() => SingletonGameObjectBase<ChannelNetClient>.Instance._IsJoinedChannel, 10), "the village joined no channel");
+                using (SecondHero brann = new SecondHero(other.Seq, "Brann"))
+                {
+                    Tap("UIControlManager/UIChatSmall/_btnChat");
+                    Tap(Tabs + "_imgTab2/_btnTab");
+                    TypeText(SquareInput, "hello");
+                    brann.C2C.ChannelChat(brann.Group, brann.Reliable, "Brann", "hi Aria");
+                    Assert.True(RunUntil(() => brann.Pump() && ChatLines("UIChatLargeSquare").Contains("[Brann] hi Aria"), 10), "the other hero's line is not shown");
+                    UIButton[] names = GameObject.Find(Chat + "UIChatLargeSquare").GetComponentsInChildren<UIButton>().Where(b => b.name == "_btnName").ToArray();
+                    Assert.Equal(new[] { false, false, true }, names.Select(b => b.SimulateTap()).ToArray());
+
+                    Assert.True(RunUntil(() => GameObject.Find("UIControlManager/UIChatCharacterInfo/_btnInfo") != null, 10), "the name search opened no popup");
+                    Assert.Equal("Brann", SocialTests.Text("UIControlManager/UIChatCharacterInfo/_txtName"));
+                    Tap("UIControlManager/UIChatCharacterInfo/_btnInfo");
+                    Assert.True(RunUntil(() => IsOpen(UIOtherPlayerEquipInfo.GetDefaultName()) && IsOpen(UIOtherPlayerCharactersInfo.GetDefaultName()), 10), "the info windows did not open");
+                    Assert.Equal("Brann", SocialTests.Text("UIControlManager/UIOtherPlayerCharactersInfo/_imgBg/_txtSNSName"));
+                    Assert.Equal(4, SocialTests.Text("UIControlManager/UIOtherPlayerEquipInfo/_txtEquip").Split('\n').Length);
+
+                    Tap("UIControlManager/UIOtherPlayerCharactersInfo/_imgBg/_btnRequestFriend");
+                    Assert.True(RunUntil(() => server.State.Friendships.Count == 1, 10), "no invitation reached the server");
+                    Assert.Equal((hero.Seq, other.Seq, false), (server.State.Friendships[0].FromSeq, server.State.Friendships[0].ToSeq, server.State.Friendships[0].Accepted));
+                }
+            }
+            EngineLoop.Reset();
+        }
+
         private static List<string> ChatLines(string tab)
         {
             List<string> lines = new List<string>();
