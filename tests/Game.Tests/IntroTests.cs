@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using Nettention.Proud;
 using UnityEngine;
 using Xunit;
 
@@ -98,6 +101,59 @@ namespace Game.Tests
                 StartTests.Tap(Popup + "/_btnOk");
                 Assert.True(StartTests.RunUntil(() => GameObject.Find(StartTests.StartGame) != null, 60), "the server list did not open");
                 Assert.False(server.State.UserFor("testuser").Withdrawn);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// A failed request's report: the server refuses the login with ERROR_PROBLEM_CERTIFY; the
+        /// client shows the code's popup and reports the error (10020) with the command, which the
+        /// server keeps.
+        /// </summary>
+        [Fact]
+        public void AFailedRequestIsReportedToTheServer()
+        {
+            using (GameServer.Server server = StartTests.Boot(s => s.State.Errors[10001] = (int)Constants.Networks.ErrorCode.ERROR_PROBLEM_CERTIFY, () => GameObject.Find(Popup + "/_btnOk") != null))
+            {
+                Assert.Equal(StringConstants.StringConst.SensedHacking, SocialTests.Text(Popup + "/_btnMentBg/_txtMent"));
+                Assert.True(StartTests.RunUntil(() => server.State.ErrorReports.Count > 0, 5), "no report reached the server");
+                GameServer.State.ErrorReport report = server.State.ErrorReports.Single();
+                Assert.Equal(new[] { 10020, (int)Constants.Networks.ErrorCode.ERROR_PROBLEM_CERTIFY }, new[] { report.Command, report.Code });
+                Assert.StartsWith("10001, ", report.Text);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// The crash and realtime reports: an exception the ExceptionHandler logged is sent when the
+        /// character select opens (10022); in the village, a warning of the channel connection (a call
+        /// it has no handler for) is reported as a realtime error (10021). The server keeps both with
+        /// the user.
+        /// </summary>
+        [Fact]
+        public void CrashAndRealtimeErrorsAreReportedToTheServer()
+        {
+            using (GameServer.Server server = StartTests.Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems())))
+            {
+                try
+                {
+                    throw new InvalidOperationException("boom");
+                }
+                catch (InvalidOperationException e)
+                {
+                    Debug.LogException(e);
+                }
+                SocialTests.EnterVillage();
+                int userSeq = server.State.UserFor("testuser").Seq;
+                Assert.True(StartTests.RunUntil(() => server.State.ErrorReports.Count > 0, 5), "no crash report reached the server");
+                GameServer.State.ErrorReport crash = server.State.ErrorReports.Single();
+                Assert.Equal(new[] { 10022, userSeq }, new[] { crash.Command, crash.UserSeq });
+                Assert.Contains("boom", crash.Text);
+
+                NetClient channel = (NetClient)typeof(ChannelNetClient).GetField("_netClient", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ChannelNetClient.Instance);
+                channel.ShowNotImplementedRmiWarning("NotifyGuildMessage");
+                Assert.True(StartTests.RunUntil(() => server.State.ErrorReports.Count == 2, 10), "no realtime report reached the server");
+                Assert.Equal(new[] { 10021, userSeq, (int)Constants.Networks.ProudErrorCode.OnWarning }, new[] { server.State.ErrorReports[1].Command, server.State.ErrorReports[1].UserSeq, server.State.ErrorReports[1].Code });
             }
             EngineLoop.Reset();
         }
