@@ -265,7 +265,7 @@ public class InstantStageTicket
         SetOnceRechargeRemainTime(onceRechargeRemainTime);
         SetAllRechargeRemainTime(allRechargeRemainTime);
 
-        SingletonBase<PushAlertManager>.Instance.SetPushAlert(PushAlertManager.eALERT_TYPE.STAMINA_FULL);
+        SingletonBase<PushAlertManager>.Instance.SetPushAlert(PushAlertManager.eALERT_TYPE.STAGE_INSTANT);
 	}
 
     private void SetBuyInfo(int gem, int addCount)

@@ -162,6 +162,7 @@ public class NativeManager : SingletonGameObjectBase<NativeManager>
     public void GenerateSelfPush(string message, int sec, int id)
     {
         _SelfPushList[id] = new KeyValuePair<string, float>(message, Time.realtimeSinceStartup + sec);
+        Debug.Log("Self push " + id + " in " + sec + " s: " + message);
     }
 
     public void CancelSelfPush(int id)

@@ -50,7 +50,7 @@ public class StaminaInfo
         // CheckCreateStamina later overwrites this with elapsed time.
         _PastTime = _RechargeTime - pastTime;
 
-        SingletonBase<PushAlertManager>.Instance.SetPushAlert(PushAlertManager.eALERT_TYPE.STAGE_INSTANT);
+        SingletonBase<PushAlertManager>.Instance.SetPushAlert(PushAlertManager.eALERT_TYPE.STAMINA_FULL);
 	}
 	private void DispatchLocalPush()
 	{

@@ -157,5 +157,33 @@ namespace Game.Tests
             }
             EngineLoop.Reset();
         }
+
+        /// <summary>
+        /// Push alerts: a hero short of stamina enters the village, and the time until its stamina
+        /// is full is scheduled on the device (NativeManager) under STAMINA_FULL with its text; the
+        /// settings' push option switched off cancels what was scheduled.
+        /// </summary>
+        [Fact]
+        public void StaminaFullIsScheduledAndThePushOptionCancelsIt()
+        {
+            using (GameServer.Server server = StartTests.Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems()).Stamina = 10))
+            {
+                SocialTests.EnterVillage();
+                int full = (int)PushAlertManager.eALERT_TYPE.STAMINA_FULL;
+                System.Collections.Generic.Dictionary<int, System.Collections.Generic.KeyValuePair<string, float>> pushes = SingletonGameObjectBase<NativeManager>.Instance._SelfPushList;
+                Assert.True(pushes.ContainsKey(full), "no stamina push was scheduled");
+                Assert.Equal("Your stamina is full. Time for an adventure!", pushes[full].Key);
+                Assert.True(pushes[full].Value - Time.realtimeSinceStartup > 60f);
+
+                StartTests.Tap("UIControlManager/UIVillageMenu/_upperRightContainer/_btnOption");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UIEnvironmentSetting/_btnOutBg/_btnInBg/UIBtnEnvironmentSettingThreeBtn(Clone)") != null, 5), "the settings did not open");
+                EngineLoop.Frame();
+                UIBtnEnvironmentSettingTwoBtn[] rows = GameObject.Find("UIControlManager/UIEnvironmentSetting").GetComponentsInChildren<UIBtnEnvironmentSettingTwoBtn>();
+                Assert.True(rows[4].transform.Find("_imgBg/_btnOff").GetComponent<UIButton>().SimulateTap());
+                StartTests.Tap("UIControlManager/UIEnvironmentSetting/_btnOutBg/_btnClose");
+                Assert.True(StartTests.RunUntil(() => pushes.Count == 0, 5), "the push option did not cancel the pushes");
+            }
+            EngineLoop.Reset();
+        }
     }
 }
