@@ -20,7 +20,7 @@ namespace StringConstants
             public static readonly string ApplicationQuitTitle = "Quit";
             public static readonly string ApplicationQuit = "Do you want to quit the game?";
             public static readonly string BlockChatTitle = "Chat blocked";
-            public static readonly string BlockChat = "Your chat has been blocked.";
+            public static readonly string BlockChat = "Your chat is blocked until [NAME].";
         }
 
         public static readonly string Ok = "OK";

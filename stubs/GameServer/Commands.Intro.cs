@@ -35,7 +35,7 @@ namespace GameServer
             }
             else if (code == ErrorBlockChat)
             {
-                reply.Top["block_date"] = List(DateTime.UtcNow.AddDays(1).ToString("yyyy-MM-dd"));
+                reply.Top["block_date"] = List(int.Parse(DateTime.UtcNow.AddDays(1).ToString("yyyyMMdd")));
             }
             return reply;
         }

@@ -26,7 +26,7 @@ namespace GameServer
         static Settings()
         {
             AppVersion = Environment.GetEnvironmentVariable("GAME_APP_VERSION") ?? "1.0.0";
-            Inspect = Environment.GetEnvironmentVariable("GAME_INSPECT");
+            Inspect = string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_INSPECT")) ? null : Environment.GetEnvironmentVariable("GAME_INSPECT");
             Errors = Environment.GetEnvironmentVariable("GAME_ERROR") ?? string.Empty;
             Withdrawn = Environment.GetEnvironmentVariable("GAME_WITHDRAWN") ?? string.Empty;
             string value = Environment.GetEnvironmentVariable("GAME_SERVER");

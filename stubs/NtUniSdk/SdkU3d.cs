@@ -2,8 +2,8 @@
 // that keeps its properties and answers as the device SDK would, by sending the JSON callback message
 // to SdkU3dCallbackMessage.OnSdkMsgCallback one frame later. Sign-in signs in the user named by the
 // environment variable SDK_USER (default "testuser") with a fresh session, the account centre logs
-// out; it offers no feature
-// (no exit view, so the game shows its own quit popup) and no store, so nothing is ever paid.
+// out; it offers no feature (no exit view, so the game shows its own quit popup) and no store, so
+// nothing is ever paid.
 using System;
 using System.Collections;
 using System.Collections.Generic;
