@@ -47,6 +47,23 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// Maintenance begun after the version check: the server refuses the login with
+        /// ERROR_PROBLEM_INSPECT and an empty notice; the popup shows the table's maintenance text,
+        /// and its OK quits.
+        /// </summary>
+        [Fact]
+        public void AnInspectionErrorShowsTheNoticeAndQuits()
+        {
+            using (GameServer.Server server = StartTests.Boot(s => s.State.Errors[10001] = (int)Constants.Networks.ErrorCode.ERROR_PROBLEM_INSPECT, () => GameObject.Find(Popup + "/_btnOk") != null))
+            {
+                Assert.Equal("The servers are under maintenance. Please come back later.", SocialTests.Text(Popup + "/_btnMentBg/_txtMent"));
+                StartTests.Tap(Popup + "/_btnOk");
+                Assert.True(Application.isQuitting);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
         /// A block: the server refuses the character's start (20004) with ERROR_BLOCK_CHARACTER; the
         /// character select shows the code's popup, and its OK goes back to the intro, which signs
         /// in again (the login of the first pass is over) and reaches the server list.
