@@ -15,6 +15,7 @@ namespace Game.Tests
         private const int Potion = 140110001;
         private const int Stone = 140310001;
         private const int EvolveStone = 110300001;
+        private const int OptionMaterial = 110720001;
         private const string WeaponSlot = Window + "/_imgCharacterBg/_slotWeapon/UIItem(Clone)/_btnItem";
         private const string Upgrade = Window + "/UIBtnUpgradePopup(Clone)/_btnBg/_btInBg/";
 
@@ -25,6 +26,11 @@ namespace Game.Tests
             Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCharacter");
             Tap("UIControlManager/UIVillageMenu/_lowerRightCharacterGroupContainer/_btnBag");
             Assert.True(RunUntil(() => GameObject.Find(Bag) != null && GameObject.Find(Bag).GetComponent<UIBag>()._itemSettingComplete, 5), "the bag did not open");
+        }
+
+        private static string UiText(string path)
+        {
+            return GameObject.Find(path).GetComponent<UIText>().Text;
         }
 
         private static bool Idle()
@@ -146,6 +152,153 @@ namespace Game.Tests
                 Assert.Empty(hero.Bag);
                 Assert.Equal(next, ClientItem(hero.Seq, weapon)._ItemCode);
                 Assert.Equal(next, SingletonBase<ItemManager>.Instance._EvolveEquipController._TargetEquip._ItemCode);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Level up by composing, from the worn weapon's upgrade popup: the window's bag registers
+        /// a spare weapon (its tooltip's register button); the compose controller works out the
+        /// level (Lv 1 to Lv 2: the spare's experience, doubled for the same part) and the price
+        /// (100 gold); the server (4306) takes the spare and the gold and raises the weapon, which
+        /// the window shows once the items are read again, with the result window.
+        /// </summary>
+        [Fact]
+        public void TheWornWeaponLevelsUpByComposingASpare()
+        {
+            GameServer.State.Character hero = null;
+            GameServer.State.Item spare = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                spare = s.State.AddItem(hero, hero.Items[0].Code, false);
+            }))
+            {
+                GameServer.State.Item weapon = hero.Items.First(i => i.Wearing);
+                OpenWeaponUpgrade();
+                Tap(Upgrade + "_imgComposeBg/_btnCompose");
+                Assert.True(IsOpen(UIEquipLevelUp.GetDefaultName()), "the level-up window did not open");
+                const string LevelUp = "UIControlManager/UIEquipLevelUp/";
+                Assert.True(RunUntil(() => GameObject.Find(LevelUp + "UIBag(Clone)").GetComponent<UIBag>()._itemSettingComplete, 5), "the bag did not fill");
+                UIItem spareSlot = GameObject.Find(LevelUp + "UIBag(Clone)/_btnBagOutBg/_btnBagInBg").GetComponentsInChildren<UIItem>()
+                    .Single(u => u._item != null && u._item._ItemSerialCode == spare.Serial);
+                Assert.True(spareSlot.transform.FindChild("_btnItem").GetComponent<UIButton>().SimulateTap());
+                Tap(LevelUp + "UIBag(Clone)/UIItemTooltipRenewalMAIN/_imgBg/_bottomContainer/_btnUpgradeLong");
+                Assert.Equal(("Lv 1 -> Lv 2", "100", "1 / 5"), (Text(LevelUp + "_imgBg/_txtLevel"), Text(LevelUp + "_imgBg/_txtPriceGold"), Text(LevelUp + "_imgBg/_txtIngredients")));
+
+                Random.seed = 1;
+                Tap(LevelUp + "_imgBg/_btnCompose");
+                Assert.True(RunUntil(() => IsOpen(UIEquipUpgradeResult.GetDefaultName()), 10), "no result");
+                Assert.Equal((2, 900), (weapon.Level, hero.Gold));
+                Assert.DoesNotContain(spare, hero.Items);
+                Assert.Equal(2, ClientItem(hero.Seq, weapon)._Level);
+                Assert.Equal(900, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value);
+                Assert.Equal("0 / 5", Text(LevelUp + "_imgBg/_txtIngredients"));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Option change of a bag weapon with two options, from its tooltip's upgrade popup: the
+        /// window shows the cost (1 material, 100 gold); the server (40015) takes them and draws
+        /// both options again from the row's option group; the result popup opens over the window,
+        /// and the client's item holds the new options and one change made.
+        /// </summary>
+        [Fact]
+        public void ABagWeaponsOptionsChangeForAMaterialAndGold()
+        {
+            GameServer.State.Character hero = null;
+            GameServer.State.Item spare = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                spare = s.State.AddItem(hero, hero.Items[0].Code, false);
+                spare.Options[0] = 850000001;
+                spare.Options[1] = 850000002;
+                s.State.AddToBag(hero, OptionMaterial, 1);
+            }))
+            {
+                OpenBag();
+                Tap(FirstItem);
+                Tap(Tooltip + "_btnUpgradeShort");
+                Tap(Upgrade + "_imgOptionChangeBg/_btnOptionChange");
+                Assert.True(IsOpen(UIItemOptionChange.GetDefaultName()), "the option change window did not open");
+                const string Change = "UIControlManager/UIItemOptionChange/_imgBG/";
+                Assert.Equal(("1", "/ 1", "/ 100"), (UiText(Change + "_groupNeedItem/_imgMaterialBG/_txtCurValue"), UiText(Change + "_groupNeedItem/_imgMaterialBG/_txtNeedValue"), UiText(Change + "_groupNeedItem/_imgGoldBG/_txtNeedValue")));
+                Tap(Change + "_btnChange");
+                Assert.True(RunUntil(() => IsOpen(UIItemOptionChangeResult.GetDefaultName()), 10), "no result");
+                Assert.Equal((1, 900), (spare.OptionChangeCount, hero.Gold));
+                Assert.DoesNotContain(hero.Items, i => i.Code == OptionMaterial);
+                Assert.All(spare.Options.Take(2), o => Assert.InRange(o, 850000001, 850000003));
+                Assert.Equal(spare.Options, ClientItem(hero.Seq, spare)._options);
+                Assert.Equal(1, ClientItem(hero.Seq, spare)._optionChangeCount);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Decompose from the bag's decompose button: the window's bag checks the spare weapon, which
+        /// fills an ingredient slot and shows its powder; the server (40006) takes it and gives
+        /// the row's fairy powder, which the hero holds after.
+        /// </summary>
+        [Fact]
+        public void ABagWeaponDecomposesIntoPowder()
+        {
+            GameServer.State.Character hero = null;
+            GameServer.State.Item spare = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                spare = s.State.AddItem(hero, hero.Items[0].Code, false);
+            }))
+            {
+                OpenBag();
+                Tap(Bag + "/_btnBagOutBg/_btnDecompose");
+                Assert.True(IsOpen(UIEquipDecompose.GetDefaultName()), "the decompose window did not open");
+                const string Decompose = "UIControlManager/UIEquipDecompose/";
+                Assert.True(RunUntil(() => GameObject.Find(Decompose + "UIBag(Clone)").GetComponent<UIBag>()._itemSettingComplete, 5), "the bag did not fill");
+                Tap(Decompose + "UIBag(Clone)/_btnBagOutBg/_btnBagInBg/UIItem(Clone)/_btnItem");
+                Assert.Equal("1", Text(Decompose + "_btnOutBg/_btnResultBg/_imgPowderBg0/_txtPowder"));
+                Tap(Decompose + "_btnOutBg/_btnDecompose");
+                Assert.True(RunUntil(() => SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Powder._Value == 1 && Idle(), 10), "no powder");
+                Assert.DoesNotContain(spare, hero.Items);
+                Assert.Equal(1, hero.Powder);
+                Assert.Null(SingletonBase<ItemManager>.Instance.GetItem(hero.Seq, spare.Serial));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Batch decompose from the decompose window's bag: the first grade chosen shows the powder
+        /// of the two grade 1 spares; the server (40006 by grade) takes every unworn item of that
+        /// grade and leaves the grade 2 one.
+        /// </summary>
+        [Fact]
+        public void BatchDecomposeTakesTheChosenGrade()
+        {
+            GameServer.State.Character hero = null;
+            GameServer.State.Item better = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                s.State.AddItem(hero, hero.Items[0].Code, false);
+                s.State.AddItem(hero, hero.Items[0].Code, false);
+                better = s.State.AddItem(hero, hero.Items[0].Code + 1, false);
+            }))
+            {
+                OpenBag();
+                Tap(Bag + "/_btnBagOutBg/_btnDecompose");
+                const string Decompose = "UIControlManager/UIEquipDecompose/";
+                Assert.True(RunUntil(() => GameObject.Find(Decompose + "UIBag(Clone)").GetComponent<UIBag>()._itemSettingComplete, 5), "the bag did not fill");
+                Tap(Decompose + "UIBag(Clone)/_btnBagOutBg/_btnBagInBg/_btnBatchDecompose");
+                const string Batch = "UIControlManager/UIEquipBatchDecompose/_btBg/";
+                Tap(Batch + "_btGradeBg/_btnGrade0");
+                Assert.Equal("2", Text(Batch + "_btGradeBg/_btPowderBg0/_txtPowderValue"));
+                Tap(Batch + "_btnOk");
+                Assert.True(RunUntil(() => !IsOpen(UIEquipBatchDecompose.GetDefaultName()), 10), "the batch window did not close");
+                Assert.Equal(new[] { better }, hero.Bag);
+                Assert.Equal(2, hero.Powder);
+                Assert.Equal(2, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Powder._Value);
             }
             EngineLoop.Reset();
         }
