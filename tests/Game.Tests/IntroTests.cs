@@ -20,7 +20,7 @@ namespace Game.Tests
         {
             using (GameServer.Server server = StartTests.Boot(s => s.State.AppVersion = "2.0.0", () => GameObject.Find(Popup + "/_btnOk") != null))
             {
-                Assert.Equal("A new version of the game is out. Update it from the store.", GameObject.Find(Popup + "/_btnMentBg/_txtMent").GetComponent<SpriteText>().Text);
+                Assert.Equal("A new version of the game is out. Update it from the store.", SocialTests.Text(Popup + "/_btnMentBg/_txtMent"));
                 StartTests.Tap(Popup + "/_btnOk");
                 Assert.Equal("market://details?id=game.client", Application.openedURL);
                 StartTests.RunUntil(() => false, 1);
