@@ -41,7 +41,8 @@ public class MonsterRootBase : NpcRootBase
 	
 	/// <summary>
 	/// A monster appears (start, once its model is there), idles or patrols until it has a target,
-	/// then prepares, thinks and acts on its tactics; the global state handles hits and death.
+	/// then prepares, thinks and acts on its tactics; the global state handles hits and sends it
+	/// to its death.
 	/// </summary>
 	public override void InitStateMachine()
 	{
@@ -53,8 +54,25 @@ public class MonsterRootBase : NpcRootBase
 		_StateMachine.AddState(Constants.ObjectState.ActorNextActionThink, new MonsterNextActionThinkState(this));
 		_StateMachine.AddState(Constants.ObjectState.ActorChase, new MonsterChaseState(this));
 		_StateMachine.AddState(Constants.ObjectState.ActorMoveToPosition, new MonsterMoveToPositionState(this));
+		_StateMachine.AddState(Constants.ObjectState.ActorDie, new MonsterDieState(this));
 		// The start state plays the spawn animation, so it waits for the model.
 		SetPartsControllerCompletedAction(() => ChangeState(Constants.ObjectState.ActorStart));
+	}
+
+	/// <summary>
+	/// The model's animation plays the monster's motions.
+	/// </summary>
+	public override void InitMeshObjectComponent()
+	{
+		base.InitMeshObjectComponent();
+		if (_PartsController._MeshObject != null)
+		{
+			_AnimationController = _PartsController._MeshObject.GetComponent<AnimationControllerBase>();
+			if (_AnimationController == null)
+			{
+				_AnimationController = _PartsController._MeshObject.AddComponent<AnimationControllerBase>();
+			}
+		}
 	}
 
 	public override void DieProcess()
