@@ -77,7 +77,7 @@ namespace Game.Tests
                 Tap("UIControlManager/UICount/_btnOk");
                 Assert.False(IsOpen(UILoadingIndicator.GetDefaultName()), "the purchase was sent");
                 Assert.True(RunUntil(() => GameObject.Find(PopUpOk) != null, 5), "no not-enough-gold popup");
-                Assert.Equal("Not enough gold.", SocialTests.Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent"));
+                Assert.Equal("Not enough gold. Go to the gold shop?", SocialTests.Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent"));
                 Assert.Equal(1000, hero.Gold);
                 Assert.Empty(hero.Bag);
             }
