@@ -109,6 +109,7 @@ namespace GameServer
                 { 140000, r => Data(List()) },
                 { 140001, BuyShopItem },
                 { 160101, InformPvp },
+                { 161100, OtherPlayerList },
                 { 162000, InformModeTicket },
                 { 240001, InformDaily },
                 { 240002, RewardAchieve },
