@@ -102,10 +102,8 @@ namespace Game.Tests
         /// <summary>Quick move to the building, its action, the screen; the screen closes, the building is left.</summary>
         private static void OpensScreen(BuildingConstants.UniqueBuildingCode code, int action, string screen, System.Action check = null)
         {
-            StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnQuick");
-            BuildingBase building = SingletonGameObjectBase<ObjectManager>.Instance.FindBuilding((int)code);
-            Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIQuickMoveBuilding.GetContainerName(building._UniqueCode)), 5), "no quick-move button");
-            StartTests.Tap(QuickMoveButton(building) + "/_quickButton");
+            EnterQuickMove();
+            StartTests.Tap(QuickMoveButton(SingletonGameObjectBase<ObjectManager>.Instance.FindBuilding((int)code)) + "/_quickButton");
             StartTests.RunUntil(() => false, 1);
             StartTests.Tap(Entrance + "/_btnAction" + action);
             Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(screen), 5), code + " action " + action + " did not open " + screen);
@@ -120,7 +118,7 @@ namespace Game.Tests
             return ((UICashShop)SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UICashShop.GetDefaultName()))._curTabType;
         }
 
-        /// <summary>The menu's quick button, and the frames the buildings' buttons wait; the blacksmith.</summary>
+        /// <summary>The menu's quick button, and the frames the buildings' buttons wait (all show together); the blacksmith.</summary>
         internal static BuildingBase EnterQuickMove()
         {
             StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnQuick");
