@@ -15,8 +15,9 @@ namespace Game.Tests
         /// area with its first stage (the one unlocked from the start) chosen; its button on the
         /// area's board and the single play button open the prepare screen; starting it sends the
         /// stage start (90001), whose stamina the server takes, and the field loads the stage with
-        /// the hero in it; the stage is cleared (90002), its result screen shows what the clear paid, and its village
-        /// button leads back to the village.
+        /// the hero in it; the hero kills the stage's monsters (FightTests), the stage is cleared
+        /// (90002), its result screen shows what the clear paid, and its village button leads back
+        /// to the village.
         /// </summary>
         [Fact]
         public void TheDungeonButtonLeadsThroughTheWorldMapToTheFirstStage()
@@ -49,8 +50,9 @@ namespace Game.Tests
                 Assert.True(SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.gameObject.activeInHierarchy);
                 Assert.False(StartTests.IsOpen(UISystemPopUp.GetDefaultName()), "a row the field reads is missing");
 
-                // The stage's complete condition holds from the start: the clear (90002) is
-                // recorded on the server and in the client, and the result screen follows.
+                // Once its monsters are dead the stage completes: the clear (90002) is recorded on
+                // the server and in the client, and the result screen follows.
+                FightTests.KillMonsters();
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the stage was not cleared");
                 Assert.True(hero.ClearedStages.ContainsKey(FirstStage));
                 Assert.True(SingletonGameObjectBase<StageManager>.Instance.IsExistClearCount(FirstStage));
