@@ -3,7 +3,8 @@ using Nettention.Proud;
 
 /// <summary>
 /// The connection to the world chat server, whose address comes from ChannelUrlProtocol (110004).
-/// Once joined it registers, and shows the megaphone and jackpot notices the server sends in chat.
+/// Once joined it registers, and shows the megaphone and jackpot notices the server sends in chat
+/// and a GM's message in the notice banner.
 /// </summary>
 public class WorldChatNetClient : SingletonGameObjectBase<WorldChatNetClient>
 {
@@ -66,6 +67,7 @@ public class WorldChatNetClient : SingletonGameObjectBase<WorldChatNetClient>
             _S2CStub.NotifyRegisterInfoComplete = this.NotifyRegisterInfoComplete;
             _S2CStub.NotifyMegaphone = this.NotifyMegaphone;
             _S2CStub.NotifyJackpot = this.NotifyJackpot;
+            _S2CStub.NotifyGMMessage = this.NotifyGMMessage;
             _netClient.AttachProxy(_C2SProxy);
             _netClient.AttachStub(_S2CStub);
         }
@@ -142,6 +144,15 @@ public class WorldChatNetClient : SingletonGameObjectBase<WorldChatNetClient>
         {
             ChatUtil.InsertJackpot(types[i], names[i], places[i], counts[i]);
         }
+        return true;
+    }
+
+    /// <summary>
+    /// A GM's message: the notice banner shows it.
+    /// </summary>
+    private bool NotifyGMMessage(HostID remote, RmiContext rmiContext, string msg)
+    {
+        UIGMNotice.Create(msg);
         return true;
     }
 }

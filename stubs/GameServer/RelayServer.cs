@@ -322,7 +322,7 @@ namespace GameServer
             return Encoding.UTF8.GetString(reader.ReadBytes(reader.ReadInt32()));
         }
 
-        /// <summary>Sends a call of the server's own: the RmiID, then the arguments (int, string).</summary>
+        /// <summary>Sends a call of the server's own: the RmiID, then the arguments (int, string, list of strings).</summary>
         protected void Answer(int to, int rmiID, params object[] arguments)
         {
             MemoryStream message = new MemoryStream();
@@ -331,11 +331,15 @@ namespace GameServer
             foreach (object argument in arguments)
             {
                 string text = argument as string;
+                List<string> texts = argument as List<string>;
                 if (text != null)
                 {
-                    byte[] bytes = Encoding.UTF8.GetBytes(text);
-                    writer.Write(bytes.Length);
-                    writer.Write(bytes);
+                    WriteString(writer, text);
+                }
+                else if (texts != null)
+                {
+                    writer.Write(texts.Count);
+                    texts.ForEach(t => WriteString(writer, t));
                 }
                 else
                 {
@@ -343,6 +347,13 @@ namespace GameServer
                 }
             }
             Relay.SendRmi(to, RelayServer.ServerHostID, message.ToArray());
+        }
+
+        private static void WriteString(BinaryWriter writer, string text)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(text);
+            writer.Write(bytes.Length);
+            writer.Write(bytes);
         }
 
         protected void NotAnswered(int rmiID)

@@ -150,6 +150,67 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        private const string WorldInput = Chat + "UIChatLargeChannel/_middleCenterContainer/_imgInputBg/_txtFieldInput";
+
+        /// <summary>
+        /// World chat: a megaphone line from the chat's world tab reaches every hero on the world
+        /// chat server (the other hero too) and uses up the hero's megaphone (40011); with none left
+        /// the next line is not sent and the megaphone notice shows; a GM's message from the world
+        /// chat server shows in the notice banner.
+        /// </summary>
+        [Fact]
+        public void AMegaphoneLineReachesEveryHeroAndAGmMessageShowsInTheBanner()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                s.State.AddToBag(hero, ChatManager._MegaPhoneCode, 1);
+            }))
+            {
+                EnterVillage();
+                Assert.True(RunUntil(() => SingletonGameObjectBase<WorldChatNetClient>.Instance._IsConnected, 10), "no world chat connection");
+                NetClient world = new NetClient();
+                HSWorldChatC2S.Proxy proxy = new HSWorldChatC2S.Proxy();
+                HSWorldChatS2C.Stub stub = new HSWorldChatS2C.Stub();
+                world.AttachProxy(proxy);
+                world.AttachStub(stub);
+                List<string> heard = new List<string>();
+                bool registered = false;
+                world.JoinServerCompleteHandler = (info, reply) => proxy.RequestRegisterInfo(HostID.HostID_Server, RmiContext.ReliableSend);
+                stub.NotifyRegisterInfoComplete = (remote, rmi, version) => registered = true;
+                stub.NotifyMegaphone = (remote, rmi, names, msgs) =>
+                {
+                    heard.Add(names[0] + ": " + msgs[0]);
+                    return true;
+                };
+                world.Connect(new NetConnectionParam { serverIP = "127.0.0.1", serverPort = (ushort)GameServer.Settings.WorldChatPort });
+                Func<bool> pump = () =>
+                {
+                    world.FrameMove();
+                    return true;
+                };
+                Assert.True(RunUntil(() => pump() && registered, 10), "the other hero did not register on world chat");
+
+                Tap("UIControlManager/UIChatSmall/_btnChat");
+                TypeText(WorldInput, "hello darn world");
+                Assert.True(RunUntil(() => pump() && heard.Count == 1 && ChatLines("UIChatLargeChannel").Contains("[Aria] hello * world"), 10), "the megaphone line did not go round");
+                Assert.Equal("Aria: hello * world", heard[0]);
+                Assert.True(RunUntil(() => !hero.Items.Any(i => i.Code == ChatManager._MegaPhoneCode) && !SingletonBase<ItemManager>.Instance.GetInventory(hero.Seq).GetItemList().Any(i => i._ItemCode == ChatManager._MegaPhoneCode), 10), "the megaphone was not used up");
+
+                TypeText(WorldInput, "once more");
+                RunUntil(() => pump() && false, 1);
+                Assert.Single(heard);
+                Assert.Equal("A megaphone sends a line to every hero online.", ChatLines("UIChatLargeChannel").Last());
+
+                proxy.RequestGMMessage(HostID.HostID_Server, RmiContext.ReliableSend, "The servers restart in ten minutes.");
+                Assert.True(RunUntil(() => pump() && IsOpen(UIGMNotice.GetDefaultName()), 10), "no GM notice");
+                Assert.Equal("The servers restart in ten minutes.", SocialTests.Text("UIControlManager/UIGMNotice/_imgBg/_txtNotice"));
+                world.Dispose();
+            }
+            EngineLoop.Reset();
+        }
+
         private static List<string> ChatLines(string tab)
         {
             List<string> lines = new List<string>();
