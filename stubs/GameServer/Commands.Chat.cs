@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: the rest of the friend commands - accepting (30020) or refusing
 // (30021) an invitation, deleting a friend (30022), giving stamina to every friend (30015) and the
-// friends online (30009), and another player's characters and worn gear (161100).
+// friends online (30009), another player's characters and worn gear (161100), and the cheat page
+// (999999).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -122,6 +123,86 @@ namespace GameServer
                 return (object)Map("character", character, "equip", _state.ItemsOf(c).Where(i => i.Wearing).Select(ItemRecord).ToList());
             }).ToList();
             return Data(Map("user", Map("represent_character", asked.Seq), "characters", characters));
+        }
+
+        // The cheat replies' commands, as CheatKeyProtocol tells them apart.
+        private const int CheatStamina = 990000;
+        private const int CheatProperty = 990001;
+        private const int CheatItem = 990002;
+        private const int CheatPet = 990009;
+
+        // 999999: the cheat page carries out the typed cheat ("name arguments") on the hero: stamina,
+        // a currency (UIConstants.Property: 1 hero coins, 2 gems, 3 gold), an item, a pet, a quest's
+        // completion, one stage's or every stage's clear. The reply's command names the cheat; a
+        // cheat the page does not know gets a bare success and a console line.
+        private Reply Cheat(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            string[] words = request.Str("cheat").Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+            int[] numbers = words.Skip(1).Select(w => { int n; return int.TryParse(w, out n) ? n : 0; }).ToArray();
+            int first = numbers.Length > 0 ? numbers[0] : 0;
+            int second = numbers.Length > 1 ? numbers[1] : 0;
+            Reply reply;
+            switch (words.Length > 0 ? words[0] : string.Empty)
+            {
+                case "addstamina":
+                    c.Stamina += first;
+                    reply = Data(Map("stamina", c.Stamina));
+                    reply.Top["Command"] = CheatStamina;
+                    return reply;
+                case "changemoney":
+                    State.User user = _state.FindUser(c.UserSeq);
+                    Dictionary<string, object> money = first == 1 ? Map("hero_coin", c.HeroCoin = second)
+                        : first == 2 ? Map("cash", user.Gem = second) : first == 3 ? Map("gold", c.Gold = second) : null;
+                    if (money == null)
+                    {
+                        return Refuse(Fail);
+                    }
+                    reply = Data(money);
+                    reply.Top["Command"] = CheatProperty;
+                    return reply;
+                case "additem":
+                    if (_gameData.Int(first, "inven_type") == 0 || second <= 0)
+                    {
+                        return Refuse(Fail);
+                    }
+                    reply = Data(ItemChanges(new[] { _state.AddToBag(c, first, second) }, new State.Item[0]));
+                    reply.Top["Command"] = CheatItem;
+                    return reply;
+                case "petgacha":
+                    reply = Data(Map("equips", PetRecord(_state.AddPet(c, first))));
+                    reply.Top["Command"] = CheatPet;
+                    return reply;
+                case "clearquest":
+                    State.Quest quest = c.Quests.FirstOrDefault(q => q.Code == first);
+                    if (quest == null)
+                    {
+                        return Refuse(QuestNotFound);
+                    }
+                    lock (c.Quests)
+                    {
+                        for (int i = 0; i < 3; i++)
+                        {
+                            quest.Progress[i] = _gameData.Int(first, "complete_value_" + (i + 1));
+                        }
+                    }
+                    return Data(Map());
+                case "stageclear":
+                case "stageallclear":
+                    IEnumerable<int> stages = words[0] == "stageclear" ? new[] { first } : _gameData.Codes(61);
+                    foreach (int stage in stages.Where(s => _gameData.Int(s, "code") == s && !c.ClearedStages.ContainsKey(s)))
+                    {
+                        c.ClearedStages[stage] = new int[3];
+                    }
+                    return Data(Map());
+                default:
+                    System.Console.WriteLine("[server] cheat page: \"" + request.Str("cheat") + "\" has no stand-in answer; answered with success and no data");
+                    return Data(Map());
+            }
         }
     }
 }

@@ -116,6 +116,7 @@ namespace GameServer
                 { 240004, UpdateAchieve },
                 { 240005, RewardDaily },
                 { 240006, UpdateDaily },
+                { 999999, Cheat },
             };
         }
 

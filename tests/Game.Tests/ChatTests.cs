@@ -211,6 +211,39 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// Cheat keys typed in the chat's world tab ("///" and the cheat): the server's cheats are
+        /// carried out on the hero by the cheat page (999999) and shown (stamina, gold, an item, a
+        /// stage's clear); a client cheat acts in the client (superpower's status bonus); an unknown
+        /// cheat goes whole to the cheat page; a cheat line is not sent as a chat line.
+        /// </summary>
+        [Fact]
+        public void CheatKeysTypedInTheChatActOnTheHero()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s => hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                EnterVillage();
+                int stamina = hero.Stamina;
+                Tap("UIControlManager/UIChatSmall/_btnChat");
+                TypeText(WorldInput, "///addstamina 20");
+                TypeText(WorldInput, "///changemoney 3 5000");
+                TypeText(WorldInput, "///additem " + ChatManager._MegaPhoneCode + " 3");
+                TypeText(WorldInput, "///stageclear 611010001");
+                TypeText(WorldInput, "///superpower");
+                TypeText(WorldInput, "///nosuch 1 2");
+                Assert.True(RunUntil(() => hero.ClearedStages.ContainsKey(611010001) && !IsOpen(UILoadingIndicator.GetDefaultName())
+                    && SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value == 5000, 10), "the cheats were not carried out");
+                Assert.Equal((stamina + 20, 5000), (hero.Stamina, hero.Gold));
+                Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
+                Assert.Equal(3, SingletonBase<ItemManager>.Instance.GetInventory(hero.Seq).GetItemList().Where(i => i._ItemCode == ChatManager._MegaPhoneCode).Sum(i => i._Amount));
+                Assert.Equal(1000000, SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot._StatusRenewal.GetStatus(ObjectStatusType.AddConstAtk));
+                Assert.Equal("nosuch 1 2", SingletonGameObjectBase<CheatManager>.Instance.GetCheatedParameter("cheatpage", 0));
+                Assert.DoesNotContain("[Aria] ///addstamina 20", ChatLines("UIChatLargeChannel"));
+            }
+            EngineLoop.Reset();
+        }
+
         private static List<string> ChatLines(string tab)
         {
             List<string> lines = new List<string>();
