@@ -14,6 +14,9 @@ public abstract class SceneStateBase : State<UnityEngine.Object>
     public override void Enter()
     {
         _isLoadComplete = false;
+        // A fresh controller until InitSteps builds the scene's own: what InitSteps loads (the
+        // loading screen's picture) may ask SceneManager whether the scene has loaded.
+        _stepController = new StepController();
         InitSteps();
     }
 

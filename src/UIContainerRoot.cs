@@ -221,10 +221,23 @@ public abstract class UIContainerRoot : MonoBehaviour
     #region sprites
 
     /// <summary>
-    /// Loads the texture of pathKey into sprite at width x height and remembers the key so that
-    /// TryUnloadPathKey releases it. complete gets whether a texture was loaded.
+    /// Loads the texture of pathKey (its bundle first) into sprite at width x height and remembers
+    /// the key so that TryUnloadPathKey releases it. complete gets whether a texture was loaded; a
+    /// key of 0 or below is no picture.
     /// </summary>
     public void ChangeSimpleSprite(SimpleSprite sprite, int pathKey, float width, float height, bool isKeepAspect = false, Action<bool> complete = null, bool isAsync = false)
+    {
+        if (sprite != null && pathKey > 0)
+        {
+            SingletonGameObjectBase<OBTARIX.AssetBundleManager>.Instance.LoadUIAssetBundle(pathKey, () => ApplySimpleSprite(sprite, pathKey, width, height, complete));
+        }
+        else
+        {
+            ApplySimpleSprite(sprite, pathKey, width, height, complete);
+        }
+    }
+
+    private void ApplySimpleSprite(SimpleSprite sprite, int pathKey, float width, float height, Action<bool> complete)
     {
         if (sprite == null)
         {
@@ -240,7 +253,7 @@ public abstract class UIContainerRoot : MonoBehaviour
             ClearSimpleSprite(sprite);
         }
 
-        Texture texture = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(pathKey, null, false) as Texture;
+        Texture texture = pathKey > 0 ? SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(pathKey, null, false) as Texture : null;
         bool isValid = texture != null;
         if (isValid)
         {

@@ -13,6 +13,7 @@ public class UINumberImageFont
 
     public void Create(Transform parent, int pathKey)
     {
+        SingletonGameObjectBase<OBTARIX.AssetBundleManager>.Instance.LoadUIAssetBundle(pathKey);
         _root = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(pathKey, null, true) as GameObject;
         if (_root == null)
         {

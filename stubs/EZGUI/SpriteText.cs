@@ -1,5 +1,6 @@
 // Stand-in for EZ GUI's SpriteText: a text label that keeps its text, colour, character size, anchor and
-// maximum width, and measures itself without a font: each character (colour tags like [#FFFFFF] aside)
+// maximum width, and measures itself without a font: each character (colour tags aside: [#FFFFFF], or a
+// Color's own string form RGBA(1.000, 1.000, 1.000, 1.000), so that a Color added to a string colours it)
 // is characterSize wide - as src itself reckons text length - and lines are characterSize high, wrapped
 // at maxWidth when that is set. It draws nothing.
 using System.Collections.Generic;
@@ -15,7 +16,7 @@ public class SpriteText : MonoBehaviour
         Middle_Right,
     }
 
-    private static readonly Regex ColorTag = new Regex(@"\[#[0-9A-Fa-f]{6,8}\]");
+    private static readonly Regex ColorTag = new Regex(@"\[#[0-9A-Fa-f]{6,8}\]|RGBA\([0-9., ]*\)");
 
     private string _text = string.Empty;
     private Color _color = Color.white;

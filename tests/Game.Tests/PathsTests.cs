@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.StartTests;
@@ -32,6 +33,35 @@ namespace Game.Tests
                 TypeText(FindTab + "_txtFind", "Aria");
                 Tap(FindTab + "_btnFind");
                 Assert.True(RunUntil(() => GameObject.Find(PopUpMent) != null && SocialTests.Text(PopUpMent) == "That is you.", 10), "no refusal for the hero's own name");
+            }
+            EngineLoop.Reset();
+        }
+    
+
+        /// <summary>
+        /// The world map's area pictures, its replay reward icons and the prepare screen ask for
+        /// their pictures with their bundles loaded first, and a slot with no picture (key 0 or
+        /// -1) asks for none: no bundle or resource error is logged on the way.
+        /// </summary>
+        [Fact]
+        public void TheWorldMapAndThePrepareScreenLoadTheirPicturesWithoutErrors()
+        {
+            List<string> errors = new List<string>();
+            using (GameServer.Server server = Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                SocialTests.EnterVillage();
+                Application.RegisterLogCallback(delegate(string condition, string stackTrace, LogType type)
+                {
+                    if (type == LogType.Error)
+                    {
+                        errors.Add(condition);
+                    }
+                });
+                Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
+                Tap("UIControlManager/UIWorldmap/_stageAreaContainer/UIArea1/_imgBg/UIBtnStage1_611010001/_btnStage");
+                Tap("UIControlManager/UIWorldmap/_LCCtn/_btnStageInfoBg/_btnSingle");
+                Assert.True(IsOpen(UIStagePrepare.GetDefaultName()), "the prepare screen did not open");
+                Assert.Empty(errors);
             }
             EngineLoop.Reset();
         }
