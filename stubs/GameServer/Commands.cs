@@ -27,6 +27,8 @@ namespace GameServer
         private const int NotEnoughStamina = 3003;
         // Sweeps (and so entry tickets) a cleared stage allows a day.
         private const int StageSkipMax = 3;
+        // The sweep tickets a day's refresh fills up to.
+        private const int SkipTicketMax = 5;
         // A buy of sweep tickets: its gems, the tickets it gives, the buys a day.
         private const int SkipBuyGem = 10;
         private const int SkipBuyCount = 5;
@@ -441,13 +443,13 @@ namespace GameServer
             return Data(Map("CharacterSeq", request.Int("CharacterSeq")));
         }
 
-        // The character's sweep tickets, whose daily refresh is due at midnight; none recharge one by one; each cleared
+        // The character's sweep tickets, whose daily refresh (to SkipTicketMax) is due at midnight; none recharge one by one; each cleared
         // stage allows StageSkipMax sweeps a day.
         private static Dictionary<string, object> SkipInfo(State.Character c)
         {
             return Map(
                 "dungeon_skip_count", c == null ? 0 : c.SkipTickets,
-                "dungeon_skip_count_max", 0,
+                "dungeon_skip_count_max", SkipTicketMax,
                 "dungeon_skip_count_max_stage", StageSkipMax,
                 "dungeon_skip_daily_chargy_count", 0,
                 "dungeon_skip_daily_chargy_count_max", 0,

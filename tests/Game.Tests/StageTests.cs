@@ -133,6 +133,7 @@ namespace Game.Tests
                 InstantStageTicket tickets = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._InstantStageTicket;
                 Assert.True(StartTests.RunUntil(() => tickets._Useable, 20), "no tickets were bought");
                 Assert.Equal(hero.SkipTickets, tickets._Current);
+                Assert.True(StartTests.RunUntil(() => SocialTests.Text(Worldmap + "/UICommonBase(Clone)/_upperCenterContainer/UIBtnTitleStageInstant(Clone)/_btnProperty/_barStageInstant/_txtInstant") == "5 / 5", 5), "the title does not count the tickets against their maximum");
                 Assert.True(user.Gem < gem);
                 Assert.Equal(user.Gem, SingletonBase<GameInfo>.Instance._userInfo._Gem._Value);
             }
