@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the stage clear's pay (see Commands.cs).
+// Stand-in for the game's servers: the stage clear's pay and a new hero's first achievements (see Commands.cs).
 namespace GameServer
 {
     public partial class Commands
@@ -14,6 +14,20 @@ namespace GameServer
             c.PaidEntry = entry;
             c.Gold += _gameData.Int(stage, "clear_gold");
             c.Exp += _gameData.Int(stage, "clear_exp");
+        }
+
+        // A hero with no achievement yet gets the ones the data starts with (start 1), at no
+        // progress, as it gets the quests its level opens.
+        private void OpenFirstAchieves(State.Character c)
+        {
+            if (c.Achieves.Count > 0 || c.AchieveRewarded.Count > 0)
+            {
+                return;
+            }
+            foreach (int code in _gameData.FirstAchieves())
+            {
+                c.Achieves[code] = 0;
+            }
         }
     }
 }

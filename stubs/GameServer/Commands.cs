@@ -744,7 +744,8 @@ namespace GameServer
             return paid.Count == 0 ? Refuse(Fail) : Data(Map("Achieve", paid, "money", List(user.Gem, c.Gold, c.HeroCoin, 0)));
         }
 
-        // 240003: the character's achievements as they stand, and the codes already rewarded.
+        // 240003: the character's achievements as they stand (a new hero's first ones opened), and
+        // the codes already rewarded.
         private Reply InformAchieve(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -754,6 +755,7 @@ namespace GameServer
             }
             lock (c.Achieves)
             {
+                OpenFirstAchieves(c);
                 return Data(Map("Achieve", AchieveRecords(c), "ClearAchieve", c.AchieveRewarded.Select(a => (object)a).ToList()));
             }
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.StartTests;
@@ -10,6 +11,8 @@ namespace Game.Tests
         private const string FindTab = "UIControlManager/UIFriend/_btnOutBg/UIBtnFriendFind/_btnBg/";
         private const string PopUpMent = "UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent";
         private const string PopUpOk = "UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk";
+        private const int GoldAchieve = 522003001;
+        private const string Slot = "UIControlManager/UIAchieve/_scrollList/UIAchieveSlotRoot/slot/";
 
         /// <summary>
         /// The friend search tells its two refusals apart on screen: a name no hero holds, and the
@@ -62,6 +65,33 @@ namespace Game.Tests
                 Tap("UIControlManager/UIWorldmap/_LCCtn/_btnStageInfoBg/_btnSingle");
                 Assert.True(IsOpen(UIStagePrepare.GetDefaultName()), "the prepare screen did not open");
                 Assert.Empty(errors);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// A new hero has no achievements: the server opens the ones the data starts with when the
+        /// village asks for the list; gold gained (as a stage clear adds it) moves the gold achievement
+        /// to complete, and the achievement window pays it.
+        /// </summary>
+        [Fact]
+        public void ANewHerosFirstAchievementsOpenAndGainedGoldCompletesOne()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s => hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                SocialTests.EnterVillage();
+                Assert.Equal(new[] { 522001001, 522002001, GoldAchieve }, hero.Achieves.Keys.OrderBy(k => k));
+                // The stage clear's reply adds the run's gold this way (StageProtocol.ReceiveStageClear).
+                SingletonBase<GameInfo>.Instance.AddGold(120);
+                Assert.True(RunUntil(() => hero.Achieves[GoldAchieve] == 100 && SingletonGameObjectBase<AchievementManager>.Instance.GetCompleteCount() == 1, 10), "the gold did not move its achievement");
+                int gold = hero.Gold;
+                Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnTodo");
+                Tap("UIControlManager/UIVillageMenu/_lowerRightToDoGroupContainer/_btnAchieve");
+                Assert.Equal("Gold finder", SocialTests.Text(Slot + "_txtName"));
+                Tap(Slot + "_btnReward");
+                Assert.True(RunUntil(() => hero.AchieveRewarded.Contains(GoldAchieve), 10), "the achievement's reward was not taken");
+                Assert.Equal(gold + 200, hero.Gold);
             }
             EngineLoop.Reset();
         }
