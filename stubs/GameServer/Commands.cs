@@ -49,6 +49,7 @@ namespace GameServer
             {
                 { 1, Version },
                 { 9, AskUsingAppsecure },
+                { 4306, ComposeItem },
                 { 10001, Login },
                 { 10004, r => Data(Map("events", List())) },
                 { 10008, AddSlot },
@@ -65,17 +66,32 @@ namespace GameServer
                 { 20004, InformLoginCharacter },
                 { 20005, InformStagesData },
                 { 20007, SearchNick },
+                { 30009, OnlineFriends },
+                { 30015, GiveFriendStamina },
                 { 30016, GetFriendList },
                 { 30017, CheckFriendChange },
                 { 30018, FindFriend },
                 { 30019, InviteFriend },
+                { 30020, CreateFriend },
+                { 30021, RefuseFriend },
+                { 30022, DeleteFriend },
                 { 40001, InvenItems },
                 { 40003, EquipChange },
                 { 40005, EvolveItem },
+                { 40006, DecomposeItems },
                 { 40010, SellItem },
                 { 40011, UseItem },
                 { 40012, EnchantItem },
-                { 60001, r => Data(Map("skills", List())) },
+                { 40015, ChangeItemOption },
+                { 50001, PetInven },
+                { 50002, PetEquip },
+                { 50004, PetLevel },
+                { 50005, PetEvolve },
+                { 60001, InformSkills },
+                { 60002, LearnSkill },
+                { 60003, LevelUpSkill },
+                { 60004, EvolveSkill },
+                { 60005, EquipSkill },
                 { 80001, InformPosts },
                 { 80002, UnReadPost },
                 { 80003, AcceptPost },
@@ -84,6 +100,7 @@ namespace GameServer
                 { 90001, StartStage },
                 { 90010, BuyInstantTicket },
                 { 90002, ClearStage },
+                { 90004, Revive },
                 { 100000, InformQuests },
                 { 100001, UpdateQuest },
                 { 110001, r => RealtimeAddress(Settings.RelayPort) },
@@ -93,13 +110,16 @@ namespace GameServer
                 { 120001, r => Data(Map("runes", List())) },
                 { 140000, r => Data(List()) },
                 { 140001, BuyShopItem },
-                { 162000, r => Data(Map()) },
+                { 160101, InformPvp },
+                { 161100, OtherPlayerList },
+                { 162000, InformModeTicket },
                 { 240001, InformDaily },
                 { 240002, RewardAchieve },
                 { 240003, InformAchieve },
                 { 240004, UpdateAchieve },
                 { 240005, RewardDaily },
                 { 240006, UpdateDaily },
+                { 999999, Cheat },
             };
         }
 
@@ -946,8 +966,8 @@ namespace GameServer
             }
         }
 
-        // Takes the posts out of the postbox and pays them: gold to the character; the reply gives
-        // the new total, as the client's accept handlers read it.
+        // Takes the posts out of the postbox and pays them: gold and stamina to the character; the
+        // reply gives the new gold total and the stamina added, as the client's accept handlers read them.
         private Reply TakePosts(State.Character c, Func<State.Post, bool> which)
         {
             List<State.Post> taken;
@@ -961,7 +981,9 @@ namespace GameServer
                 c.Posts.RemoveAll(p => taken.Contains(p));
             }
             c.Gold += taken.Where(p => p.GiftType == State.GiftGold).Sum(p => p.GiftCount);
-            return Data(Map("post_data", Map("character_info", Map("gold", c.Gold))));
+            int stamina = taken.Where(p => p.GiftType == State.GiftStamina).Sum(p => p.GiftCount);
+            c.Stamina += stamina;
+            return Data(Map("post_data", Map("character_info", Map("gold", c.Gold, "bonus_stamina", stamina))));
         }
 
         // 80003: one post, by its sequence.
