@@ -18,10 +18,15 @@ namespace Game.Tests
         /// <summary>
         /// Points GAME_SERVER, which the stand-in server and the client both read once, at free ports
         /// on this machine before any test touches either, so that no test meets a player run on 18080.
+        /// The thread pool starts with threads enough for the client's requests, the stand-in servers'
+        /// answers and the realtime connections that earlier tests' heroes leave: with the default few, a
+        /// long run starves it, and every later start waits on its requests.
         /// </summary>
         [ModuleInitializer]
         internal static void UseFreePorts()
         {
+            System.Threading.ThreadPool.SetMinThreads(64, 64);
+            System.Threading.ThreadPool.SetMinThreads(64, 64);
             for (int port = 20000 + Environment.ProcessId % 20000; ; port += 5)
             {
                 if (Enumerable.Range(port, 5).All(IsFree))
