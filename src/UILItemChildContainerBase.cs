@@ -27,12 +27,18 @@ public abstract class UILItemChildContainerBase
     }
 
     /// <summary>
-    /// Attaches the view under the item root and fills it from the slot's data.
+    /// Attaches the view under the item root and fills it from the slot's data; a view already
+    /// attached is filled again (the data may have changed, as InsertItem gives it anew).
     /// </summary>
     public void EnableChildObject()
     {
-        if (!_isInit || _child != null || _uiLitemRoot == null)
+        if (!_isInit || _uiLitemRoot == null)
         {
+            return;
+        }
+        if (_child != null)
+        {
+            Initialize();
             return;
         }
 

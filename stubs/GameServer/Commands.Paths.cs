@@ -1,4 +1,7 @@
-// Stand-in for the game's servers: the stage clear's pay and a new hero's first achievements (see Commands.cs).
+// Stand-in for the game's servers: the stage clear's pay, a new hero's first achievements and the daily mission of finishing the others (see Commands.cs).
+using System;
+using System.Linq;
+
 namespace GameServer
 {
     public partial class Commands
@@ -27,6 +30,16 @@ namespace GameServer
             foreach (int code in _gameData.FirstAchieves())
             {
                 c.Achieves[code] = 0;
+            }
+        }
+
+        // The daily mission of finishing the others (DailyFirstComplete, 520050...) counts the
+        // daily missions whose reward was taken today.
+        private void CountRewardedDailies(State.Character c)
+        {
+            foreach (int code in _gameData.DailyCompletes())
+            {
+                c.Daily[code] = Math.Min(c.DailyRewarded.Count(d => d / 1000 != code / 1000), _gameData.CompleteValue(code));
             }
         }
     }

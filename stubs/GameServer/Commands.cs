@@ -813,7 +813,8 @@ namespace GameServer
             return c == null ? Refuse(NotExistCharacter) : Data(Map("Daily", DailyRecords(c)));
         }
 
-        // 240006: the progress the client counted for each daily mission it sends ([code, progress]).
+        // 240006: the progress the client counted for each daily mission it sends ([code, progress]);
+        // the mission of finishing the others counts on the server (the client sends it 0).
         private Reply UpdateDaily(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -827,6 +828,7 @@ namespace GameServer
                 {
                     c.Daily[entry[0].GetInt32()] = entry[1].GetInt32();
                 }
+                CountRewardedDailies(c);
             }
             return Data(Map("Daily", DailyRecords(c)));
         }
@@ -852,6 +854,7 @@ namespace GameServer
                 {
                     return Refuse(Fail);
                 }
+                CountRewardedDailies(c);
             }
             int gold = _gameData.Int(achieveCode, "reward_gold");
             int heroCoin = _gameData.Int(achieveCode, "reward_herocoin");

@@ -14,5 +14,11 @@ namespace GameServer
         {
             return _rows.Keys.Where(code => code / 1000000 >= 521 && code / 1000000 <= 523 && Int(code, "start") == 1).OrderBy(code => code).ToList();
         }
+
+        /// <summary>The daily missions of finishing the others (DailyFirstComplete, 520050...).</summary>
+        public List<int> DailyCompletes()
+        {
+            return _rows.Keys.Where(code => code / 1000 == 520050).ToList();
+        }
     }
 }

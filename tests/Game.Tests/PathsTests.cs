@@ -95,5 +95,27 @@ namespace Game.Tests
             }
             EngineLoop.Reset();
         }
+
+        /// <summary>
+        /// Taking the login mission's reward counts toward the mission of finishing the dailies:
+        /// the login row shows the reward taken (no button text) and the top bar reads 20%.
+        /// </summary>
+        [Fact]
+        public void ATakenDailyRewardShowsTakenAndMovesTheFinishingBar()
+        {
+            const string Daily = "UIControlManager/UIDailyMission/_btnOutBg/";
+            const string Login = Daily + "_btnInBg/_scrollList/UIDailyListSlotRoot/slot/_btn/UIBtnDailyMission1/_btnBg/_btn";
+            using (GameServer.Server server = Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                SocialTests.EnterVillage();
+                Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnTodo");
+                Tap("UIControlManager/UIVillageMenu/_lowerRightToDoGroupContainer/_btnDaillyMission");
+                Assert.True(RunUntil(() => GameObject.Find(Login) != null && SocialTests.Text(Login + "/_txtBtn") == "Take", 10), "the login reward is not offered");
+                Tap(Login);
+                Assert.True(RunUntil(() => SocialTests.Text(Login + "/_txtBtn") == "", 10), "the login row does not show its reward taken");
+                Assert.Equal("20%", SocialTests.Text(Daily + "_btnInTopBg/UIBtnDailyCompleteMission/_btnBg/_imgBarBg/_txtBar"));
+            }
+            EngineLoop.Reset();
+        }
     }
 }
