@@ -117,5 +117,30 @@ namespace Game.Tests
             }
             EngineLoop.Reset();
         }
+
+        /// <summary>
+        /// A quest is taken on through its dialogue: the quest window's accept opens the quest
+        /// giver's words (UIQuestMent) with the reward box, and its accept has the server hold the
+        /// quest as accepted (100001); the window lists it in progress.
+        /// </summary>
+        [Fact]
+        public void AQuestIsAcceptedThroughItsDialogue()
+        {
+            const string Ment = "UIControlManager/UIQuestMent/_lowerCenterContainer/_mentContainer/";
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s => hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                SocialTests.EnterVillage();
+                Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnTodo");
+                Tap("UIControlManager/UIVillageMenu/_lowerRightToDoGroupContainer/_btnQuest");
+                Tap("UIControlManager/UIQuest/UIQuestInfo/_btnQuestConfirm");
+                Assert.True(RunUntil(() => GameObject.Find(Ment + "_uiBtnConfirm") != null, 5), "the quest dialogue did not open");
+                Assert.StartsWith("Clear the first stage", SocialTests.Text(Ment + "_uitxtMent"));
+                Tap(Ment + "_uiBtnConfirm");
+                Assert.True(RunUntil(() => hero.Quests.Single().Step == 2 && !IsOpen("UIQuestMent"), 10), "the quest was not accepted");
+                Assert.Equal("In progress", SocialTests.Text("UIControlManager/UIQuest/_scrList/UIQuestSlotRoot/slot/_containerQuestState/_txtQuestState"));
+            }
+            EngineLoop.Reset();
+        }
     }
 }
