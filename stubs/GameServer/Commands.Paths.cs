@@ -1,5 +1,6 @@
 // Stand-in for the game's servers: the stage clear's pay, a new hero's first achievements and the daily mission of finishing the others (see Commands.cs).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace GameServer
@@ -40,6 +41,50 @@ namespace GameServer
             foreach (int code in _gameData.DailyCompletes())
             {
                 c.Daily[code] = Math.Min(c.DailyRewarded.Count(d => d / 1000 != code / 1000), _gameData.CompleteValue(code));
+            }
+        }
+
+        private static int PlayCount(State.Character c, int stage)
+        {
+            int clears;
+            return c.StageClears.TryGetValue(stage, out clears) ? clears : 0;
+        }
+
+        // A quest's step once complete (RenewalQuest's steps: 1 offered, 2 and on accepted).
+        private const int QuestComplete = 100;
+
+        // 100002: the reward of a completed quest (step 100): the data's gold, experience and gems
+        // are paid once, the quest is done, and the quests it leads to (next_quest_1..4) are given.
+        private Reply RewardQuest(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            State.User user = c == null ? null : _state.FindUser(c.UserSeq);
+            State.Quest quest = c == null ? null : c.Quests.FirstOrDefault(q => q.Seq == request.Int("idx") && q.Code == request.Int("quest_code"));
+            if (user == null || quest == null || quest.Step < QuestComplete)
+            {
+                return Refuse(QuestNotFound);
+            }
+            List<object> next = new List<object>();
+            lock (c.Quests)
+            {
+                c.Quests.Remove(quest);
+                c.QuestsDone.Add(quest.Code);
+                int gold = _gameData.Int(quest.Code, "get_gold");
+                int xp = _gameData.Int(quest.Code, "get_xp");
+                int gem = _gameData.Int(quest.Code, "get_gem");
+                c.Gold += gold;
+                c.Exp += xp;
+                user.Gem += gem;
+                for (int i = 1; i <= 4; i++)
+                {
+                    int code = _gameData.Int(quest.Code, "next_quest_" + i);
+                    if (code > 0 && !c.QuestsDone.Contains(code))
+                    {
+                        next.Add(QuestRecord(_state.GiveQuest(c, code, quest.ManageType)));
+                    }
+                }
+                return Data(Map("idx", quest.Seq, "sort_type", quest.ManageType, "item_add", List(), "quests", next,
+                    "reward_wealth", Map("get_gold", gold, "get_xp", xp, "get_gem", gem)));
             }
         }
     }

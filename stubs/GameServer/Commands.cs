@@ -103,6 +103,7 @@ namespace GameServer
                 { 90004, Revive },
                 { 100000, InformQuests },
                 { 100001, UpdateQuest },
+                { 100002, RewardQuest },
                 { 110001, r => RealtimeAddress(Settings.RelayPort) },
                 { 110002, r => RealtimeAddress(Settings.RelayPort) },
                 { 110003, r => RealtimeAddress(Settings.ChannelPort) },
@@ -530,7 +531,7 @@ namespace GameServer
             c.StageSweeps.TryGetValue(stage, out sweeps);
             return Map("stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
                 "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2],
-                "stage_skip_count", StageSkipMax - sweeps, "stage_ticket_count", StageSkipMax - sweeps);
+                "stage_skip_count", StageSkipMax - sweeps, "stage_ticket_count", StageSkipMax - sweeps, "stage_play_count", PlayCount(c, stage));
         }
 
         // 90000: an instant clear (sweep) of a cleared stage takes one of the character's tickets,
@@ -614,9 +615,10 @@ namespace GameServer
                     met[i] = Math.Max(met[i], request.Int("stage_achieve" + (i + 1)));
                 }
                 PayClear(c, stage, request.Int("stage_idx"));
+                c.StageClears[stage] = PlayCount(c, stage) + 1;
                 return Data(Map("character_stamina", c.Stamina, "character_last_used_stamina", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     "stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
-                    "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2]));
+                    "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2], "stage_play_count", PlayCount(c, stage)));
             }
         }
 
@@ -674,7 +676,7 @@ namespace GameServer
             {
                 lock (c.Quests)
                 {
-                    foreach (int code in _gameData.StartQuests(manageType, c.Level).Where(code => !c.Quests.Any(q => q.Code == code)))
+                    foreach (int code in _gameData.StartQuests(manageType, c.Level).Where(code => !c.Quests.Any(q => q.Code == code) && !c.QuestsDone.Contains(code)))
                     {
                         _state.GiveQuest(c, code, manageType);
                     }

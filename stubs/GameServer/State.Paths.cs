@@ -8,6 +8,10 @@ namespace GameServer
             /// <summary>The character's experience, and the stage entry whose clear was paid last.</summary>
             public int Exp;
             public int PaidEntry;
+            /// <summary>The quests whose reward was taken.</summary>
+            public readonly System.Collections.Generic.HashSet<int> QuestsDone = new System.Collections.Generic.HashSet<int>();
+            /// <summary>The clears made of each stage.</summary>
+            public readonly System.Collections.Generic.Dictionary<int, int> StageClears = new System.Collections.Generic.Dictionary<int, int>();
         }
     }
 }

@@ -142,5 +142,34 @@ namespace Game.Tests
             }
             EngineLoop.Reset();
         }
+
+        /// <summary>
+        /// An accepted quest to clear the first stage, with the stage cleared: in the village the
+        /// quest completes (100001), and its reward (100002) has the server pay the quest's gold
+        /// and hold it done.
+        /// </summary>
+        [Fact]
+        public void AClearedStageCompletesItsQuestAndTheQuestPays()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                s.State.GiveQuest(hero, 501111002, 1).Step = 2;
+                hero.ClearedStages[611010001] = new[] { 1, 0, 0 };
+                hero.StageClears[611010001] = 1;
+            }))
+            {
+                SocialTests.EnterVillage();
+                Assert.True(RunUntil(() => hero.Quests.Single().Step == 100, 10), "the cleared stage did not complete the quest");
+                int gold = hero.Gold;
+                // The completion dialogue's button sends this (UIQuestMent); the dialogue itself plays
+                // only beside the quest's NPC, which the village does not show.
+                SingletonGameObjectBase<QuestManager>.Instance.OnMessage(null, new RewardQuestEvent(hero.Quests.Single().Seq));
+                Assert.True(RunUntil(() => hero.QuestsDone.Contains(501111002), 10), "the quest's reward was not taken");
+                Assert.Equal(gold + 100, hero.Gold);
+            }
+            EngineLoop.Reset();
+        }
     }
 }
