@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// One player of an async PVP list (challenge, league or friend list): rank, name, class and
-/// battle points; not valid when the server's entry lacks them.
+/// battle points (and level, where given); not valid when the server's entry lacks them.
 /// </summary>
 public class AsyncPvpInfo
 {
@@ -21,6 +21,7 @@ public class AsyncPvpInfo
     public string _Name;
     public int _ClassCode;
     public int _BattlePoint;
+    public int _Level = 1;
 
     public AsyncPvpInfo(InfoType infoType, Dictionary<string, object> data)
     {
@@ -38,6 +39,10 @@ public class AsyncPvpInfo
         if (data.ContainsKey(Constants.Networks.ProtocolKey.UserSeq))
         {
             _UserSeq = System.Convert.ToInt32(data[Constants.Networks.ProtocolKey.UserSeq]);
+        }
+        if (data.ContainsKey("level"))
+        {
+            _Level = System.Convert.ToInt32(data["level"]);
         }
         if (data.ContainsKey(Constants.Networks.ProtocolKey.CharacterSeq))
         {

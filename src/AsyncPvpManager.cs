@@ -61,6 +61,9 @@ public class AsyncPvpManager : SingletonGameObjectBase<AsyncPvpManager>
     private bool _isPause;
     private List<ArenaFireFloor> _floors = new List<ArenaFireFloor>();
 
+    private AsyncPvpInfo _targetInfo;
+    private AsyncPvpHero _asyncHero;
+
     private int _resultPoint;
     private int _resultRank;
     private int _resultCoin;
@@ -154,6 +157,37 @@ public class AsyncPvpManager : SingletonGameObjectBase<AsyncPvpManager>
             }
         }
         return infos;
+    }
+
+    public int _Point { get { return _point; } }
+    public int _TargetClassCode { get { return (_targetInfo != null) ? _targetInfo._ClassCode : 0; } }
+    public int _Rank { get { return _rank; } }
+    public int _Victory { get { return _victory; } }
+    public int _Defeat { get { return _defeat; } }
+
+    /// <summary>
+    /// The players of a list as the server last sent it; empty before any reply.
+    /// </summary>
+    public List<AsyncPvpInfo> GetAsyncPvpInfoList(AsyncPvpInfo.InfoType infoType)
+    {
+        List<AsyncPvpInfo> infos;
+        return _infoLists.TryGetValue(infoType, out infos) ? infos : new List<AsyncPvpInfo>();
+    }
+
+    /// <summary>
+    /// Challenges a player of the list: the opponent is kept for the duel, its gear is asked for
+    /// (its copy wears it), then the server is asked to let the hero in.
+    /// </summary>
+    public void RequestJoin(AsyncPvpInfo targetInfo, int challengeIndex)
+    {
+        _targetInfo = targetInfo;
+        ProtocolManager.Instance.modeProtocol.RequestInformPVPUser(targetInfo._CharSeq, delegate (bool isSuccess)
+        {
+            if (isSuccess)
+            {
+                ProtocolManager.Instance.modeProtocol.RequestJoinAsyncPvp(targetInfo._CharSeq, challengeIndex);
+            }
+        });
     }
 
     public void ReceiveAsyncPvpInfoList(AsyncPvpInfo.InfoType infoType, List<AsyncPvpInfo> infos)
@@ -259,7 +293,8 @@ public class AsyncPvpManager : SingletonGameObjectBase<AsyncPvpManager>
     }
 
     /// <summary>
-    /// Shows the hero's hit points and mana on the duel's HUD.
+    /// Shows the hero's hit points and mana on the duel's HUD, and the opponent's beside them (a
+    /// change of either side's bars calls this).
     /// </summary>
     public void RefreshHud(UIAsyncPvpHud.InfoConatinerIdx idx)
     {
@@ -275,16 +310,36 @@ public class AsyncPvpManager : SingletonGameObjectBase<AsyncPvpManager>
         }
         hud.RefreshHeroHP(player._CurrentHp, player._MaxHp);
         hud.RefreshHeroMP(player._CurrentMp, player._MaxMp);
+        if (_asyncHero != null && _asyncHero._ActorRoot != null)
+        {
+            hud.RefreshRemoteHP(_asyncHero._ActorRoot._CurrentHp, _asyncHero._ActorRoot._MaxHp);
+            hud.RefreshRemoteMP(_asyncHero._ActorRoot._CurrentMp, _asyncHero._ActorRoot._MaxMp);
+        }
     }
 
     /// <summary>
-    /// Takes the arena's fire floors; they stay off until the fight starts.
+    /// Sets up the arena: takes its fire floors (off until the fight starts) and places the
+    /// challenged player's copy across from the hero, run by the AI, on the HUD's other side.
     /// </summary>
     public void SetArenaFloor()
     {
         _floors = new List<ArenaFireFloor>(Object.FindObjectsOfType<ArenaFireFloor>());
         ArenaFloorAtkEnable(false);
+        if (_targetInfo == null)
+        {
+            return;
+        }
+        CharacterInfo info = new CharacterInfo(_targetInfo._CharSeq, _targetInfo._ClassCode, _targetInfo._Name, new int[] { _targetInfo._Level, 0 }, new int[] { 0, 0 }, 0);
+        _asyncHero = SingletonGameObjectBase<CharacterManager>.Instance.CreateAsyncPvpHero(info, _targetInfo._UserSeq, _PlayerPos + AsyncHeroOffset, -AsyncHeroOffset, 0, 0, delegate (AsyncPvpHero asyncHero)
+        {
+            GetHud().SetFromCharacterInfo(UIAsyncPvpHud.InfoConatinerIdx.AsyncHero, asyncHero._Info);
+        });
     }
+
+    /// <summary>
+    /// Where the opponent stands from the hero.
+    /// </summary>
+    private static readonly Vector3 AsyncHeroOffset = new Vector3(0f, 0f, 4f);
 
     public void ArenaFloorAtkEnable(bool isEnable)
     {

@@ -95,6 +95,8 @@ public class AsyncPvpScene : SceneStateBase
                 SingletonGameObjectBase<OBTARIX.Assets>.Instance.PrepareCommonActorAssets();
                 SingletonGameObjectBase<OBTARIX.Assets>.Instance.PreparePetAssets();
                 SingletonGameObjectBase<OBTARIX.Assets>.Instance.PreparePetSkillAssets();
+                // The opponent's class effects, as a stage prepares the hero's.
+                SingletonGameObjectBase<OBTARIX.Assets>.Instance.PrepareEffectAssets(((Constants.HeroClassCode)SingletonGameObjectBase<AsyncPvpManager>.Instance._TargetClassCode) + "Base", SingletonGameObjectBase<OBTARIX.Assets>.Instance.AddArenaAsset);
 
                 ++step._CompleteStep;
                 SingletonGameObjectBase<OBTARIX.Assets>.Instance.LoadArenaAssets(() => { ++step._CurrentStep; });

@@ -237,8 +237,9 @@ namespace OBTARIX
             _lock = true;
 
             foreach (int key in assets) {
-                // A key that still has relation objects in the cache keeps its bundle loaded.
-                if (DestroyManagedGameObjects(key, relations)) {
+                // A key that still has relation objects in the cache, or that the don't-destroy
+                // group (the hero's own parts) holds too, keeps its bundle loaded.
+                if (!_dontDestroyAssets.Contains(key) && DestroyManagedGameObjects(key, relations)) {
                     AssetBundleManager.Instance.Unload(key, true);
                 }
             }

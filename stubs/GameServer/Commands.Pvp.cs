@@ -1,0 +1,102 @@
+// Stand-in for the game's servers: the asynchronous arena (160201-160203, the opponent's gear
+// 161000) - the opponents are the other users' heroes, a duel takes one of the day's entries, its result moves the points and the
+// rank among all heroes.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    public partial class Commands
+    {
+        private const string AsyncMode = "pvp_async";
+        // The opponents a list offers, and what a duel's outcome (0 win, 1 lose, 2 draw) gives.
+        private const int AsyncChallengeCount = 3;
+        private static readonly int[] AsyncPointByResult = { 20, -10, 0 };
+        private static readonly int[] AsyncCoinByResult = { 10, 2, 5 };
+
+        private int AsyncRank(State.Character c)
+        {
+            return 1 + _state.AllCharacters().Count(o => o.AsyncPoint > c.AsyncPoint);
+        }
+
+        private Dictionary<string, object> AsyncDaily(State.Character c)
+        {
+            int entries;
+            c.ModeEntries.TryGetValue(AsyncMode, out entries);
+            return Map("ticket", entries, "ticket_limit", ModeEntryMax, "refresh_remain", 0, "settlement", 0);
+        }
+
+        // 160201: the hero's points, rank and record, the day's entries and the opponents: the
+        // heroes of the other users nearest in points.
+        private Reply InformAsyncPvps(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            List<State.Character> all = _state.AllCharacters();
+            List<object> challenge = all.Where(o => o.UserSeq != c.UserSeq)
+                .OrderBy(o => System.Math.Abs(o.AsyncPoint - c.AsyncPoint)).Take(AsyncChallengeCount)
+                .Select(o => (object)Map("rank", AsyncRank(o), "character_name", o.Name, "character_code", o.ClassCode,
+                    "battle_point", o.AsyncPoint, "level", o.Level, "UserSeq", o.UserSeq, "CharacterSeq", o.Seq)).ToList();
+            return Data(Map("character", Map("async_pvp_league_coin", c.AsyncCoin), "daily", AsyncDaily(c),
+                "participant", all.Count, "point", c.AsyncPoint, "rank", AsyncRank(c), "victory", c.AsyncVictory,
+                "defeat", c.AsyncDefeat, "wpoint", c.AsyncPoint, "lists", Map("challenge", challenge)));
+        }
+
+        // 161000: an opponent's character and its worn gear, for its copy in a duel.
+        private Reply InformPvpUser(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            return Data(Map("character", Map("CharacterSeq", c.Seq), "equip", _state.ItemsOf(c).Where(i => i.Wearing).Select(ItemRecord).ToList()));
+        }
+
+        // 160203: a duel against another user's hero takes one of the day's entries; none left, or
+        // no such opponent, refuses it.
+        private Reply JoinAsyncPvp(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            State.Character target = _state.FindCharacter(request.Int("target_seq"));
+            if (c == null || target == null || target.UserSeq == c.UserSeq)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            int entries;
+            c.ModeEntries.TryGetValue(AsyncMode, out entries);
+            if (entries >= ModeEntryMax)
+            {
+                return Refuse(Fail);
+            }
+            c.ModeEntries[AsyncMode] = entries + 1;
+            c.AsyncTarget = target.Seq;
+            return Data(Map("daily", AsyncDaily(c)));
+        }
+
+        // 160202: the outcome of the duel under way moves the hero's points (never below 0) and
+        // record, and pays league coins; the reply holds the new totals and the changes.
+        private Reply ResultAsyncPvp(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            int result = request.Int("result");
+            if (c == null || c.AsyncTarget == 0 || result < 0 || result > 2)
+            {
+                return Refuse(Fail);
+            }
+            int oldPoint = c.AsyncPoint;
+            int oldRank = AsyncRank(c);
+            c.AsyncPoint = System.Math.Max(0, c.AsyncPoint + AsyncPointByResult[result]);
+            c.AsyncVictory += result == 0 ? 1 : 0;
+            c.AsyncDefeat += result == 1 ? 1 : 0;
+            c.AsyncCoin += AsyncCoinByResult[result];
+            c.AsyncTarget = 0;
+            int rank = AsyncRank(c);
+            return Data(Map("character", Map("point", c.AsyncPoint, "rank", rank), "point", c.AsyncPoint - oldPoint,
+                "rank", oldRank - rank, "coin", AsyncCoinByResult[result], "exp", 0));
+        }
+    }
+}
