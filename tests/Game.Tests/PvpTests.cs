@@ -67,6 +67,32 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// Giving up: the HUD's pause button asks whether to give up (the fight stops); its OK loses
+        /// the duel, so the server takes the loss's points and counts a defeat.
+        /// </summary>
+        [Fact]
+        public void GivingUpLosesTheDuel()
+        {
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                s.State.AddCharacter(s.State.UserFor("rival"), StartTests.Knight, "Brann", StartTests.StartItems());
+            }))
+            {
+                OpenArena();
+                StartTests.Tap(Arena + "/_slot1/_btnChallenge");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<AsyncPvpManager>.Instance._isStepEnd, 20), "the fight did not start");
+                StartTests.Tap("UIControlManager/UIAsyncPvpHud/_upperRightContainer/_btnPause");
+                Assert.Equal("Leave the stage? What you found is lost.", SocialTests.Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent"));
+                StartTests.Tap("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(Arena + "/_txtRecord") != null && SocialTests.Text(Arena + "/_txtRecord") == "0 wins, 1 losses", 30), "no defeat");
+                Assert.Equal("Points 990", SocialTests.Text(Arena + "/_txtPoint"));
+                Assert.Equal(990, server.State.FindCharacterByName("Aria").AsyncPoint);
+            }
+            EngineLoop.Reset();
+        }
+
         /// <summary>The village, the colosseum's duel arena, its list from the server.</summary>
         private static void OpenArena()
         {
