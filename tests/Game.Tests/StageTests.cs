@@ -73,6 +73,10 @@ namespace Game.Tests
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIWorldmap.GetDefaultName())
                     && SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage, 60), "the village did not come back");
                 Assert.NotNull(GameObject.Find(Worldmap + "/_LCCtn/_btnStageInfoBg/_cleanUpContainer/UIStageInstant(Clone)/_imgBg/_btnInstant"));
+                // Once the village has loaded, the hero stands at its portal.
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._IsLoadingCompleteCurrentScene, 10), "the village did not finish loading");
+                Assert.True(Vector3.Distance(SingletonGameObjectBase<ObjectManager>.Instance.FindBuilding((int)BuildingConstants.UniqueBuildingCode.Portal).transform.position,
+                    SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.transform.position) < 0.05f, "the hero is not at the portal");
             }
             EngineLoop.Reset();
         }
@@ -133,6 +137,7 @@ namespace Game.Tests
                 InstantStageTicket tickets = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._InstantStageTicket;
                 Assert.True(StartTests.RunUntil(() => tickets._Useable, 20), "no tickets were bought");
                 Assert.Equal(hero.SkipTickets, tickets._Current);
+                Assert.True(StartTests.RunUntil(() => SocialTests.Text(Worldmap + "/UICommonBase(Clone)/_upperCenterContainer/UIBtnTitleStageInstant(Clone)/_btnProperty/_barStageInstant/_txtInstant") == "5 / 5", 5), "the title does not count the tickets against their maximum");
                 Assert.True(user.Gem < gem);
                 Assert.Equal(user.Gem, SingletonBase<GameInfo>.Instance._userInfo._Gem._Value);
             }
