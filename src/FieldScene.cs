@@ -17,6 +17,7 @@ public class FieldScene : SceneStateBase
         _uiCtnLoadingScene = UICtnLoadingScene3.Create(sceneType, () => { UIContainerRoot.PlayUISound(UIConstants.UISound.effect_enter); });
 
         _stepController = new StepController();
+        AddStageStartStep();
 
         AsyncOperation asyc = null;
 
@@ -163,6 +164,13 @@ public class FieldScene : SceneStateBase
         _stepController.AddStep(loadingCompleteStep);
 
         _stepController.StartStep();
+    }
+
+    /// <summary>
+    /// A field entered from the prepare screen has had its start (90001) answered already.
+    /// </summary>
+    protected virtual void AddStageStartStep()
+    {
     }
 
     public override void Leave()

@@ -21,14 +21,14 @@ namespace Constants
         }
 
         /// <summary>
-        /// How the party was put together.
+        /// How the party was put together: a solo run keeps the default, Bot (no other player),
+        /// which StageManager.ReTryStage asks for before a retry.
         /// </summary>
         public enum StartMatchingType
         {
-            None = 0,
+            Bot = 0,
             Random,
             Friend,
-            Bot,
         }
 
         /// <summary>

@@ -100,6 +100,54 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// The pause button's popup leaves the stage for the village once the leave is confirmed.
+        /// </summary>
+        [Fact]
+        public void ThePauseButtonLeavesTheStage()
+        {
+            using (GameServer.Server server = StartTests.Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems())))
+            {
+                EnterFirstStage();
+                StartTests.Tap("UIControlManager/UIBtnPause/UIBtnPause");
+                Assert.Equal(UIRevivePopup.PopupState.Pause, SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainer<UIRevivePopup>(UIRevivePopup.GetDefaultName()).GetState());
+                StartTests.Tap(Revive + "_btnGiveup");
+                StartTests.Tap("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage
+                    && SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not come back");
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// The fail popup's retry plays a stage cleared before (it has entries left today) again
+        /// through the RestartField scene: a new entry (90001) takes its stamina and the zone
+        /// spawns its monsters again.
+        /// </summary>
+        [Fact]
+        public void ARetryFromTheFailPopupRestartsTheStage()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                hero.ClearedStages[FirstStage] = new[] { 1, 0, 0 };
+            }))
+            {
+                int stamina = hero.Stamina;
+                EnterFirstStage();
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIRevivePopup.GetDefaultName()), 40), "the revive popup did not open");
+                StartTests.Tap(Revive + "_btnGiveup");
+                StartTests.Tap("UIControlManager/UIStageFailPopup/_btnRetry");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.RestartField
+                    && SingletonGameObjectBase<FieldPlayManager>.Instance._FieldLoadingComplete && Monsters().Count == 2, 60), "the stage did not start again");
+                Assert.Equal(2, hero.StageEnterCount);
+                Assert.Equal(stamina - 10, hero.Stamina);
+                Assert.Equal(FirstStage, SingletonGameObjectBase<StageManager>.Instance._CurrentStageCode);
+            }
+            EngineLoop.Reset();
+        }
+
         /// <summary>Swings the sword at the monsters until none is left.</summary>
         internal static void KillMonsters()
         {
