@@ -7,6 +7,7 @@ namespace Game.Tests
     public class FightTests
     {
         private const int FirstStage = 611010001;
+        private const int SecondStage = 611010002;
         private const string Worldmap = "UIControlManager/UIWorldmap";
         private const string Start = "UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart";
         private const string Attack = "UIControlManager/UISkillBar/_lowerRightContainer/Slot_Attack/_btnAttackBg";
@@ -144,6 +145,41 @@ namespace Game.Tests
                 Assert.Equal(2, hero.StageEnterCount);
                 Assert.Equal(stamina - 10, hero.Stamina);
                 Assert.Equal(FirstStage, SingletonGameObjectBase<StageManager>.Instance._CurrentStageCode);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Once the first stage is cleared (the stage list 20005 says so), the world map shows the
+        /// next stage open, with its number, and its prepare screen opens; the mode button turns
+        /// the board to hard mode, where the first stage's hard mode is open.
+        /// </summary>
+        [Fact]
+        public void TheFirstStagesClearOpensTheNextStageAndItsHardMode()
+        {
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                GameServer.State.Character hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                hero.ClearedStages[FirstStage] = new[] { 1, 0, 0 };
+            }))
+            {
+                SocialTests.EnterVillage();
+                Assert.True(SingletonGameObjectBase<StageManager>.Instance.IsExistUnlockStage(SecondStage));
+                StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
+                string board = Worldmap + "/_stageAreaContainer/UIArea1/_imgBg/";
+                Assert.Equal("2", SocialTests.Text(board + "UIBtnStage2_" + SecondStage + "/_btnStage/_txtStageNum"));
+
+                // In hard mode the first stage is open, the second not yet; back to normal mode.
+                StartTests.Tap(Worldmap + "/_ULCtn/_imgModeBg/_btnModeNext");
+                Assert.True(SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainer<UIWorldmap>(UIWorldmap.GetDefaultName())._isHardMode);
+                Assert.Equal("1", SocialTests.Text(board + "UIBtnStage1_" + FirstStage + "/_btnStage/_txtStageNum"));
+                Assert.Null(GameObject.Find(board + "UIBtnStage2_" + SecondStage + "/_btnStage/_txtStageNum"));
+                StartTests.Tap(Worldmap + "/_ULCtn/_imgModeBg/_btnModePrevious");
+                StartTests.Tap(board + "UIBtnStage2_" + SecondStage + "/_btnStage");
+                StartTests.Tap(Worldmap + "/_LCCtn/_btnStageInfoBg/_btnSingle");
+                Assert.True(StartTests.IsOpen(UIStagePrepare.GetDefaultName()), "the prepare screen did not open");
+                Assert.Equal(SecondStage, SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainer<UIStagePrepare>(UIStagePrepare.GetDefaultName())._StageCode);
+
             }
             EngineLoop.Reset();
         }
