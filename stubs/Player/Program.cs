@@ -9,7 +9,7 @@
 //   tap <object path>         taps the EZ GUI control at that path (UIControlBase.SimulateTap); of
 //                             several rows with the path, the first that takes the tap
 //   type <object path> <text> types the text into the UITextField at that path (SimulateType)
-//   tree                      prints the active objects, with their text (looking at the screen)
+//   tree                      prints the active objects, with their text and bars' fill (looking at the screen)
 //   quit                      ends (as does the end of the input, or the game quitting the application)
 // Scripts and scene files name classes by their name, so the player finds IntroEntry and the
 // levels' main classes by name in the project's assembly.
@@ -254,6 +254,11 @@ namespace Player
             if (control != null)
             {
                 text.Append(" [").Append(control.GetType().Name).Append(control.controlIsEnabled ? string.Empty : ", disabled").Append(']');
+            }
+            UIProgressBar bar = t.GetComponent<UIProgressBar>();
+            if (bar != null)
+            {
+                text.Append(" [bar ").Append(bar.Value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).Append(']');
             }
             UITextField field = t.GetComponent<UITextField>();
             SpriteText label = t.GetComponent<SpriteText>();
