@@ -173,7 +173,7 @@ public class StageProtocol : ProtocolBase
                     if (itemInfo == null)
                         continue;
 
-                    GetItemInfo(itemInfo, out itemCount, out itemCode);                    
+                    GetItemInfo(itemInfo, out itemCode, out itemCount);                    
                     SingletonGameObjectBase<ItemDropManager>.Instance._StageDropInfo.AddDropItem(nowOwner, itemCount, itemCode);
                 }
 

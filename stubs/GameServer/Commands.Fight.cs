@@ -1,10 +1,37 @@
-// Stand-in for the game's servers: a revive in a stage (see Commands.cs).
+// Stand-in for the game's servers: a stage's drops and a revive in it (see Commands.cs).
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace GameServer
 {
     public partial class Commands
     {
+        // The drops an entry of the stage plans (its row's drop_item_code and drop_item_count): the
+        // entry's reply lists them for its monsters (90001 reward_info.monster), its clear gives them.
+        private List<object> PlanDrops(State.Character c, int stage)
+        {
+            c.Drops.Clear();
+            if (_gameData.Int(stage, "drop_item_code") > 0)
+            {
+                c.Drops.Add(new[] { _gameData.Int(stage, "drop_item_code"), _gameData.Int(stage, "drop_item_count") });
+            }
+            return c.Drops.Select(d => (object)Map("reward", d[0], "reward_count", d[1])).ToList();
+        }
+
+        // 90002's drop_item: the planned drops go into the bag once an entry is cleared.
+        private Dictionary<string, object> GiveDrops(State.Character c)
+        {
+            List<object> items = c.Drops.Select(d =>
+            {
+                Dictionary<string, object> record = (Dictionary<string, object>)ItemRecord(_state.AddToBag(c, d[0], d[1]));
+                record["serial_code"] = record["item_serial"];
+                return (object)record;
+            }).ToList();
+            c.Drops.Clear();
+            return Map("consumable_inven", items);
+        }
+
         // 90004: a revive in the entered stage takes the gems of the stage's price tier (the
         // revive's number, at most 3: rebirthN_price_gem), as long as the stage allows another
         // (rebirth_able_count); the reply carries the entry's revive count and the user's gems.

@@ -588,7 +588,8 @@ namespace GameServer
             c.EnteredStage = request.Int("stage_code");
             c.StageEnterCount++;
             int stage = request.Int("stage_code");
-            return Data(Map("stage_enter_idx", c.StageEnterCount, "clear_gold", _gameData.Int(stage, "clear_gold"), "clear_xp", Map("normal", _gameData.Int(stage, "clear_exp"))));
+            return Data(Map("stage_enter_idx", c.StageEnterCount, "clear_gold", _gameData.Int(stage, "clear_gold"), "clear_xp", Map("normal", _gameData.Int(stage, "clear_exp")),
+                "reward_info", Map("monster", PlanDrops(c, stage))));
         }
 
         // 90002: the entered stage is cleared with the stage missions the client counted met, and its
@@ -616,7 +617,7 @@ namespace GameServer
                 PayClear(c, stage, request.Int("stage_idx"));
                 return Data(Map("character_stamina", c.Stamina, "character_last_used_stamina", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     "stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
-                    "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2]));
+                    "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2], "drop_item", GiveDrops(c)));
             }
         }
 

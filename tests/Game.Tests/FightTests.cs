@@ -12,6 +12,7 @@ namespace Game.Tests
         private const string Start = "UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart";
         private const string Attack = "UIControlManager/UISkillBar/_lowerRightContainer/Slot_Attack/_btnAttackBg";
         private const int Monster = 400100001;
+        private const int HpPotion = 100210008;
         private const string Revive = "UIControlManager/UIRevivePopup/_lowerCenterContainer/";
 
         /// <summary>
@@ -230,6 +231,10 @@ namespace Game.Tests
                 Assert.True(hero.ClearedStages.ContainsKey(FirstStage));
                 Assert.True(SingletonGameObjectBase<StageManager>.Instance.IsExistClearCount(FirstStage));
                 Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
+
+                // The stage's drops (two HP potions) are in the bag, on the server and in the client.
+                Assert.Equal(2, hero.Items.Where(i => i.Code == HpPotion).Sum(i => i.Amount));
+                Assert.Equal(2, SingletonBase<ItemManager>.Instance.GetInvenItemCount(hero.Seq, HpPotion));
             }
             EngineLoop.Reset();
         }
