@@ -215,6 +215,7 @@ namespace Game.Tests
             {
                 EnterFirstStage();
                 Assert.True(StartTests.RunUntil(() => Monsters().Count == 2, 10), "the zone spawned no monsters");
+                Assert.Equal("Clear the grassland", SocialTests.Text("UIControlManager/UIStageMissionPopUp/_btnPopUpBg/_txtMission"));
                 float full = Monsters()[0]._CurrentHp;
                 EngineLoop.RunFrames(30);
                 Assert.False(StartTests.IsOpen(UIStageClearResult.GetDefaultName()), "the stage cleared with its monsters alive");
@@ -230,6 +231,8 @@ namespace Game.Tests
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the stage was not cleared");
                 Assert.True(hero.ClearedStages.ContainsKey(FirstStage));
                 Assert.True(SingletonGameObjectBase<StageManager>.Instance.IsExistClearCount(FirstStage));
+                // Its stage mission (clear within 120 seconds) was met and is recorded.
+                Assert.Equal(1, hero.ClearedStages[FirstStage][0]);
                 Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
 
                 // The stage's drops (two HP potions) are in the bag, on the server and in the client.
