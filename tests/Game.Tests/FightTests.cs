@@ -185,6 +185,28 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// The field's skill bar holds the skills the hero put in its bar: an equipped skill's slot
+        /// is open with its icon, the empty ones stay locked.
+        /// </summary>
+        [Fact]
+        public void TheSkillBarShowsTheHerosEquippedSkill()
+        {
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                GameServer.State.Character hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                s.State.AddSkill(hero, 321104001).Slot = 1;
+            }))
+            {
+                EnterFirstStage();
+                string bar = "UIControlManager/UISkillBar/_lowerRightContainer/";
+                Assert.NotNull(GameObject.Find(bar + "Slot_0/_imgSlotIcon"));
+                Assert.Null(GameObject.Find(bar + "Slot_0/_imgSlotLock"));
+                Assert.NotNull(GameObject.Find(bar + "Slot_1/_imgSlotLock"));
+            }
+            EngineLoop.Reset();
+        }
+
         /// <summary>Swings the sword at the monsters until none is left.</summary>
         internal static void KillMonsters()
         {
