@@ -103,6 +103,7 @@ namespace GameServer
                 { 90004, Revive },
                 { 100000, InformQuests },
                 { 100001, UpdateQuest },
+                { 100002, RewardQuest },
                 { 110001, r => RealtimeAddress(Settings.RelayPort) },
                 { 110002, r => RealtimeAddress(Settings.RelayPort) },
                 { 110003, r => RealtimeAddress(Settings.ChannelPort) },
@@ -111,6 +112,10 @@ namespace GameServer
                 { 140000, r => Data(List()) },
                 { 140001, BuyShopItem },
                 { 160101, InformPvp },
+                { 160201, InformAsyncPvps },
+                { 160202, ResultAsyncPvp },
+                { 160203, JoinAsyncPvp },
+                { 161000, InformPvpUser },
                 { 161100, OtherPlayerList },
                 { 162000, InformModeTicket },
                 { 240001, InformDaily },
@@ -530,7 +535,7 @@ namespace GameServer
             c.StageSweeps.TryGetValue(stage, out sweeps);
             return Map("stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
                 "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2],
-                "stage_skip_count", StageSkipMax - sweeps, "stage_ticket_count", StageSkipMax - sweeps);
+                "stage_skip_count", StageSkipMax - sweeps, "stage_ticket_count", StageSkipMax - sweeps, "stage_play_count", PlayCount(c, stage));
         }
 
         // 90000: an instant clear (sweep) of a cleared stage takes one of the character's tickets,
@@ -615,9 +620,10 @@ namespace GameServer
                     met[i] = Math.Max(met[i], request.Int("stage_achieve" + (i + 1)));
                 }
                 PayClear(c, stage, request.Int("stage_idx"));
+                c.StageClears[stage] = PlayCount(c, stage) + 1;
                 return Data(Map("character_stamina", c.Stamina, "character_last_used_stamina", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     "stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
-                    "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2], "drop_item", GiveDrops(c)));
+                    "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2], "stage_play_count", PlayCount(c, stage), "drop_item", GiveDrops(c)));
             }
         }
 
@@ -675,7 +681,7 @@ namespace GameServer
             {
                 lock (c.Quests)
                 {
-                    foreach (int code in _gameData.StartQuests(manageType, c.Level).Where(code => !c.Quests.Any(q => q.Code == code)))
+                    foreach (int code in _gameData.StartQuests(manageType, c.Level).Where(code => !c.Quests.Any(q => q.Code == code) && !c.QuestsDone.Contains(code)))
                     {
                         _state.GiveQuest(c, code, manageType);
                     }
@@ -814,7 +820,8 @@ namespace GameServer
             return c == null ? Refuse(NotExistCharacter) : Data(Map("Daily", DailyRecords(c)));
         }
 
-        // 240006: the progress the client counted for each daily mission it sends ([code, progress]).
+        // 240006: the progress the client counted for each daily mission it sends ([code, progress]);
+        // the mission of finishing the others counts on the server (the client sends it 0).
         private Reply UpdateDaily(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -828,6 +835,7 @@ namespace GameServer
                 {
                     c.Daily[entry[0].GetInt32()] = entry[1].GetInt32();
                 }
+                CountRewardedDailies(c);
             }
             return Data(Map("Daily", DailyRecords(c)));
         }
@@ -853,6 +861,7 @@ namespace GameServer
                 {
                     return Refuse(Fail);
                 }
+                CountRewardedDailies(c);
             }
             int gold = _gameData.Int(achieveCode, "reward_gold");
             int heroCoin = _gameData.Int(achieveCode, "reward_herocoin");

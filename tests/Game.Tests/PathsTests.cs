@@ -95,5 +95,81 @@ namespace Game.Tests
             }
             EngineLoop.Reset();
         }
+
+        /// <summary>
+        /// Taking the login mission's reward counts toward the mission of finishing the dailies:
+        /// the login row shows the reward taken (no button text) and the top bar reads 20%.
+        /// </summary>
+        [Fact]
+        public void ATakenDailyRewardShowsTakenAndMovesTheFinishingBar()
+        {
+            const string Daily = "UIControlManager/UIDailyMission/_btnOutBg/";
+            const string Login = Daily + "_btnInBg/_scrollList/UIDailyListSlotRoot/slot/_btn/UIBtnDailyMission1/_btnBg/_btn";
+            using (GameServer.Server server = Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                SocialTests.EnterVillage();
+                Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnTodo");
+                Tap("UIControlManager/UIVillageMenu/_lowerRightToDoGroupContainer/_btnDaillyMission");
+                Assert.True(RunUntil(() => GameObject.Find(Login) != null && SocialTests.Text(Login + "/_txtBtn") == "Take", 10), "the login reward is not offered");
+                Tap(Login);
+                Assert.True(RunUntil(() => SocialTests.Text(Login + "/_txtBtn") == "", 10), "the login row does not show its reward taken");
+                Assert.Equal("20%", SocialTests.Text(Daily + "_btnInTopBg/UIBtnDailyCompleteMission/_btnBg/_imgBarBg/_txtBar"));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// A quest is taken on through its dialogue: the quest window's accept opens the quest
+        /// giver's words (UIQuestMent) with the reward box, and its accept has the server hold the
+        /// quest as accepted (100001); the window lists it in progress.
+        /// </summary>
+        [Fact]
+        public void AQuestIsAcceptedThroughItsDialogue()
+        {
+            const string Ment = "UIControlManager/UIQuestMent/_lowerCenterContainer/_mentContainer/";
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s => hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                SocialTests.EnterVillage();
+                Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnTodo");
+                Tap("UIControlManager/UIVillageMenu/_lowerRightToDoGroupContainer/_btnQuest");
+                Tap("UIControlManager/UIQuest/UIQuestInfo/_btnQuestConfirm");
+                Assert.True(RunUntil(() => GameObject.Find(Ment + "_uiBtnConfirm") != null, 5), "the quest dialogue did not open");
+                Assert.StartsWith("Clear the first stage", SocialTests.Text(Ment + "_uitxtMent"));
+                Tap(Ment + "_uiBtnConfirm");
+                Assert.True(RunUntil(() => hero.Quests.Single().Step == 2 && !IsOpen("UIQuestMent"), 10), "the quest was not accepted");
+                Assert.Equal("In progress", SocialTests.Text("UIControlManager/UIQuest/_scrList/UIQuestSlotRoot/slot/_containerQuestState/_txtQuestState"));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// An accepted quest to clear the first stage, with the stage cleared: in the village the
+        /// quest completes (100001), and its reward (100002) has the server pay the quest's gold
+        /// and hold it done.
+        /// </summary>
+        [Fact]
+        public void AClearedStageCompletesItsQuestAndTheQuestPays()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                s.State.GiveQuest(hero, 501111002, 1).Step = 2;
+                hero.ClearedStages[611010001] = new[] { 1, 0, 0 };
+                hero.StageClears[611010001] = 1;
+            }))
+            {
+                SocialTests.EnterVillage();
+                Assert.True(RunUntil(() => hero.Quests.Single().Step == 100, 10), "the cleared stage did not complete the quest");
+                int gold = hero.Gold;
+                // The completion dialogue's button sends this (UIQuestMent); the dialogue itself plays
+                // only beside the quest's NPC, which the village does not show.
+                SingletonGameObjectBase<QuestManager>.Instance.OnMessage(null, new RewardQuestEvent(hero.Quests.Single().Seq));
+                Assert.True(RunUntil(() => hero.QuestsDone.Contains(501111002), 10), "the quest's reward was not taken");
+                Assert.Equal(gold + 100, hero.Gold);
+            }
+            EngineLoop.Reset();
+        }
     }
 }
