@@ -1,12 +1,11 @@
 namespace RuneConstant
 {
     /// <summary>
-    /// The lines of rune sockets, by index.
+    /// The variants of a rune shape (RuneCommonInfo._RuneShapeIndexs, split on '~'): a shape's
+    /// sockets on the lines of three slots, read from its first variant.
     /// </summary>
     public enum RuneLine
     {
-        Line1 = 0,
-        Line2,
-        Line3,
+        Line3 = 0,
     }
 }

@@ -1,0 +1,126 @@
+// Stand-in for the game's servers: the rune commands the rune window sends - the list (120001), a
+// page's or the bag's runes (120003), setting a rune in a page slot or taking it out (120002),
+// unlocking a page for the hero coins of its slots' row (120004), selling a rune for its row's
+// sell_price_gold (120007) and destroying one (120008). A rune travels as the map the client reads
+// (idx, CharacterSeq, rune_code, rune_rank, rune_option, rune_shape, rune_equip, rune_equip_place),
+// its rank, option and shape from its row (table 35).
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    public partial class Commands
+    {
+        private const int RuneNotFound = 12001;
+
+        private Dictionary<string, object> RuneRecord(State.Character c, State.Rune r)
+        {
+            return Map("idx", r.Idx, "CharacterSeq", c.Seq, "rune_code", r.Code, "rune_rank", _gameData.Int(r.Code, "rank_type"),
+                "rune_option", _gameData.Int(r.Code, "option_code"), "rune_shape", _gameData.Int(r.Code, "shape_type"),
+                "rune_equip", r.Equip ? 1 : 0, "rune_equip_place", r.Place);
+        }
+
+        private List<object> RuneRecords(State.Character c, System.Func<State.Rune, bool> which)
+        {
+            return c.Runes.Where(which).Select(r => (object)RuneRecord(c, r)).ToList();
+        }
+
+        // 120001: all the character's runes.
+        private Reply InformRunes(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            return c == null ? Refuse(NotExistCharacter) : Data(Map("runes", RuneRecords(c, r => true)));
+        }
+
+        // 120003: page_type 1 gives the runes set in pages, 0 those in the bag.
+        private Reply InformRunesPageOrInven(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            bool inPage = request.Int("page_type") == 1;
+            return c == null ? Refuse(NotExistCharacter) : Data(Map("runes", RuneRecords(c, r => r.Equip == inPage)));
+        }
+
+        // 120002: rune_equip 1 sets the rune of idx in the slot rune_equip_place, 0 takes it out to the bag for
+        // its row's out_price_herocoin.
+        private Reply EquipOrUnEquipRune(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            State.Rune rune = c == null ? null : c.Runes.FirstOrDefault(r => r.Idx == request.Int("idx"));
+            if (rune == null)
+            {
+                return Refuse(RuneNotFound);
+            }
+            int place = request.Int("rune_equip_place");
+            if (request.Int("rune_equip") == 1)
+            {
+                if (c.Runes.Any(r => r != rune && r.Equip && r.Place == place))
+                {
+                    return Refuse(Fail);
+                }
+                rune.Equip = true;
+                rune.Place = place;
+            }
+            else
+            {
+                int price = _gameData.Int(rune.Code, "out_price_herocoin");
+                if (price > c.HeroCoin)
+                {
+                    return Refuse(Fail);
+                }
+                c.HeroCoin -= price;
+                rune.Equip = false;
+                rune.Place = 0;
+            }
+            return Data(Map("rune", List(RuneRecord(c, rune)), "hero_coin", c.HeroCoin));
+        }
+
+        // 120004: unlocks the page for the hero coins its first priced slot row asks.
+        private Reply RunePageBuy(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            List<int> slots = _gameData.Codes(34).OrderBy(code => code).Skip((request.Int("page") - 1) * 12).Take(12).ToList();
+            int price = slots.Select(code => _gameData.Int(code, "unlock_price_herocoin")).FirstOrDefault(p => p > 0);
+            if (slots.Count == 0 || price > c.HeroCoin)
+            {
+                return Refuse(Fail);
+            }
+            c.HeroCoin -= price;
+            if (!c.RunePages.Contains(slots[0]))
+            {
+                c.RunePages.Add(slots[0]);
+            }
+            return Data(Map("hero_coin", c.HeroCoin, "rune_inven_unlocked", string.Join(",", c.RunePages)));
+        }
+
+        // 120007: the rune of idx goes for its row's sell_price_gold.
+        private Reply SellRune(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            State.Rune rune = c == null ? null : c.Runes.FirstOrDefault(r => r.Idx == request.Int("idx"));
+            if (rune == null || _gameData.Int(rune.Code, "sell_able") == 0)
+            {
+                return Refuse(RuneNotFound);
+            }
+            c.Runes.Remove(rune);
+            c.Gold += _gameData.Int(rune.Code, "sell_price_gold");
+            return Data(Map("gold", c.Gold));
+        }
+
+        // 120008: the rune of idx is gone.
+        private Reply DestroyRune(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            State.Rune rune = c == null ? null : c.Runes.FirstOrDefault(r => r.Idx == request.Int("idx"));
+            if (rune == null)
+            {
+                return Refuse(RuneNotFound);
+            }
+            c.Runes.Remove(rune);
+            return Data(Map());
+        }
+    }
+}

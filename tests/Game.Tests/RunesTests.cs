@@ -1,0 +1,107 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class RunesTests
+    {
+        private const string Inven = "UIControlManager/UIRuneInven/_imgBg/_imgFrame/_scrList/UIRuneInvenSlotRoot/slot1/_imgBg/_btnSlot";
+        private const string Slots = "UIControlManager/UIRuneEquipInfo/_imgBg/_imgFrame1/_imgRuneSlot/";
+        private const string Popup = "UIControlManager/UIRuneInvenPopup/_btnBg/";
+        private const string Ok = "UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk";
+        private const int RuneD = 350000001;
+
+        /// <summary>Boots with a knight who has two D runes (and the hero coins), opens the rune window.</summary>
+        private static GameServer.Server OpenRunes(out GameServer.State.Character hero, int heroCoins = 0)
+        {
+            GameServer.State.Character made = null;
+            GameServer.Server server = StartTests.Boot(s =>
+            {
+                made = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                made.HeroCoin = heroCoins;
+                s.State.AddRune(made, RuneD);
+                s.State.AddRune(made, RuneD);
+            });
+            hero = made;
+            SocialTests.EnterVillage();
+            StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCharacter");
+            StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightCharacterGroupContainer/_btnRune");
+            Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIRuneEquipInfo.GetDefaultName()) && GameObject.Find(Inven + "/_runeContainer/UIRune1") != null, 5), "the rune window did not open");
+            return server;
+        }
+
+        /// <summary>Taps the control once it is on the screen (popups come a frame later).</summary>
+        private static void Tap(string path)
+        {
+            Assert.True(StartTests.RunUntil(() => GameObject.Find(path) != null, 5), path + " is not there");
+            StartTests.Tap(path);
+        }
+
+        private static void TapAndWait(string path, System.Func<bool> done)
+        {
+            Tap(path);
+            Assert.True(StartTests.RunUntil(done, 5), path);
+        }
+
+        /// <summary>Sets the bag's first rune in the page's first slot and waits for the server's answer.</summary>
+        private static void SetInFirstSlot()
+        {
+            Tap(Inven);
+            Tap(Popup + "_btnYellow");
+            Tap(Slots + "_btnRuneSlot0");
+            Tap(Popup + "_btnYellow");
+            TapAndWait(Ok, () => SingletonBase<RuneManager>.Instance._RuneSockets.GetEquipedRuneSocket(1, 0) != null);
+        }
+
+        /// <summary>
+        /// The rune job from the village: the character group's Rune button lists the bag's runes;
+        /// one is set in the page's first slot (the server keeps the slot), the other is sold for
+        /// its row's gold, and the set one is taken out again and then destroyed.
+        /// </summary>
+        [Fact]
+        public void ARuneIsSetSoldTakenOutAndDestroyed()
+        {
+            GameServer.State.Character hero;
+            using (OpenRunes(out hero))
+            {
+                SetInFirstSlot();
+
+                Tap(Inven);
+                TapAndWait(Popup + "_btnBlue", () => hero.Runes.Count == 1);
+                Assert.Equal(1050, hero.Gold);
+
+                Tap(Slots + "_btnRuneSlot0");
+                Tap(Popup + "_btnYellow");
+                TapAndWait(Ok, () => !hero.Runes[0].Equip && GameObject.Find(Inven + "/_runeContainer/UIRune1") != null);
+
+                SetInFirstSlot();
+                Tap(Slots + "_btnRuneSlot0");
+                Tap(Popup + "_btnRed");
+                TapAndWait(Ok, () => hero.Runes.Count == 0 && GameObject.Find(Slots + "_btnRuneSlot0/UIRune_equip1") == null);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// The second page is bought for the hero coins of its slot row (the server keeps it
+        /// unlocked); without the coins the window's own check refuses it and sends nothing.
+        /// </summary>
+        [Theory]
+        [InlineData(50, true)]
+        [InlineData(49, false)]
+        public void TheSecondPageIsBoughtWithHeroCoins(int heroCoins, bool bought)
+        {
+            GameServer.State.Character hero;
+            using (OpenRunes(out hero, heroCoins))
+            {
+                Tap("UIControlManager/UIRuneEquipInfo/_imgBg/_imgFrame1/_imgRunePageBg/_btnRunePageNext");
+                Tap(Slots + "_btnRuneSlot0");
+                Tap(Ok);
+                Assert.Equal(bought, StartTests.RunUntil(() => hero.RunePages.Count > 0 && SingletonBase<RuneManager>.Instance.IsRunePageBuy(2), 2));
+                Assert.Equal((bought ? 0 : 49, !bought), (hero.HeroCoin, StartTests.IsOpen(UISystemPopUp.GetDefaultName())));
+            }
+            EngineLoop.Reset();
+        }
+    }
+}
