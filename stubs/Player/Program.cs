@@ -1,17 +1,20 @@
-// The stand-in for the Unity player: starts the stand-in servers (stubs/GameServer) in this process,
+// The stand-in for the Unity player: starts the stand-in servers (stubs/GameServer) in this process
+// (or, when another player's servers already answer on GAME_SERVER, joins those),
 // sets the screen size, maps each level name the code loads to the main component that level holds
 // (as the scene files would; a level that holds no main class of the project maps to none),
 // creates the boot object with the project's IntroEntry, as the first scene would, and then reads
 // typed lines - the stand-in for the touch screen - from the script file named by the first
 // argument, or else from standard input:
 //   frames N                  runs N frames (at the engine's frame time, in real time)
-//   tap <object path>         taps the EZ GUI control at that path (UIControlBase.SimulateTap)
+//   tap <object path>         taps the EZ GUI control at that path (UIControlBase.SimulateTap); of
+//                             several rows with the path, the first that takes the tap
 //   type <object path> <text> types the text into the UITextField at that path (SimulateType)
 //   tree                      prints the active objects, with their text (looking at the screen)
 //   quit                      ends (as does the end of the input, or the game quitting the application)
 // Scripts and scene files name classes by their name, so the player finds IntroEntry and the
 // levels' main classes by name in the project's assembly.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -40,9 +43,16 @@ namespace Player
 
         public static int Main(string[] args)
         {
-            using (GameServer.Server server = new GameServer.Server())
+            using (GameServer.Server server = GameServer.Server.IsRunning() ? null : new GameServer.Server())
             {
-                server.Start();
+                if (server == null)
+                {
+                    Console.WriteLine("[player] joins the servers running on " + GameServer.Settings.Host + ":" + GameServer.Settings.HttpPort);
+                }
+                else
+                {
+                    server.Start();
+                }
                 Screen.width = 1280;
                 Screen.height = 720;
                 foreach (string[] level in Levels)
@@ -116,8 +126,9 @@ namespace Player
                     RunFrames(n);
                     return true;
                 case "tap":
+                    // Of the rows whose path this is, the first that takes the tap gets it.
                     UIControlBase control = Find<UIControlBase>(rest);
-                    if (control != null && !control.SimulateTap())
+                    if (control != null && !control.SimulateTap() && !FindAll(rest).Select(t => t.GetComponent<UIControlBase>()).Any(c => c != null && c.SimulateTap()))
                     {
                         Console.WriteLine("[player] " + rest + " takes no input now");
                     }
@@ -181,13 +192,35 @@ namespace Player
             return component;
         }
 
+        /// <summary>Every active object at the path, in the order `tree` shows them.</summary>
+        private static IEnumerable<Transform> FindAll(string path)
+        {
+            string[] parts = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            return UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.transform.parent == null && g.activeSelf)
+                .SelectMany(g => FindAllActive(g.transform, parts, 0)).ToList();
+        }
+
+        private static IEnumerable<Transform> FindAllActive(Transform t, string[] parts, int depth)
+        {
+            if (t.name != parts[depth])
+            {
+                return Enumerable.Empty<Transform>();
+            }
+            if (depth == parts.Length - 1)
+            {
+                return new[] { t };
+            }
+            return Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.gameObject.activeSelf)
+                .SelectMany(c => FindAllActive(c, parts, depth + 1)).ToList();
+        }
+
         /// <summary>
         /// The object at the path among the active objects, as `tree` shows them: rows of a list carry
         /// the same names, and the path leads to the one whose rest of the path is on the screen.
         /// </summary>
         private static Transform FindActive(Transform t, string[] parts, int depth)
         {
-            if (t.name != parts[depth])
+            if (t.name != parts[depth].Split('#')[0])
             {
                 return null;
             }
@@ -195,10 +228,15 @@ namespace Player
             {
                 return t;
             }
+            // "name#N" picks the Nth active child of that name (rows of a list, counted from 1).
+            string[] next = parts[depth + 1].Split('#');
+            int wanted = next.Length > 1 ? int.Parse(next[1]) : 0;
+            int seen = 0;
             for (int i = 0; i < t.childCount; i++)
             {
                 Transform child = t.GetChild(i);
-                Transform found = child.gameObject.activeSelf ? FindActive(child, parts, depth + 1) : null;
+                bool skipped = wanted > 0 && (child.name != next[0] || !child.gameObject.activeSelf || ++seen != wanted);
+                Transform found = child.gameObject.activeSelf && !skipped ? FindActive(child, parts, depth + 1) : null;
                 if (found != null)
                 {
                     return found;
