@@ -82,7 +82,7 @@ namespace GameServer
             {
                 return Refuse(NotExistCharacter);
             }
-            List<int> slots = _gameData.Codes(34).OrderBy(code => code).Skip((request.Int("page") - 1) * 12).Take(12).ToList();
+            List<int> slots = _gameData.Codes(34).Skip((request.Int("page") - 1) * 12).Take(12).ToList();
             int price = slots.Select(code => _gameData.Int(code, "unlock_price_herocoin")).FirstOrDefault(p => p > 0);
             if (slots.Count == 0 || price > c.HeroCoin)
             {
