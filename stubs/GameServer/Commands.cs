@@ -27,6 +27,8 @@ namespace GameServer
         private const int NotEnoughStamina = 3003;
         // Sweeps (and so entry tickets) a cleared stage allows a day.
         private const int StageSkipMax = 3;
+        // The sweep tickets a day's refresh fills up to.
+        private const int SkipTicketMax = 5;
         // A buy of sweep tickets: its gems, the tickets it gives, the buys a day.
         private const int SkipBuyGem = 10;
         private const int SkipBuyCount = 5;
@@ -467,13 +469,13 @@ namespace GameServer
             return Data(Map("CharacterSeq", request.Int("CharacterSeq")));
         }
 
-        // The character's sweep tickets, whose daily refresh is due at midnight; none recharge one by one; each cleared
+        // The character's sweep tickets, whose daily refresh (to SkipTicketMax) is due at midnight; none recharge one by one; each cleared
         // stage allows StageSkipMax sweeps a day.
         private static Dictionary<string, object> SkipInfo(State.Character c)
         {
             return Map(
                 "dungeon_skip_count", c == null ? 0 : c.SkipTickets,
-                "dungeon_skip_count_max", 0,
+                "dungeon_skip_count_max", SkipTicketMax,
                 "dungeon_skip_count_max_stage", StageSkipMax,
                 "dungeon_skip_daily_chargy_count", 0,
                 "dungeon_skip_daily_chargy_count_max", 0,
@@ -768,7 +770,8 @@ namespace GameServer
             return paid.Count == 0 ? Refuse(Fail) : Data(Map("Achieve", paid, "money", List(user.Gem, c.Gold, c.HeroCoin, 0)));
         }
 
-        // 240003: the character's achievements as they stand, and the codes already rewarded.
+        // 240003: the character's achievements as they stand (a new hero's first ones opened), and
+        // the codes already rewarded.
         private Reply InformAchieve(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -778,6 +781,7 @@ namespace GameServer
             }
             lock (c.Achieves)
             {
+                OpenFirstAchieves(c);
                 return Data(Map("Achieve", AchieveRecords(c), "ClearAchieve", c.AchieveRewarded.Select(a => (object)a).ToList()));
             }
         }
