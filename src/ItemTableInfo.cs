@@ -20,10 +20,16 @@ public class ItemTableInfo
         return new ItemTableInfo(itemCode);
     }
 
+    /// <summary>
+    /// The data's row codes start here (DataTable.GetRow): UIItem's callers pass the path key of a
+    /// money icon (150021 gold, 150022 gems, 160003 stamina ...) as the item code of the icon they draw.
+    /// </summary>
+    private const int MinRowCode = 100000000;
+
     #region column access
     private static object Data(int code, string column)
     {
-        return SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(code, column);
+        return code < MinRowCode ? null : SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(code, column);
     }
 
     private static int ToInt(object value)
@@ -86,7 +92,7 @@ public class ItemTableInfo
     {
         return UIConstants.UIConst.GetItemGradeColor(GradeInt, isText);
     }
-    public int IconPathKey { get { return Int("item_img_key"); } }
+    public int IconPathKey { get { return _ItemCode < MinRowCode ? _ItemCode : Int("item_img_key"); } }
     public int SortType { get { return Int("sort_type"); } }
     public Constants.ItemScriptType ScriptType { get { return (Constants.ItemScriptType)Int("script_type"); } }
     public Constants.ConsumableType UseType { get { return (Constants.ConsumableType)Int("use_type"); } }

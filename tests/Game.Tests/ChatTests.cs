@@ -315,8 +315,9 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A friend's stamina post waits in the postbox's stamina list; taking it adds its stamina
-        /// to the hero, on the server and on the stamina bar.
+        /// A friend's stamina post waits in the postbox's stamina list, its icon the stamina's (a
+        /// path key, no item row); taking it adds its stamina to the hero, on the server and on the
+        /// stamina bar.
         /// </summary>
         [Fact]
         public void AFriendsStaminaPostIsTakenFromThePostbox()
@@ -336,6 +337,7 @@ namespace Game.Tests
                 Assert.True(RunUntil(() => GameObject.Find(slot) != null, 10), "the postbox did not open on its game list");
                 Tap("UIControlManager/UIPostBox/_imgFrame/_imgStamina/_btnStamina");
                 Assert.True(RunUntil(() => SingletonGameObjectBase<PostManager>.Instance._PostInfoList.Count == 1 && SingletonGameObjectBase<PostManager>.Instance._PostInfoList[0]._MentCode == GameServer.State.StaminaPostMentCode && GameObject.Find(slot) != null && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "the stamina post is not listed");
+                Assert.False(IsOpen(UISystemPopUp.GetDefaultName()), "the stamina icon was read as a missing item row");
                 Tap(slot);
                 Assert.True(RunUntil(() => hero.Stamina == stamina + GameServer.State.FriendStamina, 10), "the stamina was not taken");
                 Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
