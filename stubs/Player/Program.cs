@@ -6,15 +6,13 @@
 // typed lines - the stand-in for the touch screen - from the script file named by the first
 // argument, or else from standard input:
 //   frames N                  runs N frames (at the engine's frame time, in real time)
-//   tap <object path>         taps the EZ GUI control at that path (UIControlBase.SimulateTap); of
-//                             several rows with the path, the first that takes the tap
+//   tap <object path>         taps the EZ GUI control at that path (UIControlBase.SimulateTap)
 //   type <object path> <text> types the text into the UITextField at that path (SimulateType)
 //   tree                      prints the active objects, with their text (looking at the screen)
 //   quit                      ends (as does the end of the input, or the game quitting the application)
 // Scripts and scene files name classes by their name, so the player finds IntroEntry and the
 // levels' main classes by name in the project's assembly.
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -126,9 +124,8 @@ namespace Player
                     RunFrames(n);
                     return true;
                 case "tap":
-                    // Of the rows whose path this is, the first that takes the tap gets it.
                     UIControlBase control = Find<UIControlBase>(rest);
-                    if (control != null && !control.SimulateTap() && !FindAll(rest).Select(t => t.GetComponent<UIControlBase>()).Any(c => c != null && c.SimulateTap()))
+                    if (control != null && !control.SimulateTap())
                     {
                         Console.WriteLine("[player] " + rest + " takes no input now");
                     }
@@ -190,28 +187,6 @@ namespace Player
                 Console.WriteLine("[player] " + path + " holds no " + typeof(T).Name);
             }
             return component;
-        }
-
-        /// <summary>Every active object at the path, in the order `tree` shows them.</summary>
-        private static IEnumerable<Transform> FindAll(string path)
-        {
-            string[] parts = path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-            return UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.transform.parent == null && g.activeSelf)
-                .SelectMany(g => FindAllActive(g.transform, parts, 0)).ToList();
-        }
-
-        private static IEnumerable<Transform> FindAllActive(Transform t, string[] parts, int depth)
-        {
-            if (t.name != parts[depth])
-            {
-                return Enumerable.Empty<Transform>();
-            }
-            if (depth == parts.Length - 1)
-            {
-                return new[] { t };
-            }
-            return Enumerable.Range(0, t.childCount).Select(t.GetChild).Where(c => c.gameObject.activeSelf)
-                .SelectMany(c => FindAllActive(c, parts, depth + 1)).ToList();
         }
 
         /// <summary>
