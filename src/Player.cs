@@ -1341,8 +1341,13 @@ public class Player : Actor
 		}
 	}
 
+	/// <summary>
+	/// The class's effects (its script's Effect class, e.g. KnightBaseEffect) join the assets kept
+	/// across scenes, loaded before the actor spawns.
+	/// </summary>
 	public virtual void PrepareAssets()
 	{
+		SingletonGameObjectBase<Assets>.Instance.PrepareEffectAssets(GetType().Name, SingletonGameObjectBase<Assets>.Instance.AddDontDestroyAsset);
 	}
 
 	/// <summary>

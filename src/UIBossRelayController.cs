@@ -79,22 +79,40 @@ public class UIBossRelayController
     }
 
     /// <summary>
-    /// Asks the server to start a run and, once it agrees, goes to the boss relay.
+    /// Asks the server for the hero's record (the league the run's rounds come from), then to
+    /// start a run and, once it agrees, goes to the boss relay.
     /// </summary>
     public void EnterBossRelay()
     {
-        ProtocolManager.Instance.modeProtocol.RequestStartBossRelay((isSuccess) =>
+        ProtocolManager.Instance.modeProtocol.RequestInformBossRelays((isInformed) =>
         {
-            if (isSuccess)
+            if (!isInformed)
             {
-                SingletonGameObjectBase<SceneManager>.Instance.ChangeState(SceneType.ModeBossRelay);
+                return;
             }
+            ProtocolManager.Instance.modeProtocol.RequestStartBossRelay((isSuccess) =>
+            {
+                if (isSuccess)
+                {
+                    SingletonGameObjectBase<SceneManager>.Instance.ChangeState(SceneType.ModeBossRelay);
+                }
+            });
         });
     }
 
+    /// <summary>
+    /// Reports the run to the server and shows its result.
+    /// </summary>
     public void EndBossRelay(int diedMonsterCount, ArrayList hpRemainMonsters)
     {
         _DiedMonsterCount = diedMonsterCount;
         _HpRemainMonsters = hpRemainMonsters;
+        ProtocolManager.Instance.modeProtocol.RequestResultBossRelay(diedMonsterCount, hpRemainMonsters, (isSuccess) =>
+        {
+            if (isSuccess)
+            {
+                UIModeResultBossRelay.Create();
+            }
+        });
     }
 }

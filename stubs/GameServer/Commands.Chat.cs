@@ -129,11 +129,12 @@ namespace GameServer
         private const int CheatStamina = 990000;
         private const int CheatProperty = 990001;
         private const int CheatItem = 990002;
+        private const int CheatExp = 990003;
         private const int CheatPet = 990009;
 
         // 999999: the cheat page carries out the typed cheat ("name arguments") on the hero: stamina,
         // a currency (UIConstants.Property: 1 hero coins, 2 gems, 3 gold), an item, a pet, a quest's
-        // completion, one stage's or every stage's clear. The reply's command names the cheat; a
+        // completion, experience, one stage's or every stage's clear. The reply's command names the cheat; a
         // cheat the page does not know gets a bare success and a console line.
         private Reply Cheat(Request request)
         {
@@ -172,6 +173,15 @@ namespace GameServer
                     }
                     reply = Data(ItemChanges(new[] { _state.AddToBag(c, first, second) }, new State.Item[0]));
                     reply.Top["Command"] = CheatItem;
+                    return reply;
+                case "addexp":
+                    c.Exp += first;
+                    while (_gameData.Int(NormalLevelCodeBase + c.Level + 1, "code") != 0 && c.Exp >= _gameData.Int(NormalLevelCodeBase + c.Level, "accumulate_xp"))
+                    {
+                        c.Level++;
+                    }
+                    reply = Data(Map("exp", first));
+                    reply.Top["Command"] = CheatExp;
                     return reply;
                 case "petgacha":
                     reply = Data(Map("equips", PetRecord(_state.AddPet(c, first))));

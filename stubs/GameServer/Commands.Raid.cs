@@ -1,0 +1,80 @@
+// Stand-in for the game's servers: the boss relay (160401 its ranking and the hero's record,
+// 160403 a run's start, 160402 its result).
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    public partial class Commands
+    {
+        private const int NoModeEntryLeft = 3004;
+        // The boss relay's rows: a league's score rows (table 74) follow 740000000 + league * 100000 + 10000.
+        private const int RelayScoreBase = 740000000;
+        private const int RelayExpPerKill = 100;
+        // The VIP row of VIP level 0 (table 39).
+        private const int VipLevelZeroCode = 390001000;
+
+        // The league of a character's level (table 31's mode_bossrelay_league).
+        private int RelayLeague(State.Character c)
+        {
+            return System.Math.Max(1, _gameData.Int(NormalLevelCodeBase + c.Level, "mode_bossrelay_league"));
+        }
+
+        // 160401: the relay's ranking of all characters by their points, the asker's record, league,
+        // today's entries and the season's days left.
+        private Reply InformBossRelays(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            List<State.Character> ranking = _state.AllCharacters().OrderByDescending(r => r.RelayPoint).ThenBy(r => r.Seq).ToList();
+            List<object> total = ranking.Select((r, i) => (object)Map("UserSeq", r.UserSeq, "CharacterSeq", r.Seq, "character_code", r.ClassCode,
+                "character_name", r.Name, "character_level_code", NormalLevelCodeBase + r.Level, "character_paragon_code", ParagonLevelCodeBase,
+                "vip_code", VipLevelZeroCode, "point", r.RelayPoint, "rank", i + 1)).ToList();
+            int entries;
+            c.ModeEntries.TryGetValue("relay", out entries);
+            return Data(Map("lists", Map("total", total, "friend", List()), "point", c.RelayPoint, "rank", ranking.IndexOf(c) + 1,
+                "participant", ranking.Count, "league", RelayLeague(c), "advancement", 0,
+                "daily", Map("ticket", entries, "ticket_limit", ModeEntryMax, "refresh_remain", 0, "purchase_ticket", 0, "purchase_ticket_limit", 1, "settlement", 0),
+                "current_season", Map("remain", SeasonDaysLeft)));
+        }
+
+        // 160403: a run starts on one of today's entries; with none left it is refused.
+        private Reply StartBossRelay(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            int entries;
+            c.ModeEntries.TryGetValue("relay", out entries);
+            if (entries >= ModeEntryMax)
+            {
+                return Refuse(NoModeEntryLeft);
+            }
+            c.ModeEntries["relay"] = entries + 1;
+            return Data(Map());
+        }
+
+        // 160402: a run's result: the score of the bosses killed (the league's score row for the
+        // count), added to the season's points, and experience for each kill.
+        private Reply ResultBossRelay(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            int kills = request.Int("monster");
+            int scoreRow = RelayScoreBase + (10 * RelayLeague(c) + 1) * 10000 + 1 + kills;
+            int point = _gameData.Int(scoreRow, "monster_value") == kills ? _gameData.Int(scoreRow, "clear_score") : 0;
+            int exp = kills * RelayExpPerKill;
+            c.RelayPoint += point;
+            c.Exp += exp;
+            return Data(Map("reward", Map("receive", List()), "exp", exp, "point", point, "monster", kills));
+        }
+    }
+}
