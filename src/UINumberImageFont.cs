@@ -13,16 +13,18 @@ public class UINumberImageFont
 
     public void Create(Transform parent, int pathKey)
     {
-        SingletonGameObjectBase<OBTARIX.AssetBundleManager>.Instance.LoadUIAssetBundle(pathKey);
-        _root = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(pathKey, null, true) as GameObject;
-        if (_root == null)
+        SingletonGameObjectBase<OBTARIX.AssetBundleManager>.Instance.LoadUIAssetBundle(pathKey, () =>
         {
-            return;
-        }
-        _root.transform.parent = parent;
-        _root.transform.localPosition = new Vector3(0f, 0f, -1f);
-        _root.transform.localScale = Vector3.one;
-        _txtNumber = UIContainerRoot.FindChildComponent<SpriteText>(_root.transform, "_txtNumber");
+            _root = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(pathKey, null, true) as GameObject;
+            if (_root == null)
+            {
+                return;
+            }
+            _root.transform.parent = parent;
+            _root.transform.localPosition = new Vector3(0f, 0f, -1f);
+            _root.transform.localScale = Vector3.one;
+            _txtNumber = UIContainerRoot.FindChildComponent<SpriteText>(_root.transform, "_txtNumber");
+        });
     }
 
     public void Reset()
