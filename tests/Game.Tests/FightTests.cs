@@ -7,10 +7,12 @@ namespace Game.Tests
     public class FightTests
     {
         private const int FirstStage = 611010001;
+        private const int SecondStage = 611010002;
         private const string Worldmap = "UIControlManager/UIWorldmap";
         private const string Start = "UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart";
         private const string Attack = "UIControlManager/UISkillBar/_lowerRightContainer/Slot_Attack/_btnAttackBg";
         private const int Monster = 400100001;
+        private const int HpPotion = 100210008;
         private const string Revive = "UIControlManager/UIRevivePopup/_lowerCenterContainer/";
 
         /// <summary>
@@ -100,6 +102,111 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// The pause button's popup leaves the stage for the village once the leave is confirmed.
+        /// </summary>
+        [Fact]
+        public void ThePauseButtonLeavesTheStage()
+        {
+            using (GameServer.Server server = StartTests.Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems())))
+            {
+                EnterFirstStage();
+                StartTests.Tap("UIControlManager/UIBtnPause/UIBtnPause");
+                Assert.Equal(UIRevivePopup.PopupState.Pause, SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainer<UIRevivePopup>(UIRevivePopup.GetDefaultName()).GetState());
+                StartTests.Tap(Revive + "_btnGiveup");
+                StartTests.Tap("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage
+                    && SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not come back");
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// The fail popup's retry plays a stage cleared before (it has entries left today) again
+        /// through the RestartField scene: a new entry (90001) takes its stamina and the zone
+        /// spawns its monsters again.
+        /// </summary>
+        [Fact]
+        public void ARetryFromTheFailPopupRestartsTheStage()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                hero.ClearedStages[FirstStage] = new[] { 1, 0, 0 };
+            }))
+            {
+                int stamina = hero.Stamina;
+                EnterFirstStage();
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIRevivePopup.GetDefaultName()), 40), "the revive popup did not open");
+                StartTests.Tap(Revive + "_btnGiveup");
+                StartTests.Tap("UIControlManager/UIStageFailPopup/_btnRetry");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.RestartField
+                    && SingletonGameObjectBase<FieldPlayManager>.Instance._FieldLoadingComplete && Monsters().Count == 2, 60), "the stage did not start again");
+                Assert.Equal(2, hero.StageEnterCount);
+                Assert.Equal(stamina - 10, hero.Stamina);
+                Assert.Equal(FirstStage, SingletonGameObjectBase<StageManager>.Instance._CurrentStageCode);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Once the first stage is cleared (the stage list 20005 says so), the world map shows the
+        /// next stage open, with its number, and its prepare screen opens; the mode button turns
+        /// the board to hard mode, where the first stage's hard mode is open.
+        /// </summary>
+        [Fact]
+        public void TheFirstStagesClearOpensTheNextStageAndItsHardMode()
+        {
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                GameServer.State.Character hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                hero.ClearedStages[FirstStage] = new[] { 1, 0, 0 };
+            }))
+            {
+                SocialTests.EnterVillage();
+                Assert.True(SingletonGameObjectBase<StageManager>.Instance.IsExistUnlockStage(SecondStage));
+                StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
+                string board = Worldmap + "/_stageAreaContainer/UIArea1/_imgBg/";
+                Assert.Equal("2", SocialTests.Text(board + "UIBtnStage2_" + SecondStage + "/_btnStage/_txtStageNum"));
+
+                // In hard mode the first stage is open, the second not yet; back to normal mode.
+                StartTests.Tap(Worldmap + "/_ULCtn/_imgModeBg/_btnModeNext");
+                Assert.True(SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainer<UIWorldmap>(UIWorldmap.GetDefaultName())._isHardMode);
+                Assert.Equal("1", SocialTests.Text(board + "UIBtnStage1_" + FirstStage + "/_btnStage/_txtStageNum"));
+                Assert.Null(GameObject.Find(board + "UIBtnStage2_" + SecondStage + "/_btnStage/_txtStageNum"));
+                StartTests.Tap(Worldmap + "/_ULCtn/_imgModeBg/_btnModePrevious");
+                StartTests.Tap(board + "UIBtnStage2_" + SecondStage + "/_btnStage");
+                StartTests.Tap(Worldmap + "/_LCCtn/_btnStageInfoBg/_btnSingle");
+                Assert.True(StartTests.IsOpen(UIStagePrepare.GetDefaultName()), "the prepare screen did not open");
+                Assert.Equal(SecondStage, SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainer<UIStagePrepare>(UIStagePrepare.GetDefaultName())._StageCode);
+
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// The field's skill bar holds the skills the hero put in its bar: an equipped skill's slot
+        /// is open with its icon, the empty ones stay locked.
+        /// </summary>
+        [Fact]
+        public void TheSkillBarShowsTheHerosEquippedSkill()
+        {
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                GameServer.State.Character hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                s.State.AddSkill(hero, 321104001).Slot = 1;
+            }))
+            {
+                EnterFirstStage();
+                string bar = "UIControlManager/UISkillBar/_lowerRightContainer/";
+                Assert.NotNull(GameObject.Find(bar + "Slot_0/_imgSlotIcon"));
+                Assert.Null(GameObject.Find(bar + "Slot_0/_imgSlotLock"));
+                Assert.NotNull(GameObject.Find(bar + "Slot_1/_imgSlotLock"));
+            }
+            EngineLoop.Reset();
+        }
+
         /// <summary>Swings the sword at the monsters until none is left.</summary>
         internal static void KillMonsters()
         {
@@ -130,6 +237,7 @@ namespace Game.Tests
             {
                 EnterFirstStage();
                 Assert.True(StartTests.RunUntil(() => Monsters().Count == 2, 10), "the zone spawned no monsters");
+                Assert.Equal("Clear the grassland", SocialTests.Text("UIControlManager/UIStageMissionPopUp/_btnPopUpBg/_txtMission"));
                 float full = Monsters()[0]._CurrentHp;
                 EngineLoop.RunFrames(30);
                 Assert.False(StartTests.IsOpen(UIStageClearResult.GetDefaultName()), "the stage cleared with its monsters alive");
@@ -145,7 +253,13 @@ namespace Game.Tests
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the stage was not cleared");
                 Assert.True(hero.ClearedStages.ContainsKey(FirstStage));
                 Assert.True(SingletonGameObjectBase<StageManager>.Instance.IsExistClearCount(FirstStage));
+                // Its stage mission (clear within 120 seconds) was met and is recorded.
+                Assert.Equal(1, hero.ClearedStages[FirstStage][0]);
                 Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
+
+                // The stage's drops (two HP potions) are in the bag, on the server and in the client.
+                Assert.Equal(2, hero.Items.Where(i => i.Code == HpPotion).Sum(i => i.Amount));
+                Assert.Equal(2, SingletonBase<ItemManager>.Instance.GetInvenItemCount(hero.Seq, HpPotion));
             }
             EngineLoop.Reset();
         }
