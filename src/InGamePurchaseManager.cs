@@ -12,19 +12,20 @@ using UnityEngine;
 public class InGamePurchaseManager : SingletonBase<InGamePurchaseManager>
 {
     /// <summary>
-    /// The shop kinds, by the category2 of a shop code.
+    /// The shop kinds, by the category2 of a shop code (Constans.GetCategory2: 250510001 is 51, the
+    /// cash shop's equipment tab).
     /// </summary>
     public enum PurchaseType
     {
-        PAPAYABONUS = 1010,
-        FRIENDSHIP = 1020,
-        CRYSTAL = 1030,
-        PURCHASE_RUNE = 1040,
-        PURCHASE_EQUIP = 1050,
-        PURCHASE_PET = 1060,
-        ShopPetTicket = 1070,
-        PURCHASE_RESOURCE = 1080,
-        EXCHAGNGE_MATERIAL = 1090,
+        PAPAYABONUS = 11,
+        FRIENDSHIP = 21,
+        CRYSTAL = 31,
+        PURCHASE_RUNE = 41,
+        PURCHASE_EQUIP = 51,
+        PURCHASE_PET = 61,
+        ShopPetTicket = 71,
+        PURCHASE_RESOURCE = 81,
+        EXCHAGNGE_MATERIAL = 91,
     }
 
     /// <summary>

@@ -470,10 +470,13 @@ public class ItemManager : SingletonBase<ItemManager>
         return IsRemainSlot((InventoryCategory)category);
     }
 
+    /// <summary>
+    /// True when the hero's equipment bag lacks room for count more items: the buy or take stops.
+    /// </summary>
     public bool CheckEquipInvenAmount(int count)
     {
         CharacterInventory inventory = GetInventory<CharacterInventory>(HeroSeq);
-        return inventory == null || inventory.GetRemainItemSlotCount(InventoryCategory.Equip) >= count;
+        return inventory != null && inventory.GetRemainItemSlotCount(InventoryCategory.Equip) < count;
     }
 
     /// <summary>

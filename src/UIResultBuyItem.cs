@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// The ten-draw equipment result: the items got, and a retry button that runs the shop slot's retry (_retryAction, set by the slot before buying).
+/// The ten-draw equipment result: the items got, listed, and a retry button that runs the shop slot's retry (_retryAction, set by the slot before buying).
 /// </summary>
 public class UIResultBuyItem : UIContainerBase
 {
@@ -12,6 +12,7 @@ public class UIResultBuyItem : UIContainerBase
     public static Action _retryAction;
 
     protected SpriteText _txtTitle;
+    protected UIScrollList _scrList;
 
     public int _tableCode;
     public List<ItemBase> _items;
@@ -30,7 +31,12 @@ public class UIResultBuyItem : UIContainerBase
         }
         ui._tableCode = tableCode;
         ui._items = items;
-        ui._txtTitle.Text = LocalizationUtil.GetName(tableCode);
+        ui._txtTitle.Text = LocalizationUtil.FindName(tableCode);
+        ui._scrList.ClearList(true);
+        for (int i = 0; i < items.Count; i++)
+        {
+            UIResultBuyItemRoot.Create(ui._scrList).GetEmptySlot().InsertResultItemSlot(items[i]);
+        }
         ui.Open();
         return ui;
     }
@@ -48,6 +54,7 @@ public class UIResultBuyItem : UIContainerBase
     protected override void SetChild()
     {
         _txtTitle = FindChildComponent<SpriteText>(transform, "_txtTitle");
+        _scrList = FindChildComponent<UIScrollList>(transform, "_scrList");
         AddInputDelegate<UIButton>(transform, "_btnRetry", OnClickRetry);
         AddInputDelegate<UIButton>(transform, "_btnClose", OnClickClose);
     }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A purchase result slot: one item or pet got from a purchase, with its name and count.
+/// A purchase result slot: one item, rune or pet got from a purchase, with its name and count.
 /// </summary>
 public class UIResultBuyItemBase : UILItemChildContainerBase
 {
@@ -28,7 +28,7 @@ public class UIResultBuyItemBase : UILItemChildContainerBase
 
     protected override void Initialize()
     {
-        _txtName.Text = LocalizationUtil.GetName(_code);
+        _txtName.Text = LocalizationUtil.FindName(_code);
         _txtCount.Text = _count.ToString();
     }
 
@@ -40,6 +40,11 @@ public class UIResultBuyItemBase : UILItemChildContainerBase
     public void InsertResultItemSlot(PetInfo pet)
     {
         Insert(pet._petCode, 1);
+    }
+
+    public void InsertResultItemSlot(Rune rune)
+    {
+        Insert(rune._Code, 1);
     }
 
     private void Insert(int code, int count)

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// The rune purchase result: the runes got, and a retry button that runs the shop slot's retry (_retryAction, set by the slot before buying).
+/// The rune purchase result, on the rune box view UIResultBuyPet shares: the runes got, listed, and a retry button that runs the shop slot's retry (_retryAction, set by the slot before buying).
 /// </summary>
 public class UIResultBuyRune : UIContainerBase
 {
@@ -12,6 +12,7 @@ public class UIResultBuyRune : UIContainerBase
     public static Action _retryAction;
 
     protected SpriteText _txtTitle;
+    protected UIScrollList _scrList;
 
     public int _tableCode;
     public List<Rune> _runes;
@@ -30,7 +31,12 @@ public class UIResultBuyRune : UIContainerBase
         }
         ui._tableCode = tableCode;
         ui._runes = runes;
-        ui._txtTitle.Text = LocalizationUtil.GetName(tableCode);
+        ui._txtTitle.Text = LocalizationUtil.FindName(tableCode);
+        ui._scrList.ClearList(true);
+        for (int i = 0; i < runes.Count; i++)
+        {
+            UIResultBuyItemRoot.Create(ui._scrList).GetEmptySlot().InsertResultItemSlot(runes[i]);
+        }
         ui.Open();
         return ui;
     }
@@ -47,9 +53,11 @@ public class UIResultBuyRune : UIContainerBase
 
     protected override void SetChild()
     {
-        _txtTitle = FindChildComponent<SpriteText>(transform, "_txtTitle");
-        AddInputDelegate<UIButton>(transform, "_btnRetry", OnClickRetry);
-        AddInputDelegate<UIButton>(transform, "_btnClose", OnClickClose);
+        UnityEngine.Transform frame = FindChildComponent<UnityEngine.Transform>(transform, "_imgBg/_btnFrame");
+        _txtTitle = FindChildComponent<SpriteText>(frame, "_imgTitle");
+        _scrList = FindChildComponent<UIScrollList>(frame, "_scrList1");
+        AddInputDelegate<UIButton>(transform, "_imgBg/_btnRetry", OnClickRetry);
+        AddInputDelegate<UIButton>(transform, "_imgBg/_btnOK", OnClickClose);
     }
 
     protected override void CloseProccess()

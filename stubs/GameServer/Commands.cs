@@ -83,7 +83,7 @@ namespace GameServer
                 { 110003, r => RealtimeAddress(Settings.ChannelPort) },
                 { 110004, r => RealtimeAddress(Settings.WorldChatPort) },
                 { 120001, r => Data(Map("runes", List())) },
-                { 140000, r => Data(List()) },
+                { 140000, ShopItemStatusList },
                 { 140001, BuyShopItem },
                 { 162000, r => Data(Map()) },
                 { 240001, InformDaily },
@@ -355,6 +355,10 @@ namespace GameServer
             }
             int code = request.Int("Gacha");
             int amount = Math.Max(1, request.Int("Amount"));
+            if (_gameData.Int(code, "gacha_count") > 0 || _gameData.Int(code, "need_mileage") > 0)
+            {
+                return Summon(request, user, c, code);
+            }
             if (_gameData.Int(code, "price_cash_aos") > 0)
             {
                 return Refuse(InvalidShopItemBuy);
@@ -469,6 +473,8 @@ namespace GameServer
             charData["fairy_powder"] = 0;
             charData["luxury_fairy_powder"] = 0;
             charData["bonus_stamina"] = 0;
+            charData["shop_equip_mileage"] = c.EquipMileage;
+            charData["shop_sumon_mileage"] = c.SumonMileage;
             charData["stamina_refresh_remaintime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
             return Data(Map("char_data", charData, "char_skill", List(), "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
         }

@@ -273,7 +273,7 @@ namespace Game.Tests
             SingletonBase<InGamePurchaseManager>.ReleaseInstance();
             InGamePurchaseManager manager = SingletonBase<InGamePurchaseManager>.Instance;
             manager.SetSumonMileage(250);
-            Assert.Equal(300, manager.GetMaxSumonMileage());
+            Assert.Equal(500, manager.GetMaxSumonMileage());
             Assert.Equal(251010202, manager.GetSumonMileageBoxCode(0));
             Assert.Equal(2, manager.GetSumonMileageBoxCount(0));
             Assert.True(manager.IsUseAbleSumonMileageBox(0));

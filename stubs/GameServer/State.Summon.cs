@@ -1,0 +1,45 @@
+// Stand-in for the game's servers: what the cash shop's summons rest on - a character's free draws
+// (when the last was taken and how many today, by shop code), its equipment and summon mileage,
+// and the runes and pets it holds; the draw itself (Draw, which a test may seed).
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public partial class State
+    {
+        /// <summary>The free draws of one shop code: the last one's time (Unix seconds) and the day's count.</summary>
+        public class FreeDraw
+        {
+            public long UseTime;
+            public int DailyCount;
+        }
+
+        public class Rune
+        {
+            public int Idx;
+            public int Code;
+            public int Rank;
+            public int Shape;
+            public int Option;
+        }
+
+        public class Pet
+        {
+            public int Seq;
+            public int Code;
+        }
+
+        /// <summary>Picks what a summon gives.</summary>
+        public Random Draw = new Random();
+
+        public partial class Character
+        {
+            public readonly Dictionary<int, FreeDraw> FreeDraws = new Dictionary<int, FreeDraw>();
+            public int EquipMileage;
+            public int SumonMileage;
+            public readonly List<Rune> Runes = new List<Rune>();
+            public readonly List<Pet> Pets = new List<Pet>();
+        }
+    }
+}

@@ -1,0 +1,132 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.SocialTests;
+using static Game.Tests.StartTests;
+
+namespace Game.Tests
+{
+    public class SummonTests
+    {
+        private const string Shop = "UIControlManager/UICashShop/_middleCenterContainer/";
+        private const string List = Shop + "_imgBg/_imgFrame/_scrList";
+        private const string PopUpOk = "UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk";
+        private const string Mileage = Shop + "_imgBg/_attributeContainer/UISummonMileage/_imgBg/_imgFrame/";
+
+        /// <summary>
+        /// The equipment tab's one draw is free at first: the server gives an item and starts its
+        /// cool time, and the slot then shows its gem price; once the cool time has run
+        /// out the slot is free again and the server gives it. The ten draws take 90 gems and give
+        /// ten items (UIResultBuyItem lists them) and 100 equipment mileage; the rune tab's one draw
+        /// takes 100 gold for a rune (UIResultBuyRune); the pet tab's ten draws give ten pets
+        /// (UIResultBuyPet) and 100 summon mileage, which buys the first mileage box.
+        /// </summary>
+        [Fact]
+        public void TheCashShopsTabsSummonEquipmentRunesAndPets()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                s.State.UserFor("testuser").Gem = 200;
+                s.State.Draw = new System.Random(7);
+            }))
+            {
+                EnterVillage();
+                GameServer.State.User user = server.State.UserFor("testuser");
+                int items = hero.Items.Count;
+                Tap("UIControlManager/UIVillageMenu/_upperRightContainer/_btnShop");
+                Tap(Shop + "_imgTab3/_btnTab");
+                TapSlot(0, "_btnFree");
+                Assert.True(RunUntil(() => IsOpen(UIResultBuyOneItem.GetDefaultName()) && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "no free draw");
+                Assert.Equal((items + 1, 200, 1), (hero.Items.Count, user.Gem, hero.FreeDraws[250510001].DailyCount));
+                Assert.Equal(hero.Items.Last().Code, SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, hero.Items.Last().Code)._ItemCode);
+                Tap("UIControlManager/UIResultBuyOneItem/_imgBg/_btnOK");
+                EngineLoop.Frame();
+                Assert.False(SlotButton(0, "_btnFree").activeSelf);
+                Assert.Equal("10", SlotButton(0, "_txtPrice").GetComponent<SpriteText>().Text);
+
+                TapSlot(1, "_btnBuy");
+                Tap(PopUpOk);
+                Assert.True(RunUntil(() => IsOpen(UIResultBuyItem.GetDefaultName()) && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "no ten draws");
+                Assert.Equal((items + 11, 110, 100), (hero.Items.Count, user.Gem, hero.EquipMileage));
+                Assert.Equal(10, GameObject.Find("UIControlManager/UIResultBuyItem/_scrList").GetComponent<UIScrollList>().Count);
+                Tap("UIControlManager/UIResultBuyItem/_btnClose");
+
+                // The cool time runs out (the draw was taken ten minutes ago): the slot turns free.
+                long earlier = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 601;
+                hero.FreeDraws[250510001].UseTime = earlier;
+                SingletonBase<InGamePurchaseManager>.Instance.SetGachaTicketInfos(new System.Collections.ArrayList
+                {
+                    new System.Collections.Generic.Dictionary<string, object> { { "shop_code", 250510001 }, { "use_time", earlier }, { "daily_count", 1 } },
+                });
+                Assert.True(RunUntil(() => SlotButton(0, "_btnFree").activeSelf, 5), "the slot did not turn free");
+                TapSlot(0, "_btnFree");
+                Assert.True(RunUntil(() => hero.FreeDraws[250510001].DailyCount == 2 && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "no second free draw");
+                Tap("UIControlManager/UIResultBuyOneItem/_imgBg/_btnOK");
+
+                Tap(Shop + "_imgTab2/_btnTab");
+                TapSlot(0, "_btnBuy");
+                Tap(PopUpOk);
+                Assert.True(RunUntil(() => IsOpen(UIResultBuyRune.GetDefaultName()) && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "no rune");
+                Assert.Equal((1, 900), (hero.Runes.Count, hero.Gold));
+                Assert.Equal(1, GameObject.Find("UIControlManager/UIResultBuyRune/_imgBg/_btnFrame/_scrList1").GetComponent<UIScrollList>().Count);
+                Tap("UIControlManager/UIResultBuyRune/_imgBg/_btnOK");
+
+                Tap(Shop + "_imgTab5/_btnTab");
+                TapSlot(1, "_btnBuy");
+                Tap(PopUpOk);
+                Assert.True(RunUntil(() => IsOpen(UIResultBuyPet.GetDefaultName()) && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "no pets");
+                Assert.Equal((10, 20, 100), (hero.Pets.Count, user.Gem, hero.SumonMileage));
+                Assert.Equal(10, SingletonGameObjectBase<PetManager>.Instance.GetPetList().Count);
+                Assert.Equal("100/500", Text(Mileage + "_txtMileageValue"));
+                Tap(Mileage + "_imgProgressBg/_btnEpicEquip");
+                Assert.True(RunUntil(() => hero.SumonMileage == 0 && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "the box was not bought");
+                Assert.Equal(items + 13, hero.Items.Count);
+                Assert.Equal("0/500", Text(Mileage + "_txtMileageValue"));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// A free draw the server holds taken within its cool time is refused and gives nothing; ten
+        /// pet draws beyond the user's gems are refused by the client's not-enough-gems popup and
+        /// reach no server.
+        /// </summary>
+        [Fact]
+        public void ASummonBeyondTheGemsOrWithinTheCoolTimeIsRefused()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s => hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                EnterVillage();
+                server.State.UserFor("testuser").Gem = 50;
+                SingletonBase<GameInfo>.Instance._userInfo.SetGem(50);
+                Tap("UIControlManager/UIVillageMenu/_upperRightContainer/_btnShop");
+                Tap(Shop + "_imgTab5/_btnTab");
+                hero.FreeDraws[250610001] = new GameServer.State.FreeDraw { UseTime = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds(), DailyCount = 1 };
+                TapSlot(0, "_btnFree");
+                Assert.True(RunUntil(() => !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "no answer");
+                Assert.Empty(hero.Pets);
+                Assert.False(IsOpen(UIResultBuyOneItem.GetDefaultName()));
+
+                TapSlot(1, "_btnBuy");
+                Assert.False(IsOpen(UILoadingIndicator.GetDefaultName()), "the summon was sent");
+                Assert.True(RunUntil(() => GameObject.Find(PopUpOk) != null, 5), "no not-enough-gems popup");
+                Assert.Empty(hero.Pets);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>A button of the shop list's row (the rows share their names).</summary>
+        private static GameObject SlotButton(int index, string button)
+        {
+            return GameObject.Find(List).GetComponent<UIScrollList>().GetItem(index).gameObject.transform.Find(("slot/_btnSlotBg/_buyContainer/" + button).TrimEnd('/')).gameObject;
+        }
+
+        private static void TapSlot(int index, string button)
+        {
+            Assert.True(SlotButton(index, button).GetComponent<UIButton>().SimulateTap(), button);
+        }
+    }
+}
