@@ -92,6 +92,7 @@ namespace GameServer
                 { 240004, UpdateAchieve },
                 { 240005, RewardDaily },
                 { 240006, UpdateDaily },
+                { 299998, UseCoupon },
             };
         }
 

@@ -118,6 +118,44 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// The settings' coupon button opens the coupon popup: an empty code is not sent, an unknown
+        /// one is refused with the code's message, a known one puts its gold in the mailbox once
+        /// (a second use is refused).
+        /// </summary>
+        [Fact]
+        public void ACouponTheServerKnowsPaysItsRewardOnce()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s => hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                EnterVillage();
+                const string Popup = "UIControlManager/UIParticularPopup/";
+                int posts = hero.Posts.Count;
+                Tap("UIControlManager/UIVillageMenu/_upperRightContainer/_btnOption");
+                Tap("UIControlManager/UIEnvironmentSetting/_btnOutBg/_btnInBg/_btnCoupon");
+                Tap(Popup + "_btnOk");
+                Assert.False(IsOpen(UILoadingIndicator.GetDefaultName()), "an empty code was sent");
+                foreach (string code in new[] { "NOPE", "welcome", "WELCOME" })
+                {
+                    TypeText(Popup + "_txtFieldInput", code);
+                    Tap(Popup + "_btnOk");
+                    Assert.True(RunUntil(() => GameObject.Find(PopUpOk) != null && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "no answer to " + code);
+                    Assert.Equal(code == "NOPE" ? "This coupon code is not valid." : code == "welcome" ? "The coupon is used: its reward waits in your mailbox." : "This coupon has already been used.",
+                        Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent"));
+                    Tap(PopUpOk);
+                    EngineLoop.Frame();
+                    if (code == "welcome")
+                    {
+                        Tap("UIControlManager/UIVillageMenu/_upperRightContainer/_btnOption");
+                        Tap("UIControlManager/UIEnvironmentSetting/_btnOutBg/_btnInBg/_btnCoupon");
+                    }
+                }
+                Assert.Equal((posts + 1, 300), (hero.Posts.Count, hero.Posts.Last().GiftCount));
+            }
+            EngineLoop.Reset();
+        }
+
         /// <summary>A button of the shop list's row (the rows share their names).</summary>
         private static GameObject SlotButton(int index, string button)
         {
