@@ -281,23 +281,12 @@ public class InGamePurchaseManager : SingletonBase<InGamePurchaseManager>
     }
 
     /// <summary>
-    /// The month event shows while one of its packages may be bought, unless the player hid it
-    /// for today.
+    /// The month event shows unless the player hid it for today (its packages the history marks as
+    /// bought show as sold; one it does not name may be bought).
     /// </summary>
     public bool IsActiveMonthEvent(int tableCode)
     {
-        if (IsHiddenToday(MonthEventHideKey))
-        {
-            return false;
-        }
-        foreach (bool isBuyable in IsBuyablesMonthEvent.Values)
-        {
-            if (isBuyable)
-            {
-                return true;
-            }
-        }
-        return false;
+        return !IsHiddenToday(MonthEventHideKey);
     }
 
     public void SetTodayActiveMonthEvent(bool isActive)

@@ -240,7 +240,8 @@ public abstract class UIContainerRoot : MonoBehaviour
             ClearSimpleSprite(sprite);
         }
 
-        Texture texture = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(pathKey, null, false) as Texture;
+        // Key 0 is a row with no picture.
+        Texture texture = pathKey > 0 ? SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(pathKey, null, false) as Texture : null;
         bool isValid = texture != null;
         if (isValid)
         {

@@ -65,7 +65,8 @@ public class UserProtocol : ProtocolBase
 
     /// <summary>
     /// The reply gives the user's sequence, seed, money, VIP code, attendance and the duel and
-    /// party options the server keeps (RequestChangeOption), and marks the game as logged in.
+    /// party options the server keeps (RequestChangeOption), and marks the game as logged in; the
+    /// events are asked for then.
     /// </summary>
     private void ReceiveLogin(Dictionary<string, object> receivedData)
     {
@@ -98,6 +99,8 @@ public class UserProtocol : ProtocolBase
             }
         }
         SingletonBase<GameInfo>.Instance.SetLogin(true);
+        // The events running now (EventManager asks again when one ends).
+        RequestInformEvents();
     }
 
     public void RequestInformVip(Action<bool> afterEvent = null)

@@ -47,8 +47,9 @@ namespace GameServer
             {
                 { 1, Version },
                 { 9, AskUsingAppsecure },
+                { 251, PurchaseItem },
                 { 10001, Login },
-                { 10004, r => Data(Map("events", List())) },
+                { 10004, InformEvents },
                 { 10008, AddSlot },
                 { 10009, ChangeOption },
                 { 10010, WithdrawerUser },

@@ -33,6 +33,12 @@ namespace GameServer
         /// <summary>Picks what a summon gives.</summary>
         public Random Draw = new Random();
 
+        public partial class User
+        {
+            /// <summary>Real-money buys refused for want of a payment.</summary>
+            public int PurchaseRefusals;
+        }
+
         public partial class Character
         {
             public readonly Dictionary<int, FreeDraw> FreeDraws = new Dictionary<int, FreeDraw>();

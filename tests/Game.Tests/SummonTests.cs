@@ -156,6 +156,36 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// The server answers the events its data holds (the month event): opening the shop in the
+        /// village shows the month event's packages with their real-money prices; a buy, confirmed,
+        /// is refused by the server, which holds no payment (the store stand-in takes none):
+        /// nothing is given and the package window closes.
+        /// </summary>
+        [Fact]
+        public void AMonthPackageIsRefusedUnpaid()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s => hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                EnterVillage();
+                GameServer.State.User user = server.State.UserFor("testuser");
+                const string Month = "UIControlManager/UIMonthEventPopup/_imgBg/";
+                Assert.Equal(EventInfo.EventType.MonthEvent, SingletonGameObjectBase<EventManager>.Instance.GetUsingEventByEventType(EventInfo.EventType.MonthEvent)._EventType);
+                Tap("UIControlManager/UIVillageMenu/_upperRightContainer/_btnShop");
+                Assert.True(IsOpen(UIMonthEventPopup.GetDefaultName()), "no month event");
+                Assert.Equal("Monthly Offer", Text(Month + "_txtTitle"));
+                Assert.EndsWith("60", Text(Month + "_imgPackage1/_btnBuy1/_txtPrice"));
+                Tap(Month + "_imgPackage1/_btnBuy1");
+                Assert.Equal("Buy Monthly Gold Pack for 60?", Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent"));
+                Tap(PopUpOk);
+                Assert.True(RunUntil(() => user.PurchaseRefusals == 1 && !IsOpen(UIMonthEventPopup.GetDefaultName()), 10), "the buy was not refused");
+                Assert.Equal((100, 1000), (user.Gem, hero.Gold));
+                Assert.Equal(100, SingletonBase<GameInfo>.Instance._userInfo._Gem._Value);
+            }
+            EngineLoop.Reset();
+        }
+
         /// <summary>A button of the shop list's row (the rows share their names).</summary>
         private static GameObject SlotButton(int index, string button)
         {
