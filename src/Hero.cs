@@ -478,6 +478,8 @@ public class Hero : CharacterBase
             int[] levels = new int[] { _LevelDatas[LevelType.Normal]._CurrentLevel, _LevelDatas[LevelType.Paragon]._CurrentLevel };
             SingletonGameObjectBase<ChannelActManager>.Instance._myPlayerNameUi.RefreshLevel(levels);
         }
+
+        LevelUpEventActions(curLevel);
     }
 
     private void LevelUpEventActions(int curLevel)

@@ -44,6 +44,12 @@ public class PopupManager : SingletonGameObjectBase<PopupManager>
         }
 
         PopupInfo info = _waitList[0];
+        // The level-up popup waits for a scene that shows it (not the field, not while loading).
+        Hero hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero;
+        if (info._Type == PopupType.Levelup && (hero == null || !hero.IsShowLevelUpPopup()))
+        {
+            return;
+        }
         _waitList.RemoveAt(0);
         _State = PopupState.Play;
         if (info._ShowAction != null)

@@ -48,6 +48,7 @@ namespace GameServer
                 { 1, Version },
                 { 9, AskUsingAppsecure },
                 { 251, PurchaseItem },
+                { 290, MoveReviewPage },
                 { 10001, Login },
                 { 10004, InformEvents },
                 { 10008, AddSlot },

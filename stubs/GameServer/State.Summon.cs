@@ -37,6 +37,8 @@ namespace GameServer
         {
             /// <summary>Real-money buys refused for want of a payment.</summary>
             public int PurchaseRefusals;
+            /// <summary>The user's answers to the store review prompt (1 went to the store).</summary>
+            public int ShopState;
         }
 
         public partial class Character

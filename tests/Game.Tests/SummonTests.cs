@@ -186,6 +186,45 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// A stage clear's experience takes the hero to level 5: back in the village the level-up
+        /// popup shows, and after it (no level-up event, no level-up package on sale) the store
+        /// review prompt; its OK tells the server (290), whose answer's store address the client
+        /// opens.
+        /// </summary>
+        [Fact]
+        public void ReachingLevelFiveAsksForAReviewAndOpensTheStore()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                hero.Level = 4;
+                hero.Exp = 1590;
+            }))
+            {
+                EnterVillage();
+                const string Worldmap = "UIControlManager/UIWorldmap";
+                const string Start = "UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart";
+                Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
+                Tap(Worldmap + "/_stageAreaContainer/UIArea1/_imgBg/UIBtnStage1_611010001/_btnStage");
+                Tap(Worldmap + "/_LCCtn/_btnStageInfoBg/_btnSingle");
+                Assert.True(RunUntil(() => GameObject.Find(Start).GetComponent<UIButton>().controlIsEnabled, 10), "the start button stays disabled");
+                Tap(Start);
+                Assert.True(RunUntil(() => IsOpen(UIStageClearResult.GetDefaultName()) && hero.Exp == 1630, 60), "the stage was not cleared");
+                Tap("UIControlManager/UIStageClearResult/_btnVillage");
+                Assert.True(RunUntil(() => IsOpen(UILevelUnlockPopup.GetDefaultName()) && SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage, 60), "no level-up popup");
+                Assert.Equal(5, SingletonGameObjectBase<CharacterManager>.Instance._Hero._LevelDatas[LevelType.Normal]._CurrentLevel);
+                Tap("UIControlManager/UILevelUnlockPopup/_container/_btnOk");
+                Assert.True(RunUntil(() => GameObject.Find(PopUpOk) != null, 10), "no review prompt");
+                Assert.Equal("Enjoying the game? Leave a review in the store.", Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent"));
+                Tap(PopUpOk);
+                Assert.True(RunUntil(() => Application.openedURL == "market://details?id=game.client", 10), "the store was not opened");
+                Assert.Equal((1, 1), (server.State.UserFor("testuser").ShopState, SingletonBase<GameInfo>.Instance._userInfo._ShopState));
+            }
+            EngineLoop.Reset();
+        }
+
         /// <summary>A button of the shop list's row (the rows share their names).</summary>
         private static GameObject SlotButton(int index, string button)
         {
