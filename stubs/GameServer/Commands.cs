@@ -477,6 +477,7 @@ namespace GameServer
             {
                 return Refuse(NotExistCharacter);
             }
+            RefillStamina(c);
             Dictionary<string, object> charData = LobbyRecord(c);
             charData["character_exp"] = c.Exp;
             charData["character_paragonexp"] = 0;
@@ -490,7 +491,7 @@ namespace GameServer
             charData["bonus_stamina"] = 0;
             charData["shop_equip_mileage"] = c.EquipMileage;
             charData["shop_sumon_mileage"] = c.SumonMileage;
-            charData["stamina_refresh_remaintime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            charData["stamina_refresh_remaintime"] = StaminaRemainTime(c);
             return Data(Map("char_data", charData, "char_skill", List(), "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
         }
 
@@ -543,6 +544,7 @@ namespace GameServer
                 {
                     return Refuse(NotEnoughSkipTicket);
                 }
+                RefillStamina(c);
                 if (c.Stamina < stamina)
                 {
                     return Refuse(NotEnoughStamina);
@@ -571,6 +573,7 @@ namespace GameServer
             {
                 return Refuse(NotExistCharacter);
             }
+            RefillStamina(c);
             c.Stamina -= _gameData.Int(request.Int("stage_code"), "need_enter_stamina");
             c.EnteredStage = request.Int("stage_code");
             c.StageEnterCount++;

@@ -2,7 +2,8 @@
 // that the servers' answers rest on - the items (table 10), the start equipment sets (table 30, whose
 // codes are the class codes) with their start item groups (table 26), the quests (table 50), the
 // achievements (table 52), the shop's items (table 25: their prices and what they give) and the
-// stages (table 61) with their replay rewards (table 57), the runes (table 35), the pets (table 47) and the events (table 56).
+// stages (table 61) with their replay rewards (table 57), the runes (table 35), the pets (table 47) the events (table 56), the levels (table 31) and the
+// formula values (table 80).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -16,7 +17,7 @@ namespace GameServer
 
         public GameData(string dataPath)
         {
-            foreach (string table in new[] { "table_10.xml", "table_30.xml", "table_26.xml", "table_50.xml", "table_52.xml", "table_25.xml", "table_57.xml", "table_61.xml", "table_11.xml", "table_14.xml", "table_81.xml", "table_35.xml", "table_47.xml", "table_56.xml" })
+            foreach (string table in new[] { "table_10.xml", "table_30.xml", "table_26.xml", "table_50.xml", "table_52.xml", "table_25.xml", "table_57.xml", "table_61.xml", "table_11.xml", "table_14.xml", "table_81.xml", "table_35.xml", "table_47.xml", "table_56.xml", "table_31.xml", "table_80.xml" })
             {
                 string file = dataPath == null ? null : Path.Combine(dataPath, "tables", table);
                 if (file == null || !File.Exists(file))

@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: what the cash shop's summons rest on - a character's free draws
 // (when the last was taken and how many today, by shop code), its equipment and summon mileage,
-// and the runes and pets it holds; the draw itself (Draw, which a test may seed).
+// and the runes and pets it holds; the draw itself (Draw, which a test may seed); when its stamina
+// point being refilled started counting.
 using System;
 using System.Collections.Generic;
 
@@ -48,6 +49,8 @@ namespace GameServer
             public int SumonMileage;
             public readonly List<Rune> Runes = new List<Rune>();
             public readonly List<Pet> Pets = new List<Pet>();
+            /// <summary>When the stamina point being refilled started counting (Unix seconds).</summary>
+            public long StaminaCountedAt = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         }
     }
 }

@@ -225,6 +225,32 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// Stamina refills a point every charge time (300 seconds): the server counts the points
+        /// made while the hero was away (40 and 595 seconds give 41, the next point 295 seconds
+        /// along), and the client counts on from there: five seconds later the stamina button
+        /// shows 42.
+        /// </summary>
+        [Fact]
+        public void StaminaRefillsAPointEveryChargeTime()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                hero.Stamina = 40;
+                hero.StaminaCountedAt = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 595;
+            }))
+            {
+                EnterVillage();
+                const string Stamina = "UIControlManager/UIProperty/UIBtnTitleStamina(Clone)/_btnProperty/_barStamina/_txtStamina";
+                Assert.Equal(41, hero.Stamina);
+                Assert.Equal("41 / 51", Text(Stamina));
+                Assert.True(RunUntil(() => Text(Stamina) == "42 / 51", 10), "no point was refilled");
+            }
+            EngineLoop.Reset();
+        }
+
         /// <summary>A button of the shop list's row (the rows share their names).</summary>
         private static GameObject SlotButton(int index, string button)
         {
