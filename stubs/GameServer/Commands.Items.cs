@@ -13,6 +13,7 @@ namespace GameServer
         // Consumable use types, as Constants.ConsumableType numbers them.
         private const int UseStaminaCharge = 1;
         private const int NotEnoughAmount = 500;
+        private const int DecomposeByGrade = 2;
 
         /// <summary>The draw of the rates (enchant success) that the rows give in hundredths.</summary>
         private readonly Random _itemDraw = new Random();
@@ -21,6 +22,13 @@ namespace GameServer
         private static Dictionary<string, object> ItemChanges(IEnumerable<State.Item> changed, IEnumerable<State.Item> removed)
         {
             return Map("items", changed.Select(ItemRecord).ToList(), "item_remove", removed.Select(i => (object)i.Serial).ToList());
+        }
+
+        /// <summary>An option of the option group (option1_code, option2_code, ...), drawn evenly; 0 for a group with none.</summary>
+        private int DrawOption(int group)
+        {
+            List<int> options = Enumerable.Range(1, 9).Select(i => _gameData.Int(group, "option" + i + "_code")).Where(o => o > 0).ToList();
+            return options.Count == 0 ? 0 : options[_itemDraw.Next(options.Count)];
         }
 
         /// <summary>A new character's start bag: stackable items stack, equipment comes one by one.</summary>
@@ -34,7 +42,11 @@ namespace GameServer
                 }
                 else
                 {
-                    _state.AddItem(c, code, false);
+                    State.Item item = _state.AddItem(c, code, false);
+                    for (int i = 0; i < System.Math.Min(_gameData.Int(code, "option_count"), item.Options.Length); i++)
+                    {
+                        item.Options[i] = DrawOption(_gameData.Int(code, "option_group_code" + (i + 1)));
+                    }
                 }
             }
         }
@@ -183,6 +195,116 @@ namespace GameServer
             Dictionary<string, object> data = ItemChanges(changed, removed);
             data["gold"] = c.Gold;
             data["serial_code"] = item.Serial;
+            return Data(data);
+        }
+
+        // 4306: composes (the older command form): Item is [item_seq, levels gained, experience
+        // gained], resource the ingredients [serial, amount] (unworn equipment, not the item), money
+        // [gem, gold, ...] the price the client worked out. The ingredients go, the price is taken.
+        private Reply ComposeItem(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            List<System.Text.Json.JsonElement> item = request.Array("Item").ToList();
+            List<System.Text.Json.JsonElement> money = request.Array("money").ToList();
+            State.Item target = item.Count < 3 ? null : _state.ItemsOf(c).FirstOrDefault(i => i.Seq == item[0].GetInt32());
+            List<State.Item> ingredients = request.Array("resource").Select(r => _state.ItemsOf(c).FirstOrDefault(i => i.Serial == r[0].ToString() && !i.Wearing && i != target)).ToList();
+            int gold = money.Count > 1 ? money[1].GetInt32() : 0;
+            if (target == null || ingredients.Count == 0 || ingredients.Contains(null) || gold < 0)
+            {
+                return Refuse(Fail);
+            }
+            if (gold > c.Gold)
+            {
+                return Refuse(NotEnoughGold);
+            }
+            c.Gold -= gold;
+            target.Level = System.Math.Min(target.Level + item[1].GetInt32(), System.Math.Max(1, _gameData.Int(target.Code, "max_level")));
+            target.Exp += item[2].GetInt32();
+            foreach (State.Item ingredient in ingredients)
+            {
+                _state.TakeItem(c, ingredient, ingredient.Amount);
+            }
+            Dictionary<string, object> data = ItemChanges(new[] { target }, ingredients);
+            data["gold"] = c.Gold;
+            return Data(data);
+        }
+
+        // The option change material, as EquipOptionChangeController names it.
+        private const int OptionChangeMaterial = 110720001;
+
+        // 40015: draws again each of the item's options that option1_lock..option3_lock leaves
+        // open, from the item row's option group of its slot; it takes one material more than the
+        // changes made so far and 100 gold for each material, as the option change window shows.
+        private Reply ChangeItemOption(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            State.Item item = _state.FindItem(c, request.Int("item_idx"));
+            if (item == null || item.Options.All(o => o == 0))
+            {
+                return Refuse(Fail);
+            }
+            int count = item.OptionChangeCount + 1;
+            List<State.Item> changed = new List<State.Item> { item };
+            List<State.Item> removed = new List<State.Item>();
+            Reply refusal;
+            if (!TakeCost(c, count * 100, new[] { new KeyValuePair<int, int>(OptionChangeMaterial, count) }, changed, removed, out refusal))
+            {
+                return refusal;
+            }
+            for (int i = 0; i < item.Options.Length; i++)
+            {
+                if (item.Options[i] > 0 && request.Int("option" + (i + 1) + "_lock") == 0)
+                {
+                    item.Options[i] = DrawOption(_gameData.Int(item.Code, "option_group_code" + (i + 1)));
+                }
+            }
+            item.OptionChangeCount = count;
+            Dictionary<string, object> data = ItemChanges(changed, removed);
+            data["gold"] = c.Gold;
+            return Data(data);
+        }
+
+        // 40006: decomposes the unworn equipment of the numbers item_idx lists, or, by grade
+        // (item_disassemble_type 2, one item named for each grade), all the unworn equipment of
+        // those grades: each gives its row's powder and premium_powder as fairy powder and luxury fairy
+        // powder. The reply: the result (1, no bonus drawn), the powder given and the serials gone.
+        private Reply DecomposeItems(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            List<State.Item> items = request.Array("item_idx").Select(idx => _state.FindItem(c, idx.GetInt32())).ToList();
+            if (items.Count == 0 || items.Any(i => i == null || i.Wearing || _gameData.Int(i.Code, "equip_parts") == 0))
+            {
+                return Refuse(Fail);
+            }
+            if (request.Int("item_disassemble_type") == DecomposeByGrade)
+            {
+                List<int> grades = items.Select(i => _gameData.Int(i.Code, "item_grade")).ToList();
+                items = c.Bag.Where(i => _gameData.Int(i.Code, "equip_parts") > 0 && grades.Contains(_gameData.Int(i.Code, "item_grade"))).ToList();
+            }
+            int powder = items.Sum(i => _gameData.Int(i.Code, "powder"));
+            int luxury = items.Sum(i => _gameData.Int(i.Code, "premium_powder"));
+            foreach (State.Item item in items)
+            {
+                _state.TakeItem(c, item, item.Amount);
+            }
+            c.Powder += powder;
+            c.LuxuryPowder += luxury;
+            Dictionary<string, object> data = ItemChanges(new State.Item[0], items);
+            data["disassemble_result"] = 1;
+            data["fairy_powder"] = powder;
+            data["luxury_fairy_powder"] = luxury;
             return Data(data);
         }
     }

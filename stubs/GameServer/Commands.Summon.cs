@@ -2,7 +2,8 @@
 // need_mileage) and the free draw records (140000). A summon takes its price (a retry of a row with
 // relay_discount 90 percent of it) or, free, one of the day's free draws once the cool time has run
 // out; it adds the row's mileage and gives gacha_count draws: equipment (tab 2505), runes (2504) or
-// pets (2506). A mileage box (need_mileage) takes that much summon mileage for one equipment draw.
+// pets (2506: the first forms of table 47). A mileage box (need_mileage) takes that much summon
+// mileage for one equipment draw.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -113,7 +114,7 @@ namespace GameServer
                         reply["rune"] = Enumerable.Range(0, count).Select(i => RuneRecord(c, DrawRune(c))).ToList();
                         break;
                     case PetShop:
-                        List<object> pets = Enumerable.Range(0, count).Select(i => PetRecord(DrawPet(c))).ToList();
+                        List<object> pets = Enumerable.Range(0, count).Select(i => (object)PetRecord(DrawPet(c))).ToList();
                         reply["pets"] = pets;
                         reply["newpets"] = pets;
                         break;
@@ -146,18 +147,8 @@ namespace GameServer
 
         private State.Pet DrawPet(State.Character c)
         {
-            List<int> pool = _gameData.Codes(47);
-            lock (c.Pets)
-            {
-                State.Pet pet = new State.Pet { Seq = c.Pets.Count + 1, Code = pool[_state.Draw.Next(pool.Count)] };
-                c.Pets.Add(pet);
-                return pet;
-            }
-        }
-
-        private static object PetRecord(State.Pet p)
-        {
-            return Map("pet_seq", p.Seq, "pet_code", p.Code, "pet_exp", 0, "pet_equip", 0);
+            List<int> pool = _gameData.Codes(47).Where(code => _gameData.Int(code, "original_pet_code") == code).ToList();
+            return _state.AddPet(c, pool[_state.Draw.Next(pool.Count)]);
         }
     }
 }

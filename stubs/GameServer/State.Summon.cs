@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: what the cash shop's summons rest on - a character's free draws
 // (when the last was taken and how many today, by shop code), its equipment and summon mileage,
-// and the runes and pets it holds; the draw itself (Draw, which a test may seed); when its stamina
+// and the runes it holds; the draw itself (Draw, which a test may seed); when its stamina
 // point being refilled started counting.
 using System;
 using System.Collections.Generic;
@@ -25,12 +25,6 @@ namespace GameServer
             public int Option;
         }
 
-        public class Pet
-        {
-            public int Seq;
-            public int Code;
-        }
-
         /// <summary>Picks what a summon gives.</summary>
         public Random Draw = new Random();
 
@@ -48,7 +42,6 @@ namespace GameServer
             public int EquipMileage;
             public int SumonMileage;
             public readonly List<Rune> Runes = new List<Rune>();
-            public readonly List<Pet> Pets = new List<Pet>();
             /// <summary>When the stamina point being refilled started counting (Unix seconds).</summary>
             public long StaminaCountedAt = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         }

@@ -187,7 +187,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A stage clear's experience takes the hero to level 5: back in the village the level-up
+        /// The first stage's experience takes the hero to level 5: back in the village the level-up
         /// popup shows, and after it (no level-up event, no level-up package on sale) the store
         /// review prompt; its OK tells the server (290), whose answer's store address the client
         /// opens.
@@ -211,6 +211,7 @@ namespace Game.Tests
                 Tap(Worldmap + "/_LCCtn/_btnStageInfoBg/_btnSingle");
                 Assert.True(RunUntil(() => GameObject.Find(Start).GetComponent<UIButton>().controlIsEnabled, 10), "the start button stays disabled");
                 Tap(Start);
+                FightTests.KillMonsters();
                 Assert.True(RunUntil(() => IsOpen(UIStageClearResult.GetDefaultName()) && hero.Exp == 1630, 60), "the stage was not cleared");
                 Tap("UIControlManager/UIStageClearResult/_btnVillage");
                 Assert.True(RunUntil(() => IsOpen(UILevelUnlockPopup.GetDefaultName()) && SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage, 60), "no level-up popup");
