@@ -1,5 +1,5 @@
 // Stand-in for the game's servers: the cash shop's summons (140001 on a row with a gacha_count or a
-// need_mileage) and the free draw records (140000). A summon takes its price (a retry of a row with
+// need_mileage), the free draw records (140000) and the runes drawn (120001). A summon takes its price (a retry of a row with
 // relay_discount 90 percent of it) or, free, one of the day's free draws once the cool time has run
 // out; it adds the row's mileage and gives gacha_count draws: equipment (tab 2505), runes (2504) or
 // pets (2506: the first forms of table 47). A mileage box (need_mileage) takes that much summon
@@ -125,6 +125,20 @@ namespace GameServer
                 }
             }
             return Data(reply);
+        }
+
+        // 120001: the character's runes (the summoned ones, in the bag).
+        private Reply InformRunes(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            lock (c.Runes)
+            {
+                return Data(Map("runes", c.Runes.Select(r => RuneRecord(c, r)).ToList()));
+            }
         }
 
         private State.Rune DrawRune(State.Character c)

@@ -101,7 +101,7 @@ namespace GameServer
                 { 110002, r => RealtimeAddress(Settings.RelayPort) },
                 { 110003, r => RealtimeAddress(Settings.ChannelPort) },
                 { 110004, r => RealtimeAddress(Settings.WorldChatPort) },
-                { 120001, r => Data(Map("runes", List())) },
+                { 120001, InformRunes },
                 { 140000, ShopItemStatusList },
                 { 140001, BuyShopItem },
                 { 162000, InformModeTicket },

@@ -18,7 +18,8 @@ namespace Game.Tests
         /// cool time, and the slot then shows its gem price; once the cool time has run
         /// out the slot is free again and the server gives it. The ten draws take 90 gems and give
         /// ten items (UIResultBuyItem lists them) and 100 equipment mileage; the rune tab's one draw
-        /// takes 100 gold for a rune (UIResultBuyRune); the pet tab's ten draws give ten pets
+        /// takes 100 gold for a rune (UIResultBuyRune), which joins the hero's runes the server gave at
+        /// the start (120001); the pet tab's ten draws give ten pets
         /// (UIResultBuyPet) and 100 summon mileage, which buys the first mileage box.
         /// </summary>
         [Fact]
@@ -30,9 +31,11 @@ namespace Game.Tests
                 hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
                 s.State.UserFor("testuser").Gem = 200;
                 s.State.Draw = new System.Random(7);
+                hero.Runes.Add(new GameServer.State.Rune { Idx = 1, Code = 350010001, Rank = 1, Shape = 1 });
             }))
             {
                 EnterVillage();
+                Assert.Equal(1, SingletonBase<RuneManager>.Instance._RuneList._UnEquipRuneDic.Values.Sum(r => r.Count));
                 GameServer.State.User user = server.State.UserFor("testuser");
                 int items = hero.Items.Count;
                 Tap("UIControlManager/UIVillageMenu/_upperRightContainer/_btnShop");
@@ -69,7 +72,8 @@ namespace Game.Tests
                 TapSlot(0, "_btnBuy");
                 Tap(PopUpOk);
                 Assert.True(RunUntil(() => IsOpen(UIResultBuyRune.GetDefaultName()) && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "no rune");
-                Assert.Equal((1, 900), (hero.Runes.Count, hero.Gold));
+                Assert.Equal((2, 900), (hero.Runes.Count, hero.Gold));
+                Assert.Equal(2, SingletonBase<RuneManager>.Instance._RuneList._UnEquipRuneDic.Values.Sum(r => r.Count));
                 Assert.Equal(1, GameObject.Find("UIControlManager/UIResultBuyRune/_imgBg/_btnFrame/_scrList1").GetComponent<UIScrollList>().Count);
                 Tap("UIControlManager/UIResultBuyRune/_imgBg/_btnOK");
 
