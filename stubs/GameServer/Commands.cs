@@ -52,6 +52,8 @@ namespace GameServer
                 { 4306, ComposeItem },
                 { 10001, Login },
                 { 10004, InformEvents },
+                { 10005, InformEvent },
+                { 10006, RewardEvent },
                 { 10008, AddSlot },
                 { 10009, ChangeOption },
                 { 10010, WithdrawerUser },
@@ -489,6 +491,7 @@ namespace GameServer
                 return Refuse(NotExistCharacter);
             }
             RefillStamina(c);
+            _state.FindUser(c.UserSeq).PlayingSeq = c.Seq;
             Dictionary<string, object> charData = LobbyRecord(c);
             charData["character_exp"] = c.Exp;
             charData["character_paragonexp"] = 0;

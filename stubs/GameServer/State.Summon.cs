@@ -34,6 +34,10 @@ namespace GameServer
             public int PurchaseRefusals;
             /// <summary>The user's answers to the store review prompt (1 went to the store).</summary>
             public int ShopState;
+            /// <summary>The character the user plays now (the one the start's 20004 asked for).</summary>
+            public int PlayingSeq;
+            /// <summary>The rewards of each event (by code) the user took.</summary>
+            public readonly Dictionary<int, int> EventCounts = new Dictionary<int, int>();
         }
 
         public partial class Character

@@ -192,12 +192,12 @@ namespace Game.Tests
 
         /// <summary>
         /// The first stage's experience takes the hero to level 5: back in the village the level-up
-        /// popup shows, and after it (no level-up event, no level-up package on sale) the store
-        /// review prompt; its OK tells the server (290), whose answer's store address the client
+        /// popup shows, then the level-up event's window, which takes the rewards of the levels
+        /// reached, once; after it (no level-up package on sale) the store review prompt; its OK tells the server (290), whose answer's store address the client
         /// opens.
         /// </summary>
         [Fact]
-        public void ReachingLevelFiveAsksForAReviewAndOpensTheStore()
+        public void ReachingLevelFivePaysTheLevelUpEventAndAsksForAReview()
         {
             GameServer.State.Character hero = null;
             using (GameServer.Server server = Boot(s =>
@@ -221,6 +221,21 @@ namespace Game.Tests
                 Assert.True(RunUntil(() => IsOpen(UILevelUnlockPopup.GetDefaultName()) && SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage, 60), "no level-up popup");
                 Assert.Equal(5, SingletonGameObjectBase<CharacterManager>.Instance._Hero._LevelDatas[LevelType.Normal]._CurrentLevel);
                 Tap("UIControlManager/UILevelUnlockPopup/_container/_btnOk");
+
+                // The level-up event's window takes the tiers the hero's confirmed level (4: the
+                // server keeps the level) reaches - levels 2 to 4, 10 + 20 + 30 gems - once:
+                // asked again, the server refuses.
+                GameServer.State.User user = server.State.UserFor("testuser");
+                Assert.True(RunUntil(() => IsOpen(UILevelUpEvent.GetDefaultName()) && SingletonBase<GameInfo>.Instance._userInfo._Gem._Value == 160, 10), "no level-up event reward");
+                Assert.Equal((3, 160), (user.EventCounts[560502001], SingletonBase<GameInfo>.Instance._userInfo._Gem._Value));
+                Assert.Equal(5, GameObject.Find("UIControlManager/UILevelUpEvent/_btnOutBg/_btnInBg").transform.childCount - 2);
+                ProtocolManager.Instance.userProtocol.RequestRewardEvent(560502001, 3);
+                Assert.True(RunUntil(() => GameObject.Find(PopUpOk) != null, 10), "a second reward was not refused");
+                Assert.Equal("This reward has already been taken.", Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent"));
+                Tap(PopUpOk);
+                EngineLoop.Frame();
+                Assert.Equal(160, user.Gem);
+                Tap("UIControlManager/UILevelUpEvent/_btnOutBg/_btnOk");
                 Assert.True(RunUntil(() => GameObject.Find(PopUpOk) != null, 10), "no review prompt");
                 Assert.Equal("Enjoying the game? Leave a review in the store.", Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent"));
                 Tap(PopUpOk);
