@@ -68,10 +68,15 @@ namespace GameServer
                 { 20004, InformLoginCharacter },
                 { 20005, InformStagesData },
                 { 20007, SearchNick },
+                { 30009, OnlineFriends },
+                { 30015, GiveFriendStamina },
                 { 30016, GetFriendList },
                 { 30017, CheckFriendChange },
                 { 30018, FindFriend },
                 { 30019, InviteFriend },
+                { 30020, CreateFriend },
+                { 30021, RefuseFriend },
+                { 30022, DeleteFriend },
                 { 40001, InvenItems },
                 { 40003, EquipChange },
                 { 40005, EvolveItem },
@@ -97,6 +102,7 @@ namespace GameServer
                 { 90001, StartStage },
                 { 90010, BuyInstantTicket },
                 { 90002, ClearStage },
+                { 90004, Revive },
                 { 100000, InformQuests },
                 { 100001, UpdateQuest },
                 { 110001, r => RealtimeAddress(Settings.RelayPort) },
@@ -106,6 +112,7 @@ namespace GameServer
                 { 120001, InformRunes },
                 { 140000, ShopItemStatusList },
                 { 140001, BuyShopItem },
+                { 161100, OtherPlayerList },
                 { 162000, InformModeTicket },
                 { 240001, InformDaily },
                 { 240002, RewardAchieve },
@@ -968,8 +975,8 @@ namespace GameServer
             }
         }
 
-        // Takes the posts out of the postbox and pays them: gold to the character; the reply gives
-        // the new total, as the client's accept handlers read it.
+        // Takes the posts out of the postbox and pays them: gold and stamina to the character; the
+        // reply gives the new gold total and the stamina added, as the client's accept handlers read them.
         private Reply TakePosts(State.Character c, Func<State.Post, bool> which)
         {
             List<State.Post> taken;
@@ -983,7 +990,9 @@ namespace GameServer
                 c.Posts.RemoveAll(p => taken.Contains(p));
             }
             c.Gold += taken.Where(p => p.GiftType == State.GiftGold).Sum(p => p.GiftCount);
-            return Data(Map("post_data", Map("character_info", Map("gold", c.Gold))));
+            int stamina = taken.Where(p => p.GiftType == State.GiftStamina).Sum(p => p.GiftCount);
+            c.Stamina += stamina;
+            return Data(Map("post_data", Map("character_info", Map("gold", c.Gold, "bonus_stamina", stamina))));
         }
 
         // 80003: one post, by its sequence.

@@ -1,4 +1,5 @@
-// The stand-in for the Unity player: starts the stand-in servers (stubs/GameServer) in this process,
+// The stand-in for the Unity player: starts the stand-in servers (stubs/GameServer) in this process
+// (or, when another player's servers already answer on GAME_SERVER, joins those),
 // sets the screen size, maps each level name the code loads to the main component that level holds
 // (as the scene files would; a level that holds no main class of the project maps to none),
 // creates the boot object with the project's IntroEntry, as the first scene would, and then reads
@@ -40,9 +41,16 @@ namespace Player
 
         public static int Main(string[] args)
         {
-            using (GameServer.Server server = new GameServer.Server())
+            using (GameServer.Server server = GameServer.Server.IsRunning() ? null : new GameServer.Server())
             {
-                server.Start();
+                if (server == null)
+                {
+                    Console.WriteLine("[player] joins the servers running on " + GameServer.Settings.Host + ":" + GameServer.Settings.HttpPort);
+                }
+                else
+                {
+                    server.Start();
+                }
                 Screen.width = 1280;
                 Screen.height = 720;
                 foreach (string[] level in Levels)
@@ -187,7 +195,7 @@ namespace Player
         /// </summary>
         private static Transform FindActive(Transform t, string[] parts, int depth)
         {
-            if (t.name != parts[depth])
+            if (t.name != parts[depth].Split('#')[0])
             {
                 return null;
             }
@@ -195,10 +203,15 @@ namespace Player
             {
                 return t;
             }
+            // "name#N" picks the Nth active child of that name (rows of a list, counted from 1).
+            string[] next = parts[depth + 1].Split('#');
+            int wanted = next.Length > 1 ? int.Parse(next[1]) : 0;
+            int seen = 0;
             for (int i = 0; i < t.childCount; i++)
             {
                 Transform child = t.GetChild(i);
-                Transform found = child.gameObject.activeSelf ? FindActive(child, parts, depth + 1) : null;
+                bool skipped = wanted > 0 && (child.name != next[0] || !child.gameObject.activeSelf || ++seen != wanted);
+                Transform found = child.gameObject.activeSelf && !skipped ? FindActive(child, parts, depth + 1) : null;
                 if (found != null)
                 {
                     return found;
