@@ -243,7 +243,7 @@ namespace Game.Tests
                 Tap("UIControlManager/UIPostBox/_imgFrame/_imgStamina/_btnStamina");
                 Assert.True(RunUntil(() => SingletonGameObjectBase<PostManager>.Instance._PostInfoList.Count == 1 && SingletonGameObjectBase<PostManager>.Instance._PostInfoList[0]._MentCode == GameServer.State.StaminaPostMentCode && GameObject.Find(slot) != null && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "the stamina post is not listed");
                 Tap(slot);
-                Assert.True(RunUntil(() => hero.Stamina == stamina + GameServer.State.FriendStamina, 10), "the stamina was not taken");
+                Assert.True(RunUntil(() => hero.Stamina == stamina + GameServer.State.FriendStamina && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "the stamina was not taken");
                 Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
             }
             EngineLoop.Reset();
