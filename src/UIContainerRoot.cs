@@ -253,6 +253,7 @@ public abstract class UIContainerRoot : MonoBehaviour
             ClearSimpleSprite(sprite);
         }
 
+        // Key 0 is a row with no picture.
         Texture texture = pathKey > 0 ? SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(pathKey, null, false) as Texture : null;
         bool isValid = texture != null;
         if (isValid)

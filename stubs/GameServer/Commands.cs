@@ -49,9 +49,13 @@ namespace GameServer
             {
                 { 1, Version },
                 { 9, AskUsingAppsecure },
+                { 251, PurchaseItem },
+                { 290, MoveReviewPage },
                 { 4306, ComposeItem },
                 { 10001, Login },
-                { 10004, r => Data(Map("events", List())) },
+                { 10004, InformEvents },
+                { 10005, InformEvent },
+                { 10006, RewardEvent },
                 { 10008, AddSlot },
                 { 10009, ChangeOption },
                 { 10010, WithdrawerUser },
@@ -114,7 +118,7 @@ namespace GameServer
                 { 120004, RunePageBuy },
                 { 120007, SellRune },
                 { 120008, DestroyRune },
-                { 140000, r => Data(List()) },
+                { 140000, ShopItemStatusList },
                 { 140001, BuyShopItem },
                 { 160101, InformPvp },
                 { 160201, InformAsyncPvps },
@@ -132,6 +136,7 @@ namespace GameServer
                 { 240004, UpdateAchieve },
                 { 240005, RewardDaily },
                 { 240006, UpdateDaily },
+                { 299998, UseCoupon },
                 { 999999, Cheat },
             };
         }
@@ -401,6 +406,10 @@ namespace GameServer
             }
             int code = request.Int("Gacha");
             int amount = Math.Max(1, request.Int("Amount"));
+            if (_gameData.Int(code, "gacha_count") > 0 || _gameData.Int(code, "need_mileage") > 0)
+            {
+                return Summon(request, user, c, code);
+            }
             if (_gameData.Int(code, "price_cash_aos") > 0)
             {
                 return Refuse(InvalidShopItemBuy);
@@ -505,6 +514,8 @@ namespace GameServer
             {
                 return Refuse(NotExistCharacter);
             }
+            RefillStamina(c);
+            _state.FindUser(c.UserSeq).PlayingSeq = c.Seq;
             Dictionary<string, object> charData = LobbyRecord(c);
             charData["character_exp"] = c.Exp;
             charData["character_paragonexp"] = 0;
@@ -516,7 +527,9 @@ namespace GameServer
             charData["fairy_powder"] = c.Powder;
             charData["luxury_fairy_powder"] = c.LuxuryPowder;
             charData["bonus_stamina"] = 0;
-            charData["stamina_refresh_remaintime"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            charData["shop_equip_mileage"] = c.EquipMileage;
+            charData["shop_sumon_mileage"] = c.SumonMileage;
+            charData["stamina_refresh_remaintime"] = StaminaRemainTime(c);
             return Data(Map("char_data", charData, "char_skill", List(), "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
         }
 
@@ -569,6 +582,7 @@ namespace GameServer
                 {
                     return Refuse(NotEnoughSkipTicket);
                 }
+                RefillStamina(c);
                 if (c.Stamina < stamina)
                 {
                     return Refuse(NotEnoughStamina);
@@ -597,6 +611,7 @@ namespace GameServer
             {
                 return Refuse(NotExistCharacter);
             }
+            RefillStamina(c);
             c.Stamina -= _gameData.Int(request.Int("stage_code"), "need_enter_stamina");
             c.EnteredStage = request.Int("stage_code");
             c.StageEnterCount++;
