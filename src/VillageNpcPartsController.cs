@@ -18,7 +18,7 @@ public class VillageNpcPartsController : ObjectPartsControllerBase
 	protected override void CreateMeshObject()
 	{
 		int prefabKey;
-		string prefabText = Convert.ToString(SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_npc._UniqueCode, "prefab_key"));
+		string prefabText = Convert.ToString(SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(_npc._ObjectCode, "prefab_key"));
 		if (!int.TryParse(prefabText, out prefabKey) || prefabKey <= 0)
 		{
 			return;

@@ -145,12 +145,14 @@ namespace Game.Tests
 
         /// <summary>
         /// An accepted quest to clear the first stage, with the stage cleared: in the village the
-        /// quest completes (100001), and its reward (100002) has the server pay the quest's gold
-        /// and hold it done.
+        /// quest completes (100001); the quest window's complete has the quest giver, who lives at
+        /// the church, say the completion words with the reward box, whose button takes the reward
+        /// (100002): the server pays the quest's gold and holds it done.
         /// </summary>
         [Fact]
         public void AClearedStageCompletesItsQuestAndTheQuestPays()
         {
+            const string Ment = "UIControlManager/UIQuestMent/_lowerCenterContainer/";
             GameServer.State.Character hero = null;
             using (GameServer.Server server = Boot(s =>
             {
@@ -163,9 +165,12 @@ namespace Game.Tests
                 SocialTests.EnterVillage();
                 Assert.True(RunUntil(() => hero.Quests.Single().Step == 100, 10), "the cleared stage did not complete the quest");
                 int gold = hero.Gold;
-                // The completion dialogue's button sends this (UIQuestMent); the dialogue itself plays
-                // only beside the quest's NPC, which the village does not show.
-                SingletonGameObjectBase<QuestManager>.Instance.OnMessage(null, new RewardQuestEvent(hero.Quests.Single().Seq));
+                Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnTodo");
+                Tap("UIControlManager/UIVillageMenu/_lowerRightToDoGroupContainer/_btnQuest");
+                Tap("UIControlManager/UIQuest/UIQuestInfo/_btnQuestComplete");
+                Assert.True(RunUntil(() => GameObject.Find(Ment + "_mentContainer/_uiBtnComplete") != null, 5), "the completion words did not open");
+                Assert.Equal("Elder", SocialTests.Text(Ment + "_uitxtNpcName"));
+                Tap(Ment + "_mentContainer/_uiBtnComplete");
                 Assert.True(RunUntil(() => hero.QuestsDone.Contains(501111002), 10), "the quest's reward was not taken");
                 Assert.Equal(gold + 100, hero.Gold);
             }
