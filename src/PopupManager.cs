@@ -50,6 +50,12 @@ public class PopupManager : SingletonGameObjectBase<PopupManager>
         {
             return;
         }
+        // The chapter popups wait for the world map (StageManager's own checks).
+        StageManager stage = SingletonGameObjectBase<StageManager>.Instance;
+        if ((info._Type == PopupType.ChapterReward && !stage.IsShowChapterRewardPopup()) || (info._Type == PopupType.ChapterIntro && !stage.IsShowChapterStartPopup()))
+        {
+            return;
+        }
         _waitList.RemoveAt(0);
         _State = PopupState.Play;
         if (info._ShowAction != null)

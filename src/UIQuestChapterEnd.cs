@@ -50,7 +50,7 @@ public class UIQuestChapterEnd : UIContainerBase
     {
         _code = rewardCode;
         _complete = complete;
-        _txtName.Text = LocalizationUtil.GetName(rewardCode);
+        _txtName.Text = LocalizationUtil.FindName(rewardCode);
         Open();
     }
 

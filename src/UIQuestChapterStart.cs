@@ -50,7 +50,7 @@ public class UIQuestChapterStart : UIContainerBase
     {
         _code = chapterCode;
         _complete = complete;
-        _txtName.Text = LocalizationUtil.GetName(chapterCode);
+        _txtName.Text = LocalizationUtil.FindName(chapterCode);
         Open();
     }
 

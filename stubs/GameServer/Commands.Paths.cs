@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the stage clear's pay, a new hero's first achievements and the daily mission of finishing the others (see Commands.cs).
+// Stand-in for the game's servers: the stage clear's pay, the chapters, a new hero's first achievements and the daily mission of finishing the others (see Commands.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +18,54 @@ namespace GameServer
             c.PaidEntry = entry;
             c.Gold += _gameData.Int(stage, "clear_gold");
             c.Exp += _gameData.Int(stage, "clear_exp");
+        }
+
+        // A chapter's intro (ChapterIntroState): watchable until watched.
+        private const int IntroCanWatch = 1;
+        private const int IntroWatched = 2;
+
+        // 20005's area_info: the chapters (areas) of the stages the hero cleared, with their stage
+        // missions met and their intro watchable until watched; no area reward taken.
+        private List<object> AreaRecords(State.Character c)
+        {
+            return c.ClearedStages.GroupBy(s => _gameData.Int(s.Key, "area_code")).Where(a => a.Key > 0).OrderBy(a => a.Key)
+                .Select(a => (object)Map("clear_area_code", a.Key, "area_achieve_count", a.Sum(s => s.Value.Sum()),
+                    "intro_watched", c.WatchedAreas.Contains(a.Key) ? IntroWatched : IntroCanWatch,
+                    "area_reward1", 0, "area_reward2", 0, "area_reward3", 0)).ToList();
+        }
+
+        // 90020: the chapter's intro was watched (a chapter the hero has opened).
+        private Reply WatchChapterIntro(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            int area = request.Int("area_code");
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            lock (c.ClearedStages)
+            {
+                if (!c.ClearedStages.Keys.Any(s => _gameData.Int(s, "area_code") == area))
+                {
+                    return Refuse(Fail);
+                }
+                c.WatchedAreas.Add(area);
+                return Data(Map("area_code", area));
+            }
+        }
+
+        // 90002's reward_area_code: the clear that has every stage of its chapter cleared (the
+        // area's stage_count, as StageManager.IsAllClear counts) ends the chapter, once; else 0.
+        private int EndChapter(State.Character c, int stage)
+        {
+            int area = _gameData.Int(stage, "area_code");
+            int count = _gameData.Int(area, "stage_count");
+            if (area <= 0 || count <= 0 || c.EndedAreas.Contains(area) || c.ClearedStages.Keys.Count(s => _gameData.Int(s, "area_code") == area) < count)
+            {
+                return 0;
+            }
+            c.EndedAreas.Add(area);
+            return area;
         }
 
         // A hero with no achievement yet gets the ones the data starts with (start 1), at no

@@ -105,6 +105,7 @@ namespace GameServer
                 { 90010, BuyInstantTicket },
                 { 90002, ClearStage },
                 { 90004, Revive },
+                { 90020, WatchChapterIntro },
                 { 100000, InformQuests },
                 { 100001, UpdateQuest },
                 { 100002, RewardQuest },
@@ -533,19 +534,21 @@ namespace GameServer
             return Data(Map("char_data", charData, "char_skill", List(), "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
         }
 
-        // 20005: the stages the character cleared, with their stage missions met; no area reward taken.
+        // 20005: the stages the character cleared, with their stage missions met, and their chapters.
         private Reply InformStagesData(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
             List<object> stages = new List<object>();
+            List<object> areas = new List<object>();
             if (c != null)
             {
                 lock (c.ClearedStages)
                 {
                     stages = c.ClearedStages.Select(s => (object)StageRecord(c, s.Key)).ToList();
+                    areas = AreaRecords(c);
                 }
             }
-            return Data(Map("area_info", List(), "stage_info", stages, "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
+            return Data(Map("area_info", areas, "stage_info", stages, "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
         }
 
         // A cleared stage's record: its stage missions met, and the sweeps and entry tickets left today.
@@ -646,7 +649,8 @@ namespace GameServer
                 c.StageClears[stage] = PlayCount(c, stage) + 1;
                 return Data(Map("character_stamina", c.Stamina, "character_last_used_stamina", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     "stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
-                    "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2], "stage_play_count", PlayCount(c, stage), "drop_item", GiveDrops(c)));
+                    "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2], "stage_play_count", PlayCount(c, stage), "drop_item", GiveDrops(c),
+                    "reward_area_code", EndChapter(c, stage)));
             }
         }
 

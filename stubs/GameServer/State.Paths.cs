@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the state the stage clear's pay keeps (see State.cs).
+// Stand-in for the game's servers: the state the stage clear's pay and the chapters keep (see State.cs).
 namespace GameServer
 {
     public partial class State
@@ -12,6 +12,9 @@ namespace GameServer
             public readonly System.Collections.Generic.HashSet<int> QuestsDone = new System.Collections.Generic.HashSet<int>();
             /// <summary>The clears made of each stage.</summary>
             public readonly System.Collections.Generic.Dictionary<int, int> StageClears = new System.Collections.Generic.Dictionary<int, int>();
+            /// <summary>The chapters (areas) whose intro was watched, and those ended (every stage cleared).</summary>
+            public readonly System.Collections.Generic.HashSet<int> WatchedAreas = new System.Collections.Generic.HashSet<int>();
+            public readonly System.Collections.Generic.HashSet<int> EndedAreas = new System.Collections.Generic.HashSet<int>();
         }
     }
 }

@@ -176,5 +176,46 @@ namespace Game.Tests
             }
             EngineLoop.Reset();
         }
+
+        /// <summary>
+        /// The chapters (areas) on the world map: a hero who has cleared a stage of the first
+        /// chapter sees its intro over the world map (UIQuestChapterStart), and closing it has the
+        /// server hold it watched (90020); the clear that has every stage of the chapter cleared
+        /// ends it, and back in the village the world map shows the chapter's end (UIQuestChapterEnd).
+        /// </summary>
+        [Fact]
+        public void AChaptersIntroAndEndShowOverTheWorldMap()
+        {
+            const int Area = 600100001;
+            const string Worldmap = "UIControlManager/UIWorldmap/";
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                hero.ClearedStages[611010002] = new[] { 0, 0, 0 };
+            }))
+            {
+                SocialTests.EnterVillage();
+                Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
+                Assert.True(RunUntil(() => IsOpen("UIQuestChapterStart"), 5), "the chapter's intro did not show");
+                Assert.Equal("The Grassland", SocialTests.Text("UIControlManager/UIQuestChapterStart/_txtName"));
+                Tap("UIControlManager/UIQuestChapterStart/_btnClose");
+                Assert.True(RunUntil(() => hero.WatchedAreas.Contains(Area) && !IsOpen("UIQuestChapterStart"), 5), "the intro was not held watched");
+
+                Tap(Worldmap + "_stageAreaContainer/UIArea1/_imgBg/UIBtnStage1_611010001/_btnStage");
+                Tap(Worldmap + "_LCCtn/_btnStageInfoBg/_btnSingle");
+                Assert.True(RunUntil(() => GameObject.Find("UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart").GetComponent<UIButton>().controlIsEnabled, 10), "the start button stays disabled");
+                Tap("UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart");
+                Assert.True(RunUntil(() => SingletonGameObjectBase<FieldPlayManager>.Instance._FieldLoadingComplete, 60), "the field did not load");
+                FightTests.KillMonsters();
+                Assert.True(RunUntil(() => IsOpen(UIStageClearResult.GetDefaultName()), 20), "the stage was not cleared");
+                Assert.Contains(Area, hero.EndedAreas);
+                Assert.False(IsOpen("UIQuestChapterEnd"), "the chapter's end showed in the field");
+                Tap("UIControlManager/UIStageClearResult/_btnVillage");
+                Assert.True(RunUntil(() => IsOpen("UIQuestChapterEnd"), 60), "the chapter's end did not show");
+                Assert.Equal("The Grassland", SocialTests.Text("UIControlManager/UIQuestChapterEnd/_txtName"));
+            }
+            EngineLoop.Reset();
+        }
     }
 }
