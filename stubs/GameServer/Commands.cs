@@ -563,7 +563,7 @@ namespace GameServer
         }
 
         // 90000: an instant clear (sweep) of a cleared stage takes one of the character's tickets,
-        // one of the stage's sweeps and its stamina, and gives the stage's replay gold.
+        // one of the stage's sweeps and its stamina, and gives the stage's replay gold and its clear experience.
         private Reply InstantStage(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -591,12 +591,14 @@ namespace GameServer
                     return Refuse(NotEnoughStamina);
                 }
                 int gold = _gameData.Int(_gameData.Int(stage, "stage_replay_reward_code"), "replay1_gold");
+                int xp = _gameData.Int(stage, "clear_exp");
                 c.Stamina -= stamina;
                 c.SkipTickets--;
                 c.StageSweeps[stage] = sweeps + 1;
                 c.Gold += gold;
+                c.Exp += xp;
                 Dictionary<string, object> data = StageRecord(c, stage);
-                data["clear_xp"] = Map("normal", 0);
+                data["clear_xp"] = Map("normal", xp);
                 data["clear_gold"] = gold;
                 data["drop_item"] = Map();
                 data["current_stamina"] = c.Stamina;

@@ -98,7 +98,7 @@ namespace Game.Tests
 
         /// <summary>
         /// Taking the login mission's reward counts toward the mission of finishing the dailies:
-        /// the login row shows the reward taken (no button text) and the top bar reads 20%.
+        /// the login row shows the reward taken (no button text) and the top bar reads 33.3% (one of three).
         /// </summary>
         [Fact]
         public void ATakenDailyRewardShowsTakenAndMovesTheFinishingBar()
@@ -113,7 +113,7 @@ namespace Game.Tests
                 Assert.True(RunUntil(() => GameObject.Find(Login) != null && SocialTests.Text(Login + "/_txtBtn") == "Take", 10), "the login reward is not offered");
                 Tap(Login);
                 Assert.True(RunUntil(() => SocialTests.Text(Login + "/_txtBtn") == "", 10), "the login row does not show its reward taken");
-                Assert.Equal("20%", SocialTests.Text(Daily + "_btnInTopBg/UIBtnDailyCompleteMission/_btnBg/_imgBarBg/_txtBar"));
+                Assert.Equal("33.3%", SocialTests.Text(Daily + "_btnInTopBg/UIBtnDailyCompleteMission/_btnBg/_imgBarBg/_txtBar"));
             }
             EngineLoop.Reset();
         }
