@@ -106,7 +106,9 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 			return null;
 		}
 
-		GameObject go = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource((int)table.GetData(code, "prefab_key"), null, true) as GameObject;
+		int prefabKey = (int)table.GetData(code, "prefab_key");
+		SingletonGameObjectBase<OBTARIX.AssetBundleManager>.Instance.LoadQuestAssetbundle(prefabKey);
+		GameObject go = SingletonGameObjectBase<ResourceManager>.Instance.LoadResource(prefabKey, null, true) as GameObject;
 		Quest quest = go == null ? null : go.GetComponent<Quest>();
 		if (quest == null)
 		{

@@ -1,5 +1,7 @@
 /// <summary>
-/// The first stage, played as the tutorial: loads like a field, with the tutorial's assets.
+/// The first stage, played as the tutorial: loads like a field, with the tutorial's assets. It
+/// comes straight from the character select, so the hero's items (which the village's start-up
+/// otherwise asks for) are asked for first: the hero wears them in the field.
 /// </summary>
 public class TutorialFieldScene : FieldScene
 {
@@ -9,7 +11,27 @@ public class TutorialFieldScene : FieldScene
 
     public override void InitSteps()
     {
+        // The tutorial plays the stage its first quest leads into (the quest's quick move target).
+        Quest tutorial = SingletonGameObjectBase<QuestManager>.Instance.FindTutorial((int)HeroesHamburger.TableEnum.QuestCode.FirstQuest);
+        if (tutorial != null)
+        {
+            SingletonGameObjectBase<StageManager>.Instance.SetStageCode(tutorial._QuickMoveTargetCode);
+        }
         SingletonGameObjectBase<OBTARIX.Assets>.Instance.PrepareTutorialAssets();
         base.InitSteps();
+    }
+
+    protected override void AddStageStartStep()
+    {
+        Step step = new Step();
+        step.EnterAction = () =>
+        {
+            ++step._CompleteStep;
+            ProtocolManager.Instance.itemProtocol.RequestInvenItems(isSuccess => ++step._CurrentStep);
+        };
+        step.UpdateAction = () =>
+        {
+        };
+        _stepController.AddStep(step);
     }
 }

@@ -7,6 +7,43 @@ namespace GameServer
 {
     public partial class Commands
     {
+        private const int StageClearQuest = 3;
+
+        // 100000 for the tutorials (sort type 0): the user's, whichever hero asks (at the character
+        // select none is chosen yet); the ones the data opens that the user has not played are given.
+        private List<object> Tutorials(Request request)
+        {
+            State.User user = _state.FindUser(request.Int("UserSeq"));
+            if (user == null)
+            {
+                return new List<object>();
+            }
+            lock (user.Tutorials)
+            {
+                State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+                foreach (int code in _gameData.StartQuests(0, c == null ? 1 : c.Level).Where(code => !user.Tutorials.Any(q => q.Code == code) && !user.TutorialsDone.Contains(code)))
+                {
+                    _state.GiveTutorial(user, code);
+                }
+                return user.Tutorials.Select(q => (object)QuestRecord(q)).ToList();
+            }
+        }
+
+        // A tutorial whose quest is a clear of the stage is played once the stage is cleared.
+        private void FinishTutorials(State.Character c, int stage)
+        {
+            State.User user = _state.FindUser(c.UserSeq);
+            lock (user.Tutorials)
+            {
+                foreach (State.Quest quest in user.Tutorials.Where(q => _gameData.Int(q.Code, "quest_complete_type_1") == StageClearQuest
+                    && _gameData.Int(q.Code, "first_complete_code_1") == stage).ToList())
+                {
+                    user.Tutorials.Remove(quest);
+                    user.TutorialsDone.Add(quest.Code);
+                }
+            }
+        }
+
         // The drops an entry of the stage plans (its row's drop_item_code and drop_item_count): the
         // entry's reply lists them for its monsters (90001 reward_info.monster), its clear gives them.
         private List<object> PlanDrops(State.Character c, int stage)

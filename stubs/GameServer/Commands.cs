@@ -643,6 +643,7 @@ namespace GameServer
                     met[i] = Math.Max(met[i], request.Int("stage_achieve" + (i + 1)));
                 }
                 PayClear(c, stage, request.Int("stage_idx"));
+                FinishTutorials(c, stage);
                 c.StageClears[stage] = PlayCount(c, stage) + 1;
                 return Data(Map("character_stamina", c.Stamina, "character_last_used_stamina", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     "stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
@@ -694,13 +695,14 @@ namespace GameServer
         }
 
         // 100000: the character's quests of the sort (manage) type; the quests the data opens to
-        // its level that it has never held are given to it first. No character yet: none.
+        // its level that it has never held are given to it first. No character yet: none. The
+        // tutorials (sort type 0) are the user's.
         private Reply InformQuests(Request request)
         {
             int manageType = request.Int("sort_type");
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
-            List<object> quests = new List<object>();
-            if (c != null)
+            List<object> quests = manageType == 0 ? Tutorials(request) : new List<object>();
+            if (c != null && manageType != 0)
             {
                 lock (c.Quests)
                 {

@@ -207,6 +207,37 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// A new user's first hero, once created, plays the tutorial field (the first tutorial quest
+        /// the server gives the user at the character select leads into the first stage); its clear
+        /// records the tutorial played, and the result screen leads to the village.
+        /// </summary>
+        [Fact]
+        public void ANewHeroPlaysTheTutorialFieldAndEndsInTheVillage()
+        {
+            using (GameServer.Server server = StartTests.Boot(s => { }))
+            {
+                StartTests.Tap(StartTests.StartGame);
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICharacterSelect/_btnCreate") != null, 60), "the character select did not open");
+                StartTests.Tap("UIControlManager/UICharacterSelect/_btnCreate");
+                StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICharacterNameCheck/_btnOk") != null, 10);
+                StartTests.TypeText("UIControlManager/UICharacterNameCheck/_txtName", "Aria");
+                StartTests.Tap("UIControlManager/UICharacterNameCheck/_btnOk");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.TutorialField
+                    && SingletonGameObjectBase<FieldPlayManager>.Instance._FieldLoadingComplete, 60), "the tutorial field did not load");
+                Assert.Equal(FirstStage, SingletonGameObjectBase<StageManager>.Instance._CurrentStageCode);
+                GameServer.State.User user = server.State.UserFor("testuser");
+
+                KillMonsters();
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the tutorial was not cleared");
+                Assert.Contains((int)HeroesHamburger.TableEnum.QuestCode.FirstQuest, user.TutorialsDone);
+                StartTests.Tap("UIControlManager/UIStageClearResult/_btnVillage");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not open");
+                Assert.Equal(SceneType.TutorialField, SingletonGameObjectBase<SceneManager>.Instance._PrevSceneType);
+            }
+            EngineLoop.Reset();
+        }
+
         /// <summary>Swings the sword at the monsters until none is left.</summary>
         internal static void KillMonsters()
         {

@@ -139,6 +139,8 @@ namespace Game.Tests
             {
                 server.Start();
                 setUp(server);
+                // The users a test sets up have played the first tutorial, so their heroes start in the village.
+                server.State.Users.ForEach(u => u.TutorialsDone.Add((int)HeroesHamburger.TableEnum.QuestCode.FirstQuest));
                 EngineLoop.RegisterLevel("Intro", typeof(IntroMain));
                 EngineLoop.RegisterLevel("Empty", null);
                 EngineLoop.RegisterLevel("CharacterSelect", typeof(CharacterSelectMain));
