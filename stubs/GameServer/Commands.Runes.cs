@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: the rune commands the rune window sends - the list (120001), a
 // page's or the bag's runes (120003), setting a rune in a page slot or taking it out (120002),
-// unlocking a page for the hero coins of its slots' row (120004), selling a rune for its row's
+// unlocking a page for the hero coins of its slots' row (120004), composing three bag runes of one rank
+// into a rune of the next rank for the gold of their rank (120005), selling a rune for its row's
 // sell_price_gold (120007) and destroying one (120008). A rune travels as the map the client reads
 // (idx, CharacterSeq, rune_code, rune_rank, rune_option, rune_shape, rune_equip, rune_equip_place),
 // its rank, option and shape from its row (table 35).
@@ -94,6 +95,37 @@ namespace GameServer
                 c.RunePages.Add(slots[0]);
             }
             return Data(Map("hero_coin", c.HeroCoin, "rune_inven_unlocked", string.Join(",", c.RunePages)));
+        }
+
+        // 120005 with design_by 0: the bag runes idx_1..idx_3, all of one rank, make a rune of the next rank
+        // (a row of that rank drawn) for the gold of their rank's compose row (800209001 on).
+        private Reply CombineRunes(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            List<State.Rune> runes = Enumerable.Range(1, 3).Select(i => c.Runes.FirstOrDefault(r => !r.Equip && r.Idx == request.Int("idx_" + i))).ToList();
+            if (runes.Contains(null) || runes.Distinct().Count() != 3)
+            {
+                return Refuse(RuneNotFound);
+            }
+            int rank = _gameData.Int(runes[0].Code, "rank_type");
+            List<int> next = _gameData.Codes(35).Where(code => _gameData.Int(code, "rank_type") == rank + 1).ToList();
+            int price = _gameData.Int(800209001 + rank - 1, "value");
+            if (runes.Any(r => _gameData.Int(r.Code, "rank_type") != rank) || next.Count == 0)
+            {
+                return Refuse(Fail);
+            }
+            if (price > c.Gold)
+            {
+                return Refuse(NotEnoughGold);
+            }
+            c.Gold -= price;
+            runes.ForEach(r => c.Runes.Remove(r));
+            State.Rune made = _state.AddRune(c, next[_state.Draw.Next(next.Count)]);
+            return Data(Map("rune", RuneRecord(c, made), "gold", c.Gold));
         }
 
         // 120007: the rune of idx goes for its row's sell_price_gold.

@@ -116,6 +116,7 @@ namespace GameServer
                 { 120002, EquipOrUnEquipRune },
                 { 120003, InformRunesPageOrInven },
                 { 120004, RunePageBuy },
+                { 120005, CombineRunes },
                 { 120007, SellRune },
                 { 120008, DestroyRune },
                 { 140000, ShopItemStatusList },

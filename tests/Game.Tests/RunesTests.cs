@@ -12,16 +12,19 @@ namespace Game.Tests
         private const string Ok = "UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk";
         private const int RuneD = 350000001;
 
-        /// <summary>Boots with a knight who has two D runes (and the hero coins), opens the rune window.</summary>
-        private static GameServer.Server OpenRunes(out GameServer.State.Character hero, int heroCoins = 0)
+        /// <summary>Boots with a knight who has D runes (two, and the hero coins), opens the rune window.</summary>
+        private static GameServer.Server OpenRunes(out GameServer.State.Character hero, int heroCoins = 0, int runes = 2, int gold = 1000)
         {
             GameServer.State.Character made = null;
             GameServer.Server server = StartTests.Boot(s =>
             {
                 made = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
                 made.HeroCoin = heroCoins;
-                s.State.AddRune(made, RuneD);
-                s.State.AddRune(made, RuneD);
+                made.Gold = gold;
+                for (int i = 0; i < runes; i++)
+                {
+                    s.State.AddRune(made, RuneD);
+                }
             });
             hero = made;
             SocialTests.EnterVillage();
@@ -100,6 +103,36 @@ namespace Game.Tests
                 Tap(Ok);
                 Assert.Equal(bought, StartTests.RunUntil(() => hero.RunePages.Count > 0 && SingletonBase<RuneManager>.Instance.IsRunePageBuy(2), 2));
                 Assert.Equal((bought ? 0 : 49, !bought), (hero.HeroCoin, StartTests.IsOpen(UISystemPopUp.GetDefaultName())));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Three D runes registered in the compose panel make a C rune for the D compose row's gold
+        /// (the server draws it, the bag loses the three); short of that gold, the panel's own check
+        /// refuses with the not-enough-gold popup and sends nothing.
+        /// </summary>
+        [Theory]
+        [InlineData(1000, true)]
+        [InlineData(99, false)]
+        public void ThreeRunesComposeIntoOneOfTheNextRank(int gold, bool composed)
+        {
+            GameServer.State.Character hero;
+            using (OpenRunes(out hero, 0, 3, gold))
+            {
+                Tap("UIControlManager/UIRuneInven/_imgBg/_btnCompose");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIRuneCompose.GetDefaultName()), 5), "no compose panel");
+                for (int i = 1; i <= 3; i++)
+                {
+                    Tap(Inven.Replace("slot1", "slot" + i));
+                }
+                string panel = "UIControlManager/UIRuneComposeRoot/_imgBg/UIRuneCompose/";
+                Assert.Equal("100", SocialTests.Text(panel + "_txtPrice"));
+                Tap(panel + "_btnCompose");
+                Assert.Equal(composed, StartTests.RunUntil(() => hero.Runes.Count == 1 && SocialTests.Text(panel + "_txtResult") == "Greater Rune of Guard", 3));
+                Assert.Equal(composed ? (900, 2) : (99, 1), (hero.Gold, hero.Runes.Max(r => r.Code) % 10));
+                Assert.Equal(composed ? 0 : 3, SingletonBase<RuneManager>.Instance._RuneList._UnEquipRuneDic[RuneConstant.RuneRank.D].Count);
+                Assert.Equal(!composed, StartTests.IsOpen(UISystemPopUp.GetDefaultName()));
             }
             EngineLoop.Reset();
         }
