@@ -44,7 +44,26 @@ public class CharacterProtocol : ProtocolBase {
 		    case Constants.Networks.Protocols.Character.SearchNick:
 			        ReceiveSearchNick ( receivedData );
 				break;
+			case Constants.Networks.Protocols.Character.Reward:
+			case Constants.Networks.Protocols.Character.Indemnity:
+				ReceiveVipReward(receivedData);
+				break;
 		}
+	}
+
+	/// <summary>
+	/// A VIP reward taken (the day's, or a level's special one): the items and money it gave and
+	/// the VIP states after it; an open VIP window shows them.
+	/// </summary>
+	private void ReceiveVipReward(Dictionary<string, object> receivedData) {
+		Dictionary<string, object> dataField = Constants.Networks.ProtocolUtil.GetProtocolDataField(receivedData, "ReceiveVipReward DataField null");
+		if (dataField == null)
+			return;
+
+		SingletonBase<ItemManager>.Instance.ParseUpdateItemData(dataField);
+		SingletonBase<GameInfo>.Instance.SetMoney(dataField);
+		ProtocolManager.Instance.userProtocol.SetVip(dataField);
+		SingletonGameObjectBase<UIControlManager>.Instance.RefreshUIContainer(UIVip.GetDefaultName());
 	}
 
 	/// <summary>

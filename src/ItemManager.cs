@@ -623,13 +623,13 @@ public class ItemManager : SingletonBase<ItemManager>
     {
         List<TempItemInfo> items = new List<TempItemInfo>();
         OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
-        for (int i = 1; i <= 5; i++)
+        for (int i = 1; i <= 4; i++)
         {
-            if (!table.HasData(boxCode, "item_code" + i))
+            if (!table.HasData(boxCode, "item" + i))
                 break;
-            int code = Convert.ToInt32(table.GetData(boxCode, "item_code" + i));
+            int code = Convert.ToInt32(table.GetData(boxCode, "item" + i));
             if (code > 0)
-                items.Add(new TempItemInfo(code, Convert.ToInt32(table.GetData(boxCode, "item_count" + i))));
+                items.Add(new TempItemInfo(code, Convert.ToInt32(table.GetData(boxCode, "item" + i + "_count"))));
         }
         return items;
     }
@@ -640,7 +640,8 @@ public class ItemManager : SingletonBase<ItemManager>
     }
 
     /// <summary>
-    /// 0 when the box fits the bag, else the text code of the full-bag warning.
+    /// 1 when the box fits the bag; else 3, 4 or 5 for the equipment, material or consumable page
+    /// that has no room (UIVipSlotBase's cases).
     /// </summary>
     public int CheckVipRewardAcceptable(int boxCode)
     {
@@ -648,9 +649,12 @@ public class ItemManager : SingletonBase<ItemManager>
         for (int i = 0; i < items.Count; i++)
         {
             if (!CheckExpendInven(items[i]._ItemCode))
-                return 920848101;
+            {
+                InventoryCategory category = InventoryInfo.GetTypeByIndex(items[i]._ItemCode);
+                return category == InventoryCategory.Equip ? 3 : (category == InventoryCategory.Consumable ? 5 : 4);
+            }
         }
-        return 0;
+        return 1;
     }
 
     public TempItemInfo[] GetRandomBoxItems(int tableCode, int count, int price)

@@ -7,5 +7,5 @@ public enum TableCode
     /// <summary>
     /// Table 39 (VIP), category2 1: the VIP level rows.
     /// </summary>
-    Vip = 390001000,
+    Vip = 390010000,
 }

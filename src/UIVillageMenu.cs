@@ -737,6 +737,7 @@ public class UIVillageMenu : UIContainerBase
 			
 			PlayClickAction(ptr.targetObj.transform);
 			PlayUISound(UIConstants.UISound.button_basic, 1.0f, false);
+			SingletonGameObjectBase<EventManager>.Instance.VillageMenuEventAction();
 		}
 	}
 	

@@ -14,7 +14,7 @@ public class UIVip : UIContainerBase
 	/// Base row code in the VIP table, so the row for level n is n + _vipDefaultCode. SetVipBar
 	/// reads row n - 1 for the previous level's accumulated total.
 	/// </summary>
-	protected const int _vipDefaultCode = 311110000;
+	protected const int _vipDefaultCode = (int)TableCode.Vip;
 	protected BTButton	_btnOutBg;
 	protected UIButton	_btnLeft;
 	protected PackedSprite	_imgVipBg;

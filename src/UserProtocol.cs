@@ -126,15 +126,28 @@ public class UserProtocol : ProtocolBase
         }
     }
 
-    private void SetVip(Dictionary<string, object> dataField)
+    /// <summary>
+    /// The VIP row's code (its level), the gems the user has bought, whether today's VIP reward is
+    /// taken and the special rewards' states (VipBenefitInfo.UpdateRewardInfo), as far as the
+    /// reply holds them; the VIP reward replies (CharacterProtocol) hand theirs on here too.
+    /// </summary>
+    public void SetVip(Dictionary<string, object> dataField)
     {
+        VipBenefitInfo vipBenefitInfo = SingletonGameObjectBase<VipBenefitInfo>.Instance;
         if (dataField.ContainsKey("vip_code"))
         {
             SingletonBase<GameInfo>.Instance._userInfo.SetVipCode(Convert.ToUInt32(dataField["vip_code"]));
+            vipBenefitInfo.SetVipCode(Convert.ToInt32(dataField["vip_code"]));
         }
         if (dataField.ContainsKey("total_charge_cash"))
         {
             SingletonBase<GameInfo>.Instance._userInfo.SetTotalChargetCash(Convert.ToUInt32(dataField["total_charge_cash"]));
+            bool isDailyRewardGot = dataField.ContainsKey("vip_reward") && Convert.ToInt32(dataField["vip_reward"]) == 1;
+            vipBenefitInfo.UpdateVipBenefitInfo(Convert.ToInt32(dataField["total_charge_cash"]), vipBenefitInfo._FreeReviveCount, isDailyRewardGot);
+        }
+        if (dataField.ContainsKey("indemnity"))
+        {
+            vipBenefitInfo.UpdateRewardInfo(Convert.ToString(dataField["indemnity"]));
         }
     }
 

@@ -12,7 +12,7 @@ namespace GameServer
         private const int RelayScoreBase = 740000000;
         private const int RelayExpPerKill = 100;
         // The VIP row of VIP level 0 (table 39).
-        private const int VipLevelZeroCode = 390001000;
+        private const int VipLevelZeroCode = 390010000;
 
         // The league of a character's level (table 31's mode_bossrelay_league).
         private int RelayLeague(State.Character c)

@@ -53,6 +53,8 @@ namespace GameServer
                 { 290, MoveReviewPage },
                 { 4306, ComposeItem },
                 { 10001, Login },
+                { 10002, InformVip },
+                { 10003, InformVip },
                 { 10004, InformEvents },
                 { 10005, InformEvent },
                 { 10006, RewardEvent },
@@ -70,6 +72,8 @@ namespace GameServer
                 { 20004, InformLoginCharacter },
                 { 20005, InformStagesData },
                 { 20007, SearchNick },
+                { 20013, TakeVipDailyReward },
+                { 20014, TakeVipSpecialReward },
                 { 30009, OnlineFriends },
                 { 30015, GiveFriendStamina },
                 { 30016, GetFriendList },
@@ -290,7 +294,7 @@ namespace GameServer
         }
 
         // 10001: the SDK's uid ("id") names the user; the reply gives the user sequence, the
-        // account id, the user's gems and the duel and party options.
+        // account id, the user's gems, VIP and the duel and party options.
         private Reply Login(Request request)
         {
             State.User user = SignedInUser(request);
@@ -298,12 +302,12 @@ namespace GameServer
             {
                 return WithdrawnLogin(user);
             }
-            Reply reply = Data(Map(
+            Reply reply = Data(WithVip(user, Map(
                 "ZenvalorID", user.Seq.ToString(),
                 "ServerID", (int)_state.Servers[0].Id,
                 "money", List(user.Gem, 0, 0, 0),
                 "pvp_enable", user.PvpEnable,
-                "party_enable", user.PartyEnable));
+                "party_enable", user.PartyEnable)));
             reply.Top["UserSeq"] = user.Seq;
             reply.Top["Seed"] = user.Seq * 7919 % 65536;
             return reply;

@@ -271,6 +271,26 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// The village's event button shows while the level-up event runs and opens its window
+        /// (EventManager.VillageMenuEventAction): five tiers, none reached at level 1, so nothing
+        /// is asked for or paid.
+        /// </summary>
+        [Fact]
+        public void TheVillagesEventButtonOpensTheLevelUpEvent()
+        {
+            using (GameServer.Server server = Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                EnterVillage();
+                Tap("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnEvent");
+                Assert.True(RunUntil(() => IsOpen(UILevelUpEvent.GetDefaultName()) && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "no level-up event window");
+                Assert.Equal(5, GameObject.Find("UIControlManager/UILevelUpEvent/_btnOutBg/_btnInBg").transform.childCount - 2);
+                Assert.False(server.State.UserFor("testuser").EventCounts.ContainsKey(560502001));
+                Assert.Equal(100, server.State.UserFor("testuser").Gem);
+            }
+            EngineLoop.Reset();
+        }
+
         /// <summary>A button of the shop list's row (the rows share their names).</summary>
         private static GameObject SlotButton(int index, string button)
         {
