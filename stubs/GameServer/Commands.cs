@@ -53,6 +53,8 @@ namespace GameServer
                 { 290, MoveReviewPage },
                 { 4306, ComposeItem },
                 { 10001, Login },
+                { 10002, InformVip },
+                { 10003, InformVip },
                 { 10004, InformEvents },
                 { 10005, InformEvent },
                 { 10006, RewardEvent },
@@ -70,6 +72,8 @@ namespace GameServer
                 { 20004, InformLoginCharacter },
                 { 20005, InformStagesData },
                 { 20007, SearchNick },
+                { 20013, TakeVipDailyReward },
+                { 20014, TakeVipSpecialReward },
                 { 30009, OnlineFriends },
                 { 30015, GiveFriendStamina },
                 { 30016, GetFriendList },
@@ -117,6 +121,7 @@ namespace GameServer
                 { 120002, EquipOrUnEquipRune },
                 { 120003, InformRunesPageOrInven },
                 { 120004, RunePageBuy },
+                { 120005, CombineRunes },
                 { 120007, SellRune },
                 { 120008, DestroyRune },
                 { 140000, ShopItemStatusList },
@@ -291,7 +296,7 @@ namespace GameServer
         }
 
         // 10001: the SDK's uid ("id") names the user; the reply gives the user sequence, the
-        // account id, the user's gems and the duel and party options.
+        // account id, the user's gems, VIP and the duel and party options.
         private Reply Login(Request request)
         {
             State.User user = SignedInUser(request);
@@ -299,12 +304,12 @@ namespace GameServer
             {
                 return WithdrawnLogin(user);
             }
-            Reply reply = Data(Map(
+            Reply reply = Data(WithVip(user, Map(
                 "ZenvalorID", user.Seq.ToString(),
                 "ServerID", (int)_state.Servers[0].Id,
                 "money", List(user.Gem, 0, 0, 0),
                 "pvp_enable", user.PvpEnable,
-                "party_enable", user.PartyEnable));
+                "party_enable", user.PartyEnable)));
             reply.Top["UserSeq"] = user.Seq;
             reply.Top["Seed"] = user.Seq * 7919 % 65536;
             return reply;
@@ -648,6 +653,7 @@ namespace GameServer
                     met[i] = Math.Max(met[i], request.Int("stage_achieve" + (i + 1)));
                 }
                 PayClear(c, stage, request.Int("stage_idx"));
+                FinishTutorials(c, stage);
                 c.StageClears[stage] = PlayCount(c, stage) + 1;
                 return Data(Map("character_stamina", c.Stamina, "character_last_used_stamina", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     "stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
@@ -700,13 +706,14 @@ namespace GameServer
         }
 
         // 100000: the character's quests of the sort (manage) type; the quests the data opens to
-        // its level that it has never held are given to it first. No character yet: none.
+        // its level that it has never held are given to it first. No character yet: none. The
+        // tutorials (sort type 0) are the user's.
         private Reply InformQuests(Request request)
         {
             int manageType = request.Int("sort_type");
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
-            List<object> quests = new List<object>();
-            if (c != null)
+            List<object> quests = manageType == 0 ? Tutorials(request) : new List<object>();
+            if (c != null && manageType != 0)
             {
                 lock (c.Quests)
                 {
