@@ -85,6 +85,18 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 				AddRenewalQuest(renewalQuest);
 			}
 		}
+		RefreshQuestWindow();
+	}
+
+	/// <summary>
+	/// An open quest window lists the quests anew (a quest rewarded leaves it, a new one joins it).
+	/// </summary>
+	private void RefreshQuestWindow()
+	{
+		if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UIQuest.GetDefaultName()))
+		{
+			SingletonGameObjectBase<UIControlManager>.Instance.RefreshUIContainer(UIQuest.GetDefaultName());
+		}
 	}
 
 	private Quest CreateTutorial(int seq, int code, int step, int progress1, int progress2, int progress3)
@@ -306,6 +318,7 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 			Object.Destroy(quest.gameObject);
 		}
 		_currentSceneCompleteQuests.Remove(seq);
+		RefreshQuestWindow();
 	}
 
 	public void RewardTutorial(int seq)

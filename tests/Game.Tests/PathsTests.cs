@@ -147,7 +147,7 @@ namespace Game.Tests
         /// An accepted quest to clear the first stage, with the stage cleared: in the village the
         /// quest completes (100001); the quest window's complete has the quest giver, who lives at
         /// the church, say the completion words with the reward box, whose button takes the reward
-        /// (100002): the server pays the quest's gold and holds it done.
+        /// (100002): the server pays the quest's gold and holds it done, and the quest window lets it go.
         /// </summary>
         [Fact]
         public void AClearedStageCompletesItsQuestAndTheQuestPays()
@@ -173,6 +173,7 @@ namespace Game.Tests
                 Tap(Ment + "_mentContainer/_uiBtnComplete");
                 Assert.True(RunUntil(() => hero.QuestsDone.Contains(501111002), 10), "the quest's reward was not taken");
                 Assert.Equal(gold + 100, hero.Gold);
+                Assert.True(RunUntil(() => GameObject.Find("UIControlManager/UIQuest/_scrList/UIQuestSlotRoot") == null, 5), "the quest window still lists the rewarded quest");
             }
             EngineLoop.Reset();
         }

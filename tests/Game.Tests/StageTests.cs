@@ -84,8 +84,8 @@ namespace Game.Tests
         /// <summary>
         /// An instant clear (sweep) of a stage the hero has cleared, with all its missions met:
         /// the world map's stage shows the sweep button; using it sends 90000, for which the server
-        /// takes a ticket, one of the stage's sweeps and its stamina and gives its gold, and the
-        /// client shows the result.
+        /// takes a ticket, one of the stage's sweeps and its stamina and gives its gold and clear
+        /// experience, and the client shows the result.
         /// </summary>
         [Fact]
         public void ASweepOfAClearedStageTakesATicketAndShowsTheResult()
@@ -110,6 +110,8 @@ namespace Game.Tests
                 Assert.Equal(hero.Gold, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value);
                 Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
                 Assert.Equal(1, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._InstantStageTicket._Current);
+                Assert.Equal(40, hero.Exp);
+                Assert.Equal("40", SocialTests.Text("UIControlManager/UIStageInstantComplete/_imgPopup/_imgResultFrame/_imgResultBg/_txtGetExp"));
             }
             EngineLoop.Reset();
         }
