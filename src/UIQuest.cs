@@ -75,6 +75,8 @@ public class UIQuest : UIContainerBase
                 first = root._itemSlot;
             }
         }
+        // With no quest left to show, the detail panel shows none either.
+        _uiQuestInfo.gameObject.SetActive(first != null);
         SetSelect(first);
     }
 

@@ -173,7 +173,8 @@ namespace Game.Tests
                 Tap(Ment + "_mentContainer/_uiBtnComplete");
                 Assert.True(RunUntil(() => hero.QuestsDone.Contains(501111002), 10), "the quest's reward was not taken");
                 Assert.Equal(gold + 100, hero.Gold);
-                Assert.True(RunUntil(() => GameObject.Find("UIControlManager/UIQuest/_scrList/UIQuestSlotRoot") == null, 5), "the quest window still lists the rewarded quest");
+                Assert.True(RunUntil(() => GameObject.Find("UIControlManager/UIQuest/_scrList/UIQuestSlotRoot") == null
+                    && GameObject.Find("UIControlManager/UIQuest/UIQuestInfo") == null, 5), "the quest window still lists the rewarded quest");
             }
             EngineLoop.Reset();
         }
