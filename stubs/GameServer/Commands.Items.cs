@@ -31,6 +31,17 @@ namespace GameServer
             return options.Count == 0 ? 0 : options[_itemDraw.Next(options.Count)];
         }
 
+        /// <summary>New equipment in the character's bag, with an option drawn from each of its row's option groups up to its option count.</summary>
+        private State.Item GiveEquipment(State.Character c, int code)
+        {
+            State.Item item = _state.AddItem(c, code, false);
+            for (int i = 0; i < System.Math.Min(_gameData.Int(code, "option_count"), item.Options.Length); i++)
+            {
+                item.Options[i] = DrawOption(_gameData.Int(code, "option_group_code" + (i + 1)));
+            }
+            return item;
+        }
+
         /// <summary>A new character's start bag: stackable items stack, equipment comes one by one.</summary>
         private void GiveStartBag(State.Character c, int classCode)
         {
@@ -42,11 +53,7 @@ namespace GameServer
                 }
                 else
                 {
-                    State.Item item = _state.AddItem(c, code, false);
-                    for (int i = 0; i < System.Math.Min(_gameData.Int(code, "option_count"), item.Options.Length); i++)
-                    {
-                        item.Options[i] = DrawOption(_gameData.Int(code, "option_group_code" + (i + 1)));
-                    }
+                    GiveEquipment(c, code);
                 }
             }
         }
@@ -305,6 +312,35 @@ namespace GameServer
             data["disassemble_result"] = 1;
             data["fairy_powder"] = powder;
             data["luxury_fairy_powder"] = luxury;
+            return Data(data);
+        }
+
+        // 40007: makes the item of item_code from its row's craft material (craft_material_code1
+        // times craft_material_amount1), which is taken; the new item comes to the bag with options
+        // drawn from its groups. The reply names the new item (serial_code).
+        private Reply ProducePieceItem(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            int code = request.Int("item_code");
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            if (_gameData.Int(code, "craft_material_code1") == 0)
+            {
+                return Refuse(Fail);
+            }
+            List<State.Item> changed = new List<State.Item>();
+            List<State.Item> removed = new List<State.Item>();
+            Reply refusal;
+            if (!TakeCost(c, 0, Materials(code, "craft_material_code", "craft_material_amount", 1), changed, removed, out refusal))
+            {
+                return refusal;
+            }
+            State.Item item = GiveEquipment(c, code);
+            changed.Add(item);
+            Dictionary<string, object> data = ItemChanges(changed, removed);
+            data["serial_code"] = item.Serial;
             return Data(data);
         }
     }

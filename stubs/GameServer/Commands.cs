@@ -83,6 +83,7 @@ namespace GameServer
                 { 40003, EquipChange },
                 { 40005, EvolveItem },
                 { 40006, DecomposeItems },
+                { 40007, ProducePieceItem },
                 { 40010, SellItem },
                 { 40011, UseItem },
                 { 40012, EnchantItem },

@@ -144,17 +144,22 @@ namespace UnityEngine
         /// <summary>Destroys every object and clears levels, coroutines and time (for tests).</summary>
         public static void Reset()
         {
-            foreach (GameObject go in _objects.ToArray())
+            // A destroyed object's OnDestroy may read a singleton already gone and so make it
+            // again; the second pass destroys what the first one made.
+            for (int pass = 0; pass < 2; pass++)
             {
-                if (Object.IsAlive(go) && go.transform.parent == null)
+                foreach (GameObject go in _objects.ToArray())
                 {
-                    try
+                    if (Object.IsAlive(go) && go.transform.parent == null)
                     {
-                        DestroyNow(go);
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogException(e);
+                        try
+                        {
+                            DestroyNow(go);
+                        }
+                        catch (Exception e)
+                        {
+                            Debug.LogException(e);
+                        }
                     }
                 }
             }

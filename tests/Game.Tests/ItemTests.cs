@@ -16,6 +16,7 @@ namespace Game.Tests
         private const int Stone = 140310001;
         private const int EvolveStone = 110300001;
         private const int OptionMaterial = 110720001;
+        private const int Piece = 110200001;
         private const string WeaponSlot = Window + "/_imgCharacterBg/_slotWeapon/UIItem(Clone)/_btnItem";
         private const string Upgrade = Window + "/UIBtnUpgradePopup(Clone)/_btnBg/_btInBg/";
 
@@ -299,6 +300,42 @@ namespace Game.Tests
                 Assert.Equal(new[] { better }, hero.Bag);
                 Assert.Equal(2, hero.Powder);
                 Assert.Equal(2, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Powder._Value);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// A shard-made item from the bag's piece tab: its make button lists the class's equipment
+        /// made of pieces (the start weapon: one piece); making it asks the server (40007), which
+        /// takes the piece and gives the weapon, shown by the result window; with no piece left the
+        /// row refuses before any request.
+        /// </summary>
+        [Fact]
+        public void AWeaponIsMadeFromPieces()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                s.State.AddToBag(hero, Piece, 1);
+            }))
+            {
+                int weapon = hero.Items[0].Code;
+                OpenBag();
+                Tap(Bag + "/_btnBagOutBg/_btnTab2");
+                Tap(Bag + "/_btnBagOutBg/_btnPieceItemCreate");
+                const string Row = Window + "/UIPieceProducedItem/_scrList/UIPieceProducedItemRoot/slot/";
+                Assert.Equal("1 / 1", Text(Row + "_txtPiece"));
+                Tap(Row + "_btnMake");
+                Assert.True(RunUntil(() => IsOpen(UIEquipUpgradeResult.GetDefaultName()), 10), "no result");
+                Assert.Equal(new[] { weapon }, hero.Bag.Select(i => i.Code));
+                Assert.NotNull(SingletonBase<ItemManager>.Instance.GetItem(hero.Seq, hero.Bag[0].Serial));
+                Assert.Equal("0 / 1", Text(Row + "_txtPiece"));
+
+                Tap(Row + "_btnMake");
+                Assert.False(IsOpen(UILoadingIndicator.GetDefaultName()));
+                EngineLoop.Frame();
+                Assert.Single(hero.Bag);
             }
             EngineLoop.Reset();
         }
