@@ -131,11 +131,13 @@ namespace GameServer
         private const int CheatItem = 990002;
         private const int CheatExp = 990003;
         private const int CheatPet = 990009;
+        private const int CheatRune = 120002;
 
         // 999999: the cheat page carries out the typed cheat ("name arguments") on the hero: stamina,
         // a currency (UIConstants.Property: 1 hero coins, 2 gems, 3 gold), an item, a pet, a quest's
-        // completion, experience, one stage's or every stage's clear. The reply's command names the cheat; a
-        // cheat the page does not know gets a bare success and a console line.
+        // completion, experience, one stage's or every stage's clear, one rune or one of every rune row
+        // (table 35; answered as a rune buy, 120002, its runes under added/runes). The reply's command names
+        // the cheat; a cheat the page does not know gets a bare success and a console line.
         private Reply Cheat(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -186,6 +188,16 @@ namespace GameServer
                 case "petgacha":
                     reply = Data(Map("equips", PetRecord(_state.AddPet(c, first))));
                     reply.Top["Command"] = CheatPet;
+                    return reply;
+                case "createrune":
+                case "allcreaterune":
+                    List<int> runes = words[0] == "createrune" ? new List<int> { first } : _gameData.Codes(35);
+                    if (runes.Any(code => _gameData.Int(code, "code") != code))
+                    {
+                        return Refuse(Fail);
+                    }
+                    reply = Data(Map("added", Map("runes", runes.Select(code => (object)RuneRecord(c, _state.AddRune(c, code))).ToList())));
+                    reply.Top["Command"] = CheatRune;
                     return reply;
                 case "clearquest":
                     State.Quest quest = c.Quests.FirstOrDefault(q => q.Code == first);

@@ -5,7 +5,8 @@
 // each connected client it names and to each member of each P2P group it names (never back to the
 // sender). Calls addressed to the server itself (HostID_Server) go to the listener's service, if it
 // has one (ChannelService, WorldChatService); the service answers with RMI frames of its own and puts
-// clients into P2P groups, which every member hears of through P2PJOIN and P2PLEAVE frames.
+// clients into P2P groups, which every member hears of through P2PJOIN and P2PLEAVE frames (one who
+// joins or leaves hears of each other member too).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -247,7 +248,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>Takes the host out of the P2P group; it and the members left hear of it.</summary>
+        /// <summary>Takes the host out of the P2P group; it and the members left hear of it, and it hears of each member left.</summary>
         public void Leave(int group, int member)
         {
             lock (_lock)
@@ -261,6 +262,7 @@ namespace GameServer
                 foreach (int other in members)
                 {
                     Membership(other, FrameP2PLeave, member, group, members.Count);
+                    Membership(member, FrameP2PLeave, other, group, members.Count);
                 }
                 if (members.Count == 0)
                 {

@@ -45,6 +45,40 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// A channel change from the chat window's channel field (2004): the hero moves to the new
+        /// channel, the other hero hears it leave the old one, and the other hero's puppet goes from
+        /// the leaver's village.
+        /// </summary>
+        [Fact]
+        public void AHeroChangingChannelLeavesTheOtherHeroBehind()
+        {
+            GameServer.State.Character other = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                other = s.State.AddCharacter(s.State.UserFor("someone"), Knight, "Brann", StartItems());
+            }))
+            {
+                EnterVillage();
+                Assert.True(RunUntil(() => SingletonGameObjectBase<ChannelNetClient>.Instance._IsJoinedChannel, 10), "the village joined no channel");
+                using (SecondHero brann = new SecondHero(other.Seq, "Brann"))
+                {
+                    List<HostID> left = new List<HostID>();
+                    brann.Client.P2PMemberLeaveHandler = (member, group, count) => left.Add(member);
+                    brann.TellHeroInfo(new Vector3(1f, 0f, 1f));
+                    Assert.True(RunUntil(() => brann.Pump() && GameObject.Find("Brann") != null, 10), "the puppet did not come");
+                    Tap("UIControlManager/UIChatSmall/_btnChat");
+                    Tap(Tabs + "_imgTab2/_btnTab");
+                    TypeText(Chat + "_middleCenterContainer/_imgPopupBg/_inputChannel", "2");
+                    Assert.True(RunUntil(() => brann.Pump() && left.Count == 1 && GameObject.Find("Brann") == null, 10), "the heroes were not told of the change");
+                    Assert.Equal(2, SingletonGameObjectBase<ChannelNetClient>.Instance._Channel);
+                    Assert.False(IsOpen("UISquarePlayerNameBrann"));
+                }
+            }
+            EngineLoop.Reset();
+        }
+
         private const string Chat = "UIControlManager/UIChatLarge/";
         private const string Tabs = Chat + "_middleCenterContainer/_imgPopupBg/_tabContainer/";
         private const string SquareInput = Chat + "UIChatLargeSquare/_middleCenterContainer/_imgInputBg/_txtFieldInput";
@@ -214,7 +248,7 @@ namespace Game.Tests
         /// <summary>
         /// Cheat keys typed in the chat's world tab ("///" and the cheat): the server's cheats are
         /// carried out on the hero by the cheat page (999999) and shown (stamina, gold, an item, a
-        /// stage's clear); a client cheat acts in the client (superpower's status bonus); an unknown
+        /// stage's clear, one rune and one of every rune row in the rune bag, an unknown rune refused); a client cheat acts in the client (superpower's status bonus); an unknown
         /// cheat goes whole to the cheat page; a cheat line is not sent as a chat line.
         /// </summary>
         [Fact]
@@ -239,6 +273,17 @@ namespace Game.Tests
                 Assert.Equal(3, SingletonBase<ItemManager>.Instance.GetInventory(hero.Seq).GetItemList().Where(i => i._ItemCode == ChatManager._MegaPhoneCode).Sum(i => i._Amount));
                 Assert.Equal(1000000, SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot._StatusRenewal.GetStatus(ObjectStatusType.AddConstAtk));
                 Assert.Equal("nosuch 1 2", SingletonGameObjectBase<CheatManager>.Instance.GetCheatedParameter("cheatpage", 0));
+                Func<int> inBag = () => Enum.GetValues(typeof(RuneConstant.RuneRank)).Cast<RuneConstant.RuneRank>().Sum(r => SingletonBase<RuneManager>.Instance._RuneList.GetUnEquipRuneCount(r));
+                TypeText(WorldInput, "///createrune 350010001");
+                Assert.True(RunUntil(() => inBag() == 1, 10), "the rune did not reach the rune bag");
+                TypeText(WorldInput, "///createrune 1");
+                TypeText(WorldInput, "///allcreaterune");
+                Assert.True(RunUntil(() => hero.Runes.Count > 1 && inBag() == hero.Runes.Count, 10), "every rune did not reach the rune bag");
+                List<int> runes = hero.Runes.Select(r => r.Code).ToList();
+                Assert.Equal(350010001, runes[0]);
+                Assert.Equal(runes.Skip(1).Distinct(), runes.Skip(1));
+                Assert.Contains(350000001, runes);
+                Assert.Contains(350020001, runes);
                 Assert.DoesNotContain("[Aria] ///addstamina 20", ChatLines("UIChatLargeChannel"));
             }
             EngineLoop.Reset();
