@@ -3,7 +3,8 @@
 // NotifyRegisterInfoComplete (3001: the server version) and puts the client among those who hear
 // the world; a megaphone line (Megaphone, 2002: name, text) goes to every one of them, the sender
 // too, as NotifyMegaphone (3002: the names and the texts, one each); a GM message (GMMessage, 2006:
-// text) goes to every one of them as NotifyGMMessage (3006).
+// text) goes to every one of them as NotifyGMMessage (3006). Nothing in the game client sends 2006:
+// it comes from an operator's client of the world chat server.
 using System.Collections.Generic;
 using System.IO;
 
