@@ -27,6 +27,10 @@ public class AsyncPvpHero : CharacterBase
 		{
 			return;
 		}
+		// The hero's side is hostile to puppets in the arena (Player.SetForceGroup): the copy
+		// stands in the puppets' group and fights the players'.
+		_ActorRoot.ChangeForceGroup(Constants.ForceGroupType.Puppet);
+		_ActorRoot._HostileForceGroup = Constants.ForceGroupType.Player;
 		SingletonGameObjectBase<ObjectManager>.Instance.AddObject(_Info._Sequence, _ActorRoot);
 		_ActorRoot.Spawn();
 		if (completeAction != null)

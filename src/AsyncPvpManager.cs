@@ -360,9 +360,21 @@ public class AsyncPvpManager : SingletonGameObjectBase<AsyncPvpManager>
         }
     }
 
+    /// <summary>
+    /// Auto play on or off for both sides: the hero and the opponent's copy fight by themselves
+    /// (GameInfo sets each one's sight and state, as it does in the other modes).
+    /// </summary>
     public void ToggleAuto(bool isAuto)
     {
-        SingletonBase<GameInfo>.Instance.ToggleAutoPlay(isAuto ? AutoPlayType.Auto : AutoPlayType.None);
+        Player player = GetHeroActor();
+        if (player != null)
+        {
+            SingletonBase<GameInfo>.Instance.ToggleAutoPlay(player, isAuto);
+        }
+        if (_asyncHero != null && _asyncHero._ActorRoot != null)
+        {
+            SingletonBase<GameInfo>.Instance.ToggleAutoPlay(_asyncHero._ActorRoot, isAuto);
+        }
     }
 
     /// <summary>

@@ -11,16 +11,17 @@ namespace Game.Tests
         /// <summary>
         /// The asynchronous arena: the colosseum's duel arena lists another user's hero from the
         /// server (160201); a challenge (160203) takes one of the day's duels and loads the arena,
-        /// where the HUD shows the hero against the opponent's copy; when the time runs out the
-        /// result (160202) goes to the server and the arena window opens again in the village with
-        /// one duel less.
+        /// where the HUD shows the hero against the opponent's copy; the two fight by themselves
+        /// (the copy of a hero of a lower level loses more of its hit points), and when the time runs out
+        /// the result (160202) goes to the server and the arena window opens again in the village
+        /// with one duel less and the win's points.
         /// </summary>
         [Fact]
         public void AChallengeFightsTheOpponentsCopyAndComesBack()
         {
             using (GameServer.Server server = StartTests.Boot(s =>
             {
-                s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems()).Level = 5;
                 s.State.AddCharacter(s.State.UserFor("rival"), StartTests.Knight, "Brann", StartTests.StartItems()).AsyncPoint = 1040;
             }))
             {
@@ -34,9 +35,14 @@ namespace Game.Tests
                 Assert.True(StartTests.RunUntil(() => GameObject.Find(RemoteNick) != null && SocialTests.Text(RemoteNick) == "Brann", 10), "no opponent on the HUD");
                 Assert.True(StartTests.RunUntil(() => SocialTests.Text(RemoteNick.Replace("Right", "Left")) == "Aria", 10), "no hero on the HUD");
                 Assert.Equal(SceneType.AsyncPvp, SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType);
+                UIProgressBar remoteHp = GameObject.Find("UIControlManager/UIAsyncPvpHud/_upperRightContainer/_btnStateBg/_imgHpBg/_barHp").GetComponent<UIProgressBar>();
+                Assert.True(StartTests.RunUntil(() => remoteHp.Value < 1f, 20), "the copy takes no hit");
 
                 Assert.True(StartTests.RunUntil(() => GameObject.Find(Arena + "/_txtTicket") != null && SocialTests.Text(Arena + "/_txtTicket") == "Duels left 4 / 5", 60), "the arena did not come back");
                 Assert.Equal(SceneType.MyVillage, SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType);
+                Assert.True(StartTests.RunUntil(() => SocialTests.Text(Arena + "/_txtRecord") == "1 wins, 0 losses", 10), "no win");
+                Assert.Equal("Points 1,020", SocialTests.Text(Arena + "/_txtPoint"));
+                Assert.Equal(1020, server.State.FindCharacterByName("Aria").AsyncPoint);
                 Assert.Equal(1, server.State.FindCharacterByName("Aria").ModeEntries["pvp_async"]);
                 Assert.Equal(0, server.State.FindCharacterByName("Aria").AsyncTarget);
             }
