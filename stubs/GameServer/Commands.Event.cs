@@ -1,9 +1,9 @@
 // Stand-in for the game's servers: the events (10004). Every event row of the game data that may be
-// used (table 56, use_able 1) runs today: each comes as [code, start, end], the times in seconds from
-// now as EventManager counts them (started a second ago, ending at the day's end, UTC). A level-up
-// event's tiers (table 87: levelN, levelN_item - a shop row whose gems, gold and item are paid)
-// are taken in order (10005 tells how many the user took, 10006 takes them up to a count the
-// hero's level reaches), each once.
+// used (table 56, use_able 1) runs today (of the daily events, the weekday's one): each comes as
+// [code, start, end], the times in seconds from now as EventManager counts them (started a second
+// ago, ending at the day's end, UTC). A level-up event's tiers (table 87: levelN, levelN_item - a
+// shop row whose gems, gold and item are paid) are taken in order (10005 tells how many the user
+// took, 10006 takes them up to a count the hero's level reaches), each once.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,10 +13,14 @@ namespace GameServer
     public partial class Commands
     {
         private const int AlreadyReward = 409;
+        /// <summary>The daily events (560301001 Monday to 560301007 Sunday): only today's runs.</summary>
+        private const int DailyEventBase = 560301001;
         private Reply InformEvents(Request request)
         {
             double untilMidnight = (DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds;
+            int todaysDaily = DailyEventBase + ((int)DateTime.UtcNow.DayOfWeek + 6) % 7;
             return Data(Map("events", _gameData.Codes(56).Where(code => _gameData.Int(code, "use_able") == 1)
+                .Where(code => code / 1000 != DailyEventBase / 1000 || code == todaysDaily)
                 .Select(code => (object)List(code, -1, (int)untilMidnight)).ToList()));
         }
 

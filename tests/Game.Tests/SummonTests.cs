@@ -291,6 +291,28 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// The village's event panel shows the day's event (the server runs the weekday's one of the
+        /// seven daily events); its button opens the week's list (table 86's daily rows).
+        /// </summary>
+        [Fact]
+        public void TheDailyEventButtonShowsTheDaysEventAndTheWeeksList()
+        {
+            using (GameServer.Server server = Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                EnterVillage();
+                int today = ((int)System.DateTime.UtcNow.DayOfWeek + 6) % 7;
+                Assert.Equal(LocalizationUtil.FindName(560301001 + today), Text("UIControlManager/UIHUDEvent/_btnDaily/_imgDailyTxtBg/_txtDaily"));
+                Tap("UIControlManager/UIHUDEvent/_btnDaily");
+                Assert.True(RunUntil(() => IsOpen(UIDailyEvent.GetDefaultName()), 5), "no daily event window");
+                UIBtnDailyEvent[] days = GameObject.Find("UIControlManager/UIDailyEvent/_btnOutBg/_btnInBg").GetComponentsInChildren<UIBtnDailyEvent>();
+                Assert.Equal(7, days.Length);
+                Assert.Equal("Monday", days[0].transform.Find("_btnOutBg/_txtDay").GetComponent<SpriteText>().Text);
+                Assert.Equal("More duel tickets today.", days[0].transform.Find("_btnOutBg/_btnInBg/_txtDescription").GetComponent<SpriteText>().Text);
+            }
+            EngineLoop.Reset();
+        }
+
         /// <summary>A button of the shop list's row (the rows share their names).</summary>
         private static GameObject SlotButton(int index, string button)
         {
