@@ -28,7 +28,7 @@ public class UIGetItemInStageSlotBase : UILItemChildContainerBase
 
     protected override void Initialize()
     {
-        _txtName.Text = LocalizationUtil.GetName(_itemCode);
+        _txtName.Text = LocalizationUtil.FindName(_itemCode);
         _txtCount.Text = _amount.ToString();
     }
 

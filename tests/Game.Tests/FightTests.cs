@@ -103,16 +103,21 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The pause button's popup leaves the stage for the village once the leave is confirmed.
+        /// The pause button's popup lists the items in the bag (UIGetItemInStageSlotObj: each by its
+        /// name and count) and leaves the stage for the village once the leave is confirmed.
         /// </summary>
         [Fact]
         public void ThePauseButtonLeavesTheStage()
         {
-            using (GameServer.Server server = StartTests.Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems())))
+            using (GameServer.Server server = StartTests.Boot(s => s.State.AddToBag(s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems()), HpPotion, 2)))
             {
                 EnterFirstStage();
                 StartTests.Tap("UIControlManager/UIBtnPause/UIBtnPause");
                 Assert.Equal(UIRevivePopup.PopupState.Pause, SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainer<UIRevivePopup>(UIRevivePopup.GetDefaultName()).GetState());
+                string row = Revive + "_imgScrListBg/_scrollList/UIGetItemInStageRoot/slot/";
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(row + "_txtName") != null, 5), "the popup lists no item");
+                Assert.Equal("Health Potion", SocialTests.Text(row + "_txtName"));
+                Assert.Equal("2", SocialTests.Text(row + "_txtCount"));
                 StartTests.Tap(Revive + "_btnGiveup");
                 StartTests.Tap("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk");
                 Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage
