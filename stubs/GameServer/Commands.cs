@@ -53,6 +53,8 @@ namespace GameServer
                 { 290, MoveReviewPage },
                 { 4306, ComposeItem },
                 { 10001, Login },
+                { 10002, InformVip },
+                { 10003, InformVip },
                 { 10004, InformEvents },
                 { 10005, InformEvent },
                 { 10006, RewardEvent },
@@ -70,6 +72,8 @@ namespace GameServer
                 { 20004, InformLoginCharacter },
                 { 20005, InformStagesData },
                 { 20007, SearchNick },
+                { 20013, TakeVipDailyReward },
+                { 20014, TakeVipSpecialReward },
                 { 30009, OnlineFriends },
                 { 30015, GiveFriendStamina },
                 { 30016, GetFriendList },
@@ -105,6 +109,7 @@ namespace GameServer
                 { 90010, BuyInstantTicket },
                 { 90002, ClearStage },
                 { 90004, Revive },
+                { 90020, WatchChapterIntro },
                 { 100000, InformQuests },
                 { 100001, UpdateQuest },
                 { 100002, RewardQuest },
@@ -116,6 +121,7 @@ namespace GameServer
                 { 120002, EquipOrUnEquipRune },
                 { 120003, InformRunesPageOrInven },
                 { 120004, RunePageBuy },
+                { 120005, CombineRunes },
                 { 120007, SellRune },
                 { 120008, DestroyRune },
                 { 140000, ShopItemStatusList },
@@ -290,7 +296,7 @@ namespace GameServer
         }
 
         // 10001: the SDK's uid ("id") names the user; the reply gives the user sequence, the
-        // account id, the user's gems and the duel and party options.
+        // account id, the user's gems, VIP and the duel and party options.
         private Reply Login(Request request)
         {
             State.User user = SignedInUser(request);
@@ -298,12 +304,12 @@ namespace GameServer
             {
                 return WithdrawnLogin(user);
             }
-            Reply reply = Data(Map(
+            Reply reply = Data(WithVip(user, Map(
                 "ZenvalorID", user.Seq.ToString(),
                 "ServerID", (int)_state.Servers[0].Id,
                 "money", List(user.Gem, 0, 0, 0),
                 "pvp_enable", user.PvpEnable,
-                "party_enable", user.PartyEnable));
+                "party_enable", user.PartyEnable)));
             reply.Top["UserSeq"] = user.Seq;
             reply.Top["Seed"] = user.Seq * 7919 % 65536;
             return reply;
@@ -533,19 +539,21 @@ namespace GameServer
             return Data(Map("char_data", charData, "char_skill", List(), "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
         }
 
-        // 20005: the stages the character cleared, with their stage missions met; no area reward taken.
+        // 20005: the stages the character cleared, with their stage missions met, and their chapters.
         private Reply InformStagesData(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
             List<object> stages = new List<object>();
+            List<object> areas = new List<object>();
             if (c != null)
             {
                 lock (c.ClearedStages)
                 {
                     stages = c.ClearedStages.Select(s => (object)StageRecord(c, s.Key)).ToList();
+                    areas = AreaRecords(c);
                 }
             }
-            return Data(Map("area_info", List(), "stage_info", stages, "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
+            return Data(Map("area_info", areas, "stage_info", stages, "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
         }
 
         // A cleared stage's record: its stage missions met, and the sweeps and entry tickets left today.
@@ -647,7 +655,8 @@ namespace GameServer
                 c.StageClears[stage] = PlayCount(c, stage) + 1;
                 return Data(Map("character_stamina", c.Stamina, "character_last_used_stamina", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     "stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
-                    "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2], "stage_play_count", PlayCount(c, stage), "drop_item", GiveDrops(c)));
+                    "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2], "stage_play_count", PlayCount(c, stage), "drop_item", GiveDrops(c),
+                    "reward_area_code", EndChapter(c, stage)));
             }
         }
 
