@@ -1,7 +1,8 @@
 // Stand-in for the game's servers: the rune commands the rune window sends - the list (120001), a
 // page's or the bag's runes (120003), setting a rune in a page slot or taking it out (120002),
 // unlocking a page for the hero coins of its slots' row (120004), composing three bag runes of one rank
-// into a rune of the next rank for the gold of their rank (120005), selling a rune for its row's
+// into a rune of the next rank for the gold of their rank (120005; with design scrolls, one bag rune made
+// over by the scrolls given), selling a rune for its row's
 // sell_price_gold (120007) and destroying one (120008). A rune travels as the map the client reads
 // (idx, CharacterSeq, rune_code, rune_rank, rune_option, rune_shape, rune_equip, rune_equip_place),
 // its rank, option and shape from its row (table 35).
@@ -106,6 +107,10 @@ namespace GameServer
             {
                 return Refuse(NotExistCharacter);
             }
+            if (request.Int("design_by") == 1)
+            {
+                return DesignCombineRune(request, c);
+            }
             List<State.Rune> runes = Enumerable.Range(1, 3).Select(i => c.Runes.FirstOrDefault(r => !r.Equip && r.Idx == request.Int("idx_" + i))).ToList();
             if (runes.Contains(null) || runes.Distinct().Count() != 3)
             {
@@ -126,6 +131,38 @@ namespace GameServer
             runes.ForEach(r => c.Runes.Remove(r));
             State.Rune made = _state.AddRune(c, next[_state.Draw.Next(next.Count)]);
             return Data(Map("rune", RuneRecord(c, made), "gold", c.Gold));
+        }
+
+        // 120005 with design_by 1: the bag rune idx_1 is made over by one of each design scroll given (item
+        // idx): an advancement scroll raises its rank, an option or a shape scroll changes its option or
+        // shape; it becomes the rune row that fits and keeps most of the rest, under a new idx, and the
+        // scrolls are used up.
+        private Reply DesignCombineRune(Request request, State.Character c)
+        {
+            State.Rune rune = c.Runes.FirstOrDefault(r => !r.Equip && r.Idx == request.Int("idx_1"));
+            List<State.Item> scrolls = new[] { "design_item_rank", "design_item_option", "design_item_shape" }
+                .Select(key => request.Int(key) == 0 ? null : _state.FindItem(c, request.Int(key))).ToList();
+            if (rune == null || scrolls.All(s => s == null))
+            {
+                return Refuse(RuneNotFound);
+            }
+            int rank = _gameData.Int(rune.Code, "rank_type") + (scrolls[0] != null ? 1 : 0);
+            System.Func<int, string, bool> kept = (code, column) => _gameData.Int(code, column) == _gameData.Int(rune.Code, column);
+            int made = _gameData.Codes(35).Where(code => code != rune.Code && _gameData.Int(code, "rank_type") == rank
+                    && (scrolls[1] == null || !kept(code, "option_code")) && (scrolls[2] == null || !kept(code, "shape_type")))
+                .OrderByDescending(code => (kept(code, "option_code") ? 1 : 0) + (kept(code, "shape_type") ? 1 : 0)).FirstOrDefault();
+            if (made == 0)
+            {
+                return Refuse(Fail);
+            }
+            List<State.Item> used = scrolls.Where(s => s != null).ToList();
+            List<State.Item> removed = used.Where(s => _state.TakeItem(c, s, 1)).ToList();
+            State.Rune remade = _state.AddRune(c, made);
+            c.Runes.Remove(rune);
+            Dictionary<string, object> reply = ItemChanges(used.Except(removed), removed);
+            reply["rune"] = RuneRecord(c, remade);
+            reply["gold"] = c.Gold;
+            return Data(reply);
         }
 
         // 120007: the rune of idx goes for its row's sell_price_gold.

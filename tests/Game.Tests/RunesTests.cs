@@ -13,7 +13,7 @@ namespace Game.Tests
         private const int RuneD = 350000001;
 
         /// <summary>Boots with a knight who has D runes (two, and the hero coins), opens the rune window.</summary>
-        private static GameServer.Server OpenRunes(out GameServer.State.Character hero, int heroCoins = 0, int runes = 2, int gold = 1000)
+        private static GameServer.Server OpenRunes(out GameServer.State.Character hero, int heroCoins = 0, int runes = 2, int gold = 1000, int scroll = 0)
         {
             GameServer.State.Character made = null;
             GameServer.Server server = StartTests.Boot(s =>
@@ -24,6 +24,10 @@ namespace Game.Tests
                 for (int i = 0; i < runes; i++)
                 {
                     s.State.AddRune(made, RuneD);
+                }
+                if (scroll > 0)
+                {
+                    s.State.AddToBag(made, scroll, 1);
                 }
             });
             hero = made;
@@ -133,6 +137,34 @@ namespace Game.Tests
                 Assert.Equal(composed ? (900, 2) : (99, 1), (hero.Gold, hero.Runes.Max(r => r.Code) % 10));
                 Assert.Equal(composed ? 0 : 3, SingletonBase<RuneManager>.Instance._RuneList._UnEquipRuneDic[RuneConstant.RuneRank.D].Count);
                 Assert.Equal(!composed, StartTests.IsOpen(UISystemPopUp.GetDefaultName()));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Design compose: a bag rune and an advancement scroll registered through the scroll list
+        /// (UIRuneScrollRegistration) make the rune over into one of the next rank; the scroll is used up.
+        /// </summary>
+        [Fact]
+        public void AnAdvancementScrollRaisesARunesRank()
+        {
+            GameServer.State.Character hero;
+            using (OpenRunes(out hero, 0, 1, 1000, 140710001))
+            {
+                Tap("UIControlManager/UIRuneInven/_imgBg/_btnCompose");
+                Tap("UIControlManager/UIRuneComposeRoot/_imgBg/_imgDesignCompose/_btnDesignCompose");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIRuneDesignCompose.GetDefaultName()), 5), "no design compose panel");
+                Tap(Inven);
+                string panel = "UIControlManager/UIRuneComposeRoot/_imgBg/UIRuneDesignCompose/";
+                Tap(panel + "_btnDesign0");
+                string scroll = "UIControlManager/UIRuneScrollRegistration/_btnOutBg/_btnScrollBg/_srcList/UIRuneScrollSlotRoot/slot/_imgBgListSlot/";
+                Assert.True(StartTests.RunUntil(() => SocialTests.Text(scroll + "_txtScrollHoldingCount") == "Held: 1", 5), "the scroll is not listed");
+                Tap(scroll + "_btnRegistration");
+                Assert.Equal(("Rune of Might", "Advancement Scroll"), (SocialTests.Text(panel + "_txtRune"), SocialTests.Text(panel + "_btnDesign0/_txtDesign")));
+                Tap(panel + "_btnCompose");
+                Assert.True(StartTests.RunUntil(() => SocialTests.Text(panel + "_txtResult") == "Greater Rune of Guard", 5), "no result");
+                Assert.Equal((350000002, false), (hero.Runes.Single().Code, hero.Items.Any(i => i.Code == 140710001)));
+                Assert.Null(SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, 140710001));
             }
             EngineLoop.Reset();
         }
