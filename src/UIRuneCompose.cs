@@ -106,7 +106,7 @@ public class UIRuneCompose : UIContainerBase
             _txtRunes[i].Text = (i < _registeredRunes.Count) ? _registeredRunes[i].GetRuneName() : string.Empty;
         }
         _txtPrice.Text = GetPrice().ToString("N0");
-        _btnCompose.SetControlState(IsFullRegistRune() ? UIButton.CONTROL_STATE.NORMAL : UIButton.CONTROL_STATE.DISABLED);
+        _btnCompose.controlIsEnabled = IsFullRegistRune();
     }
 
     private void OnClickCompose(ref POINTER_INFO ptr)

@@ -2,7 +2,8 @@
 // page's or the bag's runes (120003), setting a rune in a page slot or taking it out (120002),
 // unlocking a page for the hero coins of its slots' row (120004), composing three bag runes of one rank
 // into a rune of the next rank for the gold of their rank (120005; with design scrolls, one bag rune made
-// over by the scrolls given), selling a rune for its row's
+// over by the scrolls given), making a design scroll of its row's two craft materials from the bag (120006),
+// selling a rune for its row's
 // sell_price_gold (120007) and destroying one (120008). A rune travels as the map the client reads
 // (idx, CharacterSeq, rune_code, rune_rank, rune_option, rune_shape, rune_equip, rune_equip_place),
 // its rank, option and shape from its row (table 35).
@@ -163,6 +164,28 @@ namespace GameServer
             reply["rune"] = RuneRecord(c, remade);
             reply["gold"] = c.Gold;
             return Data(reply);
+        }
+
+        // 120006: the design scroll of item_code is made of its row's craft materials (craft_material_code1/2,
+        // craft_material_amount1/2), taken from the bag's stacks.
+        private Reply CreateDesignScroll(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            int code = request.Int("item_code");
+            List<int[]> needs = Enumerable.Range(1, 2).Select(i => new[] { _gameData.Int(code, "craft_material_code" + i), _gameData.Int(code, "craft_material_amount" + i) }).ToList();
+            List<State.Item> stacks = needs.Select(n => _state.ItemsOf(c).FirstOrDefault(i => i.Code == n[0] && n[0] > 0 && i.Amount >= n[1])).ToList();
+            if (stacks.Contains(null) || stacks[0] == stacks[1])
+            {
+                return Refuse(NotEnoughAmount);
+            }
+            List<State.Item> removed = Enumerable.Range(0, 2).Where(i => _state.TakeItem(c, stacks[i], needs[i][1])).Select(i => stacks[i]).ToList();
+            List<State.Item> changed = stacks.Except(removed).ToList();
+            changed.Add(_state.AddToBag(c, code, 1));
+            return Data(ItemChanges(changed, removed));
         }
 
         // 120007: the rune of idx goes for its row's sell_price_gold.

@@ -118,6 +118,7 @@ namespace GameServer
                 { 120003, InformRunesPageOrInven },
                 { 120004, RunePageBuy },
                 { 120005, CombineRunes },
+                { 120006, CreateDesignScroll },
                 { 120007, SellRune },
                 { 120008, DestroyRune },
                 { 140000, ShopItemStatusList },

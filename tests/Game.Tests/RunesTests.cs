@@ -13,7 +13,7 @@ namespace Game.Tests
         private const int RuneD = 350000001;
 
         /// <summary>Boots with a knight who has D runes (two, and the hero coins), opens the rune window.</summary>
-        private static GameServer.Server OpenRunes(out GameServer.State.Character hero, int heroCoins = 0, int runes = 2, int gold = 1000, int scroll = 0)
+        private static GameServer.Server OpenRunes(out GameServer.State.Character hero, int heroCoins = 0, int runes = 2, int gold = 1000, int scroll = 0, int runeCode = RuneD)
         {
             GameServer.State.Character made = null;
             GameServer.Server server = StartTests.Boot(s =>
@@ -23,7 +23,7 @@ namespace Game.Tests
                 made.Gold = gold;
                 for (int i = 0; i < runes; i++)
                 {
-                    s.State.AddRune(made, RuneD);
+                    s.State.AddRune(made, runeCode);
                 }
                 if (scroll > 0)
                 {
@@ -34,7 +34,7 @@ namespace Game.Tests
             SocialTests.EnterVillage();
             StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCharacter");
             StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightCharacterGroupContainer/_btnRune");
-            Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIRuneEquipInfo.GetDefaultName()) && GameObject.Find(Inven + "/_runeContainer/UIRune1") != null, 5), "the rune window did not open");
+            Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIRuneEquipInfo.GetDefaultName()) && (runeCode != RuneD || GameObject.Find(Inven + "/_runeContainer/UIRune1") != null), 5), "the rune window did not open");
             return server;
         }
 
@@ -142,29 +142,61 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Design compose: a bag rune and an advancement scroll registered through the scroll list
-        /// (UIRuneScrollRegistration) make the rune over into one of the next rank; the scroll is used up.
+        /// Design compose: an S rune of the bag (the panel lists S and up) and an advancement scroll
+        /// registered through the scroll list (UIRuneScrollRegistration) make the rune over into one of
+        /// the next rank; the scroll is used up.
         /// </summary>
         [Fact]
         public void AnAdvancementScrollRaisesARunesRank()
         {
             GameServer.State.Character hero;
-            using (OpenRunes(out hero, 0, 1, 1000, 140710001))
+            using (OpenRunes(out hero, 0, 1, 1000, 140710001, 350000005))
             {
                 Tap("UIControlManager/UIRuneInven/_imgBg/_btnCompose");
                 Tap("UIControlManager/UIRuneComposeRoot/_imgBg/_imgDesignCompose/_btnDesignCompose");
-                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIRuneDesignCompose.GetDefaultName()), 5), "no design compose panel");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIRuneDesignCompose.GetDefaultName()) && GameObject.Find(Inven + "/_runeContainer/UIRune1") != null, 5), "no S rune in the design compose panel");
                 Tap(Inven);
                 string panel = "UIControlManager/UIRuneComposeRoot/_imgBg/UIRuneDesignCompose/";
                 Tap(panel + "_btnDesign0");
                 string scroll = "UIControlManager/UIRuneScrollRegistration/_btnOutBg/_btnScrollBg/_srcList/UIRuneScrollSlotRoot/slot/_imgBgListSlot/";
                 Assert.True(StartTests.RunUntil(() => SocialTests.Text(scroll + "_txtScrollHoldingCount") == "Held: 1", 5), "the scroll is not listed");
                 Tap(scroll + "_btnRegistration");
-                Assert.Equal(("Rune of Might", "Advancement Scroll"), (SocialTests.Text(panel + "_txtRune"), SocialTests.Text(panel + "_btnDesign0/_txtDesign")));
+                Assert.Equal(("Rune of Fury", "Advancement Scroll"), (SocialTests.Text(panel + "_txtRune"), SocialTests.Text(panel + "_btnDesign0/_txtDesign")));
                 Tap(panel + "_btnCompose");
-                Assert.True(StartTests.RunUntil(() => SocialTests.Text(panel + "_txtResult") == "Greater Rune of Guard", 5), "no result");
-                Assert.Equal((350000002, false), (hero.Runes.Single().Code, hero.Items.Any(i => i.Code == 140710001)));
+                Assert.True(StartTests.RunUntil(() => SocialTests.Text(panel + "_txtResult") == "Greater Rune of Fury", 5), "no result");
+                Assert.Equal((350000006, false), (hero.Runes.Single().Code, hero.Items.Any(i => i.Code == 140710001)));
                 Assert.Null(SingletonBase<ItemManager>.Instance.FindItem(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, 140710001));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Create from a design: the Dungeon's first action opens the design shop (UIRuneCreateShop) on
+        /// the advancement scroll, whose Create makes it of the enchant and evolve stones held; with the
+        /// stones used up, Create is disabled.
+        /// </summary>
+        [Fact]
+        public void TheDungeonsDesignShopMakesAScrollOfItsMaterials()
+        {
+            GameServer.State.Character hero = null;
+            using (StartTests.Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                s.State.AddToBag(hero, 140310001, 1);
+                s.State.AddToBag(hero, 110300001, 1);
+            }))
+            {
+                SocialTests.EnterVillage();
+                VillageTests.EnterQuickMove();
+                StartTests.Tap(VillageTests.QuickMoveButton(SingletonGameObjectBase<ObjectManager>.Instance.FindBuilding(200100012)) + "/_quickButton");
+                Tap("UIControlManager/UIBuildingEntrance/_btnAction1");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIRuneCreateShop.GetDefaultName()), 5), "no design shop");
+                string shop = "UIControlManager/UIRuneCreateShop/";
+                Assert.Equal(("Advancement Scroll", "Enchant stone 1 / 1"), (SocialTests.Text(shop + "_txtName"), SocialTests.Text(shop + "_txtMaterial1")));
+                Tap(shop + "_btnCreate");
+                Assert.True(StartTests.RunUntil(() => SocialTests.Text(shop + "_txtMaterial2") == "Evolve stone 0 / 1", 5), "nothing made");
+                Assert.Equal((true, false), (hero.Items.Any(i => i.Code == 140710001), hero.Items.Any(i => i.Code == 140310001)));
+                Assert.False(GameObject.Find(shop + "_btnCreate").GetComponent<UIButton>().controlIsEnabled);
             }
             EngineLoop.Reset();
         }
