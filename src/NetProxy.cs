@@ -22,6 +22,20 @@ public static class NetProxy
                 _Direction(obj);
         }
 
+        /// <summary>Sends the state the object has just entered.</summary>
+        public static void State(ObjectBase obj)
+        {
+            if (_State != null)
+                _State(obj);
+        }
+
+        /// <summary>Sends a change of the object's hp.</summary>
+        public static void AddHp(ObjectBase obj, int delta)
+        {
+            if (_AddHp != null)
+                _AddHp(obj, delta);
+        }
+
         /// <summary>
         /// Sends the damage an object took; applyDamage tells the receivers whether to take the hp
         /// off as well. Damage that itself came over the network is not sent back.

@@ -182,11 +182,19 @@ public abstract class ObjectBase : MonoBehaviour
     /// Moves the state machine to stateKey; args reach the new state's SetActionValue.
     /// isProxyState is for subclasses that also tell the other players.
     /// </summary>
+    /// <summary>
+    /// Enters the state; isProxyState sends it to the other players of a match (a state that came
+    /// from them is not sent back).
+    /// </summary>
     public virtual void ChangeState(Constants.ObjectState stateKey, bool isProxyState = true, params object[] args)
     {
         if (_StateMachine != null)
         {
             _StateMachine.ChangeState(stateKey, args);
+            if (isProxyState)
+            {
+                NetProxy.ObjectProxy.State(this);
+            }
         }
     }
 
@@ -217,11 +225,16 @@ public abstract class ObjectBase : MonoBehaviour
     }
 
     /// <summary>
-    /// dontSendToNetwork is for subclasses that report the change to the other players.
+    /// Changes the hp and sends the change to the other players of a match, unless it came from
+    /// them (dontSendToNetwork).
     /// </summary>
     public virtual void AddHp(int deltaHp, bool dontSendToNetwork = false)
     {
         SetHp((int)_CurrentHp + deltaHp);
+        if (!dontSendToNetwork)
+        {
+            NetProxy.ObjectProxy.AddHp(this, deltaHp);
+        }
     }
 
     public virtual void RefreshHpBar()

@@ -29,6 +29,13 @@ public class P2PPuppet : CharacterBase
 		{
 			return;
 		}
+		// In a PVP match the other hero stands in the puppets' group, which the hero's side is
+		// hostile to (Player.SetForceGroup), and is hostile to the players'.
+		if (SingletonBase<GameInfo>.Instance._FieldPlayType == FieldPlayType.PVP)
+		{
+			_ActorRoot.ChangeForceGroup(Constants.ForceGroupType.Puppet);
+			_ActorRoot._HostileForceGroup = Constants.ForceGroupType.Player;
+		}
 		StateHandle = new P2PPuppetStateHandler();
 		StateHandle.Init(_ActorRoot);
 		KnightBase knight = _ActorRoot as KnightBase;
@@ -38,10 +45,15 @@ public class P2PPuppet : CharacterBase
 		}
 		SingletonGameObjectBase<ObjectManager>.Instance.AddObject(_Info._Sequence, _ActorRoot);
 		_ActorRoot.Spawn();
-		if (completeAction != null)
+		// The puppet is complete once its model is: it stands idle, then the caller goes on.
+		_ActorRoot.SetPartsControllerCompletedAction(delegate
 		{
-			completeAction();
-		}
+			StateHandle.PlayIdle();
+			if (completeAction != null)
+			{
+				completeAction();
+			}
+		});
 	}
 
 	/// <summary>

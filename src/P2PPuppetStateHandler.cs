@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Plays the acts another device sends for its P2P puppet: each act puts the puppet where the
-/// sender was, facing the same way, and in the sender's state. A puppet in the middle of a
-/// knock-back or dying ignores acts until it is done.
+/// sender was, facing the same way, and in the sender's state. A puppet still loading its model,
+/// in the middle of a knock-back or dying ignores acts until it is done.
 /// </summary>
 public class P2PPuppetStateHandler
 {
@@ -20,7 +20,8 @@ public class P2PPuppetStateHandler
 
 	public bool Play(P2PPuppetAct act)
 	{
-		if (_Owner == null || act == null || _Owner._IsDie)
+		// Until its model is loaded the puppet cannot play an act (it stands idle once loaded).
+		if (_Owner == null || act == null || _Owner._IsDie || !_Owner._PartsController._IsCompleteCreateMesh)
 		{
 			return false;
 		}

@@ -14,6 +14,8 @@ public class UIModePvpWaitRoom : UIContainerBase
     public int _remoteSeq = -1;
     public int _remoteScore;
     public bool _isOtherJoined;
+    /// <summary>Set once the opponent is known and the arena loads.</summary>
+    public bool _isMatched;
 
     public static string GetDefaultName()
     {
@@ -75,11 +77,19 @@ public class UIModePvpWaitRoom : UIContainerBase
         AddInputDelegate<UIButton>(transform, "_btnCancel", OnClickCancel);
     }
 
+    /// <summary>
+    /// Leaving before a match starts cancels it: a random match leaves the queue, and the arena
+    /// server's connection closes.
+    /// </summary>
     protected override void CloseProccess()
     {
-        if (_playType == PVPNetManager.PlayType.Random && !_isOtherJoined)
+        if (!_isMatched)
         {
-            ProtocolManager.Instance.pvpMatchProtocol.RequestLeave();
+            if (_playType == PVPNetManager.PlayType.Random)
+            {
+                ProtocolManager.Instance.pvpMatchProtocol.RequestLeave();
+            }
+            PVPNetManager.ReleaseInstance();
         }
         SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(_name);
     }
@@ -139,11 +149,16 @@ public class UIModePvpWaitRoom : UIContainerBase
         _isOtherJoined = true;
     }
 
+    /// <summary>
+    /// The opponent's record and gear have arrived: the match starts in the arena.
+    /// </summary>
     public void SetOtherRankScore(int remoteSeq, int score)
     {
         _remoteSeq = remoteSeq;
         _remoteScore = score;
         _txtOtherScore.Text = score.ToString("N0");
+        _isMatched = true;
+        SingletonGameObjectBase<SceneManager>.Instance.ChangeState(SceneType.PvpField);
     }
 
     private void OnClickCancel(ref POINTER_INFO ptr)

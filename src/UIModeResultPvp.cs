@@ -25,6 +25,8 @@ public class UIModeResultPvp : UIContainerBase
         ui._playType = playType;
         ui._imgResult.PlayAnim(resultType);
         ui.Open();
+        // The server's account of the match: the points, coins and experience it gave.
+        ProtocolManager.Instance.modeProtocol.RequestPVPResult();
         return ui;
     }
 

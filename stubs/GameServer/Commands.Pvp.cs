@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: the asynchronous arena (160201-160203, the opponent's gear
 // 161000) - the opponents are the other users' heroes, a duel takes one of the day's entries, its result moves the points and the
-// rank among all heroes.
+// rank among all heroes; the ranked arena's match server (501 join, 503 leave: the queue the arena
+// server (PvpService) pairs from) and the outcome of the last match (160107).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -9,6 +10,7 @@ namespace GameServer
     public partial class Commands
     {
         private const string AsyncMode = "pvp_async";
+        private const string SyncMode = "pvp_sync";
         // The opponents a list offers, and what a duel's outcome (0 win, 1 lose, 2 draw) gives.
         private const int AsyncChallengeCount = 3;
         private static readonly int[] AsyncPointByResult = { 20, -10, 0 };
@@ -75,6 +77,52 @@ namespace GameServer
             c.ModeEntries[AsyncMode] = entries + 1;
             c.AsyncTarget = target.Seq;
             return Data(Map("daily", AsyncDaily(c)));
+        }
+
+        // 501: a character joins the ranked arena's queue, while it has entries left today; the
+        // reply names the arena server (this machine's relay) that pairs the waiting characters.
+        private Reply JoinPvpMatch(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            int entries;
+            c.ModeEntries.TryGetValue(SyncMode, out entries);
+            if (entries >= ModeEntryMax)
+            {
+                return Refuse(Fail);
+            }
+            lock (_state.PvpQueue)
+            {
+                _state.PvpQueue.Add(c.Seq);
+            }
+            Reply reply = new Reply();
+            reply.Top["Other"] = c.Seq;
+            reply.Top["Server"] = List(Settings.Host, Settings.RelayPort);
+            return reply;
+        }
+
+        // 503: the character leaves the queue (the wait room was closed before a match).
+        private Reply LeavePvpMatch(Request request)
+        {
+            lock (_state.PvpQueue)
+            {
+                _state.PvpQueue.Remove(request.Int("CharacterSeq"));
+            }
+            return new Reply();
+        }
+
+        // 160107: what the character's last judged match gave: its points (and the new total) and coins.
+        private Reply PvpResult(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            return Data(Map("character", Map("point", c.PvpPoint), "point", c.PvpLastPoint, "coin", c.PvpLastCoin, "exp", 0));
         }
 
         // 160202: the outcome of the duel under way moves the hero's points (never below 0) and

@@ -35,7 +35,8 @@ namespace GameServer
         }
 
         // 160101: the ranked arena as the colosseum opens it: today's entries, the ranking of all
-        // characters by their point (the asker's rank among them), its record and the season.
+        // characters by their point (the asker's rank among them), its record and the season, and
+        // the arena server (this machine's relay).
         private Reply InformPvp(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -56,7 +57,8 @@ namespace GameServer
                 "rank", ranking.IndexOf(c) + 1,
                 "victory", c.PvpWins, "defeat", c.PvpLosses, "season_play", c.PvpWins + c.PvpLosses, "ing_victory", 0,
                 "mpoint", c.PvpPoint, "advance", Map(), "participant", ranking.Count,
-                "current_season", Map("remain", SeasonDaysLeft), "advancement", 0));
+                "current_season", Map("remain", SeasonDaysLeft), "advancement", 0,
+                "channel", Map("ip", Settings.Host, "port", Settings.RelayPort)));
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the game's servers, all on the address GAME_SERVER names (see Settings.cs): the web
 // servers and the CDN (HttpServer), the sign-in server (LoginServer) and the realtime servers
-// (RelayServer: the plain relay for PVP and party, the channel server, world chat), sharing one
+// (RelayServer: the relay for PVP and party with the ranked arena's server, the channel server, world chat), sharing one
 // in-memory State. The player starts it in its own process, unless another player's servers
 // already answer on GAME_SERVER (IsRunning): then it joins those.
 using System;
@@ -22,7 +22,7 @@ namespace GameServer
             string dataPath = Cdn.FindDataPath();
             _http = new HttpServer(new Commands(State, new GameData(dataPath)), new Cdn(dataPath));
             _login = new LoginServer(State);
-            _relay = new RelayServer(Settings.RelayPort, null);
+            _relay = new RelayServer(Settings.RelayPort, new PvpService(State));
             _channel = new RelayServer(Settings.ChannelPort, new ChannelService(State));
             _worldChat = new RelayServer(Settings.WorldChatPort, new WorldChatService());
         }
