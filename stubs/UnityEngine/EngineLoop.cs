@@ -141,6 +141,19 @@ namespace UnityEngine
             WWW.WaitForPending();
         }
 
+        /// <summary>The app goes to the background (or back): every live behaviour hears OnApplicationPause.</summary>
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (MonoBehaviour b in LiveBehaviours())
+            {
+                MethodInfo m = FindMethod(b.GetType(), "OnApplicationPause", true);
+                if (m != null)
+                {
+                    InvokeMethod(b, m, paused);
+                }
+            }
+        }
+
         /// <summary>Destroys every object and clears levels, coroutines and time (for tests).</summary>
         public static void Reset()
         {

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using Nettention.Proud;
 using UnityEngine;
 using Xunit;
 
@@ -99,8 +102,197 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        private const string WaitRoom = "UIControlManager/UIModePvpWaitRoom";
+
+        /// <summary>
+        /// The ranked arena: a random match pairs the hero with a second hero (a test's client of
+        /// the arena server), both load the arena and the HUD shows the opponent; the opponent
+        /// loses its three lives, the match ends, the server judges the hero the winner and moves
+        /// the points, the result screen shows them (160107) and leads back to the village.
+        /// </summary>
+        [Fact]
+        public void ARankedMatchIsWonWhenTheOpponentLosesItsLives()
+        {
+            using (GameServer.Server server = StartTests.Boot(AriaAndBrann))
+            using (Rival brann = StartRankedMatch(server))
+            {
+                for (int i = 0; i < UIModePVPHUD.HeartCount; i++)
+                {
+                    brann.Die();
+                    StartTests.RunUntil(() => brann.Pump() && false, 1);
+                }
+                string result = "UIControlManager/UIModeResultPvp";
+                Assert.True(StartTests.RunUntil(() => brann.Pump() && GameObject.Find(result + "/_txtPoint") != null && SocialTests.Text(result + "/_txtPoint") == "20", 30), "no result");
+                Assert.Equal(1, ((UIModeResultPvp)SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIModeResultPvp.GetDefaultName()))._resultType);
+                Assert.Equal(0, brann.Winner - server.State.FindCharacterByName("Aria").Seq);
+                GameServer.State.Character aria = server.State.FindCharacterByName("Aria");
+                Assert.Equal(new[] { 1020, 1, 0, 1 }, new[] { aria.PvpPoint, aria.PvpWins, aria.PvpLosses, aria.ModeEntries["pvp_sync"] });
+                Assert.Equal(990, server.State.FindCharacterByName("Brann").PvpPoint);
+
+                StartTests.Tap(result + "/_btnOk");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 30), "not back in the village");
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Leaving the app during a match loses it: the arena connection closes, the server
+        /// counts the loss (and the opponent's win), and the hero goes back to the village.
+        /// </summary>
+        [Fact]
+        public void LeavingTheAppDuringAMatchLosesIt()
+        {
+            using (GameServer.Server server = StartTests.Boot(AriaAndBrann))
+            using (Rival brann = StartRankedMatch(server))
+            {
+                EngineLoop.ApplicationPause(true);
+                Assert.True(StartTests.RunUntil(() => brann.Pump() && brann.Winner != 0, 10), "no judgement");
+                Assert.Equal(server.State.FindCharacterByName("Brann").Seq, brann.Winner);
+                Assert.Equal(new[] { 990, 1 }, new[] { server.State.FindCharacterByName("Aria").PvpPoint, server.State.FindCharacterByName("Aria").PvpLosses });
+                Assert.Equal(1, server.State.FindCharacterByName("Brann").PvpWins);
+
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk") != null, 10), "no notice");
+                StartTests.Tap("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 30), "not back in the village");
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Leaving the wait room before an opponent comes cancels the match: the hero leaves the
+        /// match queue (503) and the arena server's connection closes.
+        /// </summary>
+        [Fact]
+        public void LeavingTheWaitRoomCancelsTheMatch()
+        {
+            using (GameServer.Server server = StartTests.Boot(AriaAndBrann))
+            {
+                OpenRankedWaitRoom(server);
+                StartTests.Tap(WaitRoom + "/_btnCancel");
+                Assert.True(StartTests.RunUntil(() => server.State.PvpQueue.Count == 0, 5), "still in the queue");
+                Assert.False(StartTests.IsOpen(UIModePvpWaitRoom.GetDefaultName()));
+                Assert.True(SingletonGameObjectBase<PVPNetManager>.IsRelease());
+            }
+            EngineLoop.Reset();
+        }
+
+        private static void AriaAndBrann(GameServer.Server s)
+        {
+            s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+            s.State.AddCharacter(s.State.UserFor("rival"), StartTests.Knight, "Brann", StartTests.StartItems());
+        }
+
+        /// <summary>The colosseum's ranked arena, its start confirmed: the wait room, the hero in the match queue.</summary>
+        private static void OpenRankedWaitRoom(GameServer.Server server)
+        {
+            OpenArena(1, "UIControlManager/UIPvp/_btnInfoOutBg/_btnStart");
+            StartTests.Tap("UIControlManager/UIPvp/_btnInfoOutBg/_btnStart");
+            StartTests.Tap("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk");
+            Assert.True(StartTests.IsOpen(UIModePvpWaitRoom.GetDefaultName()), "no wait room");
+            Assert.True(StartTests.RunUntil(() => server.State.PvpQueue.Count == 1, 5), "not in the queue");
+        }
+
+        /// <summary>
+        /// The wait room, then the second hero registers on the arena server (after the hero, who
+        /// runs the match); the arena loads with the opponent on the HUD and the fight starts.
+        /// </summary>
+        private static Rival StartRankedMatch(GameServer.Server server)
+        {
+            OpenRankedWaitRoom(server);
+            StartTests.RunUntil(() => false, 1);
+            GameServer.State.Character brann = server.State.FindCharacterByName("Brann");
+            lock (server.State.PvpQueue)
+            {
+                server.State.PvpQueue.Add(brann.Seq);
+            }
+            Rival rival = new Rival(brann);
+            string name = "UIControlManager/UIModePVPHUD/_txtRemoteName";
+            Assert.True(StartTests.RunUntil(() => rival.Pump() && GameObject.Find(name) != null && SocialTests.Text(name) == "Brann", 30), "no arena");
+            Assert.Equal(SceneType.PvpField, SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType);
+            Assert.True(StartTests.RunUntil(() => rival.Pump() && rival.Loaded && SingletonGameObjectBase<SceneManager>.Instance._IsLoadingCompleteCurrentScene, 30), "the arena did not load");
+            StartTests.RunUntil(() => rival.Pump() && false, 1);
+            return rival;
+        }
+
+        /// <summary>
+        /// The second hero on a plain client of the ProudNet stand-in, through the arena's own
+        /// proxies: registers for a random match, answers the hero's info, puppet, skills and
+        /// loading as PVPNetManager does, and can die (the state and the lost life).
+        /// </summary>
+        internal sealed class Rival : IDisposable
+        {
+            public bool Loaded;
+            public int Winner;
+            private readonly NetClient _client = new NetClient();
+            private readonly HSPVPC2S.Proxy _c2s = new HSPVPC2S.Proxy();
+            private readonly HSPVPS2C.Stub _s2c = new HSPVPS2C.Stub();
+            private readonly HSPVPC2C.Proxy _c2c = new HSPVPC2C.Proxy();
+            private readonly HSPVPC2C.Stub _c2cStub = new HSPVPC2C.Stub();
+            private readonly RmiContext _reliable = RmiContext.ReliableSend.Clone();
+            private readonly int _seq;
+            private HostID _group;
+            private int _uid;
+
+            public Rival(GameServer.State.Character c)
+            {
+                _seq = c.Seq;
+                _reliable.enableLoopback = false;
+                _client.AttachProxy(_c2s);
+                _client.AttachStub(_s2c);
+                _client.AttachProxy(_c2c);
+                _client.AttachStub(_c2cStub);
+                PVPNetManager.PVPUserInfo info = new PVPNetManager.PVPUserInfo
+                {
+                    _userInfo = new P2PUserInfo(new CharacterInfo(c.Seq, c.ClassCode, c.Name, new[] { c.Level, 0 }, new[] { 0, 0 }, 0), c.UserSeq, 0, new List<int>(), new List<int>(), 0),
+                    _rewardInfo = new PvpRewardInfo(c.Seq, 1, c.PvpPoint, 0, 0, 0, 2, 0, null),
+                };
+                _client.JoinServerCompleteHandler = (e, reply) => _c2s.RequestRegisterInfo(HostID.HostID_Server, _reliable, c.Seq, -1, 2000, string.Empty, string.Empty, c.UserSeq, 0);
+                _s2c.NotifyRegisterInfoComplete = (remote, rmi, group, uid, version) =>
+                {
+                    _group = group;
+                    _uid = uid;
+                    return _c2c.HeroCompleteRegisterInfo(group, _reliable);
+                };
+                _s2c.NotifyJudgement = (remote, rmi, endType, winner) =>
+                {
+                    Winner = winner;
+                    return true;
+                };
+                _c2cStub.SystemInfo = (remote, rmi, theirs, response) => response || _c2c.SystemInfo(_group, _reliable, info, true);
+                _c2cStub.HeroCompletePuppet = (remote, rmi) => _c2c.HeroCompletePuppet(_group, _reliable);
+                _c2cStub.HeroReadySkills = (remote, rmi, skills) => _c2c.HeroReadySkills(_group, _reliable, new List<int>()) && _c2c.HeroCompleteReadySkills(_group, _reliable);
+                _c2cStub.SystemLoadingComplete = (remote, rmi) => Loaded = _c2c.SystemLoadingComplete(_group, _reliable);
+                _client.Connect(new NetConnectionParam { serverIP = GameServer.Settings.Host, serverPort = (ushort)GameServer.Settings.RelayPort });
+            }
+
+            /// <summary>Hands what arrived to the stubs; true, to be chained in RunUntil.</summary>
+            public bool Pump()
+            {
+                _client.FrameMove();
+                return true;
+            }
+
+            /// <summary>Dies as PVPNetManager tells it: the state to the hero, the lost life to the server.</summary>
+            public void Die()
+            {
+                _c2c.ObjectState(_group, _reliable, _seq, (int)Constants.ObjectState.ActorDie, Vector3.zero, Vector3.forward);
+                _c2s.RequestDecreaseLife(HostID.HostID_Server, _reliable, _uid);
+            }
+
+            public void Dispose()
+            {
+                _client.Dispose();
+            }
+        }
+
         /// <summary>The village, the colosseum's duel arena, its list from the server.</summary>
         private static void OpenArena()
+        {
+            OpenArena(2, Arena + "/_slot1");
+        }
+
+        /// <summary>The village, the colosseum's arena of the entrance's action, until the object shows.</summary>
+        private static void OpenArena(int action, string shown)
         {
             EngineLoop.RegisterLevel("Arena", null);
             SocialTests.EnterVillage();
@@ -109,8 +301,8 @@ namespace Game.Tests
             Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIQuickMoveBuilding.GetContainerName(colosseum._UniqueCode)), 5), "no quick-move button");
             StartTests.Tap(VillageTests.QuickMoveButton(colosseum) + "/_quickButton");
             StartTests.RunUntil(() => false, 1);
-            StartTests.Tap("UIControlManager/UIBuildingEntrance/_btnAction2");
-            Assert.True(StartTests.RunUntil(() => GameObject.Find(Arena + "/_slot1") != null, 5), "no opponent listed");
+            StartTests.Tap("UIControlManager/UIBuildingEntrance/_btnAction" + action);
+            Assert.True(StartTests.RunUntil(() => GameObject.Find(shown) != null, 5), shown + " did not show");
         }
     }
 }
