@@ -72,11 +72,17 @@ public class UIInfinityController
     }
 
     /// <summary>
-    /// Opens the infinity tower's window.
+    /// Asks the server for the tower's ranking and the hero's record, then opens the window.
     /// </summary>
     public void EnterInfinity()
     {
-        UIInfinity.Create();
+        ProtocolManager.Instance.modeProtocol.RequestInformInfinites((isInformed) =>
+        {
+            if (isInformed)
+            {
+                UIInfinity.Create();
+            }
+        });
     }
 
     /// <summary>

@@ -20,6 +20,20 @@ namespace GameServer
             return System.Math.Max(1, _gameData.Int(NormalLevelCodeBase + c.Level, "mode_bossrelay_league"));
         }
 
+        // All characters by a mode's points, the best first.
+        private List<State.Character> ModeRanking(System.Func<State.Character, int> point)
+        {
+            return _state.AllCharacters().OrderByDescending(point).ThenBy(r => r.Seq).ToList();
+        }
+
+        // The rankers of a mode's ranking as its lists give them.
+        private List<object> ModeRankers(List<State.Character> ranking, System.Func<State.Character, int> point)
+        {
+            return ranking.Select((r, i) => (object)Map("UserSeq", r.UserSeq, "CharacterSeq", r.Seq, "character_code", r.ClassCode,
+                "character_name", r.Name, "character_level_code", NormalLevelCodeBase + r.Level, "character_paragon_code", ParagonLevelCodeBase,
+                "vip_code", VipLevelZeroCode, "point", point(r), "rank", i + 1)).ToList();
+        }
+
         // 160401: the relay's ranking of all characters by their points, the asker's record, league,
         // today's entries and the season's days left.
         private Reply InformBossRelays(Request request)
@@ -29,10 +43,8 @@ namespace GameServer
             {
                 return Refuse(NotExistCharacter);
             }
-            List<State.Character> ranking = _state.AllCharacters().OrderByDescending(r => r.RelayPoint).ThenBy(r => r.Seq).ToList();
-            List<object> total = ranking.Select((r, i) => (object)Map("UserSeq", r.UserSeq, "CharacterSeq", r.Seq, "character_code", r.ClassCode,
-                "character_name", r.Name, "character_level_code", NormalLevelCodeBase + r.Level, "character_paragon_code", ParagonLevelCodeBase,
-                "vip_code", VipLevelZeroCode, "point", r.RelayPoint, "rank", i + 1)).ToList();
+            List<State.Character> ranking = ModeRanking(r => r.RelayPoint);
+            List<object> total = ModeRankers(ranking, r => r.RelayPoint);
             int entries;
             c.ModeEntries.TryGetValue("relay", out entries);
             return Data(Map("lists", Map("total", total, "friend", List()), "point", c.RelayPoint, "rank", ranking.IndexOf(c) + 1,

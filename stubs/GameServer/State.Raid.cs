@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: a character's boss relay record (see Commands.Raid.cs).
+// Stand-in for the game's servers: a character's boss relay and infinity tower records (see Commands.Raid.cs).
 namespace GameServer
 {
     public partial class State
@@ -7,6 +7,8 @@ namespace GameServer
         {
             /// <summary>The boss relay's points of the season (the sum of its runs' scores).</summary>
             public int RelayPoint;
+            /// <summary>The infinity tower's best score of the season.</summary>
+            public int InfinityPoint;
         }
     }
 }

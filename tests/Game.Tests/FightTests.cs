@@ -10,7 +10,7 @@ namespace Game.Tests
         private const int SecondStage = 611010002;
         private const string Worldmap = "UIControlManager/UIWorldmap";
         private const string Start = "UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart";
-        private const string Attack = "UIControlManager/UISkillBar/_lowerRightContainer/Slot_Attack/_btnAttackBg";
+        internal const string Attack = "UIControlManager/UISkillBar/_lowerRightContainer/Slot_Attack/_btnAttackBg";
         private const int Monster = 400100001;
         private const int HpPotion = 100210008;
         private const string Revive = "UIControlManager/UIRevivePopup/_lowerCenterContainer/";

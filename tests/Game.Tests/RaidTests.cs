@@ -65,6 +65,87 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        private const string InfinityMission = "UIControlManager/UIDailyMission/_btnOutBg/_btnInBg/_scrollList/UIDailyListSlotRoot/slot/_btn/UIBtnDailyMission2/_btnBg/_btn";
+        private const string InfinityResult = "UIControlManager/UIModeResultInfinity/";
+
+        /// <summary>
+        /// The infinity tower from the daily mission's shortcut: the window shows the day's entries
+        /// the server gives, its start takes an entry and the arena's rounds run, the second after
+        /// the first's monsters are killed; after the last the server scores the rounds cleared
+        /// (round and clear scores, the best run kept) and pays their hero coins, and the result
+        /// shows the score and the coins; its OK goes back to the village.
+        /// </summary>
+        [Fact]
+        public void TheInfinityTowerRunsItsRoundsToTheResult()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = StartTests.Boot(s => hero = InfinityHero(s)))
+            {
+                EnterInfinity();
+                Assert.Equal("[#FECF3E]5 / 5 left", SocialTests.Text("UIControlManager/UIInfinity/_btnInfoOutBg/_btnInfoInBg/_txtEnterCount/_txtEnterCountValue"));
+                StartTests.Tap("UIControlManager/UIInfinity/_btnInfoOutBg/_btnStart");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("MonsterRootBase") != null, 30), "no monster spawned");
+                Assert.Equal(1, hero.ModeEntries["infinity"]);
+                Assert.Equal("1", SocialTests.Text("UIControlManager/UIModeInfinityHUD/_txtRound"));
+                for (int i = 0; i < 80 && !StartTests.IsOpen(UIModeResultInfinity.GetDefaultName()); i++)
+                {
+                    StartTests.Tap(FightTests.Attack);
+                    EngineLoop.RunFrames(15);
+                }
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIModeResultInfinity.GetDefaultName()), 10), "no result");
+                Assert.Equal(("2", "380", "50"), (SocialTests.Text(InfinityResult + "_txtRound"), SocialTests.Text(InfinityResult + "_txtScore"),
+                    SocialTests.Text(InfinityResult + "_txtHeroCoin")));
+                Assert.Equal((380, 50), (hero.InfinityPoint, hero.HeroCoin));
+
+                StartTests.Tap(InfinityResult + "_btnOk");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not come back");
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// A round's time running out ends the run: the game-over banner shows, and the result
+        /// counts no round cleared, so the server scores nothing and the best run stays.
+        /// </summary>
+        [Fact]
+        public void TheInfinityTowersTimeOverIsGameOverWithNoRoundCleared()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                hero = InfinityHero(s);
+                hero.InfinityPoint = 200;
+            }))
+            {
+                EnterInfinity();
+                StartTests.Tap("UIControlManager/UIInfinity/_btnInfoOutBg/_btnStart");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIModeInfinityHUD.GetDefaultName()), 30), "the tower did not start");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIModeGameOver.GetDefaultName()), 30), "no game over");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIModeResultInfinity.GetDefaultName()), 10), "no result");
+                Assert.Equal(("1", "0"), (SocialTests.Text(InfinityResult + "_txtRound"), SocialTests.Text(InfinityResult + "_txtHeroCoin")));
+                Assert.Equal((200, 0), (hero.InfinityPoint, hero.HeroCoin));
+            }
+            EngineLoop.Reset();
+        }
+
+        private static GameServer.State.Character InfinityHero(GameServer.Server server)
+        {
+            GameServer.State.Character hero = server.State.AddCharacter(server.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+            hero.Level = 10;
+            return hero;
+        }
+
+        private static void EnterInfinity()
+        {
+            EngineLoop.RegisterLevel("Arena", null);
+            SocialTests.EnterVillage();
+            StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnTodo");
+            StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightToDoGroupContainer/_btnDaillyMission");
+            Assert.True(StartTests.RunUntil(() => GameObject.Find(InfinityMission) != null, 10), "no infinity mission");
+            StartTests.Tap(InfinityMission);
+            Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIInfinity.GetDefaultName()), 10), "the tower's window did not open");
+        }
+
         private static void EnterBossRelay()
         {
             SocialTests.EnterVillage();
