@@ -30,7 +30,15 @@ namespace Game.Tests
                 Assert.True(StartTests.RunUntil(() => GameObject.Find("MonsterRootBase") != null, 30), "no boss spawned");
                 Assert.True(StartTests.IsOpen(UIModeBossRelayHUD.GetDefaultName()));
                 Assert.Equal(1, hero.ModeEntries["relay"]);
-
+                MonsterRootBase boss = GameObject.Find("MonsterRootBase").GetComponent<MonsterRootBase>();
+                for (int i = 0; i < 20 && boss._CurrentHp == boss._MaxHp; i++)
+                {
+                    StartTests.Tap(FightTests.Attack);
+                    EngineLoop.RunFrames(15);
+                }
+                string bar = "UIControlManager/UICtnHpBarBossRelay_" + boss._UniqueCode + "_0/_upperCenterContainer/_imgBarBg/";
+                Assert.Equal("Slime Chieftain", SocialTests.Text(bar + "_txtName"));
+                Assert.Equal(boss._CurrentHp / boss._MaxHp * 5f % 1f, GameObject.Find(bar + "_barHpBg/_barHp").GetComponent<UIProgressBar>().Value, 3);
                 ModeBossRelayManager relay = SingletonGameObjectBase<ModeBossRelayManager>.Instance;
                 relay.DieMonster(GameObject.Find("MonsterRootBase").GetComponent<MonsterRootBase>(), 0f);
                 relay.DieHero();
