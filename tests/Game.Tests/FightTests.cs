@@ -103,16 +103,21 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The pause button's popup leaves the stage for the village once the leave is confirmed.
+        /// The pause button's popup lists the items in the bag (UIGetItemInStageSlotObj: each by its
+        /// name and count) and leaves the stage for the village once the leave is confirmed.
         /// </summary>
         [Fact]
         public void ThePauseButtonLeavesTheStage()
         {
-            using (GameServer.Server server = StartTests.Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems())))
+            using (GameServer.Server server = StartTests.Boot(s => s.State.AddToBag(s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems()), HpPotion, 2)))
             {
                 EnterFirstStage();
                 StartTests.Tap("UIControlManager/UIBtnPause/UIBtnPause");
                 Assert.Equal(UIRevivePopup.PopupState.Pause, SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainer<UIRevivePopup>(UIRevivePopup.GetDefaultName()).GetState());
+                string row = Revive + "_imgScrListBg/_scrollList/UIGetItemInStageRoot/slot/";
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(row + "_txtName") != null, 5), "the popup lists no item");
+                Assert.Equal("Health Potion", SocialTests.Text(row + "_txtName"));
+                Assert.Equal("2", SocialTests.Text(row + "_txtCount"));
                 StartTests.Tap(Revive + "_btnGiveup");
                 StartTests.Tap("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk");
                 Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage
@@ -203,6 +208,37 @@ namespace Game.Tests
                 Assert.NotNull(GameObject.Find(bar + "Slot_0/_imgSlotIcon"));
                 Assert.Null(GameObject.Find(bar + "Slot_0/_imgSlotLock"));
                 Assert.NotNull(GameObject.Find(bar + "Slot_1/_imgSlotLock"));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// A new user's first hero, once created, plays the tutorial field (the first tutorial quest
+        /// the server gives the user at the character select leads into the first stage); its clear
+        /// records the tutorial played, and the result screen leads to the village.
+        /// </summary>
+        [Fact]
+        public void ANewHeroPlaysTheTutorialFieldAndEndsInTheVillage()
+        {
+            using (GameServer.Server server = StartTests.Boot(s => { }))
+            {
+                StartTests.Tap(StartTests.StartGame);
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICharacterSelect/_btnCreate") != null, 60), "the character select did not open");
+                StartTests.Tap("UIControlManager/UICharacterSelect/_btnCreate");
+                StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICharacterNameCheck/_btnOk") != null, 10);
+                StartTests.TypeText("UIControlManager/UICharacterNameCheck/_txtName", "Aria");
+                StartTests.Tap("UIControlManager/UICharacterNameCheck/_btnOk");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.TutorialField
+                    && SingletonGameObjectBase<FieldPlayManager>.Instance._FieldLoadingComplete, 60), "the tutorial field did not load");
+                Assert.Equal(FirstStage, SingletonGameObjectBase<StageManager>.Instance._CurrentStageCode);
+                GameServer.State.User user = server.State.UserFor("testuser");
+
+                KillMonsters();
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the tutorial was not cleared");
+                Assert.Contains((int)HeroesHamburger.TableEnum.QuestCode.FirstQuest, user.TutorialsDone);
+                StartTests.Tap("UIControlManager/UIStageClearResult/_btnVillage");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not open");
+                Assert.Equal(SceneType.TutorialField, SingletonGameObjectBase<SceneManager>.Instance._PrevSceneType);
             }
             EngineLoop.Reset();
         }
