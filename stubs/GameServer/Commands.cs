@@ -51,8 +51,12 @@ namespace GameServer
                 { 9, AskUsingAppsecure },
                 { 251, PurchaseItem },
                 { 290, MoveReviewPage },
+                { 501, JoinPvpMatch },
+                { 503, LeavePvpMatch },
                 { 4306, ComposeItem },
                 { 10001, Login },
+                { 10002, InformVip },
+                { 10003, InformVip },
                 { 10004, InformEvents },
                 { 10005, InformEvent },
                 { 10006, RewardEvent },
@@ -70,6 +74,8 @@ namespace GameServer
                 { 20004, InformLoginCharacter },
                 { 20005, InformStagesData },
                 { 20007, SearchNick },
+                { 20013, TakeVipDailyReward },
+                { 20014, TakeVipSpecialReward },
                 { 30009, OnlineFriends },
                 { 30015, GiveFriendStamina },
                 { 30016, GetFriendList },
@@ -106,6 +112,7 @@ namespace GameServer
                 { 90010, BuyInstantTicket },
                 { 90002, ClearStage },
                 { 90004, Revive },
+                { 90020, WatchChapterIntro },
                 { 100000, InformQuests },
                 { 100001, UpdateQuest },
                 { 100002, RewardQuest },
@@ -117,14 +124,20 @@ namespace GameServer
                 { 120002, EquipOrUnEquipRune },
                 { 120003, InformRunesPageOrInven },
                 { 120004, RunePageBuy },
+                { 120005, CombineRunes },
+                { 120006, CreateDesignScroll },
                 { 120007, SellRune },
                 { 120008, DestroyRune },
                 { 140000, ShopItemStatusList },
                 { 140001, BuyShopItem },
                 { 160101, InformPvp },
+                { 160107, PvpResult },
                 { 160201, InformAsyncPvps },
                 { 160202, ResultAsyncPvp },
                 { 160203, JoinAsyncPvp },
+                { 160301, InformInfinites },
+                { 160302, ResultInfinite },
+                { 160303, StartInfinite },
                 { 160401, InformBossRelays },
                 { 160402, ResultBossRelay },
                 { 160403, StartBossRelay },
@@ -291,7 +304,7 @@ namespace GameServer
         }
 
         // 10001: the SDK's uid ("id") names the user; the reply gives the user sequence, the
-        // account id, the user's gems and the duel and party options.
+        // account id, the user's gems, VIP and the duel and party options.
         private Reply Login(Request request)
         {
             State.User user = SignedInUser(request);
@@ -299,12 +312,12 @@ namespace GameServer
             {
                 return WithdrawnLogin(user);
             }
-            Reply reply = Data(Map(
+            Reply reply = Data(WithVip(user, Map(
                 "ZenvalorID", user.Seq.ToString(),
                 "ServerID", (int)_state.Servers[0].Id,
                 "money", List(user.Gem, 0, 0, 0),
                 "pvp_enable", user.PvpEnable,
-                "party_enable", user.PartyEnable));
+                "party_enable", user.PartyEnable)));
             reply.Top["UserSeq"] = user.Seq;
             reply.Top["Seed"] = user.Seq * 7919 % 65536;
             return reply;
@@ -534,19 +547,21 @@ namespace GameServer
             return Data(Map("char_data", charData, "char_skill", List(), "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
         }
 
-        // 20005: the stages the character cleared, with their stage missions met; no area reward taken.
+        // 20005: the stages the character cleared, with their stage missions met, and their chapters.
         private Reply InformStagesData(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
             List<object> stages = new List<object>();
+            List<object> areas = new List<object>();
             if (c != null)
             {
                 lock (c.ClearedStages)
                 {
                     stages = c.ClearedStages.Select(s => (object)StageRecord(c, s.Key)).ToList();
+                    areas = AreaRecords(c);
                 }
             }
-            return Data(Map("area_info", List(), "stage_info", stages, "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
+            return Data(Map("area_info", areas, "stage_info", stages, "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
         }
 
         // A cleared stage's record: its stage missions met, and the sweeps and entry tickets left today.
@@ -561,7 +576,7 @@ namespace GameServer
         }
 
         // 90000: an instant clear (sweep) of a cleared stage takes one of the character's tickets,
-        // one of the stage's sweeps and its stamina, and gives the stage's replay gold.
+        // one of the stage's sweeps and its stamina, and gives the stage's replay gold and its clear experience.
         private Reply InstantStage(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -589,12 +604,14 @@ namespace GameServer
                     return Refuse(NotEnoughStamina);
                 }
                 int gold = _gameData.Int(_gameData.Int(stage, "stage_replay_reward_code"), "replay1_gold");
+                int xp = _gameData.Int(stage, "clear_exp");
                 c.Stamina -= stamina;
                 c.SkipTickets--;
                 c.StageSweeps[stage] = sweeps + 1;
                 c.Gold += gold;
+                c.Exp += xp;
                 Dictionary<string, object> data = StageRecord(c, stage);
-                data["clear_xp"] = Map("normal", 0);
+                data["clear_xp"] = Map("normal", xp);
                 data["clear_gold"] = gold;
                 data["drop_item"] = Map();
                 data["current_stamina"] = c.Stamina;
@@ -644,10 +661,12 @@ namespace GameServer
                     met[i] = Math.Max(met[i], request.Int("stage_achieve" + (i + 1)));
                 }
                 PayClear(c, stage, request.Int("stage_idx"));
+                FinishTutorials(c, stage);
                 c.StageClears[stage] = PlayCount(c, stage) + 1;
                 return Data(Map("character_stamina", c.Stamina, "character_last_used_stamina", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     "stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
-                    "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2], "stage_play_count", PlayCount(c, stage), "drop_item", GiveDrops(c)));
+                    "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2], "stage_play_count", PlayCount(c, stage), "drop_item", GiveDrops(c),
+                    "reward_area_code", EndChapter(c, stage)));
             }
         }
 
@@ -695,13 +714,14 @@ namespace GameServer
         }
 
         // 100000: the character's quests of the sort (manage) type; the quests the data opens to
-        // its level that it has never held are given to it first. No character yet: none.
+        // its level that it has never held are given to it first. No character yet: none. The
+        // tutorials (sort type 0) are the user's.
         private Reply InformQuests(Request request)
         {
             int manageType = request.Int("sort_type");
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
-            List<object> quests = new List<object>();
-            if (c != null)
+            List<object> quests = manageType == 0 ? Tutorials(request) : new List<object>();
+            if (c != null && manageType != 0)
             {
                 lock (c.Quests)
                 {

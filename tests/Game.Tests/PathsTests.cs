@@ -98,7 +98,7 @@ namespace Game.Tests
 
         /// <summary>
         /// Taking the login mission's reward counts toward the mission of finishing the dailies:
-        /// the login row shows the reward taken (no button text) and the top bar reads 20%.
+        /// the login row shows the reward taken (no button text) and the top bar reads 33.3% (one of three).
         /// </summary>
         [Fact]
         public void ATakenDailyRewardShowsTakenAndMovesTheFinishingBar()
@@ -113,7 +113,7 @@ namespace Game.Tests
                 Assert.True(RunUntil(() => GameObject.Find(Login) != null && SocialTests.Text(Login + "/_txtBtn") == "Take", 10), "the login reward is not offered");
                 Tap(Login);
                 Assert.True(RunUntil(() => SocialTests.Text(Login + "/_txtBtn") == "", 10), "the login row does not show its reward taken");
-                Assert.Equal("20%", SocialTests.Text(Daily + "_btnInTopBg/UIBtnDailyCompleteMission/_btnBg/_imgBarBg/_txtBar"));
+                Assert.Equal("33.3%", SocialTests.Text(Daily + "_btnInTopBg/UIBtnDailyCompleteMission/_btnBg/_imgBarBg/_txtBar"));
             }
             EngineLoop.Reset();
         }
@@ -145,12 +145,14 @@ namespace Game.Tests
 
         /// <summary>
         /// An accepted quest to clear the first stage, with the stage cleared: in the village the
-        /// quest completes (100001), and its reward (100002) has the server pay the quest's gold
-        /// and hold it done.
+        /// quest completes (100001); the quest window's complete has the quest giver, who lives at
+        /// the church, say the completion words with the reward box, whose button takes the reward
+        /// (100002): the server pays the quest's gold and holds it done.
         /// </summary>
         [Fact]
         public void AClearedStageCompletesItsQuestAndTheQuestPays()
         {
+            const string Ment = "UIControlManager/UIQuestMent/_lowerCenterContainer/";
             GameServer.State.Character hero = null;
             using (GameServer.Server server = Boot(s =>
             {
@@ -163,11 +165,55 @@ namespace Game.Tests
                 SocialTests.EnterVillage();
                 Assert.True(RunUntil(() => hero.Quests.Single().Step == 100, 10), "the cleared stage did not complete the quest");
                 int gold = hero.Gold;
-                // The completion dialogue's button sends this (UIQuestMent); the dialogue itself plays
-                // only beside the quest's NPC, which the village does not show.
-                SingletonGameObjectBase<QuestManager>.Instance.OnMessage(null, new RewardQuestEvent(hero.Quests.Single().Seq));
+                Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnTodo");
+                Tap("UIControlManager/UIVillageMenu/_lowerRightToDoGroupContainer/_btnQuest");
+                Tap("UIControlManager/UIQuest/UIQuestInfo/_btnQuestComplete");
+                Assert.True(RunUntil(() => GameObject.Find(Ment + "_mentContainer/_uiBtnComplete") != null, 5), "the completion words did not open");
+                Assert.Equal("Elder", SocialTests.Text(Ment + "_uitxtNpcName"));
+                Tap(Ment + "_mentContainer/_uiBtnComplete");
                 Assert.True(RunUntil(() => hero.QuestsDone.Contains(501111002), 10), "the quest's reward was not taken");
                 Assert.Equal(gold + 100, hero.Gold);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// The chapters (areas) on the world map: a hero who has cleared a stage of the first
+        /// chapter sees its intro over the world map (UIQuestChapterStart), and closing it has the
+        /// server hold it watched (90020); the clear that has every stage of the chapter cleared
+        /// ends it, and back in the village the world map shows the chapter's end (UIQuestChapterEnd).
+        /// </summary>
+        [Fact]
+        public void AChaptersIntroAndEndShowOverTheWorldMap()
+        {
+            const int Area = 600100001;
+            const string Worldmap = "UIControlManager/UIWorldmap/";
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                hero.ClearedStages[611010002] = new[] { 0, 0, 0 };
+            }))
+            {
+                SocialTests.EnterVillage();
+                Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
+                Assert.True(RunUntil(() => IsOpen("UIQuestChapterStart"), 5), "the chapter's intro did not show");
+                Assert.Equal("The Grassland", SocialTests.Text("UIControlManager/UIQuestChapterStart/_txtName"));
+                Tap("UIControlManager/UIQuestChapterStart/_btnClose");
+                Assert.True(RunUntil(() => hero.WatchedAreas.Contains(Area) && !IsOpen("UIQuestChapterStart"), 5), "the intro was not held watched");
+
+                Tap(Worldmap + "_stageAreaContainer/UIArea1/_imgBg/UIBtnStage1_611010001/_btnStage");
+                Tap(Worldmap + "_LCCtn/_btnStageInfoBg/_btnSingle");
+                Assert.True(RunUntil(() => GameObject.Find("UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart").GetComponent<UIButton>().controlIsEnabled, 10), "the start button stays disabled");
+                Tap("UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart");
+                Assert.True(RunUntil(() => SingletonGameObjectBase<FieldPlayManager>.Instance._FieldLoadingComplete, 60), "the field did not load");
+                FightTests.KillMonsters();
+                Assert.True(RunUntil(() => IsOpen(UIStageClearResult.GetDefaultName()), 20), "the stage was not cleared");
+                Assert.Contains(Area, hero.EndedAreas);
+                Assert.False(IsOpen("UIQuestChapterEnd"), "the chapter's end showed in the field");
+                Tap("UIControlManager/UIStageClearResult/_btnVillage");
+                Assert.True(RunUntil(() => IsOpen("UIQuestChapterEnd"), 60), "the chapter's end did not show");
+                Assert.Equal("The Grassland", SocialTests.Text("UIControlManager/UIQuestChapterEnd/_txtName"));
             }
             EngineLoop.Reset();
         }

@@ -271,6 +271,48 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// The village's event button shows while the level-up event runs and opens its window
+        /// (EventManager.VillageMenuEventAction): five tiers, none reached at level 1, so nothing
+        /// is asked for or paid.
+        /// </summary>
+        [Fact]
+        public void TheVillagesEventButtonOpensTheLevelUpEvent()
+        {
+            using (GameServer.Server server = Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                EnterVillage();
+                Tap("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnEvent");
+                Assert.True(RunUntil(() => IsOpen(UILevelUpEvent.GetDefaultName()) && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "no level-up event window");
+                Assert.Equal(5, GameObject.Find("UIControlManager/UILevelUpEvent/_btnOutBg/_btnInBg").transform.childCount - 2);
+                Assert.False(server.State.UserFor("testuser").EventCounts.ContainsKey(560502001));
+                Assert.Equal(100, server.State.UserFor("testuser").Gem);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// The village's event panel shows the day's event (the server runs the weekday's one of the
+        /// seven daily events); its button opens the week's list (table 86's daily rows).
+        /// </summary>
+        [Fact]
+        public void TheDailyEventButtonShowsTheDaysEventAndTheWeeksList()
+        {
+            using (GameServer.Server server = Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                EnterVillage();
+                int today = ((int)System.DateTime.UtcNow.DayOfWeek + 6) % 7;
+                Assert.Equal(LocalizationUtil.FindName(560301001 + today), Text("UIControlManager/UIHUDEvent/_btnDaily/_imgDailyTxtBg/_txtDaily"));
+                Tap("UIControlManager/UIHUDEvent/_btnDaily");
+                Assert.True(RunUntil(() => IsOpen(UIDailyEvent.GetDefaultName()), 5), "no daily event window");
+                UIBtnDailyEvent[] days = GameObject.Find("UIControlManager/UIDailyEvent/_btnOutBg/_btnInBg").GetComponentsInChildren<UIBtnDailyEvent>();
+                Assert.Equal(7, days.Length);
+                Assert.Equal("Monday", days[0].transform.Find("_btnOutBg/_txtDay").GetComponent<SpriteText>().Text);
+                Assert.Equal("More duel tickets today.", days[0].transform.Find("_btnOutBg/_btnInBg/_txtDescription").GetComponent<SpriteText>().Text);
+            }
+            EngineLoop.Reset();
+        }
+
         /// <summary>A button of the shop list's row (the rows share their names).</summary>
         private static GameObject SlotButton(int index, string button)
         {
