@@ -1,7 +1,9 @@
 /// <summary>
 /// The first stage, played as the tutorial: loads like a field, with the tutorial's assets. It
 /// comes straight from the character select, so the hero's items (which the village's start-up
-/// otherwise asks for) are asked for first: the hero wears them in the field.
+/// otherwise asks for) are asked for first: the hero wears them in the field. Leaving it, the
+/// tutorials are asked for again: the server has recorded the one the clear finished, so the
+/// quest manager keeps only its code, and the village holds no compulsory tutorial.
 /// </summary>
 public class TutorialFieldScene : FieldScene
 {
@@ -33,5 +35,11 @@ public class TutorialFieldScene : FieldScene
         {
         };
         _stepController.AddStep(step);
+    }
+
+    public override void Leave()
+    {
+        base.Leave();
+        ProtocolManager.Instance.questProtocol.RequestInformQuests(QuestManager.TutorialManageType);
     }
 }

@@ -10,7 +10,8 @@ namespace GameServer
         private const int StageClearQuest = 3;
 
         // 100000 for the tutorials (sort type 0): the user's, whichever hero asks (at the character
-        // select none is chosen yet); the ones the data opens that the user has not played are given.
+        // select none is chosen yet); the ones the data opens that the user has not played are given,
+        // and the played ones are listed as rewarded.
         private List<object> Tutorials(Request request)
         {
             State.User user = _state.FindUser(request.Int("UserSeq"));
@@ -25,7 +26,8 @@ namespace GameServer
                 {
                     _state.GiveTutorial(user, code);
                 }
-                return user.Tutorials.Select(q => (object)QuestRecord(q)).ToList();
+                return user.Tutorials.Select(q => (object)QuestRecord(q))
+                    .Concat(user.TutorialsDone.Select(code => (object)Map("quest_code", code, "reward", 1))).ToList();
             }
         }
 

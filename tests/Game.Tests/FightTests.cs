@@ -215,7 +215,8 @@ namespace Game.Tests
         /// <summary>
         /// A new user's first hero, once created, plays the tutorial field (the first tutorial quest
         /// the server gives the user at the character select leads into the first stage); its clear
-        /// records the tutorial played, and the result screen leads to the village.
+        /// records the tutorial played, and the result screen leads to the village, where the hero is
+        /// no longer in the tutorial.
         /// </summary>
         [Fact]
         public void ANewHeroPlaysTheTutorialFieldAndEndsInTheVillage()
@@ -239,6 +240,9 @@ namespace Game.Tests
                 StartTests.Tap("UIControlManager/UIStageClearResult/_btnVillage");
                 Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not open");
                 Assert.Equal(SceneType.TutorialField, SingletonGameObjectBase<SceneManager>.Instance._PrevSceneType);
+                // The played tutorial is held as completed only: the village is not in a tutorial.
+                Assert.False(SingletonGameObjectBase<QuestManager>.Instance.IsExistCompulsionEnterTutorial());
+                Assert.True(SingletonGameObjectBase<QuestManager>.Instance.IsExistCompletedQuestCode((int)HeroesHamburger.TableEnum.QuestCode.FirstQuest));
             }
             EngineLoop.Reset();
         }
