@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Runs the skill chosen with SetUsingSkill; the skill itself plays its motion and moves on to
-/// the next state when it ends.
+/// Runs the skill chosen with SetUsingSkill, in auto play and for a skill tapped on the skill bar;
+/// the skill itself plays its motion and moves on to the next state when it ends.
 /// </summary>
 public class AutoBattlePlayerSkillActionState : AutoBattlePlayerStateBase
 {
@@ -21,6 +21,9 @@ public class AutoBattlePlayerSkillActionState : AutoBattlePlayerStateBase
 			return;
 		}
 		_owner.PreTaskUseSkill();
+		// The skill ends when its own motion does: the motion before it (a looping idle) stops here,
+		// so a skill that names no motion ends at once.
+		_owner._AnimationController.Stop();
 		_skill.Enter();
 	}
 

@@ -79,6 +79,8 @@ public class KnightBase : Player
 			_StateMachine.AddState(Constants.ObjectState.ActorAttack, new UserKnightAttackState(this));
 			// After a swing the hero stands ready for the next input (the combo goes on from idle).
 			_StateMachine.AddState(Constants.ObjectState.ActorAttackDelay, new UserPlayerIdleState(this));
+			// A skill tapped on the skill bar runs as in auto play; its skill goes back to idle.
+			_StateMachine.AddState(Constants.ObjectState.ActorSkillAction, new AutoBattleKnightSkillActionState(this));
 			_StateMachine.AddState(Constants.ObjectState.ActorDie, new UserPlayerDieState(this));
 			_StateMachine.AddState(Constants.ObjectState.ActorResurrection, new UserPlayerResurrectionState(this));
 			_StateMachine.AddState(Constants.ObjectState.ActorFish, new UserPlayerFishingState(this));

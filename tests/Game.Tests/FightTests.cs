@@ -213,6 +213,44 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// A tap on an equipped skill's slot runs the skill (its row's script_name, the base Skill):
+        /// its MP is taken, its cooldown runs on the slot's bar and the hero is idle again; tapped
+        /// again during the cooldown, the bar's own check refuses it with a notice.
+        /// </summary>
+        [Fact]
+        public void ATappedSkillTakesItsMpRunsItsCooldownAndEnds()
+        {
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                GameServer.State.Character hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                s.State.AddSkill(hero, 321104001).Slot = 1;
+            }))
+            {
+                EnterFirstStage();
+                Player knight = SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot;
+                Skill skill = knight.GetSkill(321104001);
+                string slot = "UIControlManager/UISkillBar/_lowerRightContainer/Slot_0/";
+                UIProgressBar bar = GameObject.Find(slot + "_barCooltime").GetComponent<UIProgressBar>();
+                float mp = knight._CurrentMp;
+                StartTests.Tap(slot + "_imgSlotBg/_btnSlotBg");
+                Assert.Equal(Constants.ObjectState.ActorSkillAction, knight._CurrentStateKey);
+                Assert.Equal(mp - 30, knight._CurrentMp);
+                Assert.True(StartTests.RunUntil(() => knight._CurrentStateKey == Constants.ObjectState.ActorIdle, 5), "the hero stays in the skill");
+                Assert.True(StartTests.RunUntil(() => bar.Value > 0f && bar.Value < 1f, 5), "the slot shows no cooldown");
+
+                // During the cooldown the slot refuses the skill; once it has run out, the skill is used again.
+                StartTests.Tap(slot + "_imgSlotBg/_btnSlotBg");
+                Assert.Equal(UINotice.NoticeMent.NotAvailable, SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainer<UINotice>(UINotice.GetDefaultName())._CurMent);
+                Assert.Equal(mp - 30, knight._CurrentMp);
+                Assert.True(StartTests.RunUntil(() => bar.Value == 1f && skill._RemainCoolTime == 0f, 10), "the cooldown does not run out");
+                mp = knight._CurrentMp;
+                StartTests.Tap(slot + "_imgSlotBg/_btnSlotBg");
+                Assert.Equal(mp - 30, knight._CurrentMp);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
         /// A new user's first hero, once created, plays the tutorial field (the first tutorial quest
         /// the server gives the user at the character select leads into the first stage); its clear
         /// records the tutorial played, and the result screen leads to the village, where the hero is
