@@ -18,6 +18,8 @@ namespace Game.Tests
         private static GameServer.Server OpenPets(int treats, out GameServer.State.Character hero)
         {
             GameServer.State.Character made = null;
+            // The pet list a test before asked for stays cached (PetManager's static flag); ask again.
+            PetManager._isRequestPetInfo = false;
             GameServer.Server server = StartTests.Boot(s =>
             {
                 made = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
@@ -80,6 +82,37 @@ namespace Game.Tests
                 StartTests.Tap(Tabs + "_tapEvolve");
                 Assert.False(GameObject.Find(Evolve).GetComponent<UIButton>().SimulateTap());
                 Assert.Equal((Kaius, 1000), (hero.Pets.Single().Code, hero.Gold));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// An equipped pet goes along: with the hero's pets known (the pet window asked for them), the
+        /// world map prepares the pet's model (its row's prefab_key), the stage loads, and the village
+        /// the clear leads back to sets its menu up (the menu asks whether a pet can be enchanted, from
+        /// the pieces its grade needs).
+        /// </summary>
+        [Fact]
+        public void AnEquippedPetGoesIntoAStageAndBack()
+        {
+            GameServer.State.Character hero;
+            using (OpenPets(0, out hero))
+            {
+                StartTests.Tap(Tabs + "_tapSkill/_tapParent/_btnPetEquip");
+                StartTests.Tap(Window + "_imgInfoBg/_btnPetEquiped/_equipedSlot0");
+                StartTests.Tap(Window + "UICommonBase(Clone)/_upperCenterContainer/_btnPre");
+                Assert.True(StartTests.RunUntil(() => hero.Pets.Single().Slot == 1, 5), "the pet was not equipped");
+                StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
+                Assert.True(StartTests.IsOpen(UIWorldmap.GetDefaultName()), "the world map did not open");
+                StartTests.Tap("UIControlManager/UIWorldmap/_stageAreaContainer/UIArea1/_imgBg/UIBtnStage1_611010001/_btnStage");
+                StartTests.Tap("UIControlManager/UIWorldmap/_LCCtn/_btnStageInfoBg/_btnSingle");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart").GetComponent<UIButton>().controlIsEnabled, 10), "the start button stays disabled");
+                StartTests.Tap("UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<FieldPlayManager>.Instance._FieldLoadingComplete, 60), "the field did not load");
+                FightTests.KillMonsters();
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the stage was not cleared");
+                StartTests.Tap("UIControlManager/UIStageClearResult/_btnVillage");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage && StartTests.IsOpen(UIVillageMenu.GetDefaultName()), 60), "the village menu did not come back");
             }
             EngineLoop.Reset();
         }
