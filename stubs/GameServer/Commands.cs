@@ -51,8 +51,12 @@ namespace GameServer
                 { 9, AskUsingAppsecure },
                 { 251, PurchaseItem },
                 { 290, MoveReviewPage },
+                { 501, JoinPvpMatch },
+                { 503, LeavePvpMatch },
                 { 4306, ComposeItem },
                 { 10001, Login },
+                { 10002, InformVip },
+                { 10003, InformVip },
                 { 10004, InformEvents },
                 { 10005, InformEvent },
                 { 10006, RewardEvent },
@@ -70,6 +74,8 @@ namespace GameServer
                 { 20004, InformLoginCharacter },
                 { 20005, InformStagesData },
                 { 20007, SearchNick },
+                { 20013, TakeVipDailyReward },
+                { 20014, TakeVipSpecialReward },
                 { 30009, OnlineFriends },
                 { 30015, GiveFriendStamina },
                 { 30016, GetFriendList },
@@ -124,9 +130,13 @@ namespace GameServer
                 { 140000, ShopItemStatusList },
                 { 140001, BuyShopItem },
                 { 160101, InformPvp },
+                { 160107, PvpResult },
                 { 160201, InformAsyncPvps },
                 { 160202, ResultAsyncPvp },
                 { 160203, JoinAsyncPvp },
+                { 160301, InformInfinites },
+                { 160302, ResultInfinite },
+                { 160303, StartInfinite },
                 { 160401, InformBossRelays },
                 { 160402, ResultBossRelay },
                 { 160403, StartBossRelay },
@@ -293,7 +303,7 @@ namespace GameServer
         }
 
         // 10001: the SDK's uid ("id") names the user; the reply gives the user sequence, the
-        // account id, the user's gems and the duel and party options.
+        // account id, the user's gems, VIP and the duel and party options.
         private Reply Login(Request request)
         {
             State.User user = SignedInUser(request);
@@ -301,12 +311,12 @@ namespace GameServer
             {
                 return WithdrawnLogin(user);
             }
-            Reply reply = Data(Map(
+            Reply reply = Data(WithVip(user, Map(
                 "ZenvalorID", user.Seq.ToString(),
                 "ServerID", (int)_state.Servers[0].Id,
                 "money", List(user.Gem, 0, 0, 0),
                 "pvp_enable", user.PvpEnable,
-                "party_enable", user.PartyEnable));
+                "party_enable", user.PartyEnable)));
             reply.Top["UserSeq"] = user.Seq;
             reply.Top["Seed"] = user.Seq * 7919 % 65536;
             return reply;
@@ -565,7 +575,7 @@ namespace GameServer
         }
 
         // 90000: an instant clear (sweep) of a cleared stage takes one of the character's tickets,
-        // one of the stage's sweeps and its stamina, and gives the stage's replay gold.
+        // one of the stage's sweeps and its stamina, and gives the stage's replay gold and its clear experience.
         private Reply InstantStage(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -593,12 +603,14 @@ namespace GameServer
                     return Refuse(NotEnoughStamina);
                 }
                 int gold = _gameData.Int(_gameData.Int(stage, "stage_replay_reward_code"), "replay1_gold");
+                int xp = _gameData.Int(stage, "clear_exp");
                 c.Stamina -= stamina;
                 c.SkipTickets--;
                 c.StageSweeps[stage] = sweeps + 1;
                 c.Gold += gold;
+                c.Exp += xp;
                 Dictionary<string, object> data = StageRecord(c, stage);
-                data["clear_xp"] = Map("normal", 0);
+                data["clear_xp"] = Map("normal", xp);
                 data["clear_gold"] = gold;
                 data["drop_item"] = Map();
                 data["current_stamina"] = c.Stamina;
