@@ -85,7 +85,7 @@ public class ItemTableInfo
     public int ItemNameCode { get { return Int("name_code"); } }
     public string ItemName { get { return LocalizationUtil.GetName(ItemNameCode); } }
     public bool HasDescription { get { return Int("description_code") > 0; } }
-    public string Description { get { return LocalizationUtil.FindDescription(Int("description_code")); } }
+    public string Description { get { return LocalizationUtil.GetMent(Int("description_code")); } }
     public int GradeInt { get { return Int("item_grade"); } }
     public string GradeName { get { return LocalizationUtil.GetMent(Int("item_grade_code")); } }
     public Color GradeColor(bool isText = false)
