@@ -158,6 +158,8 @@ public class UIModePvpWaitRoom : UIContainerBase
         _remoteScore = score;
         _txtOtherScore.Text = score.ToString("N0");
         _isMatched = true;
+        // The arena plays no stage: the field's start shows no stage title or missions.
+        SingletonGameObjectBase<StageManager>.Instance.SetStageCode(0);
         SingletonGameObjectBase<SceneManager>.Instance.ChangeState(SceneType.PvpField);
     }
 
