@@ -89,6 +89,7 @@ namespace GameServer
                 { 40003, EquipChange },
                 { 40005, EvolveItem },
                 { 40006, DecomposeItems },
+                { 40007, ProducePieceItem },
                 { 40010, SellItem },
                 { 40011, UseItem },
                 { 40012, EnchantItem },
@@ -124,6 +125,7 @@ namespace GameServer
                 { 120003, InformRunesPageOrInven },
                 { 120004, RunePageBuy },
                 { 120005, CombineRunes },
+                { 120006, CreateDesignScroll },
                 { 120007, SellRune },
                 { 120008, DestroyRune },
                 { 140000, ShopItemStatusList },
@@ -133,6 +135,9 @@ namespace GameServer
                 { 160201, InformAsyncPvps },
                 { 160202, ResultAsyncPvp },
                 { 160203, JoinAsyncPvp },
+                { 160301, InformInfinites },
+                { 160302, ResultInfinite },
+                { 160303, StartInfinite },
                 { 160401, InformBossRelays },
                 { 160402, ResultBossRelay },
                 { 160403, StartBossRelay },
@@ -571,7 +576,7 @@ namespace GameServer
         }
 
         // 90000: an instant clear (sweep) of a cleared stage takes one of the character's tickets,
-        // one of the stage's sweeps and its stamina, and gives the stage's replay gold.
+        // one of the stage's sweeps and its stamina, and gives the stage's replay gold and its clear experience.
         private Reply InstantStage(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -599,12 +604,14 @@ namespace GameServer
                     return Refuse(NotEnoughStamina);
                 }
                 int gold = _gameData.Int(_gameData.Int(stage, "stage_replay_reward_code"), "replay1_gold");
+                int xp = _gameData.Int(stage, "clear_exp");
                 c.Stamina -= stamina;
                 c.SkipTickets--;
                 c.StageSweeps[stage] = sweeps + 1;
                 c.Gold += gold;
+                c.Exp += xp;
                 Dictionary<string, object> data = StageRecord(c, stage);
-                data["clear_xp"] = Map("normal", 0);
+                data["clear_xp"] = Map("normal", xp);
                 data["clear_gold"] = gold;
                 data["drop_item"] = Map();
                 data["current_stamina"] = c.Stamina;
