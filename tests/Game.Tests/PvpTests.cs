@@ -176,6 +176,26 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// With the day's ranked entries used up the arena shows none left and its start button
+        /// is off.
+        /// </summary>
+        [Fact]
+        public void ARankedMatchWithNoEntriesLeftDoesNotStart()
+        {
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                AriaAndBrann(s);
+                s.State.FindCharacterByName("Aria").ModeEntries["pvp_sync"] = 5;
+            }))
+            {
+                OpenArena(1, "UIControlManager/UIPvp/_btnInfoOutBg/_btnStart");
+                Assert.StartsWith("[#ED1C24]0", SocialTests.Text("UIControlManager/UIPvp/_btnInfoOutBg/_btnInfoInBg/_txtEnterCount/_txtEnterCountValue"));
+                Assert.False(GameObject.Find("UIControlManager/UIPvp/_btnInfoOutBg/_btnStart").GetComponent<UIButton>().controlIsEnabled);
+            }
+            EngineLoop.Reset();
+        }
+
         private static void AriaAndBrann(GameServer.Server s)
         {
             s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
