@@ -780,9 +780,18 @@ public static class GameUtil
     #endregion
 
     #region Protocol and actions
+    /// <summary>
+    /// A request's base fields, as each request of the mode protocol sends them: the user's
+    /// account, sequence and server, and the hero's sequence.
+    /// </summary>
     public static ProtocolData AllocSendProtocolData()
     {
-        return new ProtocolData();
+        ProtocolData sendData = new ProtocolData();
+        sendData.AddData(Constants.Networks.ProtocolKey.ZenvalorID, SingletonBase<GameInfo>.Instance._userInfo._ZenvalorID);
+        sendData.AddData(Constants.Networks.ProtocolKey.UserSeq, SingletonBase<GameInfo>.Instance._userInfo._Sequence);
+        sendData.AddData(Constants.Networks.ProtocolKey.ServerID, SingletonBase<GameInfo>.Instance._userInfo._ServerID);
+        sendData.AddData(Constants.Networks.ProtocolKey.CharacterSeq, SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
+        return sendData;
     }
 
     /// <summary>

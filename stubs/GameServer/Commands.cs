@@ -139,6 +139,7 @@ namespace GameServer
                 { 160403, StartBossRelay },
                 { 161000, InformPvpUser },
                 { 161100, OtherPlayerList },
+                { 161200, InformRandomAIPlayer },
                 { 162000, InformModeTicket },
                 { 240001, InformDaily },
                 { 240002, RewardAchieve },

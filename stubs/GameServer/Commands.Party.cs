@@ -1,0 +1,28 @@
+// Stand-in for the game's servers: the co-op party stage's AI partner (161200): another user's
+// hero, drawn at random, with its worn gear.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    public partial class Commands
+    {
+        // 161200: a random hero of another user as the asker's AI partner; with none, refused.
+        private Reply InformRandomAIPlayer(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            List<State.Character> others = c == null ? new List<State.Character>()
+                : _state.AllCharacters().Where(o => o.UserSeq != c.UserSeq).OrderBy(o => o.Seq).ToList();
+            if (others.Count == 0)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            State.Character partner = others[_state.Draw.Next(others.Count)];
+            return Data(Map("character", Map("CharacterSeq", partner.Seq, "UserSeq", partner.UserSeq, "character_name", partner.Name,
+                    "character_code", partner.ClassCode, "character_level_code", NormalLevelCodeBase + partner.Level,
+                    "character_paragon_code", ParagonLevelCodeBase, "character_gs", 0),
+                "user", Map("vip_code", VipLevelZeroCode),
+                "equip", _state.ItemsOf(partner).Where(i => i.Wearing).Select(ItemRecord).ToList()));
+        }
+    }
+}
