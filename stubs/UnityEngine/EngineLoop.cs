@@ -141,20 +141,38 @@ namespace UnityEngine
             WWW.WaitForPending();
         }
 
+        /// <summary>The app goes to the background (or back): every live behaviour hears OnApplicationPause.</summary>
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (MonoBehaviour b in LiveBehaviours())
+            {
+                MethodInfo m = FindMethod(b.GetType(), "OnApplicationPause", true);
+                if (m != null)
+                {
+                    InvokeMethod(b, m, paused);
+                }
+            }
+        }
+
         /// <summary>Destroys every object and clears levels, coroutines and time (for tests).</summary>
         public static void Reset()
         {
-            foreach (GameObject go in _objects.ToArray())
+            // A destroyed object's OnDestroy may read a singleton already gone and so make it
+            // again; the second pass destroys what the first one made.
+            for (int pass = 0; pass < 2; pass++)
             {
-                if (Object.IsAlive(go) && go.transform.parent == null)
+                foreach (GameObject go in _objects.ToArray())
                 {
-                    try
+                    if (Object.IsAlive(go) && go.transform.parent == null)
                     {
-                        DestroyNow(go);
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogException(e);
+                        try
+                        {
+                            DestroyNow(go);
+                        }
+                        catch (Exception e)
+                        {
+                            Debug.LogException(e);
+                        }
                     }
                 }
             }
