@@ -73,7 +73,7 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
-        private const string InfinityMission = "UIControlManager/UIDailyMission/_btnOutBg/_btnInBg/_scrollList/UIDailyListSlotRoot/slot/_btn/UIBtnDailyMission2/_btnBg/_btn";
+        private const string InfinityMission = "UIControlManager/UIDailyMission/_btnOutBg/_btnInBg/_scrollList/UIDailyListSlotRoot/slot/_btn/UIBtnDailyMission3/_btnBg/_btn";
         private const string InfinityResult = "UIControlManager/UIModeResultInfinity/";
 
         /// <summary>
