@@ -120,7 +120,7 @@ namespace GameServer
                         break;
                     default:
                         List<int> pool = _gameData.EquipPool(c.ClassCode);
-                        reply["items"] = Enumerable.Range(0, count).Select(i => ItemRecord(_state.AddItem(c, pool[_state.Draw.Next(pool.Count)], false))).ToList();
+                        reply["items"] = Enumerable.Range(0, count).Select(i => ItemRecord(GiveEquipment(c, pool[_state.Draw.Next(pool.Count)]))).ToList();
                         break;
                 }
             }
