@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A monster's death: it leaves the fight and the living objects, plays its death motion and
-/// then fades away (ActorDestroy). Buffs no longer reach it.
+/// then fades away (ActorDestroy); in the boss relay the relay counts the boss killed. Buffs no
+/// longer reach it.
 /// </summary>
 public class MonsterDieState : BaseMonsterState
 {
@@ -17,6 +18,10 @@ public class MonsterDieState : BaseMonsterState
 		SingletonGameObjectBase<ObjectManager>.Instance.DieObject(_owner._UniqueCode);
 		float time = _owner._AnimationController.Play(Constants.ActorCommonAniName.die_001.ToString(), WrapMode.Once, true);
 		_owner.gameObject.AddComponent<ActorDestroy>().ActorInit(_owner, time);
+		if (SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.ModeBossRelay)
+		{
+			SingletonGameObjectBase<ModeBossRelayManager>.Instance.DieMonster(_owner, time);
+		}
 	}
 
 	public override bool OnMessage(object senderObj, BaseEvent evt)

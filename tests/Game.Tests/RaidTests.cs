@@ -10,8 +10,10 @@ namespace Game.Tests
 
         /// <summary>
         /// The dungeon's boss relay: the hero's record is asked and a run starts on one of the
-        /// day's entries; the arena's first boss spawns under the relay's HUD; a boss killed scores
-        /// the league's score for one kill, the hero's death ends the run, and the server's result
+        /// day's entries; the arena's first boss spawns under the relay's HUD beside the hero, whose
+        /// attack turns to it: its relay HP bar shows its name and the HP left (the fill of the
+        /// fifth of its HP it is in); the boss killed is counted by the relay and scores the
+        /// league's score for one kill, the hero's death ends the run, and the server's result
         /// (the points added to the season's, the experience) shows on the result screen, whose OK
         /// goes back to the village.
         /// </summary>
@@ -40,7 +42,11 @@ namespace Game.Tests
                 Assert.Equal("Slime Chieftain", SocialTests.Text(bar + "_txtName"));
                 Assert.Equal(boss._CurrentHp / boss._MaxHp * 5f % 1f, GameObject.Find(bar + "_barHpBg/_barHp").GetComponent<UIProgressBar>().Value, 3);
                 ModeBossRelayManager relay = SingletonGameObjectBase<ModeBossRelayManager>.Instance;
-                relay.DieMonster(GameObject.Find("MonsterRootBase").GetComponent<MonsterRootBase>(), 0f);
+                for (int i = 0; i < 20 && !boss._IsDie; i++)
+                {
+                    StartTests.Tap(FightTests.Attack);
+                    EngineLoop.RunFrames(15);
+                }
                 relay.DieHero();
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIModeResultBossRelay.GetDefaultName()), 30), "no result");
                 Assert.Equal(("100", "100", "1", "100"), (SocialTests.Text(Result + "_txtScore"), SocialTests.Text(Result + "_txtTotalScore"),
