@@ -62,8 +62,13 @@ public class MainCameraController : MonoBehaviour
 		get { return _camera; }
 	}
 
+	/// <summary>
+	/// The controller outlives level loads (CameraManager destroys the one before when it makes a
+	/// new one).
+	/// </summary>
 	private void Awake()
 	{
+		DontDestroyOnLoad(gameObject);
 		_camera = Camera.main;
 		if (_camera != null)
 		{
@@ -71,6 +76,7 @@ public class MainCameraController : MonoBehaviour
 			transform.rotation = _camera.transform.rotation;
 		}
 		_modes.Add(Constants.CameraModeState.BossDirectionMode, new BossDirectionMainCameraMode(this));
+		_modes.Add(Constants.CameraModeState.ObjectInterection, new ObjectInterectionMainCameraMode(this));
 		_CurrentMode = Constants.CameraModeState.None;
 	}
 
@@ -81,6 +87,8 @@ public class MainCameraController : MonoBehaviour
 		{
 			current.Leave();
 		}
+		// The controller outlives level loads: it drives the main camera of the level loaded now.
+		_camera = Camera.main;
 		_CurrentMode = mode;
 		current = GetCurrentStateAsCameraModeBase();
 		if (current != null)

@@ -40,6 +40,21 @@ public class PetShop : BuildingBase
 		_petPreviewRoot.transform.parent = transform;
 		_petPreviewRoot.transform.localPosition = _firstPetOffset;
 		_petPreviewRoot.AddComponent<PetPreviewModel>();
+		// The pets' models come from their bundles, loaded as a stage loads the equipped pets.
+		GameObject root = _petPreviewRoot;
+		SingletonGameObjectBase<OBTARIX.Assets>.Instance.PreparePetAssets();
+		SingletonGameObjectBase<OBTARIX.Assets>.Instance.LoadPetAssets(() => PlacePetModels(root));
+	}
+
+	/// <summary>
+	/// Puts the equipped pets' models under root, unless a later refresh has replaced it.
+	/// </summary>
+	private void PlacePetModels(GameObject root)
+	{
+		if (root == null || root != _petPreviewRoot)
+		{
+			return;
+		}
 		List<PetInfo> pets = SingletonGameObjectBase<PetManager>.Instance.GetEquipedPets();
 		int index = 0;
 		for (int i = 0; i < pets.Count; i++)
@@ -54,7 +69,7 @@ public class PetShop : BuildingBase
 			{
 				continue;
 			}
-			model.transform.parent = _petPreviewRoot.transform;
+			model.transform.parent = root.transform;
 			model.transform.localPosition = _petGap * index;
 			index++;
 		}

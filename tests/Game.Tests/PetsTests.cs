@@ -70,6 +70,31 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The equipped pet stands beside the pet shop: the quick move puts the camera before the
+        /// shop, whose model spawns as it comes into view and shows the pet's model (from its
+        /// bundle) under its PetPreviewModel.
+        /// </summary>
+        [Fact]
+        public void AnEquippedPetStandsBesideThePetShop()
+        {
+            GameServer.State.Character hero;
+            using (OpenPets(0, out hero))
+            {
+                StartTests.Tap(Tabs + "_tapSkill/_tapParent/_btnPetEquip");
+                StartTests.Tap(Window + "_imgInfoBg/_btnPetEquiped/_equipedSlot0");
+                StartTests.Tap(Window + "UICommonBase(Clone)/_upperCenterContainer/_btnPre");
+                Assert.True(StartTests.RunUntil(() => hero.Pets.Single().Slot == 1, 5), "the server did not keep the slot");
+
+                VillageTests.EnterQuickMove();
+                BuildingBase petShop = SingletonGameObjectBase<ObjectManager>.Instance.FindBuilding((int)BuildingConstants.UniqueBuildingCode.PetShop);
+                Assert.Null(petShop.transform.Find("PetPreviewModel"));
+                StartTests.Tap(VillageTests.QuickMoveButton(petShop) + "/_quickButton");
+                Assert.True(StartTests.RunUntil(() => petShop.transform.Find("PetPreviewModel/471000001(Clone)") != null, 5), "no pet beside the pet shop");
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
         /// Without the evolve materials the window's own check keeps the evolve button off, so no
         /// request reaches the server.
         /// </summary>
