@@ -63,12 +63,19 @@ public class MainCameraController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The controller outlives level loads (CameraManager destroys the one before when it makes a
-	/// new one).
+	/// The controller outlives level loads; a new one replaces the one before, also one that a
+	/// released CameraManager left behind.
 	/// </summary>
 	private void Awake()
 	{
 		DontDestroyOnLoad(gameObject);
+		foreach (MainCameraController other in FindObjectsOfType<MainCameraController>())
+		{
+			if (other != this)
+			{
+				Destroy(other.gameObject);
+			}
+		}
 		_camera = Camera.main;
 		if (_camera != null)
 		{
