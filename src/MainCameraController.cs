@@ -62,8 +62,20 @@ public class MainCameraController : MonoBehaviour
 		get { return _camera; }
 	}
 
+	/// <summary>
+	/// The controller outlives level loads; a new one replaces the one before, also one that a
+	/// released CameraManager left behind.
+	/// </summary>
 	private void Awake()
 	{
+		DontDestroyOnLoad(gameObject);
+		foreach (MainCameraController other in FindObjectsOfType<MainCameraController>())
+		{
+			if (other != this)
+			{
+				Destroy(other.gameObject);
+			}
+		}
 		_camera = Camera.main;
 		if (_camera != null)
 		{
@@ -71,6 +83,7 @@ public class MainCameraController : MonoBehaviour
 			transform.rotation = _camera.transform.rotation;
 		}
 		_modes.Add(Constants.CameraModeState.BossDirectionMode, new BossDirectionMainCameraMode(this));
+		_modes.Add(Constants.CameraModeState.ObjectInterection, new ObjectInterectionMainCameraMode(this));
 		_CurrentMode = Constants.CameraModeState.None;
 	}
 
@@ -81,6 +94,8 @@ public class MainCameraController : MonoBehaviour
 		{
 			current.Leave();
 		}
+		// The controller outlives level loads: it drives the main camera of the level loaded now.
+		_camera = Camera.main;
 		_CurrentMode = mode;
 		current = GetCurrentStateAsCameraModeBase();
 		if (current != null)
