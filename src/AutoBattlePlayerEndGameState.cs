@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The stage is over: the player stops where it is and idles, and nothing moves it on.
+/// The stage is over: the player stops where it is and idles, and nothing moves it on. A PVP
+/// match's P2P puppet idles in it between the other device's acts, and still takes its hits.
 /// </summary>
 public class AutoBattlePlayerEndGameState : AutoBattlePlayerStateBase
 {
@@ -17,6 +18,6 @@ public class AutoBattlePlayerEndGameState : AutoBattlePlayerStateBase
 
 	public override bool OnMessage(object senderObj, BaseEvent evt)
 	{
-		return evt != null && evt._commonEventType == CommonEventType.BuffEvent;
+		return evt != null && evt._commonEventType == CommonEventType.BuffEvent && !_owner.IsPuppet();
 	}
 }

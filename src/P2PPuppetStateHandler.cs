@@ -21,7 +21,19 @@ public class P2PPuppetStateHandler
 	public bool Play(P2PPuppetAct act)
 	{
 		// Until its model is loaded the puppet cannot play an act (it stands idle once loaded).
-		if (_Owner == null || act == null || _Owner._IsDie || !_Owner._PartsController._IsCompleteCreateMesh)
+		if (_Owner == null || act == null || !_Owner._PartsController._IsCompleteCreateMesh)
+		{
+			return false;
+		}
+		// The other device's hero came back to life: so does the puppet, with full hit points.
+		if (act._state == Constants.ObjectState.ActorResurrection)
+		{
+			_Owner.Reset();
+			SingletonGameObjectBase<ObjectManager>.Instance.ResurrectionObject(_Owner);
+			_CurAct = new P2PPuppetAct(_Owner.transform.position, _Owner.transform.forward, Constants.ObjectState.ActorIdle);
+			return _Owner._StateMachine.ChangeState(Constants.ObjectState.ActorIdle);
+		}
+		if (_Owner._IsDie)
 		{
 			return false;
 		}

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The hero comes back to life: it is among the living again and stands ready once its revival
-/// motion is over.
+/// The hero comes back to life: it is among the living again, with full hit points, and stands
+/// ready once its revival motion is over.
 /// </summary>
 public class UserPlayerResurrectionState : UserPlayerStateBase
 {
@@ -14,6 +14,7 @@ public class UserPlayerResurrectionState : UserPlayerStateBase
 
 	public override void Enter()
 	{
+		_owner.Reset();
 		SingletonGameObjectBase<ObjectManager>.Instance.ResurrectionObject(_owner);
 		_time = _owner._AnimationController.Play(Constants.ActorCommonAniName.revive_001.ToString(), WrapMode.Once, true);
 	}

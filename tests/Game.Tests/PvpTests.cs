@@ -196,6 +196,36 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+
+        /// <summary>
+        /// A fight: the hero's swings hit the opponent's puppet, whose hit points fall, and the
+        /// loss goes to the opponent's device; the opponent falls and comes back to life, and so
+        /// does its puppet, with full hit points.
+        /// </summary>
+        [Fact]
+        public void TheHerosSwingsHitTheOpponent()
+        {
+            using (GameServer.Server server = StartTests.Boot(AriaAndBrann))
+            using (Rival brann = StartRankedMatch(server))
+            {
+                Player puppet = SingletonGameObjectBase<PVPNetManager>.Instance.RemoteP2PPuppet._ActorRoot;
+                for (int i = 0; i < 3; i++)
+                {
+                    StartTests.Tap("UIControlManager/UISkillBar/_lowerRightContainer/Slot_Attack/_btnAttackBg");
+                    StartTests.RunUntil(() => brann.Pump() && false, 1);
+                }
+                Assert.True(puppet._CurrentHp < puppet._MaxHp, "no hit");
+                Assert.Equal(puppet._CurrentHp - puppet._MaxHp, brann.HpLost);
+
+                puppet.SetHp(0);
+                brann.Die();
+                brann.State(Constants.ObjectState.ActorResurrection);
+                Assert.True(StartTests.RunUntil(() => brann.Pump() && puppet._CurrentHp == puppet._MaxHp, 10), "the puppet did not come back");
+                Assert.Equal(Constants.ObjectState.ActorIdle, puppet._CurrentStateKey);
+            }
+            EngineLoop.Reset();
+        }
+
         private static void AriaAndBrann(GameServer.Server s)
         {
             s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
@@ -243,6 +273,7 @@ namespace Game.Tests
         {
             public bool Loaded;
             public int Winner;
+            public int HpLost;
             private readonly NetClient _client = new NetClient();
             private readonly HSPVPC2S.Proxy _c2s = new HSPVPC2S.Proxy();
             private readonly HSPVPS2C.Stub _s2c = new HSPVPS2C.Stub();
@@ -281,6 +312,7 @@ namespace Game.Tests
                 _c2cStub.SystemInfo = (remote, rmi, theirs, response) => response || _c2c.SystemInfo(_group, _reliable, info, true);
                 _c2cStub.HeroCompletePuppet = (remote, rmi) => _c2c.HeroCompletePuppet(_group, _reliable);
                 _c2cStub.HeroReadySkills = (remote, rmi, skills) => _c2c.HeroReadySkills(_group, _reliable, new List<int>()) && _c2c.HeroCompleteReadySkills(_group, _reliable);
+                _c2cStub.ObjectAddHp = (remote, rmi, code, delta) => (HpLost += code == _seq ? delta : 0) <= 0;
                 _c2cStub.SystemLoadingComplete = (remote, rmi) => Loaded = _c2c.SystemLoadingComplete(_group, _reliable);
                 _client.Connect(new NetConnectionParam { serverIP = GameServer.Settings.Host, serverPort = (ushort)GameServer.Settings.RelayPort });
             }
@@ -295,8 +327,14 @@ namespace Game.Tests
             /// <summary>Dies as PVPNetManager tells it: the state to the hero, the lost life to the server.</summary>
             public void Die()
             {
-                _c2c.ObjectState(_group, _reliable, _seq, (int)Constants.ObjectState.ActorDie, Vector3.zero, Vector3.forward);
+                State(Constants.ObjectState.ActorDie);
                 _c2s.RequestDecreaseLife(HostID.HostID_Server, _reliable, _uid);
+            }
+
+            /// <summary>Tells the hero's device the state its puppet of this hero is to play.</summary>
+            public void State(Constants.ObjectState state)
+            {
+                _c2c.ObjectState(_group, _reliable, _seq, (int)state, Vector3.zero, Vector3.forward);
             }
 
             public void Dispose()
