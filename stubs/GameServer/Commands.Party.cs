@@ -1,5 +1,5 @@
-// Stand-in for the game's servers: the co-op party stage's AI partner (161200): another user's
-// hero, drawn at random, with its worn gear.
+// Stand-in for the game's servers: the co-op party stage's party server (110002: the relay, which
+// pairs the askers, PvpService) and its AI partner (161200): another user's hero, drawn at random, with its worn gear.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -23,6 +23,16 @@ namespace GameServer
                     "character_paragon_code", ParagonLevelCodeBase, "character_gs", 0),
                 "user", Map("vip_code", VipLevelZeroCode),
                 "equip", _state.ItemsOf(partner).Where(i => i.Wearing).Select(ItemRecord).ToList()));
+        }
+
+        // 110002: the party server's address; the asker's register there is a party's.
+        private Reply InformPartyServer(Request request)
+        {
+            lock (_state.PartyAskers)
+            {
+                _state.PartyAskers.Add(request.Int("CharacterSeq"));
+            }
+            return RealtimeAddress(Settings.RelayPort);
         }
     }
 }

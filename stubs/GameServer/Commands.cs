@@ -117,7 +117,7 @@ namespace GameServer
                 { 100001, UpdateQuest },
                 { 100002, RewardQuest },
                 { 110001, r => RealtimeAddress(Settings.RelayPort) },
-                { 110002, r => RealtimeAddress(Settings.RelayPort) },
+                { 110002, InformPartyServer },
                 { 110003, r => RealtimeAddress(Settings.ChannelPort) },
                 { 110004, r => RealtimeAddress(Settings.WorldChatPort) },
                 { 120001, InformRunes },

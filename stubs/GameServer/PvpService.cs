@@ -8,7 +8,10 @@
 // delta) and DecreaseLife (2004: uid) keep each side's HP and lives; Judgement (2005 is FinishMatch;
 // 2002: uid, end type) names the winner - more lives left, then more HP left, else a draw (0) - to
 // both as NotifyJudgement (3002: end type, winner), and moves the points and records. A hero whose
-// connection closes during a match loses it (end type 2, the other one the winner).
+// connection closes during a match loses it (end type 2, the other one the winner). The co-op party
+// stage's relay shares the calls' numbers: a register (charSeq, hero score, level, class, stage) of
+// a character that asked for the party server (State.PartyAskers) waits for a second hero for the
+// same stage, then both are put in a group and told NotifyRegisterInfoComplete (the first one's uid).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -58,6 +61,8 @@ namespace GameServer
         private readonly State _state;
         private readonly Dictionary<int, Fighter> _fighters = new Dictionary<int, Fighter>();
         private int _nextGroup = GroupBase;
+        /// <summary>The party heroes waiting for a second one, by host: character, stage.</summary>
+        private readonly Dictionary<int, int[]> _partyWaiting = new Dictionary<int, int[]>();
 
         public PvpService(State state)
         {
@@ -71,6 +76,16 @@ namespace GameServer
             switch (rmiID)
             {
                 case RegisterInfo:
+                    int seq = arguments.ReadInt32();
+                    lock (_state.PartyAskers)
+                    {
+                        if (_state.PartyAskers.Remove(seq))
+                        {
+                            RegisterPartyMember(sender, seq, arguments);
+                            break;
+                        }
+                    }
+                    arguments.BaseStream.Position -= sizeof(int);
                     fighter = new Fighter { Host = sender, CharacterSeq = arguments.ReadInt32(), TargetSeq = arguments.ReadInt32(), Hp = arguments.ReadInt32() };
                     _fighters[sender] = fighter;
                     Pair(fighter);
@@ -106,6 +121,7 @@ namespace GameServer
 
         public override void Left(int host)
         {
+            _partyWaiting.Remove(host);
             Fighter fighter;
             if (!_fighters.TryGetValue(host, out fighter))
             {
@@ -117,6 +133,27 @@ namespace GameServer
                 Fighter other = fighter.Match.Fighters.First(f => f != fighter);
                 Judge(fighter.Match, EndByLeave, other);
             }
+        }
+
+        /// <summary>A party's hero waits for a second one for the same stage; with it, both are put in a group.</summary>
+        private void RegisterPartyMember(int host, int seq, BinaryReader arguments)
+        {
+            arguments.ReadInt32();
+            arguments.ReadInt32();
+            arguments.ReadInt32();
+            int stage = arguments.ReadInt32();
+            KeyValuePair<int, int[]> other = _partyWaiting.FirstOrDefault(w => w.Value[1] == stage);
+            if (other.Value == null)
+            {
+                _partyWaiting[host] = new[] { seq, stage };
+                return;
+            }
+            _partyWaiting.Remove(other.Key);
+            int group = _nextGroup++;
+            Relay.Join(group, other.Key);
+            Relay.Join(group, host);
+            Answer(other.Key, NotifyRegisterInfoComplete, group, other.Value[0], ServerVersion);
+            Answer(host, NotifyRegisterInfoComplete, group, other.Value[0], ServerVersion);
         }
 
         /// <summary>Pairs the fighter with one waiting for it, if any, and starts their match.</summary>

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using Nettention.Proud;
 using UnityEngine;
 using Xunit;
 
@@ -40,6 +42,69 @@ namespace Game.Tests
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the stage was not cleared");
             }
             EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Random matching between two players: the hero's random tap registers it on the party
+        /// server for the stage; a second player (a plain client through the party's own proxies)
+        /// registers for the same stage, the server puts both in one group, and each one's info
+        /// reaches the other: the prepare screen shows the partner's name.
+        /// </summary>
+        [Fact]
+        public void RandomMatchingPutsTwoPlayersInOneParty()
+        {
+            GameServer.State.Character brann = null;
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                brann = s.State.AddCharacter(s.State.UserFor("other"), StartTests.Knight, "Brann", StartTests.StartItems());
+            }))
+            {
+                SocialTests.EnterVillage();
+                StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
+                StartTests.Tap(Worldmap + "/_stageAreaContainer/UIArea1/_imgBg/UIBtnStage1_611010001/_btnStage");
+                StartTests.Tap(Worldmap + "/_LCCtn/_btnStageInfoBg/_btnMulti");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(Prepare + "_btnRandom") != null, 10), "the party play's prepare screen did not open");
+                StartTests.Tap(Prepare + "_btnRandom");
+
+                server.State.PartyAskers.Add(brann.Seq);
+                HostID group = HostID.HostID_None;
+                NetClient client = new NetClient();
+                try
+                {
+                    HSPartyC2S.Proxy c2s = new HSPartyC2S.Proxy();
+                    HSPartyS2C.Stub s2c = new HSPartyS2C.Stub();
+                    HSPartyC2C.Proxy c2c = new HSPartyC2C.Proxy();
+                    HSPartyC2C.Stub c2cStub = new HSPartyC2C.Stub();
+                    RmiContext reliable = RmiContext.ReliableSend.Clone();
+                    reliable.enableLoopback = false;
+                    client.AttachProxy(c2s);
+                    client.AttachStub(s2c);
+                    client.AttachProxy(c2c);
+                    client.AttachStub(c2cStub);
+                    P2PUserInfo info = new P2PUserInfo(new CharacterInfo(brann.Seq, brann.ClassCode, brann.Name, new[] { brann.Level, 0 }, new[] { 0, 0 }, 0), brann.UserSeq, 0, new List<int>(), new List<int>(), 0);
+                    client.JoinServerCompleteHandler = (e, reply) => c2s.RequestRegisterInfo(HostID.HostID_Server, reliable, brann.Seq, 0, brann.Level, brann.ClassCode, 611010001);
+                    s2c.NotifyRegisterInfoComplete = (remote, rmi, g, uid, version) => (group = g) != HostID.HostID_None && c2c.HeroCompleteRegisterInfo(g, reliable);
+                    c2cStub.SystemInfo = (remote, rmi, theirs, response) => response || c2c.SystemInfo(group, reliable, info, true);
+                    client.Connect(new NetConnectionParam { serverIP = GameServer.Settings.Host, serverPort = (ushort)GameServer.Settings.RelayPort });
+
+                    UIStagePrepare prepare = (UIStagePrepare)SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIStagePrepare.GetDefaultName());
+                    Assert.True(StartTests.RunUntil(() => { client.FrameMove(); return OtherName(prepare).EndsWith("Brann"); }, 20), "the partner is not on the prepare screen");
+                    Assert.True(SingletonGameObjectBase<PartyNetManager>.Instance._CompleteHeroRegisterInfo);
+                }
+                finally
+                {
+                    client.Dispose();
+                }
+            }
+            EngineLoop.Reset();
+        }
+
+        private static string OtherName(UIStagePrepare prepare)
+        {
+            object other = typeof(UIStagePrepare).GetField("_otherCharacter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(prepare);
+            SpriteText name = other == null ? null : (SpriteText)other.GetType().GetField("_txtName").GetValue(other);
+            return name == null || name.Text == null ? string.Empty : name.Text;
         }
     }
 }
