@@ -12,6 +12,28 @@ namespace Game.Tests
         private const string Prepare = "UIControlManager/UIStagePrepare/_imgCharacterBg/";
 
         /// <summary>
+        /// Boots with Aria and another user's Brann, enters the village and taps the first stage's
+        /// party play and its random matching; gives Brann.
+        /// </summary>
+        private static GameServer.Server TapRandomOnThePartyPrepare(out GameServer.State.Character brann)
+        {
+            GameServer.State.Character made = null;
+            GameServer.Server server = StartTests.Boot(s =>
+            {
+                s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                made = s.State.AddCharacter(s.State.UserFor("other"), StartTests.Knight, "Brann", StartTests.StartItems());
+            });
+            brann = made;
+            SocialTests.EnterVillage();
+            StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
+            StartTests.Tap(Worldmap + "/_stageAreaContainer/UIArea1/_imgBg/UIBtnStage1_611010001/_btnStage");
+            StartTests.Tap(Worldmap + "/_LCCtn/_btnStageInfoBg/_btnMulti");
+            Assert.True(StartTests.RunUntil(() => GameObject.Find(Prepare + "_btnRandom") != null, 10), "the party play's prepare screen did not open");
+            StartTests.Tap(Prepare + "_btnRandom");
+            return server;
+        }
+
+        /// <summary>
         /// The world map's party play: random matching finds no player before its time, so the
         /// server draws an AI partner among the other users' heroes (161200, with the request's
         /// base fields naming the asker); the prepare screen takes it, and the stage is played
@@ -20,19 +42,9 @@ namespace Game.Tests
         [Fact]
         public void AnAIPartnerJoinsTheCoopStageToItsClear()
         {
-            GameServer.State.Character partner = null;
-            using (GameServer.Server server = StartTests.Boot(s =>
+            GameServer.State.Character partner;
+            using (GameServer.Server server = TapRandomOnThePartyPrepare(out partner))
             {
-                s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
-                partner = s.State.AddCharacter(s.State.UserFor("other"), StartTests.Knight, "Brann", StartTests.StartItems());
-            }))
-            {
-                SocialTests.EnterVillage();
-                StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
-                StartTests.Tap(Worldmap + "/_stageAreaContainer/UIArea1/_imgBg/UIBtnStage1_611010001/_btnStage");
-                StartTests.Tap(Worldmap + "/_LCCtn/_btnStageInfoBg/_btnMulti");
-                Assert.True(StartTests.RunUntil(() => GameObject.Find(Prepare + "_btnRandom") != null, 10), "the party play's prepare screen did not open");
-                StartTests.Tap(Prepare + "_btnRandom");
                 Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<StageManager>.Instance._AutoPlayerSequence == partner.Seq, 40), "no AI partner came");
                 StartTests.Tap(Prepare + "_btnStart");
                 Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Field
@@ -53,19 +65,9 @@ namespace Game.Tests
         [Fact]
         public void RandomMatchingPutsTwoPlayersInOneParty()
         {
-            GameServer.State.Character brann = null;
-            using (GameServer.Server server = StartTests.Boot(s =>
+            GameServer.State.Character brann;
+            using (GameServer.Server server = TapRandomOnThePartyPrepare(out brann))
             {
-                s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
-                brann = s.State.AddCharacter(s.State.UserFor("other"), StartTests.Knight, "Brann", StartTests.StartItems());
-            }))
-            {
-                SocialTests.EnterVillage();
-                StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
-                StartTests.Tap(Worldmap + "/_stageAreaContainer/UIArea1/_imgBg/UIBtnStage1_611010001/_btnStage");
-                StartTests.Tap(Worldmap + "/_LCCtn/_btnStageInfoBg/_btnMulti");
-                Assert.True(StartTests.RunUntil(() => GameObject.Find(Prepare + "_btnRandom") != null, 10), "the party play's prepare screen did not open");
-                StartTests.Tap(Prepare + "_btnRandom");
 
                 server.State.PartyAskers.Add(brann.Seq);
                 HostID group = HostID.HostID_None;
