@@ -101,6 +101,9 @@ public class FieldScene : SceneStateBase
             Step step = new Step();
             step.EnterAction = () =>
             {
+                // A party's field is shared: the unique codes and the monsters' orders follow the net master.
+                if (SingletonGameObjectBase<StageManager>.Instance._IsPartyPlay)
+                    SingletonBase<GameInfo>.Instance._FieldPlayType = FieldPlayType.Party;
                 SingletonGameObjectBase<FieldPlayManager>.Instance.InitFieldPlay();
             };
             step.UpdateAction = () =>
@@ -129,7 +132,10 @@ public class FieldScene : SceneStateBase
             step.EnterAction = () =>
             {
                 ++step._CompleteStep;
-                SingletonGameObjectBase<FieldPlayManager>.Instance.StartFieldPlay(() => { ++step._CurrentStep; });
+                System.Action created = () => { ++step._CurrentStep; };
+                if (SingletonGameObjectBase<StageManager>.Instance._IsPartyPlay)
+                    created = () => LoadParty(() => { ++step._CurrentStep; });
+                SingletonGameObjectBase<FieldPlayManager>.Instance.StartFieldPlay(created);
             };
             step.UpdateAction = () =>
             {
@@ -167,6 +173,29 @@ public class FieldScene : SceneStateBase
     }
 
     /// <summary>
+    /// In a party the other members' puppets are made beside the hero at the stage's spawn point,
+    /// and the party hears that this member's hero is in the field.
+    /// </summary>
+    private static void LoadParty(System.Action completeCallback)
+    {
+        PartyNetManager party = SingletonGameObjectBase<PartyNetManager>.Instance;
+        Transform spawn = SingletonGameObjectBase<FieldPlayManager>.Instance._currentStageController._HeroSpawnPosition.transform;
+        System.Collections.Generic.List<Vector3> positions = new System.Collections.Generic.List<Vector3>();
+        System.Collections.Generic.List<Vector3> directions = new System.Collections.Generic.List<Vector3>();
+        for (int i = 0; i < party._UserCount; i++)
+        {
+            positions.Add(spawn.position);
+            directions.Add(spawn.forward);
+        }
+        int heroSeq = SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq;
+        party.Load(SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot, positions, directions, () =>
+        {
+            party.SendSystemLoadComplete(heroSeq);
+            completeCallback();
+        });
+    }
+
+    /// <summary>
     /// A field entered from the prepare screen has had its start (90001) answered already.
     /// </summary>
     protected virtual void AddStageStartStep()
@@ -187,6 +216,8 @@ public class FieldScene : SceneStateBase
         Time.timeScale = 1.0f;
         SingletonGameObjectBase<FieldPlayManager>.Instance.ArrangeData();
 
+        // A party's connection ends with its stage (its puppets go with it).
+        SingletonGameObjectBase<PartyNetManager>.ReleaseInstance();
         SingletonGameObjectBase<ItemDropManager>.ReleaseInstance();
         SingletonGameObjectBase<ObjectManager>.ReleaseInstance();
 

@@ -56,6 +56,8 @@ public class MonsterRootBase : NpcRootBase
 		_StateMachine.AddState(Constants.ObjectState.ActorMoveToPosition, new MonsterMoveToPositionState(this));
 		_StateMachine.AddState(Constants.ObjectState.ActorDie, new MonsterDieState(this));
 		_StateMachine.AddState(Constants.ObjectState.ActorSkillAction, new MonsterSkillActionState(this, 0));
+		// In a party a member that does not order the monsters has them wait here for the order master's states.
+		_StateMachine.AddState(Constants.ObjectState.ActorReadyOrder, new State<object>());
 		// The start state plays the spawn animation, so it waits for the model.
 		SetPartsControllerCompletedAction(() => ChangeState(Constants.ObjectState.ActorStart));
 	}

@@ -67,39 +67,83 @@ namespace Game.Tests
         {
             GameServer.State.Character brann;
             using (GameServer.Server server = TapRandomOnThePartyPrepare(out brann))
+            using (SecondHero second = MatchWith(server, brann))
             {
-
-                server.State.PartyAskers.Add(brann.Seq);
-                HostID group = HostID.HostID_None;
-                NetClient client = new NetClient();
-                try
-                {
-                    HSPartyC2S.Proxy c2s = new HSPartyC2S.Proxy();
-                    HSPartyS2C.Stub s2c = new HSPartyS2C.Stub();
-                    HSPartyC2C.Proxy c2c = new HSPartyC2C.Proxy();
-                    HSPartyC2C.Stub c2cStub = new HSPartyC2C.Stub();
-                    RmiContext reliable = RmiContext.ReliableSend.Clone();
-                    reliable.enableLoopback = false;
-                    client.AttachProxy(c2s);
-                    client.AttachStub(s2c);
-                    client.AttachProxy(c2c);
-                    client.AttachStub(c2cStub);
-                    P2PUserInfo info = new P2PUserInfo(new CharacterInfo(brann.Seq, brann.ClassCode, brann.Name, new[] { brann.Level, 0 }, new[] { 0, 0 }, 0), brann.UserSeq, 0, new List<int>(), new List<int>(), 0);
-                    client.JoinServerCompleteHandler = (e, reply) => c2s.RequestRegisterInfo(HostID.HostID_Server, reliable, brann.Seq, 0, brann.Level, brann.ClassCode, 611010001);
-                    s2c.NotifyRegisterInfoComplete = (remote, rmi, g, uid, version) => (group = g) != HostID.HostID_None && c2c.HeroCompleteRegisterInfo(g, reliable);
-                    c2cStub.SystemInfo = (remote, rmi, theirs, response) => response || c2c.SystemInfo(group, reliable, info, true);
-                    client.Connect(new NetConnectionParam { serverIP = GameServer.Settings.Host, serverPort = (ushort)GameServer.Settings.RelayPort });
-
-                    UIStagePrepare prepare = (UIStagePrepare)SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIStagePrepare.GetDefaultName());
-                    Assert.True(StartTests.RunUntil(() => { client.FrameMove(); return OtherName(prepare).EndsWith("Brann"); }, 20), "the partner is not on the prepare screen");
-                    Assert.True(SingletonGameObjectBase<PartyNetManager>.Instance._CompleteHeroRegisterInfo);
-                }
-                finally
-                {
-                    client.Dispose();
-                }
+                Assert.True(SingletonGameObjectBase<PartyNetManager>.Instance._CompleteHeroRegisterInfo);
             }
             EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// The matched party plays the stage together: the partner's ready and the hero's start
+        /// load the field with the partner's puppet beside the hero (the state bar shows the
+        /// network); the hit points the partner's device sends reach the puppet, and the hero's
+        /// kills clear the stage.
+        /// </summary>
+        [Fact]
+        public void TwoMatchedPlayersPlayTheStageTogether()
+        {
+            GameServer.State.Character brann;
+            using (GameServer.Server server = TapRandomOnThePartyPrepare(out brann))
+            using (SecondHero second = MatchWith(server, brann))
+            {
+                second.C2C.SystemReady(second.Group, second.Reliable, brann.Seq, true);
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(Prepare + "_btnStart").GetComponent<UIButton>().controlIsEnabled, 10), "the start stays disabled");
+                StartTests.Tap(Prepare + "_btnStart");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<FieldPlayManager>.Instance._FieldLoadingComplete, 60), "the field did not load");
+                Assert.Equal(new[] { "Aria", "Brann" }, SingletonGameObjectBase<ObjectManager>.Instance.GetActorsList().OfType<Player>().Select(p => p.name).OrderBy(n => n));
+                Assert.NotNull(GameObject.Find("UIControlManager/UIPlayerStateBar/_upperLeftContainer/_btnStateBg/_imgNetwork"));
+                Player puppet = SingletonGameObjectBase<PartyNetManager>.Instance.GetPuppet(brann.Seq)._ActorRoot;
+                float hp = puppet._CurrentHp;
+                second.C2C.ObjectAddHp(second.Group, second.Reliable, brann.Seq, -10);
+                Assert.True(StartTests.RunUntil(() => puppet._CurrentHp == hp - 10, 5), "the partner's hit points did not reach its puppet");
+                FightTests.KillMonsters();
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the stage was not cleared");
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// A plain client of the party relay through the party's own proxies, standing in for the
+        /// second player's device.
+        /// </summary>
+        private sealed class SecondHero : System.IDisposable
+        {
+            public readonly NetClient Client = new NetClient();
+            public readonly HSPartyC2C.Proxy C2C = new HSPartyC2C.Proxy();
+            public readonly RmiContext Reliable = RmiContext.ReliableSend.Clone();
+            public HostID Group = HostID.HostID_None;
+
+            public void Dispose()
+            {
+                Client.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Brann's device asks for the party server and registers for the hero's stage; it answers
+        /// the hero's info with its own, until the prepare screen shows Brann.
+        /// </summary>
+        private static SecondHero MatchWith(GameServer.Server server, GameServer.State.Character brann)
+        {
+            server.State.PartyAskers.Add(brann.Seq);
+            SecondHero second = new SecondHero();
+            HSPartyC2S.Proxy c2s = new HSPartyC2S.Proxy();
+            HSPartyS2C.Stub s2c = new HSPartyS2C.Stub();
+            HSPartyC2C.Stub c2cStub = new HSPartyC2C.Stub();
+            second.Reliable.enableLoopback = false;
+            second.Client.AttachProxy(c2s);
+            second.Client.AttachStub(s2c);
+            second.Client.AttachProxy(second.C2C);
+            second.Client.AttachStub(c2cStub);
+            P2PUserInfo info = new P2PUserInfo(new CharacterInfo(brann.Seq, brann.ClassCode, brann.Name, new[] { brann.Level, 0 }, new[] { 0, 0 }, 0), brann.UserSeq, 0, new List<int>(), new List<int>(), 0);
+            second.Client.JoinServerCompleteHandler = (e, reply) => c2s.RequestRegisterInfo(HostID.HostID_Server, second.Reliable, brann.Seq, 0, brann.Level, brann.ClassCode, 611010001);
+            s2c.NotifyRegisterInfoComplete = (remote, rmi, g, uid, version) => (second.Group = g) != HostID.HostID_None && second.C2C.HeroCompleteRegisterInfo(g, second.Reliable);
+            c2cStub.SystemInfo = (remote, rmi, theirs, response) => response || second.C2C.SystemInfo(second.Group, second.Reliable, info, true);
+            second.Client.Connect(new NetConnectionParam { serverIP = GameServer.Settings.Host, serverPort = (ushort)GameServer.Settings.RelayPort });
+            UIStagePrepare prepare = (UIStagePrepare)SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIStagePrepare.GetDefaultName());
+            Assert.True(StartTests.RunUntil(() => { second.Client.FrameMove(); return OtherName(prepare).EndsWith("Brann"); }, 20), "the partner is not on the prepare screen");
+            return second;
         }
 
         private static string OtherName(UIStagePrepare prepare)
