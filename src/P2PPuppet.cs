@@ -70,9 +70,11 @@ public class P2PPuppet : CharacterBase
 
 	public override void DestroyActor()
 	{
+		// The actor goes with its model at the frame's end (a model still completing may be the
+		// one whose completion led here).
 		if (_ActorRoot != null)
 		{
-			_ActorRoot.Destroy();
+			SingletonGameObjectBase<ResourceManager>.Instance.DestroyObject(_ActorRoot.gameObject);
 			_ActorRoot = null;
 		}
 		StateHandle = null;

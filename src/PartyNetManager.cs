@@ -585,7 +585,7 @@ public class PartyNetManager : RealtimeGroupWorldNetManager<PartyNetManager>
 
     public void StartLoading()
     {
-        _sceneStatus = SceneStatus.Field;
+        _sceneStatus = SceneStatus.Loading;
     }
 
     public void SetSeed()

@@ -99,18 +99,13 @@ public abstract class RealtimeGroupWorldNetManager<T> : RealtimeGroupNetManager<
     }
 
     /// <summary>
-    /// Creates the puppets of every member still present, the n-th at the n-th place; the
-    /// callback runs once all of them are loaded.
+    /// Creates the puppets of every member, the n-th at the n-th place (one who left meanwhile
+    /// too: the party hands it to the AI once all are loaded); the callback runs once all of them
+    /// are loaded.
     /// </summary>
     public void CreateP2PPuppet(List<Vector3> positions, List<Vector3> directions, Action completeCallback)
     {
-        List<P2PUserInfo> infos = new List<P2PUserInfo>();
-        for (int i = 0; i < _UserInfos.Count; ++i)
-        {
-            if (_UserInfos[i]._Leave == false)
-                infos.Add(_UserInfos[i]);
-        }
-
+        List<P2PUserInfo> infos = _UserInfos;
         int remain = infos.Count;
         if (remain == 0)
         {
