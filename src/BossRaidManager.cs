@@ -165,6 +165,10 @@ public class BossRaidManager : SingletonGameObjectBase<BossRaidManager>
 		if(_StartCombat)
 		{
 			InputProcess();
+			UpdateTime();
+			if(Time.realtimeSinceStartup - _AttackSendTime > _AttackPacketTime){
+				RequestAttackRaid();
+			}
 		}
 	}
 	
@@ -525,6 +529,11 @@ public class BossRaidManager : SingletonGameObjectBase<BossRaidManager>
 	}
 	
 	public void RequestRaidResult(){
+		// Outside test play the server judges the run; its reply comes to ReceiveRaidResult.
+		if(SingletonBase<GameInfo>.Instance._GamePlayType != GamePlayType.Test ){
+			ProtocolManager.Instance.modeProtocol.RequestResultRaid(_MonsterSeq, _CurStateType == BossRaidStateType.Death ? 1 : 0, _TotalHitDamage);
+			return;
+		}
 		SingletonGameObjectBase<BossRaidManager>.Instance.ReceiveRaidResult(9868, 0, 0, "0", "0", 1,1);
 	}
 

@@ -86,6 +86,17 @@ public class BossRaidScene : SceneStateBase
             Step step = new Step();
             step.EnterAction = () =>
             {
+                // The raid fought is the one the server told last: its boss, HP, time left and
+                // report interval.
+                RaidMonsterInfo raid = SingletonGameObjectBase<ModeInfoManager>.Instance._RaidMonsterInfo;
+                if (raid != null)
+                {
+                    BossRaidManager mng = SingletonGameObjectBase<BossRaidManager>.Instance;
+                    mng.SetRaidMonsterInfo(raid._MonsterSeq, raid._RaidMonsterCode, raid._MonsterCode);
+                    mng.SetInfo(raid._HpPercent);
+                    mng.SetEndTick(System.Convert.ToInt32(raid._EndTime + raid._RecordTime - Time.realtimeSinceStartup));
+                    mng.SetAttackPacketTime(SingletonGameObjectBase<ModeInfoManager>.Instance._RaidInfo._AttackPacketTime);
+                }
                 SingletonGameObjectBase<BossRaidManager>.Instance.PrepareAssets();
 
                 ++step._CompleteStep;

@@ -293,6 +293,7 @@ public class ChannelNetClient : SingletonGameObjectBase<ChannelNetClient>
         _S2CStub.NotifyCancelParty = this.NotifyCancelParty;
         _S2CStub.NotifyChangeChannel = this.NotifyChangeChannel;
         _S2CStub.NotifyJoinChannel = this.NotifyJoinChannel;
+        _S2CStub.NotifyBossRaidStatus = this.NotifyBossRaidStatus;
         
         // C2CStub.cs에 스텁 핸들러 연결.
         _C2CStub.ChannelChat = this.NotifyChannelChat;

@@ -76,6 +76,11 @@ public class RaidInfo
     public bool _IsLastSeasonReward { get { return _isLastSeasonReward; } }
 
     /// <summary>
+    /// The seconds between the raid's attack reports.
+    /// </summary>
+    public int _AttackPacketTime { get { return _attackPacketTime; } }
+
+    /// <summary>
     /// The sequence of a finished raid whose reward is not taken yet; 0 for none.
     /// </summary>
     public int _RewardSeqNotYet { get { return _rewardSeqNotYet; } }

@@ -10,4 +10,13 @@ public class RaidMonsterBase : MonsterRootBase
 	{
 		_RaidSeq = raidSeq;
 	}
+
+	/// <summary>
+	/// A raid monster belongs to the raid being fought (the raid manager's).
+	/// </summary>
+	public override void InitActorParameter()
+	{
+		base.InitActorParameter();
+		SetRaidSeq(SingletonGameObjectBase<BossRaidManager>.Instance._MonsterSeq);
+	}
 }

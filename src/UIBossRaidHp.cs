@@ -32,12 +32,12 @@ public class UIBossRaidHp : UIContainerBase
     }
 
     /// <summary>
-    /// percent runs from 0 to 100.
+    /// percent runs from 0 to 1 (the raid's HP left).
     /// </summary>
     public void SetHpPercent(double percent)
     {
-        _barHp.Value = UnityEngine.Mathf.Clamp01((float)percent / 100f);
-        _txtHp.Text = percent.ToString("0.0") + "%";
+        _barHp.Value = UnityEngine.Mathf.Clamp01((float)percent);
+        _txtHp.Text = (percent * 100).ToString("0.0") + "%";
     }
 
     public void UpdateTime(int remainSeconds)

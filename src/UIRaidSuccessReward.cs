@@ -1,5 +1,5 @@
 /// <summary>
-/// The raid-success reward popup, closed by a tap.
+/// The raid-success reward popup: a card for each reward of the finished raid; closed by a tap.
 /// </summary>
 public class UIRaidSuccessReward : UIContainerBase
 {
@@ -11,6 +11,12 @@ public class UIRaidSuccessReward : UIContainerBase
     public static UIRaidSuccessReward Create()
     {
         UIRaidSuccessReward ui = Create<UIRaidSuccessReward>(GetDefaultName(), 4483, false);
+        // One card for each reward of the raid (up to the four places the cards have).
+        System.Collections.Generic.List<RaidInfo.RaidRewardInfo> rewards = SingletonGameObjectBase<ModeInfoManager>.Instance.GetRaidRewardList();
+        for (int i = 0; i < rewards.Count && i < 4; i++)
+        {
+            UIBtnRaidSuccessReward.Create(ui.transform, i).SetInfo(rewards[i]);
+        }
         ui.Open();
         return ui;
     }

@@ -16,6 +16,13 @@ public class UserProtocol : ProtocolBase
     public override void Process(Dictionary<string, object> receivedData)
     {
         base.Process(receivedData);
+        // The five-digit mode commands (16xxx) fall in this group by their number; they are the
+        // mode protocol's.
+        if (Convert.ToInt32(receivedData[Constants.Networks.ProtocolKey.Command]) / 1000 == (int)Constants.Networks.Protocols.Code.Mode)
+        {
+            ProtocolManager.Instance.modeProtocol.Process(receivedData);
+            return;
+        }
         Constants.Networks.Protocols.User protocol = (Constants.Networks.Protocols.User)Convert.ToInt32(receivedData[Constants.Networks.ProtocolKey.Command]);
         switch (protocol)
         {

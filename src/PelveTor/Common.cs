@@ -15,6 +15,7 @@ namespace PelveTor
 		public const RmiID NotifyCancelParty = (RmiID)3007;
 		public const RmiID NotifyDenyParty = (RmiID)3008;
 		public const RmiID NotifyFailedParty = (RmiID)3009;
+		public const RmiID NotifyBossRaidStatus = (RmiID)3010;
           
         /// <summary>
         /// IDs listed here are the ones reported through GetRmiIDList; a new Notify constant must
@@ -30,6 +31,7 @@ namespace PelveTor
 		NotifyCancelParty,
 		NotifyDenyParty,
 		NotifyFailedParty,
+		NotifyBossRaidStatus,
         };
     };
 }

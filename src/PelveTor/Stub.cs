@@ -24,7 +24,7 @@ namespace PelveTor
         };
 
         /// <summary>
-        /// This reports the ID list held in Common. The switch below handles 3001 to 3009.
+        /// This reports the ID list held in Common. The switch below handles 3001 to 3010.
         /// </summary>
         public override RmiID[] GetRmiIDList { get {return Common.RmiIDList; }}
         // RMI name definitions that will be used as the second parameter of NotifyCallFromStub event.
@@ -37,6 +37,7 @@ namespace PelveTor
         private const string RmiName_NotifyCancelParty = "NotifyCancelParty";
         private const string RmiName_NotifyDenyParty = "NotifyDenyParty";
         private const string RmiName_NotifyFailedParty = "NotifyFailedParty";
+        private const string RmiName_NotifyBossRaidStatus = "NotifyBossRaidStatus";
         /// <summary>
         /// This is the same value as the name of the 3001 message.
         /// </summary>
@@ -44,7 +45,7 @@ namespace PelveTor
 
 
         /// <summary>
-        /// Returns true only when the ID is one of 3001 to 3009 and the message was dispatched. Any
+        /// Returns true only when the ID is one of 3001 to 3010 and the message was dispatched. Any
         /// other ID, or a message too short to hold an ID, returns false with the read position put
         /// back where it started.
         /// </summary>
@@ -598,6 +599,68 @@ namespace PelveTor
                         }
                     }
                 break;
+            // 3010 carries the raid's sequence and code, its status, the finisher's name and the
+            // attack packet time.
+            case (RmiID)3010:
+                    {
+                        RmiContext rmiContext = new RmiContext();
+                        rmiContext.sentFrom = pa.RemoteHostID; // the sender of a message.
+                        rmiContext.relayed = pa.IsRelayed; // if message is sent by S2S Proxy, then this is true.
+                        rmiContext.hostTag = hostTag;
+                        rmiContext.encryptMode = pa.EncryptMode; // encryption mode.
+                        rmiContext.compressMode = pa.CompressMode; // compression mode.
+
+                        Int32 raidSeq;
+                        Marshaler.Read(msg, out raidSeq);
+                        Int32 raidCode;
+                        Marshaler.Read(msg, out raidCode);
+                        System.String status;
+                        Marshaler.Read(msg, out status);
+                        System.String finisher;
+                        Marshaler.Read(msg, out finisher);
+                        Int32 attackPacketTime;
+                        Marshaler.Read(msg, out attackPacketTime);
+                        core.PostCheckReadMessage(msg, RmiName_NotifyBossRaidStatus);
+
+                        if (enableNotifyCallFromStub)
+                        {
+                          string logText = String.Empty;
+                          logText += raidSeq.ToString() + ",";
+                          logText += raidCode.ToString() + ",";
+                          logText += status.ToString() + ",";
+                          logText += finisher.ToString() + ",";
+                          logText += attackPacketTime.ToString() + ",";
+                          NotifyCallFromStub((RmiID)3010, RmiName_NotifyBossRaidStatus, logText);
+                        }
+
+                        if (enableStubProfiling)
+                        {
+                            BeforeRmiSummary summary = new BeforeRmiSummary();
+                            summary.rmiID = (RmiID)3010;
+                            summary.rmiName = RmiName_NotifyBossRaidStatus;
+                            summary.hostID = remote;
+                            summary.hostTag = hostTag;
+                            BeforeRmiInvocation.Invoke(summary);
+                        }
+                        long __ps = PreciseCurrentTime.GetTimeMs();
+
+                        bool ret = NotifyBossRaidStatus(remote,rmiContext,raidSeq,raidCode,status,finisher,attackPacketTime);
+                        if (!ret)
+                        {
+                            core.ShowNotImplementedRmiWarning(RmiName_NotifyBossRaidStatus);
+                        }
+                        if (enableStubProfiling)
+                        {
+                            AfterRmiSummary summary = new AfterRmiSummary();
+                            summary.rmiID = (RmiID)3010;
+                            summary.rmiName = RmiName_NotifyBossRaidStatus;
+                            summary.hostID = remote;
+                            summary.hostTag = hostTag;
+                            summary.elapsedTime = PreciseCurrentTime.GetTimeMs() - __ps;
+                            AfterRmiInvocation.Invoke(summary);
+                        }
+                    }
+                break;
                 // An unknown ID rewinds the offset and returns false, so the caller sees the
                 // message as not handled by this stub.
                 default:
@@ -699,6 +762,16 @@ namespace PelveTor
         /// The default returns false until a handler is assigned.
         /// </summary>
         public NotifyFailedPartyDelegate NotifyFailedParty = delegate( HostID remote, RmiContext rmiContext, System.String fromName, Int32 type )
+        {
+            return false;
+        };
+
+        public delegate bool NotifyBossRaidStatusDelegate(
+            HostID remote, RmiContext rmiContext, Int32 raidSeq, Int32 raidCode, System.String status, System.String finisher, Int32 attackPacketTime);
+        /// <summary>
+        /// The default returns false until a handler is assigned.
+        /// </summary>
+        public NotifyBossRaidStatusDelegate NotifyBossRaidStatus = delegate( HostID remote, RmiContext rmiContext, Int32 raidSeq, Int32 raidCode, System.String status, System.String finisher, Int32 attackPacketTime )
         {
             return false;
         };

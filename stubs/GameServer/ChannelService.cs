@@ -7,6 +7,8 @@
 // (2003) takes it out. A whisper (Secret, 2005: to host, to name, from name, text) goes to the
 // registered hero of that name as NotifySecretMessage (3005: from host, from name, text), and the
 // sender hears NotifySecretResult (3004: to host, to name, 1 = delivered, 0 = no such hero online).
+// A hero registering while the boss raid is open is told so: NotifyBossRaidStatus (3010: the raid's
+// seq and row, "start", no finisher, the seconds between attack reports).
 // The heroes' own messages to the group are relayed as they are.
 using System.Collections.Generic;
 using System.IO;
@@ -26,6 +28,8 @@ namespace GameServer
         private const int NotifyChangeChannel = 3003;
         private const int NotifySecretResult = 3004;
         private const int NotifySecretMessage = 3005;
+        private const int NotifyBossRaidStatus = 3010;
+        private const int RaidAttackPacketTime = 3;
         private const int Delivered = 1;
         private const int Offline = 0;
         private const int Joined = 1;
@@ -57,6 +61,11 @@ namespace GameServer
                         _state.Online.Add(_characterOf[sender]);
                     }
                     Answer(sender, NotifyRegisterInfo, sender, ServerVersion);
+                    State.BossRaid raid = _state.Raid;
+                    if (raid != null && raid.IsOpen)
+                    {
+                        Answer(sender, NotifyBossRaidStatus, raid.Seq, raid.Code, "start", string.Empty, RaidAttackPacketTime);
+                    }
                     break;
                 case Secret:
                     arguments.ReadInt32();

@@ -45,6 +45,7 @@ namespace GameServer
         {
             _state = state;
             _gameData = gameData;
+            OpenBossRaid();
             _handlers = new Dictionary<int, Func<Request, Reply>>
             {
                 { 1, Version },
@@ -68,12 +69,19 @@ namespace GameServer
                 { 10021, ErrorReport },
                 { 10022, ErrorReport },
                 { 1904, r => Data(Map()) },
+                { 16104, InformRaids },
+                { 16114, InformRaid },
+                { 16504, ResultRaid },
+                { 16604, RewardRaid },
+                { 16854, AttackRaid },
+                { 16954, RevivalRaid },
                 { 20000, InformCharacters },
                 { 20001, CreateCharacter },
                 { 20002, DeleteCharacter },
                 { 20004, InformLoginCharacter },
                 { 20005, InformStagesData },
                 { 20007, SearchNick },
+                { 20008, InformStatue },
                 { 20013, TakeVipDailyReward },
                 { 20014, TakeVipSpecialReward },
                 { 30009, OnlineFriends },

@@ -138,6 +138,9 @@ namespace Game.Tests
             try
             {
                 server.Start();
+                // The boss raid the server opens at its start is only the raid tests' (its notice
+                // asks for raid info in the village while the others tap).
+                server.State.Raid = null;
                 setUp(server);
                 // The users a test sets up have played the first tutorial, so their heroes start in the village.
                 server.State.Users.ForEach(u => u.TutorialsDone.Add((int)HeroesHamburger.TableEnum.QuestCode.FirstQuest));

@@ -1,0 +1,83 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class BossRaidTests
+    {
+        private const string Raid = "UIControlManager/UIBossRaid/_btnInfoOutBg/";
+        private const int Potion = 140110001;
+        private const string Hp = "UIControlManager/UIBossRaidHp/";
+        private const string Result = "UIControlManager/UIBossRaidResult/_btnBg/_ml/";
+
+        /// <summary>
+        /// The boss raid the server opened at its start: the channel tells the hero entering the
+        /// village, whose raid button then shows; the raid screen shows the boss; its start enters
+        /// the raid level, where the hero's hits are reported and come off the boss's HP on the
+        /// server and on the raid's HP bar; the last blow wins the raid, whose result shows the
+        /// hero's damage; back in the village, the raid button gives the finished raid's rewards
+        /// (the first place's and the kill's potions) once.
+        /// </summary>
+        [Fact]
+        public void TheBossRaidRunsFromTheVillageButtonToItsReward()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                OpenRaid(s);
+            }))
+            {
+                EngineLoop.RegisterLevel("BossRaid", null);
+                SocialTests.EnterVillage();
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid") != null, 10), "no raid button");
+                StartTests.Tap("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIBossRaid.GetDefaultName()), 10), "no raid screen");
+                EngineLoop.RunFrames(30);
+                Assert.Equal("Stone Golem is here!", SocialTests.Text(Raid + "_btnInfoInBg/_imgNameBg/_txtName"));
+                StartTests.Tap(Raid + "_btnStart");
+                StartTests.Tap("UIControlManager/UIBossRaidStartPopup/_btnPopUpBg/_btnOk");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("RaidMonsterBase") != null && StartTests.IsOpen(UIBossRaidHp.GetDefaultName()), 30), "no boss");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<BossRaidManager>.Instance._StartCombat, 30), "the fight did not start");
+                for (int i = 0; i < 20 && server.State.Raid.Hp == server.State.Raid.MaxHp; i++)
+                {
+                    StartTests.Tap(FightTests.Attack);
+                    EngineLoop.RunFrames(15);
+                }
+                GameServer.State.BossRaid raid = server.State.Raid;
+                Assert.True(raid.Hp < raid.MaxHp, "no hit reached the server");
+                Assert.Equal((float)raid.Hp / raid.MaxHp, GameObject.Find(Hp + "_barHp").GetComponent<UIProgressBar>().Value, 3);
+
+                // The last blow: the boss dies, the raid is won and the result shows the hero's damage.
+                raid.Hp = 1;
+                for (int i = 0; i < 20 && raid.Hp > 0; i++)
+                {
+                    StartTests.Tap(FightTests.Attack);
+                    EngineLoop.RunFrames(15);
+                }
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIBossRaidResult.GetDefaultName()), 30), "no result");
+                EngineLoop.RunFrames(150);
+                Assert.Equal((0L, "Aria"), (raid.Hp, raid.Finisher));
+                Assert.Equal(raid.Damage[hero.Seq].ToString("N0"), SocialTests.Text(Result + "_btBg/_imgCurDamageBg/_txtCurDamage/_txtCurDamageValue"));
+                StartTests.Tap(Result + "_btnOut");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not come back");
+
+                // The finished raid's reward, once.
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid") != null, 10), "no raid button after the raid");
+                StartTests.Tap("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIRaidSuccessReward.GetDefaultName()), 10), "no reward");
+                Assert.Equal("Rank reward", SocialTests.Text("UIControlManager/UIRaidSuccessReward/UIBtnRaidSuccessReward/_btBg/_txtReward"));
+                Assert.Equal(8, server.State.ItemsOf(hero).Single(it => it.Code == Potion).Amount);
+                Assert.Contains(hero.Seq, raid.Rewarded);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>The raid of the raid row, open for an hour from now.</summary>
+        internal static void OpenRaid(GameServer.Server server)
+        {
+            server.State.Raid = new GameServer.State.BossRaid { Seq = 1, Code = 760020002, Open = System.DateTime.Now, Close = System.DateTime.Now.AddHours(1), MaxHp = 400, Hp = 400 };
+        }
+    }
+}
