@@ -7,7 +7,7 @@
 // (2003) takes it out. A whisper (Secret, 2005: to host, to name, from name, text) goes to the
 // registered hero of that name as NotifySecretMessage (3005: from host, from name, text), and the
 // sender hears NotifySecretResult (3004: to host, to name, 1 = delivered, 0 = no such hero online).
-// A hero registering while the boss raid is open is told so: NotifyBossRaidStatus (3010: the raid's
+// A hero joining the channel while the boss raid is open is told so: NotifyBossRaidStatus (3010: the raid's
 // seq and row, "start", no finisher, the seconds between attack reports).
 // The heroes' own messages to the group are relayed as they are.
 using System.Collections.Generic;
@@ -61,11 +61,6 @@ namespace GameServer
                         _state.Online.Add(_characterOf[sender]);
                     }
                     Answer(sender, NotifyRegisterInfo, sender, ServerVersion);
-                    State.BossRaid raid = _state.Raid;
-                    if (raid != null && raid.IsOpen)
-                    {
-                        Answer(sender, NotifyBossRaidStatus, raid.Seq, raid.Code, "start", string.Empty, RaidAttackPacketTime);
-                    }
                     break;
                 case Secret:
                     arguments.ReadInt32();
@@ -81,6 +76,11 @@ namespace GameServer
                     break;
                 case JoinChannel:
                     Answer(sender, NotifyJoinChannel, FirstChannel, Enter(sender, FirstChannel), Joined);
+                    State.BossRaid raid = _state.Raid;
+                    if (raid != null && raid.IsOpen)
+                    {
+                        Answer(sender, NotifyBossRaidStatus, raid.Seq, raid.Code, "start", string.Empty, RaidAttackPacketTime);
+                    }
                     break;
                 case ChangeChannel:
                     channel = arguments.ReadInt32();

@@ -8,6 +8,9 @@ namespace Game.Tests
     {
         private const string Raid = "UIControlManager/UIBossRaid/_btnInfoOutBg/";
         private const int Potion = 140110001;
+        private const string Start = "UIControlManager/UICharacterSelect/_btnStart";
+        private const string PopUpOk = "UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk";
+        private const string PopUpMent = "UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent";
         private const string Hp = "UIControlManager/UIBossRaidHp/";
         private const string Result = "UIControlManager/UIBossRaidResult/_btnBg/_ml/";
 
@@ -70,6 +73,51 @@ namespace Game.Tests
                 Assert.Equal("Rank reward", SocialTests.Text("UIControlManager/UIRaidSuccessReward/UIBtnRaidSuccessReward/_btBg/_txtReward"));
                 Assert.Equal(8, server.State.ItemsOf(hero).Single(it => it.Code == Potion).Amount);
                 Assert.Contains(hero.Seq, raid.Rewarded);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// The square, where the raid scene goes when the server refuses a raid that is over: the
+        /// raid another hero finished is still offered, its start enters the raid level, whose
+        /// first attack report is refused (this raid is over); the popup's OK loads the square with
+        /// the hero and its name tag, and the raid's record asked again; the settings' character
+        /// change and the start lead back to the village.
+        /// </summary>
+        [Fact]
+        public void ARaidOverLeadsToTheSquareAndTheSettingsBackToTheVillage()
+        {
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                OpenRaid(s);
+            }))
+            {
+                EngineLoop.RegisterLevel("BossRaid", null);
+                EngineLoop.RegisterLevel("Square", null);
+                SocialTests.EnterVillage();
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid") != null, 10), "no raid button");
+                server.State.Raid.Hp = 0;
+                StartTests.Tap("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIBossRaid.GetDefaultName()), 10), "no raid screen");
+                EngineLoop.RunFrames(30);
+                StartTests.Tap(Raid + "_btnStart");
+                StartTests.Tap("UIControlManager/UIBossRaidStartPopup/_btnPopUpBg/_btnOk");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(PopUpOk) != null && SocialTests.Text(PopUpMent) == "This raid is over.", 40), "the attack was not refused");
+                StartTests.Tap(PopUpOk);
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Square
+                    && SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the square did not open");
+                EngineLoop.RunFrames(30);
+                Assert.Equal(1, SingletonGameObjectBase<ModeInfoManager>.Instance._RaidMonsterInfo._EndState);
+                Assert.Equal("[#FFF568]Lv. 1", SocialTests.Text("UIControlManager/UISquarePlayerNameAria/_container/_imgBg/_txtLevel"));
+
+                StartTests.Tap("UIControlManager/UIVillageMenu/_upperRightContainer/_btnOption");
+                StartTests.Tap("UIControlManager/UIEnvironmentSetting/_btnOutBg/_btnInBg/_btnCharacterChange");
+                StartTests.Tap(PopUpOk);
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(Start) != null && !StartTests.IsOpen(UICtnLoadingScene3.GetDefaultName()), 60), "no character select");
+                StartTests.Tap(Start);
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not open");
+                Assert.Equal(SceneType.MyVillage, SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType);
             }
             EngineLoop.Reset();
         }
