@@ -325,7 +325,7 @@ public class UISystemPopUp : UIContainerBase
 			int friendCode = SingletonGameObjectBase<FriendManager>.Instance.FriendClassCode(_systemPopupInfo._pictureSequence);
 			if (friendCode > 0)
 			{
-				int thumbnailCode = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(friendCode, "thumbnail");
+				int thumbnailCode = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(friendCode, "thumbnail_key");
 				if (thumbnailCode > 0)
 				{
 					ChangeSimpleSprite(_imgPicture, thumbnailCode, 76, 76, false, null, true);

@@ -7,6 +7,12 @@
 // (2003) takes it out. A whisper (Secret, 2005: to host, to name, from name, text) goes to the
 // registered hero of that name as NotifySecretMessage (3005: from host, from name, text), and the
 // sender hears NotifySecretResult (3004: to host, to name, 1 = delivered, 0 = no such hero online).
+// A party invitation (Party, 2006: to host, from name, the inviter's character, area, stage, hard
+// mode, party server address and port, uid) goes to that host as NotifyParty (3006: from host, then
+// the same values) and marks the invited character as a party's on the party server (State.PartyInvites);
+// CancelParty, DenyParty and FailedParty (2007-2009: to host, from name, and a text code for a
+// failure) go to that host as NotifyCancelParty, NotifyDenyParty and NotifyFailedParty (3007-3009:
+// from name, the code), and a cancelled, denied or failed invitation is no longer held.
 // The heroes' own messages to the group are relayed as they are.
 using System.Collections.Generic;
 using System.IO;
@@ -21,11 +27,18 @@ namespace GameServer
         private const int LeaveChannel = 2003;
         private const int ChangeChannel = 2004;
         private const int Secret = 2005;
+        private const int Party = 2006;
+        private const int CancelParty = 2007;
+        private const int DenyParty = 2008;
+        private const int FailedParty = 2009;
         private const int NotifyRegisterInfo = 3001;
         private const int NotifyJoinChannel = 3002;
         private const int NotifyChangeChannel = 3003;
         private const int NotifySecretResult = 3004;
         private const int NotifySecretMessage = 3005;
+        private const int NotifyParty = 3006;
+        /// <summary>The notice of a call 2006-2009 is its number plus this (3006-3009).</summary>
+        private const int NoticeOfCall = 1000;
         private const int Delivered = 1;
         private const int Offline = 0;
         private const int Joined = 1;
@@ -69,6 +82,38 @@ namespace GameServer
                         Answer(to, NotifySecretMessage, sender, fromName, text);
                     }
                     Answer(sender, NotifySecretResult, to, toName, to != 0 ? Delivered : Offline);
+                    break;
+                case Party:
+                    int invited = arguments.ReadInt32();
+                    string inviter = ReadString(arguments);
+                    int inviterSeq = arguments.ReadInt32();
+                    if (_characterOf.ContainsKey(invited))
+                    {
+                        lock (_state.PartyAskers)
+                        {
+                            _state.PartyInvites[_characterOf[invited]] = inviterSeq;
+                        }
+                        Answer(invited, NotifyParty, sender, inviter, inviterSeq, arguments.ReadInt32(), arguments.ReadInt32(), arguments.ReadBoolean(),
+                            ReadString(arguments), arguments.ReadInt32(), arguments.ReadInt32());
+                    }
+                    break;
+                case CancelParty:
+                case DenyParty:
+                case FailedParty:
+                    int answered = arguments.ReadInt32();
+                    string answerer = ReadString(arguments);
+                    lock (_state.PartyAskers)
+                    {
+                        _state.PartyInvites.Remove(_characterOf.GetValueOrDefault(rmiID == CancelParty ? answered : sender));
+                    }
+                    if (rmiID == FailedParty)
+                    {
+                        Answer(answered, rmiID + NoticeOfCall, answerer, arguments.ReadInt32());
+                    }
+                    else
+                    {
+                        Answer(answered, rmiID + NoticeOfCall, answerer);
+                    }
                     break;
                 case JoinChannel:
                     Answer(sender, NotifyJoinChannel, FirstChannel, Enter(sender, FirstChannel), Joined);

@@ -11,7 +11,8 @@
 // connection closes during a match loses it (end type 2, the other one the winner). The co-op party
 // stage's relay shares the calls' numbers: a register (charSeq, hero score, level, class, stage) of
 // a character that asked for the party server (State.PartyAskers) waits for a second hero for the
-// same stage, then both are put in a group and told NotifyRegisterInfoComplete (the first one's uid).
+// same stage, then both are put in a group and told NotifyRegisterInfoComplete (the first one's uid);
+// a character invited over the channel (State.PartyInvites) is put in a group with its inviter.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -79,9 +80,11 @@ namespace GameServer
                     int seq = arguments.ReadInt32();
                     lock (_state.PartyAskers)
                     {
-                        if (_state.PartyAskers.Remove(seq))
+                        int inviter;
+                        bool invited = _state.PartyInvites.TryGetValue(seq, out inviter) && _state.PartyInvites.Remove(seq);
+                        if (_state.PartyAskers.Remove(seq) || invited)
                         {
-                            RegisterPartyMember(sender, seq, arguments);
+                            RegisterPartyMember(sender, seq, arguments, inviter);
                             break;
                         }
                     }
@@ -135,14 +138,14 @@ namespace GameServer
             }
         }
 
-        /// <summary>A party's hero waits for a second one for the same stage; with it, both are put in a group.</summary>
-        private void RegisterPartyMember(int host, int seq, BinaryReader arguments)
+        /// <summary>A party's hero waits for a second one for the same stage (an invited one for its inviter); with it, both are put in a group.</summary>
+        private void RegisterPartyMember(int host, int seq, BinaryReader arguments, int inviter)
         {
             arguments.ReadInt32();
             arguments.ReadInt32();
             arguments.ReadInt32();
             int stage = arguments.ReadInt32();
-            KeyValuePair<int, int[]> other = _partyWaiting.FirstOrDefault(w => w.Value[1] == stage);
+            KeyValuePair<int, int[]> other = _partyWaiting.FirstOrDefault(w => inviter != 0 ? w.Value[0] == inviter : w.Value[1] == stage);
             if (other.Value == null)
             {
                 _partyWaiting[host] = new[] { seq, stage };

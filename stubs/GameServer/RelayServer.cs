@@ -324,7 +324,7 @@ namespace GameServer
             return Encoding.UTF8.GetString(reader.ReadBytes(reader.ReadInt32()));
         }
 
-        /// <summary>Sends a call of the server's own: the RmiID, then the arguments (int, string, list of strings).</summary>
+        /// <summary>Sends a call of the server's own: the RmiID, then the arguments (int, bool, string, list of strings).</summary>
         protected void Answer(int to, int rmiID, params object[] arguments)
         {
             MemoryStream message = new MemoryStream();
@@ -342,6 +342,10 @@ namespace GameServer
                 {
                     writer.Write(texts.Count);
                     texts.ForEach(t => WriteString(writer, t));
+                }
+                else if (argument is bool)
+                {
+                    writer.Write((bool)argument);
                 }
                 else
                 {

@@ -70,26 +70,9 @@ namespace Game.Tests
             {
 
                 server.State.PartyAskers.Add(brann.Seq);
-                HostID group = HostID.HostID_None;
-                NetClient client = new NetClient();
+                NetClient client = JoinParty(brann, 611010001);
                 try
                 {
-                    HSPartyC2S.Proxy c2s = new HSPartyC2S.Proxy();
-                    HSPartyS2C.Stub s2c = new HSPartyS2C.Stub();
-                    HSPartyC2C.Proxy c2c = new HSPartyC2C.Proxy();
-                    HSPartyC2C.Stub c2cStub = new HSPartyC2C.Stub();
-                    RmiContext reliable = RmiContext.ReliableSend.Clone();
-                    reliable.enableLoopback = false;
-                    client.AttachProxy(c2s);
-                    client.AttachStub(s2c);
-                    client.AttachProxy(c2c);
-                    client.AttachStub(c2cStub);
-                    P2PUserInfo info = new P2PUserInfo(new CharacterInfo(brann.Seq, brann.ClassCode, brann.Name, new[] { brann.Level, 0 }, new[] { 0, 0 }, 0), brann.UserSeq, 0, new List<int>(), new List<int>(), 0);
-                    client.JoinServerCompleteHandler = (e, reply) => c2s.RequestRegisterInfo(HostID.HostID_Server, reliable, brann.Seq, 0, brann.Level, brann.ClassCode, 611010001);
-                    s2c.NotifyRegisterInfoComplete = (remote, rmi, g, uid, version) => (group = g) != HostID.HostID_None && c2c.HeroCompleteRegisterInfo(g, reliable);
-                    c2cStub.SystemInfo = (remote, rmi, theirs, response) => response || c2c.SystemInfo(group, reliable, info, true);
-                    client.Connect(new NetConnectionParam { serverIP = GameServer.Settings.Host, serverPort = (ushort)GameServer.Settings.RelayPort });
-
                     UIStagePrepare prepare = (UIStagePrepare)SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIStagePrepare.GetDefaultName());
                     Assert.True(StartTests.RunUntil(() => { client.FrameMove(); return OtherName(prepare).EndsWith("Brann"); }, 20), "the partner is not on the prepare screen");
                     Assert.True(SingletonGameObjectBase<PartyNetManager>.Instance._CompleteHeroRegisterInfo);
@@ -102,7 +85,34 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
-        private static string OtherName(UIStagePrepare prepare)
+        /// <summary>
+        /// The hero on a plain client through the party's own proxies: connects to the party server,
+        /// registers for the stage, completes its register in the group it is put in and answers
+        /// the other member's info with its own. The caller pumps it (FrameMove) and disposes it.
+        /// </summary>
+        internal static NetClient JoinParty(GameServer.State.Character hero, int stage)
+        {
+            HostID group = HostID.HostID_None;
+            NetClient client = new NetClient();
+            HSPartyC2S.Proxy c2s = new HSPartyC2S.Proxy();
+            HSPartyS2C.Stub s2c = new HSPartyS2C.Stub();
+            HSPartyC2C.Proxy c2c = new HSPartyC2C.Proxy();
+            HSPartyC2C.Stub c2cStub = new HSPartyC2C.Stub();
+            RmiContext reliable = RmiContext.ReliableSend.Clone();
+            reliable.enableLoopback = false;
+            client.AttachProxy(c2s);
+            client.AttachStub(s2c);
+            client.AttachProxy(c2c);
+            client.AttachStub(c2cStub);
+            P2PUserInfo info = new P2PUserInfo(new CharacterInfo(hero.Seq, hero.ClassCode, hero.Name, new[] { hero.Level, 0 }, new[] { 0, 0 }, 0), hero.UserSeq, 0, new List<int>(), new List<int>(), 0);
+            client.JoinServerCompleteHandler = (e, reply) => c2s.RequestRegisterInfo(HostID.HostID_Server, reliable, hero.Seq, 0, hero.Level, hero.ClassCode, stage);
+            s2c.NotifyRegisterInfoComplete = (remote, rmi, g, uid, version) => (group = g) != HostID.HostID_None && c2c.HeroCompleteRegisterInfo(g, reliable);
+            c2cStub.SystemInfo = (remote, rmi, theirs, response) => response || c2c.SystemInfo(group, reliable, info, true);
+            client.Connect(new NetConnectionParam { serverIP = GameServer.Settings.Host, serverPort = (ushort)GameServer.Settings.RelayPort });
+            return client;
+        }
+
+        internal static string OtherName(UIStagePrepare prepare)
         {
             object other = typeof(UIStagePrepare).GetField("_otherCharacter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(prepare);
             SpriteText name = other == null ? null : (SpriteText)other.GetType().GetField("_txtName").GetValue(other);
