@@ -2609,6 +2609,10 @@ public class ModeProtocol : ProtocolBase
 		// Built from the PVPSystem fields just assigned, so it must stay after them. Total play
 		// count comes from season_play, not from win plus lose as in the older handlers.
 		SingletonGameObjectBase<ModeInfoManager>.Instance.SetModeRewardInfoList( ModeInfoManager.ModeType.Pvp, new PvpRewardInfo( SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, PVPSystem.Self._rank, PVPSystem.Self._elo, PVPSystem.Self._win, PVPSystem.Self._lose, PVPSystem.Self._totalPlayCount, season._totalUserCount, PVPSystem.Self._winnings, null ) ) ;
+		if( dataField.ContainsKey( "Reward" ) )
+		{
+			SingletonGameObjectBase<ModeInfoManager>.Instance.SetPvpRankReward( dataField[ "Reward" ] as System.Collections.ArrayList ) ;
+		}
 	}
 
 	public void RequestPVPMatched( int targetSeq, System.Action<bool> afterEvent = null )

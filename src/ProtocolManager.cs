@@ -839,8 +839,13 @@ public class ProtocolManager : MonoBehaviour
                     // The reply's command number carries its feature group in the digits from the
                     // ten-thousands place up. Flooring command / 10000 gives that group, and the
                     // group is used as the key into _protocols. For example, 20005 gives 2, and
-                    // 1500 gives 0, which is Code.None.
+                    // 1500 gives 0, which is Code.None. The mode group's five-digit commands
+                    // (16102, 16602 ...) would come out as the user group; they go to the mode group.
                     int protocolCode = (int)Math.Floor(command * 0.0001);
+                    if (Enum.IsDefined(typeof(Constants.Networks.Protocols.Mode), command))
+                    {
+                        protocolCode = (int)Code.Mode;
+                    }
                     int returnCode;
                     if (!int.TryParse(receivedData[Constants.Networks.ProtocolKey.ReturnCode].ToString(), out returnCode))
                     {

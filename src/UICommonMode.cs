@@ -274,10 +274,12 @@ public abstract class UICommonMode : UIContainerBase
     public abstract void OnClickStart();
 
     /// <summary>
-    /// Shows the reward list of the mode's rankings; the mode adds its own record's rewards.
+    /// Shows the reward list of the mode's rankings and takes the hero's record of the mode
+    /// (ModeInfoManager's) as _myReward; the mode adds its own record's rewards.
     /// </summary>
     public virtual void SetRankingRewardList()
     {
+        _myReward = SingletonGameObjectBase<ModeInfoManager>.Instance.GetModeRewardInfo(_curMode);
         if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(UICommonModeRewardPopup.GetDefaultName()))
         {
             return;

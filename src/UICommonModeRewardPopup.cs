@@ -1,6 +1,7 @@
 /// <summary>
 /// The reward list of a mode window, in tabs: ranking rewards, special ranking rewards, grade
-/// rewards and guild rewards.
+/// rewards and guild rewards. The arena lists its grades (the codes of its last reply's grade
+/// flags), each with its gems and whether it is taken.
 /// </summary>
 public class UICommonModeRewardPopup : UIContainerBase
 {
@@ -16,6 +17,8 @@ public class UICommonModeRewardPopup : UIContainerBase
 
     public ModeInfoManager.ModeType _modeType;
 
+    protected UIScrollList _scrList;
+
     public static string GetDefaultName()
     {
         return "UICommonModeRewardPopup";
@@ -25,6 +28,7 @@ public class UICommonModeRewardPopup : UIContainerBase
     {
         UICommonModeRewardPopup ui = Create<UICommonModeRewardPopup>(GetDefaultName(), 351078, false);
         ui._modeType = modeType;
+        ui.SetList();
         ui.Open();
         return ui;
     }
@@ -39,8 +43,36 @@ public class UICommonModeRewardPopup : UIContainerBase
         BackStepUI();
     }
 
+    protected override void SetChild()
+    {
+        _scrList = FindChildComponent<UIScrollList>(transform, "_scrList");
+        AddInputDelegate<UIButton>(transform, "_btnClose", OnClickClose);
+    }
+
     protected override void CloseProccess()
     {
         SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(_name);
+    }
+
+    private void SetList()
+    {
+        if (_modeType != ModeInfoManager.ModeType.Pvp || PVPSystem.Self._gradeRewardDic == null)
+        {
+            return;
+        }
+        _curTab = TabIndex.Grade;
+        foreach (int gradeCode in PVPSystem.Self._gradeRewardDic.Keys)
+        {
+            UICommonModeRewardSlotRoot.Create(_scrList)._itemSlot.InsertItem(this, gradeCode, _modeType, _curTab);
+        }
+    }
+
+    private void OnClickClose(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
+        {
+            PlayUISound(UIConstants.UISound.button_basic);
+            Close();
+        }
     }
 }

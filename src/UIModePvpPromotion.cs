@@ -1,9 +1,10 @@
 /// <summary>
-/// Shows the arena grade the hero was promoted to (gradeCode is the grade's table code), closed
-/// by a tap.
+/// Shows the arena grade the hero was promoted to (or whose reward was taken), closed by a tap.
 /// </summary>
 public class UIModePvpPromotion : UIContainerBase
 {
+    private const int GradeCodeBase = 710110000;
+
     protected SpriteText _txtGrade;
 
     public ModeInfoManager.ModeType _modeType;
@@ -18,8 +19,10 @@ public class UIModePvpPromotion : UIContainerBase
     {
         UIModePvpPromotion ui = Create<UIModePvpPromotion>(GetDefaultName(), 567702, false);
         ui._modeType = modeType;
-        ui._gradeCode = gradeCode;
-        ui._txtGrade.Text = LocalizationUtil.GetName(gradeCode);
+        // The arena window names the grade by its number (1 the first), the arena's reply by its
+        // table code (710110000 + the number).
+        ui._gradeCode = gradeCode < GradeCodeBase ? GradeCodeBase + gradeCode : gradeCode;
+        ui._txtGrade.Text = LocalizationUtil.FindName(ui._gradeCode);
         ui.Open();
         return ui;
     }

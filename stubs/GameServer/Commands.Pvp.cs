@@ -1,7 +1,7 @@
 // Stand-in for the game's servers: the asynchronous arena (160201-160203, the opponent's gear
 // 161000) - the opponents are the other users' heroes, a duel takes one of the day's entries, its result moves the points and the
 // rank among all heroes; the ranked arena's match server (501 join, 503 leave: the queue the arena
-// server (PvpService) pairs from) and the outcome of the last match (160107).
+// server (PvpService) pairs from), the outcome of the last match (160107) and its grades' rewards (16602).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -15,6 +15,51 @@ namespace GameServer
         private const int AsyncChallengeCount = 3;
         private static readonly int[] AsyncPointByResult = { 20, -10, 0 };
         private static readonly int[] AsyncCoinByResult = { 10, 2, 5 };
+
+        // The ranked arena's grades: table 71's rows from 710110001 on (sort type 1); a grade is
+        // reached at its need_point and gives its reward_gem once.
+        private const int PvpGradeBase = 710110000;
+
+        private List<int> PvpGrades()
+        {
+            return Enumerable.Range(PvpGradeBase + 1, 9).TakeWhile(code => _gameData.Int(code, "sort_type") == 1).ToList();
+        }
+
+        // Each grade's flag, the first grade first: 1 once its reward is taken.
+        private List<object> PvpGradeFlags(State.Character c)
+        {
+            return PvpGrades().Select(code => (object)(c.PvpGradeRewards.Contains(code - PvpGradeBase) ? 1 : 0)).ToList();
+        }
+
+        // The same flags by grade code, as the arena's grade list reads them.
+        private Dictionary<string, object> PvpGradeAdvance(State.Character c)
+        {
+            return PvpGrades().ToDictionary(code => code.ToString(), code => (object)(c.PvpGradeRewards.Contains(code - PvpGradeBase) ? 1 : 0));
+        }
+
+        // 16602: a grade's reward taken: the grade whose flag the request sets and the character's
+        // flags do not; one not reached by the points, or none, is refused. The gems go to the user.
+        private Reply RankReward(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            List<System.Text.Json.JsonElement> asked = request.Array("Reward").ToList();
+            int grade = Enumerable.Range(1, System.Math.Min(asked.Count, PvpGrades().Count))
+                .FirstOrDefault(g => asked[g - 1].ToString() == "1" && !c.PvpGradeRewards.Contains(g));
+            if (grade == 0 || c.PvpPoint < _gameData.Int(PvpGradeBase + grade, "need_point"))
+            {
+                return Refuse(Fail);
+            }
+            c.PvpGradeRewards.Add(grade);
+            _state.FindUser(c.UserSeq).Gem += _gameData.Int(PvpGradeBase + grade, "reward_gem");
+            Reply reply = new Reply();
+            reply.Top["Reward"] = PvpGradeFlags(c);
+            reply.Top["money"] = Money(c);
+            return reply;
+        }
 
         private int AsyncRank(State.Character c)
         {

@@ -35,8 +35,8 @@ namespace GameServer
         }
 
         // 160101: the ranked arena as the colosseum opens it: today's entries, the ranking of all
-        // characters by their point (the asker's rank among them), its record and the season, and
-        // the arena server (this machine's relay).
+        // characters by their point (the asker's rank among them) and of the asker and its friends,
+        // its record, its grades' rewards taken, the season, and the arena server (this machine's relay).
         private Reply InformPvp(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -48,15 +48,21 @@ namespace GameServer
             List<object> total = ranking.Select((r, i) => (object)Map("UserSeq", r.UserSeq, "CharacterSeq", r.Seq, "character_code", r.ClassCode,
                 "character_name", r.Name, "character_level_code", NormalLevelCodeBase + r.Level, "character_paragon_code", ParagonLevelCodeBase,
                 "vip_code", 0, "point", r.PvpPoint, "rank", i + 1)).ToList();
+            HashSet<int> circle;
+            lock (_state.Friendships)
+            {
+                circle = new HashSet<int>(_state.Friendships.Where(f => f.Accepted && (f.FromSeq == c.Seq || f.ToSeq == c.Seq)).SelectMany(f => new[] { f.FromSeq, f.ToSeq }));
+            }
+            circle.Add(c.Seq);
             int entries;
             c.ModeEntries.TryGetValue("pvp_sync", out entries);
             return Data(Map(
                 "daily", Map("ticket", entries, "ticket_limit", ModeEntryMax, "settlement", 0),
-                "lists", Map("total", total, "friend", List()),
+                "lists", Map("total", total, "friend", total.Where((r, i) => circle.Contains(ranking[i].Seq)).ToList()),
                 "character", Map("point", c.PvpPoint),
                 "rank", ranking.IndexOf(c) + 1,
                 "victory", c.PvpWins, "defeat", c.PvpLosses, "season_play", c.PvpWins + c.PvpLosses, "ing_victory", 0,
-                "mpoint", c.PvpPoint, "advance", Map(), "participant", ranking.Count,
+                "mpoint", c.PvpPoint, "advance", PvpGradeAdvance(c), "Reward", PvpGradeFlags(c), "participant", ranking.Count,
                 "current_season", Map("remain", SeasonDaysLeft), "advancement", 0,
                 "channel", Map("ip", Settings.Host, "port", Settings.RelayPort)));
         }

@@ -68,6 +68,7 @@ namespace GameServer
                 { 10021, ErrorReport },
                 { 10022, ErrorReport },
                 { 1904, r => Data(Map()) },
+                { 16602, RankReward },
                 { 20000, InformCharacters },
                 { 20001, CreateCharacter },
                 { 20002, DeleteCharacter },

@@ -19,6 +19,8 @@ namespace GameServer
             public int PvpCoin;
             public int PvpLastPoint;
             public int PvpLastCoin;
+            /// <summary>The ranked arena's grades (1 the first) whose reward is taken.</summary>
+            public readonly HashSet<int> PvpGradeRewards = new HashSet<int>();
         }
 
         /// <summary>The characters waiting in the ranked arena's queue (501 puts them in, 503 takes them out).</summary>

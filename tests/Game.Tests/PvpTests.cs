@@ -226,6 +226,45 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// The ranked arena's reward list: the hero's grade (1,000 points: the first) has its
+        /// reward not yet taken, so the list takes it (16602): the grade's gems and its name on
+        /// the promotion, the grades listed; a second look takes nothing more. The friends' ranking
+        /// holds the hero and its friend, not the third hero.
+        /// </summary>
+        [Fact]
+        public void TheGradesRewardIsTakenOnce()
+        {
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                AriaAndBrann(s);
+                s.State.AddCharacter(s.State.UserFor("third"), StartTests.Knight, "Cara", StartTests.StartItems());
+                s.State.Friendships.Add(new GameServer.State.Friendship { FromSeq = s.State.FindCharacterByName("Brann").Seq, ToSeq = s.State.FindCharacterByName("Aria").Seq, Accepted = true });
+            }))
+            {
+                OpenArena(1, "UIControlManager/UIPvp/_btnInfoOutBg/_btnRewardList");
+                string lists = "UIControlManager/UIPvp/_btnListOutBg/_btnListInBg/_scrListLeague";
+                Assert.Equal(3, GameObject.Find(lists + "1").GetComponent<UIScrollList>().Count);
+                StartTests.Tap("UIControlManager/UIPvp/_btnListOutBg/_btnTab2");
+                Assert.Equal(2, GameObject.Find(lists + "2").GetComponent<UIScrollList>().Count);
+                StartTests.Tap("UIControlManager/UIPvp/_btnInfoOutBg/_btnRewardList");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIModePvpPromotion.GetDefaultName()), 5), "no reward");
+                Assert.Equal("Bronze Grade", SocialTests.Text("UIControlManager/UIModePvpPromotion/_txtGrade"));
+                GameServer.State.Character aria = server.State.FindCharacterByName("Aria");
+                Assert.Equal(110, server.State.FindUser(aria.UserSeq).Gem);
+                Assert.Equal(110, SingletonBase<GameInfo>.Instance._userInfo._Gem._Value);
+
+                StartTests.Tap("UIControlManager/UIModePvpPromotion/_btnClose");
+                Assert.Equal(3, GameObject.Find("UIControlManager/UICommonModeRewardPopup/_scrList").GetComponent<UIScrollList>().Count);
+                StartTests.Tap("UIControlManager/UICommonModeRewardPopup/_btnClose");
+                StartTests.Tap("UIControlManager/UIPvp/_btnInfoOutBg/_btnRewardList");
+                StartTests.RunUntil(() => false, 1);
+                Assert.False(StartTests.IsOpen(UIModePvpPromotion.GetDefaultName()));
+                Assert.Equal(110, server.State.FindUser(aria.UserSeq).Gem);
+            }
+            EngineLoop.Reset();
+        }
+
         private static void AriaAndBrann(GameServer.Server s)
         {
             s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
