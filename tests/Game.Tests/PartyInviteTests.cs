@@ -25,7 +25,7 @@ namespace Game.Tests
             using (ChatTests.SecondHero ariasDevice = new ChatTests.SecondHero(aria.Seq, "Aria"))
             {
                 server.State.PartyAskers.Add(aria.Seq);
-                NetClient party = PartyTests.JoinParty(aria, Stage);
+                PartyTests.SecondHero party = PartyTests.JoinParty(aria, Stage);
                 try
                 {
                     Invite(ariasDevice, aria);
@@ -33,7 +33,7 @@ namespace Game.Tests
                     Tap(PopUp + "_btnOk");
                     Assert.True(RunUntil(() =>
                     {
-                        party.FrameMove();
+                        party.Client.FrameMove();
                         UIStagePrepare prepare = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIStagePrepare.GetDefaultName()) as UIStagePrepare;
                         return prepare != null && PartyTests.OtherName(prepare).EndsWith("Aria");
                     }, 30), "the inviter is not on the invited friend's prepare screen");
