@@ -934,6 +934,10 @@ public class UIStagePrepare : UIContainerBase
 				SetWaitName(_otherInfo._Name);
 			}
 		}
+		else if (_stageType == StageType.Multi)
+		{
+			ClearOther();
+		}
 		_uiCamera.orthographicSize = SingletonGameObjectBase<ClientInfo>.Instance._ScreenHeight * 0.5f;
 		_uiCamera.farClipPlane = 11000f;
 		_btnRetry.gameObject.SetActive(false);
