@@ -2,7 +2,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Popup with the results of the last season of a mode: the hero's rank and score, the season
-/// reward (money and items) and the top rankers (players, raid rankers or guilds).
+/// reward (money and items) and the top rankers (players, raid rankers or guilds), one
+/// UIBtnLastSeasonReward row each. It opens before the mode's window (the mode's reply brings it),
+/// so it stays out of the back steps, which would hide it under that window.
 /// </summary>
 public class UILastSeasonReward : UIContainerBase
 {
@@ -40,6 +42,9 @@ public class UILastSeasonReward : UIContainerBase
     protected SpriteText _txtMyRank;
     protected SpriteText _txtMyScore;
     protected SpriteText _txtAttend;
+    protected SpriteText _txtReward;
+
+    private const float RankerRowHeight = 90f;
 
     public RewardType _rewardType;
     public ModeInfoManager.ModeType _modeType;
@@ -69,16 +74,12 @@ public class UILastSeasonReward : UIContainerBase
         _IsActivatedInputBack = true;
     }
 
-    protected override void _Awake()
-    {
-        BackStepUI();
-    }
-
     protected override void SetChild()
     {
         _txtMyRank = FindChildComponent<SpriteText>(transform, "_txtMyRank");
         _txtMyScore = FindChildComponent<SpriteText>(transform, "_txtMyScore");
         _txtAttend = FindChildComponent<SpriteText>(transform, "_txtAttend");
+        _txtReward = FindChildComponent<SpriteText>(transform, "_txtReward");
         AddInputDelegate<UIButton>(transform, "_btnClose", OnClickClose);
     }
 
@@ -115,6 +116,7 @@ public class UILastSeasonReward : UIContainerBase
     public void SetReward(SeasonReward reward)
     {
         _reward = reward;
+        _txtReward.Text = new Constants.StringReplace(LocalizationUtil.GetMent(920239207), reward._Cash.ToString("N0"))._NewText;
     }
 
     public void SetRaidReward(SeasonReward reward)
@@ -125,6 +127,10 @@ public class UILastSeasonReward : UIContainerBase
     public void SetRanker(List<ModeRankInfo> rankers)
     {
         _rankers = rankers;
+        for (int i = 0; i < rankers.Count; ++i)
+        {
+            UIBtnLastSeasonReward.Create(transform, new UnityEngine.Vector3(0f, -RankerRowHeight * i, -10f), rankers[i], _modeType);
+        }
     }
 
     public void SetRaidRanker(List<RaidRankerInfo> rankers)

@@ -136,7 +136,8 @@ namespace GameServer
         // 999999: the cheat page carries out the typed cheat ("name arguments") on the hero: stamina,
         // a currency (UIConstants.Property: 1 hero coins, 2 gems, 3 gold), an item, a pet, a quest's
         // completion, experience, one stage's or every stage's clear, one rune or one of every rune row
-        // (table 35; answered as a rune buy, 120002, its runes under added/runes). The reply's command names
+        // (table 35; answered as a rune buy, 120002, its runes under added/runes), the ranked arena's
+        // season's end (endseason). The reply's command names
         // the cheat; a cheat the page does not know gets a bare success and a console line.
         private Reply Cheat(Request request)
         {
@@ -220,6 +221,9 @@ namespace GameServer
                     {
                         c.ClearedStages[stage] = new int[3];
                     }
+                    return Data(Map());
+                case "endseason":
+                    _state.EndPvpSeason();
                     return Data(Map());
                 default:
                     System.Console.WriteLine("[server] cheat page: \"" + request.Str("cheat") + "\" has no stand-in answer; answered with success and no data");

@@ -61,6 +61,16 @@ namespace GameServer
             return reply;
         }
 
+        // The rankers the last season's results list.
+        private const int SeasonRankerCount = 10;
+
+        // The last season's best, by their rank then, with their points then.
+        private List<object> LastSeasonRankers()
+        {
+            List<State.Character> ranked = _state.AllCharacters().Where(r => r.PvpLastSeason != null).OrderBy(r => r.PvpLastSeason[0]).Take(SeasonRankerCount).ToList();
+            return ModeRankers(ranked, r => r.PvpLastSeason[1]);
+        }
+
         private int AsyncRank(State.Character c)
         {
             return 1 + _state.AllCharacters().Count(o => o.AsyncPoint > c.AsyncPoint);

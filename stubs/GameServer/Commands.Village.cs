@@ -36,7 +36,8 @@ namespace GameServer
 
         // 160101: the ranked arena as the colosseum opens it: today's entries, the ranking of all
         // characters by their point (the asker's rank among them) and of the asker and its friends,
-        // its record, its grades' rewards taken, the season, and the arena server (this machine's relay).
+        // its record, its grades' rewards taken, the season, the arena server (this machine's relay),
+        // and the ended season's rank, points, gems and best, once.
         private Reply InformPvp(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -56,7 +57,7 @@ namespace GameServer
             circle.Add(c.Seq);
             int entries;
             c.ModeEntries.TryGetValue("pvp_sync", out entries);
-            return Data(Map(
+            Dictionary<string, object> data = Map(
                 "daily", Map("ticket", entries, "ticket_limit", ModeEntryMax, "settlement", 0),
                 "lists", Map("total", total, "friend", total.Where((r, i) => circle.Contains(ranking[i].Seq)).ToList()),
                 "character", Map("point", c.PvpPoint),
@@ -64,7 +65,14 @@ namespace GameServer
                 "victory", c.PvpWins, "defeat", c.PvpLosses, "season_play", c.PvpWins + c.PvpLosses, "ing_victory", 0,
                 "mpoint", c.PvpPoint, "advance", PvpGradeAdvance(c), "Reward", PvpGradeFlags(c), "participant", ranking.Count,
                 "current_season", Map("remain", SeasonDaysLeft), "advancement", 0,
-                "channel", Map("ip", Settings.Host, "port", Settings.RelayPort)));
+                "channel", Map("ip", Settings.Host, "port", Settings.RelayPort));
+            if (c.PvpLastSeason != null && !c.PvpLastSeasonShown)
+            {
+                data["last_season"] = Map("rank", c.PvpLastSeason[0], "point", c.PvpLastSeason[1],
+                    "reward", Map("cash", List(Map("count", c.PvpLastSeason[2]))), "ranker", LastSeasonRankers());
+                c.PvpLastSeasonShown = true;
+            }
+            return Data(data);
         }
     }
 }

@@ -1022,8 +1022,9 @@ namespace GameServer
             }
         }
 
-        // Takes the posts out of the postbox and pays them: gold and stamina to the character; the
-        // reply gives the new gold total and the stamina added, as the client's accept handlers read them.
+        // Takes the posts out of the postbox and pays them: gold and stamina to the character, gems to
+        // the user; the reply gives the new gem and gold totals and the stamina added, as the client's
+        // accept handlers read them.
         private Reply TakePosts(State.Character c, Func<State.Post, bool> which)
         {
             List<State.Post> taken;
@@ -1039,7 +1040,9 @@ namespace GameServer
             c.Gold += taken.Where(p => p.GiftType == State.GiftGold).Sum(p => p.GiftCount);
             int stamina = taken.Where(p => p.GiftType == State.GiftStamina).Sum(p => p.GiftCount);
             c.Stamina += stamina;
-            return Data(Map("post_data", Map("character_info", Map("gold", c.Gold, "bonus_stamina", stamina))));
+            State.User user = _state.FindUser(c.UserSeq);
+            user.Gem += taken.Where(p => p.GiftType == State.GiftGem).Sum(p => p.GiftCount);
+            return Data(Map("post_data", Map("user_info", Map("cash", user.Gem), "character_info", Map("gold", c.Gold, "bonus_stamina", stamina))));
         }
 
         // 80003: one post, by its sequence.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Nettention.Proud;
 using UnityEngine;
 using Xunit;
@@ -261,6 +262,44 @@ namespace Game.Tests
                 StartTests.RunUntil(() => false, 1);
                 Assert.False(StartTests.IsOpen(UIModePvpPromotion.GetDefaultName()));
                 Assert.Equal(110, server.State.FindUser(aria.UserSeq).Gem);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// The ranked arena's last season: at the season's end each hero keeps its rank and points
+        /// and gets the season's gems by post; the arena shows the results once (rank, points,
+        /// gems, the best heroes), and the post pays the gems once.
+        /// </summary>
+        [Fact]
+        public void TheLastSeasonShowsOnceAndItsGemsArePaidOnce()
+        {
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                AriaAndBrann(s);
+                s.State.FindCharacterByName("Brann").PvpPoint = 1100;
+                s.State.FindCharacterByName("Aria").Posts.Clear();
+                s.State.EndPvpSeason();
+            }))
+            {
+                string season = "UIControlManager/UILastSeasonReward/";
+                OpenArena(1, season + "_txtReward");
+                Assert.Equal(new[] { "2", "1,000", "50 gems", "Brann" }, new[] { "_txtMyRank", "_txtMyScore", "_txtReward", "UIBtnLastSeasonReward/_btnBg/_txtName" }.Select(t => SocialTests.Text(season + t)));
+                StartTests.Tap(season + "_btnClose");
+                StartTests.Tap("UIControlManager/UIPvp/UICommonBase(Clone)/_upperCenterContainer/_btnPre");
+                StartTests.Tap("UIControlManager/UIBuildingEntrance/_btnAction1");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIPvp.GetDefaultName()), 5), "the arena did not open again");
+                Assert.False(StartTests.IsOpen(UILastSeasonReward.GetDefaultName()));
+
+                StartTests.Tap("UIControlManager/UIPvp/UICommonBase(Clone)/_upperCenterContainer/_btnPre");
+                StartTests.Tap("UIControlManager/UIBuildingEntrance/_btnExit");
+                StartTests.Tap(SocialTests.Community);
+                StartTests.Tap(SocialTests.CommunityGroup + "_btnMail");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(SocialTests.PostSlot + "/_btnGet") != null, 10), "no season post");
+                StartTests.Tap(SocialTests.PostSlot + "/_btnGet");
+                Assert.True(StartTests.RunUntil(() => SingletonBase<GameInfo>.Instance._userInfo._Gem._Value == 150, 10), "the gems were not paid");
+                Assert.Equal(150, server.State.FindUser(server.State.FindCharacterByName("Aria").UserSeq).Gem);
+                Assert.Empty(server.State.FindCharacterByName("Aria").Posts);
             }
             EngineLoop.Reset();
         }

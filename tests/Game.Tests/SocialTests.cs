@@ -7,9 +7,9 @@ namespace Game.Tests
 {
     public class SocialTests
     {
-        private const string Community = "UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCommunity";
-        private const string CommunityGroup = "UIControlManager/UIVillageMenu/_lowerRightCommunityGroupContainer/";
-        private const string PostSlot = "UIControlManager/UIPostBox/_imgFrame/_imgScrListBg/_scrList/UIPostBoxSlotRoot/slot/_imgBg";
+        internal const string Community = "UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCommunity";
+        internal const string CommunityGroup = "UIControlManager/UIVillageMenu/_lowerRightCommunityGroupContainer/";
+        internal const string PostSlot = "UIControlManager/UIPostBox/_imgFrame/_imgScrListBg/_scrList/UIPostBoxSlotRoot/slot/_imgBg";
         private const string FindTab = "UIControlManager/UIFriend/_btnOutBg/UIBtnFriendFind/_btnBg/";
 
         /// <summary>
