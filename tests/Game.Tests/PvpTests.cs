@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Nettention.Proud;
 using UnityEngine;
 using Xunit;
@@ -222,6 +223,83 @@ namespace Game.Tests
                 brann.State(Constants.ObjectState.ActorResurrection);
                 Assert.True(StartTests.RunUntil(() => brann.Pump() && puppet._CurrentHp == puppet._MaxHp, 10), "the puppet did not come back");
                 Assert.Equal(Constants.ObjectState.ActorIdle, puppet._CurrentStateKey);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// The ranked arena's reward list: the hero's grade (1,000 points: the first) has its
+        /// reward not yet taken, so the list takes it (16602): the grade's gems and its name on
+        /// the promotion, the grades listed; a second look takes nothing more. The friends' ranking
+        /// holds the hero and its friend, not the third hero.
+        /// </summary>
+        [Fact]
+        public void TheGradesRewardIsTakenOnce()
+        {
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                AriaAndBrann(s);
+                s.State.AddCharacter(s.State.UserFor("third"), StartTests.Knight, "Cara", StartTests.StartItems());
+                s.State.Friendships.Add(new GameServer.State.Friendship { FromSeq = s.State.FindCharacterByName("Brann").Seq, ToSeq = s.State.FindCharacterByName("Aria").Seq, Accepted = true });
+            }))
+            {
+                OpenArena(1, "UIControlManager/UIPvp/_btnInfoOutBg/_btnRewardList");
+                string lists = "UIControlManager/UIPvp/_btnListOutBg/_btnListInBg/_scrListLeague";
+                Assert.Equal(3, GameObject.Find(lists + "1").GetComponent<UIScrollList>().Count);
+                StartTests.Tap("UIControlManager/UIPvp/_btnListOutBg/_btnTab2");
+                Assert.Equal(2, GameObject.Find(lists + "2").GetComponent<UIScrollList>().Count);
+                StartTests.Tap("UIControlManager/UIPvp/_btnInfoOutBg/_btnRewardList");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIModePvpPromotion.GetDefaultName()), 5), "no reward");
+                Assert.Equal("Bronze Grade", SocialTests.Text("UIControlManager/UIModePvpPromotion/_txtGrade"));
+                GameServer.State.Character aria = server.State.FindCharacterByName("Aria");
+                Assert.Equal(110, server.State.FindUser(aria.UserSeq).Gem);
+                Assert.Equal(110, SingletonBase<GameInfo>.Instance._userInfo._Gem._Value);
+
+                StartTests.Tap("UIControlManager/UIModePvpPromotion/_btnClose");
+                Assert.Equal(3, GameObject.Find("UIControlManager/UICommonModeRewardPopup/_scrList").GetComponent<UIScrollList>().Count);
+                StartTests.Tap("UIControlManager/UICommonModeRewardPopup/_btnClose");
+                StartTests.Tap("UIControlManager/UIPvp/_btnInfoOutBg/_btnRewardList");
+                StartTests.RunUntil(() => false, 1);
+                Assert.False(StartTests.IsOpen(UIModePvpPromotion.GetDefaultName()));
+                Assert.Equal(110, server.State.FindUser(aria.UserSeq).Gem);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// The ranked arena's last season: at the season's end each hero keeps its rank and points
+        /// and gets the season's gems by post; the arena shows the results once (rank, points,
+        /// gems, the best heroes), and the post pays the gems once.
+        /// </summary>
+        [Fact]
+        public void TheLastSeasonShowsOnceAndItsGemsArePaidOnce()
+        {
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                AriaAndBrann(s);
+                s.State.FindCharacterByName("Brann").PvpPoint = 1100;
+                s.State.FindCharacterByName("Aria").Posts.Clear();
+                s.State.EndPvpSeason();
+            }))
+            {
+                string season = "UIControlManager/UILastSeasonReward/";
+                OpenArena(1, season + "_txtReward");
+                Assert.Equal(new[] { "2", "1,000", "50 gems", "Brann" }, new[] { "_txtMyRank", "_txtMyScore", "_txtReward", "UIBtnLastSeasonReward/_btnBg/_txtName" }.Select(t => SocialTests.Text(season + t)));
+                StartTests.Tap(season + "_btnClose");
+                StartTests.Tap("UIControlManager/UIPvp/UICommonBase(Clone)/_upperCenterContainer/_btnPre");
+                StartTests.Tap("UIControlManager/UIBuildingEntrance/_btnAction1");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIPvp.GetDefaultName()), 5), "the arena did not open again");
+                Assert.False(StartTests.IsOpen(UILastSeasonReward.GetDefaultName()));
+
+                StartTests.Tap("UIControlManager/UIPvp/UICommonBase(Clone)/_upperCenterContainer/_btnPre");
+                StartTests.Tap("UIControlManager/UIBuildingEntrance/_btnExit");
+                StartTests.Tap(SocialTests.Community);
+                StartTests.Tap(SocialTests.CommunityGroup + "_btnMail");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(SocialTests.PostSlot + "/_btnGet") != null, 10), "no season post");
+                StartTests.Tap(SocialTests.PostSlot + "/_btnGet");
+                Assert.True(StartTests.RunUntil(() => SingletonBase<GameInfo>.Instance._userInfo._Gem._Value == 150, 10), "the gems were not paid");
+                Assert.Equal(150, server.State.FindUser(server.State.FindCharacterByName("Aria").UserSeq).Gem);
+                Assert.Empty(server.State.FindCharacterByName("Aria").Posts);
             }
             EngineLoop.Reset();
         }
