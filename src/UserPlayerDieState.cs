@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The hero's death under direct control: the hero drops out of the fight and waits for a
-/// revive (the revive popup, or the stage clear calling EnterRevive).
+/// revive (the revive popup, or the stage clear calling EnterRevive; in the boss raid, the raid's
+/// result).
 /// </summary>
 public class UserPlayerDieState : UserPlayerStateBase
 {
@@ -31,6 +32,13 @@ public class UserPlayerDieState : UserPlayerStateBase
 			return;
 		}
 		_time -= Time.deltaTime;
+		// In the boss raid's fight the raid's death state takes over: its notice, then the server's
+		// result, which offers the revives.
+		if (_time <= 0f && SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.BossRaid
+			&& SingletonGameObjectBase<BossRaidManager>.Instance._CurStateType == BossRaidStateType.Progress)
+		{
+			SingletonGameObjectBase<BossRaidManager>.Instance.ChangeState(BossRaidStateType.Death);
+		}
 		if (_time <= 0f && SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Field
 			&& SingletonGameObjectBase<FieldPlayManager>.Instance._CurrStageState == eFieldPlayState.ePLAY)
 		{

@@ -78,6 +78,37 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// A hero falling in the raid: the raid's death notice asks the server's result, which
+        /// offers a revive while the raid is open; with gems (the row's base price) the server
+        /// takes them and the hero comes back to the fight.
+        /// </summary>
+        [Fact]
+        public void AHeroFallenInTheRaidRevivesForGems()
+        {
+            GameServer.State.User user = null;
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                user = s.State.UserFor("testuser");
+                s.State.AddCharacter(user, StartTests.Knight, "Aria", StartTests.StartItems());
+                OpenRaid(s);
+            }))
+            {
+                int gem = user.Gem;
+                EnterRaid();
+                Player knight = SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot;
+                knight.ChangeState(Constants.ObjectState.ActorDie, true);
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIBossRaidResult.GetDefaultName()), 30), "no result");
+                Assert.Equal("1", SocialTests.Text("UIControlManager/UIBossRaidResult/_btnBg/_mr/_btnRevive/_txtRevive/_imgPrice/_txtPrice"));
+                StartTests.Tap("UIControlManager/UIBossRaidResult/_btnBg/_mr/_btnRevive");
+                Assert.True(StartTests.RunUntil(() => !knight._IsDie && !StartTests.IsOpen(UIBossRaidResult.GetDefaultName()), 10), "the hero was not revived");
+                Assert.Equal(gem - 1, user.Gem);
+                Assert.Equal(1, server.State.Raid.Revivals.Values.Single()[1]);
+                Assert.Equal(BossRaidStateType.Progress, SingletonGameObjectBase<BossRaidManager>.Instance._CurStateType);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
         /// The square, where the raid scene goes when the server refuses a raid that is over: the
         /// raid another hero finished is still offered, its start enters the raid level, whose
         /// first attack report is refused (this raid is over); the popup's OK loads the square with
@@ -120,6 +151,20 @@ namespace Game.Tests
                 Assert.Equal(SceneType.MyVillage, SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType);
             }
             EngineLoop.Reset();
+        }
+
+        /// <summary>From the village's raid button through the raid screen's start into the fight.</summary>
+        private static void EnterRaid()
+        {
+            EngineLoop.RegisterLevel("BossRaid", null);
+            SocialTests.EnterVillage();
+            Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid") != null, 10), "no raid button");
+            StartTests.Tap("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid");
+            Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIBossRaid.GetDefaultName()), 10), "no raid screen");
+            EngineLoop.RunFrames(30);
+            StartTests.Tap(Raid + "_btnStart");
+            StartTests.Tap("UIControlManager/UIBossRaidStartPopup/_btnPopUpBg/_btnOk");
+            Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<BossRaidManager>.Instance._StartCombat, 30), "the fight did not start");
         }
 
         /// <summary>The raid of the raid row, open for an hour from now.</summary>
