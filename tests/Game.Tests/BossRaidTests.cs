@@ -16,7 +16,8 @@ namespace Game.Tests
 
         /// <summary>
         /// The boss raid the server opened at its start: the channel tells the hero entering the
-        /// village, whose raid button then shows; the raid screen shows the boss; its start enters
+        /// village, whose raid button then shows; the raid screen shows the boss and lists the
+        /// rewards; its start enters
         /// the raid level, where the hero's hits are reported and come off the boss's HP on the
         /// server and on the raid's HP bar; the last blow wins the raid, whose result shows the
         /// hero's damage; back in the village, the raid button gives the finished raid's rewards
@@ -39,6 +40,9 @@ namespace Game.Tests
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIBossRaid.GetDefaultName()), 10), "no raid screen");
                 EngineLoop.RunFrames(30);
                 Assert.Equal("Stone Golem is here!", SocialTests.Text(Raid + "_btnInfoInBg/_imgNameBg/_txtName"));
+                StartTests.Tap(Raid + "_btnRewardList");
+                Assert.Equal("First place: Potion 5", SocialTests.Text("UIControlManager/UIRaidRewardPopup/_btnPopupBg/_btnInBg/_scrList1/UIRaidRewardSlotRoot/slot/_txtName"));
+                StartTests.Tap("UIControlManager/UIRaidRewardPopup/_btnPopupBg/_btnClose");
                 StartTests.Tap(Raid + "_btnStart");
                 StartTests.Tap("UIControlManager/UIBossRaidStartPopup/_btnPopUpBg/_btnOk");
                 Assert.True(StartTests.RunUntil(() => GameObject.Find("RaidMonsterBase") != null && StartTests.IsOpen(UIBossRaidHp.GetDefaultName()), 30), "no boss");
