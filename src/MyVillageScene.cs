@@ -112,6 +112,16 @@ public class MyVillageScene : SceneStateBase
 				}
 			});
 			step._CompleteStep++;
+			ProtocolManager.Instance.friendProtocol.RequestGetFriendList(delegate(bool isSuccess)
+			{
+				if (isSuccess)
+				{
+					Step obj = step;
+					int num = obj._CurrentStep + 1;
+					obj._CurrentStep = num;
+				}
+			});
+			step._CompleteStep++;
 			// Relies on _HeroSeq having been set during character selection or the tutorial.
 			ProtocolManager.Instance.skillProtocol.RequestInformSkills(SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, delegate(bool isSuccess)
 			{

@@ -254,7 +254,7 @@ namespace Game.Tests
         /// A new user's first hero, once created, plays the tutorial field (the first tutorial quest
         /// the server gives the user at the character select leads into the first stage); its clear
         /// records the tutorial played, and the result screen leads to the village, where the hero is
-        /// no longer in the tutorial.
+        /// no longer in the tutorial and has room for a friend (the friend list and its limit are loaded).
         /// </summary>
         [Fact]
         public void ANewHeroPlaysTheTutorialFieldAndEndsInTheVillage()
@@ -281,6 +281,7 @@ namespace Game.Tests
                 // The played tutorial is held as completed only: the village is not in a tutorial.
                 Assert.False(SingletonGameObjectBase<QuestManager>.Instance.IsExistCompulsionEnterTutorial());
                 Assert.True(SingletonGameObjectBase<QuestManager>.Instance.IsExistCompletedQuestCode((int)HeroesHamburger.TableEnum.QuestCode.FirstQuest));
+                Assert.True(SingletonGameObjectBase<FriendManager>.Instance._CurrentMyFriendCount < SingletonGameObjectBase<FriendManager>.Instance._MaxFriendCount, "an accepted friend request would be refused");
             }
             EngineLoop.Reset();
         }
