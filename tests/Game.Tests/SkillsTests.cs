@@ -36,7 +36,8 @@ namespace Game.Tests
         {
             StartTests.Tap(Popup + button);
             Assert.True(StartTests.RunUntil(() => !GameObject.Find(Popup + button).GetComponent<UIButton>().controlIsEnabled
-                || GameObject.Find(Popup + enabledNext).GetComponent<UIButton>().controlIsEnabled && SocialTests.Text(Popup + "_txtSkillName") == nameShown, 15), button + " did not change the skill");
+                || GameObject.Find(Popup + enabledNext).GetComponent<UIButton>().controlIsEnabled && SocialTests.Text(Popup + "_txtSkillName") == nameShown, 15),
+                button + " did not change the skill: " + SocialTests.Text(Popup + "_txtSkillName") + ", gold " + SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value);
             Assert.Equal(nameShown, SocialTests.Text(Popup + "_txtSkillName"));
         }
 
