@@ -200,8 +200,9 @@ namespace Game.Tests
 
         /// <summary>
         /// A fight: the hero's swings hit the opponent's puppet, whose hit points fall, and the
-        /// loss goes to the opponent's device; the opponent falls and comes back to life, and so
-        /// does its puppet, with full hit points.
+        /// loss goes to the opponent's device; the opponent's swings, replayed on the hero's device,
+        /// take nothing (each hit counts once, on the attacker's device); the opponent falls and
+        /// comes back to life, and so does its puppet, with full hit points.
         /// </summary>
         [Fact]
         public void TheHerosSwingsHitTheOpponent()
@@ -217,6 +218,16 @@ namespace Game.Tests
                 }
                 Assert.True(puppet._CurrentHp < puppet._MaxHp, "no hit");
                 Assert.Equal(puppet._CurrentHp - puppet._MaxHp, brann.HpLost);
+
+                // The opponent's swings, replayed here, count on its device only: its puppet's damage is nothing.
+                Player hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot;
+                for (int i = 1; i <= 3; i++)
+                {
+                    brann.Attack(hero.transform.position + hero.transform.forward, -hero.transform.forward, i);
+                    StartTests.RunUntil(() => brann.Pump() && false, 1);
+                }
+                Assert.Equal(Constants.ObjectState.ActorAttack, puppet._CurrentStateKey);
+                Assert.Equal(hero._MaxHp, hero._CurrentHp);
 
                 puppet.SetHp(0);
                 brann.Die();
@@ -413,6 +424,13 @@ namespace Game.Tests
             public void State(Constants.ObjectState state)
             {
                 _c2c.ObjectState(_group, _reliable, _seq, (int)state, Vector3.zero, Vector3.forward);
+            }
+
+            /// <summary>Swings as PVPNetManager tells it: the position, then the attack the hero's device replays.</summary>
+            public void Attack(Vector3 pos, Vector3 dir, int count)
+            {
+                _c2c.ObjectPosition(_group, _reliable, _seq, pos);
+                _c2c.PlayerAttack(_group, _reliable, _seq, count, pos, dir);
             }
 
             public void Dispose()
