@@ -28,6 +28,9 @@ namespace GameServer
             public bool PvpLastSeasonShown;
         }
 
+        /// <summary>The ranked arena's points a season starts with.</summary>
+        public const int PvpStartPoint = 1000;
+
         /// <summary>A season's gems by rank: the first, the second, the others.</summary>
         private static readonly int[] SeasonRewardGems = { 100, 50, 20 };
 
@@ -45,7 +48,7 @@ namespace GameServer
                 r.PvpLastSeason = new[] { i + 1, r.PvpPoint, SeasonRewardGems[System.Math.Min(i, SeasonRewardGems.Length - 1)] };
                 r.PvpLastSeasonShown = false;
                 GiveSeasonReward(r, r.PvpLastSeason[2]);
-                r.PvpPoint = new Character().PvpPoint;
+                r.PvpPoint = PvpStartPoint;
                 r.PvpWins = 0;
                 r.PvpLosses = 0;
                 r.PvpGradeRewards.Clear();

@@ -12,7 +12,7 @@ namespace GameServer
             /// <summary>The entries made today in each mode (relay, pvp_sync, pvp_async, infinity), by mode name.</summary>
             public readonly Dictionary<string, int> ModeEntries = new Dictionary<string, int>();
             /// <summary>The ranked arena's point of the season, and its wins and losses.</summary>
-            public int PvpPoint = 1000;
+            public int PvpPoint = PvpStartPoint;
             public int PvpWins;
             public int PvpLosses;
         }
