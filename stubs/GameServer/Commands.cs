@@ -45,6 +45,7 @@ namespace GameServer
         {
             _state = state;
             _gameData = gameData;
+            OpenBossRaid();
             _handlers = new Dictionary<int, Func<Request, Reply>>
             {
                 { 1, Version },
@@ -68,12 +69,20 @@ namespace GameServer
                 { 10021, ErrorReport },
                 { 10022, ErrorReport },
                 { 1904, r => Data(Map()) },
+                { 16104, InformRaids },
+                { 16114, InformRaid },
+                { 16504, ResultRaid },
+                { 16602, RankReward },
+                { 16604, RewardRaid },
+                { 16854, AttackRaid },
+                { 16954, RevivalRaid },
                 { 20000, InformCharacters },
                 { 20001, CreateCharacter },
                 { 20002, DeleteCharacter },
                 { 20004, InformLoginCharacter },
                 { 20005, InformStagesData },
                 { 20007, SearchNick },
+                { 20008, InformStatue },
                 { 20013, TakeVipDailyReward },
                 { 20014, TakeVipSpecialReward },
                 { 30009, OnlineFriends },
@@ -1021,8 +1030,9 @@ namespace GameServer
             }
         }
 
-        // Takes the posts out of the postbox and pays them: gold and stamina to the character; the
-        // reply gives the new gold total and the stamina added, as the client's accept handlers read them.
+        // Takes the posts out of the postbox and pays them: gold and stamina to the character, gems to
+        // the user; the reply gives the new gem and gold totals and the stamina added, as the client's
+        // accept handlers read them.
         private Reply TakePosts(State.Character c, Func<State.Post, bool> which)
         {
             List<State.Post> taken;
@@ -1038,7 +1048,9 @@ namespace GameServer
             c.Gold += taken.Where(p => p.GiftType == State.GiftGold).Sum(p => p.GiftCount);
             int stamina = taken.Where(p => p.GiftType == State.GiftStamina).Sum(p => p.GiftCount);
             c.Stamina += stamina;
-            return Data(Map("post_data", Map("character_info", Map("gold", c.Gold, "bonus_stamina", stamina))));
+            State.User user = _state.FindUser(c.UserSeq);
+            user.Gem += taken.Where(p => p.GiftType == State.GiftGem).Sum(p => p.GiftCount);
+            return Data(Map("post_data", Map("user_info", Map("cash", user.Gem), "character_info", Map("gold", c.Gold, "bonus_stamina", stamina))));
         }
 
         // 80003: one post, by its sequence.

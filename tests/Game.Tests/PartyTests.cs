@@ -107,7 +107,7 @@ namespace Game.Tests
         /// A plain client of the party relay through the party's own proxies, standing in for the
         /// second player's device.
         /// </summary>
-        private sealed class SecondHero : System.IDisposable
+        internal sealed class SecondHero : System.IDisposable
         {
             public readonly NetClient Client = new NetClient();
             public readonly HSPartyC2C.Proxy C2C = new HSPartyC2C.Proxy();
@@ -121,12 +121,12 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Brann's device asks for the party server and registers for the hero's stage; it answers
-        /// the hero's info with its own, until the prepare screen shows Brann.
+        /// The hero's device connects to the party server and registers for the stage, completes
+        /// its register in the group it is put in and answers the other member's info with its own.
+        /// The caller pumps it (Client.FrameMove) and disposes it.
         /// </summary>
-        private static SecondHero MatchWith(GameServer.Server server, GameServer.State.Character brann)
+        internal static SecondHero JoinParty(GameServer.State.Character hero, int stage)
         {
-            server.State.PartyAskers.Add(brann.Seq);
             SecondHero second = new SecondHero();
             HSPartyC2S.Proxy c2s = new HSPartyC2S.Proxy();
             HSPartyS2C.Stub s2c = new HSPartyS2C.Stub();
@@ -136,17 +136,28 @@ namespace Game.Tests
             second.Client.AttachStub(s2c);
             second.Client.AttachProxy(second.C2C);
             second.Client.AttachStub(c2cStub);
-            P2PUserInfo info = new P2PUserInfo(new CharacterInfo(brann.Seq, brann.ClassCode, brann.Name, new[] { brann.Level, 0 }, new[] { 0, 0 }, 0), brann.UserSeq, 0, new List<int>(), new List<int>(), 0);
-            second.Client.JoinServerCompleteHandler = (e, reply) => c2s.RequestRegisterInfo(HostID.HostID_Server, second.Reliable, brann.Seq, 0, brann.Level, brann.ClassCode, 611010001);
+            P2PUserInfo info = new P2PUserInfo(new CharacterInfo(hero.Seq, hero.ClassCode, hero.Name, new[] { hero.Level, 0 }, new[] { 0, 0 }, 0), hero.UserSeq, 0, new List<int>(), new List<int>(), 0);
+            second.Client.JoinServerCompleteHandler = (e, reply) => c2s.RequestRegisterInfo(HostID.HostID_Server, second.Reliable, hero.Seq, 0, hero.Level, hero.ClassCode, stage);
             s2c.NotifyRegisterInfoComplete = (remote, rmi, g, uid, version) => (second.Group = g) != HostID.HostID_None && second.C2C.HeroCompleteRegisterInfo(g, second.Reliable);
             c2cStub.SystemInfo = (remote, rmi, theirs, response) => response || second.C2C.SystemInfo(second.Group, second.Reliable, info, true);
             second.Client.Connect(new NetConnectionParam { serverIP = GameServer.Settings.Host, serverPort = (ushort)GameServer.Settings.RelayPort });
+            return second;
+        }
+
+        /// <summary>
+        /// Brann's device asks for the party server and registers for the hero's stage, until the
+        /// prepare screen shows Brann.
+        /// </summary>
+        private static SecondHero MatchWith(GameServer.Server server, GameServer.State.Character brann)
+        {
+            server.State.PartyAskers.Add(brann.Seq);
+            SecondHero second = JoinParty(brann, 611010001);
             UIStagePrepare prepare = (UIStagePrepare)SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIStagePrepare.GetDefaultName());
             Assert.True(StartTests.RunUntil(() => { second.Client.FrameMove(); return OtherName(prepare).EndsWith("Brann"); }, 20), "the partner is not on the prepare screen");
             return second;
         }
 
-        private static string OtherName(UIStagePrepare prepare)
+        internal static string OtherName(UIStagePrepare prepare)
         {
             object other = typeof(UIStagePrepare).GetField("_otherCharacter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(prepare);
             SpriteText name = other == null ? null : (SpriteText)other.GetType().GetField("_txtName").GetValue(other);
