@@ -121,7 +121,7 @@ public class UILastSeasonReward : UIContainerBase
 
     public void SetRaidReward(SeasonReward reward)
     {
-        _reward = reward;
+        SetReward(reward);
     }
 
     public void SetRanker(List<ModeRankInfo> rankers)

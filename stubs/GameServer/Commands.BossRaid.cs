@@ -2,8 +2,8 @@
 // row (table 76: its boss's "hp", "play_time" in seconds) and stays open while its boss lives and its
 // time runs; 16104 (the raid, its ranking by damage and the asker's record), 16114 (the raid), 16854
 // (an attack: the damage the client sends comes off the boss's HP), 16504 (a run's result), 16954
-// (a revive: with gems, they are paid), 16604 (the reward of a finished raid, once) and 20008 (the
-// square's statues: the arena's three best).
+// (a revive: with gems, they are paid), 16604 (the reward of a finished raid, once), 16904 (the last
+// season, its reward once) and 20008 (the square's statues: the arena's three best).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -105,7 +105,7 @@ namespace GameServer
                 NormalLevelCodeBase + r.Level, ParagonLevelCodeBase, 0, RaidDamage(raid, r).ToString(), i + 1)).ToList();
             bool rewardDue = !raid.IsOpen && RaidDamage(raid, c) > 0 && !raid.Rewarded.Contains(c.Seq);
             return Fields(Map("RemainDay", SeasonDaysLeft, "Page", List(1, 1), "Ranker", rankers, "MobInfo", MobInfo(raid),
-                "AttackPacketTime", RaidAttackPacketTime, "RewardSeqNotYet", rewardDue ? raid.Seq : 0, "RewardState", 0,
+                "AttackPacketTime", RaidAttackPacketTime, "RewardSeqNotYet", rewardDue ? raid.Seq : 0, "RewardState", c.RaidLastSeason != null && !c.RaidLastSeasonRewarded ? 1 : 0,
                 "ListType", request.Int("ListType"), "Rank", RaidRank(raid, c), "RevivalCount", Revivals(raid, c).Cast<object>().ToList(),
                 "IngameState", raid.IsOpen ? 1 : 0));
         }
@@ -221,6 +221,28 @@ namespace GameServer
                 rewards.Add(List(3, "0", 0, RaidRewardItems(c, raid.Code, "kill")));
             }
             return Fields(Map("Raid", List(raid.Seq, raid.Hp == 0 ? "success" : "fail", raid.Open.ToString(RaidTimeFormat)), "Reward", rewards));
+        }
+
+        // 16904: the raid's last season: the hero's rank, damage and the season's reward (its gems
+        // go to the postbox), and the season's rankers; given once, a second ask is refused.
+        private Reply LastSeasonRaid(Request request)
+        {
+            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
+            if (c == null)
+            {
+                return Refuse(NotExistCharacter);
+            }
+            if (c.RaidLastSeason == null || c.RaidLastSeasonRewarded)
+            {
+                return Refuse(AlreadyRaidRewarded);
+            }
+            c.RaidLastSeasonRewarded = true;
+            _state.GiveSeasonReward(c, (int)c.RaidLastSeason[2]);
+            List<object> rankers = _state.AllCharacters().Where(r => r.RaidLastSeason != null).OrderBy(r => r.RaidLastSeason[0])
+                .Select(r => (object)List(r.UserSeq, r.Seq, r.ClassCode, r.Name, NormalLevelCodeBase + r.Level, ParagonLevelCodeBase, 0,
+                    r.RaidLastSeason[1].ToString(), r.RaidLastSeason[0])).ToList();
+            return Fields(Map("Rank", c.RaidLastSeason[0], "Score", c.RaidLastSeason[1].ToString(),
+                "RewardMoney", List(c.RaidLastSeason[2], 0, 0, 0), "RewardItem", List(), "Ranking", rankers));
         }
 
         // A reward of the raid row ("<name>_item_code", "<name>_item_count"), put in the bag.

@@ -137,7 +137,7 @@ namespace GameServer
         // a currency (UIConstants.Property: 1 hero coins, 2 gems, 3 gold), an item, a pet, a quest's
         // completion, experience, one stage's or every stage's clear, one rune or one of every rune row
         // (table 35; answered as a rune buy, 120002, its runes under added/runes), the ranked arena's
-        // season's end (endseason). The reply's command names
+        // season's and the boss raid's season's end (endseason). The reply's command names
         // the cheat; a cheat the page does not know gets a bare success and a console line.
         private Reply Cheat(Request request)
         {
@@ -224,6 +224,7 @@ namespace GameServer
                     return Data(Map());
                 case "endseason":
                     _state.EndPvpSeason();
+                    _state.EndRaidSeason();
                     return Data(Map());
                 default:
                     System.Console.WriteLine("[server] cheat page: \"" + request.Str("cheat") + "\" has no stand-in answer; answered with success and no data");

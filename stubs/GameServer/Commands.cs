@@ -75,6 +75,7 @@ namespace GameServer
                 { 16602, RankReward },
                 { 16604, RewardRaid },
                 { 16854, AttackRaid },
+                { 16904, LastSeasonRaid },
                 { 16954, RevivalRaid },
                 { 20000, InformCharacters },
                 { 20001, CreateCharacter },

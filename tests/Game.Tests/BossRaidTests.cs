@@ -157,6 +157,37 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// The season's end (the world chat's ///endseason) keeps the hero's raid damage as the last
+        /// season: the raid button's screen shows the last season's rank, damage and reward (16904),
+        /// whose gems go to the postbox once; the season's damage starts again.
+        /// </summary>
+        [Fact]
+        public void TheRaidsLastSeasonShowsWithItsRewardOnce()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                hero.Posts.Clear();
+                OpenRaid(s);
+                s.State.Raid.Damage[hero.Seq] = 120;
+                s.State.EndRaidSeason();
+            }))
+            {
+                SocialTests.EnterVillage();
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid") != null, 10), "no raid button");
+                StartTests.Tap("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid");
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UILastSeasonReward.GetDefaultName()), 10), "no last season");
+                string season = "UIControlManager/UILastSeasonReward/";
+                Assert.Equal(new[] { "1", "120", "100 gems" }, new[] { "_txtMyRank", "_txtMyScore", "_txtReward" }.Select(t => SocialTests.Text(season + t)));
+                Assert.Equal(100, hero.Posts.Single().GiftCount);
+                Assert.True(hero.RaidLastSeasonRewarded);
+                Assert.Empty(server.State.Raid.Damage);
+            }
+            EngineLoop.Reset();
+        }
+
         /// <summary>From the village's raid button through the raid screen's start into the fight.</summary>
         private static void EnterRaid()
         {
