@@ -123,19 +123,33 @@ namespace GameServer
                 "AttackPacketTime", RaidAttackPacketTime));
         }
 
-        // 16854: the damage the hero dealt since its last report comes off the boss; the last blow
-        // finishes the raid. A raid that is over (or another) refuses.
-        private Reply AttackRaid(Request request)
+        // The hero and the raid (RaidSeq) a raid request names: a refusal when the hero is unknown or
+        // the raid is not the server's (or, where it must be open, is over); null otherwise.
+        private Reply RefuseRaidRequest(Request request, bool mustBeOpen, out State.Character c, out State.BossRaid raid)
         {
-            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
-            State.BossRaid raid = _state.Raid;
+            c = _state.FindCharacter(request.Int("CharacterSeq"));
+            raid = _state.Raid;
             if (c == null)
             {
                 return Refuse(NotExistCharacter);
             }
-            if (raid == null || raid.Seq != request.Int("RaidSeq") || !raid.IsOpen)
+            if (raid == null || raid.Seq != request.Int("RaidSeq") || mustBeOpen && !raid.IsOpen)
             {
                 return Refuse(InvalidRaidSeq);
+            }
+            return null;
+        }
+
+        // 16854: the damage the hero dealt since its last report comes off the boss; the last blow
+        // finishes the raid. A raid that is over (or another) refuses.
+        private Reply AttackRaid(Request request)
+        {
+            State.Character c;
+            State.BossRaid raid;
+            Reply refused = RefuseRaidRequest(request, true, out c, out raid);
+            if (refused != null)
+            {
+                return refused;
             }
             long damage = Math.Min(Math.Max(0, request.Int("UserDamage")), raid.Hp);
             raid.Damage[c.Seq] = RaidDamage(raid, c) + damage;
@@ -152,15 +166,12 @@ namespace GameServer
         // fallen hero in an open raid may revive; with the hero's damage, all damage and its rank.
         private Reply ResultRaid(Request request)
         {
-            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
-            State.BossRaid raid = _state.Raid;
-            if (c == null)
+            State.Character c;
+            State.BossRaid raid;
+            Reply refused = RefuseRaidRequest(request, false, out c, out raid);
+            if (refused != null)
             {
-                return Refuse(NotExistCharacter);
-            }
-            if (raid == null || raid.Seq != request.Int("RaidSeq"))
-            {
-                return Refuse(InvalidRaidSeq);
+                return refused;
             }
             int result = raid.Hp == 0 ? RaidSuccess : !raid.IsOpen ? RaidFail : request.Int("IsDead") == 1 ? RaidRevive : RaidFail;
             List<State.Character> ranking = RaidRanking(raid);
@@ -172,15 +183,12 @@ namespace GameServer
         // 16954: a revive in the open raid, counted by its kind; one with gems pays them.
         private Reply RevivalRaid(Request request)
         {
-            State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
-            State.BossRaid raid = _state.Raid;
-            if (c == null)
+            State.Character c;
+            State.BossRaid raid;
+            Reply refused = RefuseRaidRequest(request, true, out c, out raid);
+            if (refused != null)
             {
-                return Refuse(NotExistCharacter);
-            }
-            if (raid == null || raid.Seq != request.Int("RaidSeq") || !raid.IsOpen)
-            {
-                return Refuse(InvalidRaidSeq);
+                return refused;
             }
             int kind = request.Int("RevivalState");
             State.User user = _state.FindUser(c.UserSeq);

@@ -30,17 +30,12 @@ namespace Game.Tests
                 object[] invitation = InviteFromThePrepareScreen(brannsDevice);
                 Assert.Equal(new object[] { "Aria", aria.Seq, Stage, GameServer.Settings.RelayPort, aria.Seq }, invitation[1..]);
 
-                PartyTests.SecondHero party = PartyTests.JoinParty(brann, Stage);
-                try
+                using (PartyTests.SecondHero party = PartyTests.JoinParty(brann, Stage))
                 {
                     Assert.True(RunUntil(() => { party.Client.FrameMove(); return PartyTests.OtherName(OpenPrepare()).EndsWith("Brann"); }, 20), "the friend is not on the prepare screen");
                     Assert.Equal(Constants.StagePlayingInfo.StartMatchingType.Friend, SingletonGameObjectBase<PartyNetManager>.Instance._MachingType);
                     Assert.Null(Object.FindObjectOfType<UIPartyFriendWaitCountdown>());
                     Assert.Empty(server.State.PartyInvites);
-                }
-                finally
-                {
-                    party.Dispose();
                 }
             }
             EngineLoop.Reset();
@@ -81,18 +76,13 @@ namespace Game.Tests
             using (ChatTests.SecondHero ariasDevice = new ChatTests.SecondHero(aria.Seq, "Aria"))
             {
                 server.State.PartyAskers.Add(aria.Seq);
-                PartyTests.SecondHero party = PartyTests.JoinParty(aria, Stage);
-                try
+                using (PartyTests.SecondHero party = PartyTests.JoinParty(aria, Stage))
                 {
                     InviteFromAPlainClient(ariasDevice, aria);
                     Tap(PopUp + "_btnOk");
                     Assert.True(RunUntil(() => { party.Client.FrameMove(); return OpenPrepare() != null && PartyTests.OtherName(OpenPrepare()).EndsWith("Aria"); }, 30), "the inviter is not on the invited friend's prepare screen");
                     Assert.Equal(Stage, OpenPrepare()._StageCode);
                     Assert.Empty(server.State.PartyInvites);
-                }
-                finally
-                {
-                    party.Dispose();
                 }
             }
             EngineLoop.Reset();
