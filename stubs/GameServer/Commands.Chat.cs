@@ -56,11 +56,13 @@ namespace GameServer
                     return Refuse(Fail);
                 }
                 _state.Friendships.Remove(friendship);
+                _state.DroppedFriendships.Add(new State.Friendship { FromSeq = hero, ToSeq = target });
             }
             return Data(target);
         }
 
-        // 30015: each friend of the hero gets a stamina post (target -1: every friend).
+        // 30015: each friend of the hero not given stamina by it today gets a stamina post (target
+        // -1: every friend), and rests until the next day; none left is ALREADY_SEND_STAMINA.
         private Reply GiveFriendStamina(Request request)
         {
             int hero = request.Int("CharacterSeq");
@@ -68,12 +70,19 @@ namespace GameServer
             List<int> friends;
             lock (_state.Friendships)
             {
-                friends = _state.Friendships.Where(f => f.Accepted && (f.FromSeq == hero || f.ToSeq == hero))
-                    .Select(f => f.FromSeq == hero ? f.ToSeq : f.FromSeq).Where(seq => target == -1 || seq == target).ToList();
+                List<State.Friendship> mine = _state.Friendships.Where(f => f.Accepted && (f.FromSeq == hero || f.ToSeq == hero))
+                    .Where(f => target == -1 || f.FromSeq == target || f.ToSeq == target).ToList();
+                if (mine.Count == 0)
+                {
+                    return Refuse(Fail);
+                }
+                mine = mine.Where(f => !f.StaminaGiven.TryGetValue(hero, out System.DateTime day) || day < System.DateTime.UtcNow.Date).ToList();
+                mine.ForEach(f => f.StaminaGiven[hero] = System.DateTime.UtcNow.Date);
+                friends = mine.Select(f => f.FromSeq == hero ? f.ToSeq : f.FromSeq).ToList();
             }
             if (friends.Count == 0)
             {
-                return Refuse(Fail);
+                return Refuse(AlreadySendStamina);
             }
             foreach (int friend in friends)
             {

@@ -17,6 +17,7 @@ namespace GameServer
         private const int Success = 1;
         private const int Fail = 0;
         private const int NotExistCharacter = 8500;
+        private const int AlreadySendStamina = 30008;
         private const int AlreadyName = 10002;
         private const int QuestNotFound = 3010;
         private const int NotEnoughGold = 501;
@@ -961,11 +962,19 @@ namespace GameServer
             return Data(FriendRecords(request.Int("CharacterSeq")));
         }
 
-        // 30017: what changed since the client's last check; no history is kept, so every friend
-        // and invitation is sent again (the client adds them by character, replacing those it holds).
+        // 30017: what changed since the client's last check; no history of new ones is kept, so every
+        // friend and invitation is sent again (the client adds them by character, replacing those it
+        // holds), and the friends who deleted the hero since, told once.
         private Reply CheckFriendChange(Request request)
         {
-            return Data(Map("add_friend", FriendRecords(request.Int("CharacterSeq"))));
+            int hero = request.Int("CharacterSeq");
+            List<object> dropped;
+            lock (_state.Friendships)
+            {
+                dropped = _state.DroppedFriendships.Where(f => f.ToSeq == hero).Select(f => (object)Map("target_seq", f.FromSeq)).ToList();
+                _state.DroppedFriendships.RemoveAll(f => f.ToSeq == hero);
+            }
+            return Data(Map("add_friend", FriendRecords(hero), "drop_friend", dropped));
         }
 
         // 30018: the character that holds the name typed in the find tab; none found is an empty list.

@@ -111,6 +111,8 @@ namespace GameServer
             public int FromSeq;
             public int ToSeq;
             public bool Accepted;
+            /// <summary>The day (UTC) each of the two last gave the other stamina, by the giver's seq.</summary>
+            public readonly Dictionary<int, System.DateTime> StaminaGiven = new Dictionary<int, System.DateTime>();
         }
 
         // The post every new character finds: gold, to be taken within a week.
@@ -127,6 +129,8 @@ namespace GameServer
         private int _nextPostSeq = 0;
 
         public readonly List<Friendship> Friendships = new List<Friendship>();
+        /// <summary>Ended friendships the deleted side has not been told of yet (FromSeq deleted ToSeq).</summary>
+        public readonly List<Friendship> DroppedFriendships = new List<Friendship>();
 
         public readonly List<ServerEntry> Servers = new List<ServerEntry>
         {

@@ -307,8 +307,9 @@ namespace Game.Tests
         /// <summary>
         /// The rest of friends, from the village menu's friend window: of two invitations waiting,
         /// one is accepted and one refused (the server makes the friendship, drops the other); the
-        /// friend list's send-all gives each friend a stamina post; a friend is deleted on both
-        /// sides; the friends online are the ones on the channel server.
+        /// friend list's send-all gives each friend a stamina post, and a second one the same day is
+        /// refused; a friend is deleted on both sides; the friends online are the ones on the channel
+        /// server; a friend deleting the hero on its own device leaves the hero's list too.
         /// </summary>
         [Fact]
         public void InvitationsAreAcceptedOrRefusedAndFriendsGetStaminaOrAreDeleted()
@@ -343,11 +344,14 @@ namespace Game.Tests
                 Tap(list + "_btnSendAll");
                 Assert.True(RunUntil(() => brann.Posts.Count(p => p.ListType == 1) == 1 && dora.Posts.Count(p => p.ListType == 1) == 1, 10), "no stamina was given");
                 Assert.Equal(GameServer.State.FriendStamina, dora.Posts.Last().GiftCount);
+                Assert.True(RunUntil(() => !IsOpen(UILoadingIndicator.GetDefaultName()), 10));
+                Tap(list + "_btnSendAll");
+                Assert.True(RunUntil(() => IsOpen(UISystemFadeOutPopUp.GetDefaultName()), 10), "a second gift the same day was not refused");
+                Assert.Equal(1, dora.Posts.Count(p => p.ListType == 1));
 
                 Tap(list + "_scrList/Dora/_btnDelete");
                 Assert.True(RunUntil(() => server.State.Friendships.Count == 1, 10), "the friend was not deleted");
                 Assert.Null(GameObject.Find(list + "_scrList/Dora"));
-
                 using (SecondHero second = new SecondHero(brann.Seq, "Brann"))
                 {
                     bool answered = false;
@@ -355,6 +359,13 @@ namespace Game.Tests
                     Assert.True(RunUntil(() => answered, 10), "no online list");
                     Assert.Equal("Brann", SingletonGameObjectBase<FriendManager>.Instance._OnlineGameFriendList.GetList(FriendListBase.SortType.Name).Single()._Name);
                 }
+                new System.Net.Http.HttpClient().PostAsync("http://127.0.0.1:" + GameServer.Settings.HttpPort + "/hxh.php", new System.Net.Http.FormUrlEncodedContent(new Dictionary<string, string>
+                {
+                    { "data", "{\"Command\":30022,\"CharacterSeq\":" + brann.Seq + ",\"target_seq\":" + hero.Seq + "}" },
+                })).Wait();
+                Tap(Friends + "_btnTabBg2");
+                Tap(Friends + "_btnTabBg1");
+                Assert.True(RunUntil(() => SingletonGameObjectBase<FriendManager>.Instance._MyFriendList.GetList(FriendListBase.SortType.Name).Count == 0, 10), "a friend deleted on the other side stays");
             }
             EngineLoop.Reset();
         }
