@@ -556,6 +556,7 @@ namespace GameServer
             charData["shop_equip_mileage"] = c.EquipMileage;
             charData["shop_sumon_mileage"] = c.SumonMileage;
             charData["stamina_refresh_remaintime"] = StaminaRemainTime(c);
+            charData["sync_pvp_coin"] = c.PvpCoin;
             return Data(Map("char_data", charData, "char_skill", List(), "skip_info", SkipInfo(c), "skip_buy_info", SkipBuyInfo()));
         }
 

@@ -179,7 +179,7 @@ namespace Game.Tests
 
         /// <summary>
         /// With the day's ranked entries used up the arena shows none left and its start button
-        /// is off.
+        /// is off; its title shows the coins the hero's matches gave.
         /// </summary>
         [Fact]
         public void ARankedMatchWithNoEntriesLeftDoesNotStart()
@@ -188,9 +188,11 @@ namespace Game.Tests
             {
                 AriaAndBrann(s);
                 s.State.FindCharacterByName("Aria").ModeEntries["pvp_sync"] = 5;
+                s.State.FindCharacterByName("Aria").PvpCoin = 15;
             }))
             {
                 OpenArena(1, "UIControlManager/UIPvp/_btnInfoOutBg/_btnStart");
+                Assert.Equal("15", SocialTests.Text("UIControlManager/UIPvp/UICommonBase(Clone)/_upperCenterContainer/UIBtnTitleSyncCoin/_btnProperty/_txtSyncCoin"));
                 Assert.StartsWith("[#ED1C24]0", SocialTests.Text("UIControlManager/UIPvp/_btnInfoOutBg/_btnInfoInBg/_txtEnterCount/_txtEnterCountValue"));
                 Assert.False(GameObject.Find("UIControlManager/UIPvp/_btnInfoOutBg/_btnStart").GetComponent<UIButton>().controlIsEnabled);
             }
