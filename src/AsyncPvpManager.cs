@@ -319,7 +319,8 @@ public class AsyncPvpManager : SingletonGameObjectBase<AsyncPvpManager>
 
     /// <summary>
     /// Sets up the arena: takes its fire floors (off until the fight starts) and places the
-    /// challenged player's copy across from the hero, run by the AI, on the HUD's other side.
+    /// challenged player's copy across from the hero, run by the AI, on the HUD's other side with
+    /// its power reckoned from its stats as the hero's is.
     /// </summary>
     public void SetArenaFloor()
     {
@@ -332,6 +333,7 @@ public class AsyncPvpManager : SingletonGameObjectBase<AsyncPvpManager>
         CharacterInfo info = new CharacterInfo(_targetInfo._CharSeq, _targetInfo._ClassCode, _targetInfo._Name, new int[] { _targetInfo._Level, 0 }, new int[] { 0, 0 }, 0);
         _asyncHero = SingletonGameObjectBase<CharacterManager>.Instance.CreateAsyncPvpHero(info, _targetInfo._UserSeq, _PlayerPos + AsyncHeroOffset, -AsyncHeroOffset, 0, 0, delegate (AsyncPvpHero asyncHero)
         {
+            asyncHero.SetGs(GameUtil.PlayerHS(asyncHero._ActorRoot));
             GetHud().SetFromCharacterInfo(UIAsyncPvpHud.InfoConatinerIdx.AsyncHero, asyncHero._Info);
         });
     }

@@ -38,6 +38,7 @@ namespace Game.Tests
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIAsyncPvpHud.GetDefaultName()), 20), "no duel");
                 Assert.True(StartTests.RunUntil(() => GameObject.Find(RemoteNick) != null && SocialTests.Text(RemoteNick) == "Brann", 10), "no opponent on the HUD");
                 Assert.True(StartTests.RunUntil(() => SocialTests.Text(RemoteNick.Replace("Right", "Left")) == "Aria", 10), "no hero on the HUD");
+                Assert.NotEqual("0", SocialTests.Text("UIControlManager/UIAsyncPvpHud/_upperRightContainer/_btnStateBg/_imgGsBg/_txtGs"));
                 Assert.Equal(SceneType.AsyncPvp, SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType);
                 UIProgressBar remoteHp = GameObject.Find("UIControlManager/UIAsyncPvpHud/_upperRightContainer/_btnStateBg/_imgHpBg/_barHp").GetComponent<UIProgressBar>();
                 Assert.True(StartTests.RunUntil(() => remoteHp.Value < 1f, 20), "the copy takes no hit");
