@@ -438,6 +438,7 @@ public class ModeBossRelayManager : SingletonGameObjectBase<ModeBossRelayManager
         // have a key for every count from 1 up to _maxRound.
         AddScore(_diedMonster);
         _spawnedMonsters.Remove(monBase);
+        monBase.DestroyHpBar();
         _uiHUD.SetBossKill(_diedMonster);
 
         // Once every round has spawned, the next-boss icon shows the locked state.

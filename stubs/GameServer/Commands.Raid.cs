@@ -71,8 +71,9 @@ namespace GameServer
             return Data(Map());
         }
 
-        // 160402: a run's result: the score of the bosses killed (the league's score row for the
-        // count), added to the season's points, and experience for each kill.
+        // 160402: a run's result: the score of the bosses killed (each kill's score row of the
+        // league, summed as the HUD counts them), added to the season's points, and experience for
+        // each kill.
         private Reply ResultBossRelay(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -81,8 +82,9 @@ namespace GameServer
                 return Refuse(NotExistCharacter);
             }
             int kills = request.Int("monster");
-            int scoreRow = RelayScoreBase + (10 * RelayLeague(c) + 1) * 10000 + 1 + kills;
-            int point = _gameData.Int(scoreRow, "monster_value") == kills ? _gameData.Int(scoreRow, "clear_score") : 0;
+            int firstRow = RelayScoreBase + (10 * RelayLeague(c) + 1) * 10000 + 1;
+            int point = Enumerable.Range(firstRow + 1, System.Math.Max(0, kills)).Where(row => _gameData.Int(row, "monster_value") == row - firstRow)
+                .Sum(row => _gameData.Int(row, "clear_score"));
             int exp = kills * RelayExpPerKill;
             c.RelayPoint += point;
             c.Exp += exp;

@@ -12,8 +12,8 @@ namespace Game.Tests
         /// The dungeon's boss relay: the hero's record is asked and a run starts on one of the
         /// day's entries; the arena's first boss spawns under the relay's HUD beside the hero, whose
         /// attack turns to it: its relay HP bar shows its name and the HP left (the fill of the
-        /// fifth of its HP it is in); the boss killed is counted by the relay and scores the
-        /// league's score for one kill, the hero's death ends the run, and the server's result
+        /// fifth of its HP it is in), and goes with it; the two bosses killed are counted by the relay
+        /// and score the league's score of each kill, the hero's death ends the run, and the server's result
         /// (the points added to the season's, the experience) shows on the result screen, whose OK
         /// goes back to the village.
         /// </summary>
@@ -47,11 +47,19 @@ namespace Game.Tests
                     StartTests.Tap(FightTests.Attack);
                     EngineLoop.RunFrames(15);
                 }
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(bar + "_txtName") == null, 5), "the dead boss's HP bar stays");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("MonsterRootBase") != null && !GameObject.Find("MonsterRootBase").GetComponent<MonsterRootBase>()._IsDie, 30), "no second boss");
+                boss = GameObject.Find("MonsterRootBase").GetComponent<MonsterRootBase>();
+                for (int i = 0; i < 40 && !boss._IsDie; i++)
+                {
+                    StartTests.Tap(FightTests.Attack);
+                    EngineLoop.RunFrames(15);
+                }
                 relay.DieHero();
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIModeResultBossRelay.GetDefaultName()), 30), "no result");
-                Assert.Equal(("100", "100", "1", "100"), (SocialTests.Text(Result + "_txtScore"), SocialTests.Text(Result + "_txtTotalScore"),
+                Assert.Equal(("350", "350", "2", "200"), (SocialTests.Text(Result + "_txtScore"), SocialTests.Text(Result + "_txtTotalScore"),
                     SocialTests.Text(Result + "_txtKillCount"), SocialTests.Text(Result + "_txtExp")));
-                Assert.Equal(100, hero.RelayPoint);
+                Assert.Equal(350, hero.RelayPoint);
 
                 StartTests.Tap(Result + "_btnOk");
                 Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not come back");
