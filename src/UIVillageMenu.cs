@@ -756,7 +756,6 @@ public class UIVillageMenu : UIContainerBase
 			data.Add(0);
 			data.Add(-81);
 			data.Add(3207);
-			SingletonGameObjectBase<ModeInfoManager>.Instance.SetRaidMonsterInfo(data);
 			
 			SingletonGameObjectBase<ModeInfoManager>.Instance.SetRaidRewardInfo(1, new RaidRankInfo(0,"0",0));
 		}

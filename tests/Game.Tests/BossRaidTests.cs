@@ -39,6 +39,7 @@ namespace Game.Tests
                 StartTests.Tap("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid");
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIBossRaid.GetDefaultName()), 10), "no raid screen");
                 EngineLoop.RunFrames(30);
+                Assert.False(StartTests.IsOpen(UISystemPopUp.GetDefaultName()), "the raid screen says there is no raid");
                 Assert.Equal("Stone Golem is here!", SocialTests.Text(Raid + "_btnInfoInBg/_imgNameBg/_txtName"));
                 StartTests.Tap(Raid + "_btnRewardList");
                 Assert.Equal("First place: Potion 5", SocialTests.Text("UIControlManager/UIRaidRewardPopup/_btnPopupBg/_btnInBg/_scrList1/UIRaidRewardSlotRoot/slot/_txtName"));
