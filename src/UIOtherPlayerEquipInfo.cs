@@ -46,9 +46,14 @@ public class UIOtherPlayerEquipInfo : UIContainerBase
         AddInputDelegate<UIButton>(transform, "_btnClose", OnClickClose);
     }
 
+    /// <summary>
+    /// Closes the player's characters list beside it too (UIOtherPlayerCharactersInfo has no close
+    /// of its own).
+    /// </summary>
     protected override void CloseProccess()
     {
         SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(_name);
+        SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(UIOtherPlayerCharactersInfo.GetDefaultName());
     }
 
     public void SetInfo(OtherCharacterInfo info, int vip)

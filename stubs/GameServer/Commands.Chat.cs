@@ -116,7 +116,7 @@ namespace GameServer
         }
 
         // 161100: the characters of the user whose character is asked for, each with its worn
-        // gear, and that character as the user's represented one.
+        // gear, that character as the user's represented one and the user's VIP.
         private Reply OtherPlayerList(Request request)
         {
             State.Character asked = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -131,7 +131,7 @@ namespace GameServer
                 character["character_gs"] = 0;
                 return (object)Map("character", character, "equip", _state.ItemsOf(c).Where(i => i.Wearing).Select(ItemRecord).ToList());
             }).ToList();
-            return Data(Map("user", Map("represent_character", asked.Seq), "characters", characters));
+            return Data(Map("user", Map("represent_character", asked.Seq, "vip_code", VipCodeBase + VipLevel(user)), "characters", characters));
         }
 
         // The cheat replies' commands, as CheatKeyProtocol tells them apart.

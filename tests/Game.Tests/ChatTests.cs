@@ -25,6 +25,7 @@ namespace Game.Tests
             {
                 s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
                 other = s.State.AddCharacter(s.State.UserFor("someone"), Knight, "Brann", StartItems());
+                s.State.UserFor("someone").ChargedCash = 100;
             }))
             {
                 EnterVillage();
@@ -58,6 +59,7 @@ namespace Game.Tests
             {
                 s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
                 other = s.State.AddCharacter(s.State.UserFor("someone"), Knight, "Brann", StartItems());
+                s.State.UserFor("someone").ChargedCash = 100;
             }))
             {
                 EnterVillage();
@@ -99,6 +101,7 @@ namespace Game.Tests
             {
                 s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
                 other = s.State.AddCharacter(s.State.UserFor("someone"), Knight, "Brann", StartItems());
+                s.State.UserFor("someone").ChargedCash = 100;
             }))
             {
                 EnterVillage();
@@ -143,9 +146,9 @@ namespace Game.Tests
         /// <summary>
         /// Another player's info from the chat: the other hero's name in its channel line opens the
         /// chat's character popup (after the name search, 20007); its info button asks for the
-        /// player's characters and gear (161100), which the info windows show; the friend request
-        /// from there leaves an invitation for the other hero on the server. A hero's own line and a
-        /// notice carry no name to tap.
+        /// player's characters, gear and VIP (161100), which the info windows show; the friend request
+        /// from there leaves an invitation for the other hero on the server; the gear window's close
+        /// closes both. A hero's own line and a notice carry no name to tap.
         /// </summary>
         [Fact]
         public void TheOtherHerosNameInTheChatOpensItsInfoAndAFriendRequest()
@@ -155,6 +158,7 @@ namespace Game.Tests
             {
                 hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
                 other = s.State.AddCharacter(s.State.UserFor("someone"), Knight, "Brann", StartItems());
+                s.State.UserFor("someone").ChargedCash = 100;
             }))
             {
                 EnterVillage();
@@ -179,6 +183,9 @@ namespace Game.Tests
                     Tap("UIControlManager/UIOtherPlayerCharactersInfo/_imgBg/_btnRequestFriend");
                     Assert.True(RunUntil(() => server.State.Friendships.Count == 1, 10), "no invitation reached the server");
                     Assert.Equal((hero.Seq, other.Seq, false), (server.State.Friendships[0].FromSeq, server.State.Friendships[0].ToSeq, server.State.Friendships[0].Accepted));
+                    Assert.Equal("1", SocialTests.Text("UIControlManager/UIOtherPlayerCharactersInfo/_imgBg/_btnVIP/_txtVip"));
+                    Tap("UIControlManager/UIOtherPlayerEquipInfo/_btnClose");
+                    Assert.False(IsOpen(UIOtherPlayerCharactersInfo.GetDefaultName()), "the characters' list stays after the info's close");
                 }
             }
             EngineLoop.Reset();
