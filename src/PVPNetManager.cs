@@ -1215,6 +1215,10 @@ public class PVPNetManager : RealtimeGroupWorldNetManager<PVPNetManager>
         {
             OnRemoteAddHP();
         }
+        else if (obj != null && obj.IsHero())
+        {
+            OnHeroAddHP(delta);
+        }
 
         return ret;
     }

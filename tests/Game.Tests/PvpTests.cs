@@ -138,6 +138,30 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// A ranked match that runs out of time is won on hit points: the opponent's hit, applied
+        /// on the hero's device, goes to the server as the hero's loss, and at 00:00 the server
+        /// judges the opponent the winner.
+        /// </summary>
+        [Fact]
+        public void ARankedMatchTimedOutIsWonByHitPoints()
+        {
+            using (GameServer.Server server = StartTests.Boot(AriaAndBrann))
+            using (Rival brann = StartRankedMatch(server))
+            {
+                UIModePVPHUD hud = (UIModePVPHUD)SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UIModePVPHUD.GetDefaultName());
+                Assert.True(StartTests.RunUntil(() => brann.Pump() && SocialTests.Text("UIControlManager/UIModePVPHUD/_txtTimer") == "01:30", 30), "the fight did not start");
+                Player hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot;
+                brann.Hit(hero._UniqueCode, -(int)(hero._MaxHp / 2));
+                Assert.True(StartTests.RunUntil(() => brann.Pump() && hero._CurrentHp < hero._MaxHp, 10), "no hit");
+                StartTests.RunUntil(() => brann.Pump() && false, 1);
+                hud.UpdateTimer(long.MaxValue / 2);
+                Assert.True(StartTests.RunUntil(() => brann.Pump() && brann.Winner != 0, 10), "no judgement");
+                Assert.Equal(server.State.FindCharacterByName("Brann").Seq, brann.Winner);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
         /// Leaving the app during a match loses it: the arena connection closes, the server
         /// counts the loss (and the opponent's win), and the hero goes back to the village.
         /// </summary>
@@ -389,7 +413,8 @@ namespace Game.Tests
                     _userInfo = new P2PUserInfo(new CharacterInfo(c.Seq, c.ClassCode, c.Name, new[] { c.Level, 0 }, new[] { 0, 0 }, 0), c.UserSeq, 0, new List<int>(), new List<int>(), 0),
                     _rewardInfo = new PvpRewardInfo(c.Seq, 1, c.PvpPoint, 0, 0, 0, 2, 0, null),
                 };
-                _client.JoinServerCompleteHandler = (e, reply) => _c2s.RequestRegisterInfo(HostID.HostID_Server, _reliable, c.Seq, -1, 2000, string.Empty, string.Empty, c.UserSeq, 0);
+                // The max HP as the hero's device registers it (the hero's _Status holds none there: 0).
+                _client.JoinServerCompleteHandler = (e, reply) => _c2s.RequestRegisterInfo(HostID.HostID_Server, _reliable, c.Seq, -1, 0, string.Empty, string.Empty, c.UserSeq, 0);
                 _s2c.NotifyRegisterInfoComplete = (remote, rmi, group, uid, version) =>
                 {
                     _group = group;
@@ -421,6 +446,12 @@ namespace Game.Tests
             {
                 State(Constants.ObjectState.ActorDie);
                 _c2s.RequestDecreaseLife(HostID.HostID_Server, _reliable, _uid);
+            }
+
+            /// <summary>Takes hit points off an object on the hero's device, as the attacker's device tells it.</summary>
+            public void Hit(int uniqueCode, int delta)
+            {
+                _c2c.ObjectAddHp(_group, _reliable, uniqueCode, delta);
             }
 
             /// <summary>Tells the hero's device the state its puppet of this hero is to play.</summary>
