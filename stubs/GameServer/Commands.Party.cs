@@ -7,7 +7,8 @@ namespace GameServer
 {
     public partial class Commands
     {
-        // 161200: a random hero of another user as the asker's AI partner; with none, refused.
+        // 161200: a random hero of another user as the asker's AI partner, with the power its device
+        // last told; with none, refused.
         private Reply InformRandomAIPlayer(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -20,7 +21,7 @@ namespace GameServer
             State.Character partner = others[_state.Draw.Next(others.Count)];
             return Data(Map("character", Map("CharacterSeq", partner.Seq, "UserSeq", partner.UserSeq, "character_name", partner.Name,
                     "character_code", partner.ClassCode, "character_level_code", NormalLevelCodeBase + partner.Level,
-                    "character_paragon_code", ParagonLevelCodeBase, "character_gs", 0),
+                    "character_paragon_code", ParagonLevelCodeBase, "character_gs", partner.Power),
                 "user", Map("vip_code", VipLevelZeroCode),
                 "equip", _state.ItemsOf(partner).Where(i => i.Wearing).Select(ItemRecord).ToList()));
         }

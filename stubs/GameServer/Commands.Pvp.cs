@@ -134,7 +134,8 @@ namespace GameServer
             return Data(Map("daily", AsyncDaily(c)));
         }
 
-        // 501: a character joins the ranked arena's queue, while it has entries left today; the
+        // 501: a character joins the ranked arena's queue, while it has entries left today (its
+        // power, the join's Match [level, power, elo], kept); the
         // reply names the arena server (this machine's relay) that pairs the waiting characters.
         private Reply JoinPvpMatch(Request request)
         {
@@ -149,6 +150,7 @@ namespace GameServer
             {
                 return Refuse(Fail);
             }
+            c.Power = request.Array("Match").Select(e => e.GetInt32()).ElementAtOrDefault(1);
             lock (_state.PvpQueue)
             {
                 _state.PvpQueue.Add(c.Seq);

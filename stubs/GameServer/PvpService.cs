@@ -141,10 +141,15 @@ namespace GameServer
         /// <summary>A party's hero waits for a second one for the same stage (an invited one for its inviter); with it, both are put in a group.</summary>
         private void RegisterPartyMember(int host, int seq, BinaryReader arguments, int inviter)
         {
-            arguments.ReadInt32();
+            int power = arguments.ReadInt32();
             arguments.ReadInt32();
             arguments.ReadInt32();
             int stage = arguments.ReadInt32();
+            State.Character c = _state.FindCharacter(seq);
+            if (c != null)
+            {
+                c.Power = power;
+            }
             KeyValuePair<int, int[]> other = _partyWaiting.FirstOrDefault(w => inviter != 0 ? w.Value[0] == inviter : w.Value[1] == stage);
             if (other.Value == null)
             {

@@ -26,6 +26,8 @@ namespace GameServer
             /// <summary>The ended season's rank, points and gems (null for none), and whether the arena has shown them.</summary>
             public int[] PvpLastSeason;
             public bool PvpLastSeasonShown;
+            /// <summary>The hero score (power) the character's device last told (the ranked arena's join, the party's register).</summary>
+            public int Power;
         }
 
         /// <summary>The ranked arena's points a season starts with.</summary>

@@ -36,7 +36,8 @@ namespace Game.Tests
         /// <summary>
         /// The world map's party play: random matching finds no player before its time, so the
         /// server draws an AI partner among the other users' heroes (161200, with the request's
-        /// base fields naming the asker); the prepare screen takes it, and the stage is played
+        /// base fields naming the asker) with the power its device last told; the prepare screen
+        /// takes it, and the stage is played
         /// with the partner beside the hero until it is cleared.
         /// </summary>
         [Fact]
@@ -45,7 +46,9 @@ namespace Game.Tests
             GameServer.State.Character partner;
             using (GameServer.Server server = TapRandomOnThePartyPrepare(out partner))
             {
+                partner.Power = 1234;
                 Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<StageManager>.Instance._AutoPlayerSequence == partner.Seq, 40), "no AI partner came");
+                Assert.Equal("1,234", SocialTests.Text(Prepare + "_otherCharacter/_imgNameBg/_txtGs"));
                 StartTests.Tap(Prepare + "_btnStart");
                 Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Field
                     && SingletonGameObjectBase<FieldPlayManager>.Instance._FieldLoadingComplete, 60), "the field did not load");
