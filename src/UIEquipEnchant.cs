@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// The enchant window: opens on the equipment whose serial it is given, or on the bag to pick one
-/// when it has none. It shows the item's enchant and what the next one takes (the enchant row's
-/// gold and stones); Enchant asks the server, and the result window shows success or failure.
+/// when it has none (the equipment tapped there becomes the target). It shows the item's enchant
+/// and what the next one takes (the enchant row's gold and stones); Enchant asks the server, and
+/// the result window shows success or failure.
 /// </summary>
 public class UIEquipEnchant : UIContainerBase
 {
@@ -15,6 +16,8 @@ public class UIEquipEnchant : UIContainerBase
     public string _targetItemSerial = string.Empty;
 
     protected bool _isSelectFromBag;
+
+    protected UIBag _uiBag;
 
     protected UIItem _uiItem;
     protected SpriteText _txtName;
@@ -73,8 +76,25 @@ public class UIEquipEnchant : UIContainerBase
         {
             _uiTitle = UICommonBase.Create(UIConstants.TitleUI.UIEquipEnchant, UIConstants.Property.Gold, UIConstants.Property.Gem, UIConstants.Property.None, UIConstants.Property.None, Close);
         }
+        if (_isSelectFromBag && _uiBag == null)
+        {
+            _uiBag = UIBag.Create(transform, UIBag.BagState.UIEquipEnchant, InventoryCategory.Equip);
+            _uiBag.SetCmdSelectedItem(SelectTarget);
+        }
         Refresh();
         Open();
+    }
+
+    /// <summary>
+    /// Makes the equipment tapped in the bag the target.
+    /// </summary>
+    private void SelectTarget(ItemBase item)
+    {
+        if (item is EquipmentItem)
+        {
+            _targetItemSerial = item._ItemSerialCode;
+            Refresh();
+        }
     }
 
     public EquipmentItem _TargetEquip
@@ -147,6 +167,10 @@ public class UIEquipEnchant : UIContainerBase
             EquipmentItem result = _TargetEquip ?? target;
             UIEquipUpgradeResult.Create(enchanted ? UIEquipUpgradeResult.ResultType.ReinforceSuccess : UIEquipUpgradeResult.ResultType.ReinforceFail, result, result._EnchantLevel);
             Refresh();
+            if (_uiBag != null)
+            {
+                _uiBag.Refresh();
+            }
         });
     }
 }

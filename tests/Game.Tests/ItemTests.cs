@@ -127,6 +127,35 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The blacksmith's forge opens the enchant window on the bag: the equipment tapped there
+        /// becomes the target, and its enchant takes the gold and the stone.
+        /// </summary>
+        [Fact]
+        public void TheForgeEnchantsAnItemPickedFromTheBag()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                s.State.AddToBag(hero, Stone, 1);
+            }))
+            {
+                EnterVillage();
+                Tap(VillageTests.QuickMoveButton(VillageTests.EnterQuickMove()) + "/_quickButton");
+                Tap("UIControlManager/UIBuildingEntrance/_btnAction1");
+                const string Forge = "UIControlManager/UIEquipEnchant/";
+                Assert.True(RunUntil(() => GameObject.Find(Forge + "UIBag(Clone)") != null && GameObject.Find(Forge + "UIBag(Clone)").GetComponent<UIBag>()._itemSettingComplete, 5), "the forge shows no bag");
+                Tap(Forge + "UIBag(Clone)/_btnBagOutBg/_btnBagInBg/UIItem(Clone)/_btnItem");
+                Assert.Equal(("Knight's Sword", "1/1"), (Text(Forge + "_imgBg/_txtName"), Text(Forge + "_imgBg/_txtNeedStone")));
+                Tap(Forge + "_imgBg/_btnEnchant");
+                Assert.True(RunUntil(() => IsOpen(UIEquipUpgradeResult.GetDefaultName()), 10), "no result");
+                Assert.Equal((810100001, 900), (hero.Items.First(i => i.Wearing).EnchantCode, hero.Gold));
+                Assert.Equal("Knight's Sword +1", Text(Forge + "_imgBg/_txtName"));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
         /// Evolve from the worn weapon's upgrade popup: the window shows the weapon, what it
         /// becomes and its two evolve stones; the server (40005) takes 300 gold and the stones and
         /// makes it the next rank, which the result window, the window and the worn slot show.
