@@ -13,6 +13,7 @@ namespace GameServer
         // Consumable use types, as Constants.ConsumableType numbers them.
         private const int UseStaminaCharge = 1;
         private const int NotEnoughAmount = 500;
+        private const int NotEnoughCount = 514;
         private const int DecomposeByGrade = 2;
 
         /// <summary>The draw of the rates (enchant success) that the rows give in hundredths.</summary>
@@ -115,13 +116,14 @@ namespace GameServer
         /// <summary>
         /// Takes the gold and the materials (code and count each) from the character; the
         /// materials' stacks go in changed or removed. False, with the refusal, when the character
-        /// holds too little of either (nothing is taken then).
+        /// holds too little of either (nothing is taken then); too few materials is refused with
+        /// the code the client answers with its own popup.
         /// </summary>
         private bool TakeCost(State.Character c, int gold, IEnumerable<KeyValuePair<int, int>> materials, List<State.Item> changed, List<State.Item> removed, out Reply refusal)
         {
             List<KeyValuePair<int, int>> needs = materials.Where(m => m.Key > 0 && m.Value > 0).ToList();
             List<State.Item> stacks = needs.Select(m => _state.ItemsOf(c).FirstOrDefault(i => !i.Wearing && i.Code == m.Key && i.Amount >= m.Value)).ToList();
-            refusal = gold > c.Gold ? Refuse(NotEnoughGold) : stacks.Contains(null) ? Refuse(NotEnoughAmount) : null;
+            refusal = gold > c.Gold ? Refuse(NotEnoughGold) : stacks.Contains(null) ? Refuse(NotEnoughCount) : null;
             if (refusal != null)
             {
                 return false;

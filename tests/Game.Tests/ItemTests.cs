@@ -232,7 +232,8 @@ namespace Game.Tests
         /// Option change of a bag weapon with two options, from its tooltip's upgrade popup: the
         /// window shows the cost (1 material, 100 gold); the server (40015) takes them and draws
         /// both options again from the row's option group; the result popup opens over the window,
-        /// and the client's item holds the new options and one change made.
+        /// and the client's item holds the new options and one change made. A second change, short of
+        /// its 2 materials, is refused with a warning before any request.
         /// </summary>
         [Fact]
         public void ABagWeaponsOptionsChangeForAMaterialAndGold()
@@ -262,6 +263,11 @@ namespace Game.Tests
                 Assert.All(spare.Options.Take(2), o => Assert.InRange(o, 850000001, 850000003));
                 Assert.Equal(spare.Options, ClientItem(hero.Seq, spare)._options);
                 Assert.Equal(1, ClientItem(hero.Seq, spare)._optionChangeCount);
+
+                SingletonGameObjectBase<UIControlManager>.Instance.CloseUIContainer(UIItemOptionChangeResult.GetDefaultName());
+                Tap(Change + "_btnChange");
+                Assert.False(IsOpen(UILoadingIndicator.GetDefaultName()), "the second change was sent");
+                Assert.Equal("Not enough materials or gold.", Text("UIControlManager/UISystemFadeOutPopUp/_upperCenterContainer/_txtSystem"));
             }
             EngineLoop.Reset();
         }
