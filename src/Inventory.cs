@@ -106,16 +106,22 @@ public class Inventory
     }
 
     /// <summary>
-    /// The worn item takes off to the bag; the bag item is worn.
+    /// The worn item takes off to the bag; the bag item is worn. Each one's worn flag follows.
     /// </summary>
     public void SwapEquip(string unequipSerial, string wearSerial)
     {
-        ItemBase unequip = Find(unequipSerial);
+        EquipmentItem unequip = Find(unequipSerial) as EquipmentItem;
         if (unequip != null)
+        {
             _categories[unequipSerial] = InventoryInfo.GetTypeByIndex(unequip._ItemCode);
-        ItemBase wear = Find(wearSerial);
+            unequip._ofWearing = 0;
+        }
+        EquipmentItem wear = Find(wearSerial) as EquipmentItem;
         if (wear != null)
+        {
             _categories[wearSerial] = InventoryCategory.CharacterEquip;
+            wear._ofWearing = 1;
+        }
         RefreshHeroEquipment();
     }
 

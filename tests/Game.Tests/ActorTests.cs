@@ -110,8 +110,8 @@ namespace Game.Tests
             knight._EquipmentController.SetEquipedItems(new System.Collections.Generic.Dictionary<Constants.EquipmentParts, EquipmentItem>
             {
                 { Constants.EquipmentParts.Weapon, new EquipmentItem(101010001, 1) },
-                { Constants.EquipmentParts.Helmet, new EquipmentItem(101020001, 1) },
-                { Constants.EquipmentParts.Armor, new EquipmentItem(101030001, 1) },
+                { Constants.EquipmentParts.Helmet, new EquipmentItem(101030001, 1) },
+                { Constants.EquipmentParts.Armor, new EquipmentItem(101040001, 1) },
             });
             knight.Spawn();
             // The parts' bundles load over the next frame; with the model there the knight starts idle.

@@ -16,7 +16,8 @@ namespace Game.Tests
         /// The bag from the village: the menu's character group opens the character window, which
         /// shows the start items worn in their slots and a spare weapon in the bag; the spare's
         /// tooltip wears it through the server (40003), which takes the start weapon off, and the
-        /// window then shows the spare in the weapon slot and the start weapon in the bag.
+        /// window then shows the spare in the weapon slot and the start weapon in the bag, no longer
+        /// marked worn, where it is sold.
         /// </summary>
         [Fact]
         public void TheBagWearsAnItemThroughTheServer()
@@ -34,6 +35,7 @@ namespace Game.Tests
                 StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightCharacterGroupContainer/_btnBag");
                 Assert.True(StartTests.RunUntil(() => GameObject.Find(Bag) != null && GameObject.Find(Bag).GetComponent<UIBag>()._itemSettingComplete, 5), "the bag did not open");
                 Assert.Equal(StartTests.StartItems().OrderBy(c => c), Worn().OrderBy(c => c));
+                Assert.Equal(new[] { 101020001, 101030001, 101040001 }, new[] { "SubWeapon", "Head", "Armor" }.Select(slot => GameObject.Find(Window + "/_imgCharacterBg/_slot" + slot + "/UIItem(Clone)").GetComponent<UIItem>()._item._ItemCode));
                 Assert.Equal(new[] { SpareWeapon }, InBag());
                 Assert.False(StartTests.IsOpen(UISystemPopUp.GetDefaultName()), "a row the window reads is missing");
 
@@ -44,6 +46,11 @@ namespace Game.Tests
                 Assert.Equal(new[] { false, true }, new[] { StartWeapon, SpareWeapon }.Select(code => server.State.ItemsOf(hero).Single(i => i.Code == code).Wearing));
                 Assert.Equal(SpareWeapon, GameObject.Find(WeaponSlot).GetComponent<UIItem>()._item._ItemCode);
                 Assert.Equal(new[] { StartWeapon }, InBag());
+                Assert.Null(GameObject.Find(Bag + "/_btnBagOutBg/_btnBagInBg/UIItem(Clone)/_imgEquipMark"));
+                StartTests.Tap(Bag + "/_btnBagOutBg/_btnBagInBg/UIItem(Clone)/_btnItem");
+                StartTests.Tap(Bag + "/UIItemTooltipRenewalMAIN/_imgBg/_bottomContainer/_btnSell");
+                StartTests.Tap("UIControlManager/UICount/_btnOk");
+                Assert.True(StartTests.RunUntil(() => server.State.ItemsOf(hero).All(i => i.Code != StartWeapon), 10), "the taken-off weapon was not sold");
             }
             EngineLoop.Reset();
         }

@@ -27,7 +27,7 @@ namespace Game.Tests
             SingletonGameObjectBase<OBTARIX.DataTable>.Instance.LoadDataTables(null);
             SingletonBase<LobbyCharacterManager>.Instance.SetLobbyCharacter(new List<Constants.LobbyCharacterInfo>
             {
-                new Constants.LobbyCharacterInfo(7, (int)Constants.HeroClassCode.Knight, "Aria", new int[] { 1, 0 }, new List<int> { 101010001, 101020001, 101030001 }, null),
+                new Constants.LobbyCharacterInfo(7, (int)Constants.HeroClassCode.Knight, "Aria", new int[] { 1, 0 }, new List<int> { 101010001, 101030001, 101040001 }, null),
             });
             EngineLoop.RegisterLevel("CharacterSelect", typeof(CharacterSelectMain));
             Application.LoadLevel("CharacterSelect");

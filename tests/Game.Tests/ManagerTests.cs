@@ -94,7 +94,7 @@ namespace Game.Tests
             Assert.Equal(Constants.EquipmentParts.Weapon, bow.EquipParts);
             Assert.Equal(Constants.HeroClassCode.Archer, bow.NeedClass);
             Assert.Equal(11f, bow.StatusValue);
-            Assert.Equal(Constants.EquipmentParts.Armor, ItemTableInfo.GetItemInfo(102030001).EquipParts);
+            Assert.Equal(Constants.EquipmentParts.Armor, ItemTableInfo.GetItemInfo(102040001).EquipParts);
             Assert.Equal(2, ItemTableInfo.GetItemInfo(102010002).GradeInt);
             Assert.Equal(1, bow.GetRank.RankValue);
             Assert.Equal(new List<int> { 101010001, 101010002 }, SingletonBase<ItemManager>.Instance.GetEvolutionCodeList(101010001, true));
@@ -118,7 +118,7 @@ namespace Game.Tests
             Assert.Equal(2, manager.GetItemList(InventoryCategory.Equip, seq).Count);
             Assert.Equal("a", manager.FindItem(seq, 110720001)._ItemSerialCode);
 
-            manager.AddItem(seq, new EquipmentItem(5, 5, "e", 101020001, 1), InventoryCategory.CharacterEquip);
+            manager.AddItem(seq, new EquipmentItem(5, 5, "e", 101030001, 1), InventoryCategory.CharacterEquip);
             Assert.Equal("e", manager.GetCharacterEquipItem(seq, Constants.EquipmentParts.Helmet)._ItemSerialCode);
             Assert.Null(manager.GetCharacterEquipItem(seq, Constants.EquipmentParts.Weapon));
         }
