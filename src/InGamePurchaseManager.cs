@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// What the shop knows of the hero's purchases: the free gacha draws used (per shop code: when and
-/// how often today), the equipment and summon mileage with the summon mileage boxes it buys, the
+/// how often today), the equipment and summon mileage with the mileage boxes they buy, the
 /// month purchases and month events, and whether the event, daily and level-up packages may still
 /// be bought. A package the player hid "for today" stays hidden until the next day.
 /// </summary>
@@ -26,6 +26,7 @@ public class InGamePurchaseManager : SingletonBase<InGamePurchaseManager>
         ShopPetTicket = 71,
         PURCHASE_RESOURCE = 81,
         EXCHAGNGE_MATERIAL = 91,
+        MILEAGE_BOX = 101,
     }
 
     /// <summary>
@@ -191,6 +192,20 @@ public class InGamePurchaseManager : SingletonBase<InGamePurchaseManager>
     public int GetCurrentSumonMileage()
     {
         return _sumonMileage;
+    }
+
+    public int GetCurrentEquipMileage()
+    {
+        return _equipMileage;
+    }
+
+    /// <summary>
+    /// The equipment mileage box: the shop row with a need_gacha_mileage; 0 with none.
+    /// </summary>
+    public int GetEquipMileageBoxCode()
+    {
+        List<int> codes = SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetCodes((int)Constants.CodeTableCategory.ShopItem);
+        return codes.Find(code => GameUtil.ReadInt(code, "need_gacha_mileage") > 0);
     }
 
     /// <summary>

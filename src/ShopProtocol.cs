@@ -533,6 +533,9 @@ public class ShopProtocol : ProtocolBase
                         }
                         break;
 
+                    case (int)InGamePurchaseManager.PurchaseType.MILEAGE_BOX:
+                        UIResultBuyOneItem.Create(tableCode, 0, false, itemList, petList);
+                        break;
                     case (int)InGamePurchaseManager.PurchaseType.PURCHASE_RESOURCE:
                         break;
                     case (int)InGamePurchaseManager.PurchaseType.EXCHAGNGE_MATERIAL:

@@ -1,9 +1,10 @@
 // Stand-in for the game's servers: the cash shop's summons (140001 on a row with a gacha_count or a
-// need_mileage), the free draw records (140000) and the runes drawn (120001). A summon takes its price (a retry of a row with
+// need_mileage or a need_gacha_mileage), the free draw records (140000) and the runes drawn (120001). A summon takes its price (a retry of a row with
 // relay_discount 90 percent of it) or, free, one of the day's free draws once the cool time has run
 // out; it adds the row's mileage and gives gacha_count draws: equipment (tab 2505), runes (2504) or
 // pets (2506: the first forms of table 47). A mileage box (need_mileage) takes that much summon
-// mileage for one equipment draw.
+// mileage, the equipment mileage box (need_gacha_mileage) that much equipment mileage, for one
+// equipment draw.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,14 +51,16 @@ namespace GameServer
         private Reply Summon(Request request, State.User user, State.Character c, int code)
         {
             int needMileage = _gameData.Int(code, "need_mileage");
-            bool free = request.Int("IsFree") > 0 && needMileage <= 0;
+            int needEquipMileage = _gameData.Int(code, "need_gacha_mileage");
+            bool box = needMileage > 0 || needEquipMileage > 0;
+            bool free = request.Int("IsFree") > 0 && !box;
             int price = _gameData.Int(code, "price_gem") + _gameData.Int(code, "price_gold");
             if (request.Int("IsRetry") > 0 && _gameData.Int(code, "relay_discount") > 0)
             {
                 price = (int)Math.Round(price * 0.9);
             }
             bool gem = _gameData.Int(code, "price_gem") > 0;
-            int count = needMileage > 0 ? 1 : Math.Max(1, _gameData.Int(code, "gacha_count"));
+            int count = box ? 1 : Math.Max(1, _gameData.Int(code, "gacha_count"));
             Dictionary<string, object> reply = Map("tableCode", code, "ReturnCode", Success, "IsPiece", 0);
             lock (user)
             {
@@ -68,6 +71,14 @@ namespace GameServer
                         return Refuse(NotEnoughMileage);
                     }
                     c.SumonMileage -= needMileage;
+                }
+                else if (needEquipMileage > 0)
+                {
+                    if (c.EquipMileage < needEquipMileage)
+                    {
+                        return Refuse(NotEnoughMileage);
+                    }
+                    c.EquipMileage -= needEquipMileage;
                 }
                 else if (free)
                 {
@@ -108,7 +119,7 @@ namespace GameServer
                 reply["gold"] = c.Gold;
                 reply["shop_equip_mileage"] = c.EquipMileage;
                 reply["shop_sumon_mileage"] = c.SumonMileage;
-                switch (needMileage > 0 ? EquipShop : ShopKind(code))
+                switch (box ? EquipShop : ShopKind(code))
                 {
                     case RuneShop:
                         reply["rune"] = Enumerable.Range(0, count).Select(i => RuneRecord(c, DrawRune(c))).ToList();

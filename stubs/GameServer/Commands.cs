@@ -431,7 +431,7 @@ namespace GameServer
             }
             int code = request.Int("Gacha");
             int amount = Math.Max(1, request.Int("Amount"));
-            if (_gameData.Int(code, "gacha_count") > 0 || _gameData.Int(code, "need_mileage") > 0)
+            if (_gameData.Int(code, "gacha_count") > 0 || _gameData.Int(code, "need_mileage") > 0 || _gameData.Int(code, "need_gacha_mileage") > 0)
             {
                 return Summon(request, user, c, code);
             }

@@ -17,10 +17,11 @@ namespace Game.Tests
         /// The equipment tab's one draw is free at first: the server gives an item and starts its
         /// cool time, and the slot then shows its gem price; once the cool time has run
         /// out the slot is free again and the server gives it. The ten draws take 90 gems and give
-        /// ten items (UIResultBuyItem lists them) and 100 equipment mileage; the rune tab's one draw
+        /// ten items (UIResultBuyItem lists them) and 100 equipment mileage, which buys the equipment
+        /// mileage box (its reward named); the rune tab's one draw
         /// takes 100 gold for a rune (UIResultBuyRune), which joins the hero's runes the server gave at
         /// the start (120001); the pet tab's ten draws give ten pets
-        /// (UIResultBuyPet) and 100 summon mileage, which buys the first mileage box.
+        /// (UIResultBuyPet) and 100 summon mileage, which buys the first mileage box (its reward named).
         /// </summary>
         [Fact]
         public void TheCashShopsTabsSummonEquipmentRunesAndPets()
@@ -55,6 +56,13 @@ namespace Game.Tests
                 Assert.Equal((items + 11, 110, 100), (hero.Items.Count, user.Gem, hero.EquipMileage));
                 Assert.Equal(10, GameObject.Find("UIControlManager/UIResultBuyItem/_scrList").GetComponent<UIScrollList>().Count);
                 Tap("UIControlManager/UIResultBuyItem/_btnClose");
+                const string EquipMileage = Shop + "_imgBg/_attributeContainer/UIBlackMarketMileage/_imgBg/";
+                Assert.Equal(("Equipment mileage", "100/100"), (Text(EquipMileage + "_txtMileage"), Text(EquipMileage + "_txtMileageValue")));
+                Tap(EquipMileage + "_btnBox");
+                const string Reward = "UIControlManager/UIResultBuyOneItem/_imgBg/_btnFrame/_imgSlot0/_txtName";
+                Assert.True(RunUntil(() => GameObject.Find(Reward) != null && !string.IsNullOrEmpty(Text(Reward)) && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "the box's reward is not named");
+                Assert.Equal((items + 12, 0, "0/100"), (hero.Items.Count, hero.EquipMileage, Text(EquipMileage + "_txtMileageValue")));
+                Tap("UIControlManager/UIResultBuyOneItem/_imgBg/_btnOK");
 
                 // The cool time runs out (the draw was taken ten minutes ago): the slot turns free.
                 long earlier = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 601;
@@ -86,7 +94,8 @@ namespace Game.Tests
                 Assert.Equal("100/500", Text(Mileage + "_txtMileageValue"));
                 Tap(Mileage + "_imgProgressBg/_btnEpicEquip");
                 Assert.True(RunUntil(() => hero.SumonMileage == 0 && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "the box was not bought");
-                Assert.Equal(items + 13, hero.Items.Count);
+                Assert.Equal(items + 14, hero.Items.Count);
+                Assert.True(IsOpen(UIResultBuyOneItem.GetDefaultName()), "the pet box's reward is not named");
                 Assert.Equal("0/500", Text(Mileage + "_txtMileageValue"));
             }
             EngineLoop.Reset();
