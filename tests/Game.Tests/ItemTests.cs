@@ -127,6 +127,35 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The blacksmith's forge opens the enchant window on the bag: the equipment tapped there
+        /// becomes the target, and its enchant takes the gold and the stone.
+        /// </summary>
+        [Fact]
+        public void TheForgeEnchantsAnItemPickedFromTheBag()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                s.State.AddToBag(hero, Stone, 1);
+            }))
+            {
+                EnterVillage();
+                Tap(VillageTests.QuickMoveButton(VillageTests.EnterQuickMove()) + "/_quickButton");
+                Tap("UIControlManager/UIBuildingEntrance/_btnAction1");
+                const string Forge = "UIControlManager/UIEquipEnchant/";
+                Assert.True(RunUntil(() => GameObject.Find(Forge + "UIBag(Clone)") != null && GameObject.Find(Forge + "UIBag(Clone)").GetComponent<UIBag>()._itemSettingComplete, 5), "the forge shows no bag");
+                Tap(Forge + "UIBag(Clone)/_btnBagOutBg/_btnBagInBg/UIItem(Clone)/_btnItem");
+                Assert.Equal(("Knight's Sword", "1/1"), (Text(Forge + "_imgBg/_txtName"), Text(Forge + "_imgBg/_txtNeedStone")));
+                Tap(Forge + "_imgBg/_btnEnchant");
+                Assert.True(RunUntil(() => IsOpen(UIEquipUpgradeResult.GetDefaultName()), 10), "no result");
+                Assert.Equal((810100001, 900), (hero.Items.First(i => i.Wearing).EnchantCode, hero.Gold));
+                Assert.Equal("Knight's Sword +1", Text(Forge + "_imgBg/_txtName"));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
         /// Evolve from the worn weapon's upgrade popup: the window shows the weapon, what it
         /// becomes and its two evolve stones; the server (40005) takes 300 gold and the stones and
         /// makes it the next rank, which the result window, the window and the worn slot show.
@@ -203,7 +232,8 @@ namespace Game.Tests
         /// Option change of a bag weapon with two options, from its tooltip's upgrade popup: the
         /// window shows the cost (1 material, 100 gold); the server (40015) takes them and draws
         /// both options again from the row's option group; the result popup opens over the window,
-        /// and the client's item holds the new options and one change made.
+        /// and the client's item holds the new options and one change made. A second change, short of
+        /// its 2 materials, is refused with a warning before any request.
         /// </summary>
         [Fact]
         public void ABagWeaponsOptionsChangeForAMaterialAndGold()
@@ -233,6 +263,11 @@ namespace Game.Tests
                 Assert.All(spare.Options.Take(2), o => Assert.InRange(o, 850000001, 850000003));
                 Assert.Equal(spare.Options, ClientItem(hero.Seq, spare)._options);
                 Assert.Equal(1, ClientItem(hero.Seq, spare)._optionChangeCount);
+
+                SingletonGameObjectBase<UIControlManager>.Instance.CloseUIContainer(UIItemOptionChangeResult.GetDefaultName());
+                Tap(Change + "_btnChange");
+                Assert.False(IsOpen(UILoadingIndicator.GetDefaultName()), "the second change was sent");
+                Assert.Equal("Not enough materials or gold.", Text("UIControlManager/UISystemFadeOutPopUp/_upperCenterContainer/_txtSystem"));
             }
             EngineLoop.Reset();
         }
