@@ -16,9 +16,9 @@ public class ArcherBase : Player
 
 
 	/// <summary>
-	/// Path key of the arrow model the parts controller attaches.
+	/// Path key of the arrow model the parts controller attaches: the bow arrow bundle its PrepareAssets queues.
 	/// </summary>
-	public static int _ArrowPathKey = 567110;
+	public static int _ArrowPathKey = 200963;
 
 	public GameObject _AttachedArrow;
 }

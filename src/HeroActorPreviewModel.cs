@@ -115,7 +115,7 @@ public class HeroActorPreviewModel : ObjectBase
 	}
 
 	/// <summary>
-	/// A default equipment set: the set row lists its items ("code,code,...").
+	/// A default equipment set: the start item group row names its items in item1_code ... item10_code.
 	/// </summary>
 	public void SetEquipItemList(int equipSetCode)
 	{
@@ -127,11 +127,10 @@ public class HeroActorPreviewModel : ObjectBase
 		{
 			return;
 		}
-		string[] codes = Convert.ToString(table.GetData(equipSetCode, "item_codes")).Split(',');
-		for (int i = 0; i < codes.Length; i++)
+		for (int i = 1; i <= 10; i++)
 		{
-			int itemCode;
-			if (int.TryParse(codes[i], out itemCode) && itemCode > 0)
+			int itemCode = Convert.ToInt32(table.GetData(equipSetCode, "item" + i + "_code"));
+			if (itemCode > 0)
 			{
 				_equipItemList[ItemTableInfo.GetItemInfo(itemCode).EquipParts] = itemCode;
 			}

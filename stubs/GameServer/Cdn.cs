@@ -3,12 +3,17 @@
 // engine stand-in's AssetBundle): 1.dat is "tables", the game data. A pack is what
 // PackDownLoadManager.UnpackFiles reads: an int32 file count, then per file its name
 // (BinaryWriter string), an int32 length and the bytes. The pack BundlePack holds "<key>.dat" for
-// each view data/prefabs/<key>.txt whose name is a path key (a number); the other packs hold none.
+// each view data/prefabs/<key>.txt whose name is a path key (a number), and, as a blank placeholder
+// (a bundle naming no view), for each picture and sound key that the game names: the numbers in
+// the tables' picture and sound columns (img, icon, sound) and the UI sound enums' members. Any other
+// key has no bundle; the other packs hold none.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
 
 namespace GameServer
 {
@@ -24,6 +29,12 @@ namespace GameServer
             "sp0_npc", "sp0_pet", "sp0_player", "sp0_quest", "sp0_scene", "sp0_sound", "sp0_stage", "sp0_tactic",
             "sp0_texture", "sp1", "sp2", "sp3", "sp4", "sp5", "sp6", "sp7", "sp8", "sp9",
         };
+
+        /// <summary>The tables' columns that hold picture and sound keys.</summary>
+        private static readonly Regex ArtColumn = new Regex("img|icon|sound", RegexOptions.IgnoreCase);
+
+        /// <summary>The game's enums of UI sound keys.</summary>
+        private static readonly string[] UISounds = { "UIConstants.UISound, Game", "UISoundConstants+UISound, Game" };
 
         private readonly string _dataPath;
 
@@ -74,9 +85,17 @@ namespace GameServer
             {
                 return new string[0];
             }
+            IEnumerable<string> art = Directory.GetFiles(Path.Combine(_dataPath, "tables"), "*.xml")
+                .SelectMany(file => XDocument.Load(file).Root.Elements().SelectMany(row => row.Elements()))
+                .Where(column => ArtColumn.IsMatch(column.Name.LocalName))
+                .Select(column => column.Value.Trim());
+            IEnumerable<string> sounds = UISounds.Select(Type.GetType).Where(type => type != null)
+                .SelectMany(type => Enum.GetValues(type).Cast<object>().Select(value => Convert.ToInt64(value).ToString()));
             return Directory.GetFiles(Path.Combine(_dataPath, "prefabs"), "*.txt")
                 .Select(Path.GetFileNameWithoutExtension)
-                .Where(n => n.Length > 0 && n.All(char.IsDigit))
+                .Concat(art).Concat(sounds)
+                .Where(n => n.Length > 0 && n != "0" && n.All(char.IsDigit))
+                .Distinct()
                 .OrderBy(n => n, StringComparer.Ordinal);
         }
 

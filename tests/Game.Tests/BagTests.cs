@@ -48,6 +48,35 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// Pictures and sounds that a table row or a code constant names come as bundles: the bag's
+        /// third tab shows an option stone (its picture a key of table 11), and hero
+        /// coins spent (the chat's cheat) play the coin sound (a UI sound constant); neither quits.
+        /// </summary>
+        [Fact]
+        public void TheThirdTabAndTheCoinSoundFindTheirBundles()
+        {
+            using (GameServer.Server server = StartTests.Boot(s => s.State.AddItem(s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems()), 110720001, false)))
+            {
+                SocialTests.EnterVillage();
+                StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCharacter");
+                StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightCharacterGroupContainer/_btnBag");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(Bag) != null && GameObject.Find(Bag).GetComponent<UIBag>()._itemSettingComplete, 5), "the bag did not open");
+                StartTests.Tap(Bag + "/_btnBagOutBg/_btnTab3");
+                Assert.True(StartTests.RunUntil(() => InBag().Contains(110720001), 5), "the third tab shows no option stone");
+
+                StartTests.Tap("UIControlManager/UIChatSmall/_btnChat");
+                string input = "UIControlManager/UIChatLarge/UIChatLargeChannel/_middleCenterContainer/_imgInputBg/_txtFieldInput";
+                StartTests.TypeText(input, "///changemoney 1 50");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._HeroCoin._Value == 50, 10), "no coins");
+                StartTests.TypeText(input, "///changemoney 1 10");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._HeroCoin._Value == 10, 10), "no coins spent");
+                StartTests.RunUntil(() => false, 1);
+                Assert.False(Application.isQuitting);
+            }
+            EngineLoop.Reset();
+        }
+
         /// <summary>The codes the window's equipment slots show.</summary>
         private static int[] Worn()
         {
