@@ -504,10 +504,9 @@ public class StageProtocol : ProtocolBase
         if (CharacterManager.Instance._Hero._Info._InstantStageTicket == null)
             return;
 
+        CharacterManager.Instance._Hero._Info.SetStaminaInfo(stamina, firstStaminaTime);
         CharacterManager.Instance._Hero._Info._InstantStageTicket.RefreshStageInstantUIs();
         //<<.
-
-        CharacterManager.Instance._Hero._Info.SetStaminaInfo(stamina, firstStaminaTime);
 
     }
 

@@ -481,7 +481,8 @@ namespace GameServer
         }
 
         // 20001: a new character with the class and name the client chose, wearing its class's start
-        // items; a name another character holds is refused with ALREADY_NAME.
+        // items, its stamina full (its level row's stamina_max); a name another character holds is
+        // refused with ALREADY_NAME.
         private Reply CreateCharacter(Request request)
         {
             State.User user = _state.FindUser(request.Int("UserSeq"));
@@ -496,6 +497,7 @@ namespace GameServer
             }
             int classCode = request.Int("character_code");
             State.Character c = _state.AddCharacter(user, classCode, name, _gameData.StartItems(classCode));
+            c.Stamina = _gameData.Int(NormalLevelCodeBase + c.Level, "stamina_max");
             GiveStartBag(c, classCode);
             return Data(Map("char_data", LobbyRecord(c), "char_item", EquipRecords(c)));
         }
@@ -651,7 +653,7 @@ namespace GameServer
 
         // 90002: the entered stage is cleared with the stage missions the client counted met, and its
         // clear gold and experience are paid once for the entry; the reply carries the character's
-        // stamina and the stage's clear record.
+        // stamina (with the time to its next point, as 20000 gives it) and the stage's clear record.
         private Reply ClearStage(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -674,7 +676,8 @@ namespace GameServer
                 PayClear(c, stage, request.Int("stage_idx"));
                 FinishTutorials(c, stage);
                 c.StageClears[stage] = PlayCount(c, stage) + 1;
-                return Data(Map("character_stamina", c.Stamina, "character_last_used_stamina", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                RefillStamina(c);
+                return Data(Map("character_stamina", c.Stamina, "character_last_used_stamina", StaminaRemainTime(c),
                     "stage_code", stage, "area_code", _gameData.Int(stage, "area_code"),
                     "stage_achieve1", met[0], "stage_achieve2", met[1], "stage_achieve3", met[2], "stage_play_count", PlayCount(c, stage), "drop_item", GiveDrops(c),
                     "reward_area_code", EndChapter(c, stage)));

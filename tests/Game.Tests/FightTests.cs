@@ -282,6 +282,10 @@ namespace Game.Tests
                 Assert.False(SingletonGameObjectBase<QuestManager>.Instance.IsExistCompulsionEnterTutorial());
                 Assert.True(SingletonGameObjectBase<QuestManager>.Instance.IsExistCompletedQuestCode((int)HeroesHamburger.TableEnum.QuestCode.FirstQuest));
                 Assert.True(SingletonGameObjectBase<FriendManager>.Instance._CurrentMyFriendCount < SingletonGameObjectBase<FriendManager>.Instance._MaxFriendCount, "an accepted friend request would be refused");
+                // The new hero's stamina is its level's full 51, on the server and in the title alike.
+                StartTests.RunUntil(() => false, 1);
+                Assert.Equal(51, user.Characters.Single().Stamina);
+                Assert.Equal(new[] { "51 / 51" }, StageTests.StaminaTitles());
             }
             EngineLoop.Reset();
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -17,7 +18,7 @@ namespace Game.Tests
         /// stage start (90001), whose stamina the server takes, and the field loads the stage with
         /// the hero in it; the hero kills the stage's monsters (FightTests), the stage is cleared
         /// (90002), its result screen shows what the clear paid, and its village button leads back
-        /// to the village.
+        /// to the village, whose stamina stays the server's.
         /// </summary>
         [Fact]
         public void TheDungeonButtonLeadsThroughTheWorldMapToTheFirstStage()
@@ -77,6 +78,8 @@ namespace Game.Tests
                 Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._IsLoadingCompleteCurrentScene, 10), "the village did not finish loading");
                 Assert.True(Vector3.Distance(SingletonGameObjectBase<ObjectManager>.Instance.FindBuilding((int)BuildingConstants.UniqueBuildingCode.Portal).transform.position,
                     SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.transform.position) < 0.05f, "the hero is not at the portal");
+                StartTests.RunUntil(() => false, 1);
+                Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
             }
             EngineLoop.Reset();
         }
@@ -85,7 +88,7 @@ namespace Game.Tests
         /// An instant clear (sweep) of a stage the hero has cleared, with all its missions met:
         /// the world map's stage shows the sweep button; using it sends 90000, for which the server
         /// takes a ticket, one of the stage's sweeps and its stamina and gives its gold and clear
-        /// experience, and the client shows the result.
+        /// experience, and the client shows the result, its stamina in every title as the server's.
         /// </summary>
         [Fact]
         public void ASweepOfAClearedStageTakesATicketAndShowsTheResult()
@@ -109,6 +112,7 @@ namespace Game.Tests
                 Assert.True(hero.Gold > gold);
                 Assert.Equal(hero.Gold, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value);
                 Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
+                Assert.Equal(new[] { "45 / 51", "45 / 51" }, StaminaTitles());
                 Assert.Equal(1, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._InstantStageTicket._Current);
                 Assert.Equal(40, hero.Exp);
                 Assert.Equal("40", SocialTests.Text("UIControlManager/UIStageInstantComplete/_imgPopup/_imgResultFrame/_imgResultBg/_txtGetExp"));
@@ -174,6 +178,13 @@ namespace Game.Tests
                 Assert.Empty(hero.StageSweeps);
             }
             EngineLoop.Reset();
+        }
+
+        /// <summary>The texts of the stamina titles on screen (the village's and the world map's).</summary>
+        internal static string[] StaminaTitles()
+        {
+            return Object.FindObjectsOfType<UIBtnTitleStamina>().Where(t => t.gameObject.activeInHierarchy)
+                .Select(t => t.transform.FindChild("_btnProperty/_barStamina/_txtStamina").GetComponent<SpriteText>().Text).ToArray();
         }
 
         private static void OpenFirstStage()
