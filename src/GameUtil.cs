@@ -677,7 +677,7 @@ public static class GameUtil
 
     #region Text
     /// <summary>
-    /// Puts names into a text at {0}, {1} ...
+    /// Puts names into a text at {0}, {1} ..., or into its [NAME] marks in order.
     /// </summary>
     public static string InsertName(string text, params string[] names)
     {
@@ -690,7 +690,7 @@ public static class GameUtil
         {
             builder.Replace("{" + i + "}", names[i]);
         }
-        return builder.ToString();
+        return new Constants.StringReplace(builder.ToString(), names)._NewText;
     }
 
     public static string MakeString(params object[] parts)

@@ -1,8 +1,9 @@
 using System;
 
 /// <summary>
-/// The menu of a village building the hero has entered: up to four action buttons and the exit
-/// button, each running the building's action. Buttons are enabled one by one (a mode that is
+/// The menu of a village building the hero has entered: up to four action buttons, each labelled
+/// from the building's row (action1_name_code ...), and the exit button, each running the
+/// building's action. Buttons are enabled one by one (a mode that is
 /// closed ...); the dungeon shows its raid state on the second button.
 /// </summary>
 public class UIBuildingEntrance : UIContainerBase
@@ -10,6 +11,7 @@ public class UIBuildingEntrance : UIContainerBase
     public const int ButtonCount = 4;
 
     protected UIButton[] _btnActions = new UIButton[ButtonCount];
+    protected SpriteText[] _txtActions = new SpriteText[ButtonCount];
     protected UIButton _btnExit;
     protected PackedSprite _imgRaidState;
 
@@ -54,6 +56,7 @@ public class UIBuildingEntrance : UIContainerBase
         {
             int index = i;
             _btnActions[i] = FindChildComponent<UIButton>(transform, "_btnAction" + (i + 1));
+            _txtActions[i] = FindChildComponent<SpriteText>(_btnActions[i].transform, "_txtAction");
             _btnActions[i].AddInputDelegate((ref POINTER_INFO ptr) =>
             {
                 if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
@@ -76,6 +79,12 @@ public class UIBuildingEntrance : UIContainerBase
         _actions[2] = action3;
         _actions[3] = action4;
         _exitAction = exitAction;
+        // The building the hero entered is the village's interaction object by now.
+        ObjectBase building = SingletonGameObjectBase<VillageManager>.Instance._InterectionObject;
+        for (int i = 0; i < ButtonCount; ++i)
+        {
+            _txtActions[i].Text = building == null ? string.Empty : LocalizationUtil.GetMent(GameUtil.ReadInt(building._ObjectCode, "action" + (i + 1) + "_name_code"));
+        }
 
         SetRaidState(0);
         Open();

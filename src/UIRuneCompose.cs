@@ -116,9 +116,9 @@ public class UIRuneCompose : UIContainerBase
             return;
         }
         PlayUISound(UIConstants.UISound.button_basic);
+        // IsPossiblePurchase shows the not-enough-gold popup itself.
         if (!SingletonBase<GameInfo>.Instance.IsPossiblePurchase(GetPrice()))
         {
-            UISystemPopUp.ShowNotEnoughGold(null);
             return;
         }
         List<Rune> runes = new List<Rune>(_registeredRunes);

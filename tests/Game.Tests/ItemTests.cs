@@ -57,6 +57,7 @@ namespace Game.Tests
                 OpenBag();
                 Tap(Bag + "/_btnBagOutBg/_btnTab4");
                 Tap(FirstItem);
+                Assert.Equal("Restores 10 stamina.", UiText(Bag + "/UIItemTooltipRenewalMAIN/_imgBg/_middleContainer/_txtDescription"));
                 Tap(Tooltip + "_btnUse");
                 Assert.True(RunUntil(() => SingletonBase<ItemManager>.Instance.FindItem(hero.Seq, Potion)._Amount == 1, 10), "the potion was not used");
                 Assert.Equal(1, hero.Bag.Single().Amount);
@@ -72,6 +73,9 @@ namespace Game.Tests
                 Assert.Equal(1050, hero.Gold);
                 Assert.Equal("1,050", Text("UIControlManager/UIProperty/UIBtnTitleGold(Clone)/_btnProperty/_txtGold"));
                 Assert.Empty(hero.Bag);
+
+                Tap(Window + "/_imgCharacterBg/_slotHpPotion/UIItem(Clone)/_btnItem");
+                Assert.Equal(("Potion", "No potion left. Buy potions at the item shop?"), (Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_txtTitle"), Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent")));
             }
             EngineLoop.Reset();
         }
@@ -293,6 +297,7 @@ namespace Game.Tests
                 Assert.True(IsOpen(UIEquipDecompose.GetDefaultName()), "the decompose window did not open");
                 const string Decompose = "UIControlManager/UIEquipDecompose/";
                 Assert.True(RunUntil(() => GameObject.Find(Decompose + "UIBag(Clone)").GetComponent<UIBag>()._itemSettingComplete, 5), "the bag did not fill");
+                Assert.Equal("Tap the equipment to decompose.", GameObject.Find(Decompose + "UIBag(Clone)").GetComponentInChildren<UIBtnEmptyToolTip>().GetComponentInChildren<SpriteText>().Text);
                 Tap(Decompose + "UIBag(Clone)/_btnBagOutBg/_btnBagInBg/UIItem(Clone)/_btnItem");
                 Assert.Equal("1", Text(Decompose + "_btnOutBg/_btnResultBg/_imgPowderBg0/_txtPowder"));
                 Tap(Decompose + "_btnOutBg/_btnDecompose");

@@ -63,7 +63,7 @@ namespace Game.Tests
 
         /// <summary>
         /// The rune job from the village: the character group's Rune button lists the bag's runes;
-        /// one is set in the page's first slot (the server keeps the slot), the other is sold for
+        /// one is set in the page's first slot (the server keeps the slot; the page lists its stat), the other is sold for
         /// its row's gold, and the set one is taken out again and then destroyed.
         /// </summary>
         [Fact]
@@ -73,6 +73,8 @@ namespace Game.Tests
             using (OpenRunes(out hero))
             {
                 SetInFirstSlot();
+                SpriteText[] stat = GameObject.Find("UIControlManager/UIRuneEquipInfo").GetComponentsInChildren<SpriteText>().Where(t => t.name == "_txtName" && t.transform.parent.FindChild("_txtValue") != null).ToArray();
+                Assert.Equal("Attack", stat.Single().Text.Trim());
 
                 Tap(Inven);
                 TapAndWait(Popup + "_btnBlue", () => hero.Runes.Count == 1);
@@ -107,6 +109,7 @@ namespace Game.Tests
                 Tap(Ok);
                 Assert.Equal(bought, StartTests.RunUntil(() => hero.RunePages.Count > 0 && SingletonBase<RuneManager>.Instance.IsRunePageBuy(2), 2));
                 Assert.Equal((bought ? 0 : 49, !bought), (hero.HeroCoin, StartTests.IsOpen(UISystemPopUp.GetDefaultName())));
+                Assert.True(bought || SocialTests.Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_txtTitle") == "Hero coins", "the popup has no title");
             }
             EngineLoop.Reset();
         }
@@ -137,6 +140,11 @@ namespace Game.Tests
                 Assert.Equal(composed ? (900, 2) : (99, 1), (hero.Gold, hero.Runes.Max(r => r.Code) % 10));
                 Assert.Equal(composed ? 0 : 3, SingletonBase<RuneManager>.Instance._RuneList._UnEquipRuneDic[RuneConstant.RuneRank.D].Count);
                 Assert.Equal(!composed, StartTests.IsOpen(UISystemPopUp.GetDefaultName()));
+                if (!composed)
+                {
+                    Tap("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk");
+                    Assert.False(StartTests.RunUntil(() => StartTests.IsOpen(UISystemPopUp.GetDefaultName()), 1), "the popup showed twice");
+                }
             }
             EngineLoop.Reset();
         }

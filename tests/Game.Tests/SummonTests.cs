@@ -134,7 +134,7 @@ namespace Game.Tests
         /// <summary>
         /// The settings' coupon button opens the coupon popup: an empty code is not sent, an unknown
         /// one is refused with the code's message, a known one puts its gold in the mailbox once
-        /// (a second use is refused).
+        /// (a second use is refused); the postbox shows the coupon's post with its subtitle and time left.
         /// </summary>
         [Fact]
         public void ACouponTheServerKnowsPaysItsRewardOnce()
@@ -156,6 +156,7 @@ namespace Game.Tests
                     Assert.True(RunUntil(() => GameObject.Find(PopUpOk) != null && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "no answer to " + code);
                     Assert.Equal(code == "NOPE" ? "This coupon code is not valid." : code == "welcome" ? "The coupon is used: its reward waits in your mailbox." : "This coupon has already been used.",
                         Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent"));
+                    Assert.Equal("Coupon", Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_txtTitle"));
                     Tap(PopUpOk);
                     EngineLoop.Frame();
                     if (code == "welcome")
@@ -165,8 +166,18 @@ namespace Game.Tests
                     }
                 }
                 Assert.Equal((posts + 1, 300), (hero.Posts.Count, hero.Posts.Last().GiftCount));
+                Tap("UIControlManager/UIParticularPopup/_btnClose");
+                Tap(Community);
+                Tap(CommunityGroup + "_btnMail");
+                Assert.True(RunUntil(() => PostTexts("_txtTitle").Contains("Coupon reward"), 10), "the coupon post has no subtitle");
+                Assert.All(PostTexts("_txtRemainTime"), t => Assert.Equal("Time left\n6 days", t));
             }
             EngineLoop.Reset();
+        }
+
+        private static string[] PostTexts(string name)
+        {
+            return GameObject.Find("UIControlManager/UIPostBox").GetComponentsInChildren<SpriteText>().Where(t => t.name == name).Select(t => t.Text).ToArray();
         }
 
         /// <summary>

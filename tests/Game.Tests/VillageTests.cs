@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -32,6 +33,7 @@ namespace Game.Tests
                 Assert.Equal(Constants.VillageModeState.BuildingEntrance, village._currentVillageMode);
                 Assert.Same(blacksmith, village._InterectionObject);
                 Assert.True(StartTests.IsOpen(UIBuildingEntrance.GetDefaultName()), "the entrance did not open");
+                Assert.Equal(new[] { "Forge", "Evolve", "Compose" }, new[] { 1, 2, 3 }.Select(i => SocialTests.Text(Entrance + "/_btnAction" + i + "/_txtAction")));
                 Transform hero = SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.transform;
                 Assert.True(Vector3.Distance(hero.position, blacksmith.transform.position) < 0.05f, "the hero is not at the blacksmith");
 
