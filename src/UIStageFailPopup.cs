@@ -33,6 +33,10 @@ public class UIStageFailPopup : UIContainerBase
     {
         _btnRetry = AddInputDelegate<UIButton>(transform, "_btnRetry", OnClickRetry);
         _btnVillage = AddInputDelegate<UIButton>(transform, "_btnVillage", OnClickVillage);
+        FindChildComponent<SpriteText>(transform, "_txtTitle").Text = LocalizationUtil.GetMent(920207006);
+        FindChildComponent<SpriteText>(transform, "_txtMent").Text = LocalizationUtil.GetMent(920207007);
+        FindChildComponent<SpriteText>(_btnRetry.transform, "_txtRetry").Text = LocalizationUtil.GetMent(920207005);
+        FindChildComponent<SpriteText>(_btnVillage.transform, "_txtVillage").Text = LocalizationUtil.GetMent(920207004);
     }
 
     protected override void CloseProccess()

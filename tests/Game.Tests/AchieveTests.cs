@@ -10,7 +10,7 @@ namespace Game.Tests
     public class AchieveTests
     {
         private const string AchieveList = "UIControlManager/UIAchieve/_scrollList";
-        private const int Completed = 522001001;
+        private const int Completed = 522005001;
         private const int Going = 522002001;
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace Game.Tests
             using (GameServer.Server server = Boot(s =>
             {
                 hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
-                hero.Achieves[Completed] = 1;
+                hero.Achieves[Completed] = 2;
                 hero.Achieves[Going] = 3;
             }))
             {
@@ -34,7 +34,7 @@ namespace Game.Tests
                 Tap("UIControlManager/UIVillageMenu/_lowerRightToDoGroupContainer/_btnAchieve");
                 Assert.True(IsOpen(UIAchieve.GetDefaultName()), "the achievement window did not open");
                 Assert.Equal(new[] { (Completed, AchieveState.Complete), (Going, AchieveState.Progress) }, Listed());
-                Assert.Equal("1/1", Text(AchieveList + "/UIAchieveSlotRoot/slot/_txtProgress"));
+                Assert.Equal("2/2", Text(AchieveList + "/UIAchieveSlotRoot/slot/_txtProgress"));
 
                 int gold = hero.Gold;
                 Tap(AchieveList + "/UIAchieveSlotRoot/slot/_btnReward");

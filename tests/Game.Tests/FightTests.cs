@@ -55,6 +55,7 @@ namespace Game.Tests
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIRevivePopup.GetDefaultName()), 30), "the revive popup did not open");
                 Assert.True(knight._IsDie);
                 Assert.Equal("30", SocialTests.Text(Revive + "_btnRevive/_imgPrice/_txtPrice"));
+                Assert.Null(GameObject.Find(Revive + "_btnRevive/_containerFreeRevive"));
 
                 StartTests.Tap(Revive + "_btnRevive");
                 Assert.True(StartTests.RunUntil(() => !StartTests.IsOpen(UIRevivePopup.GetDefaultName()) && !knight._IsDie, 10), "the hero was not revived");
@@ -66,6 +67,7 @@ namespace Game.Tests
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIRevivePopup.GetDefaultName()), 30), "the revive popup did not open again");
                 StartTests.Tap(Revive + "_btnGiveup");
                 Assert.True(StartTests.IsOpen(UIStageFailPopup.GetDefaultName()), "giving up opened no fail popup");
+                Assert.Equal("Stage failed", SocialTests.Text("UIControlManager/UIStageFailPopup/_txtTitle"));
                 StartTests.Tap("UIControlManager/UIStageFailPopup/_btnVillage");
                 Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage
                     && SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not come back");
@@ -119,6 +121,7 @@ namespace Game.Tests
                 Assert.Equal("Health Potion", SocialTests.Text(row + "_txtName"));
                 Assert.Equal("2", SocialTests.Text(row + "_txtCount"));
                 StartTests.Tap(Revive + "_btnGiveup");
+                Assert.Equal("Leave the stage", SocialTests.Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_txtTitle"));
                 StartTests.Tap("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk");
                 Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage
                     && SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not come back");

@@ -81,7 +81,7 @@ namespace Game.Tests
             using (GameServer.Server server = Boot(s => hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
             {
                 SocialTests.EnterVillage();
-                Assert.Equal(new[] { 522001001, 522002001, GoldAchieve }, hero.Achieves.Keys.OrderBy(k => k));
+                Assert.Equal(new[] { 522002001, GoldAchieve, 522005001 }, hero.Achieves.Keys.OrderBy(k => k));
                 // The stage clear's reply adds the run's gold this way (StageProtocol.ReceiveStageClear).
                 SingletonBase<GameInfo>.Instance.AddGold(120);
                 Assert.True(RunUntil(() => hero.Achieves[GoldAchieve] == 100 && SingletonGameObjectBase<AchievementManager>.Instance.GetCompleteCount() == 1, 10), "the gold did not move its achievement");

@@ -6,6 +6,7 @@ namespace Game.Tests
     public class StageTests
     {
         private const int FirstStage = 611010001;
+        private const int HardStage = 612010001;
         private const string Worldmap = "UIControlManager/UIWorldmap";
         private const string Start = "UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart";
         private const string Result = "UIControlManager/UIStageClearResult/";
@@ -172,6 +173,70 @@ namespace Game.Tests
                 Assert.False(StartTests.IsOpen(UIStageInstantComplete.GetDefaultName()));
                 Assert.Equal(stamina, hero.Stamina);
                 Assert.Empty(hero.StageSweeps);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// A sweep of a stage whose entries for today are used up is refused by the stage's own
+        /// check (StageManager.IsUsableTicket) with its popup, which offers the gem shop.
+        /// </summary>
+        [Fact]
+        public void ASweepOfAStageWithNoEntryLeftIsRefused()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                hero.ClearedStages[FirstStage] = new[] { 1, 0, 0 };
+                hero.StageSweeps[FirstStage] = 3;
+                hero.SkipTickets = 2;
+            }))
+            {
+                OpenFirstStage();
+                StartTests.Tap(Worldmap + "/_LCCtn/_btnStageInfoBg/_cleanUpContainer/UIStageInstant(Clone)/_imgBg/_btnInstant");
+                Assert.Equal("Stage entries", SocialTests.Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_txtTitle"));
+                Assert.Equal(920867003, SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UISystemPopUp.GetDefaultName()).GetComponent<UISystemPopUp>()._SystemPopupInfo._mentCode);
+                EngineLoop.RunFrames(30);
+                Assert.Equal(2, hero.SkipTickets);
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Hard mode: below the hard-mode level (800204011) the single play is refused with its
+        /// warning; the cheat page's addexp takes the hero to that level (the level achievement
+        /// moves), and the hard stage is then played and cleared.
+        /// </summary>
+        [Fact]
+        public void AHeroAtTheHardModeLevelPlaysAndClearsAHardStage()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                hero.ClearedStages[FirstStage] = new[] { 1, 0, 0 };
+                hero.Level = 10;
+            }))
+            {
+                SocialTests.EnterVillage();
+                StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnDungeon");
+                StartTests.Tap(Worldmap + "/_ULCtn/_imgModeBg/_btnModeNext");
+                StartTests.Tap(Worldmap + "/_LCCtn/_btnStageInfoBg/_btnSingle");
+                Assert.Equal("Hard mode opens at level 11.", SocialTests.Text("UIControlManager/UISystemFadeOutPopUp/_upperCenterContainer/_txtSystem"));
+                Assert.False(StartTests.IsOpen(UIStagePrepare.GetDefaultName()));
+
+                SingletonGameObjectBase<CheatManager>.Instance.DoCheatFromString("addexp 22500");
+                Assert.True(StartTests.RunUntil(() => hero.Achieves[522005001] == 2, 10), "the level achievement did not move");
+                Assert.Equal(11, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value);
+                StartTests.Tap(Worldmap + "/_LCCtn/_btnStageInfoBg/_btnSingle");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(Start).GetComponent<UIButton>().controlIsEnabled, 10), "the start button stays disabled");
+                StartTests.Tap(Start);
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<FieldPlayManager>.Instance._FieldLoadingComplete, 60), "the field did not load");
+                Assert.Equal(HardStage, SingletonGameObjectBase<StageManager>.Instance._CurrentStageCode);
+                FightTests.KillMonsters();
+                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the stage was not cleared");
+                Assert.True(hero.ClearedStages.ContainsKey(HardStage));
             }
             EngineLoop.Reset();
         }
