@@ -8,6 +8,12 @@ public class LobbyCharacterManager : SingletonBase<LobbyCharacterManager>
 {
     private List<Constants.LobbyCharacterInfo> _lobbyCharacterList = new List<Constants.LobbyCharacterInfo>();
 
+    /// <summary>
+    /// The character slots the account has open, as the server keeps them; the list offers the
+    /// others for sale.
+    /// </summary>
+    public int _OpenSlotCount { get; set; }
+
     public void ClearCharacterList()
     {
         _lobbyCharacterList.Clear();

@@ -19,6 +19,11 @@ public class UICharacterSelect : UIContainerBase
     /// </summary>
     private const int _MaxSlotCount = 4;
 
+    /// <summary>
+    /// The slot row (its price_gem) of the account's nth character slot is this plus n.
+    /// </summary>
+    private const int _SlotCodeBase = 270000000;
+
     private UIScrollList _scrollSlot;
     private UIButton _btnStart;
     private UIButton _btnCreate;
@@ -107,10 +112,16 @@ public class UICharacterSelect : UIContainerBase
             {
                 AddSlot().SlotSetup(UICharacterSlotBase.SlotType.Select, i, heroes[i]);
             }
-            // A free place gets an empty slot that leads to creation.
-            if (heroCount < _MaxSlotCount)
+            // A free place gets an empty slot that leads to creation; each place not open yet
+            // shows its slot row, to be bought.
+            int openCount = Mathf.Max(heroCount, SingletonBase<LobbyCharacterManager>.Instance._OpenSlotCount);
+            if (heroCount < Mathf.Min(openCount, _MaxSlotCount))
             {
                 AddSlot().SlotSetup(UICharacterSlotBase.SlotType.Select, heroCount, 0);
+            }
+            for (int i = openCount; i < _MaxSlotCount; i++)
+            {
+                AddSlot().SlotSetup(UICharacterSlotBase.SlotType.Select, _slotRoots.Count, _SlotCodeBase + i + 1);
             }
         }
         else

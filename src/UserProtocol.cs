@@ -37,7 +37,7 @@ public class UserProtocol : ProtocolBase
                 ReceiveAttendance(receivedData);
                 break;
             case Constants.Networks.Protocols.User.AddSlot:
-                SingletonBase<GameInfo>.Instance.SetMoney(Constants.Networks.ProtocolUtil.GetProtocolDataField(receivedData, "AddSlot DataField null"));
+                ReceiveAddSlot(receivedData);
                 break;
         }
     }
@@ -64,7 +64,7 @@ public class UserProtocol : ProtocolBase
     }
 
     /// <summary>
-    /// The reply gives the user's sequence, seed, money, VIP code, attendance and the duel and
+    /// The reply gives the user's sequence, seed, money, open character slots, VIP code, attendance and the duel and
     /// party options the server keeps (RequestChangeOption), and marks the game as logged in; the
     /// events are asked for then.
     /// </summary>
@@ -91,6 +91,7 @@ public class UserProtocol : ProtocolBase
                 userInfo.SetServerID(Convert.ToInt32(dataField[Constants.Networks.ProtocolKey.ServerID]));
             }
             SingletonBase<GameInfo>.Instance.SetMoney(dataField, true);
+            SetSlots(dataField);
             SetVip(dataField);
             SetAttendance(dataField);
             if (dataField.ContainsKey("pvp_enable") && dataField.ContainsKey("party_enable"))
@@ -101,6 +102,31 @@ public class UserProtocol : ProtocolBase
         SingletonBase<GameInfo>.Instance.SetLogin(true);
         // The events running now (EventManager asks again when one ends).
         RequestInformEvents();
+    }
+
+    /// <summary>
+    /// The bought slot's gems are taken and the user has one slot more: the character list shows it free.
+    /// </summary>
+    private void ReceiveAddSlot(Dictionary<string, object> receivedData)
+    {
+        Dictionary<string, object> dataField = Constants.Networks.ProtocolUtil.GetProtocolDataField(receivedData, "AddSlot DataField null");
+        SingletonBase<GameInfo>.Instance.SetMoney(dataField);
+        if (dataField != null)
+        {
+            SetSlots(dataField);
+        }
+        UICharacterSelect.ChangeType(UICharacterSelect.SelectType.SELECT);
+    }
+
+    /// <summary>
+    /// The character slots the user has open ("char_slot").
+    /// </summary>
+    private void SetSlots(Dictionary<string, object> dataField)
+    {
+        if (dataField.ContainsKey("char_slot"))
+        {
+            SingletonBase<LobbyCharacterManager>.Instance._OpenSlotCount = Convert.ToInt32(dataField["char_slot"]);
+        }
     }
 
     public void RequestInformVip(Action<bool> afterEvent = null)

@@ -36,6 +36,8 @@ namespace GameServer
         // Level codes, as CharacterInfo.GetLevelCode makes them: base + level.
         private const int NormalLevelCodeBase = 310110000;
         private const int ParagonLevelCodeBase = 310210000;
+        /// <summary>The slot row of the user's nth character slot is this plus n.</summary>
+        private const int CharacterSlotCodeBase = 270000000;
 
         private readonly State _state;
         private readonly GameData _gameData;
@@ -327,6 +329,7 @@ namespace GameServer
                 "ZenvalorID", user.Seq.ToString(),
                 "ServerID", (int)_state.Servers[0].Id,
                 "money", List(user.Gem, 0, 0, 0),
+                "char_slot", user.Slots,
                 "pvp_enable", user.PvpEnable,
                 "party_enable", user.PartyEnable)));
             reply.Top["UserSeq"] = user.Seq;
@@ -334,16 +337,23 @@ namespace GameServer
             return reply;
         }
 
-        // 10008: a character slot more; the price is the client's to check, the reply gives the
-        // user's money as it stands.
+        // 10008: the user's next character slot, for the gems of its slot row (table 27); the reply
+        // gives the user's money and open slots as they stand.
         private Reply AddSlot(Request request)
         {
             State.User user = _state.FindUser(request.Int("UserSeq"));
-            if (user == null)
+            int slot = CharacterSlotCodeBase + (user == null ? 0 : user.Slots) + 1;
+            if (user == null || _gameData.Int(slot, "code") != slot)
             {
                 return Refuse(Fail);
             }
-            return Data(Map("money", List(user.Gem, 0, 0, 0)));
+            if (user.Gem < _gameData.Int(slot, "price_gem"))
+            {
+                return Refuse(NotEnoughCash);
+            }
+            user.Gem -= _gameData.Int(slot, "price_gem");
+            user.Slots++;
+            return Data(Map("money", List(user.Gem, 0, 0, 0), "char_slot", user.Slots));
         }
 
         // 10009: the user's duel and party permission, kept as sent.

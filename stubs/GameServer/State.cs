@@ -24,6 +24,8 @@ namespace GameServer
             /// <summary>Whether the user takes duel and party invitations (1) or not (0).</summary>
             public int PvpEnable = 1;
             public int PartyEnable = 1;
+            /// <summary>The character slots the user has open; more are bought (10008).</summary>
+            public int Slots = 2;
             public readonly List<Character> Characters = new List<Character>();
         }
 
