@@ -8,7 +8,7 @@
 //   frames N                  runs N frames (at the engine's frame time, in real time)
 //   tap <object path>         taps the EZ GUI control at that path (UIControlBase.SimulateTap)
 //   type <object path> <text> types the text into the UITextField at that path (SimulateType)
-//   tree                      prints the active objects, with their text, bars' fill and sprites' and toggles' state (looking at the screen)
+//   tree                      prints the active objects, with their text, bars' fill, sliders' value and sprites' and toggles' state (looking at the screen)
 //   quit                      ends (as does the end of the input, or the game quitting the application)
 // Scripts and scene files name classes by their name, so the player finds IntroEntry and the
 // levels' main classes by name in the project's assembly.
@@ -234,6 +234,11 @@ namespace Player
             if (bar != null)
             {
                 text.Append(" [bar ").Append(bar.Value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).Append(']');
+            }
+            UISlider slider = t.GetComponent<UISlider>();
+            if (slider != null)
+            {
+                text.Append(" [slider ").Append(slider.Value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).Append(']');
             }
             // A toggle's state, or the frame a sprite plays (a settings row lights its chosen button so).
             AutoSpriteBase sprite = t.GetComponent<AutoSpriteBase>();
