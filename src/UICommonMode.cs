@@ -214,6 +214,8 @@ public abstract class UICommonMode : UIContainerBase
         _txtEnterCountTip = FindChildComponent<SpriteText>(_txtEnterCount.transform, "_txtEnterCountTip");
         _txtRemainTime = FindChildComponent<SpriteText>(info, "_txtRemainTime");
         _txtRemainTimeValue = FindChildComponent<SpriteText>(_txtRemainTime.transform, "_txtRemainTimeValue");
+        // Hidden until a mode shows the wait to its next entry (UIInfinity).
+        _txtRemainTime.gameObject.SetActive(false);
 
         StringBuilder sb = new StringBuilder();
         _uiTab = new ModeTab[(int)RankState.Count];

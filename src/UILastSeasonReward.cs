@@ -79,6 +79,7 @@ public class UILastSeasonReward : UIContainerBase
         _txtMyRank = FindChildComponent<SpriteText>(transform, "_txtMyRank");
         _txtMyScore = FindChildComponent<SpriteText>(transform, "_txtMyScore");
         _txtAttend = FindChildComponent<SpriteText>(transform, "_txtAttend");
+        _txtAttend.gameObject.SetActive(false);
         _txtReward = FindChildComponent<SpriteText>(transform, "_txtReward");
         AddInputDelegate<UIButton>(transform, "_btnClose", OnClickClose);
     }

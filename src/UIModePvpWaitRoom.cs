@@ -105,6 +105,7 @@ public class UIModePvpWaitRoom : UIContainerBase
     private void StartMatch()
     {
         _isOtherJoined = false;
+        _txtState.Text = LocalizationUtil.GetMent(920101022);
         _txtOtherName.Text = string.Empty;
         _txtOtherScore.Text = string.Empty;
         if (_playType == PVPNetManager.PlayType.Random)

@@ -18,6 +18,7 @@ public class SpriteText : MonoBehaviour
 
     private static readonly Regex ColorTag = new Regex(@"\[#[0-9A-Fa-f]{6,8}\]|RGBA\([0-9., ]*\)");
 
+    [SerializeField]
     private string _text = string.Empty;
     private Color _color = Color.white;
     private Anchor_Pos _anchor;

@@ -204,7 +204,8 @@ namespace Game.Tests
 
         /// <summary>
         /// With the day's ranked entries used up the arena shows none left and its start button
-        /// is off; its title shows the coins the hero's matches gave.
+        /// is off; its title shows the coins the hero's matches gave, its notice the season's days
+        /// left (and no wait to a next entry).
         /// </summary>
         [Fact]
         public void ARankedMatchWithNoEntriesLeftDoesNotStart()
@@ -218,6 +219,8 @@ namespace Game.Tests
             {
                 OpenArena(1, "UIControlManager/UIPvp/_btnInfoOutBg/_btnStart");
                 Assert.Equal("15", SocialTests.Text("UIControlManager/UIPvp/UICommonBase(Clone)/_upperCenterContainer/UIBtnTitleSyncCoin/_btnProperty/_txtSyncCoin"));
+                Assert.StartsWith("The season ends in ", SocialTests.Text("UIControlManager/UIPvp/_btnListOutBg/_txtNotice"));
+                Assert.Null(GameObject.Find("UIControlManager/UIPvp/_btnInfoOutBg/_btnInfoInBg/_txtRemainTime"));
                 Assert.StartsWith("[#ED1C24]0", SocialTests.Text("UIControlManager/UIPvp/_btnInfoOutBg/_btnInfoInBg/_txtEnterCount/_txtEnterCountValue"));
                 Assert.False(GameObject.Find("UIControlManager/UIPvp/_btnInfoOutBg/_btnStart").GetComponent<UIButton>().controlIsEnabled);
             }
