@@ -64,9 +64,9 @@ public class UserProtocol : ProtocolBase
     }
 
     /// <summary>
-    /// The reply gives the user's sequence, seed, money, open character slots, VIP code, attendance and the duel and
-    /// party options the server keeps (RequestChangeOption), and marks the game as logged in; the
-    /// events are asked for then.
+    /// The reply gives the user's sequence, seed, money, open character slots, VIP code,
+    /// attendance and the duel and party options the server keeps (RequestChangeOption), and marks
+    /// the game as logged in; the events are asked for then.
     /// </summary>
     private void ReceiveLogin(Dictionary<string, object> receivedData)
     {
@@ -105,7 +105,8 @@ public class UserProtocol : ProtocolBase
     }
 
     /// <summary>
-    /// The bought slot's gems are taken and the user has one slot more: the character list shows it free.
+    /// The bought slot's gems are taken and the user has one slot more: the character list shows
+    /// it free.
     /// </summary>
     private void ReceiveAddSlot(Dictionary<string, object> receivedData)
     {
