@@ -549,12 +549,16 @@ public class QuestManager : SingletonGameObjectBase<QuestManager>
 		}
 	}
 
+	/// <summary>
+	/// Drops the tutorial objects and unloads the bundles that CreateTutorial loaded for them.
+	/// </summary>
 	private void DeleteTutorials()
 	{
 		foreach (Quest quest in _tutorials.Values)
 		{
 			if (quest != null)
 			{
+				SingletonGameObjectBase<OBTARIX.AssetBundleManager>.Instance.Unload((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(quest._Code, "prefab_key"), false);
 				Object.Destroy(quest.gameObject);
 			}
 		}

@@ -66,22 +66,31 @@ namespace Game.Tests
         /// <summary>
         /// A block: the server refuses the character's start (20004) with ERROR_BLOCK_CHARACTER; the
         /// character select shows the code's popup, and its OK goes back to the intro, which signs
-        /// in again (the login of the first pass is over) and reaches the server list.
+        /// in again (the login of the first pass is over) and reaches the server list with no popup
+        /// left (the retries' popups went with it); the next start reaches the character select
+        /// again, the user's tutorial made anew as on a first start.
         /// </summary>
         [Fact]
         public void ABlockedCharacterGoesBackToTheIntro()
         {
             using (GameServer.Server server = StartTests.Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems())))
             {
+                server.State.UserFor("testuser").TutorialsDone.Clear();
                 server.State.Errors[20004] = (int)Constants.Networks.ErrorCode.ERROR_BLOCK_CHARACTER;
                 StartTests.Tap(StartTests.StartGame);
                 Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICharacterSelect/_btnStart") != null && !StartTests.IsOpen(UICtnLoadingScene3.GetDefaultName()), 60), "the list shows no start button");
                 StartTests.Tap("UIControlManager/UICharacterSelect/_btnStart");
                 Assert.True(StartTests.RunUntil(() => GameObject.Find(Popup + "/_btnOk") != null, 10), "no block popup");
                 Assert.Equal("This character has been blocked. Returning to the title.", SocialTests.Text(Popup + "/_btnMentBg/_txtMent"));
+                // The character select retries the start: each refusal queues its popup.
+                StartTests.RunUntil(() => false, 2);
                 StartTests.Tap(Popup + "/_btnOk");
                 Assert.True(StartTests.RunUntil(() => GameObject.Find(StartTests.StartGame) != null, 60), "the intro did not reach the server list again");
                 Assert.Equal(SceneType.Intro, SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType);
+                Assert.False(StartTests.IsOpen(UISystemPopUp.GetDefaultName()), "the popup stays");
+                StartTests.Tap(StartTests.StartGame);
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICharacterSelect/_btnStart") != null && !StartTests.IsOpen(UICtnLoadingScene3.GetDefaultName()), 60), "the list shows no start button");
+                Assert.False(Application.isQuitting);
             }
             EngineLoop.Reset();
         }

@@ -48,6 +48,27 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// Log-out from the settings, once confirmed, goes back to the intro, which leaves none of the
+        /// hero's quests; the next start reaches the village again.
+        /// </summary>
+        [Fact]
+        public void LogOutGoesBackToTheIntroAndTheNextStartToTheVillage()
+        {
+            using (GameServer.Server server = StartTests.Boot(KeptOptions))
+            {
+                SocialTests.EnterVillage();
+                Open();
+                StartTests.Tap(Settings + "/_btnOutBg/_btnInBg/_btnLogout");
+                StartTests.Tap("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(StartTests.StartGame) != null, 60), "the intro did not reach the server list again");
+                Assert.Empty(SingletonGameObjectBase<QuestManager>.Instance.GetComponentsInChildren<RenewalQuest>());
+                SocialTests.EnterVillage();
+                Assert.False(Application.isQuitting);
+            }
+            EngineLoop.Reset();
+        }
+
         /// <summary>The user's hero, and party invitations switched off in an earlier session.</summary>
         private static void KeptOptions(GameServer.Server server)
         {
