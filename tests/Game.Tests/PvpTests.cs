@@ -78,15 +78,16 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Giving up: the HUD's pause button asks whether to give up (the fight stops); its OK loses
-        /// the duel, so the server takes the loss's points and counts a defeat.
+        /// Giving up the day's last duel: the HUD's pause button asks whether to give up (the fight
+        /// stops); its OK loses the duel, so the server takes the loss's points and counts a defeat;
+        /// back in the village, with no duel left, the alert button shows the next alert's row.
         /// </summary>
         [Fact]
         public void GivingUpLosesTheDuel()
         {
             using (GameServer.Server server = StartTests.Boot(s =>
             {
-                s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems()).ModeEntries["pvp_async"] = 4;
                 s.State.AddCharacter(s.State.UserFor("rival"), StartTests.Knight, "Brann", StartTests.StartItems());
             }))
             {
@@ -99,6 +100,9 @@ namespace Game.Tests
                 Assert.True(StartTests.RunUntil(() => GameObject.Find(Arena + "/_txtRecord") != null && SocialTests.Text(Arena + "/_txtRecord") == "0 wins, 1 losses", 30), "no defeat");
                 Assert.Equal("Points 990", SocialTests.Text(Arena + "/_txtPoint"));
                 Assert.Equal(990, server.State.FindCharacterByName("Aria").AsyncPoint);
+                string alert = "UIControlManager/UICtnAlert/UIBtnAlert/UIBtnAlert/_textMent";
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(alert) != null && SocialTests.Text(alert) == "A rune page can be set", 5), "no alert");
+                Assert.False(Application.isQuitting);
             }
             EngineLoop.Reset();
         }
