@@ -384,7 +384,8 @@ public static class GameUtil
     }
 
     /// <summary>
-    /// The costume codes a reply holds for a character: the equipped ones and the visible ones.
+    /// The costume codes a reply holds for a character: the equipped ones and the visible ones; a
+    /// reply with none gives the three empty parts, as CostumeItemManager.GetRemoteCostume does.
     /// </summary>
     public static void GetCostumeArray(int charSeq, Dictionary<string, object> receivedData, out int[] equipedCostumes, out int[] visibleCostumes)
     {
@@ -409,7 +410,7 @@ public static class GameUtil
         object value;
         if (data == null || !data.TryGetValue(key, out value) || !(value is System.Collections.IList))
         {
-            return new int[0];
+            return new int[3];
         }
         System.Collections.IList list = (System.Collections.IList)value;
         int[] array = new int[list.Count];

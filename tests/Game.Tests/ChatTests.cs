@@ -366,10 +366,11 @@ namespace Game.Tests
                     Assert.True(RunUntil(() => answered, 10), "no online list");
                     Assert.Equal("Brann", SingletonGameObjectBase<FriendManager>.Instance._OnlineGameFriendList.GetList(FriendListBase.SortType.Name).Single()._Name);
                 }
-                new System.Net.Http.HttpClient().PostAsync("http://127.0.0.1:" + GameServer.Settings.HttpPort + "/hxh.php", new System.Net.Http.FormUrlEncodedContent(new Dictionary<string, string>
+                // Brann deletes Aria on his own device: a plain client of the servers' friend command.
+                new System.Net.Http.HttpClient().Send(new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Post, "http://127.0.0.1:" + GameServer.Settings.HttpPort + "/hxh.php")
                 {
-                    { "data", "{\"Command\":30022,\"CharacterSeq\":" + brann.Seq + ",\"target_seq\":" + hero.Seq + "}" },
-                })).Wait();
+                    Content = new System.Net.Http.FormUrlEncodedContent(new Dictionary<string, string> { { "data", "{\"Command\":30022,\"CharacterSeq\":" + brann.Seq + ",\"target_seq\":" + hero.Seq + "}" } }),
+                });
                 Tap(Friends + "_btnTabBg2");
                 Tap(Friends + "_btnTabBg1");
                 Assert.True(RunUntil(() => SingletonGameObjectBase<FriendManager>.Instance._MyFriendList.GetList(FriendListBase.SortType.Name).Count == 0, 10), "a friend deleted on the other side stays");
