@@ -14,6 +14,12 @@ public class ArcherBase : Player
 		_ExistType = Constants.ActorExistType.Player;
 	}
 
+	public override void InitStateMachine()
+	{
+		base.InitStateMachine();
+		UserClassAttackState.InitStateMachine(this);
+	}
+
 
 	/// <summary>
 	/// Path key of the arrow model the parts controller attaches: the bow arrow bundle its PrepareAssets queues.

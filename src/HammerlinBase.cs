@@ -14,6 +14,12 @@ public class HammerlinBase : Player
 		_ExistType = Constants.ActorExistType.Player;
 	}
 
+	public override void InitStateMachine()
+	{
+		base.InitStateMachine();
+		UserClassAttackState.InitStateMachine(this);
+	}
+
 
 	private SimpleEffect _feverAttackEffect;
 

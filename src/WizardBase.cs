@@ -12,4 +12,15 @@ public class WizardBase : Player
 		_ExistType = Constants.ActorExistType.Player;
 	}
 
+	public override int GetEffectPathKey(string effectName)
+	{
+		return effectName == "defaultatk" ? WizardBaseEffect.DefaultAtk : base.GetEffectPathKey(effectName);
+	}
+
+	public override void InitStateMachine()
+	{
+		base.InitStateMachine();
+		UserClassAttackState.InitStateMachine(this);
+	}
+
 }

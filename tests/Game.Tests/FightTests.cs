@@ -251,18 +251,26 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A new user's first hero, once created, plays the tutorial field (the first tutorial quest
-        /// the server gives the user at the character select leads into the first stage); its clear
-        /// records the tutorial played, and the result screen leads to the village, where the hero is
-        /// no longer in the tutorial and has room for a friend (the friend list and its limit are loaded).
+        /// A new user's first hero of each class the list offers (its start gear on the preview),
+        /// once created, plays the tutorial field (the first tutorial quest the server gives the user
+        /// at the character select leads into the first stage); its clear records the tutorial
+        /// played, and the result screen leads to the village, where the hero is no longer in the
+        /// tutorial and has room for a friend (the friend list and its limit are loaded).
         /// </summary>
-        [Fact]
-        public void ANewHeroPlaysTheTutorialFieldAndEndsInTheVillage()
+        [Theory]
+        [InlineData(1)]
+        [InlineData(2)]
+        [InlineData(3)]
+        [InlineData(4)]
+        public void ANewHeroPlaysTheTutorialFieldAndEndsInTheVillage(int slot)
         {
             using (GameServer.Server server = StartTests.Boot(s => { }))
             {
                 StartTests.Tap(StartTests.StartGame);
                 Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICharacterSelect/_btnCreate") != null, 60), "the character select did not open");
+                Transform slots = GameObject.Find("UIControlManager/UICharacterSelect/_scrollSlot").transform;
+                Assert.True(StartTests.RunUntil(() => slots.childCount >= 4, 10), "the classes are not listed");
+                Assert.True(slots.GetChild(slot - 1).Find("slot/_btn/_btnEnableBg").GetComponent<UIControlBase>().SimulateTap());
                 StartTests.Tap("UIControlManager/UICharacterSelect/_btnCreate");
                 StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICharacterNameCheck/_btnOk") != null, 10);
                 StartTests.TypeText("UIControlManager/UICharacterNameCheck/_txtName", "Aria");
@@ -271,6 +279,7 @@ namespace Game.Tests
                     && SingletonGameObjectBase<FieldPlayManager>.Instance._FieldLoadingComplete, 60), "the tutorial field did not load");
                 Assert.Equal(FirstStage, SingletonGameObjectBase<StageManager>.Instance._CurrentStageCode);
                 GameServer.State.User user = server.State.UserFor("testuser");
+                Assert.Equal(StartTests.Knight + slot - 1, user.Characters.Single().ClassCode);
 
                 KillMonsters();
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the tutorial was not cleared");
