@@ -5,8 +5,9 @@
 // (BinaryWriter string), an int32 length and the bytes. The pack BundlePack holds "<key>.dat" for
 // each view data/prefabs/<key>.txt whose name is a path key (a number), and, as a blank placeholder
 // (a bundle naming no view), for each picture and sound key that the game names: the numbers in
-// the tables' picture and sound columns (img, icon, sound) and the UI sound enums' members. Any other
-// key has no bundle; the other packs hold none.
+// the tables' picture and sound columns (img, icon, sound), the UI sound enums' members and the keys
+// that data/bundles.txt lists (those the code names as constants). Any other key has no bundle; the
+// other packs hold none.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -91,9 +92,12 @@ namespace GameServer
                 .Select(column => column.Value.Trim());
             IEnumerable<string> sounds = UISounds.Select(Type.GetType).Where(type => type != null)
                 .SelectMany(type => Enum.GetValues(type).Cast<object>().Select(value => Convert.ToInt64(value).ToString()));
+            IEnumerable<string> constants = System.IO.File.ReadAllLines(Path.Combine(_dataPath, "bundles.txt"))
+                .Where(line => !line.StartsWith("#"))
+                .SelectMany(line => line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
             return Directory.GetFiles(Path.Combine(_dataPath, "prefabs"), "*.txt")
                 .Select(Path.GetFileNameWithoutExtension)
-                .Concat(art).Concat(sounds)
+                .Concat(art).Concat(sounds).Concat(constants)
                 .Where(n => n.Length > 0 && n != "0" && n.All(char.IsDigit))
                 .Distinct()
                 .OrderBy(n => n, StringComparer.Ordinal);
