@@ -88,8 +88,13 @@ namespace Game.Tests
                 Assert.True(StartTests.RunUntil(() => GameObject.Find(StartTests.StartGame) != null, 60), "the intro did not reach the server list again");
                 Assert.Equal(SceneType.Intro, SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType);
                 Assert.False(StartTests.IsOpen(UISystemPopUp.GetDefaultName()), "the popup stays");
+                // The block lifted, the next start plays the user's tutorial field.
+                server.State.Errors.Remove(20004);
                 StartTests.Tap(StartTests.StartGame);
                 Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UICharacterSelect/_btnStart") != null && !StartTests.IsOpen(UICtnLoadingScene3.GetDefaultName()), 60), "the list shows no start button");
+                StartTests.Tap("UIControlManager/UICharacterSelect/_btnStart");
+                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.TutorialField
+                    && SingletonGameObjectBase<FieldPlayManager>.Instance._FieldLoadingComplete, 60), "the tutorial field did not load");
                 Assert.False(Application.isQuitting);
             }
             EngineLoop.Reset();
