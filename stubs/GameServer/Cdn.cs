@@ -14,7 +14,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Xml.Linq;
 
 namespace GameServer
 {
@@ -39,9 +38,12 @@ namespace GameServer
 
         private readonly string _dataPath;
 
-        public Cdn(string dataPath)
+        private readonly GameData _data;
+
+        public Cdn(string dataPath, GameData data)
         {
             _dataPath = dataPath;
+            _data = data;
         }
 
         /// <summary>The data/ folder: found by walking up from the working directory and the program's folder.</summary>
@@ -86,10 +88,7 @@ namespace GameServer
             {
                 return new string[0];
             }
-            IEnumerable<string> art = Directory.GetFiles(Path.Combine(_dataPath, "tables"), "*.xml")
-                .SelectMany(file => XDocument.Load(file).Root.Elements().SelectMany(row => row.Elements()))
-                .Where(column => ArtColumn.IsMatch(column.Name.LocalName))
-                .Select(column => column.Value.Trim());
+            IEnumerable<string> art = _data.ColumnValues(ArtColumn);
             IEnumerable<string> sounds = UISounds.Select(Type.GetType).Where(type => type != null)
                 .SelectMany(type => Enum.GetValues(type).Cast<object>().Select(value => Convert.ToInt64(value).ToString()));
             IEnumerable<string> constants = System.IO.File.ReadAllLines(Path.Combine(_dataPath, "bundles.txt"))

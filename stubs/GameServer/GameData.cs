@@ -6,6 +6,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 
 namespace GameServer
@@ -28,6 +29,12 @@ namespace GameServer
                     _rows[(int)row.Element("code")] = row;
                 }
             }
+        }
+
+        /// <summary>The values of the rows' columns whose names match, e.g. the picture and sound keys.</summary>
+        public IEnumerable<string> ColumnValues(Regex column)
+        {
+            return _rows.Values.SelectMany(row => row.Elements()).Where(e => column.IsMatch(e.Name.LocalName)).Select(e => e.Value.Trim());
         }
 
         /// <summary>The item codes a character of this class starts with; none for a class with no set.</summary>

@@ -20,7 +20,8 @@ namespace GameServer
         public Server()
         {
             string dataPath = Cdn.FindDataPath();
-            _http = new HttpServer(new Commands(State, new GameData(dataPath)), new Cdn(dataPath));
+            GameData data = new GameData(dataPath);
+            _http = new HttpServer(new Commands(State, data), new Cdn(dataPath, data));
             _login = new LoginServer(State);
             _relay = new RelayServer(Settings.RelayPort, new PvpService(State));
             _channel = new RelayServer(Settings.ChannelPort, new ChannelService(State));
