@@ -47,10 +47,13 @@ public class ChatManager : SingletonGameObjectBase<ChatManager>
 
     /// <summary>
     /// Called when a scene with chat starts. Square lines belong to the square's channel, so they
-    /// are dropped when a scene other than the square is entered.
+    /// are dropped when a scene other than the square is entered. The window of the scene before
+    /// went with that scene's screens (UIControlManager.Cleans), so it is let go, as a stage lets go
+    /// of its own when it ends (StageController), and the scene opens its window anew.
     /// </summary>
     public void Enter(SceneType sceneType)
     {
+        DestroyUI();
         if (sceneType != SceneType.Square)
         {
             _ChatLogList.Clear(Chat.ChatTab.Square);

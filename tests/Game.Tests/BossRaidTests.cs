@@ -70,6 +70,7 @@ namespace Game.Tests
                 Assert.Equal(raid.Damage[hero.Seq].ToString("N0"), SocialTests.Text(Result + "_btBg/_imgCurDamageBg/_txtCurDamage/_txtCurDamageValue"));
                 StartTests.Tap(Result + "_btnOut");
                 Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not come back");
+                Assert.True(GameObject.Find("UIControlManager/UIChatSmall/_btnChat") != null, "no chat in the village");
 
                 // The finished raid's reward, once.
                 Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid") != null, 10), "no raid button after the raid");

@@ -45,6 +45,7 @@ namespace Game.Tests
 
                 Assert.True(StartTests.RunUntil(() => GameObject.Find(Arena + "/_txtTicket") != null && SocialTests.Text(Arena + "/_txtTicket") == "Duels left 4 / 5", 60), "the arena did not come back");
                 Assert.Equal(SceneType.MyVillage, SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType);
+                Assert.True(GameObject.Find("UIControlManager/UIChatSmall/_btnChat") != null, "no chat in the village");
                 Assert.True(StartTests.RunUntil(() => SocialTests.Text(Arena + "/_txtRecord") == "1 wins, 0 losses", 10), "no win");
                 Assert.Equal("Points 1,020", SocialTests.Text(Arena + "/_txtPoint"));
                 Assert.Equal(1020, server.State.FindCharacterByName("Aria").AsyncPoint);
@@ -137,6 +138,7 @@ namespace Game.Tests
 
                 StartTests.Tap(result + "/_btnOk");
                 Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 30), "not back in the village");
+                Assert.True(GameObject.Find("UIControlManager/UIChatSmall/_btnChat") != null, "no chat in the village");
             }
             EngineLoop.Reset();
         }

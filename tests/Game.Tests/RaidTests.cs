@@ -63,6 +63,7 @@ namespace Game.Tests
 
                 StartTests.Tap(Result + "_btnOk");
                 Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the village did not come back");
+                Assert.True(GameObject.Find("UIControlManager/UIChatSmall/_btnChat") != null, "no chat in the village");
             }
             EngineLoop.Reset();
         }
