@@ -92,6 +92,22 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>The summon's other runes (Might, Guard) are set in the page's first slot as the D rune is.</summary>
+        [Theory]
+        [InlineData(350010001)]
+        [InlineData(350020001)]
+        public void ASummonedRuneIsSetOnAPage(int runeCode)
+        {
+            GameServer.State.Character hero;
+            using (OpenRunes(out hero, 0, 1, 1000, 0, runeCode))
+            {
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(Inven + "/_runeContainer/UIRune1") != null, 5), "the rune is not in the bag");
+                SetInFirstSlot();
+                Assert.True(hero.Runes.Single().Equip);
+            }
+            EngineLoop.Reset();
+        }
+
         /// <summary>
         /// The second page is bought for the hero coins of its slot row (the server keeps it
         /// unlocked); without the coins the window's own check refuses it and sends nothing.
