@@ -116,6 +116,7 @@ namespace Game.Tests
                 EnterFirstStage();
                 StartTests.Tap("UIControlManager/UIBtnPause/UIBtnPause");
                 Assert.Equal(UIRevivePopup.PopupState.Pause, SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainer<UIRevivePopup>(UIRevivePopup.GetDefaultName()).GetState());
+                Assert.Equal("Resume", SocialTests.Text(Revive + "_btnRevive/text"));
                 string row = Revive + "_imgScrListBg/_scrollList/UIGetItemInStageRoot/slot/";
                 Assert.True(StartTests.RunUntil(() => GameObject.Find(row + "_txtName") != null, 5), "the popup lists no item");
                 Assert.Equal("Health Potion", SocialTests.Text(row + "_txtName"));
