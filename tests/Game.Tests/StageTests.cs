@@ -108,6 +108,7 @@ namespace Game.Tests
                 StartTests.Tap(Worldmap + "/_LCCtn/_btnStageInfoBg/_cleanUpContainer/UIStageInstant(Clone)/_imgBg/_btnInstant");
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageInstantComplete.GetDefaultName()), 20), "the sweep result did not show");
                 Assert.Equal("Sweep complete", SocialTests.Text("UIControlManager/UIStageInstantComplete/_imgPopup/_txtTitle"));
+                Assert.Equal(("OK", "Once more"), (SocialTests.Text("UIControlManager/UIStageInstantComplete/_imgPopup/_btnOK/_txtOk"), SocialTests.Text("UIControlManager/UIStageInstantComplete/_imgPopup/_btnOnceMore/_txtOnceMore")));
                 Assert.Equal(1, hero.SkipTickets);
                 Assert.Equal(stamina - 5, hero.Stamina);
                 Assert.True(hero.Gold > gold);
