@@ -402,6 +402,7 @@ namespace Game.Tests
                 Tap("UIControlManager/UIPostBox/_imgFrame/_imgStamina/_btnStamina");
                 Assert.True(RunUntil(() => SingletonGameObjectBase<PostManager>.Instance._PostInfoList.Count == 1 && SingletonGameObjectBase<PostManager>.Instance._PostInfoList[0]._MentCode == GameServer.State.StaminaPostMentCode && GameObject.Find(slot) != null && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "the stamina post is not listed");
                 Assert.False(IsOpen(UISystemPopUp.GetDefaultName()), "the stamina icon was read as a missing item row");
+                Assert.Equal("Stamina Gift", Text("UIControlManager/UIPostBox/_imgFrame/_imgScrListBg/_scrList/UIPostBoxSlotRoot/slot/_imgBg/_imgContentsBg/_txtTitle"));
                 Tap(slot);
                 Assert.True(RunUntil(() => hero.Stamina == stamina + GameServer.State.FriendStamina && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "the stamina was not taken");
                 Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);

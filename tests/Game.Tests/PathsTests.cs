@@ -16,7 +16,8 @@ namespace Game.Tests
 
         /// <summary>
         /// The friend search tells its two refusals apart on screen: a name no hero holds, and the
-        /// hero's own name, each with its own text.
+        /// hero's own name, each with its own text (before it, with no friend, the stamina send
+        /// refuses under its title).
         /// </summary>
         [Fact]
         public void AFriendSearchSaysNotFoundAndThatIsYouApart()
@@ -27,6 +28,10 @@ namespace Game.Tests
                 Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCommunity");
                 Tap("UIControlManager/UIVillageMenu/_lowerRightCommunityGroupContainer/_btnFriend");
                 Assert.True(RunUntil(() => GameObject.Find("UIControlManager/UIFriend/_btnOutBg/UIBtnFriendList") != null, 10), "the friend list did not open");
+                Tap("UIControlManager/UIFriend/_btnOutBg/UIBtnFriendList/_btnBg/_btnSendAll");
+                Assert.True(RunUntil(() => GameObject.Find(PopUpOk) != null, 10) && SocialTests.Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_txtTitle") == "Send Stamina", "no titled refusal with no friend");
+                Tap(PopUpOk);
+                EngineLoop.Frame();
                 Tap("UIControlManager/UIFriend/_btnTabBg3");
                 TypeText(FindTab + "_txtFind", "Nobody");
                 Tap(FindTab + "_btnFind");

@@ -58,6 +58,7 @@ namespace Game.Tests
             Tap(Popup + "_btnYellow");
             Tap(Slots + "_btnRuneSlot0");
             Tap(Popup + "_btnYellow");
+            Assert.True(StartTests.RunUntil(() => GameObject.Find(Ok) != null, 5) && SocialTests.Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_txtTitle") == "Set the Rune", "the popup has no title");
             TapAndWait(Ok, () => SingletonBase<RuneManager>.Instance._RuneSockets.GetEquipedRuneSocket(1, 0) != null);
         }
 

@@ -258,6 +258,7 @@ namespace Game.Tests
                 Tap("UIControlManager/UILevelUpEvent/_btnOutBg/_btnOk");
                 Assert.True(RunUntil(() => GameObject.Find(PopUpOk) != null, 10), "no review prompt");
                 Assert.Equal("Enjoying the game? Leave a review in the store.", Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent"));
+                Assert.Equal("Review", Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_txtTitle"));
                 Tap(PopUpOk);
                 Assert.True(RunUntil(() => Application.openedURL == "market://details?id=game.client", 10), "the store was not opened");
                 Assert.Equal((1, 1), (server.State.UserFor("testuser").ShopState, SingletonBase<GameInfo>.Instance._userInfo._ShopState));
