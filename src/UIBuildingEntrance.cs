@@ -83,7 +83,11 @@ public class UIBuildingEntrance : UIContainerBase
         ObjectBase building = SingletonGameObjectBase<VillageManager>.Instance._InterectionObject;
         for (int i = 0; i < ButtonCount; ++i)
         {
-            _txtActions[i].Text = building == null ? string.Empty : LocalizationUtil.GetMent(GameUtil.ReadInt(building._ObjectCode, "action" + (i + 1) + "_name_code"));
+            int nameCode = building == null ? 0 : GameUtil.ReadInt(building._ObjectCode, "action" + (i + 1) + "_name_code");
+            _txtActions[i].Text = LocalizationUtil.GetMent(nameCode);
+            // Up to four: a button whose action the row does not name (the pet shop's, the
+            // church's last three) is not shown.
+            _btnActions[i].gameObject.SetActive(nameCode > 0);
         }
 
         SetRaidState(0);

@@ -90,6 +90,7 @@ namespace Game.Tests
                 Assert.Null(petShop.transform.Find("PetPreviewModel"));
                 StartTests.Tap(VillageTests.QuickMoveButton(petShop) + "/_quickButton");
                 Assert.True(StartTests.RunUntil(() => petShop.transform.Find("PetPreviewModel/471000001(Clone)") != null, 5), "no pet beside the pet shop");
+                Assert.True(StartTests.IsOpen(UIBuildingEntrance.GetDefaultName()) && GameObject.Find("UIControlManager/UIBuildingEntrance/_btnAction1") == null, "the pet shop shows an action it does not have");
             }
             EngineLoop.Reset();
         }
