@@ -487,7 +487,7 @@ public class HeroActorPreviewModelPartsController : ObjectPartsControllerBase
 				newAssets[3] = 200963;
 
 			//subweapon
-			if(equipItemList.ContainsKey(Constants.EquipmentParts.SubWeapon) == true)
+			if(equipItemList.ContainsKey(Constants.EquipmentParts.SubWeapon) == true && 0 < (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(equipItemList[Constants.EquipmentParts.SubWeapon], "prefab_key"))
 				newAssets[3] = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(equipItemList[Constants.EquipmentParts.SubWeapon], "prefab_key");
 		}
 

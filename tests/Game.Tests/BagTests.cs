@@ -84,6 +84,37 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// An archer started from the list holds its bow in the left hand and the bow build's arrow
+        /// in the right, in the village and on the bag's preview; its quiver (a sub weapon with no
+        /// model of its own) is worn in the sub weapon slot.
+        /// </summary>
+        [Fact]
+        public void AnArcherFromTheListHoldsItsBowInTheVillageAndTheBag()
+        {
+            int archer = (int)Constants.HeroClassCode.Archer;
+            using (GameServer.Server server = StartTests.Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), archer, "Aria", new GameServer.GameData(GameServer.Cdn.FindDataPath()).StartItems(archer))))
+            {
+                SocialTests.EnterVillage();
+                Assert.Equal(new[] { "200121", "200963" }, Hands(SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.transform));
+
+                StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnCharacter");
+                StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightCharacterGroupContainer/_btnBag");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(Bag) != null && GameObject.Find(Bag).GetComponent<UIBag>()._itemSettingComplete, 5), "the bag did not open");
+                Assert.Equal(102020001, GameObject.Find(Window + "/_imgCharacterBg/_slotSubWeapon/UIItem(Clone)").GetComponent<UIItem>()._item._ItemCode);
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("HeroActorPreviewModel/heroObject/200123") != null, 5), "the preview was not built");
+                Assert.Equal(new[] { "200121", "200963" }, Hands(GameObject.Find("HeroActorPreviewModel/heroObject").transform));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>The models a hero holds in its left and right hand.</summary>
+        private static string[] Hands(Transform model)
+        {
+            return new[] { "weapon_l", "weapon_r" }.Select(bone => GameUtil.FindTransformByName(model, bone))
+                .Select(hand => string.Join(",", Enumerable.Range(0, hand.childCount).Select(i => hand.GetChild(i).name))).ToArray();
+        }
+
         /// <summary>The codes the window's equipment slots show.</summary>
         private static int[] Worn()
         {
