@@ -102,7 +102,7 @@ namespace GameServer
                 return c == null ? Refuse(NotExistCharacter) : Fields(Map("RemainDay", SeasonDaysLeft));
             }
             List<object> rankers = RaidRanking(raid).Select((r, i) => (object)List(r.UserSeq, r.Seq, r.ClassCode, r.Name,
-                NormalLevelCodeBase + r.Level, ParagonLevelCodeBase, 0, RaidDamage(raid, r).ToString(), i + 1)).ToList();
+                NormalLevelCodeBase + r.Level, ParagonLevelCodeBase + r.ParagonLevel, 0, RaidDamage(raid, r).ToString(), i + 1)).ToList();
             bool rewardDue = !raid.IsOpen && RaidDamage(raid, c) > 0 && !raid.Rewarded.Contains(c.Seq);
             return Fields(Map("RemainDay", SeasonDaysLeft, "Page", List(1, 1), "Ranker", rankers, "MobInfo", MobInfo(raid),
                 "AttackPacketTime", RaidAttackPacketTime, "RewardSeqNotYet", rewardDue ? raid.Seq : 0, "RewardState", c.RaidLastSeason != null && !c.RaidLastSeasonRewarded ? 1 : 0,
@@ -247,7 +247,7 @@ namespace GameServer
             c.RaidLastSeasonRewarded = true;
             _state.GiveSeasonReward(c, (int)c.RaidLastSeason[2]);
             List<object> rankers = _state.AllCharacters().Where(r => r.RaidLastSeason != null).OrderBy(r => r.RaidLastSeason[0])
-                .Select(r => (object)List(r.UserSeq, r.Seq, r.ClassCode, r.Name, NormalLevelCodeBase + r.Level, ParagonLevelCodeBase, 0,
+                .Select(r => (object)List(r.UserSeq, r.Seq, r.ClassCode, r.Name, NormalLevelCodeBase + r.Level, ParagonLevelCodeBase + r.ParagonLevel, 0,
                     r.RaidLastSeason[1].ToString(), r.RaidLastSeason[0])).ToList();
             return Fields(Map("Rank", c.RaidLastSeason[0], "Score", c.RaidLastSeason[1].ToString(),
                 "RewardMoney", List(c.RaidLastSeason[2], 0, 0, 0), "RewardItem", List(), "Ranking", rankers));

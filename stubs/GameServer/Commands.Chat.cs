@@ -108,7 +108,7 @@ namespace GameServer
             lock (_state.Online)
             {
                 online = friends.Where(_state.Online.Contains).Select(_state.FindCharacter).Select(c => (object)List(
-                    c.UserSeq, c.Seq, string.Empty, c.Name, c.ClassCode, c.Level, 0, 50, 0, 0, 0, "0000-00-00 00:00:00", 1, 0)).ToList();
+                    c.UserSeq, c.Seq, string.Empty, c.Name, c.ClassCode, c.Level, c.ParagonLevel, 50, 0, 0, 0, "0000-00-00 00:00:00", 1, 0)).ToList();
             }
             Reply reply = Data(Map());
             reply.Top["friend"] = online;
@@ -187,11 +187,7 @@ namespace GameServer
                     reply.Top["Command"] = CheatItem;
                     return reply;
                 case "addexp":
-                    c.Exp += first;
-                    while (_gameData.Int(NormalLevelCodeBase + c.Level + 1, "code") != 0 && c.Exp >= _gameData.Int(NormalLevelCodeBase + c.Level, "accumulate_xp"))
-                    {
-                        c.Level++;
-                    }
+                    GiveExp(c, first);
                     reply = Data(Map("exp", first));
                     reply.Top["Command"] = CheatExp;
                     return reply;

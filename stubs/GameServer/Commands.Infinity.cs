@@ -65,7 +65,7 @@ namespace GameServer
             }
             c.InfinityPoint = System.Math.Max(c.InfinityPoint, point);
             c.HeroCoin += coin;
-            c.Exp += exp;
+            GiveExp(c, exp);
             return Data(Map("point", point, "coin", coin, "exp", exp, "monster", request.Int("monster")));
         }
     }

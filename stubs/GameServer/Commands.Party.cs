@@ -21,7 +21,7 @@ namespace GameServer
             State.Character partner = others[_state.Draw.Next(others.Count)];
             return Data(Map("character", Map("CharacterSeq", partner.Seq, "UserSeq", partner.UserSeq, "character_name", partner.Name,
                     "character_code", partner.ClassCode, "character_level_code", NormalLevelCodeBase + partner.Level,
-                    "character_paragon_code", ParagonLevelCodeBase, "character_gs", partner.Power),
+                    "character_paragon_code", ParagonLevelCodeBase + partner.ParagonLevel, "character_gs", partner.Power),
                 "user", Map("vip_code", VipLevelZeroCode),
                 "equip", _state.ItemsOf(partner).Where(i => i.Wearing).Select(ItemRecord).ToList()));
         }

@@ -17,7 +17,39 @@ namespace GameServer
             }
             c.PaidEntry = entry;
             c.Gold += _gameData.Int(stage, "clear_gold");
-            c.Exp += _gameData.Int(stage, "clear_exp");
+            GiveExp(c, _gameData.Int(stage, "clear_exp"), IsHardStage(stage));
+        }
+
+        // A hard stage's code is its normal stage's plus 1000000 (the million digit 2, as
+        // StageTable.IsHardModeCode reads it); its experience is paragon experience.
+        private static bool IsHardStage(int stage)
+        {
+            return stage / 1000000 % 10 == 2;
+        }
+
+        // Experience given to the hero, normal or paragon: the level rises while the experience
+        // reaches its level row's accumulate_xp (as Hero.Levelup counts), up to the last row.
+        private void GiveExp(State.Character c, int exp, bool paragon = false)
+        {
+            if (paragon)
+            {
+                c.ParagonExp += exp;
+                c.ParagonLevel = ReachedLevel(ParagonLevelCodeBase, c.ParagonLevel, c.ParagonExp);
+            }
+            else
+            {
+                c.Exp += exp;
+                c.Level = ReachedLevel(NormalLevelCodeBase, c.Level, c.Exp);
+            }
+        }
+
+        private int ReachedLevel(int codeBase, int level, int exp)
+        {
+            while (_gameData.Int(codeBase + level + 1, "code") != 0 && exp >= _gameData.Int(codeBase + level, "accumulate_xp"))
+            {
+                level++;
+            }
+            return level;
         }
 
         // A chapter's intro (ChapterIntroState): watchable until watched.
@@ -121,7 +153,7 @@ namespace GameServer
                 int xp = _gameData.Int(quest.Code, "get_xp");
                 int gem = _gameData.Int(quest.Code, "get_gem");
                 c.Gold += gold;
-                c.Exp += xp;
+                GiveExp(c, xp);
                 user.Gem += gem;
                 for (int i = 1; i <= 4; i++)
                 {

@@ -30,7 +30,7 @@ namespace GameServer
         private List<object> ModeRankers(List<State.Character> ranking, System.Func<State.Character, int> point)
         {
             return ranking.Select((r, i) => (object)Map("UserSeq", r.UserSeq, "CharacterSeq", r.Seq, "character_code", r.ClassCode,
-                "character_name", r.Name, "character_level_code", NormalLevelCodeBase + r.Level, "character_paragon_code", ParagonLevelCodeBase,
+                "character_name", r.Name, "character_level_code", NormalLevelCodeBase + r.Level, "character_paragon_code", ParagonLevelCodeBase + r.ParagonLevel,
                 "vip_code", VipLevelZeroCode, "point", point(r), "rank", i + 1)).ToList();
         }
 
@@ -87,7 +87,7 @@ namespace GameServer
                 .Sum(row => _gameData.Int(row, "clear_score"));
             int exp = kills * RelayExpPerKill;
             c.RelayPoint += point;
-            c.Exp += exp;
+            GiveExp(c, exp);
             return Data(Map("reward", Map("receive", List()), "exp", exp, "point", point, "monster", kills));
         }
     }

@@ -47,7 +47,7 @@ namespace GameServer
             }
             List<State.Character> ranking = _state.AllCharacters().OrderByDescending(r => r.PvpPoint).ThenBy(r => r.Seq).ToList();
             List<object> total = ranking.Select((r, i) => (object)Map("UserSeq", r.UserSeq, "CharacterSeq", r.Seq, "character_code", r.ClassCode,
-                "character_name", r.Name, "character_level_code", NormalLevelCodeBase + r.Level, "character_paragon_code", ParagonLevelCodeBase,
+                "character_name", r.Name, "character_level_code", NormalLevelCodeBase + r.Level, "character_paragon_code", ParagonLevelCodeBase + r.ParagonLevel,
                 "vip_code", 0, "point", r.PvpPoint, "rank", i + 1)).ToList();
             HashSet<int> circle;
             lock (_state.Friendships)

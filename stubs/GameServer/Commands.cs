@@ -377,7 +377,7 @@ namespace GameServer
                 "character_code", c.ClassCode,
                 "character_name", c.Name,
                 "character_level_code", NormalLevelCodeBase + c.Level,
-                "character_paragon_code", ParagonLevelCodeBase);
+                "character_paragon_code", ParagonLevelCodeBase + c.ParagonLevel);
         }
 
         private List<object> EquipRecords(State.Character c)
@@ -556,7 +556,7 @@ namespace GameServer
             _state.FindUser(c.UserSeq).PlayingSeq = c.Seq;
             Dictionary<string, object> charData = LobbyRecord(c);
             charData["character_exp"] = c.Exp;
-            charData["character_paragonexp"] = 0;
+            charData["character_paragonexp"] = c.ParagonExp;
             charData["character_gs"] = 0;
             charData["current_stamina"] = c.Stamina;
             charData["item_enchant_mileage"] = 0;
@@ -601,7 +601,8 @@ namespace GameServer
         }
 
         // 90000: an instant clear (sweep) of a cleared stage takes one of the character's tickets,
-        // one of the stage's sweeps and its stamina, and gives the stage's replay gold and its clear experience.
+        // one of the stage's sweeps and its stamina, and gives the stage's replay gold and its clear experience
+        // (paragon experience for a hard stage).
         private Reply InstantStage(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -634,9 +635,9 @@ namespace GameServer
                 c.SkipTickets--;
                 c.StageSweeps[stage] = sweeps + 1;
                 c.Gold += gold;
-                c.Exp += xp;
+                GiveExp(c, xp, IsHardStage(stage));
                 Dictionary<string, object> data = StageRecord(c, stage);
-                data["clear_xp"] = Map("normal", xp);
+                data["clear_xp"] = Map(IsHardStage(stage) ? "paragon" : "normal", xp);
                 data["clear_gold"] = gold;
                 data["drop_item"] = Map();
                 data["current_stamina"] = c.Stamina;
@@ -659,7 +660,7 @@ namespace GameServer
             c.EnteredStage = request.Int("stage_code");
             c.StageEnterCount++;
             int stage = request.Int("stage_code");
-            return Data(Map("stage_enter_idx", c.StageEnterCount, "clear_gold", _gameData.Int(stage, "clear_gold"), "clear_xp", Map("normal", _gameData.Int(stage, "clear_exp")),
+            return Data(Map("stage_enter_idx", c.StageEnterCount, "clear_gold", _gameData.Int(stage, "clear_gold"), "clear_xp", Map(IsHardStage(stage) ? "paragon" : "normal", _gameData.Int(stage, "clear_exp")),
                 "reward_info", Map("monster", PlanDrops(c, stage))));
         }
 

@@ -7,6 +7,9 @@ namespace GameServer
         {
             /// <summary>The character's experience, and the stage entry whose clear was paid last.</summary>
             public int Exp;
+            /// <summary>The paragon level and experience (hard stages give it); level 0 until the first.</summary>
+            public int ParagonLevel;
+            public int ParagonExp;
             public int PaidEntry;
             /// <summary>The quests whose reward was taken.</summary>
             public readonly System.Collections.Generic.HashSet<int> QuestsDone = new System.Collections.Generic.HashSet<int>();

@@ -89,7 +89,8 @@ namespace Game.Tests
         /// An instant clear (sweep) of a stage the hero has cleared, with all its missions met:
         /// the world map's stage shows the sweep button; using it sends 90000, for which the server
         /// takes a ticket, one of the stage's sweeps and its stamina and gives its gold and clear
-        /// experience, and the client shows the result, its stamina in every title as the server's.
+        /// experience (which takes the hero to level 2 on both sides), and the client shows the
+        /// result, its stamina in every title as the server's.
         /// </summary>
         [Fact]
         public void ASweepOfAClearedStageTakesATicketAndShowsTheResult()
@@ -100,6 +101,7 @@ namespace Game.Tests
                 hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
                 hero.ClearedStages[FirstStage] = new[] { 1, 0, 0 };
                 hero.SkipTickets = 2;
+                hero.Exp = 60;
             }))
             {
                 int stamina = hero.Stamina;
@@ -113,9 +115,10 @@ namespace Game.Tests
                 Assert.True(hero.Gold > gold);
                 Assert.Equal(hero.Gold, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value);
                 Assert.Equal(hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
-                Assert.Equal(new[] { "45 / 51", "45 / 51" }, StaminaTitles());
+                Assert.Equal(new[] { "45 / 52", "45 / 52" }, StaminaTitles());
                 Assert.Equal(1, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._InstantStageTicket._Current);
-                Assert.Equal(40, hero.Exp);
+                Assert.Equal((100, 2), (hero.Exp, hero.Level));
+                Assert.Equal(2, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value);
                 Assert.Equal("40", SocialTests.Text("UIControlManager/UIStageInstantComplete/_imgPopup/_imgResultFrame/_imgResultBg/_txtGetExp"));
             }
             EngineLoop.Reset();
@@ -210,7 +213,8 @@ namespace Game.Tests
         /// <summary>
         /// Hard mode: below the hard-mode level (800204011) the single play is refused with its
         /// warning; the cheat page's addexp takes the hero to that level (the level achievement
-        /// moves), and the hard stage is then played and cleared.
+        /// moves), and the hard stage is then played and cleared: its experience is paragon
+        /// experience, which raises the paragon level from its rows (310210000 on) on both sides.
         /// </summary>
         [Fact]
         public void AHeroAtTheHardModeLevelPlaysAndClearsAHardStage()
@@ -241,6 +245,8 @@ namespace Game.Tests
                 FightTests.KillMonsters();
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the stage was not cleared");
                 Assert.True(hero.ClearedStages.ContainsKey(HardStage));
+                Assert.Equal((100, 2), (hero.ParagonExp, hero.ParagonLevel));
+                Assert.Equal(2, SingletonGameObjectBase<CharacterManager>.Instance._Hero._LevelDatas[LevelType.Paragon]._CurrentLevel);
             }
             EngineLoop.Reset();
         }

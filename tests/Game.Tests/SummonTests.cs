@@ -237,13 +237,14 @@ namespace Game.Tests
                 Tap(Start);
                 FightTests.KillMonsters();
                 Assert.True(RunUntil(() => IsOpen(UIStageClearResult.GetDefaultName()) && hero.Exp == 1630, 60), "the stage was not cleared");
+                Assert.Equal(5, hero.Level);
                 Tap("UIControlManager/UIStageClearResult/_btnVillage");
                 Assert.True(RunUntil(() => IsOpen(UILevelUnlockPopup.GetDefaultName()) && SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.MyVillage, 60), "no level-up popup");
                 Assert.Equal(5, SingletonGameObjectBase<CharacterManager>.Instance._Hero._LevelDatas[LevelType.Normal]._CurrentLevel);
                 Tap("UIControlManager/UILevelUnlockPopup/_container/_btnOk");
 
                 // The level-up event's window takes the tiers the hero's confirmed level (4: the
-                // server keeps the level) reaches - levels 2 to 4, 10 + 20 + 30 gems - once:
+                // client confirms a clear's level at the next start) reaches - levels 2 to 4, 10 + 20 + 30 gems - once:
                 // asked again, the server refuses.
                 GameServer.State.User user = server.State.UserFor("testuser");
                 Assert.True(RunUntil(() => IsOpen(UILevelUpEvent.GetDefaultName()) && SingletonBase<GameInfo>.Instance._userInfo._Gem._Value == 160, 10), "no level-up event reward");
