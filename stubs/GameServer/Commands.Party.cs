@@ -1,5 +1,6 @@
 // Stand-in for the game's servers: the co-op party stage's party server (110002: the relay, which
-// pairs the askers, PvpService) and its AI partner (161200): another user's hero, drawn at random, with its worn gear.
+// pairs the askers, PvpService) and its AI partner (161200): another user's hero, drawn at random, with its worn gear
+// (with none, an answer without a partner).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,7 +9,7 @@ namespace GameServer
     public partial class Commands
     {
         // 161200: a random hero of another user as the asker's AI partner, with the power its device
-        // last told; with none, refused.
+        // last told; with none, an answer without a character (the client's countdown then runs out).
         private Reply InformRandomAIPlayer(Request request)
         {
             State.Character c = _state.FindCharacter(request.Int("CharacterSeq"));
@@ -16,7 +17,7 @@ namespace GameServer
                 : _state.AllCharacters().Where(o => o.UserSeq != c.UserSeq).OrderBy(o => o.Seq).ToList();
             if (others.Count == 0)
             {
-                return Refuse(NotExistCharacter);
+                return c == null ? Refuse(NotExistCharacter) : Data(Map());
             }
             State.Character partner = others[_state.Draw.Next(others.Count)];
             return Data(Map("character", Map("CharacterSeq", partner.Seq, "UserSeq", partner.UserSeq, "character_name", partner.Name,

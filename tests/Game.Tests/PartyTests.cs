@@ -13,15 +13,15 @@ namespace Game.Tests
 
         /// <summary>
         /// Boots with Aria and another user's Brann, enters the village and taps the first stage's
-        /// party play and its random matching; gives Brann.
+        /// party play and its random matching; gives Brann (none for a lone user).
         /// </summary>
-        private static GameServer.Server TapRandomOnThePartyPrepare(out GameServer.State.Character brann)
+        private static GameServer.Server TapRandomOnThePartyPrepare(out GameServer.State.Character brann, bool lone = false)
         {
             GameServer.State.Character made = null;
             GameServer.Server server = StartTests.Boot(s =>
             {
                 s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
-                made = s.State.AddCharacter(s.State.UserFor("other"), StartTests.Knight, "Brann", StartTests.StartItems());
+                made = lone ? null : s.State.AddCharacter(s.State.UserFor("other"), StartTests.Knight, "Brann", StartTests.StartItems());
             });
             brann = made;
             SocialTests.EnterVillage();
@@ -55,6 +55,23 @@ namespace Game.Tests
                 Assert.Equal(new[] { "Aria", "Brann" }, SingletonGameObjectBase<ObjectManager>.Instance.GetActorsList().OfType<Player>().Select(p => p.name).OrderBy(n => n));
                 FightTests.KillMonsters();
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the stage was not cleared");
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// A lone user's random matching: with no other user's hero, the AI partner's answer (161200)
+        /// names none, and the countdown ends in the time-over popup on the prepare screen.
+        /// </summary>
+        [Fact]
+        public void ALoneUsersRandomMatchingRunsOutOnThePrepareScreen()
+        {
+            GameServer.State.Character none;
+            using (GameServer.Server server = TapRandomOnThePartyPrepare(out none, true))
+            {
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent") != null, 40), "no popup came");
+                Assert.Equal("No party member was found in time. Try again later.", SocialTests.Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent"));
+                Assert.True(StartTests.IsOpen(UIStagePrepare.GetDefaultName()));
             }
             EngineLoop.Reset();
         }
