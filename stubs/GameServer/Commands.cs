@@ -1055,9 +1055,9 @@ namespace GameServer
             }
         }
 
-        // Takes the posts out of the postbox and pays them: gold and stamina to the character, gems to
-        // the user; the reply gives the new gem and gold totals and the stamina added, as the client's
-        // accept handlers read them.
+        // Takes the posts out of the postbox and pays them: gold, stamina and items (to the bag) to the
+        // character, gems to the user; the reply gives the new gem and gold totals, the stamina added
+        // and the items changed, as the client's accept handlers read them.
         private Reply TakePosts(State.Character c, Func<State.Post, bool> which)
         {
             List<State.Post> taken;
@@ -1075,7 +1075,8 @@ namespace GameServer
             c.Stamina += stamina;
             State.User user = _state.FindUser(c.UserSeq);
             user.Gem += taken.Where(p => p.GiftType == State.GiftGem).Sum(p => p.GiftCount);
-            return Data(Map("post_data", Map("user_info", Map("cash", user.Gem), "character_info", Map("gold", c.Gold, "bonus_stamina", stamina))));
+            List<object> items = taken.Where(p => p.GiftCode > 0).Select(p => ItemRecord(_state.AddToBag(c, p.GiftCode, p.GiftCount))).ToList();
+            return Data(Map("post_data", Map("user_info", Map("cash", user.Gem), "character_info", Map("gold", c.Gold, "bonus_stamina", stamina), "items", items)));
         }
 
         // 80003: one post, by its sequence.

@@ -84,6 +84,54 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// A hero the cheat takes to level 10 is offered the level-up package (its level range, its
+        /// price and half price) after the level-up popup; leaving asks first; with 100 gems the buy
+        /// is refused by the client's own check; with 1000 the server takes 150 and posts the
+        /// package's potions, which the mailbox puts in the bag.
+        /// </summary>
+        [Fact]
+        public void AHeroAtLevelTenBuysTheLevelUpPackageForHalfItsGems()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s => hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                EnterVillage();
+                GameServer.State.User user = server.State.UserFor("testuser");
+                const string Offer = "UIControlManager/UILevelUpPackagePopup/_imgPopupBg/";
+                const string Ment = "UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent";
+                SingletonGameObjectBase<CheatManager>.Instance.DoCheatFromString("addexp 20000");
+                Assert.True(RunUntil(() => IsOpen(UILevelUnlockPopup.GetDefaultName()), 10), "no level-up popup");
+                Tap("UIControlManager/UILevelUnlockPopup/_container/_btnOk");
+                Assert.Equal(("Level 10-19 package", "300", "150"), (Text(Offer + "_txtTitle"), Text(Offer + "_btnBuy/_txtSrcGem"), Text(Offer + "_btnBuy/_txtDestGem")));
+                Tap(Offer + "_btnClose");
+                Assert.Equal("Leave without buying the package?", Text(Ment));
+                Tap("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnCancel");
+                EngineLoop.Frame();
+                Tap(Offer + "_btnBuy");
+                Tap(PopUpOk);
+                EngineLoop.Frame();
+                Assert.Equal(("Not enough gems.", 100), (Text(Ment), user.Gem));
+                Tap(PopUpOk);
+
+                SingletonGameObjectBase<CheatManager>.Instance.DoCheatFromString("changemoney 2 1000");
+                Assert.True(RunUntil(() => SingletonBase<GameInfo>.Instance._userInfo._Gem._Value == 1000, 10), "no gems");
+                Tap(Offer + "_btnBuy");
+                Tap(PopUpOk);
+                Assert.True(RunUntil(() => !IsOpen(UILevelUpPackagePopup.GetDefaultName()), 10), "the package was not bought");
+                Assert.Equal(("The package is bought: its items wait in your mailbox.", 850), (Text(Ment), user.Gem));
+                Assert.Equal("850", Text("UIControlManager/UIProperty/UIBtnTitleGem(Clone)/_btnProperty/_txtGem"));
+                Tap(PopUpOk);
+                Tap(Community);
+                Tap(CommunityGroup + "_btnMail");
+                Assert.True(RunUntil(() => GameObject.Find("UIControlManager/UIPostBox/_imgFrame/_btnAllGet") != null, 10), "no mailbox");
+                Tap("UIControlManager/UIPostBox/_imgFrame/_btnAllGet");
+                Assert.True(RunUntil(() => hero.Posts.Count == 0 && SingletonBase<ItemManager>.Instance.FindItem(hero.Seq, 100210009) != null, 10), "the posts were not taken");
+                Assert.All(new[] { 100210008, 100210009 }, code => Assert.Equal(5, SingletonBase<ItemManager>.Instance.FindItem(hero.Seq, code)._Amount));
+            }
+            EngineLoop.Reset();
+        }
+
         private static UICashShop Cash()
         {
             return SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(UICashShop.GetDefaultName()) as UICashShop;

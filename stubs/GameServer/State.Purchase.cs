@@ -1,0 +1,27 @@
+// Stand-in for the game's servers: what a package bought for gems holds comes by post, an item a
+// post (its kind, PostInfo.KindType, by the item's sort_type), to be taken within a week.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public partial class State
+    {
+        public const int PackagePostMentCode = 920262103;
+
+        /// <summary>The post kind of an item, by its sort_type (equipment, material, piece, consumable).</summary>
+        public static readonly Dictionary<int, int> ItemPostKinds = new Dictionary<int, int> { { 1, 11 }, { 2, 13 }, { 3, 12 }, { 4, 14 } };
+
+        /// <summary>Puts one item of a bought package, so many of it, into the character's postbox.</summary>
+        public void PostBoughtItem(Character to, int item, int kind, int count)
+        {
+            lock (to.Posts)
+            {
+                to.Posts.Add(new Post
+                {
+                    Seq = ++_nextPostSeq, Code = WelcomePostCode, MentCode = PackagePostMentCode, GiftType = kind, GiftCode = item,
+                    GiftCount = count, LimitTime = System.DateTimeOffset.UtcNow.AddDays(7).ToUnixTimeSeconds(),
+                });
+            }
+        }
+    }
+}
