@@ -58,17 +58,17 @@ public class UIModeInfinityHUD : UIContainerBase
     public void InitTime(int limitTime)
     {
         _limitTime = limitTime;
-        SetTime(0f);
+        SetTime(limitTime);
     }
 
     /// <summary>
-    /// curTime is the time played in the round, in seconds.
+    /// curTime is the time left in the round, in seconds, as the manager counts it down.
     /// </summary>
     public void SetTime(float curTime)
     {
-        int seconds = Mathf.Max(0, Mathf.CeilToInt(_limitTime - curTime));
+        int seconds = Mathf.Max(0, Mathf.CeilToInt(curTime));
         _txtTime.Text = string.Format("{0:00}:{1:00}", seconds / 60, seconds % 60);
-        _barTime.Value = _limitTime > 0 ? Mathf.Clamp01(1f - curTime / _limitTime) : 0f;
+        _barTime.Value = _limitTime > 0 ? Mathf.Clamp01(curTime / _limitTime) : 0f;
     }
 
     public void SetRound()
