@@ -8,9 +8,12 @@ public class ModeInfinityStartState : ModeInfinityState
     {
         SingletonGameObjectBase<InputController>.Instance.SetAllowedInput(AllowInputType.All);
         SingletonGameObjectBase<ModeInfinityManager>.Instance.ArenaFloorAtkEnable(true);
-        SingletonGameObjectBase<ModeInfinityManager>.Instance.AwakeMonster(() =>
+        // AwakeMonster answers only after unloading a loaded zone set, which the square leaves
+        // empty: the round's monster is loaded first, so the set is never empty.
+        OBTARIX.Assets.Instance.PrepareDynamicMonsterAssets(SingletonGameObjectBase<ModeInfinityManager>.Instance._TableInfo._MonsterCode);
+        OBTARIX.Assets.Instance.LoadDynamicStageZoneAssets(() => SingletonGameObjectBase<ModeInfinityManager>.Instance.AwakeMonster(() =>
         {
             SingletonGameObjectBase<ModeInfinityManager>.Instance.ChangeState(ModeInfinityStateType.Play);
-        });
+        }));
     }
 }

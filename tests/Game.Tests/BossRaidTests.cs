@@ -130,20 +130,7 @@ namespace Game.Tests
                 OpenRaid(s);
             }))
             {
-                EngineLoop.RegisterLevel("BossRaid", null);
-                EngineLoop.RegisterLevel("Square", null);
-                SocialTests.EnterVillage();
-                Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid") != null, 10), "no raid button");
-                server.State.Raid.Hp = 0;
-                StartTests.Tap("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid");
-                Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIBossRaid.GetDefaultName()), 10), "no raid screen");
-                EngineLoop.RunFrames(30);
-                StartTests.Tap(Raid + "_btnStart");
-                StartTests.Tap("UIControlManager/UIBossRaidStartPopup/_btnPopUpBg/_btnOk");
-                Assert.True(StartTests.RunUntil(() => GameObject.Find(PopUpOk) != null && SocialTests.Text(PopUpMent) == "This raid is over.", 40), "the attack was not refused");
-                StartTests.Tap(PopUpOk);
-                Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Square
-                    && SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the square did not open");
+                EnterSquare(server);
                 EngineLoop.RunFrames(30);
                 Assert.Equal(1, SingletonGameObjectBase<ModeInfoManager>.Instance._RaidMonsterInfo._EndState);
                 Assert.Equal("[#FFF568]Lv. 1", SocialTests.Text("UIControlManager/UISquarePlayerNameAria/_container/_imgBg/_txtLevel"));
@@ -202,6 +189,25 @@ namespace Game.Tests
             StartTests.Tap(Raid + "_btnStart");
             StartTests.Tap("UIControlManager/UIBossRaidStartPopup/_btnPopUpBg/_btnOk");
             Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<BossRaidManager>.Instance._StartCombat, 30), "the fight did not start");
+        }
+
+        /// <summary>From the village's raid button into a raid that is over: its refusal's OK loads the square.</summary>
+        internal static void EnterSquare(GameServer.Server server)
+        {
+            EngineLoop.RegisterLevel("BossRaid", null);
+            EngineLoop.RegisterLevel("Square", null);
+            SocialTests.EnterVillage();
+            Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid") != null, 10), "no raid button");
+            server.State.Raid.Hp = 0;
+            StartTests.Tap("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid");
+            Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIBossRaid.GetDefaultName()), 10), "no raid screen");
+            EngineLoop.RunFrames(30);
+            StartTests.Tap(Raid + "_btnStart");
+            StartTests.Tap("UIControlManager/UIBossRaidStartPopup/_btnPopUpBg/_btnOk");
+            Assert.True(StartTests.RunUntil(() => GameObject.Find(PopUpOk) != null && SocialTests.Text(PopUpMent) == "This raid is over.", 40), "the attack was not refused");
+            StartTests.Tap(PopUpOk);
+            Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Square
+                && SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the square did not open");
         }
 
         /// <summary>The raid of the raid row, open for an hour from now.</summary>

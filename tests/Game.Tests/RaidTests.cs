@@ -151,6 +151,30 @@ namespace Game.Tests
             EngineLoop.Reset();
         }
 
+        /// <summary>
+        /// The tower entered from the square (where a raid that is over leads), which leaves no
+        /// zone assets loaded, starts as from the village: the round's monster spawns and its clock
+        /// runs down.
+        /// </summary>
+        [Fact]
+        public void TheInfinityTowerStartsFromTheSquare()
+        {
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                InfinityHero(s);
+                BossRaidTests.OpenRaid(s);
+            }))
+            {
+                EngineLoop.RegisterLevel("Arena", null);
+                BossRaidTests.EnterSquare(server);
+                OpenInfinity();
+                StartTests.Tap("UIControlManager/UIInfinity/_btnInfoOutBg/_btnStart");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find("MonsterRootBase") != null, 30), "no monster spawned");
+                Assert.True(StartTests.RunUntil(() => SocialTests.Text("UIControlManager/UIModeInfinityHUD/_barTime/_txtTime") == "00:55", 10), "the clock does not run");
+            }
+            EngineLoop.Reset();
+        }
+
         private static GameServer.State.Character InfinityHero(GameServer.Server server)
         {
             GameServer.State.Character hero = server.State.AddCharacter(server.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
@@ -162,6 +186,12 @@ namespace Game.Tests
         {
             EngineLoop.RegisterLevel("Arena", null);
             SocialTests.EnterVillage();
+            OpenInfinity();
+        }
+
+        /// <summary>The to-do group's daily missions, whose infinity mission opens the tower's window.</summary>
+        private static void OpenInfinity()
+        {
             StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnTodo");
             StartTests.Tap("UIControlManager/UIVillageMenu/_lowerRightToDoGroupContainer/_btnDaillyMission");
             Assert.True(StartTests.RunUntil(() => GameObject.Find(InfinityMission) != null, 10), "no infinity mission");
