@@ -85,8 +85,8 @@ namespace Game.Tests
 
         /// <summary>
         /// A hero falling in the raid: the raid's death notice asks the server's result, which
-        /// offers a revive while the raid is open; with gems (the row's base price) the server
-        /// takes them and the hero comes back to the fight.
+        /// offers a revive while the raid is open (leaving asks first, under its title); with gems
+        /// (the row's base price) the server takes them and the hero comes back to the fight.
         /// </summary>
         [Fact]
         public void AHeroFallenInTheRaidRevivesForGems()
@@ -105,6 +105,10 @@ namespace Game.Tests
                 knight.ChangeState(Constants.ObjectState.ActorDie, true);
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIBossRaidResult.GetDefaultName()), 30), "no result");
                 Assert.Equal("1", SocialTests.Text("UIControlManager/UIBossRaidResult/_btnBg/_mr/_btnRevive/_txtRevive/_imgPrice/_txtPrice"));
+                StartTests.Tap(Result + "_btnOut");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(PopUpOk) != null, 5), "leaving was not asked");
+                Assert.Equal(("Leave the raid", "Leave without reviving?"), (SocialTests.Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_txtTitle"), SocialTests.Text(PopUpMent)));
+                StartTests.Tap("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnCancel");
                 StartTests.Tap("UIControlManager/UIBossRaidResult/_btnBg/_mr/_btnRevive");
                 Assert.True(StartTests.RunUntil(() => !knight._IsDie && !StartTests.IsOpen(UIBossRaidResult.GetDefaultName()), 10), "the hero was not revived");
                 Assert.Equal(gem - 1, user.Gem);
@@ -141,6 +145,7 @@ namespace Game.Tests
                 StartTests.Tap(Raid + "_btnStart");
                 StartTests.Tap("UIControlManager/UIBossRaidStartPopup/_btnPopUpBg/_btnOk");
                 Assert.True(StartTests.RunUntil(() => GameObject.Find(PopUpOk) != null && SocialTests.Text(PopUpMent) == "This raid is over.", 40), "the attack was not refused");
+                Assert.Equal("Boss raid", SocialTests.Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_txtTitle"));
                 StartTests.Tap(PopUpOk);
                 Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType == SceneType.Square
                     && SingletonGameObjectBase<VillageManager>.Instance._currentVillageMode == Constants.VillageModeState.Active, 60), "the square did not open");
@@ -162,7 +167,8 @@ namespace Game.Tests
         /// <summary>
         /// The season's end (the world chat's ///endseason) keeps the hero's raid damage as the last
         /// season: the raid button's screen shows the last season's rank, damage and reward (16904),
-        /// whose gems go to the postbox once; the season's damage starts again.
+        /// whose gems go to the postbox once (asked again, the server refuses); the season's damage
+        /// starts again.
         /// </summary>
         [Fact]
         public void TheRaidsLastSeasonShowsWithItsRewardOnce()
@@ -186,6 +192,9 @@ namespace Game.Tests
                 Assert.Equal(100, hero.Posts.Single().GiftCount);
                 Assert.True(hero.RaidLastSeasonRewarded);
                 Assert.Empty(server.State.Raid.Damage);
+                ProtocolManager.Instance.modeProtocol.RequestLastSeasonRaid();
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(PopUpOk) != null, 10), "a second reward was not refused");
+                Assert.Equal(("Boss raid", "This reward has already been taken."), (SocialTests.Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_txtTitle"), SocialTests.Text(PopUpMent)));
             }
             EngineLoop.Reset();
         }

@@ -56,6 +56,7 @@ namespace Game.Tests
                 brannsDevice.C2S.RequestDenyParty(HostID.HostID_Server, brannsDevice.Reliable, (HostID)invitation[0], "Brann");
                 Assert.True(RunUntil(() => IsOpen(UISystemPopUp.GetDefaultName()), 10), "the refusal was not shown");
                 Assert.True(RunUntil(() => SocialTests.Text(PopUp + "_btnMentBg/_txtMent") == "Your friend declined the party invitation.", 10), "the refusal has no text");
+                Assert.Equal("Party invitation", SocialTests.Text(PopUp + "_txtTitle"));
                 Assert.True(SingletonGameObjectBase<PartyNetManager>.IsRelease());
                 Assert.Null(Object.FindObjectOfType<UIPartyFriendWaitCountdown>());
                 Assert.Empty(server.State.PartyInvites);
@@ -107,6 +108,29 @@ namespace Game.Tests
                 Assert.True(RunUntil(() => ariasDevice.Pump() && refused != null, 10), "the inviter was not told");
                 Assert.Equal("Brann", refused);
                 Assert.Empty(server.State.PartyInvites);
+                Assert.False(IsOpen(UIStagePrepare.GetDefaultName()));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
+        /// Aria cancels her invitation while Brann's village asks him (CancelParty 2007): his answer
+        /// then only tells him it was cancelled, under its title.
+        /// </summary>
+        [Fact]
+        public void AnInvitationCancelledByTheInviterIsShownAsCancelled()
+        {
+            GameServer.State.Character brann, aria;
+            using (GameServer.Server server = BootFriends("Brann", "Aria", out brann, out aria))
+            using (ChatTests.SecondHero ariasDevice = new ChatTests.SecondHero(aria.Seq, "Aria"))
+            {
+                HostID brannsHost = InviteFromAPlainClient(ariasDevice, aria);
+                ariasDevice.C2S.RequestCancelParty(HostID.HostID_Server, ariasDevice.Reliable, brannsHost, "Aria");
+                Assert.True(RunUntil(() => server.State.PartyInvites.Count == 0, 10), "the invitation was not cancelled");
+                EngineLoop.RunFrames(10);
+                Tap(PopUp + "_btnOk");
+                Assert.True(RunUntil(() => GameObject.Find(PopUp + "_btnOk") != null && SocialTests.Text(PopUp + "_btnMentBg/_txtMent") == "The party invitation was cancelled.", 10), "the cancel was not shown");
+                Assert.Equal("Invitation cancelled", SocialTests.Text(PopUp + "_txtTitle"));
                 Assert.False(IsOpen(UIStagePrepare.GetDefaultName()));
             }
             EngineLoop.Reset();
@@ -166,7 +190,7 @@ namespace Game.Tests
         /// Aria tells the channel of her hero, learns Brann's host from his answer and invites him
         /// to the first stage on the party server; Brann's village shows the invitation.
         /// </summary>
-        private static void InviteFromAPlainClient(ChatTests.SecondHero aria, GameServer.State.Character hers)
+        private static HostID InviteFromAPlainClient(ChatTests.SecondHero aria, GameServer.State.Character hers)
         {
             HostID brannsHost = HostID.HostID_None;
             aria.C2CStub.HeroInfo = (remote, rmi, userSeq, characterSeq, level, paragonLevel, classCode, heroName, position, direction, items, vip, forge) =>
@@ -178,6 +202,7 @@ namespace Game.Tests
             Assert.True(RunUntil(() => aria.Pump() && brannsHost != HostID.HostID_None, 10), "Aria does not hear Brann");
             aria.C2S.RequestParty(HostID.HostID_Server, aria.Reliable, brannsHost, "Aria", hers.Seq, Area, Stage, false, GameServer.Settings.Host, GameServer.Settings.RelayPort, hers.Seq);
             Assert.True(RunUntil(() => GameObject.Find(PopUp + "_btnMentBg/_txtMent") != null && SocialTests.Text(PopUp + "_btnMentBg/_txtMent").Contains("Aria"), 10), "the invitation is not shown");
+            return brannsHost;
         }
     }
 }

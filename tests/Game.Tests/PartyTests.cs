@@ -10,17 +10,19 @@ namespace Game.Tests
     {
         private const string Worldmap = "UIControlManager/UIWorldmap";
         private const string Prepare = "UIControlManager/UIStagePrepare/_imgCharacterBg/";
+        private const string PopUp = "UIControlManager/UISystemPopUp/_btnPopUpBg/";
 
         /// <summary>
         /// Boots with Aria and another user's Brann, enters the village and taps the first stage's
-        /// party play and its random matching; gives Brann.
+        /// party play and its random matching (Aria with the stamina given, else the start's); gives Brann.
         /// </summary>
-        private static GameServer.Server TapRandomOnThePartyPrepare(out GameServer.State.Character brann)
+        private static GameServer.Server TapRandomOnThePartyPrepare(out GameServer.State.Character brann, int stamina = -1)
         {
             GameServer.State.Character made = null;
             GameServer.Server server = StartTests.Boot(s =>
             {
-                s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                GameServer.State.Character aria = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                aria.Stamina = stamina < 0 ? aria.Stamina : stamina;
                 made = s.State.AddCharacter(s.State.UserFor("other"), StartTests.Knight, "Brann", StartTests.StartItems());
             });
             brann = made;
@@ -38,7 +40,8 @@ namespace Game.Tests
         /// server draws an AI partner among the other users' heroes (161200, with the request's
         /// base fields naming the asker) with the power its device last told; the prepare screen
         /// takes it, and the stage is played
-        /// with the partner beside the hero until it is cleared.
+        /// with the partner beside the hero until it is cleared; back in the village, the world map
+        /// offers to befriend the partner.
         /// </summary>
         [Fact]
         public void AnAIPartnerJoinsTheCoopStageToItsClear()
@@ -55,6 +58,23 @@ namespace Game.Tests
                 Assert.Equal(new[] { "Aria", "Brann" }, SingletonGameObjectBase<ObjectManager>.Instance.GetActorsList().OfType<Player>().Select(p => p.name).OrderBy(n => n));
                 FightTests.KillMonsters();
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the stage was not cleared");
+                StartTests.Tap("UIControlManager/UIStageClearResult/_btnVillage");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(PopUp + "_btnOk") != null, 60), "no friend offer");
+                Assert.Equal(("Friend request", "Ask your party partner to be your friend?"), (SocialTests.Text(PopUp + "_txtTitle"), SocialTests.Text(PopUp + "_btnMentBg/_txtMent")));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>Random matching with less stamina than the stage takes is refused on the prepare screen, under its title.</summary>
+        [Fact]
+        public void RandomMatchingWithoutTheStaminaIsRefused()
+        {
+            GameServer.State.Character partner;
+            using (TapRandomOnThePartyPrepare(out partner, 0))
+            {
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(PopUp + "_btnOk") != null, 5), "no refusal");
+                Assert.Equal(("Stamina", "Not enough stamina to start this stage."), (SocialTests.Text(PopUp + "_txtTitle"), SocialTests.Text(PopUp + "_btnMentBg/_txtMent")));
+                Assert.True(GameObject.Find(Prepare + "_btnRandom").GetComponent<UIButton>().controlIsEnabled);
             }
             EngineLoop.Reset();
         }

@@ -13,7 +13,7 @@ namespace Game.Tests
         private const int RuneD = 350000001;
 
         /// <summary>Boots with a knight who has D runes (two, and the hero coins), opens the rune window.</summary>
-        private static GameServer.Server OpenRunes(out GameServer.State.Character hero, int heroCoins = 0, int runes = 2, int gold = 1000, int scroll = 0, int runeCode = RuneD)
+        private static GameServer.Server OpenRunes(out GameServer.State.Character hero, int heroCoins = 0, int runes = 2, int gold = 1000, int scroll = 0, int runeCode = RuneD, int otherRune = 0)
         {
             GameServer.State.Character made = null;
             GameServer.Server server = StartTests.Boot(s =>
@@ -24,6 +24,10 @@ namespace Game.Tests
                 for (int i = 0; i < runes; i++)
                 {
                     s.State.AddRune(made, runeCode);
+                }
+                if (otherRune > 0)
+                {
+                    s.State.AddRune(made, otherRune);
                 }
                 if (scroll > 0)
                 {
@@ -45,21 +49,29 @@ namespace Game.Tests
             StartTests.Tap(path);
         }
 
+        /// <summary>The rune popup's yellow and red labels, once it is on the screen.</summary>
+        private static (string, string) Buttons()
+        {
+            Assert.True(StartTests.RunUntil(() => GameObject.Find(Popup + "_btnYellow") != null, 5), "no rune popup");
+            return (SocialTests.Text(Popup + "_btnYellow/_txtYellow"), SocialTests.Text(Popup + "_btnRed/_txtRed"));
+        }
+
         private static void TapAndWait(string path, System.Func<bool> done)
         {
             Tap(path);
             Assert.True(StartTests.RunUntil(done, 5), path);
         }
 
-        /// <summary>Sets the bag's first rune in the page's first slot and waits for the server's answer.</summary>
-        private static void SetInFirstSlot()
+        /// <summary>Sets the bag's first rune in the page's slot (the first one unless given) and waits for the server's answer.</summary>
+        private static void SetInFirstSlot(int slot = 0)
         {
             Tap(Inven);
             Tap(Popup + "_btnYellow");
-            Tap(Slots + "_btnRuneSlot0");
+            Tap(Slots + "_btnRuneSlot" + slot);
+            Assert.Equal(("Set here", "Cancel"), Buttons());
             Tap(Popup + "_btnYellow");
             Assert.True(StartTests.RunUntil(() => GameObject.Find(Ok) != null, 5) && SocialTests.Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_txtTitle") == "Set the Rune", "the popup has no title");
-            TapAndWait(Ok, () => SingletonBase<RuneManager>.Instance._RuneSockets.GetEquipedRuneSocket(1, 0) != null);
+            TapAndWait(Ok, () => SingletonBase<RuneManager>.Instance._RuneSockets.GetEquipedRuneSocket(1, slot) != null);
         }
 
         /// <summary>
@@ -87,24 +99,34 @@ namespace Game.Tests
 
                 SetInFirstSlot();
                 Tap(Slots + "_btnRuneSlot0");
+                Assert.Equal(("Take out", "Destroy"), Buttons());
                 Tap(Popup + "_btnRed");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(Ok) != null, 5) && SocialTests.Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_txtTitle") == "Destroy the Rune", "the popup has no title");
                 TapAndWait(Ok, () => hero.Runes.Count == 0 && GameObject.Find(Slots + "_btnRuneSlot0/UIRune_equip1") == null);
             }
             EngineLoop.Reset();
         }
 
-        /// <summary>The summon's other runes (Might, Guard) are set in the page's first slot as the D rune is.</summary>
-        [Theory]
-        [InlineData(350010001)]
-        [InlineData(350020001)]
-        public void ASummonedRuneIsSetOnAPage(int runeCode)
+        /// <summary>
+        /// The summon's other runes, Might (attack +10) and Guard (defence +5), set on one page: the
+        /// character window's attack and defence rise by their values and the page lists each stat
+        /// on its own row.
+        /// </summary>
+        [Fact]
+        public void ASummonedRuneIsSetOnAPage()
         {
             GameServer.State.Character hero;
-            using (OpenRunes(out hero, 0, 1, 1000, 0, runeCode))
+            using (OpenRunes(out hero, 0, 1, 1000, 0, 350010001, 350020001))
             {
-                Assert.True(StartTests.RunUntil(() => GameObject.Find(Inven + "/_runeContainer/UIRune1") != null, 5), "the rune is not in the bag");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(Inven.Replace("slot1", "slot2") + "/_runeContainer/UIRune2") != null, 5), "the runes are not in the bag");
+                Player player = SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot;
+                float[] before = { player._MinNormalAtk, player._MaxNormalAtk, player._NormalDef };
                 SetInFirstSlot();
-                Assert.True(hero.Runes.Single().Equip);
+                SetInFirstSlot(1);
+                Assert.True(hero.Runes.All(r => r.Equip));
+                Assert.Equal(new[] { before[0] + 10, before[1] + 10, before[2] + 5 }, new[] { player._MinNormalAtk, player._MaxNormalAtk, player._NormalDef });
+                SpriteText[] stat = GameObject.Find("UIControlManager/UIRuneEquipInfo").GetComponentsInChildren<SpriteText>().Where(t => t.name == "_txtName" && t.transform.parent.FindChild("_txtValue") != null).ToArray();
+                Assert.Equal(new[] { "Attack", "Defense" }, stat.Select(t => t.Text.Trim()).OrderBy(t => t));
             }
             EngineLoop.Reset();
         }

@@ -42,7 +42,8 @@ namespace Game.Tests
 
         /// <summary>
         /// The friend window lists the friends the server holds for the hero; its find tab finds
-        /// another user's hero by name, and inviting it leaves an invitation on the server.
+        /// another user's hero by name, and inviting it leaves an invitation on the server; inviting
+        /// a friend says so, and inviting a hero who asked first offers to accept (both titled).
         /// </summary>
         [Fact]
         public void TheFriendWindowListsFriendsAndInvitesAHeroFoundByName()
@@ -54,6 +55,7 @@ namespace Game.Tests
                 GameServer.State.Character cara = s.State.AddCharacter(s.State.UserFor("someone"), Knight, "Cara", StartItems());
                 other = s.State.AddCharacter(s.State.UserFor("someone"), Knight, "Brann", StartItems());
                 s.State.Friendships.Add(new GameServer.State.Friendship { FromSeq = cara.Seq, ToSeq = hero.Seq, Accepted = true });
+                s.State.Friendships.Add(new GameServer.State.Friendship { FromSeq = s.State.AddCharacter(s.State.UserFor("third"), Knight, "Dora", StartItems()).Seq, ToSeq = hero.Seq });
             }))
             {
                 EnterVillage();
@@ -73,8 +75,26 @@ namespace Game.Tests
                 Assert.True(RunUntil(() => IsOpen(UISystemPopUp.GetDefaultName()), 10), "no invitation sent");
                 GameServer.State.Friendship invitation = server.State.Friendships.Last();
                 Assert.Equal((hero.Seq, other.Seq, false), (invitation.FromSeq, invitation.ToSeq, invitation.Accepted));
+                Assert.Equal(("Friends", "That hero is already your friend."), InviteByName("Cara"));
+                Assert.Equal(("Friend request", "That hero has asked to be your friend. Accept?"), InviteByName("Dora"));
+                Tap("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk");
+                Assert.True(RunUntil(() => server.State.Friendships.All(f => f.ToSeq != hero.Seq || f.Accepted), 10), "the invitation was not accepted");
             }
             EngineLoop.Reset();
+        }
+
+        /// <summary>Finds the hero of the name in the find tab, invites it and gives the popup's title and words.</summary>
+        private static (string, string) InviteByName(string name)
+        {
+            Tap("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk");
+            TypeText(FindTab + "_txtFind", name);
+            Tap(FindTab + "_btnFind");
+            Assert.True(RunUntil(() => GameObject.Find(FindTab + "_btnFound/_txtName") != null && Text(FindTab + "_btnFound/_txtName") == name, 10), name + " was not found");
+            Tap(FindTab + "_btnFound/_btnInvite");
+            Assert.True(RunUntil(() => IsOpen(UISystemPopUp.GetDefaultName()) && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "no invitation sent");
+            Tap("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk");
+            Assert.True(RunUntil(() => GameObject.Find("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnOk") != null, 10), "no second popup");
+            return (Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_txtTitle"), Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent"));
         }
 
         internal static void EnterVillage()

@@ -252,7 +252,7 @@ namespace Game.Tests
                 Assert.Equal(5, GameObject.Find("UIControlManager/UILevelUpEvent/_btnOutBg/_btnInBg").transform.childCount - 2);
                 ProtocolManager.Instance.userProtocol.RequestRewardEvent(560502001, 3);
                 Assert.True(RunUntil(() => GameObject.Find(PopUpOk) != null, 10), "a second reward was not refused");
-                Assert.Equal("This reward has already been taken.", Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent"));
+                Assert.Equal(("Reward", "This reward has already been taken."), (Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_txtTitle"), Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent")));
                 Tap(PopUpOk);
                 EngineLoop.Frame();
                 Assert.Equal(160, user.Gem);
