@@ -24,24 +24,24 @@ namespace GameServer
                 return Refuse(NotExistCharacter);
             }
             int code = request.Int("ObjectCode");
+            int price = _gameData.Int(code, "price_gem");
             lock (user)
             {
-                if (_gameData.Int(code, "price_gem") <= 0 || _gameData.Int(code, "price_cash_aos") > 0)
+                if (price <= 0 || _gameData.Int(code, "price_cash_aos") > 0)
                 {
                     user.PurchaseRefusals++;
                     return Refuse(PurchaseNotFound);
                 }
-                int gems = (int)Math.Round(_gameData.Int(code, "price_gem") * 0.5f);
+                int gems = (int)Math.Round(price * 0.5f);
                 if (gems > user.Gem)
                 {
                     return Refuse(NotEnoughCash);
                 }
                 user.Gem -= gems;
             }
-            for (int i = 1; _gameData.Int(code, "item" + i + "_code") > 0; i++)
+            for (int i = 1, item; (item = _gameData.Int(code, "item" + i + "_code")) > 0; i++)
             {
-                int item = _gameData.Int(code, "item" + i + "_code");
-                _state.PostBoughtItem(c, item, State.ItemPostKinds[_gameData.Int(item, "sort_type")], _gameData.Int(code, "item" + i + "_count"));
+                _state.PostGift(c, State.PackagePostMentCode, State.ItemPostKinds[_gameData.Int(item, "sort_type")], _gameData.Int(code, "item" + i + "_count"), item);
             }
             Reply reply = new Reply();
             reply.Top["money"] = List(user.Gem, c.Gold, c.HeroCoin, 0);

@@ -11,14 +11,17 @@ namespace GameServer
         /// <summary>The post kind of an item, by its sort_type (equipment, material, piece, consumable).</summary>
         public static readonly Dictionary<int, int> ItemPostKinds = new Dictionary<int, int> { { 1, 11 }, { 2, 13 }, { 3, 12 }, { 4, 14 } };
 
-        /// <summary>Puts one item of a bought package, so many of it, into the character's postbox.</summary>
-        public void PostBoughtItem(Character to, int item, int kind, int count)
+        /// <summary>
+        /// Puts a gift of the kind (PostInfo.KindType; an item's code where the gift is an item), so many
+        /// of it, with its text into the character's postbox, to be taken within a week.
+        /// </summary>
+        public void PostGift(Character to, int mentCode, int kind, int count, int item = 0)
         {
             lock (to.Posts)
             {
                 to.Posts.Add(new Post
                 {
-                    Seq = ++_nextPostSeq, Code = WelcomePostCode, MentCode = PackagePostMentCode, GiftType = kind, GiftCode = item,
+                    Seq = ++_nextPostSeq, Code = WelcomePostCode, MentCode = mentCode, GiftType = kind, GiftCode = item,
                     GiftCount = count, LimitTime = System.DateTimeOffset.UtcNow.AddDays(7).ToUnixTimeSeconds(),
                 });
             }

@@ -64,14 +64,7 @@ namespace GameServer
         /// <summary>Puts the ranked arena's season reward, its gems, into the character's postbox.</summary>
         public void GiveSeasonReward(Character to, int gems)
         {
-            lock (to.Posts)
-            {
-                to.Posts.Add(new Post
-                {
-                    Seq = ++_nextPostSeq, Code = WelcomePostCode, MentCode = SeasonRewardPostMentCode,
-                    GiftType = GiftGem, GiftCount = gems, LimitTime = System.DateTimeOffset.UtcNow.AddDays(7).ToUnixTimeSeconds(),
-                });
-            }
+            PostGift(to, SeasonRewardPostMentCode, GiftGem, gems);
         }
 
         /// <summary>The characters waiting in the ranked arena's queue (501 puts them in, 503 takes them out).</summary>
