@@ -447,14 +447,14 @@ public class ItemManager : SingletonBase<ItemManager>
 
     #region slots
     /// <summary>
-    /// Whether the hero's bag page of the item has room for it: a stackable item already held
-    /// always fits.
+    /// True when the hero's bag page of the item lacks room for it (the take or reward stops): a
+    /// stackable item already held always fits.
     /// </summary>
     public bool CheckExpendInven(int itemCode)
     {
         if (new ItemTableInfo(itemCode).IsAccumulateItem && FindItem(HeroSeq, itemCode) != null)
-            return true;
-        return IsRemainSlot(InventoryInfo.GetTypeByIndex(itemCode));
+            return false;
+        return !IsRemainSlot(InventoryInfo.GetTypeByIndex(itemCode));
     }
 
     public bool CheckExpendInvenAndFullAmount(int itemCode, int amount)
@@ -648,7 +648,7 @@ public class ItemManager : SingletonBase<ItemManager>
         List<TempItemInfo> items = GetVipRewardItems(boxCode);
         for (int i = 0; i < items.Count; i++)
         {
-            if (!CheckExpendInven(items[i]._ItemCode))
+            if (CheckExpendInven(items[i]._ItemCode))
             {
                 InventoryCategory category = InventoryInfo.GetTypeByIndex(items[i]._ItemCode);
                 return category == InventoryCategory.Equip ? 3 : (category == InventoryCategory.Consumable ? 5 : 4);

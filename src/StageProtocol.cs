@@ -767,6 +767,7 @@ public class StageProtocol : ProtocolBase
             // is applied to the matching bar.
             bool isStageHard = ItemDropManager.Instance._StageDropInfo.IsStageHard();
             CharacterManager.Instance._Hero.ApplyDelayDeltaExp(isStageHard == true ? LevelType.Paragon : LevelType.Normal);
+            CharacterManager.Instance._Hero.ApplyLevelUp(isStageHard == true ? LevelType.Paragon : LevelType.Normal);
             // Gold collected during play is added here from the play totals, not from the reply.
             GameInfo.Instance.AddGold(FieldPlayManager.Instance._StagePlayingInfo._TotalGold);
 

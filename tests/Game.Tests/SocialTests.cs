@@ -14,26 +14,36 @@ namespace Game.Tests
 
         /// <summary>
         /// The postbox, from the village menu's community group: it lists the welcome post the
-        /// server gave the new hero; taking it pays its gold to the hero (on the server and on the
-        /// screen) and the post leaves the list and the server.
+        /// server gave the new hero, and a potion's and a material's post; each post's own take
+        /// pays it to the hero (gold on the server and on the screen, items into the bag) and the
+        /// post leaves the list and the server.
         /// </summary>
         [Fact]
         public void ThePostboxListsTheWelcomePostAndTakingItPaysItsGold()
         {
             GameServer.State.Character hero = null;
-            using (GameServer.Server server = Boot(s => hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                s.State.PostGift(hero, GameServer.State.PackagePostMentCode, (int)PostInfo.KindType.Item_Consumable, 5, 100210008);
+                s.State.PostGift(hero, GameServer.State.PackagePostMentCode, (int)PostInfo.KindType.Item_Material, 3, 110720001);
+            }))
             {
                 EnterVillage();
                 int gold = hero.Gold;
                 Tap(Community);
                 Tap(CommunityGroup + "_btnMail");
                 Assert.True(RunUntil(() => GameObject.Find(PostSlot + "/_btnGet") != null, 10), "the postbox lists no post");
-                Assert.Equal("1/50", Text("UIControlManager/UIPostBox/_imgFrame/_imgPostCountBg/_txtPostCount"));
+                Assert.Equal("3/50", Text("UIControlManager/UIPostBox/_imgFrame/_imgPostCountBg/_txtPostCount"));
 
-                Tap(PostSlot + "/_btnGet");
-                Assert.True(RunUntil(() => SingletonGameObjectBase<PostManager>.Instance._PostInfoList.Count == 0, 10), "the post was not taken");
+                for (int left = 2; left >= 0; left--)
+                {
+                    Tap(PostSlot + "/_btnGet");
+                    Assert.True(RunUntil(() => SingletonGameObjectBase<PostManager>.Instance._PostInfoList.Count == left, 10), "the post was not taken");
+                }
                 Assert.Empty(hero.Posts);
                 Assert.Equal(gold + GameServer.State.WelcomeGold, hero.Gold);
+                Assert.Equal((5, 3), (SingletonBase<ItemManager>.Instance.FindItem(hero.Seq, 100210008)._Amount, SingletonBase<ItemManager>.Instance.FindItem(hero.Seq, 110720001)._Amount));
                 Assert.Equal(hero.Gold, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Gold._Value);
                 Assert.Equal("0/50", Text("UIControlManager/UIPostBox/_imgFrame/_imgPostCountBg/_txtPostCount"));
             }

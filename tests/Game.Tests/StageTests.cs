@@ -215,7 +215,8 @@ namespace Game.Tests
         /// Hard mode: below the hard-mode level (800204011) the single play is refused with its
         /// warning; the cheat page's addexp takes the hero to that level (the level achievement
         /// moves), and the hard stage is then played and cleared: its experience is paragon
-        /// experience, which raises the paragon level from its rows (310210000 on) on both sides.
+        /// experience, which raises the paragon level from its rows (310210000 on) on both sides, the
+        /// hero's confirmed level with the shown one.
         /// </summary>
         [Fact]
         public void AHeroAtTheHardModeLevelPlaysAndClearsAHardStage()
@@ -248,6 +249,7 @@ namespace Game.Tests
                 Assert.True(hero.ClearedStages.ContainsKey(HardStage));
                 Assert.Equal((100, 2), (hero.ParagonExp, hero.ParagonLevel));
                 Assert.Equal(2, SingletonGameObjectBase<CharacterManager>.Instance._Hero._LevelDatas[LevelType.Paragon]._CurrentLevel);
+                Assert.Equal(2, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[(int)LevelType.Paragon]._Value);
             }
             EngineLoop.Reset();
         }

@@ -243,19 +243,19 @@ namespace Game.Tests
                 Assert.Equal(5, SingletonGameObjectBase<CharacterManager>.Instance._Hero._LevelDatas[LevelType.Normal]._CurrentLevel);
                 Tap("UIControlManager/UILevelUnlockPopup/_container/_btnOk");
 
-                // The level-up event's window takes the tiers the hero's confirmed level (4: the
-                // client confirms a clear's level at the next start) reaches - levels 2 to 4, 10 + 20 + 30 gems - once:
-                // asked again, the server refuses.
+                // The level-up event's window takes the tiers the hero's confirmed level (5, the
+                // clear's) reaches - levels 2 to 5, 10 + 20 + 30 + 40 gems - once: asked again, the
+                // server refuses.
                 GameServer.State.User user = server.State.UserFor("testuser");
-                Assert.True(RunUntil(() => IsOpen(UILevelUpEvent.GetDefaultName()) && SingletonBase<GameInfo>.Instance._userInfo._Gem._Value == 160, 10), "no level-up event reward");
-                Assert.Equal((3, 160), (user.EventCounts[560502001], SingletonBase<GameInfo>.Instance._userInfo._Gem._Value));
+                Assert.True(RunUntil(() => IsOpen(UILevelUpEvent.GetDefaultName()) && SingletonBase<GameInfo>.Instance._userInfo._Gem._Value == 200, 10), "no level-up event reward");
+                Assert.Equal((4, 200), (user.EventCounts[560502001], SingletonBase<GameInfo>.Instance._userInfo._Gem._Value));
                 Assert.Equal(5, GameObject.Find("UIControlManager/UILevelUpEvent/_btnOutBg/_btnInBg").transform.childCount - 2);
                 ProtocolManager.Instance.userProtocol.RequestRewardEvent(560502001, 3);
                 Assert.True(RunUntil(() => GameObject.Find(PopUpOk) != null, 10), "a second reward was not refused");
                 Assert.Equal(("Reward", "This reward has already been taken."), (Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_txtTitle"), Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent")));
                 Tap(PopUpOk);
                 EngineLoop.Frame();
-                Assert.Equal(160, user.Gem);
+                Assert.Equal(200, user.Gem);
                 Tap("UIControlManager/UILevelUpEvent/_btnOutBg/_btnOk");
                 Assert.True(RunUntil(() => GameObject.Find(PopUpOk) != null, 10), "no review prompt");
                 Assert.Equal("Enjoying the game? Leave a review in the store.", Text("UIControlManager/UISystemPopUp/_btnPopUpBg/_btnMentBg/_txtMent"));
