@@ -146,6 +146,11 @@ public class MonsterRootBase : NpcRootBase
 	{
 		System.Action initFunc = null;
 		
+		// A monster's exist type: Monster and its grade, the row's sort_type (MonsterSortType:
+		// normal 1, elite 2, sub boss 3, boss 4), as ActorExistType's first four marks in that order.
+		int grade = (int)OBTARIX.DataTable.Instance.GetData(_ObjectCode, "sort_type");
+		_ExistType = Constants.ActorExistType.Monster | (Constants.ActorExistType)(grade > 0 ? 1 << (grade - 1) : 0);
+		
 		// Test play with no stage code bypasses the mode tables: the boss raid test scene uses the
 		// raid level, everything else runs at level 1.
 		if (GameInfo.Instance._GamePlayType == GamePlayType.Test && StageManager.Instance._CurrentStageCode <= 0)

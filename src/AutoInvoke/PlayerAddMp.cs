@@ -1,8 +1,9 @@
 namespace AutoInvoke
 {
     /// <summary>
-    /// A hit with one of the hero's attack damage codes gives the hero MP: the row's value, as
-    /// many times as targets were hit.
+    /// A hit with one of the hero's attack damage codes (this passive's own) gives the hero MP: the
+    /// class's MP recovery row that Player keeps as its MpRecoveryAmount, as many times as targets
+    /// were hit.
     /// </summary>
     public class PlayerAddMp : InvokePassive
     {
@@ -15,12 +16,12 @@ namespace AutoInvoke
         protected override void Invoke(object[] objs)
         {
             int hitCount = GetTargets(objs).Count;
-            if (hitCount == 0)
+            BuffEvent hit = objs != null && objs.Length > 1 ? objs[1] as BuffEvent : null;
+            if (hitCount == 0 || hit == null || hit._MakeBaseCode != _Code)
             {
                 return;
             }
-            OBTARIX.DataTable table = SingletonGameObjectBase<OBTARIX.DataTable>.Instance;
-            int mpPerHit = table.HasCode(_Code) ? System.Convert.ToInt32(table.GetData(_Code, "add_mp")) : 0;
+            int mpPerHit = (int)_owner._Status.GetStatus(Constants.ObjectStatType.MpRecoveryAmount);
             if (mpPerHit > 0)
             {
                 _owner.AddMp(mpPerHit * hitCount);

@@ -1,12 +1,12 @@
 namespace Constants
 {
     /// <summary>
-    /// Marks of an actor's exist type that the modes test: a monster (ActorExistType's bit), and a
-    /// hero watching until revived (the bit after ActorExistType's last).
+    /// Marks of an actor's exist type that the modes test: a monster (ActorExistType's bit), and the
+    /// actors the infinity tower clears when its run is over, the round's monsters (the same bit).
     /// </summary>
     public enum ObjectExistType
     {
         Monster = (int)ActorExistType.Monster,
-        ObserverToRevive = 2048,
+        ObserverToRevive = (int)ActorExistType.Monster,
     }
 }
