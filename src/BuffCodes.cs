@@ -65,7 +65,11 @@ public enum BuffCodes
 	Shield = 330130023,
 	TakeDamageUp = 330130025,
 	ExpReward_Up_Fishing = 330210001,
-	Damage = 330100001,
+	/// <summary>
+	/// A damage hit: the HP-down buff that every damage row carries (the code GameUtil makes a
+	/// DamageEvent for).
+	/// </summary>
+	Damage = Hp_Down,
 	BossHitDebuff = 330120020,
 	Silent2 = 330130026,
 	BasicAtk_Stop = 330130027,
