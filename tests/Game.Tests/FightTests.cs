@@ -255,6 +255,38 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// Hits on monsters give the hero MP (its class's MP recovery row for each monster hit):
+        /// after a skill spent some, the MP bar rises with the sword's hit.
+        /// </summary>
+        [Fact]
+        public void HitsOnMonstersGiveTheHeroMp()
+        {
+            using (GameServer.Server server = StartTests.Boot(s =>
+            {
+                GameServer.State.Character hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
+                s.State.AddSkill(hero, 321104001).Slot = 1;
+            }))
+            {
+                EnterFirstStage();
+                Player knight = SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot;
+                UIProgressBar bar = GameObject.Find("UIControlManager/UIPlayerStateBar/_upperLeftContainer/_btnStateBg/_imgMpBg/_barMp").GetComponent<UIProgressBar>();
+                Assert.True(StartTests.RunUntil(() => Monsters().Count == 2, 10), "the zone spawned no monsters");
+                StartTests.Tap("UIControlManager/UISkillBar/_lowerRightContainer/Slot_0/_imgSlotBg/_btnSlotBg");
+                Assert.True(StartTests.RunUntil(() => knight._CurrentStateKey == Constants.ObjectState.ActorIdle, 5), "the hero stays in the skill");
+                float mp = knight._CurrentMp, fill = bar.Value, hp = Monsters().Sum(m => m._CurrentHp);
+                Assert.True(fill < 1f, "the skill spent no MP");
+
+                // The swing's hit on the two monsters gives one MP for each (the knight's row), more
+                // than the one MP a second that comes back by itself.
+                StartTests.Tap(Attack);
+                Assert.True(StartTests.RunUntil(() => Monsters().Sum(m => m._CurrentHp) < hp, 5), "the hit took no HP");
+                Assert.True(knight._CurrentMp >= mp + 2, "the hit gave no MP");
+                Assert.True(bar.Value > fill, "the MP bar did not rise");
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
         /// A new user's first hero of each class the list offers (its start gear on the preview),
         /// once created, plays the tutorial field (the first tutorial quest the server gives the user
         /// at the character select leads into the first stage); its clear records the tutorial

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -127,8 +128,9 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A round's time running out ends the run: the game-over banner shows, and the result
-        /// counts no round cleared, so the server scores nothing and the best run stays.
+        /// A round's time running out ends the run: the round's monsters die with the game-over
+        /// banner, and the result counts no round cleared, so the server scores nothing and the best
+        /// run stays.
         /// </summary>
         [Fact]
         public void TheInfinityTowersTimeOverIsGameOverWithNoRoundCleared()
@@ -144,6 +146,7 @@ namespace Game.Tests
                 StartTests.Tap("UIControlManager/UIInfinity/_btnInfoOutBg/_btnStart");
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIModeInfinityHUD.GetDefaultName()), 30), "the tower did not start");
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIModeGameOver.GetDefaultName()), 30), "no game over");
+                Assert.All(SingletonGameObjectBase<ObjectManager>.Instance.GetActorsList().OfType<MonsterRootBase>(), m => Assert.True(m._IsDie, "a monster outlives the game over"));
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIModeResultInfinity.GetDefaultName()), 10), "no result");
                 Assert.Equal(("1", "0"), (SocialTests.Text(InfinityResult + "_txtRound"), SocialTests.Text(InfinityResult + "_txtHeroCoin")));
                 Assert.Equal((200, 0), (hero.InfinityPoint, hero.HeroCoin));
