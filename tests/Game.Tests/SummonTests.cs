@@ -73,7 +73,7 @@ namespace Game.Tests
                 });
                 Assert.True(RunUntil(() => SlotButton(0, "_btnFree").activeSelf, 5), "the slot did not turn free");
                 TapSlot(0, "_btnFree");
-                Assert.True(RunUntil(() => hero.FreeDraws[250510001].DailyCount == 2 && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "no second free draw");
+                Assert.True(RunUntil(() => hero.FreeDraws[250510001].UseTime > earlier && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "no second free draw");
                 Tap("UIControlManager/UIResultBuyOneItem/_imgBg/_btnOK");
 
                 Tap(Shop + "_imgTab2/_btnTab");
