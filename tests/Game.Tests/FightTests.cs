@@ -219,7 +219,8 @@ namespace Game.Tests
         /// <summary>
         /// A tap on an equipped skill's slot runs the skill (its row's script_name, the base Skill):
         /// its MP is taken, its cooldown runs on the slot's bar and the hero is idle again; tapped
-        /// again during the cooldown, the bar's own check refuses it with a notice.
+        /// again during the cooldown, the bar's own check refuses it with a notice; the sword's hits
+        /// on monsters give MP back.
         /// </summary>
         [Fact]
         public void ATappedSkillTakesItsMpRunsItsCooldownAndEnds()
@@ -250,38 +251,18 @@ namespace Game.Tests
                 mp = knight._CurrentMp;
                 StartTests.Tap(slot + "_imgSlotBg/_btnSlotBg");
                 Assert.Equal(mp - 30, knight._CurrentMp);
-            }
-            EngineLoop.Reset();
-        }
 
-        /// <summary>
-        /// Hits on monsters give the hero MP (its class's MP recovery row for each monster hit):
-        /// after a skill spent some, the MP bar rises with the sword's hit.
-        /// </summary>
-        [Fact]
-        public void HitsOnMonstersGiveTheHeroMp()
-        {
-            using (GameServer.Server server = StartTests.Boot(s =>
-            {
-                GameServer.State.Character hero = s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems());
-                s.State.AddSkill(hero, 321104001).Slot = 1;
-            }))
-            {
-                EnterFirstStage();
-                Player knight = SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot;
-                UIProgressBar bar = GameObject.Find("UIControlManager/UIPlayerStateBar/_upperLeftContainer/_btnStateBg/_imgMpBg/_barMp").GetComponent<UIProgressBar>();
-                Assert.True(StartTests.RunUntil(() => Monsters().Count == 2, 10), "the zone spawned no monsters");
-                StartTests.Tap("UIControlManager/UISkillBar/_lowerRightContainer/Slot_0/_imgSlotBg/_btnSlotBg");
+                // Hits on monsters give the hero MP: the sword's hit on the two monsters one each
+                // (the knight's MP recovery row), more than the one a second that comes back by
+                // itself, and the state bar's MP rises.
                 Assert.True(StartTests.RunUntil(() => knight._CurrentStateKey == Constants.ObjectState.ActorIdle, 5), "the hero stays in the skill");
-                float mp = knight._CurrentMp, fill = bar.Value, hp = Monsters().Sum(m => m._CurrentHp);
-                Assert.True(fill < 1f, "the skill spent no MP");
-
-                // The swing's hit on the two monsters gives one MP for each (the knight's row), more
-                // than the one MP a second that comes back by itself.
+                UIProgressBar mpBar = GameObject.Find("UIControlManager/UIPlayerStateBar/_upperLeftContainer/_btnStateBg/_imgMpBg/_barMp").GetComponent<UIProgressBar>();
+                float fill = mpBar.Value, hp = Monsters().Sum(m => m._CurrentHp);
+                mp = knight._CurrentMp;
                 StartTests.Tap(Attack);
                 Assert.True(StartTests.RunUntil(() => Monsters().Sum(m => m._CurrentHp) < hp, 5), "the hit took no HP");
                 Assert.True(knight._CurrentMp >= mp + 2, "the hit gave no MP");
-                Assert.True(bar.Value > fill, "the MP bar did not rise");
+                Assert.True(mpBar.Value > fill, "the MP bar did not rise");
             }
             EngineLoop.Reset();
         }
