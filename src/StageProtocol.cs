@@ -766,8 +766,9 @@ public class StageProtocol : ProtocolBase
             // The level type comes from the stage difficulty, so the experience queued during play
             // is applied to the matching bar.
             bool isStageHard = ItemDropManager.Instance._StageDropInfo.IsStageHard();
-            CharacterManager.Instance._Hero.ApplyDelayDeltaExp(isStageHard == true ? LevelType.Paragon : LevelType.Normal);
-            CharacterManager.Instance._Hero.ApplyLevelUp(isStageHard == true ? LevelType.Paragon : LevelType.Normal);
+            LevelType levelType = isStageHard == true ? LevelType.Paragon : LevelType.Normal;
+            CharacterManager.Instance._Hero.ApplyDelayDeltaExp(levelType);
+            CharacterManager.Instance._Hero.ApplyLevelUp(levelType);
             // Gold collected during play is added here from the play totals, not from the reply.
             GameInfo.Instance.AddGold(FieldPlayManager.Instance._StagePlayingInfo._TotalGold);
 
