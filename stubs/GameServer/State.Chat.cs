@@ -18,14 +18,7 @@ namespace GameServer
         /// <summary>Puts a stamina post from a friend into the character's stamina list.</summary>
         public void GiveStamina(Character to)
         {
-            lock (to.Posts)
-            {
-                to.Posts.Add(new Post
-                {
-                    Seq = ++_nextPostSeq, ListType = 1, Code = WelcomePostCode, MentCode = StaminaPostMentCode,
-                    GiftType = GiftStamina, GiftCount = FriendStamina, LimitTime = System.DateTimeOffset.UtcNow.AddDays(7).ToUnixTimeSeconds(),
-                });
-            }
+            PostGift(to, StaminaPostMentCode, GiftStamina, FriendStamina, listType: 1);
         }
     }
 }

@@ -176,11 +176,7 @@ namespace GameServer
                 {
                     AddItem(character, code, true);
                 }
-                character.Posts.Add(new Post
-                {
-                    Seq = ++_nextPostSeq, Code = WelcomePostCode, MentCode = WelcomePostMentCode, GiftType = GiftGold, GiftCount = WelcomeGold,
-                    LimitTime = System.DateTimeOffset.UtcNow.AddDays(7).ToUnixTimeSeconds(),
-                });
+                PostGift(character, WelcomePostMentCode, GiftGold, WelcomeGold);
                 user.Characters.Add(character);
                 return character;
             }
