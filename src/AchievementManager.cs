@@ -116,6 +116,8 @@ public class AchievementManager : SingletonGameObjectBase<AchievementManager>
 		_gotRewardAchieveList.Clear();
 
 		ProtocolManager.Instance.achievementProtocol.RequestInfromAchieves((bool res) => {
+			if(afterAction != null)
+				afterAction();
 		});
 	}
 
@@ -249,6 +251,9 @@ public class AchievementManager : SingletonGameObjectBase<AchievementManager>
 				}
 			}
 		}
+
+		if(tmpAchievementList.Count > 0)
+			ProtocolManager.Instance.achievementProtocol.RequestCreate(tmpAchievementList);
 	}
 
 	// 업적 리스트 중 현재 해당 타입의 업적 리스트로 반환
@@ -768,8 +773,8 @@ public class AchievementManager : SingletonGameObjectBase<AchievementManager>
 				int myIntResult = System.Convert.ToInt32(archieveList[i]);
 				int myAchieveKey = GameUtil.GetCategory(myIntResult, 0.001f);
 
-				// With OR, a code is collected unless it is both in progress and already complete.
-				if(!_achievementList.ContainsKey(myAchieveKey) || !isCompleteAchieve(myIntResult))
+				// A code is collected only when it is neither in progress nor already complete.
+				if(!_achievementList.ContainsKey(myAchieveKey) && !isCompleteAchieve(myIntResult))
 				{
 					tmpAchievementList.Add(archieveList[i]);
 				}
@@ -784,7 +789,7 @@ public class AchievementManager : SingletonGameObjectBase<AchievementManager>
 				int myIntResult2 = System.Convert.ToInt32(dailyList[i]);
 				int myAchieveKey2 = GameUtil.GetCategory(myIntResult2, 0.001f);
 				
-				if(!_achievementList.ContainsKey(myAchieveKey2) || !isCompleteAchieve(myIntResult2))
+				if(!_achievementList.ContainsKey(myAchieveKey2) && !isCompleteAchieve(myIntResult2))
 				{
 					tmpAchievementList.Add(dailyList[i]);
 				}
@@ -799,12 +804,15 @@ public class AchievementManager : SingletonGameObjectBase<AchievementManager>
 				int myIntResult = System.Convert.ToInt32(itemArchieveList[i]);
 				int myAchieveKey = GameUtil.GetCategory(myIntResult, 0.001f);
 				
-				if(!_achievementList.ContainsKey(myAchieveKey) || !isCompleteAchieve(myIntResult))
+				if(!_achievementList.ContainsKey(myAchieveKey) && !isCompleteAchieve(myIntResult))
 				{
 					tmpAchievementList.Add(itemArchieveList[i]);
 				}
 			}
 		}
+
+		if(tmpAchievementList.Count > 0)
+			ProtocolManager.Instance.achievementProtocol.RequestCreate(MakeAchieveInfoListFromCode(tmpAchievementList));
 	}
 
 	// 데이터 리스트에 완료리스트에 존재하는 코드와 비교
