@@ -17,6 +17,9 @@ public class AchievementProtocol : ProtocolBase
 	/// instead of sent again. It is only ever overwritten, never cleared.
 	/// </summary>
 	private AchievementInfo _lastRequestUpdateInfo;
+	// Progress value of the last update sent, copied at send time, since the caller may reuse the
+	// same achievement object for later progress.
+	private object _lastRequestUpdateProgress;
     public AchievementProtocol() { }
 	#region OverrideFuctions
 
@@ -97,7 +100,8 @@ public class AchievementProtocol : ProtocolBase
     public void RequestUpdate(AchievementInfo achieve, Action<bool> afterEvent = null)
     {
 		//중복 요청 방지.
-		if(_lastRequestUpdateInfo != null && _lastRequestUpdateInfo.IsCompare(achieve) == true)
+		if(_lastRequestUpdateInfo != null && _lastRequestUpdateInfo.IsCompare(achieve) == true
+			&& object.Equals(_lastRequestUpdateProgress, achieve._progressValue))
 		{
 			return;
 		}
@@ -115,6 +119,7 @@ public class AchievementProtocol : ProtocolBase
 		// Recorded before the send, so a second call made while the first is still in flight is
 		// also filtered.
 		_lastRequestUpdateInfo = achieve;
+		_lastRequestUpdateProgress = achieve._progressValue;
 
         int requestID = NetworkManager.instance.SendRequest(240004, data);
         SetProcessAfterEvent(requestID, afterEvent);
