@@ -113,7 +113,7 @@ public class Actor : ObjectBase
 	{
 		get
 		{
-			return base._StatusRenewal.GetResultStatus(ObjectResultStatus.NormalAtkMax);
+			return base._StatusRenewal.GetResultStatus(ObjectResultStatus.NormalAtkMin);
 		}
 	}
 
@@ -1285,7 +1285,7 @@ public class Actor : ObjectBase
 
 	/// <summary>
 	/// Applies a newly made buff and handles its overlap rule. Ignore always adds the buff. Replace
-	/// drops the matching old entry and then does not add the new one. Merge folds the new buff
+	/// removes the matching old entry and then adds the new one. Merge folds the new buff
 	/// into the existing one, unapplying and reapplying it so its stat changes are recalculated.
 	/// When nothing matches, the buff is applied, counted and added.
 	/// </summary>
@@ -1336,11 +1336,9 @@ public class Actor : ObjectBase
 						{
 							if (this._MyBuffs[j]._BuffOverlap != null && this._MyBuffs[j]._BuffOverlap._Key == newBuff._BuffOverlap._Key)
 							{
-								// The matching buff is removed without UnApply, and flag2 stops
-								// the new buff from being added. After a Replace, neither buff
-								// stays in the list.
-								this._MyBuffs.Remove(this._MyBuffs[j]);
-								flag2 = true;
+								// The matching buff is fully removed through RemoveBuffProcess,
+								// and the new buff is then applied and added below.
+								this.RemoveBuffProcess(this._MyBuffs[j]);
 								break;
 							}
 						}
