@@ -179,7 +179,7 @@ public class AutoPlayPathList : MonoBehaviour
     public Vector3 GetCurrentWaypoint(Vector3 userPos, ref bool bMovable)
     {
         // 유효한 인덱스가 아니면
-        if (_curWaypointIndex < 0 || _curWaypointIndex >= _wayPoint.Count)
+        if (_curWaypointIndex < 0 || _curWaypointIndex >= _wayPoint.Count || _wayPoint[_curWaypointIndex] == null)
         {
             bMovable = false;
             return userPos;
