@@ -157,8 +157,8 @@ public class BlessData
 			for (int count = 0; count < _blessList.Count; count++)
 			{
 				// A stage blessing is one whose buff code, written in decimal, starts with "65". A
-				// code from 0 to 9 has one character, and Substring(0, 2) throws on it.
-				if (_blessList [count]._BuffCode.ToString ().Substring (0, 2) == "65")
+				// code from 0 to 9 has one character, so it is never a stage blessing.
+				if (_blessList [count]._BuffCode.ToString ().StartsWith ("65", System.StringComparison.Ordinal))
 				{
 					stageBlessList.Add (_blessList [count]);
 				}
