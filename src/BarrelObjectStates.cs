@@ -77,13 +77,15 @@ public class BarrelDestroyState : BarrelStateBase {
     }
 
     _owner.Drop();
-    // Reached even when the parts controller is null, and in that case it throws here.
-    _owner._PartsController.SetVisible(false);
+    // Skipped when the parts controller is null.
+    if (_owner._PartsController != null) {
+      _owner._PartsController.SetVisible(false);
+    }
 
     //@ effect
     int effectFullPathKey = _barrel._CrashEffectFullPathKey;
     _destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(effectFullPathKey, "AssetBundleCacheAutoDelete", _owner.transform);
-    ParticleSystem[] particles = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+    ParticleSystem[] particles = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
     for (int i = 0; i < particles.Length; ++i) {
       // Keeps the longest particle start lifetime as a fallback timer. For example, particles of
       // 1.2 s and 2.5 s give 2.5 s. With no particles it stays 0 and removal happens on the first

@@ -75,18 +75,22 @@ public class BookshelfDestroyState : BookshelfStateBase {
     }
 
     _owner.Drop();
-    // Runs even when the parts controller is null, and it throws in that case.
-    _owner._PartsController.SetVisible(false);
+    // Skipped when the parts controller is null.
+    if (_owner._PartsController != null) {
+      _owner._PartsController.SetVisible(false);
+    }
 
     //@ effect
     int effectFullPathKey = _bookshelf._CrashEffectFullPathKey;
     _destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(effectFullPathKey, "AssetBundleCacheAutoDelete", _owner.transform);
-    ParticleSystem[] particles = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
-    for (int i = 0; i < particles.Length; ++i) {
-      // Keeps the longest particle start lifetime as a timeout. For example, 0.8 s and 1.5 s give
-      // 1.5 s. With no particles it is 0, so removal happens on the next Update.
-      if (_lifeTime < particles[i].startLifetime) {
-        _lifeTime = particles[i].startLifetime;
+    if (_destroyEffect != null) {
+      ParticleSystem[] particles = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+      for (int i = 0; i < particles.Length; ++i) {
+        // Keeps the longest particle start lifetime as a timeout. For example, 0.8 s and 1.5 s give
+        // 1.5 s. With no particles it is 0, so removal happens on the next Update.
+        if (_lifeTime < particles[i].startLifetime) {
+          _lifeTime = particles[i].startLifetime;
+        }
       }
     }
 

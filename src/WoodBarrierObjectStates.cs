@@ -74,8 +74,10 @@ public class WoodBarrierDestroyState : WoodBarrierStateBase {
     }
 
     _owner.Drop();
-    // Still runs when the parts controller is null, and it throws in that case.
-    _owner._PartsController.SetVisible(false);
+    // Skipped when the parts controller is null.
+    if (_owner._PartsController != null) {
+      _owner._PartsController.SetVisible(false);
+    }
 
     //@ effect
     _destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_woodBarrier._CrashEffectFullPathKey, "AssetBundleCacheAutoDelete", _owner.transform);
