@@ -356,8 +356,10 @@ public class BossRaidManager : SingletonGameObjectBase<BossRaidManager>
 					}
 
 					if(isNotErrorCode) {
-						EquipmentItem weaponInfo = equipments[Constants.EquipmentParts.Weapon];
-						if(weaponInfo == null){
+						EquipmentItem weaponInfo = null;
+						if(equipments.TryGetValue(Constants.EquipmentParts.Weapon, out weaponInfo) == false || weaponInfo == null){
+							SingletonBase<ItemManager>.Instance.ClearInven(partners[index]._CharSeq);
+							SingletonGameObjectBase<ModeInfoManager>.Instance._AIInfos.RemoveAt(index);
 							continue;
 						}
 						int weaponEnchant = weaponInfo._EnchantLevel;
