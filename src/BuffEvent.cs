@@ -475,10 +475,19 @@ public class NetBuffEvent : BuffEvent
 
 	public NetBuffEvent() {}
 	/// <summary>
-	/// rhs._Owner must not be null here, while a null target leaves _TargetUniqueCode at 0.
+	/// A NetBuffEvent rhs passes on its stored codes. Otherwise rhs._Owner must not be null here,
+	/// while a null target leaves _TargetUniqueCode at 0.
 	/// </summary>
 	public NetBuffEvent( BuffEvent rhs ) : base( rhs )
 	{
+		NetBuffEvent netRhs = rhs as NetBuffEvent;
+		if( netRhs != null )
+		{
+			_OwnerUniqueCode = netRhs._OwnerUniqueCode;
+			_TargetUniqueCode = netRhs._TargetUniqueCode;
+			return;
+		}
+
 		_OwnerUniqueCode = _Owner._UniqueCode;
 		if( _Target != null )
 			_TargetUniqueCode = _Target._UniqueCode;
@@ -692,10 +701,20 @@ public class NetDamageEvent : DamageEvent
 
 	public NetDamageEvent() {}
 	/// <summary>
-	/// Same rule as NetBuffEvent: the owner is required and a missing target leaves its code at 0.
+	/// Same rule as NetBuffEvent: a NetDamageEvent rhs passes on its codes and apply flag; otherwise
+	/// the owner is required and a missing target leaves its code at 0.
 	/// </summary>
 	public NetDamageEvent( DamageEvent rhs ) : base( rhs )
 	{
+		NetDamageEvent netRhs = rhs as NetDamageEvent;
+		if( netRhs != null )
+		{
+			_OwnerUniqueCode = netRhs._OwnerUniqueCode;
+			_TargetUniqueCode = netRhs._TargetUniqueCode;
+			_ApplyDamage = netRhs._ApplyDamage;
+			return;
+		}
+
 		_OwnerUniqueCode = _Owner._UniqueCode;
 		if( _Target != null )
 			_TargetUniqueCode = _Target._UniqueCode;
