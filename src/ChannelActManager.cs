@@ -165,8 +165,9 @@ public class ChannelActManager : SingletonGameObjectBase<ChannelActManager>
         // loading, so the creation cost is spread over several frames.
         if (true == SingletonGameObjectBase<SceneManager>.Instance._IsLoadingCompleteCurrentScene && 0 < _waitCreateUserData.Count)
         {
-            CreateUser(_waitCreateUserData[0]);
+            UserData nextUserData = _waitCreateUserData[0];
             _waitCreateUserData.RemoveAt(0);
+            CreateUser(nextUserData);
         }
     }
 
