@@ -272,6 +272,7 @@ public class CharacterManager : SingletonGameObjectBase<CharacterManager>
     public void SetHeroSeq(int charSeq)
     {
         _HeroSeq = charSeq;
+        _hero = null;
     }
     #endregion
 
