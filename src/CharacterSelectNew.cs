@@ -56,7 +56,7 @@ public class CharacterSelectNew : MonoBehaviour
         _commandNum = 0;
         _currentIndex = 0;
         _isSelectMode = false;
-        // Replaced by the start equip set count when creatable heroes load, so its length may
+        // Replaced by one entry per creatable hero when creatable heroes load, so its length may
         // differ from the slot count.
         _defaultEquipCodes = new int[_MaxCharacterSlotCount];
 
@@ -278,6 +278,7 @@ public class CharacterSelectNew : MonoBehaviour
     private void LoadCreatableCharacters()
     {
         List<Constants.LobbyCharacterInfo> lobbyCharacterList = new List<Constants.LobbyCharacterInfo>();
+        List<int> slotDefaultEquipCodes = new List<int>();
 
         // Column names read from each start item group row; a code of zero or less means the
         // column is empty.
@@ -304,8 +305,7 @@ public class CharacterSelectNew : MonoBehaviour
         {
             _defaultEquipCodes[equipSetIndex] = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(startEquipSetCodes[equipSetIndex], "start_item_group_code");
 
-            // Sets with no item group, or not makeable, are skipped; their entry stays at or below
-            // zero, so Rotate gives them no equipment reset.
+            // Sets with no item group, or not makeable, are skipped and get no slot.
             if (_defaultEquipCodes[equipSetIndex] > 0)
             {
                 bool isMakeAble = System.Convert.ToBoolean(SingletonGameObjectBase<DataTable>.Instance.GetData(startEquipSetCodes[equipSetIndex], "make_able"));
@@ -335,9 +335,12 @@ public class CharacterSelectNew : MonoBehaviour
                     int[] cardLevelInfo = new int[2] { 1, 0 };
 
                     lobbyCharacterList.Add(new Constants.LobbyCharacterInfo(0, startEquipSetCodes[equipSetIndex], startEquipSetCodes[equipSetIndex].ToString(), cardLevelInfo, inventoryItemList, null));
+                    slotDefaultEquipCodes.Add(_defaultEquipCodes[equipSetIndex]);
                 }
             }
         }
+
+        _defaultEquipCodes = slotDefaultEquipCodes.ToArray();
 
         // Previews use VIP level 0, whatever the account's level is.
         SetCharacters(lobbyCharacterList, 0);
@@ -616,6 +619,13 @@ public class CharacterSelectNew : MonoBehaviour
         {
             if (_previewModels[i] != null && _previewModels[i]._HeroSeq == sequence)
             {
+                GameObject slotGameObject = _previewModels[i].gameObject;
+                GameObject newObject = new GameObject(slotGameObject.name);
+                newObject.transform.parent = slotGameObject.transform.parent;
+                newObject.transform.localPosition = slotGameObject.transform.localPosition;
+                newObject.transform.localRotation = slotGameObject.transform.localRotation;
+                _playerSlots[i] = newObject.transform;
+
                 _previewModels[i].Destroy();
                 SingletonGameObjectBase<ResourceManager>.Instance.DestroyObject(_previewModels[i].gameObject);
             }
