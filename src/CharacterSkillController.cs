@@ -52,11 +52,11 @@ public class CharacterSkillController
 		Dictionary<int, CharacterSkill>.Enumerator enumerator = _skillList.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
-			// Both category cases break out of the switch only, so every learned skill is added,
-			// passive ones included.
+			// Passive (category 0) skills are skipped; every other learned skill is added.
 			switch (GameUtil.GetCategory(enumerator.Current.Value._Code))
 			{
 			case 0:
+				continue;
 			case 1:
 				break;
 			}
