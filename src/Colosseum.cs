@@ -96,7 +96,7 @@ public class Colosseum : BuildingBase
         
 
         // A _Settlement of zero means the async arena is open; with no daily info at all, the else
-        // branch still reads _DailyInfo.
+        // branch adds no async entry and keeps the button disabled.
         if (SingletonGameObjectBase<AsyncPvpManager>.Instance._DailyInfo != null && SingletonGameObjectBase<AsyncPvpManager>.Instance._DailyInfo._Settlement == 0)
         {
             // Seconds until the next ticket: record time plus the remaining time, minus the time
@@ -112,7 +112,8 @@ public class Colosseum : BuildingBase
         }
         else
         {
-            infoList.Add(new UIBtnModeState.Settlement_Info(ModeInfoManager.ModeType.AsyncPvp, 920233604, SingletonGameObjectBase<AsyncPvpManager>.Instance._DailyInfo._Start, SingletonGameObjectBase<AsyncPvpManager>.Instance._DailyInfo._End, 920233608));
+            if (SingletonGameObjectBase<AsyncPvpManager>.Instance._DailyInfo != null)
+                infoList.Add(new UIBtnModeState.Settlement_Info(ModeInfoManager.ModeType.AsyncPvp, 920233604, SingletonGameObjectBase<AsyncPvpManager>.Instance._DailyInfo._Start, SingletonGameObjectBase<AsyncPvpManager>.Instance._DailyInfo._End, 920233608));
             entranceUI.SetButtonControllEnable(1, false);
         }         
 
