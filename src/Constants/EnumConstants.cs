@@ -759,10 +759,9 @@ namespace Constants
         AutoPlayerFrozen,//빙결
         AutoPlayerResurrection,//부활
         /// <summary>
-        /// Pinned to 111, which sits among the ActorSkillAction8 to ActorActionComplete run of 110
-        /// to 116.
+        /// Pinned to 122, the first number not taken by another state.
         /// </summary>
-        AutoPlayerDetour = 111,//동상 우회
+        AutoPlayerDetour = 122,//동상 우회
 
         //스테이지 오브젝트 스테이트
         StageObjectIdle = 92,//기본 상태
@@ -803,9 +802,9 @@ namespace Constants
         ActorArmorBreak,//아머 브레이크 연출
 
         /// <summary>
-        /// 122 is one above the highest state, 121 for StageObjectStart.
+        /// 123 is one above the highest state, 122 for AutoPlayerDetour.
         /// </summary>
-        Last = 122
+        Last = 123
     }
 
     /// <summary>
