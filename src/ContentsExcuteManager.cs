@@ -284,7 +284,7 @@ public class ContentsExcuteManager : SingletonGameObjectBase<ContentsExcuteManag
             return;
         }
 
-        if (args == null)
+        if (args == null || args.Length == 0)
         {
             UIEquipEvolve.Create();
         }
