@@ -9,17 +9,25 @@ public class CoroutineHandler : MonoBehaviour
         private set;
     }
 
+    private bool _finished;
+
     void Coroutine(IEnumerator coroutine)
     {
         _enumerator = coroutine;
-        StartCoroutine(coroutine);
+        StartCoroutine(RunAndMark(coroutine));
+    }
+
+    private IEnumerator RunAndMark(IEnumerator coroutine)
+    {
+        yield return StartCoroutine(coroutine);
+        _finished = true;
     }
 
 
     void Update()
     {
         /// 끝나면
-        if (_enumerator != null && _enumerator.Current == null)
+        if (_enumerator != null && _finished)
         {
             SingletonGameObjectBase<ResourceManager>.Instance.DestroyObject(gameObject); // 즉시 게임 오브젝트 제거
         }
