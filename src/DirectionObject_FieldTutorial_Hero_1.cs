@@ -54,6 +54,8 @@ public class DirectionObject_FieldTutorial_Hero_1 : DirectionObject_Base
 
 	public class Direction_2 : DirectionObject_Base.DirectionBase
 	{
+		private bool _loaded;
+
 		public Direction_2(DirectionObject_Base questDirection) : base(questDirection)
 		{
 		}
@@ -62,13 +64,15 @@ public class DirectionObject_FieldTutorial_Hero_1 : DirectionObject_Base
 		{
 			// The same key is used to register the asset, load the bundle and create the particle.
 			int pathKey = 550109;
+			this._loaded = false;
 			SingletonGameObjectBase<Assets>.Instance.AddPlayerAsset(pathKey);
 			// The standup and the particle wait for the bundle. Until it loads no animation plays,
-			// so Update may end the scene early.
+			// so Update waits for it before ending the scene.
 			SingletonGameObjectBase<AssetBundleManager>.Instance.LoadAssetBundle(pathKey, delegate()
 			{
 				if (this != null)
 				{
+					this._loaded = true;
 					this._owner._ObjectAudioController.SetMute(false);
 					this._owner._AnimationController.Play(EnumHelper.FastToString<Constants.ActorCommonAniName>(Constants.ActorCommonAniName.standup_001), 1f, WrapMode.Once, false);
 					// The particle spawns just below the Bip001 bone and then follows it through
@@ -95,7 +99,7 @@ public class DirectionObject_FieldTutorial_Hero_1 : DirectionObject_Base
 		public override void Update()
 		{
 			// The scene ends when the standup animation stops, which returns the owner to idle.
-			if (!this._owner._AnimationController._IsPlaying)
+			if (this._loaded && !this._owner._AnimationController._IsPlaying)
 			{
 				this._questDirection.EndDirection();
 			}
