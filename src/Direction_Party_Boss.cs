@@ -21,8 +21,8 @@ public class Direction_Party_Boss : Direction_StageBossBase
         _bStart = true;
     }
     /// <summary>
-    /// _bStart is never cleared, so StepProccess keeps running each frame after completion and the
-    /// default case repeats.
+    /// _bStart is cleared once the default case has run, so StepProccess stops running after
+    /// completion.
     /// </summary>
     private  void Update()
     {
@@ -130,8 +130,8 @@ public class Direction_Party_Boss : Direction_StageBossBase
                     }
                 }
                 break;
-            // Reached after step 6; restores stage state, HUD and input, and since _step no longer
-            // advances it repeats each frame.
+            // Reached after step 6; restores stage state, HUD and input once, then stops the
+            // per-frame stepping.
             default:
                 {
                     if (SingletonGameObjectBase<FieldPlayManager>.Instance._currentStageController != null)
@@ -139,6 +139,7 @@ public class Direction_Party_Boss : Direction_StageBossBase
                     SingletonGameObjectBase<UIControlManager>.Instance.VisibleHud(true);
                     SingletonGameObjectBase<InputController>.Instance.SetAllowedInput(AllowInputType.All);
                     _IsDirectionComplete = true;
+                    _bStart = false;
                 }
                 break;
         }
