@@ -63,9 +63,8 @@ public class Direction_PropDefault : Direction_ZoneBase
 
     protected override void DirectionProccess()
     {
-        // A null prop list finishes the cutscene at once, before anything is suspended; an empty
-        // array is not caught here and fails on the first index.
-        if (_ProbObject == null)
+        // A null or empty prop list finishes the cutscene at once, before anything is suspended.
+        if (_ProbObject == null || _ProbObject.Length == 0)
         {
             _IsDirectionComplete = true;
             return;
