@@ -90,7 +90,9 @@ public class Direction_StageBossDie : Direction_ChangeStageObjectState
 
             //연출 종료.
             case 6:
-                //wait
+                SingletonBase<CameraManager>.Instance._mainCamera.ChangeMode(Constants.CameraModeState.FieldFollowObject);
+                SingletonGameObjectBase<InputController>.Instance.SetAllowedInput(AllowInputType.All);
+                _step++;
                 break;
 
             //종료.
