@@ -418,7 +418,7 @@ public class EvolveEquipController
 
 			for (int ii = 0, maxCount = _EvolutionResourceInfoList.Count; ii < maxCount; ++ii)
 			{
-				if (_EvolutionResourceInfoList[ii]._ResourceItem == null)
+				if (_EvolutionResourceInfoList[ii]._ResourceItem == null && _EvolutionResourceInfoList[ii]._ItemCode > 0)
 				{
 					// Unowned material: the whole need count is converted using its grade's rate.
 					ItemTableInfo itemInfo = new ItemTableInfo(_EvolutionResourceInfoList[ii]._ItemCode);
