@@ -58,6 +58,7 @@ public class FieldMissionManager
         // 확률이 0이면, 미션 생성 X
         if (rate <= 0 || rate < random)
         {
+            UnityEngine.Random.seed = curSeed;
             return false;
         }
 
@@ -104,7 +105,7 @@ public class FieldMissionManager
         for (int i = 0; i < dungeonMissionList.Count; ++i)
         {
             count += dungeonMissionList[i]._rate;
-            if (random <= count)
+            if (random < count)
             {
                 missionCode = dungeonMissionList[i]._code;
                 break;
