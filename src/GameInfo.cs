@@ -450,8 +450,7 @@ public class GameInfo : SingletonBase<GameInfo>
     #region 플레이어 조작 설정
 
     /// <summary>
-    /// Steps None to ScreenTouch to MoveController. Once at MoveController the type stays there,
-    /// since no branch leads back.
+    /// Steps None to ScreenTouch to MoveController, and from MoveController back to None.
     /// </summary>
     public void ChangePlayerControlType()
     {
@@ -460,6 +459,8 @@ public class GameInfo : SingletonBase<GameInfo>
             _ControlTtype = GameControlType.ScreenTouch;
         else if (_ControlTtype == GameControlType.ScreenTouch)
             _ControlTtype = GameControlType.MoveController;
+        else if (_ControlTtype == GameControlType.MoveController)
+            _ControlTtype = GameControlType.None;
 
         // The skill bar is looked up lazily, because the UI container may not exist when input
         // starts.
