@@ -231,6 +231,7 @@ public class HeroActorPartsController : ObjectPartsControllerBase
 		}
 		// A weapon costume with a second prefab supplies the left-hand model instead of the sub
 		// weapon. Writing slot 3 here replaces a bow placed there above.
+		prefabKey = -1;
 		if (_comstumeList[0] != null && _costumeVisibleList[0] == 1 && _comstumeList[0].PrefabName2 > 0)
 		{
 			prefabKey = _comstumeList[0].PrefabName2;

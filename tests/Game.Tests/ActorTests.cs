@@ -121,6 +121,8 @@ namespace Game.Tests
                 knight._StateMachine.Update();
             }
             Assert.Equal(Constants.ObjectState.AutoPlayerIdle, knight._StateMachine._CurrentKey);
+            // With no sub weapon the sword is held in the right hand only; the left hand stays empty.
+            Assert.Equal(0, GameUtil.FindTransformByName(knight.transform, ObjectPartsControllerBase._LeftWeaponPartsName).childCount);
 
             knight.ChangeState(Constants.ObjectState.AutoPlayerKnockback);
             for (float time = 0f; time < 0.8f; time += EngineLoop.FrameTime)
