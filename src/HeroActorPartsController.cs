@@ -307,8 +307,8 @@ public class HeroActorPartsController : ObjectPartsControllerBase
 		}
 		else
 		{
-			// This indexes Armor directly. The equipment list is expected to hold Armor, Helmet
-			// and Weapon here, or the lookup throws.
+			// This indexes Armor directly. The equipment list is expected to hold Armor and
+			// Weapon here, or the lookup throws.
 			func((int)SingletonGameObjectBase<DataTable>.Instance.GetData(equipItemList[Constants.EquipmentParts.Armor]._ItemCode, "prefab_key"));
 		}
 		if (_comstumeList[1] != null && (_costumeVisibleList[1] == 1 || _comstumeList[1]._preview))
@@ -319,7 +319,7 @@ public class HeroActorPartsController : ObjectPartsControllerBase
 				func(prefabName2);
 			}
 		}
-		else
+		else if (equipItemList.ContainsKey(Constants.EquipmentParts.Helmet))
 		{
 			func((int)SingletonGameObjectBase<DataTable>.Instance.GetData(equipItemList[Constants.EquipmentParts.Helmet]._ItemCode, "prefab_key"));
 		}

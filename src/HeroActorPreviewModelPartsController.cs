@@ -171,6 +171,7 @@ public class HeroActorPreviewModelPartsController : ObjectPartsControllerBase
 		}
 
 		//subweapon
+		prefabKey = -1;
 		if(_comstumeList[0] != null && _comstumeList[0].PrefabName2 > 0 && (_costumeVisibleList[0] == 1 || _comstumeList[0]._preview == true))
 		{
 			int subw = _comstumeList[0].PrefabName2;
@@ -402,7 +403,7 @@ public class HeroActorPreviewModelPartsController : ObjectPartsControllerBase
 			if(prefabKey > 0)
 				addFunc(prefabKey);
 		}
-		else
+		else if(equipItemList.ContainsKey(Constants.EquipmentParts.Helmet) == true)
 			addFunc((int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(equipItemList[Constants.EquipmentParts.Helmet], "prefab_key"));
 
 		// weapon.
@@ -445,7 +446,7 @@ public class HeroActorPreviewModelPartsController : ObjectPartsControllerBase
 	}
 
 	/// <summary>
-	/// Builds the five wanted keys (body, head, weapon, subweapon slot, unused), unloads any
+	/// Builds the five wanted keys (body, head, weapon, subweapon slot, archer costume extra), unloads any
 	/// bundles no longer needed, then queues the ones that are still wanted.
 	/// </summary>
 	private void ResetAssets(Dictionary<Constants.EquipmentParts, int> equipItemList, System.Action<int> addFunc, System.Action completeAction = null)
@@ -463,7 +464,7 @@ public class HeroActorPreviewModelPartsController : ObjectPartsControllerBase
 		// Head
 		if(_comstumeList[1] != null && (_costumeVisibleList[1] == 1 || _comstumeList[1]._preview == true))
 			newAssets[1] = _comstumeList[1].PrefabName;
-		else
+		else if(equipItemList.ContainsKey(Constants.EquipmentParts.Helmet) == true)
 			newAssets[1] = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(equipItemList[Constants.EquipmentParts.Helmet], "prefab_key");
 
 		// weapon.
@@ -474,7 +475,7 @@ public class HeroActorPreviewModelPartsController : ObjectPartsControllerBase
 
 			Constants.HeroClassCode heroClass = ItemTableInfo.GetItemInfo(_comstumeList[0]._ItemCode).NeedClass;
 			if(heroClass == Constants.HeroClassCode.Archer)
-				newAssets[3] = 200963;
+				newAssets[4] = 200963;
 		}
 		else
 		{
