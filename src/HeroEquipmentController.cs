@@ -87,6 +87,7 @@ public class HeroEquipmentController : ActorEquipmentControllerBase
 
         if (activeOption > 0)
         {
+            _actor.RemovePassiveById(MakeSecretKey(activeOption));
             SecondAddActorParameter(MakeSecretKey(activeOption), activeOption, 0, true);
         }
 
