@@ -378,13 +378,13 @@ public class InstantStageTicket
     {
         if (_OnceRechargeRemainTime <= 0)
         {
-            _current = _Current;
+            _current = _CalValue;
             _onceRechargeSetTime += _OnceRechargeTicket * _onceRechargeTime;
         }
 
         if (_AllRechargeRemainTime <= 0)
         {
-            _current = _Current;
+            _current = _CalValue;
         }
 
         _rechargeCount++;
