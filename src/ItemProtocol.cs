@@ -345,15 +345,18 @@ public class ItemProtocol : ProtocolBase
 		// 다량일때
 		string batchDecompose = UIEquipBatchDecompose.GetDefaultName();
 		// When the batch screen is open it receives the result and the single-item screen is only
-		// reset. Otherwise the single-item screen shows the result. Both paths call uiDecompose
-		// after the null check above has only logged.
+		// reset. Otherwise the single-item screen shows the result. Both paths skip uiDecompose
+		// when it is null.
 		if (SingletonGameObjectBase<UIControlManager>.Instance.IsExistUIContainer(batchDecompose))
 		{
 			UIEquipBatchDecompose uiBatch = SingletonGameObjectBase<UIControlManager>.Instance.GetUIContainerBase(batchDecompose) as UIEquipBatchDecompose;
 			uiBatch.SetResponseData(addPowder, addPowderBonus, addLuxuryPowder, addLuxuryPowderBonus, result);
-			uiDecompose.Reset();
+			if (uiDecompose != null)
+			{
+				uiDecompose.Reset();
+			}
 		}
-		else
+		else if (uiDecompose != null)
 		{
 			uiDecompose.SetResponseData(addPowder, addPowderBonus, addLuxuryPowder, addLuxuryPowderBonus, result);
 		}
