@@ -119,11 +119,9 @@ public class MapObjectController : MonoBehaviour
 	public void Init(StageController stageController)
 	{
 		// Init must run before anything that reads _StateMachine; WakeUp below checks
-		// _StateMachine._CurrentKey, so a QualificationController that fires its callback
-		// immediately from Init would find it still null.
+		// _StateMachine._CurrentKey, so the wake-up qualification is set up only after
+		// the state machine exists.
 		_StageController = stageController;
-
-		InitWakeUpQualification();
 
 		// Overrides the serialized tick budget of 0.3 ms set in the Inspector; every object driven
 		// through Init yields once a step takes 0.1 ms or more.
@@ -142,6 +140,8 @@ public class MapObjectController : MonoBehaviour
 		_StateMachine.AddState(MapObject.MapObjectControllerState.End, new MapObjectControllerEndState(this));
 		// Every controller starts in Ready; only WakeUp or ForceLoad move it on to Load.
 		_StateMachine.ChangeState(MapObject.MapObjectControllerState.Ready);
+
+		InitWakeUpQualification();
 	}
 
 	/// <summary>
@@ -606,12 +606,12 @@ public class MapObjectController : MonoBehaviour
 						}
 					}
 
-					if (add)
+					if (add && false == _StageController._LoadedMapObjects.ContainsKey(key))
 					{
 						parent.transform.parent = _StageController.transform;
 						// Registered only after every child is added, so a half-built parent is
-						// never in _LoadedMapObjects; the Split path therefore re-checks nothing
-						// and Add would throw if another controller added the same key during the
+						// never in _LoadedMapObjects; the key is checked again here because another
+						// controller may have added the same key during the
 						// yields.
 						_StageController._LoadedMapObjects.Add(key, parent);
 					}
