@@ -817,9 +817,8 @@ public class ModeBossRelayManager : SingletonGameObjectBase<ModeBossRelayManager
                     if (!IsExistMonster(monBase))
                         return;
 
-                    // This is max minus current HP, the share of HP already lost, not the share
-                    // still left.
-                    float remainHp = monBase._MaxHp - monBase._CurrentHp;
+                    // This is the current HP, the share of HP still left.
+                    float remainHp = monBase._CurrentHp;
                     int hpPercent = Mathf.FloorToInt(remainHp / monBase._MaxHp * 100f);
                     hpRemainMonsterArr.Add(hpPercent);
                 });
