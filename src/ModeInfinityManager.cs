@@ -284,9 +284,8 @@ public class ModeInfinityManager : SingletonGameObjectBase<ModeInfinityManager>
     #region Round Processing
     public bool IsLastRound()
     {
-        // This is true once _CurRound equals the list length, which is one past the last valid
-        // index.
-        if (_CurRound == _ModeInfinityStage.Count)
+        // This is true once _CurRound equals the last valid index of the stage list.
+        if (_CurRound == _ModeInfinityStage.Count - 1)
         {
             return true;
         }
