@@ -113,7 +113,7 @@ public class ModeInfoManager : SingletonGameObjectBase<ModeInfoManager>
 
     public List<ModeRankInfo> GetModeRankInfoList(ModeType modeType)
     {
-        if (IsExistMode(modeType))
+        if (IsExistMode(modeType) && _ModeInfoDic.ContainsKey(modeType))
         {
             return _ModeInfoDic[modeType].GetRankInfoList();
         }
@@ -124,7 +124,7 @@ public class ModeInfoManager : SingletonGameObjectBase<ModeInfoManager>
 
     public int GetModeRankInfoListCount(ModeType modeType)
     {
-        if (IsExistMode(modeType))
+        if (IsExistMode(modeType) && _ModeInfoDic.ContainsKey(modeType))
         {
             return _ModeInfoDic[modeType].GetRankInfoListCount();
         }
@@ -134,7 +134,7 @@ public class ModeInfoManager : SingletonGameObjectBase<ModeInfoManager>
 
     public List<ModeGuildRankInfo> GetModeGuildRankInfoList(ModeType modeType)
     {
-        if (IsExistMode(modeType))
+        if (IsExistMode(modeType) && _ModeInfoDic.ContainsKey(modeType))
         {
             return _ModeInfoDic[modeType].GetGuildRankInfoList();
         }
@@ -144,7 +144,7 @@ public class ModeInfoManager : SingletonGameObjectBase<ModeInfoManager>
 
     public int GetModeGuildRankInfoListCount(ModeType modeType)
     {
-        if (IsExistMode(modeType))
+        if (IsExistMode(modeType) && _ModeInfoDic.ContainsKey(modeType))
         {
             return _ModeInfoDic[modeType].GetGuildRankInfoListCount();
         }
@@ -314,7 +314,10 @@ public class ModeInfoManager : SingletonGameObjectBase<ModeInfoManager>
         CheckAndAddModeInfo(modeType);
         SetModeListCurPage(modeType, curPage);
         SetModeListMaxPage(modeType, maxPage);
-        _ModeInfoDic[modeType]._GuildRankInfoList = modeGuildInfoList;
+        if (_ModeInfoDic.ContainsKey(modeType))
+        {
+            _ModeInfoDic[modeType]._GuildRankInfoList = modeGuildInfoList;
+        }
     }
 
     /// <summary>
