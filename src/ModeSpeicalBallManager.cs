@@ -125,6 +125,7 @@ class ModeSpeicalBallManager : MonoBehaviour
         UIContainerRoot.PlayUISound(UIConstants.UISound.effect_buff, 1, false);
 
         SpecialObject item = SingletonGameObjectBase<ObjectManager>.Instance.SpawnObject((int)ObjectManager.ObjectType.Special, _ballCode, spawnTransform.position, Quaternion.identity, false, false, 0) as SpecialObject;
+        _balls.Add(item);
         item.AttachApplyAction((applyObj, playerCode) =>
         {
             bool isDebuff = false;
