@@ -202,8 +202,8 @@ public class MonsterGlobalState : BaseMonsterState
 				_owner._IsLookAttacker == true &&
 				buffEvent._BuffEventType != BuffEventType.ProjectileDamage)
 			{
-				// Checks the owner's _TempEvent position but looks at the buff event's position.
-				if(_owner._TempEvent._TargetPos.HasValue)
+				// Looks at the buff event's position when it has one, otherwise at the buff owner.
+				if(buffEvent._TargetPos.HasValue)
 				{
 					_owner.transform.LookAt(new Vector3(buffEvent._TargetPos.Value.x, _owner.transform.position.y, buffEvent._TargetPos.Value.z));
 				}
