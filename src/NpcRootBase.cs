@@ -631,9 +631,8 @@ public class NpcRootBase : Actor
         this._Status.AddStatusInfo(Constants.ObjectStatType.MinNormalAtk, new ObjectStatusInfo(npcAtk * (1 - SingletonGameObjectBase<FieldPlayManager>.Instance._currentStageController._MonAtkMinMaxCorrect)));
         this._Status.AddStatusInfo(Constants.ObjectStatType.MaxNormalAtk, new ObjectStatusInfo(npcAtk * (1 + SingletonGameObjectBase<FieldPlayManager>.Instance._currentStageController._MonAtkMinMaxCorrect)));
         this._StatusRenewal.SetStatus(ObjectStatusType.BasicAtkMin, npcAtk * (1 - SingletonGameObjectBase<FieldPlayManager>.Instance._currentStageController._MonAtkMinMaxCorrect));
-        // The renewed maximum attack uses (1 - correction), which gives the same value as the
-        // minimum.
-        this._StatusRenewal.SetStatus(ObjectStatusType.BasicAtkMax, npcAtk * (1 - SingletonGameObjectBase<FieldPlayManager>.Instance._currentStageController._MonAtkMinMaxCorrect));
+        // The renewed maximum attack uses (1 + correction), which matches the maximum set above.
+        this._StatusRenewal.SetStatus(ObjectStatusType.BasicAtkMax, npcAtk * (1 + SingletonGameObjectBase<FieldPlayManager>.Instance._currentStageController._MonAtkMinMaxCorrect));
         //-- ATTACK
 
         //-- Exp
@@ -678,7 +677,7 @@ public class NpcRootBase : Actor
         this._Status.AddStatusInfo(Constants.ObjectStatType.MinNormalAtk, new ObjectStatusInfo(npcAtk * (1 - SingletonGameObjectBase<ModeInfinityManager>.Instance._MonAtkMinMaxCorrect)));
         this._Status.AddStatusInfo(Constants.ObjectStatType.MaxNormalAtk, new ObjectStatusInfo(npcAtk * (1 + SingletonGameObjectBase<ModeInfinityManager>.Instance._MonAtkMinMaxCorrect)));
         this._StatusRenewal.SetStatus(ObjectStatusType.BasicAtkMin, npcAtk * (1 - SingletonGameObjectBase<ModeInfinityManager>.Instance._MonAtkMinMaxCorrect));
-        this._StatusRenewal.SetStatus(ObjectStatusType.BasicAtkMax, npcAtk * (1 - SingletonGameObjectBase<ModeInfinityManager>.Instance._MonAtkMinMaxCorrect));
+        this._StatusRenewal.SetStatus(ObjectStatusType.BasicAtkMax, npcAtk * (1 + SingletonGameObjectBase<ModeInfinityManager>.Instance._MonAtkMinMaxCorrect));
         //-- ATTACK
     }
 
@@ -713,7 +712,7 @@ public class NpcRootBase : Actor
         this._Status.AddStatusInfo(Constants.ObjectStatType.MinNormalAtk, new ObjectStatusInfo(npcAtk * (1 - SingletonGameObjectBase<ModeBossRelayManager>.Instance._MonAtkMinMaxCorrect)));
         this._Status.AddStatusInfo(Constants.ObjectStatType.MaxNormalAtk, new ObjectStatusInfo(npcAtk * (1 + SingletonGameObjectBase<ModeBossRelayManager>.Instance._MonAtkMinMaxCorrect)));
         this._StatusRenewal.SetStatus(ObjectStatusType.BasicAtkMin, npcAtk * (1 - SingletonGameObjectBase<ModeBossRelayManager>.Instance._MonAtkMinMaxCorrect));
-        this._StatusRenewal.SetStatus(ObjectStatusType.BasicAtkMax, npcAtk * (1 - SingletonGameObjectBase<ModeBossRelayManager>.Instance._MonAtkMinMaxCorrect));
+        this._StatusRenewal.SetStatus(ObjectStatusType.BasicAtkMax, npcAtk * (1 + SingletonGameObjectBase<ModeBossRelayManager>.Instance._MonAtkMinMaxCorrect));
         //-- ATTACK
     }
 

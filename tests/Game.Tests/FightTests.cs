@@ -346,6 +346,8 @@ namespace Game.Tests
             {
                 EnterFirstStage();
                 Assert.True(StartTests.RunUntil(() => Monsters().Count == 2, 10), "the zone spawned no monsters");
+                // A monster's attack rolls between a minimum and a maximum spread around its base.
+                Assert.True(Monsters()[0]._MinNormalAtk < Monsters()[0]._MaxNormalAtk, "the monster's attack has no range");
                 Assert.Equal("Clear the grassland", SocialTests.Text("UIControlManager/UIStageMissionPopUp/_btnPopUpBg/_txtMission"));
                 float full = Monsters()[0]._CurrentHp;
                 EngineLoop.RunFrames(30);
