@@ -58,7 +58,7 @@ namespace NtUniSdk.Unity3d
                     OnContinue(code, (String)data);
                     break;
                 case "OnExitView":
-                    OnExitView(code, (String)data);
+                    OnExitView(code, data.IsString ? (String)data : data.ToJson());
                     break;
                 case "OnQueryFriendList":
                     break;
@@ -424,7 +424,12 @@ namespace NtUniSdk.Unity3d
                 else
                 {
                     log("ConnectServer success");
-                    SendData(clientSocket, Encoding.Default.GetBytes(upinfo.ToJsonData().ToJson()), 10);
+                    if (SendData(clientSocket, Encoding.Default.GetBytes(upinfo.ToJsonData().ToJson()), 10) != 0)
+                    {
+                        log("ConnectServer fail");
+                        clientSocket.Close();
+                        clientSocket = null;
+                    }
                 }
             }
             catch (Exception e)
