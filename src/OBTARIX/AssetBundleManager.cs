@@ -212,11 +212,26 @@ namespace OBTARIX
 
 				AssetBundle assetBundle = null;
 
-				using ( FileStream fileStream = File.OpenRead( GetAssetBundlePath( pathKey ) ) )
-				{
-					byte[] fileBytes = new byte[ fileStream.Length ];
+				byte[] fileBytes = null;
+				bool isRead = false;
 
-					if ( fileStream.Read( fileBytes , 0 , fileBytes.Length ) != 0 )
+				try
+				{
+					using ( FileStream fileStream = File.OpenRead( GetAssetBundlePath( pathKey ) ) )
+					{
+						fileBytes = new byte[ fileStream.Length ];
+
+						isRead = ( fileStream.Read( fileBytes , 0 , fileBytes.Length ) != 0 );
+					}
+				}
+				catch ( Exception e )
+				{
+					Debug.LogError( "Could not read AssetBundle : " + pathKey + " " + e.Message );
+					isRead = false;
+				}
+
+				{
+					if ( isRead == true )
 					{
 						AssetBundleCreateRequest assetBundleCreateRequest = null;
 						assetBundleCreateRequest = AssetBundle.CreateFromMemory(fileBytes);
