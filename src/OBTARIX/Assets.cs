@@ -289,7 +289,9 @@ namespace OBTARIX
             }
             
             var lockID = myLockID;
-            dicActions[lockID] = completeAction;
+            if (null != completeAction) {
+                dicActions[lockID] = completeAction;
+            }
             // The total is read before either reserve set is cleared and counts one callback per
             // issued load. Example: 3 permanent keys and 2 sharing keys give a total of 5, and the
             // complete action runs on the fifth callback.
@@ -526,7 +528,7 @@ namespace OBTARIX
                 AssetBundleManager.Instance.LoadAssetBundle(enumerator.Current);
             }
 
-            ((IEnumerator)enumerator).Reset();
+            enumerator = _uiAssets.GetEnumerator();
 
             while (enumerator.MoveNext()) {
                 if (!AssetBundleManager.Instance.IsLoadedCompleteAssetBundle(enumerator.Current)) {
@@ -1648,6 +1650,7 @@ namespace OBTARIX
                         // Cuts the key back to "buff" before the next index is appended.
                         buffKey.Length = 4;
                         buffKey.Append(buffIndex);
+                        buffKey.Append("_code");
                     }
                 }
             }
