@@ -458,9 +458,12 @@ namespace OBTARIX
             if (dataSet != null)
             {
                 Debug.LogError("CheckChagneData() : " + CheckChagneData().ToString());
-                var newDataSet = dataSet.Clone();
+                var newDataSet = dataSet.Copy();
                 dataSet.Reset();
                 dataSet = newDataSet;
+                cachedTableDataRows.Clear();
+                previousDataRowUniqueCode = -1;
+                previousDataRow = null;
             }
         }
 
