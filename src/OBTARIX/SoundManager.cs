@@ -71,6 +71,7 @@ namespace OBTARIX
 		HashSet<Audio>					_reserveStopAudioList = new HashSet<Audio>();
 		Dictionary<int, int>			_audioCountMap = new Dictionary<int, int>();			//중복으로 재생되는 값을 체크하기 위한 저장소
 		List<int>						_assetbundles = new List<int>();
+		HashSet<AudioSource>			_loadingAudioSources = new HashSet<AudioSource>();		//어셋번들 로딩중인 소스
 		
 		SmoothCalculator 				_smoothCalcucatorBgm1 = new SmoothCalculator(); 		//오디오 볼륨 크로스훼이드
 		SmoothCalculator 				_smoothCalcucatorBgm2 = new SmoothCalculator(); 		//오디오 볼륨 크로스훼이드
@@ -151,7 +152,7 @@ namespace OBTARIX
 				foreach (AudioSource audio in _audioList)
 				{
 					//비어있는 공간 확인. 비어있다 = clip = null
-					if (audio.clip == null)
+					if (audio.clip == null && _loadingAudioSources.Contains(audio) == false)
 					{
 						//중복 확인
 						if (AddAudioCount(pathKey) == false)
@@ -179,9 +180,11 @@ namespace OBTARIX
 						{
 							//어셋번들 요청
 							newAudio._isLoadingAssetBundle = true;
+							_loadingAudioSources.Add(audio);
 							SingletonGameObjectBase<AssetBundleManager>.Instance.LoadAssetBundle(pathKey, delegate {
 								
 								newAudio._isLoadingAssetBundle = false;
+								_loadingAudioSources.Remove(newAudio._audioSource);
 								PlayAudioSource(newAudio);
 								_assetbundles.Add(pathKey);
 								
@@ -227,10 +230,11 @@ namespace OBTARIX
 		/// </summary>
 		private void StopAudioSource(Audio audio)
 		{
+			if (_playAudioList.Remove(audio) == false)
+				return;
 			audio._audioSource.Stop();
 			audio._audioSource.clip = null;
 			audio._audioSource.loop = false;
-			_playAudioList.Remove(audio);
 			SubtractAudioCount(audio._pathKey);
 			if (audio.IsMagnify())
 				CheckRecoveryVolume();
@@ -267,7 +271,6 @@ namespace OBTARIX
 			if (_bgm1PathKey == pathKey)
 				return;
 
-			_fadeBGM = true;
 			if (_bgm2.clip != null)
 				_bgm2.Stop();
             
@@ -281,13 +284,15 @@ namespace OBTARIX
                     _bgm2.loop = isLoop;
 
                     _bgm2PathKey = pathKey;
+
+                    // Both fades last about one second; the swap in Update happens only when both have
+                    // finished.
+                    _fadeBGM = true;
+                    _smoothCalcucatorBgm1.Init(_bgmVolume, 0f, 1f);
+                    _smoothCalcucatorBgm2.Init( 0f, _bgmVolume, 1f);
                 }
             });
 		
-			// Both fades last about one second; the swap in Update happens only when both have
-			// finished.
-			_smoothCalcucatorBgm1.Init(_bgmVolume, 0f, 1f);
-			_smoothCalcucatorBgm2.Init( 0f, _bgmVolume, 1f);
 		}
 		private void StopBGM()
 		{
