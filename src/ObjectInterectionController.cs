@@ -131,11 +131,13 @@ public class ObjectInterectionController : MonoBehaviour
     }
 
     /// <summary>
-    /// col.attachedRigidbody is read without a null check, so a collider with no Rigidbody entering
-    /// this trigger throws here.
+    /// A collider with no Rigidbody entering this trigger is ignored.
     /// </summary>
     void OnTriggerEnter(Collider col)
     {
+        if (col.attachedRigidbody == null)
+            return;
+
         // 콜라이더가 rigidbody 를 가지고 있다면 
         if (col.attachedRigidbody.collider != null)
         {
@@ -162,6 +164,9 @@ public class ObjectInterectionController : MonoBehaviour
 
     void OnTriggerExit(Collider col)
     {
+        if (col.attachedRigidbody == null)
+            return;
+
         // 콜라이더가 rigidbody 를 가지고 있다면 
         if (col.attachedRigidbody.collider != null)
         {

@@ -29,6 +29,8 @@ public class ObjectTrigger : MonoBehaviour
 
             // The entering collider must have an attached rigidbody. The component is looked up on
             // the rigidbody's object, not on the collider's.
+            if(col.attachedRigidbody == null)
+                return;
             ObjectBase objectBase = col.attachedRigidbody.gameObject.GetComponent<ObjectBase>();
             if(objectBase == null)
                 return;
@@ -40,7 +42,7 @@ public class ObjectTrigger : MonoBehaviour
         }
         else
         {
-            Player player = col.attachedRigidbody.gameObject.GetComponent<Player>();
+            Player player = col.attachedRigidbody != null ? col.attachedRigidbody.gameObject.GetComponent<Player>() : null;
 
             // In solo play the hero, AI heroes and AI puppets can all fire the trigger, unless it
             // is limited to the user's hero.

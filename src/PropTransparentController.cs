@@ -21,8 +21,10 @@ public class PropTransparentController : MonoBehaviour
 	
 	void OnTriggerEnter(Collider col)
 	{
-		// Only colliders with an attached rigidbody are expected here, since its tag is read
-		// without a null check.
+		// Colliders without an attached rigidbody have no tag to match.
+		if(col.attachedRigidbody == null)
+			return;
+
 		switch(col.attachedRigidbody.tag)
 		{
 			case "BuildingArea":
@@ -33,6 +35,9 @@ public class PropTransparentController : MonoBehaviour
 	
 	void OnTriggerExit(Collider col)
 	{
+		if(col.attachedRigidbody == null)
+			return;
+
 		switch(col.attachedRigidbody.tag)
 		{
 			case "BuildingArea":
