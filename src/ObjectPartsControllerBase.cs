@@ -318,9 +318,13 @@ public class ObjectPartsControllerBase
             () =>
             {
                 _isShowBuffEcffect = false;
-                 // Looked up when the load completes; if the mesh was replaced or has no Bip001
-                 // bone, traceBone is null and this throws.
+                if (_MeshObject == null)
+                    return;
+                 // Looked up when the load completes; if the mesh has no Bip001
+                 // bone, traceBone is null and no effect is created.
                  var traceBone = GameUtil.FindTransformByName(_MeshObject.transform, "Bip001");
+                 if (traceBone == null)
+                     return;
                 // The particle is placed slightly below the root bone and parented to the particle
                 // manager, not the character. TraceObject then keeps it following the bone.
                 var particle = SingletonGameObjectBase<ParticleManager>.Instance.CreateParticle(550109, "AssetBundleCacheAutoDelete", traceBone.transform.position + new Vector3(0, -0.005f, 0), Quaternion.identity);
