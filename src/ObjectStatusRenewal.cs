@@ -48,8 +48,8 @@ public abstract class ObjectStatusRenewal
 
     /// <summary>
     /// The option table is set up before Setup rebuilds _status from scratch. Active timer entries
-    /// are kept, but their added values are cleared by the rebuild, so on expiry they subtract from
-    /// the fresh base.
+    /// are kept, and their added values are applied again after the rebuild, so on expiry they
+    /// subtract only what they added.
     /// </summary>
     public void Refresh()
     {
@@ -58,6 +58,9 @@ public abstract class ObjectStatusRenewal
 
         _status.Clear();
         Setup();
+
+        for (var i = 0; i < _timerStatus.Count; ++i)
+            AddStatus(_timerStatus[i]._Type, _timerStatus[i]._Value);
     }
 
     public float GetStatus(ObjectStatusType type)
