@@ -213,8 +213,8 @@ public class OffscreenEnemyTracker : MonoBehaviour
 
 			// Compares squared distances, which keeps the order without a square root.
 			float mag = vX.sqrMagnitude - vY.sqrMagnitude;
-			if(mag > 0) return -1;
-			else if(mag < 0) return 1;
+			if(mag > 0) return 1;
+			else if(mag < 0) return -1;
 
 			return 0;
 		}
