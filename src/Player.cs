@@ -174,7 +174,7 @@ public class Player : Actor
 	}
 	public override float _WalkSpeed
 	{
-		get { return _StatusRenewal.GetResultStatus( ObjectResultStatus.NormalDef ); }
+		get { return _StatusRenewal.GetResultStatus( ObjectResultStatus.RunSpeed ); }
 	}
 	public override float _RunSpeed
 	{
