@@ -21,10 +21,10 @@ public class PlayerNameUICompare : IComparer<IUISort>
             return 1;
         }
 
-        // The hero's own tag always sorts last. If both tags are the hero's, the front one wins.
+        // The hero's own tag always sorts last. If both tags are the hero's, they compare as equal.
         if (frontItem.GetNickname().Equals(SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Name))
         {
-            return 1;
+            return backItem.GetNickname().Equals(SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Name) ? 0 : 1;
         }
 
         if (backItem.GetNickname().Equals(SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Name))
@@ -39,7 +39,7 @@ public class PlayerNameUICompare : IComparer<IUISort>
         float frontDistance = Vector3.Distance(camTransform.position, frontPos);
         float backDistance = Vector3.Distance(camTransform.position, backPos);
 
-        // Farther tags sort after nearer ones. Equal distances never return 0.
-        return backDistance < frontDistance ? 1 : -1;
+        // Farther tags sort after nearer ones. Equal distances compare as equal.
+        return backDistance < frontDistance ? 1 : (frontDistance < backDistance ? -1 : 0);
     }
 }
