@@ -202,16 +202,17 @@ public class PostProtocol : ProtocolBase
         if (postData.ContainsKey("user_info"))
         {
             Dictionary<string, object> userInfo = postData["user_info"] as Dictionary<string, object>;
-            // If user_info lacks "cash", the whole reply is abandoned. Character currencies,
-            // items, the list refresh and the sound are all skipped. The accept-all handler
-            // instead only skips the gem update.
-            if (userInfo == null || !userInfo.ContainsKey("cash"))
+            // A null user_info aborts everything that follows. A missing "cash" key only skips
+            // the gem update, as in the accept-all handler.
+            if (userInfo == null)
             {
                 return;
             }
-
-            int cash = System.Convert.ToInt32(userInfo["cash"]);
-            SingletonBase<GameInfo>.Instance._userInfo.SetGem(cash);
+            if (userInfo.ContainsKey("cash"))
+            {
+                int cash = System.Convert.ToInt32(userInfo["cash"]);
+                SingletonBase<GameInfo>.Instance._userInfo.SetGem(cash);
+            }
         }
 
         if (postData.ContainsKey("character_info"))
@@ -366,7 +367,9 @@ public class PostProtocol : ProtocolBase
             // 스테미너
             if (characterInfo.ContainsKey("bonus_stamina"))
             {
-                System.Convert.ToInt32(characterInfo["bonus_stamina"]);
+                int bonusStamina = System.Convert.ToInt32(characterInfo["bonus_stamina"]);
+                int resultStamina = bonusStamina + (SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount);
+                SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info.SetStaminaCount(resultStamina);
             }
         }
 

@@ -51,6 +51,34 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// Taking all of the stamina tab's posts at once adds their stamina to the hero's, as the
+        /// server counts it.
+        /// </summary>
+        [Fact]
+        public void TakingAllStaminaPostsAddsTheirStamina()
+        {
+            GameServer.State.Character hero = null;
+            using (GameServer.Server server = Boot(s =>
+            {
+                hero = s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems());
+                s.State.GiveStamina(hero);
+                s.State.GiveStamina(hero);
+            }))
+            {
+                EnterVillage();
+                int stamina = hero.Stamina;
+                Tap(Community);
+                Tap(CommunityGroup + "_btnMail");
+                Tap("UIControlManager/UIPostBox/_imgFrame/_imgStamina/_btnStamina");
+                Assert.True(RunUntil(() => GameObject.Find(PostSlot + "/_btnGet") != null, 10), "the stamina tab lists no post");
+                Tap("UIControlManager/UIPostBox/_imgFrame/_btnAllGet");
+                Assert.True(RunUntil(() => hero.Posts.Count == 1 && !IsOpen(UILoadingIndicator.GetDefaultName()), 10), "the stamina posts were not taken");
+                Assert.Equal((stamina + 2, hero.Stamina), (hero.Stamina, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Stamina._TicketCount));
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
         /// The friend window lists the friends the server holds for the hero; its find tab finds
         /// another user's hero by name, and inviting it leaves an invitation on the server; inviting
         /// a friend says so, and inviting a hero who asked first offers to accept (both titled).
