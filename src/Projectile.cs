@@ -137,6 +137,8 @@ public class Projectile : ObjectBase
                 _Buffs[i]._Owner = this;
             }
             _ModelObject = modelObject;
+            _TotalLifeTime = 0f;
+            _TotalMoveLength = 0f;
             _IsFinished = false;
             _isInit = true;
         }        
