@@ -123,8 +123,8 @@ public class ProjectileMoveState : BaseProjectileState
             _owner._CurAttackTickTime -= Time.deltaTime;
         }
 
-        // Hits and life end are checked every frame, but they only trigger an effect or end the
-        // projectile once the hit tick has run out.
+        // Life end is checked every frame and hits only once the hit tick has run out; they only
+        // trigger an effect or end the projectile once the hit tick has run out.
         if (CheckAttackProcess() == true && _owner._CurAttackTickTime <= 0)
         {
             if (CheckEndState() == true)
@@ -215,6 +215,10 @@ public class ProjectileMoveState : BaseProjectileState
     /// </summary>
     protected virtual bool CrashProcess()
     {
+        if (_owner._CurAttackTickTime > 0)
+        {
+            return false;
+        }
         // 투사체 는 버프 벡터의 scope 를 기준점으로 타겟 지점을 찾아서 서치.        
         List<BuffEvent> tempBuffs = GameUtil.CloneBuffList(_owner._Buffs);        
         List<ObjectBase> targets = SearchTarget(tempBuffs);   
@@ -309,7 +313,7 @@ public class ProjectileMoveState : BaseProjectileState
     }
     /// <summary>
     /// Checked life runs out once it is below zero, not at zero; a hit search happens on every
-    /// frame where life was still above zero.
+    /// frame where life was still above zero and the hit tick has run out.
     /// </summary>
     protected bool TimeProcess()
     {
