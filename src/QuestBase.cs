@@ -139,7 +139,7 @@ public class QuestBase : MonoBehaviour
 			_questGlobalStep.StartStep();
 		}
 
-		if (_questStepList.Length > _CurrentStepIndex)
+		if (_CurrentStepIndex >= 0 && _questStepList.Length > _CurrentStepIndex)
 		{
 			_questStepList[_CurrentStepIndex].StartStep();
 		}
@@ -158,7 +158,7 @@ public class QuestBase : MonoBehaviour
 			_questGlobalStep.OnMessage(sender, evt);
 		}
 
-		if (_CurrentStepIndex < _questStepList.Length)
+		if (_CurrentStepIndex >= 0 && _CurrentStepIndex < _questStepList.Length)
 		{
 			_questStepList[_CurrentStepIndex].OnMessage(sender, evt);
 		}
@@ -208,7 +208,7 @@ public class QuestBase : MonoBehaviour
 			_questGlobalStep.HandleUpdate();
 		}
 
-		if (_CurrentStepIndex >= _questStepList.Length) return;
+		if (_CurrentStepIndex < 0 || _CurrentStepIndex >= _questStepList.Length) return;
 
 		_questStepList[_CurrentStepIndex].HandleUpdate();
 
