@@ -284,6 +284,18 @@ public class MeetingNpcFunc : CompleteFunctor
         _ReceiveEventType = CommonEventType.Talk;
     }
 
+    public override void InterceptEvent(BaseEvent evt)
+    {
+        TalkEvent talkEvt = evt as TalkEvent;
+        if (talkEvt == null)
+        {
+            Debug.LogError("TalkEvent Event Type miss Cast");
+            return;
+        }
+
+        Interaction(_Parent._FirstCompleteCode);
+    }
+
     /// <summary>
     /// Done only when the currently selected object's code equals the given code.
     /// </summary>
