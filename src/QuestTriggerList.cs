@@ -126,9 +126,9 @@ public class QuestTriggerList
         {
             for (int i = 0; i < deleteList.Count; i++)
             {
-                // RemoveTrigger is a coroutine; calling it without StartCoroutine only builds the
-                // enumerator, so none of its body runs here.
-                RemoveTrigger(deleteList[i]);
+                // Removed directly here, since this class cannot start the RemoveTrigger coroutine.
+                _questTriggerList.Remove(deleteList[i]);
+                SingletonGameObjectBase<ResourceManager>.Instance.DestroyObject(deleteList[i].gameObject, 0f);
             }
         }
     }
