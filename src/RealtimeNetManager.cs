@@ -166,11 +166,12 @@ public abstract class RealtimeNetManager<T> : SingletonGameObjectBase<T> where T
 
         OnJoinServerComplete(hasConnection);
 
-        if (_connectedCallback != null)
+        Action<bool> callback = _connectedCallback;
+        if (callback != null)
         {
-            _connectedCallback(hasConnection);
             // Cleared so a later join does not call the same callback again.
             _connectedCallback = null;
+            callback(hasConnection);
         }
     }
 
