@@ -74,12 +74,18 @@ public class RuneList
     {
         List<EquipRune> guardList = GetEquipRuneList(currentPage);
         #region 안전 확인
+        bool isEquipped = false;
         for (int i = 0; i < guardList.Count; i++)
         {
             if (guardList[i]._Sequence == equipRune._Sequence)
             {
-                return false;
+                isEquipped = true;
+                break;
             }
+        }
+        if (!isEquipped)
+        {
+            return false;
         }
         #endregion
 
