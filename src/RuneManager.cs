@@ -868,14 +868,15 @@ public class RuneManager : SingletonBase<RuneManager>
     {
         ItemBase resultItemInfo = null;
 
-        // This returns the last design item found in key order, whatever item code is passed in.
+        // This returns the registered design item that matches the given item code.
         RuneConstant.RuneDesignType[] designTypes = new RuneConstant.RuneDesignType[_runeDesignTable.Keys.Count];
         _runeDesignTable.Keys.CopyTo(designTypes, 0);
         for (int i = 0; i < designTypes.Length; ++i)
         {
-            if (_runeDesignTable.ContainsKey(designTypes[i]))
+            if (_runeDesignTable.ContainsKey(designTypes[i]) && _runeDesignTable[designTypes[i]] != null && _runeDesignTable[designTypes[i]]._ItemCode == itemCode)
             {
                 resultItemInfo = _runeDesignTable[designTypes[i]];
+                break;
             }
         }
 
@@ -1178,10 +1179,10 @@ public class RuneManager : SingletonBase<RuneManager>
         EventInfo dailyValue = SingletonGameObjectBase<EventManager>.Instance.GetEventTypeCode(EventInfo.EventTypeCode.DailyDownRuneComposeCost);
         if (dailyValue != null)
         {
-            // The event value is a percent reduction: 30 gives 0.7. Because the result only
-            // replaces 1.0 when it is larger, a reduction is never applied.
+            // The event value is a percent reduction: 30 gives 0.7. The result replaces 1.0 when
+            // it is smaller, so the reduction is applied.
             float hotValue = ((100 - ((DailyEventInfo)dailyValue)._EventValue)) * 0.01f;
-            if (hotValue > finalHotValue)
+            if (hotValue < finalHotValue)
             {
                 finalHotValue = hotValue;
             }
