@@ -32,12 +32,13 @@ public class RuneSockets
 
             if (IsLockSocket(pageIndex))
             {
+                for (int j = 0; j < i; j++) _Sockets[currentPage].Remove(indexList[j]);
                 return false;
             }
 
             CheckSocketTableKey(currentPage);
 
-            // Sockets already added for this rune are not rolled back if a later socket is locked
+            // Sockets already added for this rune are rolled back if a later socket is locked
             // or taken.
             if (!_Sockets[currentPage].ContainsKey(indexList[i]))
             {
@@ -45,6 +46,7 @@ public class RuneSockets
             }
             else
             {
+                for (int j = 0; j < i; j++) _Sockets[currentPage].Remove(indexList[j]);
                 return false;
                 //실패
             }
@@ -108,7 +110,7 @@ public class RuneSockets
 
             if (_Sockets.ContainsKey(currentPage))
             {
-                if (_Sockets[currentPage].ContainsKey(pageIndex))
+                if (_Sockets[currentPage].ContainsKey(indexList[i]))
                 {
                     return false;
                 }
