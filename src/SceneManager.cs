@@ -232,14 +232,14 @@ public class SceneManager : SingletonGameObjectBase<SceneManager>
         //씬이 로드가 다 된상태에서는 다음 씬에 정상적으로 데이터를 넘겨줄 수 있으므로 sceneThrowDatas에 바로 추가해줌.
         if (_IsLoadingCompleteCurrentScene)
         {
-            _sceneThrowDatas.Add(key, value);
+            _sceneThrowDatas[key] = value;
         }
 
         //아직 씬 로드가 다 되지 않았다면 데이터를 로드 완료된 시점에 바로 넘겨줄 수 있도록 waitSceneThrowDatas에 따로 모아놓음.
         //SceneLoadComplete에서 sceneThrowDatas.Clear ()이후 다음 씬으로 데이터가 넘어간 이후에 waitSceneThrowDatas의 데이터를 넣어줌.
         else
         {
-            _waitSceneThrowDatas.Add(key, value);
+            _waitSceneThrowDatas[key] = value;
         }
     }
 
