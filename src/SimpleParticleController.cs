@@ -48,7 +48,7 @@ public class SimpleParticleController : MonoBehaviour
         while (true)
         {
             yield return null;
-            if (_root.IsPlayer())
+            if (_root.IsPlayer() && _root._AnimationController.GetAnimaionSpeed() != 0f)
             {
                 _ParticleController.SetPlaySpeed(_root._AtkSpeed);
                 break;
