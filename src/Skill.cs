@@ -566,7 +566,10 @@ public class Skill
         }
 
         _ownerRoot._MoveController.SetStiff(true);
-        _stiffOldAniSpeed = state.speed;
+        if (_bStiff == false)
+        {
+            _stiffOldAniSpeed = state.speed;
+        }
         // A speed of 0.01 rather than zero keeps the clip nearly still while it is frozen.
         state.speed = 0.01f;
 
@@ -592,6 +595,11 @@ public class Skill
                 {
                     continue;
                 }
+                ObjectBase hitTarget = hitTargetList[a];
+                if (_stiffTargetList.Exists(s => s._targetObj == hitTarget))
+                {
+                    continue;
+                }
                 AnimationState targetAniState = hitTargetList[a]._AnimationController._CurClip;
                 if (targetAniState != null)
                 {
@@ -614,7 +622,7 @@ public class Skill
         }
 
         // This restarts the timer even when a freeze is already running; the owner's saved speed
-        // is then taken from the already frozen clip.
+        // and already frozen targets keep their speeds from the first freeze.
         _stiffTime = _stiffInitTime;
         _bStiff = true;
         if (bUseStiffOnce)
