@@ -62,8 +62,7 @@ public class SquareScene : SceneStateBase
 								SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq,
 								(isSuccess) =>
 								{
-									if (isSuccess)
-										++step._CurrentStep;
+									++step._CurrentStep;
 								});
 						}
 
@@ -87,8 +86,7 @@ public class SquareScene : SceneStateBase
 							SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq,
 							delegate (bool obj)
 							{
-								if (obj)
-									++step._CurrentStep;
+								++step._CurrentStep;
 							});
 
 						break;
@@ -98,8 +96,7 @@ public class SquareScene : SceneStateBase
 				++step._CompleteStep;
 				ProtocolManager.Instance.modeProtocol.RequestInformRaid(delegate (bool obj)
 				{
-					if (obj)
-						++step._CurrentStep;
+					++step._CurrentStep;
 				});
 			};
 
