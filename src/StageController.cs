@@ -653,6 +653,10 @@ public class StageController : MonoBehaviour, IStageCommander
 		if( this == null )
 			return;
 
+		// A stage that has already failed does not start the clear sequence.
+		if( _StageState == Constants.StageState.Fail )
+			return;
+
 		// Every player stops and takes no damage from here on, so nothing during the clear
 		// sequence can kill them.
 		Dictionary<int, Player>.Enumerator playerEnum = SingletonGameObjectBase<ObjectManager>.Instance._PlayerList.GetEnumerator();
@@ -730,10 +734,10 @@ public class StageController : MonoBehaviour, IStageCommander
 	{
 		yield return new WaitForEndOfFrame();
 
-		// The state is checked only after the end-of-frame yield, so when both a complete and a
-		// fail arrive in the same frame the later state decides; a second StageComplete call also
-		// exits here and the clear sequence runs once.
-		if( _StageState == Constants.StageState.Complete )
+		// The state is checked only after the end-of-frame yield, so a fail that arrives in the
+		// same frame stops the clear here; a second StageComplete call also exits here and the
+		// clear sequence runs once.
+		if( _StageState == Constants.StageState.Complete || _StageState == Constants.StageState.Fail )
 			yield break;
 
 		// The state is set before anything else in the sequence, so re-entry through another
