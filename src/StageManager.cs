@@ -634,7 +634,7 @@ public class StageManager:SingletonGameObjectBase<StageManager>
             if (t_area == 0)
                 continue;
 
-            if( t_area == areaCode )
+            if( t_area == areaCode && stageInfo.Clear >= rank )
             {
                 ++clearCount;
             }
@@ -1031,7 +1031,12 @@ public class StageManager:SingletonGameObjectBase<StageManager>
             });
         }
         else
+        {
             CreateWorldMapUI(SelectStageCode);
+
+            if ( AfterAction != null )
+                AfterAction();
+        }
     }
 
     public void SetChapterRewardCode( int  AreaCode)

@@ -48,5 +48,28 @@ namespace Game.Tests
             }
             EngineLoop.Reset();
         }
+
+        /// <summary>
+        /// The accepted stage quest's quick-move button opens the world map and, on it, the prepare
+        /// screen of the quest's stage.
+        /// </summary>
+        [Fact]
+        public void TheStageQuestsQuickMoveOpensTheStagePrepareScreen()
+        {
+            using (GameServer.Server server = Boot(s => s.State.AddCharacter(s.State.UserFor("testuser"), Knight, "Aria", StartItems())))
+            {
+                EnterVillage();
+                Tap("UIControlManager/UIVillageMenu/_lowerRightContainer/_btnTodo");
+                Tap(ToDoGroup + "_btnQuest");
+                Tap(QuestInfo + "_btnQuestConfirm");
+                string accept = "UIControlManager/UIQuestMent/_lowerCenterContainer/_mentContainer/_uiBtnConfirm";
+                Assert.True(RunUntil(() => GameObject.Find(accept) != null, 5), "no quest talk");
+                Tap(accept);
+                Assert.True(RunUntil(() => GameObject.Find(QuestInfo + "_btnQuestQuickMove") != null, 5), "the quest was not accepted");
+                Tap(QuestInfo + "_btnQuestQuickMove");
+                Assert.True(RunUntil(() => IsOpen(UIStagePrepare.GetDefaultName()), 5), "the prepare screen did not open");
+            }
+            EngineLoop.Reset();
+        }
     }
 }
