@@ -149,9 +149,12 @@ public class TooltipManager : SingletonGameObjectBase<TooltipManager>
                 }
                 break;
             case eUI_TYPE.BAG:
-                // Throws when parentUI is null or lacks a UIBag, even though the value is not used
+                // Read only when parentUI carries a UIBag; the value is not used
                 // afterwards.
-                UIBag.BagState bagState = (UIBag.BagState)parentUI.GetComponent<UIBag>()._curBagState;
+                if (parentUI != null && parentUI.GetComponent<UIBag>() != null)
+                {
+                    UIBag.BagState bagState = (UIBag.BagState)parentUI.GetComponent<UIBag>()._curBagState;
+                }
                 break;
             case eUI_TYPE.CHAT_ITEM:
                 // The large negative z keeps the chat tooltip in front of the chat UI.
