@@ -18,7 +18,20 @@ public class TouchManager : SingletonGameObjectBase<TouchManager>
     void Update()
     {        
         if (_isInputBlock)
+        {
+            // Fingers lifted while blocked drop their tracked touch, so it acts on nothing.
+            foreach (Touch touch in Input.touches)
+            {
+                if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
+                    continue;
+                for (int j = _touches.Count - 1; j >= 0; --j)
+                {
+                    if (_touches[j]._touchID == touch.fingerId)
+                        _touches.RemoveAt(j);
+                }
+            }
             return;
+        }
 
         UpdateInput();         
     }
