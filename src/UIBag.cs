@@ -1230,13 +1230,15 @@ public class UIBag : UIContainerRoot
                 break;
         }
 
+        _isMovePage = false;
+
         _itemSettingComplete = true;
     }
 
     public void SetSelectItemCheck()
     {
-        // With no selection, every slot on the page is unchecked. Otherwise only the matching
-        // slots are set, and slots that do not match keep their earlier state.
+        // With no selection, every slot on the page is unchecked. Otherwise every slot is cleared
+        // and only the matching slots are set again.
         if (_selectItemSerials == null || _selectItemSerials.Count <= 0)
         {
             for (int si = 0; si < _slotTotalCount; ++si)
@@ -1245,6 +1247,12 @@ public class UIBag : UIContainerRoot
                 _slotList[si]._check = false;
             }
             return;
+        }
+
+        for (int si = 0; si < _slotTotalCount; ++si)
+        {
+            _slotList[si]._uiItem.SetSelectIcon(false);
+            _slotList[si]._check = false;
         }
 
         for (int isi = 0; isi < _selectItemSerials.Count; ++isi)
