@@ -767,6 +767,8 @@ public class UIBossRaid : UIContainerBase
         if (endState == 1)
         {
             SetRaidClose();
+            _isSetRaid = false;
+            return;
         }
         else
         {

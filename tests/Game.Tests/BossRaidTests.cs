@@ -120,8 +120,8 @@ namespace Game.Tests
 
         /// <summary>
         /// The square, where the raid scene goes when the server refuses a raid that is over: the
-        /// raid another hero finished is still offered, its start enters the raid level, whose
-        /// first attack report is refused (this raid is over); the popup's OK loads the square with
+        /// raid another hero finished shows as over (the next boss is coming), its start enters the
+        /// raid level, whose first attack report is refused (this raid is over); the popup's OK loads the square with
         /// the hero and its name tag, and the raid's record asked again; the settings' character
         /// change and the start lead back to the village.
         /// </summary>
@@ -210,6 +210,7 @@ namespace Game.Tests
             StartTests.Tap("UIControlManager/UIVillageMenu/_upperLeftContainer/_btnRaid");
             Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIBossRaid.GetDefaultName()), 10), "no raid screen");
             EngineLoop.RunFrames(30);
+            Assert.Equal("The next boss is coming.", SocialTests.Text(Raid + "_btnInfoInBg/_imgNameBg/_txtName"));
             StartTests.Tap(Raid + "_btnStart");
             StartTests.Tap("UIControlManager/UIBossRaidStartPopup/_btnPopUpBg/_btnOk");
             Assert.True(StartTests.RunUntil(() => GameObject.Find(PopUpOk) != null && SocialTests.Text(PopUpMent) == "This raid is over.", 40), "the attack was not refused");
