@@ -41,6 +41,7 @@ public class UIBtnEmptyToolTip : UIContainerRoot
     public void Setup(Transform parent, int mentCode)
     {
         _parent = parent;
+        transform.SetParent(parent, false);
         ReSetup(mentCode);
     }
     /// <summary>
