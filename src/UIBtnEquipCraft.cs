@@ -173,12 +173,12 @@ public class UIBtnEquipCraft : UIContainerRoot
                 {
                     if (listCount > totalCount)
                     {
-                        // Entries are removed only from the list; the removed objects are not
-                        // destroyed here.
+                        // Surplus entries are removed from the list and their objects destroyed.
                         for (int i = 0; i < listCount - totalCount; i++)
                         {
                             if (0 < _btnList.Count)
                             {
+                                Destroy(_btnList[_btnList.Count - 1].gameObject);
                                 _btnList.RemoveAt(_btnList.Count - 1);
                             }
                         }
@@ -192,12 +192,16 @@ public class UIBtnEquipCraft : UIContainerRoot
             }
             else
             {
+                for (int i = 0; i < _btnList.Count; ++i)
+                    Destroy(_btnList[i].gameObject);
                 _btnList.Clear();
             }
         }
         else
         {
             // Null recipe or null item array empties the list just as a zero-length array does.
+            for (int i = 0; i < _btnList.Count; ++i)
+                Destroy(_btnList[i].gameObject);
             _btnList.Clear();
         }
     }
