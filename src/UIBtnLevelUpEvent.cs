@@ -169,6 +169,8 @@ public class UIBtnLevelUpEvent : UIContainerRoot
 		{
 			_imgStamp.gameObject.SetActive(info._isComplete);
 		}
+
+		_prevCompleteState = info._isComplete;
 	}
 
 	protected void OnClickBg(ref POINTER_INFO ptr)
