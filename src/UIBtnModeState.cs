@@ -162,10 +162,9 @@ public class UIBtnModeState : UIContainerRoot
                                 _modeCount[i].SetupFromInfo(new Ticket_Info(ModeInfoManager.ModeType.AsyncPvp, 920233005, remain, limit, 0.0f, 0.0f));
                                 buildingEntrance.SetButtonControllEnable(1, true);
                             }
-                            else
+                            else if (SingletonGameObjectBase<AsyncPvpManager>.Instance._DailyInfo != null)
                             {
-                                // This branch also runs when _DailyInfo is null, and then reads
-                                // _Start from it.
+                                // This branch runs only once _DailyInfo has been received.
                                 _modeCount[i].SetupFromInfo(new Settlement_Info(ModeInfoManager.ModeType.AsyncPvp, 920233604,
                                     SingletonGameObjectBase<AsyncPvpManager>.Instance._DailyInfo._Start,
                                     SingletonGameObjectBase<AsyncPvpManager>.Instance._DailyInfo._End,
