@@ -90,7 +90,7 @@ public class UIBtnStage : UIContainerRoot
 	// Public
 	public void Setup(int stageCode)
 	{		
-		_stageCode = stageCode;
+		_stageCode = stageCode - (Constants.StageTable.IsHardModeCode(stageCode) ? DeltaForHardMode : 0);
 
 		// Unknown stage types fall to "normal". The grade string also serves as the animation-name
 		// prefix for the background and the select frame.
