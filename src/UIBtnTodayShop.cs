@@ -91,11 +91,13 @@ public class UIBtnTodayShop : UIContainerRoot
                 int grade = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(_slotInfo._ItemCode, "grade");
                 _getHeroCoin = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(_slotInfo._ItemCode, "get_herocoin");
                 _uiItem.SetData(150304, _getHeroCoin, grade, null);
+                sb.Append(_getHeroCoin);
             }
             else
             {
                 // Otherwise the slot grants the item and amount given by the slot itself.
                 _uiItem.SetData(_slotInfo._GetItemCode, _slotInfo._GetAmount);
+                sb.Append(_slotInfo._GetAmount);
             }
 
             _txtItemName.Text = sb.ToString();
