@@ -536,8 +536,8 @@ public class UIBtnUpgradePopup : UIContainerRoot {
 
 	public void ChangeTargetSeq(string serial)
 	{
-		// Only the flag is used on the next enable; the stored serial is not read by Refresh,
-		// which keeps looking up the current item's serial.
+		// The stored serial is read by the next Refresh, which looks up that item instead of the
+		// current one.
 		_itemSerial = serial;
 		_isRefresh = true;
 	}
@@ -549,7 +549,16 @@ public class UIBtnUpgradePopup : UIContainerRoot {
 		{
 			// The item is looked up again by serial code so that enchant, level and option changes
 			// made elsewhere are shown. If the lookup fails, the previous copy is kept.
-			ItemBase item = ItemManager.Instance.GetItem( SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, _curEquips._ItemSerialCode );
+			ItemBase item;
+			if( !string.IsNullOrEmpty( _itemSerial ) )
+			{
+				item = ItemManager.Instance.GetItem( SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, _itemSerial );
+				_itemSerial = null;
+			}
+			else
+			{
+				item = ItemManager.Instance.GetItem( SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq, _curEquips._ItemSerialCode );
+			}
 			if( item != null )
 			{
 				_curEquips = item as EquipmentItem;
