@@ -190,9 +190,11 @@ public class UICashShop : UIContainerBase
             ui.Setup(tabType, buyAction, false);
         }
 
-        // The tabType passed in is given to Setup or ReSetup. After that, this call leaves only
-        // the Gem tab selectable.
+        // The tabType passed in is given to Setup or ReSetup. After that, CreateForBuyGem limits
+        // the tabs, and the chosen tab is then made the only selectable one.
         ui.CreateForBuyGem();
+        ui.SetTabDisable(CashShopTabType.Gem);
+        ui.SetTabSelect(tabType);
 
         return ui;
     }
@@ -883,7 +885,7 @@ public class UICashShop : UIContainerBase
 
             int runeOpenCondition = Convert.ToInt32(LocalizationUtil.GetValue(800204006));
             // This uses the same level threshold as the rune lock in SetLock.
-            if (SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value < runeOpenCondition)
+            if (SingletonGameObjectBase<CharacterManager>.Instance._Hero != null && SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value < runeOpenCondition)
             {
                 UISystemFadeOutPopUp.Warning(920818008);
                 return;
@@ -907,7 +909,7 @@ public class UICashShop : UIContainerBase
 
             int faceRequestCondition = Convert.ToInt32(LocalizationUtil.GetValue(800204010));
             // This uses the same level threshold as the equipment lock in SetLock.
-            if (SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value < faceRequestCondition)
+            if (SingletonGameObjectBase<CharacterManager>.Instance._Hero != null && SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value < faceRequestCondition)
             {
                 UISystemFadeOutPopUp.Warning(920818012);
                 return;
@@ -930,7 +932,7 @@ public class UICashShop : UIContainerBase
 
             // The pet tab is gated by the same threshold code as the equipment tab.
             int cashshopPetOpenLv = Convert.ToInt32(LocalizationUtil.GetValue(800204010));
-            if (SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value < cashshopPetOpenLv)
+            if (SingletonGameObjectBase<CharacterManager>.Instance._Hero != null && SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info._Levels[0]._Value < cashshopPetOpenLv)
             {
                 UISystemFadeOutPopUp.Warning(920818012);
                 return;
