@@ -46,8 +46,8 @@ public class UICashShopSlotRoot : UILItemRoot
 	}
 
 	/// <summary>
-	/// BattleTicket and End create no slot, leaving it null; GetEmptySlot and _Upate do not check
-	/// for null.
+	/// BattleTicket and End create no slot, leaving it null; GetEmptySlot and _Upate skip
+	/// null slots.
 	/// </summary>
 	public void Setup(UICashShopSlotRoot.SlotType slotType)
 	{
@@ -106,7 +106,7 @@ public class UICashShopSlotRoot : UILItemRoot
 	{
 		for (int i = 0; i < _slot.Length; i++)
 		{
-			if (_slot[i]._isInit == false)
+			if (_slot[i] != null && _slot[i]._isInit == false)
 			{
 				return _slot[i];
 			}
@@ -126,7 +126,10 @@ public class UICashShopSlotRoot : UILItemRoot
 	{
 		for (int i = 0; i < _slot.Length; i++)
 		{
-			_slot[i].Update();
+			if (_slot[i] != null)
+			{
+				_slot[i].Update();
+			}
 		}
 	}
 }
