@@ -15,6 +15,7 @@ public class UIChatLargeSlotBase : UILItemChildContainerBase
     protected PackedSprite _imgSecret;
 
     private ChatInfo _info;
+    private Vector3 _txtChatOrigin;
 	/// <summary>
 	/// Gates ChangePosition; it is cleared on every Reset and never set to true in this class, so
 	/// text offsets are always applied.
@@ -37,6 +38,12 @@ public class UIChatLargeSlotBase : UILItemChildContainerBase
 
         if (_uiRoot != null)
         {
+            if (_btnName != null)
+                _btnName.RemoveInputDelegate(OnClickName);
+            if (_btnItem != null)
+                _btnItem.RemoveInputDelegate(OnClickItem);
+            if (_txtChat != null)
+                _txtChat.transform.localPosition = _txtChatOrigin;
             SingletonGameObjectBase<PrefabPoolManager>.Instance.AddPrefab(typeof(UIChatLargeSlot).ToString(), _uiRoot);
             _uiRoot.TryUnloadPathKey();
         }
@@ -66,6 +73,7 @@ public class UIChatLargeSlotBase : UILItemChildContainerBase
             _uiRoot = _child.GetComponent<UIChatLargeSlot>();
 
             _txtChat = UIContainerRoot.FindChildComponent<SpriteText>(_child.transform, "_txtChat");
+            _txtChatOrigin = _txtChat.transform.localPosition;
 
             _btnName = UIContainerRoot.FindChildComponent<UIButton>(_txtChat.transform, "_btnName");
             _btnItem = UIContainerRoot.FindChildComponent<UIButton>(_txtChat.transform, "_btnItem");
@@ -129,6 +137,7 @@ public class UIChatLargeSlotBase : UILItemChildContainerBase
     /// </summary>
     void SetInfo()
     {
+        _txtChat.transform.localPosition = _txtChatOrigin;
         if ((int)_info._Type < 920263100)
         {
             // Compares the raw name with the hero's name, so a name that carries colour tags will

@@ -48,6 +48,7 @@ public class UIRuneInvenSlotBase : UILItemChildContainerBase
 
         if (_uiRoot != null)
         {
+            _btnSlot.RemoveInputDelegate(OnClickSlot);
             SingletonGameObjectBase<PrefabPoolManager>.Instance.AddPrefab(typeof(UIRuneInvenSlot).ToString(), _uiRoot);
             _uiRoot.TryUnloadPathKey();
         }

@@ -50,6 +50,8 @@ public class UIRuneScrollSlotBase : UILItemChildContainerBase
 
         if (_uiRoot != null)
         {
+            _btnRegistration.RemoveInputDelegate(OnClickRegistration);
+            _btnCreate.RemoveInputDelegate(OnClickCreate);
             SingletonGameObjectBase<PrefabPoolManager>.Instance.AddPrefab(typeof(UIRuneScrollSlot).ToString(), _uiRoot);
             _uiRoot.TryUnloadPathKey();
         }
