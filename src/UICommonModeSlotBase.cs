@@ -276,6 +276,7 @@ public class UICommonModeSlotBase : UILItemChildContainerBase
                         break;
                     default:
                         _imgLeague.gameObject.SetActive(false);
+                        _txtScore.Text = _curRankInfo._score.ToString("N0") + LocalizationUtil.GetMent(920235007);
                         break;
                 }
 
