@@ -1032,6 +1032,12 @@ public partial class UICostume : UIContainerBase
 		this._popupClothInfo._collectionInfo._collectionNotEmpty._imgItemOption3 = UIContainerRoot.FindChildComponent<PackedSprite>(this._popupClothInfo._collectionInfo._collectionNotEmpty._coreNotEmptyContainer, "_imgItemOption3");
 		this._popupClothInfo._collectionInfo._collectionNotEmpty._imgCoreOption1 = UIContainerRoot.FindChildComponent<PackedSprite>(this._popupClothInfo._collectionInfo._collectionNotEmpty._coreNotEmptyContainer, "_imgCoreOption1");
 		this._popupClothInfo._collectionInfo._collectionNotEmpty._imgCoreOption1 = UIContainerRoot.FindChildComponent<PackedSprite>(this._popupClothInfo._collectionInfo._collectionNotEmpty._coreNotEmptyContainer, "_imgCoreOption2");
+		this._popupClothInfo._collectionInfo._collectionNotEmpty._txtCoreOption1 = UIContainerRoot.FindChildComponent<SpriteText>(this._popupClothInfo._collectionInfo._collectionNotEmpty._coreNotEmptyContainer, "_txtCoreOption1");
+		this._popupClothInfo._collectionInfo._collectionNotEmpty._txtCoreOption2 = UIContainerRoot.FindChildComponent<SpriteText>(this._popupClothInfo._collectionInfo._collectionNotEmpty._coreNotEmptyContainer, "_txtCoreOption2");
+		this._popupClothInfo._collectionInfo._collectionNotEmpty._txtItemName = UIContainerRoot.FindChildComponent<SpriteText>(this._popupClothInfo._collectionInfo._collectionNotEmpty._coreNotEmptyContainer, "_txtItemName");
+		this._popupClothInfo._collectionInfo._collectionNotEmpty._txtItemOption1 = UIContainerRoot.FindChildComponent<SpriteText>(this._popupClothInfo._collectionInfo._collectionNotEmpty._coreNotEmptyContainer, "_txtItemOption1");
+		this._popupClothInfo._collectionInfo._collectionNotEmpty._txtItemOption2 = UIContainerRoot.FindChildComponent<SpriteText>(this._popupClothInfo._collectionInfo._collectionNotEmpty._coreNotEmptyContainer, "_txtItemOption2");
+		this._popupClothInfo._collectionInfo._collectionNotEmpty._txtItemOption3 = UIContainerRoot.FindChildComponent<SpriteText>(this._popupClothInfo._collectionInfo._collectionNotEmpty._coreNotEmptyContainer, "_txtItemOption3");
 		this._popupClothInfo._collectionInfo._collectionNotEmpty._collectionCoreSlot1Group._imgSlot1 = UIContainerRoot.FindChildComponent<SimpleSprite>(this._popupClothInfo._collectionInfo._collectionNotEmpty._collectionCoreSlot1Group._coreSlot1Group.transform, "_imgSlot1");
 		this._popupClothInfo._collectionInfo._collectionNotEmpty._collectionCoreSlot2Group._imgSlot1 = UIContainerRoot.FindChildComponent<SimpleSprite>(this._popupClothInfo._collectionInfo._collectionNotEmpty._collectionCoreSlot2Group._coreSlot2Group.transform, "_imgSlot1");
 		this._popupClothInfo._collectionInfo._collectionNotEmpty._collectionCoreSlot2Group._imgSlot2 = UIContainerRoot.FindChildComponent<SimpleSprite>(this._popupClothInfo._collectionInfo._collectionNotEmpty._collectionCoreSlot2Group._coreSlot2Group.transform, "_imgSlot1");
@@ -1188,8 +1194,9 @@ public partial class UICostume : UIContainerBase
 		{
 			SingletonGameObjectBase<UIControlManager>.Instance._uiManager.DetargetAllExcept(ptr.id);
 			PlayUISound(UIConstants.UISound.button_basic);
-			// A background tap closes both popups, but it does not turn the set list back on.
+			// A background tap closes both popups and turns the set list back on.
 			this._popupPartsInfo._transform.gameObject.SetActive(false);
+			this._costumeAssortmentList._imgBg.controlIsEnabled = true;
 			this._popupClothInfo._transform.gameObject.SetActive(false);
 			this._isShowAssortMentPopup = false;
 		}
