@@ -216,7 +216,7 @@ public class UICostumeSlotBase : UILItemChildContainerBase
     {
         _btnBuy.gameObject.SetActive(!isMaintain);
         _btnMaintain.gameObject.SetActive(isMaintain);
-        _btnSoldOut.gameObject.SetActive(!isMaintain);
+        _btnSoldOut.gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -329,7 +329,7 @@ public class UICostumeSlotBase : UILItemChildContainerBase
     protected void SetPriceText(string price, int stopIndex = 0)
     {
         int i = price.Length - 3;
-        for (int j = i; stopIndex < j; j -= 4)
+        for (int j = i; stopIndex < j; j -= 3)
         {
             price = price.Insert(j, ",");
         }
@@ -413,7 +413,7 @@ public class UICostumeSlotBase : UILItemChildContainerBase
     void SetPriceText(ref string returnValue, string price, int stopIndex = 0)//함수 오버로딩 private 함수 분리
     {
         int i = price.Length - 3;
-        for (int j = i; stopIndex < j; j -= 4)
+        for (int j = i; stopIndex < j; j -= 3)
         {
             price = price.Insert(j, ",");
         }
