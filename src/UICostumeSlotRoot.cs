@@ -27,7 +27,7 @@ public class UICostumeSlotRoot : UILItemRoot
 
     /// <summary>
     /// Rows are 244 units tall. Only the Costume type creates a slot; the others leave it null, so
-    /// _Slot, GetEmptySlot and _Upate would act on null.
+    /// _Slot would return null.
     /// </summary>
     public static UICostumeSlotRoot Create(UIScrollList targetScroll, SlotType slotType)
     {
@@ -79,13 +79,13 @@ public class UICostumeSlotRoot : UILItemRoot
     }
 
     /// <summary>
-    /// Throws if the slot is null, which happens for types other than Costume.
+    /// Skips null slots, which happen for types other than Costume.
     /// </summary>
     public UICostumeSlotBase GetEmptySlot()
     {
         for (int i=0; i<_slot.Length; i++)
         {
-            if (_slot[i]._isInit == false)
+            if (_slot[i] != null && _slot[i]._isInit == false)
             {
                 return _slot[i];
             }
@@ -105,13 +105,14 @@ public class UICostumeSlotRoot : UILItemRoot
 
     #region UILitemRoot
     /// <summary>
-    /// Does not skip null slots, unlike the enable and release loops.
+    /// Skips null slots, like the enable and release loops.
     /// </summary>
     protected override void _Upate()
     {
         for (int i=0; i<_slot.Length; i++)
         {
-            _slot[i].Update();
+            if (_slot[i] != null)
+                _slot[i].Update();
         }
     }
     #endregion
