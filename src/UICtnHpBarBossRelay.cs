@@ -182,7 +182,7 @@ public class UICtnHpBarBossRelay : UICtnHpBarBase
 		}
 		else
 		{
-			_barHp.Value = _currentProgress - (float)_remainHealth;
+			_barHp.Value = (_remainHealth >= 5) ? 1f : _currentProgress - (float)_remainHealth;
 		}
 	}
 
