@@ -220,6 +220,8 @@ public class UICtnLoadingScene3 : UIContainerBase
 	/// </summary>
 	public void Resetup(SceneType sceneType, System.Action closeEvent)
 	{
+		_closeEvent				= closeEvent;
+		_sceneType				= sceneType;
 		_previousProgress		= _lastProgress;
 		// Zero here means a new call to SetProgress(0f) is ignored; values must be above 0 to
 		// register.
