@@ -99,18 +99,24 @@ public class UIDailyListSlotBase : UILItemChildContainerBase
         }
 
         // On the first fill, buttons named UIBtnDailyMission1 to UIBtnDailyMission3 are found and
-        // kept. Later fills reuse them, so a row that later holds more missions than it first
-        // found goes out of range. Buttons past the end are not hidden.
+        // kept. Later fills reuse them. Buttons past the end of the row are hidden.
         if (this._dailyMissionList != null && this._dailyMissionList.Count == 0)
         {
             StringBuilder btnName = new StringBuilder();
-            for (int i = startIndex; i < endIndex; ++i)
+            for (int i = startIndex; i < startIndex + 3; ++i)
             {
                 btnName.Append("UIBtnDailyMission");
                 btnName.Append(i - startIndex + 1);
                 UIBtnDailyMission dailyBtn = UIDailyListSlot.FindChildComponent<UIBtnDailyMission>(_btn.transform, btnName.ToString());
-                dailyBtn.Setup(dailyList[i]);
-                dailyBtn.gameObject.SetActive(true);
+                if (i < endIndex)
+                {
+                    dailyBtn.Setup(dailyList[i]);
+                    dailyBtn.gameObject.SetActive(true);
+                }
+                else
+                {
+                    dailyBtn.gameObject.SetActive(false);
+                }
                 this._dailyMissionList.Add(dailyBtn);
                 // Clears the builder so the next button name starts empty.
                 btnName.Length = 0;
@@ -118,9 +124,17 @@ public class UIDailyListSlotBase : UILItemChildContainerBase
         }
         else
         {
-            for (int i = startIndex; i < endIndex; ++i)
+            for (int i = startIndex; i < startIndex + 3; ++i)
             {
-                this._dailyMissionList[i - startIndex].Setup(dailyList[i]);
+                if (i < endIndex)
+                {
+                    this._dailyMissionList[i - startIndex].Setup(dailyList[i]);
+                    this._dailyMissionList[i - startIndex].gameObject.SetActive(true);
+                }
+                else
+                {
+                    this._dailyMissionList[i - startIndex].gameObject.SetActive(false);
+                }
             }
         }
     }
