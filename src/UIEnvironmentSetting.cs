@@ -181,10 +181,10 @@ public class UIEnvironmentSetting : UIContainerBase
             switch (i)
             {
                 case 0:
-                    _Bgm = System.Convert.ToSingle(envirionmentSettingValues[i]);
+                    _Bgm = System.Convert.ToSingle(envirionmentSettingValues[i], System.Globalization.CultureInfo.InvariantCulture);
                     break;
                 case 1:
-                    _Effect = System.Convert.ToSingle(envirionmentSettingValues[i]);
+                    _Effect = System.Convert.ToSingle(envirionmentSettingValues[i], System.Globalization.CultureInfo.InvariantCulture);
                     break;
                 case 2:
                     _PushAlarm = System.Convert.ToInt32(envirionmentSettingValues[i]);
@@ -299,9 +299,9 @@ public class UIEnvironmentSetting : UIContainerBase
     {
         // The append order must stay the same as the index order parsed in Setup.
         StringBuilder sb = new StringBuilder();
-        sb.Append(_Bgm);
+        sb.Append(_Bgm.ToString(System.Globalization.CultureInfo.InvariantCulture));
         sb.Append(",");
-        sb.Append(_Effect);
+        sb.Append(_Effect.ToString(System.Globalization.CultureInfo.InvariantCulture));
         sb.Append(",");
         sb.Append(_PushAlarm);
         sb.Append(",");

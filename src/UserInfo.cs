@@ -439,11 +439,11 @@ public class UserInfo
 			switch (i)
 			{
 			case 0:
-				float.TryParse(array[i], out num2);
+				float.TryParse(array[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out num2);
 				this.SetBgm(num2);
 				break;
 			case 1:
-				float.TryParse(array[i], out num2);
+				float.TryParse(array[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out num2);
 				this.SetSfx(num2);
 				break;
 			case 2:

@@ -31,6 +31,9 @@ namespace Game.Tests
                 Assert.True(rows[0].transform.Find("_imgBg/_btnOff").GetComponent<UIButton>().SimulateTap());
                 Assert.True(StartTests.RunUntil(() => user.PvpEnable == 0 && SingletonBase<GameInfo>.Instance._userInfo._PvpEnable == 0, 10), "the duel option was not kept");
                 Assert.True(rows[4].transform.Find("_imgBg/_btnOff").GetComponent<UIButton>().SimulateTap());
+                // On a device whose numbers take a decimal comma, the saved list still reads back.
+                System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
                 Assert.True(Slider(ui, 0).SimulateDrag(0.25f));
                 StartTests.Tap(Settings + "/_btnOutBg/_btnClose");
                 Assert.True(StartTests.RunUntil(() => !StartTests.IsOpen(UIEnvironmentSetting.GetDefaultName()), 5), "the settings did not close");
@@ -38,6 +41,7 @@ namespace Game.Tests
                 ui = Open();
                 Assert.Equal(new[] { 0, 0, 0 }, new[] { ui._PvpEnable, ui._PartyEnable, ui._PushAlarm });
                 Assert.Equal(0.25f, Slider(ui, 0).Value);
+                System.Globalization.CultureInfo.CurrentCulture = culture;
                 Assert.Equal(0, user.PartyEnable);
 
                 StartTests.Tap(Settings + "/_btnOutBg/_btnInBg/_btnCharacterChange");
