@@ -141,7 +141,7 @@ public class UIEquipAlchemy : UIContainerBase
         // or a negative value, which the checks below clamp to 0 or 1.
         int toLevel = myLevel / 10;
         float position = System.Convert.ToSingle(toLevel) / System.Convert.ToSingle(_scrList.Count / 4 - 1);
-        if (position < 0f)
+        if (position < 0f || float.IsNaN(position))
         {
             _scrList.ScrollListTo(0f);
         }
