@@ -166,7 +166,7 @@ public class UIEquipCraft : UIContainerBase
 	}
 
 	/// <summary>
-	/// Resizes _btnList to one button per craft entry. Extra buttons are only dropped from the
+	/// Resizes _btnList to one button per craft entry. Extra buttons are destroyed and dropped from the
 	/// list, and new ones are created under _btnInBg. An empty or null craft list clears the list.
 	/// </summary>
 	public void BalanceBtnEquipCraft()
@@ -188,6 +188,7 @@ public class UIEquipCraft : UIContainerBase
 						// Guards the removal in case the list shrinks during the loop.
 						if (_btnList.Count > 0)
 						{
+							Destroy(_btnList[_btnList.Count - 1].gameObject);
 							_btnList.RemoveAt(_btnList.Count - 1);
 						}
 					}
@@ -203,6 +204,10 @@ public class UIEquipCraft : UIContainerBase
 		}
 		else
 		{
+			for (int k = 0; k < _btnList.Count; k++)
+			{
+				Destroy(_btnList[k].gameObject);
+			}
 			_btnList.Clear();
 		}
 	}
