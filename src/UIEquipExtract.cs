@@ -142,6 +142,7 @@ public class UIEquipExtract : UIContainerBase
         // false to preselect.
         if(string.IsNullOrEmpty(serial) == false && _isDungeon == false)
         {
+            _targetItemSerial = serial;
             ChangeState(ExtractState.TargetSet);
         }
         else
