@@ -153,7 +153,7 @@ public class UIEventHSAchieve : UIContainerBase
                 else
                 {
                     // Leading zeros vanish when a number becomes a string, so tiers beyond its
-                    // length are set false.
+                    // length read as '0' and are set true.
                     if(_state.Length - 1 - i >= 0)
                     {
                         // The state passed is true when the digit is '0'.
@@ -161,7 +161,7 @@ public class UIEventHSAchieve : UIContainerBase
                     }
                     else
                     {
-                        _btnList[i].SetState(false);
+                        _btnList[i].SetState(true);
                     }
                 }
             }
