@@ -71,10 +71,10 @@ public class UIFocusScreen : UIContainerBase
 		// The overlay sits 10 units behind the targets' z, so the pulled targets draw in front of
 		// the dim layer.
 		transform.position = new Vector3( 0, 0, _zPosition + 10.0f );
+		HOTween.Kill( _btnBackGround );
 		_btnBackGround.SetColor( new Color( 1, 1, 1, startAlpha ) );
 		if ( fadeTime > 0.0f )
 		{
-			HOTween.Kill( _btnBackGround );
 			Tweener t = HOTween.To( _btnBackGround, fadeTime, new TweenParms().Prop( "Color", new Color( 1, 1, 1, endAlpha ) ) );
 			_hotweenList.Add( t );
 		}
