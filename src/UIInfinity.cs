@@ -46,6 +46,7 @@ public class UIInfinity : UICommonMode
     public void Setup(Action loadedComplete)
     {
         this._curMode = ModeInfoManager.ModeType.Infinity;
+        this._loadedComplete = loadedComplete;
         base.DisplayUpEffect(false);
         base.DisplayDownEffect(false);
         this.SetupFromModeTypeDefault();
@@ -262,6 +263,10 @@ public class UIInfinity : UICommonMode
             case UICommonMode.RankState.Guild:
                 curListCount = SingletonGameObjectBase<ModeInfinityManager>.Instance._UIInfinityController._GuildRankInfoList.Count;
                 break;
+        }
+        if (this._uiTab[(int) this._curState]._curPage < 1)
+        {
+            this._uiTab[(int) this._curState]._curPage = 1;
         }
         if (curListCount > 0)
         {
