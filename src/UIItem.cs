@@ -51,6 +51,7 @@ public class UIItem : UIContainerRoot
         }
 
         _btnItem.gameObject.SetActive(true);
+		_btnItem.RemoveInputDelegate (OnLBtnDown);
 		_btnItem.AddInputDelegate (OnLBtnDown);
     }
 
