@@ -122,7 +122,7 @@ public class UIItemTooltipRenewal : UIContainerBase
 			_imgActive.PlayAnim(1);
 
 			// skip
-			if (0 >= optionCode) { return; }
+			if (0 >= optionCode) { _txt.Text = string.Empty; return; }
 
 			// set text
 			EquipItemOption option = new EquipItemOption(optionCode);
@@ -653,7 +653,7 @@ public class UIItemTooltipRenewal : UIContainerBase
 		// init
 		uiOption._txtTitle.SetText(920204117); // passive option text
 		// An empty code list shows the "no option" message and hides all lines; otherwise the
-		// lines stay as the prefab left them, so any with no data keep their previous text.
+		// lines are shown again, so any with no data keep their previous text.
 		if (0 >= passivePieceOptionCodes.Count) // non-option
 		{
 			uiOption._txtEmptyMent.gameObject.SetActive(true);
@@ -667,6 +667,10 @@ public class UIItemTooltipRenewal : UIContainerBase
 		else // option
 		{
 			uiOption._txtEmptyMent.gameObject.SetActive(false);
+			for (int i = 0; i < uiOption._txtOptions.Length; ++i)
+			{
+				uiOption._txtOptions[i].gameObject.SetActive(true);
+			}
 			StringBuilder sb = new StringBuilder();
 
 			// set ment
@@ -773,6 +777,10 @@ public class UIItemTooltipRenewal : UIContainerBase
 		else // option
 		{
 			uiOption._txtEmptyMent.gameObject.SetActive(false);
+			for (int i = 0; i < uiOption._txtOptions.Length; ++i)
+			{
+				uiOption._txtOptions[i].gameObject.SetActive(true);
+			}
 
 			// set ment
 			List<Constants.ActiveOptionInfo> list_activeInfo = SingletonBase<ItemManager>.Instance.GetActiveOptionInfo(equip);
