@@ -167,10 +167,18 @@ public class UILevelUpEvent : UIContainerBase
 	}
 
 	/// <summary>
-	/// Slots are added to _btnList on each call, so a second call adds a second set of slots.
+	/// Slots from an earlier call are destroyed and _btnList is rebuilt on each call.
 	/// </summary>
 	private void SetSlots(LevelUpEventInfo levelUpEventInfo)
 	{
+		for (int j = 0; j < _btnList.Count; j++)
+		{
+			if (_btnList[j] != null)
+			{
+				UnityEngine.Object.Destroy(_btnList[j].gameObject);
+			}
+		}
+		_btnList.Clear();
 		List<LevelUpEventInfo.LevelUpRewardInfo> levelUpRewardList = levelUpEventInfo.GetLevelUpRewardList();
 		for (int i = 0; i < levelUpRewardList.Count; i++)
 		{
