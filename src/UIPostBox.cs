@@ -252,6 +252,7 @@ public class UIPostBox : UIContainerBase
 		}
 
 		_scrList.RemoveItem( slot._uiLitemRoot._ListItemContainer, true );
+		_posts.Remove( info );
 		SetPostCountText();
 		CheckEmpty();
 	}
@@ -271,6 +272,7 @@ public class UIPostBox : UIContainerBase
 		}
 
 		_scrList.RemoveItem( slot._uiLitemRoot._ListItemContainer, true );
+		_posts.Remove( info );
 		SetPostCountText();
 		CheckEmpty();
 	}
