@@ -156,8 +156,7 @@ public class UIPostBoxSlotBase : UILItemChildContainerBase
         _txtTitle.Text = szSubject;
         _txtContents.Text = szContent;
         SetRemainTime();
-        // Pet, costume and custom mail set no _getAction here, so tapping get does nothing for
-        // them.
+        // Custom mail sets no _getAction here, so tapping get does nothing for it.
         switch (_info._Type)
         {
             case PostInfo.KindType.FreeCash_Gem:
@@ -182,7 +181,11 @@ public class UIPostBoxSlotBase : UILItemChildContainerBase
                     SetRune();
                 break;
             case PostInfo.KindType.Shop_RandomBox_Pet:
+                SetPetInfo();
+                break;
             case PostInfo.KindType.Costume:
+                SetCostumeInfo();
+                break;
             case PostInfo.KindType.Custom:
                 break;
             default:
@@ -192,14 +195,14 @@ public class UIPostBoxSlotBase : UILItemChildContainerBase
     }
 
     /// <summary>
-    /// _LimitTime is read as Unix seconds and compared with DateTime.Now, which is local time.
+    /// _LimitTime is read as Unix seconds and compared with DateTime.UtcNow.
     /// </summary>
     private void SetRemainTime() {
         string szTime = LocalizationUtil.GetMent(920262008);
         szTime += '\n';
         DateTime unixTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
         DateTime remainDate = unixTime.AddSeconds(_info._LimitTime);
-        TimeSpan consumeTime = remainDate.Subtract(DateTime.Now);
+        TimeSpan consumeTime = remainDate.Subtract(DateTime.UtcNow);
         // Shows whole days, else whole hours, else minutes. Under one minute shows 1, so 90
         // seconds left shows 1 minute and 3 hours shows 3 hours.
         if(1.0f <= consumeTime.TotalDays) {
