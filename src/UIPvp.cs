@@ -18,6 +18,7 @@ public class UIPvp : UICommonMode
 
     public void Setup(System.Action loadedComplete)
     {
+        _loadedComplete = loadedComplete;
         _curMode = ModeInfoManager.ModeType.Pvp;
 
         DisplayUpEffect(false);
