@@ -42,6 +42,8 @@ public class UIResultBuyOneItem : UIContainerBase
 
 	private Transform[] _imgSlotArr = new Transform[3];
 
+	private List<GameObject> _slotIcons = new List<GameObject>();
+
 	OBTARIX.Audio _normalAudio;
 
 	OBTARIX.Audio _legendAudio;
@@ -245,6 +247,15 @@ public class UIResultBuyOneItem : UIContainerBase
 	{
 		Clear(false);
 
+		foreach (GameObject icon in _slotIcons)
+		{
+			if (icon != null)
+			{
+				Destroy(icon);
+			}
+		}
+		_slotIcons.Clear();
+
 		//뽑은만큼 슬롯 만들어줌
 		_btnOK.gameObject.SetActive(false);
 
@@ -377,6 +388,7 @@ public class UIResultBuyOneItem : UIContainerBase
 		_txtName.Text = _item._ItemTableInfo.ItemName;
 
 		UIItem _slotItem = UIItem.Create(_slot, new Vector2(0.3f, 0.3f));
+		_slotIcons.Add(_slotItem.gameObject);
 		_slotItem.SetData(_item);
 
 		SpriteText _num = UIContainerRoot.FindChildComponent<SpriteText>(_slotRoot, "_txtNum");
@@ -433,6 +445,7 @@ public class UIResultBuyOneItem : UIContainerBase
 		_txtName.Text = LocalizationUtil.GetName(name_code);
 
 		UIPetIcon petIcon = UIPetIcon.Create(_slot, new Vector2(0.3f, 0.3f), 1.2f);
+		_slotIcons.Add(petIcon.gameObject);
 
 		//프리뷰인경우 그냥 펫을 보여준다
 		petIcon.SetData(_item, false, !_item.IsPetSummon);
