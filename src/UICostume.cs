@@ -1684,14 +1684,14 @@ public partial class UICostume : UIContainerBase
 	/// Inserts thousands separators into a price string, counting back from the end in groups of
 	/// three and never writing at or before stopIndex, so a currency prefix stays untouched.
 	/// Example: "\ 12000" with stopIndex 2 has length 7, so the first comma goes in at index 4,
-	/// giving "\ 12,000". The next index is 0, which is not above 2, so the loop ends.
+	/// giving "\ 12,000". The next index is 1, which is not above 2, so the loop ends.
 	/// </summary>
 	private void SetPriceText(ref string returnValue, string price, int stopIndex = 0)
 	{
 		int num = price.Length - 3;
-		// The step is 4, not 3, because each inserted comma pushes the remaining digits one place
-		// to the right. The loop runs while i is still past the prefix.
-		for (int i = num; stopIndex < i; i -= 4)
+		// The step is 3, since a comma inserted at i leaves the digits before i in place. The loop
+		// runs while i is still past the prefix.
+		for (int i = num; stopIndex < i; i -= 3)
 		{
 			price = price.Insert(i, ",");
 		}

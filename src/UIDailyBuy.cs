@@ -149,10 +149,10 @@ public class UIDailyBuy : UIContainerBase
 	private string GetPriceText(string price, int stopIndex = 0)
 	{
 		// Inserts commas every three digits from the right and stops at the prefix. For "\ 12000"
-		// (length 7) a comma goes in at index 4, giving "\ 12,000". The next index is 0, which is
+		// (length 7) a comma goes in at index 4, giving "\ 12,000". The next index is 1, which is
 		// not past stopIndex 2, so the loop ends.
 		int start = price.Length - 3;
-		for(int index = start; stopIndex < index; index -= 4)
+		for(int index = start; stopIndex < index; index -= 3)
 		{
 			price = price.Insert(index, ",");
 		}

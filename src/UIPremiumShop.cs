@@ -171,7 +171,7 @@ public class UIPremiumShop : UIContainerBase
 	{
 		if( SingletonBase<GameInfo>.Instance._userInfo._PremiumLevel < 5 )
 		{
-			string price = GetPriceText( _price );
+			string price = GetPriceText( _price, "\\ ".Length );
 			int length = price.Length;
 			string ment = LocalizationUtil.GetMent( 920213001 );
 			string mentFormat = GameUtil.InsertName( ment, price );
@@ -192,15 +192,15 @@ public class UIPremiumShop : UIContainerBase
 	}
 
 	/// <summary>
-	/// Inserts commas every three digits counting back from the end; the step of 4 accounts for
-	/// each comma added. For example, 12000 becomes "\ 12,000".
+	/// Inserts commas every three digits counting back from the end, never at or before
+	/// stopIndex. For example, 12000 becomes "\ 12,000".
 	/// </summary>
 	private string GetPriceText( float price, int stopIndex = 0 )
 	{
 		string priceText = string.Empty;
 		priceText = "\\ " + price.ToString();
 		int k = priceText.Length - 3;
-		for( int i = k; stopIndex < i; i -= 4 )
+		for( int i = k; stopIndex < i; i -= 3 )
 		{
 			priceText = priceText.Insert( i, "," );
 		}

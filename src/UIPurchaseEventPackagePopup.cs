@@ -154,7 +154,7 @@ public class UIPurchaseEventPackagePopup : UIContainerBase
     private void SetPriceText(string price, int stopIndex = 0)
     {
         int j = price.Length - 3;
-        for (int i = j; stopIndex < i; i -= 4)
+        for (int i = j; stopIndex < i; i -= 3)
         {
             price = price.Insert(i, ",");
         }

@@ -344,14 +344,14 @@ public class UIResultBuyPet : UIContainerBase
     }
 
     /// <summary>
-    /// Inserts a comma every 3 digits from the right, stepping 4 to skip the comma just added. For
+    /// Inserts a comma every 3 digits from the right, stepping 3 since earlier positions stay put. For
     /// 1234567, commas go in at 4 and then 1, giving 1,234,567. No comma goes at or before
     /// stopIndex.
     /// </summary>
     protected void SetPriceText(string price, int stopIndex = 0)
     {
         int start = price.Length - 3;
-        for (int i = start; stopIndex < i; i -= 4)
+        for (int i = start; stopIndex < i; i -= 3)
         {
             price = price.Insert(i, ",");
         }
