@@ -232,9 +232,9 @@ public class UIRevivePopup : UIContainerBase
 					}
 					if (SingletonGameObjectBase<PartyNetManager>.Instance._Puppets == null)
 					{
-						// Returning here skips the anchors, currency widgets, Open and the item
-						// list.
-						return;
+						// With no puppets the camera stays put and the rest of the popup is still
+						// built.
+						break;
 					}
 					// Every living puppet is set as the follow target in turn, so the last living
 					// one found stays followed.
