@@ -139,6 +139,10 @@ public class UIRune : UIContainerBase
                 // The scale is set before positions are worked out, since SetRuneSocketPosition
                 // reads each tile's localScale for its width and height.
                 _hierarchyRunes[i]._imgRank.transform.localScale = new Vector3(scale.x, scale.y, 1);
+                // Tiles hidden by an earlier Setup are shown again, matching tile 0's option and outline.
+                _hierarchyRunes[i]._imgRank.gameObject.SetActive(true);
+                _hierarchyRunes[i]._imgOption.gameObject.SetActive(_hierarchyRunes[0]._imgOption.gameObject.activeSelf);
+                _hierarchyRunes[i]._imgOutLine.gameObject.SetActive(_hierarchyRunes[0]._imgOutLine.gameObject.activeSelf);
             }
 
             List<int> socketIndexList = _rune.GetSocketIndexList(0);
