@@ -595,13 +595,22 @@ public class UIRuneEquipInfo : UIContainerBase
         UISystemPopUp.Show(new SystemPopupInfo(920866010,
                 () =>
                 {
-                    // The result flag is ignored: the option list and slot states are refreshed in
-                    // either case.
+                    // On failure the preview rune is removed; on success the option list and slot
+                    // states are refreshed.
                     ProtocolManager.Instance.runeProtocol.RequestEquip(_actionRune._Sequence,
                         _actionRune._Code,
                         _selectedSlotIndex,
                         (bool a) =>
                         {
+                            if (!a)
+                            {
+                                UILoadingIndicator.Hide();
+                                UnEquipActionRune();
+                                ResetActionRune();
+                                UnSelectRune();
+                                return;
+                            }
+
                             SetEquipedOptionValues();
                             // -1 marks that no slot is selected.
                             _selectedSlotIndex = -1;
