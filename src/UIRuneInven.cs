@@ -645,6 +645,11 @@ public class UIRuneInven : UIContainerBase
                         SingletonBase<RuneManager>.Instance._RuneList.EmptyUnEquipRune(currRank);
                     }
 
+                    if (_currTapIndex != index)
+                    {
+                        return;
+                    }
+
                     SetLastPage(SingletonBase<RuneManager>.Instance._RuneList.GetUnEquipRuneList(currRank));
                     SetSwitchTap(index, tapAnimReset);
 
