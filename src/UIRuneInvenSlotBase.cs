@@ -42,6 +42,12 @@ public class UIRuneInvenSlotBase : UILItemChildContainerBase
     /// </summary>
     protected override void DetachChildObject()
     {
+        if (_uiRune != null)
+        {
+            SingletonGameObjectBase<UIControlManager>.Instance.DestroyUIContainer(_uiRune._name);
+            _uiRune = null;
+        }
+
         // _uiRoot may not be set yet if detach comes before SetChildObject ran.
         if (_uiRoot == null)
             _uiRoot = _child.GetComponent<UIRuneInvenSlot>();
@@ -362,10 +368,13 @@ public class UIRuneInvenSlotBase : UILItemChildContainerBase
             // shows nothing.
             if (_rune.GetSellAble() == 1)
             {
-                // The callback does not check isSuccess: it removes the rune locally and refreshes
-                // the inventory whenever it runs.
+                // The callback removes the rune locally and refreshes the inventory only when the
+                // sale succeeded.
                 ProtocolManager.Instance.runeProtocol.RequestSell(_rune._Sequence, (isSuccess) =>
                 {
+                    if (!isSuccess)
+                        return;
+
                     UIRuneInvenSlot.PlayUISound(UIConstants.UISound.effect_sell);
                     SingletonBase<RuneManager>.Instance.RemoveUnEquipRune(_rune);
                     SingletonGameObjectBase<UIControlManager>.Instance.RefreshUIContainer(UIRuneInven.GetDefaultName());
@@ -391,6 +400,7 @@ public class UIRuneInvenSlotBase : UILItemChildContainerBase
 
     private void SetInfo()
     {
+        _imgGrade.gameObject.SetActive(true);
         // Grade animations are zero-based, while ranks start at 1: rank 3 plays animation 2.
         _imgGrade.PlayAnim(_rune._Rank - 1);
 
