@@ -212,6 +212,8 @@ public class UIServerList : UIContainerBase
 	public void SetCurrentServer() 
 	{
 		ServerInfo currentServer = SingletonBase<ServerListManager>.Instance.CurSelectInfo;
+		if (currentServer == null)
+			return;
 		
 		_txtCurName.Text = currentServer.display_name;
 		
