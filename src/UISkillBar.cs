@@ -1169,9 +1169,12 @@ public class UISkillBar : UIContainerBase
 			_particleTouch.time = 0;
 			_particleTouch.Play();
 			
-			// Only the local flag drops; PetManager's flag is cleared by SetPetGauge on its next
-			// transition, once the cooldown ratio falls below 1.
+			// Both flags drop here and the button is disabled, since SetPetGauge only acts on a
+			// transition of the local flag.
 			_isEnableSummon = false;
+			SetSummon(false);
+			_particleActiveEffect.Stop();
+			PetManager.Instance._isEnableSummon[ _nSlotIndex ] = false;
 			SetPetImage(false);
 			PetManager.Instance.ActivateBuffSkill(_petInfo);
 		}

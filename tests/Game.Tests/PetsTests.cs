@@ -114,7 +114,8 @@ namespace Game.Tests
 
         /// <summary>
         /// An equipped pet goes along: with the hero's pets known (the pet window asked for them), the
-        /// world map prepares the pet's model (its row's prefab_key), the stage loads, and the village
+        /// world map prepares the pet's model (its row's prefab_key), the stage loads (the pet's slot
+        /// on the skill bar summons it and stays disabled through its cooldown), and the village
         /// the clear leads back to sets its menu up (the menu asks whether a pet can be enchanted, from
         /// the pieces its grade needs).
         /// </summary>
@@ -135,6 +136,11 @@ namespace Game.Tests
                 Assert.True(StartTests.RunUntil(() => GameObject.Find("UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart").GetComponent<UIButton>().controlIsEnabled, 10), "the start button stays disabled");
                 StartTests.Tap("UIControlManager/UIStagePrepare/_imgCharacterBg/_btnStart");
                 Assert.True(StartTests.RunUntil(() => SingletonGameObjectBase<FieldPlayManager>.Instance._FieldLoadingComplete, 60), "the field did not load");
+                UIButton petSlot = GameObject.Find("UIControlManager/UISkillBar/_lowerRightContainer/Slot_Pet0/_btnSlotBg").GetComponent<UIButton>();
+                Assert.True(StartTests.RunUntil(() => petSlot.controlIsEnabled, 10), "the pet slot stays disabled");
+                StartTests.Tap("UIControlManager/UISkillBar/_lowerRightContainer/Slot_Pet0/_btnSlotBg");
+                StartTests.RunUntil(() => false, 1);
+                Assert.False(petSlot.controlIsEnabled, "the summoned pet's slot stays enabled during its cooldown");
                 FightTests.KillMonsters();
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the stage was not cleared");
                 StartTests.Tap("UIControlManager/UIStageClearResult/_btnVillage");
