@@ -220,8 +220,8 @@ public class UISkillInfoSlotBase : UILItemChildContainerBase
 					{
 						_parentUI.ChangeMode(false, null);
 					}
-					// Slot 0 is re-enabled whether or not the equip succeeded.
-					_parentUI.ChangeSkillSlotState(0, true);
+					// This row's slot is re-enabled whether or not the equip succeeded.
+					_parentUI.ChangeSkillSlotState(_slotIdx, true);
 				};
 				_parentUI.ChangeMode(true, onCallback);
 			}				
