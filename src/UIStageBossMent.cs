@@ -86,8 +86,9 @@ public class UIStageBossMent : UIContainerBase
 		{
 			if(split[i] == string.Empty)
 			{
-				// A blank line with no text gathered before it would leave curMent empty and make
-				// Remove throw.
+				// A blank line with no text gathered before it is skipped, since curMent would be
+				// empty and make Remove throw.
+				if(curMent == string.Empty) continue;
 				curMent = curMent.Remove(curMent.Length - 1);
 				_mentList.Add(curMent);
 				curMent = string.Empty;
@@ -126,9 +127,9 @@ public class UIStageBossMent : UIContainerBase
 	{
 		if(0 < _mentList.Count)
 		{
-			// Typing stops one character short of the page length, which is the trailing newline,
-			// so a page counts as fully shown at length minus one.
-			if(_txtMent.Text.Length < _mentList[_mentIdx].Length - 1)
+			// Typing stops before any trailing newline, so a page counts as fully shown at its
+			// length without that newline.
+			if(_txtMent.Text.Length < _mentList[_mentIdx].TrimEnd('\n').Length)
 			{
 				_txtMent.Text = _mentList[_mentIdx].Remove(_txtMent.Text.Length + 1);
 			}
@@ -143,7 +144,7 @@ public class UIStageBossMent : UIContainerBase
 	private void nextMent()
 	{
 		// A tap while a page is still typing shows it in full instead of advancing.
-		if(_txtMent.Text.Length < _mentList[_mentIdx].Length - 1)
+		if(_txtMent.Text.Length < _mentList[_mentIdx].TrimEnd('\n').Length)
 		{
 			_txtMent.Text = _mentList[_mentIdx];
 			
