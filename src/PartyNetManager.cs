@@ -299,9 +299,12 @@ public class PartyNetManager : RealtimeGroupWorldNetManager<PartyNetManager>
 			for (int i = 0; i < charEquipItems.Count; i++)
 			{
 				itemCodes.Add(charEquipItems.ElementAt(i).Value._ItemCode);
-				// Enchant levels are keyed by item code. Two equipped items with the same code
-				// would make Dictionary.Add throw.
-				enchants.Add(charEquipItems.ElementAt(i).Value._ItemCode, charEquipItems.ElementAt(i).Value._EnchantLevel);
+				// Enchant levels are keyed by item code; a repeated code keeps the first enchant
+				// level.
+				if (!enchants.ContainsKey(charEquipItems.ElementAt(i).Value._ItemCode))
+				{
+					enchants.Add(charEquipItems.ElementAt(i).Value._ItemCode, charEquipItems.ElementAt(i).Value._EnchantLevel);
+				}
 			}
 
 			// Indexed by LevelType, so Normal and Paragon must both fit inside two slots.

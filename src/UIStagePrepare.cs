@@ -1088,12 +1088,15 @@ public class UIStagePrepare : UIContainerBase
 		Dictionary<Constants.EquipmentParts, EquipmentItem> characterEquipItems = SingletonBase<ItemManager>.Instance.GetCharacterEquipItems(matchedPlayerInfo._CharacterSeq);
 		List<int> list = new List<int>();
 		Dictionary<int, int> dictionary = new Dictionary<int, int>();
-		// Each equipped item code goes into both the list and the level map; Dictionary.Add throws
-		// if two equipped items share a code.
+		// Each equipped item code goes into both the list and the level map; a repeated code keeps
+		// the first enchant level in the map.
 		for (int i = 0; i < characterEquipItems.Count; i++)
 		{
 			list.Add(characterEquipItems.ElementAt(i).Value._ItemCode);
-			dictionary.Add(characterEquipItems.ElementAt(i).Value._ItemCode, characterEquipItems.ElementAt(i).Value._EnchantLevel);
+			if (!dictionary.ContainsKey(characterEquipItems.ElementAt(i).Value._ItemCode))
+			{
+				dictionary.Add(characterEquipItems.ElementAt(i).Value._ItemCode, characterEquipItems.ElementAt(i).Value._EnchantLevel);
+			}
 		}
 		_isAutoPlayer = true;
 		_isOtherReady = true;
