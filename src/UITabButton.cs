@@ -112,6 +112,7 @@ public class UITabButton : MonoBehaviour
                 isSelectd = false;
             }
 
+            if (_listTab[i] == null) continue;
             _listTab[i].controlIsEnabled = !isSelectd;
 			(_listTab[i] as AutoSpriteBase).SetState(isSelectd == true ? (int)eBUTTONSTATE.ENABLE : (int)eBUTTONSTATE.DISABLE);
 			ctSize = _listTab[i].transform.childCount;
