@@ -299,7 +299,11 @@ public class UIVipSlotBase : UILItemChildContainerBase
 			{
 
 				_btnBasicSlot				= UIContainerRoot.FindChildComponent<UIButton>(parent, "_btnBasicSlot");
-                _uiItem                     = UIItem.Create(_btnBasicSlot.transform, Vector2.zero, 0.8f);
+                _uiItem                     = _btnBasicSlot.GetComponentInChildren<UIItem>(true);
+                if(_uiItem == null)
+                {
+                    _uiItem                 = UIItem.Create(_btnBasicSlot.transform, Vector2.zero, 0.8f);
+                }
                 _btnReward                  = UIContainerRoot.FindChildComponent<UIButton>(parent, "_btnReward");
                 _txtReward                  = UIContainerRoot.FindChildComponent<SpriteText>(_btnReward.transform, "_txtReward");
                 _imgRewardState             = UIContainerRoot.FindChildComponent<PackedSprite>(parent, "_imgRewardState");
