@@ -160,11 +160,11 @@ public class UserKnightAttackState : UserPlayerAttackState
 
 		if(_owner._SpasticityTime <= 0f)
 		{
-			// The remaining time counts down only at normal speed or faster. A clip frozen on a
+			// The remaining time counts down only while the clip is playing. A clip frozen on a
 			// breakable object does not use up attack time.
 			if(_attackAniTime > 0f)
 			{
-				if(_owner._AnimationController.GetAnimaionSpeed() >= 1f)
+				if(_owner._AnimationController.GetAnimaionSpeed() > 0f)
 				{
 					_attackAniTime -= Time.deltaTime;
 				}
