@@ -185,10 +185,10 @@ public class VipBenefitInfo : SingletonGameObjectBase<VipBenefitInfo>
 
         int resultLevel = _MaxVIPLevel;
 
-        // Only levels 1 through 13 are checked. For example, if gems stay below level 2's
+        // Levels 1 through 15 are checked. For example, if gems stay below level 2's
         // accumulate_gem, the result is 1. If no row stops the loop, the result is _MaxVIPLevel
         // (15).
-        for (int vipLevel = 1; vipLevel < (_MaxVIPLevel - 1); vipLevel++)
+        for (int vipLevel = 1; vipLevel <= _MaxVIPLevel; vipLevel++)
         {
             int vipCode = _vipDefaultCode + vipLevel;
             int requiredGem = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(vipCode, "accumulate_gem");
