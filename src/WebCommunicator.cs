@@ -383,7 +383,7 @@ public class WebCommunicator
                         {
                             repeat = 0;
                             yield return _excutor.StartCoroutine(ShowReconnectPopupByWWWError());
-                            yield break;
+                            isError = false;
                         }
                         else
                         {
