@@ -81,7 +81,7 @@ public class WoodBarrierDestroyState : WoodBarrierStateBase {
 
     //@ effect
     _destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_woodBarrier._CrashEffectFullPathKey, "AssetBundleCacheAutoDelete", _owner.transform);
-    ParticleSystem[] particles = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+    ParticleSystem[] particles = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
     for (int i = 0; i < particles.Length; ++i) {
       // Uses the longest particle start lifetime as a fallback timeout. With no particles the
       // timer stays 0, so removal happens on the next Update.
