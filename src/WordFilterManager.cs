@@ -58,7 +58,7 @@ public class WordFilterManager
         for (int i = 0; i < strings.Length; i++)
 		{
             // Duplicate lines are kept once, in first-seen order.
-            if (!strList.Contains(strings[i]))
+            if (!string.IsNullOrEmpty(strings[i]) && !strList.Contains(strings[i]))
             {
                 strList.Add(strings[i]); 
             }
