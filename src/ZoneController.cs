@@ -85,6 +85,11 @@ public class ZoneController : MonoBehaviour, IStageCommander
             return;
         }
 
+        if (_IsWakeUp)
+        {
+            return;
+        }
+
         // The flag must be set before the coroutine starts, because LoadSpawnGroupAssets and
         // StartSpawnGroupWakeUpQualification both check it.
         _IsWakeUp = true;
@@ -291,9 +296,9 @@ public class ZoneController : MonoBehaviour, IStageCommander
 
     IEnumerator WaitOtherPlayerReadyToMonsterGroupWakeUp()
     {
-        // The check runs only once. If the players are not ready, the coroutine waits one frame
-        // and then wakes the zone anyway.
-        if (SingletonGameObjectBase<StageManager>.Instance._IsPartyPlay &&
+        // The check repeats every frame until the other players are ready, and then the zone
+        // wakes.
+        while (SingletonGameObjectBase<StageManager>.Instance._IsPartyPlay &&
             !SingletonGameObjectBase<PartyNetManager>.Instance._ReadyWakeUp)
         {
             yield return null;

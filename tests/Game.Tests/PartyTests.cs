@@ -118,8 +118,8 @@ namespace Game.Tests
         /// <summary>
         /// The matched party plays the stage together: the partner's ready and the hero's start
         /// load the field with the partner's puppet beside the hero (the state bar shows the
-        /// network); the hit points the partner's device sends reach the puppet, and the hero's
-        /// kills clear the stage.
+        /// network); the hit points the partner's device sends reach the puppet, the zone wakes
+        /// once the partner's device is ready for it, and the hero's kills clear the stage.
         /// </summary>
         [Fact]
         public void TwoMatchedPlayersPlayTheStageTogether()
@@ -138,6 +138,9 @@ namespace Game.Tests
                 float hp = puppet._CurrentHp;
                 second.C2C.ObjectAddHp(second.Group, second.Reliable, brann.Seq, -10);
                 Assert.True(StartTests.RunUntil(() => puppet._CurrentHp == hp - 10, 5), "the partner's hit points did not reach its puppet");
+                // The zone's monsters wake only once the partner's device says it is ready too.
+                Assert.False(StartTests.RunUntil(() => SingletonGameObjectBase<ObjectManager>.Instance.GetActorsList().OfType<MonsterRootBase>().Any(), 3), "the zone woke before the partner was ready");
+                second.C2C.StageReadyWakeUp(second.Group, second.Reliable);
                 FightTests.KillMonsters();
                 Assert.True(StartTests.RunUntil(() => StartTests.IsOpen(UIStageClearResult.GetDefaultName()), 20), "the stage was not cleared");
             }
