@@ -213,9 +213,9 @@ public class PetInfo
 			int petPieceCount = 0;
 			int equipSlot = System.Convert.ToInt32(dic["pet_equip"]);
 
-			// In the pet_seq shape, exp and piece are passed as 0, so the parsed pet_exp and
-			// petPieceCount go unused and the level comes from exp 0.
-			return new PetInfo(petSeq, petCode, 0, petGrade, 0, equipSlot);
+			// In the pet_seq shape, piece is passed as 0, so petPieceCount goes unused; the level
+			// comes from the parsed pet_exp.
+			return new PetInfo(petSeq, petCode, petExp, petGrade, 0, equipSlot);
 		}
 
 
