@@ -231,6 +231,7 @@ public class HeroActorPartsController : ObjectPartsControllerBase
 		}
 		// A weapon costume with a second prefab supplies the left-hand model instead of the sub
 		// weapon. Writing slot 3 here replaces a bow placed there above.
+		prefabKey = -1;
 		if (_comstumeList[0] != null && _costumeVisibleList[0] == 1 && _comstumeList[0].PrefabName2 > 0)
 		{
 			prefabKey = _comstumeList[0].PrefabName2;
@@ -306,8 +307,8 @@ public class HeroActorPartsController : ObjectPartsControllerBase
 		}
 		else
 		{
-			// This indexes Armor directly. The equipment list is expected to hold Armor, Helmet
-			// and Weapon here, or the lookup throws.
+			// This indexes Armor directly. The equipment list is expected to hold Armor and
+			// Weapon here, or the lookup throws.
 			func((int)SingletonGameObjectBase<DataTable>.Instance.GetData(equipItemList[Constants.EquipmentParts.Armor]._ItemCode, "prefab_key"));
 		}
 		if (_comstumeList[1] != null && (_costumeVisibleList[1] == 1 || _comstumeList[1]._preview))
@@ -318,7 +319,7 @@ public class HeroActorPartsController : ObjectPartsControllerBase
 				func(prefabName2);
 			}
 		}
-		else
+		else if (equipItemList.ContainsKey(Constants.EquipmentParts.Helmet))
 		{
 			func((int)SingletonGameObjectBase<DataTable>.Instance.GetData(equipItemList[Constants.EquipmentParts.Helmet]._ItemCode, "prefab_key"));
 		}

@@ -74,12 +74,14 @@ public class WoodBarrierDestroyState : WoodBarrierStateBase {
     }
 
     _owner.Drop();
-    // Still runs when the parts controller is null, and it throws in that case.
-    _owner._PartsController.SetVisible(false);
+    // Skipped when the parts controller is null.
+    if (_owner._PartsController != null) {
+      _owner._PartsController.SetVisible(false);
+    }
 
     //@ effect
     _destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(_woodBarrier._CrashEffectFullPathKey, "AssetBundleCacheAutoDelete", _owner.transform);
-    ParticleSystem[] particles = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
+    ParticleSystem[] particles = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
     for (int i = 0; i < particles.Length; ++i) {
       // Uses the longest particle start lifetime as a fallback timeout. With no particles the
       // timer stays 0, so removal happens on the next Update.
