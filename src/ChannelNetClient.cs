@@ -324,11 +324,11 @@ public class ChannelNetClient : SingletonGameObjectBase<ChannelNetClient>
 	#region Stub-Proxy_Members
 	private NetClient _netClient = new NetClient();
 
-	internal RenleTraC2C.Proxy _C2CProxy = new RenleTraC2C.Proxy();
-	internal RenleTraC2C.Stub _C2CStub = new RenleTraC2C.Stub();
+	internal HSChannelC2C.Proxy _C2CProxy = new HSChannelC2C.Proxy();
+	internal HSChannelC2C.Stub _C2CStub = new HSChannelC2C.Stub();
 
-    internal BraveNor.Proxy _C2SProxy = new BraveNor.Proxy();
-	internal PelveTor.Stub _S2CStub = new PelveTor.Stub();
+    internal HSChannelC2S.Proxy _C2SProxy = new HSChannelC2S.Proxy();
+	internal HSChannelS2C.Stub _S2CStub = new HSChannelS2C.Stub();
 
     #endregion //Stub-Proxy_Members
 

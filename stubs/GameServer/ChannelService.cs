@@ -1,5 +1,5 @@
-// Stand-in for the game's channel server (the village and square channels), the calls of BraveNor's
-// proxy (ChannelNetClient's C2S) and the answers PelveTor's stub reads: RegisterInfo (2001) gets
+// Stand-in for the game's channel server (the village and square channels), the calls of HSChannelC2S's
+// proxy (ChannelNetClient's C2S) and the answers HSChannelS2C's stub reads: RegisterInfo (2001) gets
 // NotifyRegisterInfo (3001: the host ID, the server version) and counts the hero online (State.Online)
 // until its connection closes; JoinChannel (2002) puts the client into
 // the P2P group of channel 1 and gets NotifyJoinChannel (3002: channel, group, 1 = joined);

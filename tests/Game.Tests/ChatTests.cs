@@ -418,10 +418,10 @@ namespace Game.Tests
         {
             public readonly List<string> Heard = new List<string>();
             public readonly NetClient Client = new NetClient();
-            public readonly BraveNor.Proxy C2S = new BraveNor.Proxy();
-            public readonly PelveTor.Stub S2C = new PelveTor.Stub();
-            public readonly RenleTraC2C.Proxy C2C = new RenleTraC2C.Proxy();
-            public readonly RenleTraC2C.Stub C2CStub = new RenleTraC2C.Stub();
+            public readonly HSChannelC2S.Proxy C2S = new HSChannelC2S.Proxy();
+            public readonly HSChannelS2C.Stub S2C = new HSChannelS2C.Stub();
+            public readonly HSChannelC2C.Proxy C2C = new HSChannelC2C.Proxy();
+            public readonly HSChannelC2C.Stub C2CStub = new HSChannelC2C.Stub();
             public readonly RmiContext Reliable = RmiContext.ReliableSend.Clone();
             public HostID Group;
             private readonly int _seq;

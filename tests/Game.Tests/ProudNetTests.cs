@@ -135,7 +135,7 @@ namespace Game.Tests
         {
             string[][] connections =
             {
-                new[] { "BraveNor", "PelveTor", "RenleTraC2C" },
+                new[] { "HSChannelC2S", "HSChannelS2C", "HSChannelC2C" },
                 new[] { "HSPartyC2S", "HSPartyS2C", "HSPartyC2C" },
                 new[] { "HSPVPC2S", "HSPVPS2C", "HSPVPC2C" },
                 new[] { "HSWorldChatC2S", "HSWorldChatS2C" },
@@ -227,8 +227,8 @@ namespace Game.Tests
             using (EchoServer server = new EchoServer(12, false))
             {
                 NetClient client = new NetClient();
-                RenleTraC2C.Proxy proxy = new RenleTraC2C.Proxy();
-                RenleTraC2C.Stub stub = new RenleTraC2C.Stub();
+                HSChannelC2C.Proxy proxy = new HSChannelC2C.Proxy();
+                HSChannelC2C.Stub stub = new HSChannelC2C.Stub();
                 client.AttachProxy(proxy);
                 client.AttachStub(stub);
                 List<string> lines = new List<string>();

@@ -1,7 +1,7 @@
 using System;
 using Nettention.Proud;
 
-namespace PelveTor
+namespace HSChannelS2C
 {
 
     /// <summary> RMI stubs </summary>

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Nettention.Proud;
 
-namespace RenleTraC2C
+namespace HSChannelC2C
 { 
 	/// <summary>
 	/// Call this to execute a RPC on the remote host

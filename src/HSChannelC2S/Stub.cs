@@ -1,7 +1,7 @@
 using Nettention.Proud;
 
 // Remote RMI(= Remote Method Invocation) request and response.
-namespace BraveNor
+namespace HSChannelC2S
 {
     /// <summary>
     /// Receives channel and party requests and hands each to the delegate field of the same name.

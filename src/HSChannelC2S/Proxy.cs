@@ -1,6 +1,6 @@
 using Nettention.Proud;
 
-namespace BraveNor
+namespace HSChannelC2S
 { 
 	/// <summary>
 	/// Call this to execute a RPC on the remote host

@@ -1,6 +1,6 @@
 using Nettention.Proud;
 
-namespace RenleTraC2C
+namespace HSChannelC2C
 {
 	/// <summary>
 	/// Message IDs of the calls of channel peers to each other (sent to the channel group or to one peer),

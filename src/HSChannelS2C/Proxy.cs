@@ -1,6 +1,6 @@
 using Nettention.Proud;
 
-namespace PelveTor {
+namespace HSChannelS2C {
 /// <summary>
 /// Sends channel server notifications to players as ProudNet RMI messages. Each notification has
 /// two overloads, one for a single remote and one for an array of remotes, and both build the same

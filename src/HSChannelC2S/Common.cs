@@ -1,6 +1,6 @@
 using Nettention.Proud;
 
-namespace BraveNor
+namespace HSChannelC2S
 {
 	/// <summary>
 	/// Message IDs the client sends to the channel server, numbered in one block starting at 2001.

@@ -1,7 +1,7 @@
 using Nettention.Proud;
 
 // Remote RMI(= Remote Method Invocation) request and response.
-namespace PelveTor
+namespace HSChannelS2C
 {
     internal class Common
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Nettention.Proud;
 
 // Remote RMI(= Remote Method Invocation) request and response.
-namespace RenleTraC2C
+namespace HSChannelC2C
 {
     /// <summary>
     /// Receives the calls of channel peers to each other (sent to the channel group or to one peer)
