@@ -3,10 +3,10 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The mends of issue 12 that change what a job computes: names read under another name
+    /// What a job computes through enum members once read under names their enum lacks, now
     /// pointed at the member that means the same.
     /// </summary>
-    public class MendTests
+    public class EnumMemberNameTests
     {
         [Fact]
         public void ChatItemLinkCarriesEveryStatusSlotWithThePartsInTheirSlot()
