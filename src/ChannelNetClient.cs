@@ -35,7 +35,7 @@ public class ChannelNetClient : SingletonGameObjectBase<ChannelNetClient>
         {
             // A group ID of 0 means no channel is joined. RequestLeaveChannel resets it to 0, and
             // only join or change replies set it.
-            return _channelGroupID != (HostID)0;
+            return _channelGroupID != HostID.HostID_None;
         }
 	}
 
