@@ -300,7 +300,7 @@ public class InstantStageTicket
         }
         else
         {
-			popupInfo = new SystemPopupInfo(920887002, () => { SingletonGameObjectBase<ContentsExcuteManager>.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.Vip, null, null, new object[]{(int)-1}); });	
+			popupInfo = new SystemPopupInfo(920887002, () => { SingletonGameObjectBase<ContentsExcuteManager>.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.Vip, null, null, new object[]{-1}); });	
         }
         UISystemPopUp.Show(popupInfo);
         return false;
@@ -328,7 +328,7 @@ public class InstantStageTicket
         if (!SingletonGameObjectBase<StageManager>.Instance.IsUsableSkipTicket(stageCode))
         {
             SystemPopupInfo popupInfo = null;
-			popupInfo = new SystemPopupInfo(920887002, () => { SingletonGameObjectBase<ContentsExcuteManager>.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.Vip, null, null, new object[]{(int)-1}); });	
+			popupInfo = new SystemPopupInfo(920887002, () => { SingletonGameObjectBase<ContentsExcuteManager>.Instance.TryExcuteContents(ContentsExcuteManager.ContentsType.Vip, null, null, new object[]{-1}); });	
             UISystemPopUp.Show(popupInfo);
             return;
         }

@@ -223,8 +223,8 @@ public class RuneProtocol : ProtocolBase
         data.AddData(ProtocolKey.CharacterSeq, (int)SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
         // page_type 1 with rank_type 0 asks for the runes placed on one rune page. The inventory
         // request sends page_type 0 with a rank filter.
-        data.AddData("page_type", (int)1);
-        data.AddData("rank_type", (int)0);
+        data.AddData("page_type", 1);
+        data.AddData("rank_type", 0);
         data.AddData("page", (int)currentPage);
         UILoadingIndicator.Show(0);
 
@@ -244,7 +244,7 @@ public class RuneProtocol : ProtocolBase
         data.AddData(ProtocolKey.ServerID, SingletonBase<GameInfo>.Instance._userInfo._ServerID);
         data.AddData(ProtocolKey.CharacterSeq, (int)SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
         // page_type 0 selects the unequipped inventory, paged and filtered by rankType.
-        data.AddData("page_type", (int)0);
+        data.AddData("page_type", 0);
         data.AddData("rank_type", rankType);
         data.AddData("page", invenPage);
         UILoadingIndicator.Show(0);
@@ -286,7 +286,7 @@ public class RuneProtocol : ProtocolBase
         data.AddData(ProtocolKey.ServerID, SingletonBase<GameInfo>.Instance._userInfo._ServerID);
         data.AddData(ProtocolKey.CharacterSeq, (int)SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
         // design_by 0 marks a plain combine from the listed runes. RequestDesignCombine sends 1.
-        data.AddData("design_by", (int)0);
+        data.AddData("design_by", 0);
 
         for (int i=0; i<runeOrDeisnSeqList.Count; i++)
         {
@@ -322,7 +322,7 @@ public class RuneProtocol : ProtocolBase
         data.AddData(ProtocolKey.UserSeq, (int)SingletonBase<GameInfo>.Instance._userInfo._Sequence);
         data.AddData(ProtocolKey.ServerID, SingletonBase<GameInfo>.Instance._userInfo._ServerID);
         data.AddData(ProtocolKey.CharacterSeq, (int)SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
-        data.AddData("design_by", (int)1);
+        data.AddData("design_by", 1);
 
         Dictionary<RuneConstant.RuneDesignType, ItemBase> runeDesignDic = SingletonBase<RuneManager>.Instance.GetAllRuneDesign();
         if (runeDesignDic != null)
@@ -371,7 +371,7 @@ public class RuneProtocol : ProtocolBase
         data.AddData("idx", runeIdx);
         data.AddData(ProtocolKey.CharacterSeq, (int)SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
         data.AddData("rune_code", runeCode);
-        data.AddData("rune_equip", (int)1);
+        data.AddData("rune_equip", 1);
         data.AddData("rune_equip_place", (int)runeEquipPos);
         UILoadingIndicator.Show(0);
 
@@ -392,7 +392,7 @@ public class RuneProtocol : ProtocolBase
         data.AddData("idx", runeIdx);
         data.AddData(ProtocolKey.CharacterSeq, (int)SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
         data.AddData("rune_code", runeCode);
-        data.AddData("rune_equip", (int)0);
+        data.AddData("rune_equip", 0);
         data.AddData("rune_equip_place", (int)runeEquipPos);
         UILoadingIndicator.Show(0);
 
@@ -417,8 +417,8 @@ public class RuneProtocol : ProtocolBase
         data.AddData("idx", 0);
         data.AddData(ProtocolKey.CharacterSeq, (int)SingletonGameObjectBase<CharacterManager>.Instance._HeroSeq);
         data.AddData("rune_code", (int)runeTableCode);
-        data.AddData("rune_equip", (int)0);
-        data.AddData("rune_equip_place", (int)0);
+        data.AddData("rune_equip", 0);
+        data.AddData("rune_equip_place", 0);
         UILoadingIndicator.Show(0);
 
         afterEvent += HideLodingIndicator;

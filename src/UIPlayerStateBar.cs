@@ -618,7 +618,7 @@ public class UIPlayerStateBar : UIContainerBase {
 			
 			// The glow is parented to the HP background so it moves with the gauge.
 			_particleGlow = CreateChild<UIParticleController>( _imgHpBg.transform, 
-			                                                  		 (int)567731, 
+			                                                  		 567731, 
 			                                                  		 "UIPlayerStateBarEffectGlow",
 			                                                  		 new Vector3(-4.2f, 0, -30f) );
 				

@@ -18,7 +18,7 @@ public class UIServerListSlotRoot : UILItemRoot
 
     public static UIServerListSlotRoot Create(UIScrollList targetScroll)
     {
-        UIServerListSlotRoot root = UILItemRoot.Create<UIServerListSlotRoot>(GetDefaultName(), targetScroll, (float)250.0f, (float)75.0f);
+        UIServerListSlotRoot root = UILItemRoot.Create<UIServerListSlotRoot>(GetDefaultName(), targetScroll, 250.0f, 75.0f);
 
         return root;
     }
