@@ -144,14 +144,14 @@ public class UIEquipBatchDecompose : UIContainerBase
 	{
 		// Grade selection is read from the highlight sprites' visibility and is not stored
 		// anywhere else.
-		bool[] array = new bool[_uiGrades.Length];
-		for (int i = 0; i < array.Length; i++)
+		bool[] selectedGrades = new bool[_uiGrades.Length];
+		for (int i = 0; i < selectedGrades.Length; i++)
 		{
-			array[i] = _uiGrades[i]._img.gameObject.activeInHierarchy;
+			selectedGrades[i] = _uiGrades[i]._img.gameObject.activeInHierarchy;
 		}
-		int num = 2;
-		int[] array2 = new int[num];
-		List<ItemBase> unEquipListByGrade = SingletonBase<ItemManager>.Instance.GetUnEquipListByGrade(array);
+		int powderTypeCount = 2;
+		int[] powders = new int[powderTypeCount];
+		List<ItemBase> unEquipListByGrade = SingletonBase<ItemManager>.Instance.GetUnEquipListByGrade(selectedGrades);
 		if (unEquipListByGrade != null && unEquipListByGrade.Count > 0)
 		{
 			int count = unEquipListByGrade.Count;
@@ -159,11 +159,11 @@ public class UIEquipBatchDecompose : UIContainerBase
 			{
 				for (int k = 0; k < 2; k++)
 				{
-					array2[k] += unEquipListByGrade[j]._ItemTableInfo.GetPowder((Constants.Powder)k);
+					powders[k] += unEquipListByGrade[j]._ItemTableInfo.GetPowder((Constants.Powder)k);
 				}
 			}
 		}
-		return array2;
+		return powders;
 	}
 
 	private void SelectGrade(int index)
@@ -248,15 +248,15 @@ public class UIEquipBatchDecompose : UIContainerBase
 	/// </summary>
 	public void SetResponseData(int powder, int powderBonus, int luxuryPowder, int luxuryPowderBonus, ItemProtocol.DecomposeResultType resutType)
 	{
-		string empty = string.Empty;
-		string empty2 = string.Empty;
-		bool flag = false;
-		bool flag2 = false;
+		string powderText = string.Empty;
+		string luxuryPowderText = string.Empty;
+		bool hasLuxuryPowderBonus = false;
+		bool hasPowderBonus = false;
 		switch (resutType)
 		{
 		case ItemProtocol.DecomposeResultType.Normal:
-			empty = powder.ToString();
-			empty2 = luxuryPowder.ToString();
+			powderText = powder.ToString();
+			luxuryPowderText = luxuryPowder.ToString();
 			break;
 		case ItemProtocol.DecomposeResultType.Big:
 		case ItemProtocol.DecomposeResultType.GreatBig:
@@ -264,38 +264,38 @@ public class UIEquipBatchDecompose : UIContainerBase
 			// and the colour is then reset to white.
 			if (powderBonus > 0)
 			{
-				empty = powder + "[#FAD12D]+" + powderBonus + "[#FFFFFF]";
-				flag2 = true;
+				powderText = powder + "[#FAD12D]+" + powderBonus + "[#FFFFFF]";
+				hasPowderBonus = true;
 			}
 			else
 			{
-				empty = powder.ToString();
+				powderText = powder.ToString();
 			}
 			if (luxuryPowderBonus > 0)
 			{
-				empty2 = luxuryPowder + "[#FAD12D]+" + luxuryPowderBonus + "[#FFFFFF]";
-				flag = true;
+				luxuryPowderText = luxuryPowder + "[#FAD12D]+" + luxuryPowderBonus + "[#FFFFFF]";
+				hasLuxuryPowderBonus = true;
 			}
 			else
 			{
-				empty2 = luxuryPowder.ToString();
+				luxuryPowderText = luxuryPowder.ToString();
 			}
 			break;
 		}
 		_resultType = resutType;
-		_uiPowders[0]._txtValue.Text = empty;
-		_uiPowders[1]._txtValue.Text = empty2;
+		_uiPowders[0]._txtValue.Text = powderText;
+		_uiPowders[1]._txtValue.Text = luxuryPowderText;
 		// Clearing this lets DecomposeProcess continue past its wait loop.
 		_isWaitResponse = false;
-		_imgSuccess.gameObject.SetActive(flag2);
-		_imgBonus.gameObject.SetActive(flag);
+		_imgSuccess.gameObject.SetActive(hasPowderBonus);
+		_imgBonus.gameObject.SetActive(hasLuxuryPowderBonus);
 		// Big plays animation 0. GreatBig, and any other type, plays animation 1.
 		int index = ((resutType != ItemProtocol.DecomposeResultType.Big) ? 1 : 0);
-		if (flag2)
+		if (hasPowderBonus)
 		{
 			_imgSuccess.PlayAnim(index);
 		}
-		if (flag)
+		if (hasLuxuryPowderBonus)
 		{
 			_imgBonus.PlayAnim(index);
 		}

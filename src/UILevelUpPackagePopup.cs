@@ -98,25 +98,25 @@ public class UILevelUpPackagePopup : UIContainerBase
 	{
 		int level = SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info.GetLevel(LevelType.Normal);
 		var list = new List<int>();
-		int num = 140510101;
+		int code = 140510101;
 		while (true)
 		{
-			if (!SingletonGameObjectBase<DataTable>.Instance.HasCode(num))
+			if (!SingletonGameObjectBase<DataTable>.Instance.HasCode(code))
 			{
 				break;
 			}
-			list.Add(num);
-			num++;
+			list.Add(code);
+			code++;
 		}
 		for (int i = 0; i < list.Count; i++)
 		{
-			int num2 = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(list[i], "need_min_cha_level");
-			int num3 = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(list[i], "need_max_cha_level");
-			if (num2 <= level && level <= num3)
+			int minLevel = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(list[i], "need_min_cha_level");
+			int maxLevel = (int)SingletonGameObjectBase<DataTable>.Instance.GetData(list[i], "need_max_cha_level");
+			if (minLevel <= level && level <= maxLevel)
 			{
 				_code = list[i];
-				_minLevel = num2;
-				_maxLevel = num3;
+				_minLevel = minLevel;
+				_maxLevel = maxLevel;
 				return;
 			}
 		}

@@ -58,10 +58,10 @@ public class UIRootingPopup : UIUppercenterPopupBase
 		float totalWidth2 = _uiSpriteTextGet.TotalWidth;
 		// The name and the "get" text are centered as one line. With widths 100 and 60, the total
 		// is 160; the name is centered at -30 and the "get" text at 50.
-		float num2 = totalWidth + totalWidth2;
-		float x = (0f - num2 + totalWidth) * 0.5f;
+		float lineWidth = totalWidth + totalWidth2;
+		float x = (0f - lineWidth + totalWidth) * 0.5f;
 		_uiSpriteTextItemName.transform.localPosition = new Vector3(x, _uiSpriteTextItemName.transform.localPosition.y, _uiSpriteTextItemName.transform.localPosition.z);
-		x = (num2 - totalWidth2) * 0.5f;
+		x = (lineWidth - totalWidth2) * 0.5f;
 		_uiSpriteTextGet.transform.localPosition = new Vector3(x, _uiSpriteTextGet.transform.localPosition.y, _uiSpriteTextGet.transform.localPosition.z);
 	}
 }

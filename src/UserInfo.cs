@@ -434,37 +434,37 @@ public class UserInfo
 		{
 			// A field that fails to parse yields 0 because TryParse writes 0 on failure, so, for
 			// example, a blank volume becomes 0.
-			int num = 0;
-			float num2 = 0f;
+			int option = 0;
+			float volume = 0f;
 			switch (i)
 			{
 			case 0:
-				float.TryParse(array[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out num2);
-				this.SetBgm(num2);
+				float.TryParse(array[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out volume);
+				this.SetBgm(volume);
 				break;
 			case 1:
-				float.TryParse(array[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out num2);
-				this.SetSfx(num2);
+				float.TryParse(array[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out volume);
+				this.SetSfx(volume);
 				break;
 			case 2:
-				int.TryParse(array[i], out num);
-				this.SetPushAlarm(num);
+				int.TryParse(array[i], out option);
+				this.SetPushAlarm(option);
 				break;
 			case 3:
-				int.TryParse(array[i], out num);
-				this.SetUserSimplify(num);
+				int.TryParse(array[i], out option);
+				this.SetUserSimplify(option);
 				break;
 			case 4:
-				int.TryParse(array[i], out num);
-				this.SetGameQuality(num);
+				int.TryParse(array[i], out option);
+				this.SetGameQuality(option);
 				break;
 			case 5:
-				int.TryParse(array[i], out num);
-				this.SetOtherDetail(num);
+				int.TryParse(array[i], out option);
+				this.SetOtherDetail(option);
 				break;
 			case 6:
-				int.TryParse(array[i], out num);
-				this.SetAlarm(num);
+				int.TryParse(array[i], out option);
+				this.SetAlarm(option);
 				break;
 			// Unlike the other fields, the language is converted with Convert, which throws on
 			// non-numeric text; an empty field keeps the current language.
