@@ -149,7 +149,7 @@ public class UIEquipBatchDecompose : UIContainerBase
 		{
 			selectedGrades[i] = _uiGrades[i]._img.gameObject.activeInHierarchy;
 		}
-		int powderTypeCount = 2;
+		int powderTypeCount = (int)Constants.Powder.Max;
 		int[] powders = new int[powderTypeCount];
 		List<ItemBase> unEquipListByGrade = SingletonBase<ItemManager>.Instance.GetUnEquipListByGrade(selectedGrades);
 		if (unEquipListByGrade != null && unEquipListByGrade.Count > 0)
@@ -157,7 +157,7 @@ public class UIEquipBatchDecompose : UIContainerBase
 			int count = unEquipListByGrade.Count;
 			for (int j = 0; j < count; j++)
 			{
-				for (int k = 0; k < 2; k++)
+				for (int k = 0; k < (int)Constants.Powder.Max; k++)
 				{
 					powders[k] += unEquipListByGrade[j]._ItemTableInfo.GetPowder((Constants.Powder)k);
 				}
