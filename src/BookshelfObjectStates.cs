@@ -83,14 +83,12 @@ public class BookshelfDestroyState : BookshelfStateBase {
     //@ effect
     int effectFullPathKey = _bookshelf._CrashEffectFullPathKey;
     _destroyEffect = SingletonGameObjectBase<EffectManager>.Instance.CreateEffect(effectFullPathKey, "AssetBundleCacheAutoDelete", _owner.transform);
-    if (_destroyEffect != null) {
-      ParticleSystem[] particles = _destroyEffect.GetComponentsInChildren<ParticleSystem>();
-      for (int i = 0; i < particles.Length; ++i) {
-        // Keeps the longest particle start lifetime as a timeout. For example, 0.8 s and 1.5 s give
-        // 1.5 s. With no particles it is 0, so removal happens on the next Update.
-        if (_lifeTime < particles[i].startLifetime) {
-          _lifeTime = particles[i].startLifetime;
-        }
+    ParticleSystem[] particles = _destroyEffect != null ? _destroyEffect.GetComponentsInChildren<ParticleSystem>() : new ParticleSystem[0];
+    for (int i = 0; i < particles.Length; ++i) {
+      // Keeps the longest particle start lifetime as a timeout. For example, 0.8 s and 1.5 s give
+      // 1.5 s. With no particles it is 0, so removal happens on the next Update.
+      if (_lifeTime < particles[i].startLifetime) {
+        _lifeTime = particles[i].startLifetime;
       }
     }
 
