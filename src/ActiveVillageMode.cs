@@ -5,14 +5,13 @@ public class ActiveVillageMode : VillageMode
 	public override void Enter()
 	{
 		base.Enter();
-		// The camera follows only when the hero has an actor root, yet the state bar line below
-		// dereferences it regardless.
+		// The camera follows, and the state bar shows, only when the hero has an actor root.
 		if (SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot != null)
 		{
 			SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot.SetActivity(true);
 			SingletonBase<CameraManager>.Instance._mainCamera.ChangeMode(Constants.CameraModeState.VillageFollowObject, new object[0]);
+			SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot._uiPlayerStateBar.IsVisible = true;
 		}
-		SingletonGameObjectBase<CharacterManager>.Instance._Hero._ActorRoot._uiPlayerStateBar.IsVisible = true;
 		SingletonGameObjectBase<InterectionObjectSelecter>.Instance.UpdateSelecter();
 		UIProperty.Create();
 		SingletonGameObjectBase<ChatManager>.Instance.ChangeSize(Chat.ChatSize.Small, true);

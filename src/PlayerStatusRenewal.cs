@@ -372,31 +372,31 @@ public class PlayerStatusRenewal : ObjectStatusRenewal
     private void SetSkillCoolTime()
     {
         float itemSkillCoolTime = SingletonBase<ItemManager>.Instance.GetEquipedItemRankOptionValue(_characterSeq, BuffCode.AddSkillCoolTime);
-        _status.Add(ObjectStatusType.SkillCoolTime, itemSkillCoolTime);
+        AddStatus(ObjectStatusType.SkillCoolTime, itemSkillCoolTime);
     }
 
     private void SetSkillMpCost()
     {
         float itemSkillMpCost = SingletonBase<ItemManager>.Instance.GetEquipedItemRankOptionValue(_characterSeq, BuffCode.AddSkillMpCost);
-        _status.Add(ObjectStatusType.SkillMpCost, itemSkillMpCost);
+        AddStatus(ObjectStatusType.SkillMpCost, itemSkillMpCost);
     }
 
     private void SetPetUseCoolTime()
     {
         float itemPetCoolTime = SingletonBase<ItemManager>.Instance.GetEquipedItemRankOptionValue(_characterSeq, BuffCode.AddPetUseCoolTime);
-        _status.Add(ObjectStatusType.PetUseCoolTime, itemPetCoolTime);
+        AddStatus(ObjectStatusType.PetUseCoolTime, itemPetCoolTime);
     }
 
     private void SetDungeonExpReward()
     {
         float itemExp = SingletonBase<ItemManager>.Instance.GetEquipedItemRankOptionValue(_characterSeq, BuffCode.AddDungeonExpReward);
-        _status.Add(ObjectStatusType.DungeonExpReward, itemExp);
+        AddStatus(ObjectStatusType.DungeonExpReward, itemExp);
     }
 
     private void SetDungeonGoldReward()
     {
         float itemGold = SingletonBase<ItemManager>.Instance.GetEquipedItemRankOptionValue(_characterSeq, BuffCode.AddDungeonGoldReward);
-        _status.Add(ObjectStatusType.DungeonGoldReward, itemGold);
+        AddStatus(ObjectStatusType.DungeonGoldReward, itemGold);
     }
 
     /// <summary>

@@ -38,9 +38,6 @@ public class SelfBillBoard : MonoBehaviour
     {
         if (Camera.main != null && Camera.main.transform != null)
         {
-            // Init always switches to camera tracking, so a _TraceActor set in the inspector is
-            // turned off at start.
-            this._TraceActor = false;
             this._myTransform = transform;
             this._mainTransform = Camera.main.transform;
 

@@ -27,8 +27,8 @@ public class TriggerNpcInteraction : TriggerBase
 			if (possibleInterectionTypes.Contains(_interectionType))
 			{
 				CallBack();
+				return true;
 			}
-			return true;
 		}
 		return false;
 	}

@@ -11,11 +11,10 @@ public class TriggerTargetDungeon : TriggerBase
 	public int stageCode;
 
 	/// <summary>
-	/// The callback is invoked once before the stage check, so a matching stage invokes it twice.
+	/// Fires the callback and reports a match only while the current stage and area are the target.
 	/// </summary>
 	public override bool MatchTrigger()
 	{
-		CallBack();
 		if (SingletonGameObjectBase<StageManager>.Instance._CurrentStageCode.Equals(stageCode) && SingletonGameObjectBase<StageManager>.Instance.GetCurrentAreaCode().Equals(areaCode))
 		{
 			CallBack();

@@ -821,12 +821,9 @@ public class UIPetInfo : UIContainerBase
 
             //서버에서 받은 보유중인 펫의 정보에서 해당 되는 펫코드로 변경 하여 준다.
             bool own = petList[i]._petGrade > 0 || petList[i]._petPieceCount > 0;
-            // A record with neither grade nor pieces is appended as an extra code instead of
-            // replacing its line's entry. This grows _petCodeList on every refresh and also raises
-            // the "/total" figure below.
+            // A record with neither grade nor pieces is not owned: its line keeps its entry.
             if (own == false)
             {
-                _petCodeList.Add(petList[i]._petCode);
                 continue;
             }
 

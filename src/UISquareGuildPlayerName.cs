@@ -46,7 +46,8 @@ public class UISquareGuildPlayerName : UISquarePlayerNameBase
     }
 
     /// <summary>
-    /// The guild fields are stored before the base Setup, and the guild label is filled after it.
+    /// The guild fields are stored before the base Setup, and the guild label is filled after it;
+    /// the container is opened before it is added to the sort list.
     /// </summary>
     public void Setup(string nick, int[] level, Color color, Transform parent, string guildName, int emblemCode)
     {
@@ -62,6 +63,8 @@ public class UISquareGuildPlayerName : UISquarePlayerNameBase
             int imageKey = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(emblemCode, "icon_img_key");
             ChangeSimpleSprite(_imgEmblem, imageKey, 50, 50);
         }
+
+        Open();
 
         AddSortUIOrController();
     }

@@ -461,7 +461,19 @@ namespace NtUniSdk.Unity3d
             int ret = 0;
             try {
                 socket.Send(buffer, buffer.Length, SocketFlags.None);
-                int recSize = socket.Receive(recvMsgContent, recvMsgContent.Length, SocketFlags.None);
+                // The reply may come in several reads: its first four bytes (msg_len) give its
+                // whole length, and it is read until all of it is in.
+                int recSize = 0;
+                int msgLen = 4;
+                while (recSize < msgLen) {
+                    int read = socket.Receive(recvMsgContent, recSize, recvMsgContent.Length - recSize, SocketFlags.None);
+                    if (read <= 0) break;
+                    recSize += read;
+                    if (recSize >= 4) {
+                        msgLen = (int)SwapUInt32(BitConverter.ToUInt32(recvMsgContent, 0));
+                        if (msgLen > recvMsgContent.Length) Array.Resize(ref recvMsgContent, msgLen);
+                    }
+                }
                 Unpack (recvMsgContent);
             } catch (SocketException e) {
                 ret = -3;
