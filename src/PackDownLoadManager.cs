@@ -311,6 +311,12 @@ public class PackDownLoadManager : SingletonGameObjectBase<PackDownLoadManager>
 
 	public void Completed1(string result)
 	{
+		if ("failure" == result)
+		{
+			UISystemPopUp.Show(new SystemPopupInfo(StringConstants.StringConst.NetworkError, StringConstants.StringConst.WWWRtry, () => DownLoadFile(_DownloadInfo1, _DownloadInfo1.downloadCompleteAction), null, StringConstants.StringConst.Retry));
+			return;
+		}
+
 		if (null != _DownloadInfo1.downloadCompleteAction)
 		{
 			_DownloadInfo1.downloadCompleteAction.Invoke();
@@ -321,6 +327,12 @@ public class PackDownLoadManager : SingletonGameObjectBase<PackDownLoadManager>
 
 	public void Completed2(string result)
 	{
+		if ("failure" == result)
+		{
+			UISystemPopUp.Show(new SystemPopupInfo(StringConstants.StringConst.NetworkError, StringConstants.StringConst.WWWRtry, () => DownLoadFile(_DownloadInfo2, _DownloadInfo2.downloadCompleteAction), null, StringConstants.StringConst.Retry));
+			return;
+		}
+
 		if (null != _DownloadInfo2.downloadCompleteAction)
 		{
 			_DownloadInfo2.downloadCompleteAction.Invoke();

@@ -7,7 +7,7 @@
 // (a bundle naming no view), for each picture and sound key that the game names: the numbers in
 // the tables' picture and sound columns (img, icon, sound), the UI sound enums' members and the keys
 // that data/bundles.txt lists (those the code names as constants). Any other key has no bundle; the
-// other packs hold none.
+// other packs hold none. A file named in State.Unserved is not served (404), as if the CDN lacked it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,10 +40,13 @@ namespace GameServer
 
         private readonly GameData _data;
 
-        public Cdn(string dataPath, GameData data)
+        private readonly State _state;
+
+        public Cdn(string dataPath, GameData data, State state)
         {
             _dataPath = dataPath;
             _data = data;
+            _state = state;
         }
 
         /// <summary>The data/ folder: found by walking up from the working directory and the program's folder.</summary>
@@ -71,6 +74,10 @@ namespace GameServer
                 return null;
             }
             string name = parts[2];
+            if (_state.Unserved.Contains(name))
+            {
+                return null;
+            }
             if (name == "1.dat")
             {
                 return Encoding.UTF8.GetBytes("tables");

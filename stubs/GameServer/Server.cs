@@ -21,7 +21,7 @@ namespace GameServer
         {
             string dataPath = Cdn.FindDataPath();
             GameData data = new GameData(dataPath);
-            _http = new HttpServer(new Commands(State, data), new Cdn(dataPath, data));
+            _http = new HttpServer(new Commands(State, data), new Cdn(dataPath, data, State));
             _login = new LoginServer(State);
             _relay = new RelayServer(Settings.RelayPort, new PvpService(State));
             _channel = new RelayServer(Settings.ChannelPort, new ChannelService(State));

@@ -1,6 +1,6 @@
 // Stand-in for the game's servers: the intro's checks (the app version the servers ask for, a
-// maintenance notice, the error each command is set to be answered with), the accounts' withdrawal
-// and the error reports the client sends.
+// maintenance notice, the error each command is set to be answered with, the files the CDN does not
+// serve), the accounts' withdrawal and the error reports the client sends.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,6 +33,9 @@ namespace GameServer
         /// <summary>The error code each command is answered with, in place of its answer.</summary>
         public readonly Dictionary<int, int> Errors = Settings.Errors.Split(',', StringSplitOptions.RemoveEmptyEntries)
             .Select(pair => pair.Split(':')).ToDictionary(pair => int.Parse(pair[0]), pair => int.Parse(pair[1]));
+
+        /// <summary>The files (by name, e.g. "sp1.pack") that the CDN answers with 404, as if it lacked them.</summary>
+        public readonly HashSet<string> Unserved = new HashSet<string>();
 
         /// <summary>Whether the uid is one of GAME_WITHDRAWN's, users who withdrew before this start.</summary>
         private static bool WithdrawnInSettings(string uid)

@@ -64,6 +64,25 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// A pack download that fails (the CDN lacks the bundles' pack): the loading screen shows the
+        /// network-error popup; once the CDN serves the pack, its Retry fetches it again and the intro
+        /// goes on to the server list.
+        /// </summary>
+        [Fact]
+        public void AFailedPackDownloadIsFetchedAgainOnRetry()
+        {
+            string pack = GameServer.Cdn.BundlePack + ".pack";
+            using (GameServer.Server server = StartTests.Boot(s => s.State.Unserved.Add(pack), () => GameObject.Find(Popup + "/_btnOk") != null))
+            {
+                Assert.Equal(StringConstants.StringConst.WWWRtry, SocialTests.Text(Popup + "/_btnMentBg/_txtMent"));
+                server.State.Unserved.Remove(pack);
+                StartTests.Tap(Popup + "/_btnOk");
+                Assert.True(StartTests.RunUntil(() => GameObject.Find(StartTests.StartGame) != null, 60), "the intro did not go on to the server list");
+            }
+            EngineLoop.Reset();
+        }
+
+        /// <summary>
         /// A block: the server refuses the character's start (20004) with ERROR_BLOCK_CHARACTER; the
         /// character select shows the code's popup, and its OK goes back to the intro, which signs
         /// in again (the login of the first pass is over) and reaches the server list with no popup
