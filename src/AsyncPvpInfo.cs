@@ -2,7 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// One player of an async PVP list (challenge, league or friend list): rank, name, class and
-/// battle points (and level, where given); not valid when the server's entry lacks them.
+/// battle points (and level and VIP level, where given); not valid when the server's entry
+/// lacks them.
 /// </summary>
 public class AsyncPvpInfo
 {
@@ -22,6 +23,7 @@ public class AsyncPvpInfo
     public int _ClassCode;
     public int _BattlePoint;
     public int _Level = 1;
+    public int _VipLevel;
 
     public AsyncPvpInfo(InfoType infoType, Dictionary<string, object> data)
     {
@@ -43,6 +45,10 @@ public class AsyncPvpInfo
         if (data.ContainsKey("level"))
         {
             _Level = System.Convert.ToInt32(data["level"]);
+        }
+        if (data.ContainsKey("vip_code"))
+        {
+            _VipLevel = GameUtil.VipCode2Level(System.Convert.ToInt32(data["vip_code"]));
         }
         if (data.ContainsKey(Constants.Networks.ProtocolKey.CharacterSeq))
         {

@@ -287,7 +287,7 @@ public class AsyncPvpManager : SingletonGameObjectBase<AsyncPvpManager>
     {
         if (idx == UIAsyncPvpHud.InfoConatinerIdx.Hero)
         {
-            GetHud().SetFromCharacterInfo(idx, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info);
+            GetHud().SetFromCharacterInfo(idx, SingletonGameObjectBase<CharacterManager>.Instance._Hero._Info, SingletonGameObjectBase<VipBenefitInfo>.Instance._VipLevel);
             RefreshHud(idx);
         }
     }
@@ -331,10 +331,10 @@ public class AsyncPvpManager : SingletonGameObjectBase<AsyncPvpManager>
             return;
         }
         CharacterInfo info = new CharacterInfo(_targetInfo._CharSeq, _targetInfo._ClassCode, _targetInfo._Name, new int[] { _targetInfo._Level, 0 }, new int[] { 0, 0 }, 0);
-        _asyncHero = SingletonGameObjectBase<CharacterManager>.Instance.CreateAsyncPvpHero(info, _targetInfo._UserSeq, _PlayerPos + AsyncHeroOffset, -AsyncHeroOffset, 0, 0, delegate (AsyncPvpHero asyncHero)
+        _asyncHero = SingletonGameObjectBase<CharacterManager>.Instance.CreateAsyncPvpHero(info, _targetInfo._UserSeq, _PlayerPos + AsyncHeroOffset, -AsyncHeroOffset, _targetInfo._VipLevel, 0, delegate (AsyncPvpHero asyncHero)
         {
             asyncHero.SetGs(GameUtil.PlayerHS(asyncHero._ActorRoot));
-            GetHud().SetFromCharacterInfo(UIAsyncPvpHud.InfoConatinerIdx.AsyncHero, asyncHero._Info);
+            GetHud().SetFromCharacterInfo(UIAsyncPvpHud.InfoConatinerIdx.AsyncHero, asyncHero._Info, asyncHero._VipLevel);
         });
     }
 

@@ -162,7 +162,7 @@ public class UIAsyncPvpHud : UIContainerBase
 	}
 
 
-	public void SetFromCharacterInfo(InfoConatinerIdx idx, CharacterInfo charInfo)
+	public void SetFromCharacterInfo(InfoConatinerIdx idx, CharacterInfo charInfo, int vipLevel)
 	{
 		System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
@@ -190,9 +190,8 @@ public class UIAsyncPvpHud : UIContainerBase
 		// label.
 		sb.Length = 0;
 
-		// The VIP label is filled from the VipBenefitInfo singleton and not from charInfo, so both
-		// panels show that same value.
-		infoContainer._txtVIP.Text = SingletonGameObjectBase<VipBenefitInfo>.Instance._VipLevel.ToString();
+		// The VIP label shows the VIP level the caller gives for this panel's player.
+		infoContainer._txtVIP.Text = vipLevel.ToString();
 		int iconIndex = (int)SingletonGameObjectBase<OBTARIX.DataTable>.Instance.GetData(charInfo._CharacterClassCode, "prefab_key");
 		// A prefab key of zero or below clears the portrait and leaves no stale image behind.
 		if(iconIndex > 0)

@@ -96,7 +96,8 @@ namespace GameServer
             List<object> challenge = all.Where(o => o.UserSeq != c.UserSeq)
                 .OrderBy(o => System.Math.Abs(o.AsyncPoint - c.AsyncPoint)).Take(AsyncChallengeCount)
                 .Select(o => (object)Map("rank", AsyncRank(o), "character_name", o.Name, "character_code", o.ClassCode,
-                    "battle_point", o.AsyncPoint, "level", o.Level, "UserSeq", o.UserSeq, "CharacterSeq", o.Seq)).ToList();
+                    "battle_point", o.AsyncPoint, "level", o.Level, "UserSeq", o.UserSeq, "CharacterSeq", o.Seq,
+                    "vip_code", VipCodeBase + VipLevel(_state.FindUser(o.UserSeq)))).ToList();
             return Data(Map("character", Map("async_pvp_league_coin", c.AsyncCoin), "daily", AsyncDaily(c),
                 "participant", all.Count, "point", c.AsyncPoint, "rank", AsyncRank(c), "victory", c.AsyncVictory,
                 "defeat", c.AsyncDefeat, "wpoint", c.AsyncPoint, "lists", Map("challenge", challenge)));

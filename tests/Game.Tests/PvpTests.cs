@@ -15,7 +15,7 @@ namespace Game.Tests
         /// <summary>
         /// The asynchronous arena: the colosseum's duel arena lists another user's hero from the
         /// server (160201); a challenge (160203) takes one of the day's duels and loads the arena,
-        /// where the HUD shows the hero against the opponent's copy; the two fight by themselves
+        /// where the HUD shows the hero against the opponent's copy, each with its user's VIP level; the two fight by themselves
         /// (the copy of a hero of a lower level loses more of its hit points), and when the time runs out
         /// the result (160202) goes to the server and the arena window opens again in the village
         /// with one duel less and the win's points.
@@ -27,6 +27,7 @@ namespace Game.Tests
             {
                 s.State.AddCharacter(s.State.UserFor("testuser"), StartTests.Knight, "Aria", StartTests.StartItems()).Level = 5;
                 s.State.AddCharacter(s.State.UserFor("rival"), StartTests.Knight, "Brann", StartTests.StartItems()).AsyncPoint = 1040;
+                s.State.UserFor("rival").ChargedCash = 100;
             }))
             {
                 OpenArena();
@@ -39,6 +40,7 @@ namespace Game.Tests
                 Assert.True(StartTests.RunUntil(() => GameObject.Find(RemoteNick) != null && SocialTests.Text(RemoteNick) == "Brann", 10), "no opponent on the HUD");
                 Assert.True(StartTests.RunUntil(() => SocialTests.Text(RemoteNick.Replace("Right", "Left")) == "Aria", 10), "no hero on the HUD");
                 Assert.NotEqual("0", SocialTests.Text("UIControlManager/UIAsyncPvpHud/_upperRightContainer/_btnStateBg/_imgGsBg/_txtGs"));
+                Assert.Equal(("0", "1"), (SocialTests.Text("UIControlManager/UIAsyncPvpHud/_upperLeftContainer/_btnStateBg/_imgVIPBg/_txtVIP"), SocialTests.Text("UIControlManager/UIAsyncPvpHud/_upperRightContainer/_btnStateBg/_imgVIPBg/_txtVIP")));
                 Assert.Equal(SceneType.AsyncPvp, SingletonGameObjectBase<SceneManager>.Instance._CurrentSceneType);
                 UIProgressBar remoteHp = GameObject.Find("UIControlManager/UIAsyncPvpHud/_upperRightContainer/_btnStateBg/_imgHpBg/_barHp").GetComponent<UIProgressBar>();
                 Assert.True(StartTests.RunUntil(() => remoteHp.Value < 1f, 20), "the copy takes no hit");
