@@ -15,8 +15,9 @@ namespace Game.Tests
         /// <summary>
         /// The asynchronous arena: the colosseum's duel arena lists another user's hero from the
         /// server (160201); a challenge (160203) takes one of the day's duels and loads the arena,
-        /// where the HUD shows the hero against the opponent's copy, each with its user's VIP level; the two fight by themselves
-        /// (the copy of a hero of a lower level loses more of its hit points), and when the time runs out
+        /// where the HUD shows the hero against the opponent's copy, each with its user's VIP level;
+        /// the two fight by themselves (the copy of a hero of a lower level loses more of its hit
+        /// points), and when the time runs out
         /// the result (160202) goes to the server and the arena window opens again in the village
         /// with one duel less and the win's points.
         /// </summary>
